@@ -1,0 +1,6 @@
+namespace Evrefen.App
+{
+    public class Profile: AutoMapper.Profile
+    {
+    }
+}

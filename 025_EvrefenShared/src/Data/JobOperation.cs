@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace Evrefen.Shared.Data
+{
+    [DataContract]
+    public enum JobOperation : byte
+    {
+        [EnumMember]
+        New = 0,
+
+        [EnumMember]
+        Update = 1,
+
+        [EnumMember]
+        Delete = 2
+    }
+}

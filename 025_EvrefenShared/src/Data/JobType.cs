@@ -1,0 +1,26 @@
+using System.Runtime.Serialization;
+
+namespace Evrefen.Shared.Data
+{
+    [DataContract]
+    public enum JobType
+    {
+        [EnumMember]
+        Photo = 0,
+
+        [EnumMember]
+        Person = 1,
+
+        [EnumMember]
+        SMS = 2,
+
+        [EnumMember]
+        Calendar = 3,
+
+        [EnumMember]
+        Video = 4,
+
+        [EnumMember]
+        Note = 5,
+    }
+}

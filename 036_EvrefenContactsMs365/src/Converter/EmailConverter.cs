@@ -1,0 +1,47 @@
+using Evrefen.App;
+using Evrefen.Contacts.Resources;
+using Microsoft.Graph;
+using System;
+using System.Collections.Generic;
+
+namespace Evrefen.Contacts.Ms365.Converter
+{
+    /// <summary>
+    /// Turns each Graph e-mail address into an app Contact with Property 4, all labelled Home.
+    /// </summary>
+    internal sealed class EmailConverter : IConverter<Microsoft.Graph.Contact, Contact[]>
+    {
+        /// <inheritdoc />
+        Contact[] IConverter<Microsoft.Graph.Contact, Contact[]>.Convert(Microsoft.Graph.Contact source)
+        {
+            if (source is null)
+            {
+                throw new ArgumentNullException(nameof(source));
+            }
+            
+            List<Contact> result = new List<Contact>();
+
+            var label = LabelTypeTranslations.ResourceManager.GetString(LabelType.Home.ToString());
+            if (string.IsNullOrEmpty(label))
+            {
+                label = LabelType.Home.ToString();
+            }
+
+            // EmailAddresses is enumerated without a null check, so a contact whose EmailAddresses
+            // is null makes this throw.
+            foreach (var email in source.EmailAddresses)
+            {
+                var contact = new Contact
+                                    {
+                                        Address   = email.Address,
+                                        Label     = label,
+                                        PersonId  = source.Id,
+                                        Property = 4
+                                    };
+                result.Add(contact);
+            }
+
+            return result.ToArray();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Evrefen.IPhoneLib.Data
+{
+    /// <summary>
+    /// Interface Serialize
+    /// </summary>
+    public interface ISerialize
+    {
+
+        /// <summary>
+        /// Serializes this instance.
+        /// </summary>
+        void Serialize();
+
+    }
+}

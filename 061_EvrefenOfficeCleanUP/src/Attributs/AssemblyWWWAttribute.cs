@@ -1,0 +1,21 @@
+using System;
+
+namespace Evrefen.OfficeCleanUP.Attributs
+{
+	/// <summary>
+	/// Applies to assemblies only, and only once each, since AllowMultiple defaults to false.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Assembly)] 
+	public class AssemblyWWWAttribute : System.Attribute
+	{
+		private string _value;
+		public string Value
+		{
+			get{return _value;}
+		}
+		public AssemblyWWWAttribute(string value)
+		{			
+			_value = value;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Evrefen.RegistryCleanUP
+{
+    /// <summary>
+    /// Signature of the VisibleControlsHandler delegate
+    /// </summary>
+    internal delegate void VisibleControlsHandler();
+}

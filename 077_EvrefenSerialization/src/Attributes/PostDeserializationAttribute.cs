@@ -1,0 +1,15 @@
+using System;
+
+
+namespace Evrefen.Serialization.Attributes
+{
+    /// <summary>
+    /// Marks a method to be invoked after an object is loaded.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method,
+        AllowMultiple = false,
+        Inherited = false)]
+    public class PostDeserializationAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,342 @@
+namespace Evrefen.SystemControl
+{
+    partial class InfopathControl
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.tmrStart = new System.Windows.Forms.Timer(this.components);
+            this.borderPanel1 = new Evrefen.Controls.BorderPanel();
+            this.tabControl1 = new System.Windows.Forms.TabControl();
+            this.tabRepair = new Evrefen.Controls.Ribbon.RibbonTab();
+            this.lblCorrectDescription = new System.Windows.Forms.Label();
+            this.btnCorrect = new Evrefen.Controls.GlassButton();
+            this.btnRepairWithInstaller = new Evrefen.Controls.GlassButton();
+            this.divider2 = new Evrefen.Controls.Divider();
+            this.divider1 = new Evrefen.Controls.Divider();
+            this.lvwDisabledItems = new System.Windows.Forms.ListView();
+            this.colDisabledItemID = new System.Windows.Forms.ColumnHeader();
+            this.colDisabledFileName = new System.Windows.Forms.ColumnHeader();
+            this.cmnDisabledItems = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.mnuRefreshDisabledItems = new System.Windows.Forms.ToolStripMenuItem();
+            this.lblDisabledItemsCount = new System.Windows.Forms.Label();
+            this.ckbRepairWithInstallerInclUser = new System.Windows.Forms.CheckBox();
+            this.ckbCorrectAll = new System.Windows.Forms.CheckBox();
+            this.ckbCorrectDocumentRecovery = new System.Windows.Forms.CheckBox();
+            this.ckbCorrectAutorun = new System.Windows.Forms.CheckBox();
+            this.ckbCorrectDisabledElements = new System.Windows.Forms.CheckBox();
+            this.ckbRepairFactory = new System.Windows.Forms.CheckBox();
+            this.btnQuickRepair = new Evrefen.Controls.GlassButton();
+            this.folderBrowserDialog1 = new System.Windows.Forms.FolderBrowserDialog();
+            this.borderPanel1.SuspendLayout();
+            this.tabControl1.SuspendLayout();
+            this.tabRepair.SuspendLayout();
+            this.cmnDisabledItems.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // borderPanel1
+            // 
+            this.borderPanel1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.borderPanel1.BackColor = System.Drawing.Color.WhiteSmoke;
+            this.borderPanel1.BottomBorderSize = 1;
+            this.borderPanel1.Controls.Add(this.tabControl1);
+            this.borderPanel1.LeftBorderSize = 1;
+            this.borderPanel1.Location = new System.Drawing.Point(4, 28);
+            this.borderPanel1.Name = "borderPanel1";
+            this.borderPanel1.RightBorderSize = 1;
+            this.borderPanel1.Size = new System.Drawing.Size(710, 404);
+            this.borderPanel1.TabIndex = 60;
+            this.borderPanel1.TopBorderSize = 1;
+            // 
+            // tabControl1
+            // 
+            this.tabControl1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.tabControl1.Controls.Add(this.tabRepair);
+            this.tabControl1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.tabControl1.Location = new System.Drawing.Point(0, 10);
+            this.tabControl1.Multiline = true;
+            this.tabControl1.Name = "tabControl1";
+            this.tabControl1.SelectedIndex = 0;
+            this.tabControl1.Size = new System.Drawing.Size(710, 394);
+            this.tabControl1.TabIndex = 54;
+            this.tabControl1.Selected += new System.Windows.Forms.TabControlEventHandler(this.TabControl1_Selected);
+            this.tabControl1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TabControl1_KeyDown);
+            // 
+            // tabRepair
+            // 
+            this.tabRepair.Controls.Add(this.lblCorrectDescription);
+            this.tabRepair.Controls.Add(this.btnCorrect);
+            this.tabRepair.Controls.Add(this.btnRepairWithInstaller);
+            this.tabRepair.Controls.Add(this.divider2);
+            this.tabRepair.Controls.Add(this.divider1);
+            this.tabRepair.Controls.Add(this.lvwDisabledItems);
+            this.tabRepair.Controls.Add(this.lblDisabledItemsCount);
+            this.tabRepair.Controls.Add(this.ckbRepairWithInstallerInclUser);
+            this.tabRepair.Controls.Add(this.ckbCorrectAll);
+            this.tabRepair.Controls.Add(this.ckbCorrectDocumentRecovery);
+            this.tabRepair.Controls.Add(this.ckbCorrectAutorun);
+            this.tabRepair.Controls.Add(this.ckbCorrectDisabledElements);
+            this.tabRepair.Controls.Add(this.ckbRepairFactory);
+            this.tabRepair.Controls.Add(this.btnQuickRepair);
+            this.tabRepair.Location = new System.Drawing.Point(4, 22);
+            this.tabRepair.Name = "tabRepair";
+            this.tabRepair.Padding = new System.Windows.Forms.Padding(3);
+            this.tabRepair.Size = new System.Drawing.Size(702, 368);
+            this.tabRepair.TabIndex = 0;
+            this.tabRepair.Text = "Repair";
+            this.tabRepair.UseVisualStyleBackColor = true;
+            // 
+            // lblCorrectDescription
+            // 
+            this.lblCorrectDescription.AutoSize = true;
+            this.lblCorrectDescription.Location = new System.Drawing.Point(11, 180);
+            this.lblCorrectDescription.Name = "lblCorrectDescription";
+            this.lblCorrectDescription.Size = new System.Drawing.Size(341, 13);
+            this.lblCorrectDescription.TabIndex = 38;
+            this.lblCorrectDescription.Text = "Select here determines what of the disabled types should be corrected.";
+            // 
+            // btnCorrect
+            // 
+            this.btnCorrect.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnCorrect.AnimateGlow = true;
+            this.btnCorrect.Enabled = false;
+            this.btnCorrect.Location = new System.Drawing.Point(534, 178);
+            this.btnCorrect.Name = "btnCorrect";
+            this.btnCorrect.Size = new System.Drawing.Size(154, 36);
+            this.btnCorrect.TabIndex = 37;
+            this.btnCorrect.Text = "Correct";
+            this.btnCorrect.Click += new System.EventHandler(this.Correct_Click);
+            // 
+            // btnRepairWithInstaller
+            // 
+            this.btnRepairWithInstaller.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnRepairWithInstaller.AnimateGlow = true;
+            this.btnRepairWithInstaller.Location = new System.Drawing.Point(534, 112);
+            this.btnRepairWithInstaller.Name = "btnRepairWithInstaller";
+            this.btnRepairWithInstaller.Size = new System.Drawing.Size(154, 36);
+            this.btnRepairWithInstaller.TabIndex = 36;
+            this.btnRepairWithInstaller.Text = "Repair with Installer";
+            this.btnRepairWithInstaller.Click += new System.EventHandler(this.RepairWithInstaller_Click);
+            // 
+            // divider2
+            // 
+            this.divider2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.divider2.DirectionX = Evrefen.Controls.Direction.Horizontal;
+            this.divider2.Location = new System.Drawing.Point(14, 93);
+            this.divider2.Name = "divider2";
+            this.divider2.PointColor = System.Drawing.Color.DarkGray;
+            this.divider2.PointSize = new System.Drawing.Size(3, 3);
+            this.divider2.ShadowColor = System.Drawing.Color.Transparent;
+            this.divider2.ShadowSize = new System.Drawing.Size(5, 5);
+            this.divider2.Size = new System.Drawing.Size(680, 10);
+            this.divider2.SpacingSize = new System.Drawing.Size(2, 2);
+            this.divider2.TabIndex = 21;
+            // 
+            // divider1
+            // 
+            this.divider1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.divider1.DirectionX = Evrefen.Controls.Direction.Horizontal;
+            this.divider1.Location = new System.Drawing.Point(11, 159);
+            this.divider1.Name = "divider1";
+            this.divider1.PointColor = System.Drawing.Color.DarkGray;
+            this.divider1.PointSize = new System.Drawing.Size(3, 3);
+            this.divider1.ShadowColor = System.Drawing.Color.Transparent;
+            this.divider1.ShadowSize = new System.Drawing.Size(5, 5);
+            this.divider1.Size = new System.Drawing.Size(680, 10);
+            this.divider1.SpacingSize = new System.Drawing.Size(2, 2);
+            this.divider1.TabIndex = 35;
+            // 
+            // lvwDisabledItems
+            // 
+            this.lvwDisabledItems.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                        | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.lvwDisabledItems.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.colDisabledItemID,
+            this.colDisabledFileName});
+            this.lvwDisabledItems.ContextMenuStrip = this.cmnDisabledItems;
+            this.lvwDisabledItems.FullRowSelect = true;
+            this.lvwDisabledItems.Location = new System.Drawing.Point(11, 256);
+            this.lvwDisabledItems.Name = "lvwDisabledItems";
+            this.lvwDisabledItems.Size = new System.Drawing.Size(677, 95);
+            this.lvwDisabledItems.TabIndex = 34;
+            this.lvwDisabledItems.UseCompatibleStateImageBehavior = false;
+            this.lvwDisabledItems.View = System.Windows.Forms.View.Details;
+            this.lvwDisabledItems.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.GeneralListView_ColumnClick);
+            // 
+            // colDisabledItemID
+            // 
+            this.colDisabledItemID.Text = "ID";
+            this.colDisabledItemID.Width = 120;
+            // 
+            // colDisabledFileName
+            // 
+            this.colDisabledFileName.Text = "Datei";
+            this.colDisabledFileName.Width = 550;
+            // 
+            // cmnDisabledItems
+            // 
+            this.cmnDisabledItems.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuRefreshDisabledItems});
+            this.cmnDisabledItems.Name = "cmnDisabledItems";
+            this.cmnDisabledItems.Size = new System.Drawing.Size(136, 26);
+            // 
+            // mnuRefreshDisabledItems
+            // 
+            this.mnuRefreshDisabledItems.Image = global::Evrefen.SystemControl.Properties.Resources.refresh_16;
+            this.mnuRefreshDisabledItems.Name = "mnuRefreshDisabledItems";
+            this.mnuRefreshDisabledItems.ShortcutKeys = System.Windows.Forms.Keys.F5;
+            this.mnuRefreshDisabledItems.Size = new System.Drawing.Size(135, 22);
+            this.mnuRefreshDisabledItems.Text = "Refresh";
+            this.mnuRefreshDisabledItems.Click += new System.EventHandler(this.RefreshDisabledItems_Click);
+            // 
+            // lblDisabledItemsCount
+            // 
+            this.lblDisabledItemsCount.AutoSize = true;
+            this.lblDisabledItemsCount.Location = new System.Drawing.Point(11, 240);
+            this.lblDisabledItemsCount.Name = "lblDisabledItemsCount";
+            this.lblDisabledItemsCount.Size = new System.Drawing.Size(0, 13);
+            this.lblDisabledItemsCount.TabIndex = 33;
+            // 
+            // ckbRepairWithInstallerInclUser
+            // 
+            this.ckbRepairWithInstallerInclUser.AutoSize = true;
+            this.ckbRepairWithInstallerInclUser.Location = new System.Drawing.Point(14, 121);
+            this.ckbRepairWithInstallerInclUser.Name = "ckbRepairWithInstallerInclUser";
+            this.ckbRepairWithInstallerInclUser.Size = new System.Drawing.Size(200, 17);
+            this.ckbRepairWithInstallerInclUser.TabIndex = 32;
+            this.ckbRepairWithInstallerInclUser.Text = "Entferne auch Benutzereinstellungen";
+            this.ckbRepairWithInstallerInclUser.UseVisualStyleBackColor = true;
+            // 
+            // ckbCorrectAll
+            // 
+            this.ckbCorrectAll.AutoSize = true;
+            this.ckbCorrectAll.Location = new System.Drawing.Point(211, 223);
+            this.ckbCorrectAll.Name = "ckbCorrectAll";
+            this.ckbCorrectAll.Size = new System.Drawing.Size(85, 17);
+            this.ckbCorrectAll.TabIndex = 30;
+            this.ckbCorrectAll.Text = "Alle Einträge";
+            this.ckbCorrectAll.UseVisualStyleBackColor = true;
+            this.ckbCorrectAll.Click += new System.EventHandler(this.CorrectCheckboxes_CheckedChanged);
+            this.ckbCorrectAll.CheckedChanged += new System.EventHandler(this.CorrectAll_CheckedChanged);
+            // 
+            // ckbCorrectDocumentRecovery
+            // 
+            this.ckbCorrectDocumentRecovery.AutoSize = true;
+            this.ckbCorrectDocumentRecovery.Location = new System.Drawing.Point(14, 223);
+            this.ckbCorrectDocumentRecovery.Name = "ckbCorrectDocumentRecovery";
+            this.ckbCorrectDocumentRecovery.Size = new System.Drawing.Size(172, 17);
+            this.ckbCorrectDocumentRecovery.TabIndex = 29;
+            this.ckbCorrectDocumentRecovery.Text = "Wiederherstellbare Dokumente";
+            this.ckbCorrectDocumentRecovery.UseVisualStyleBackColor = true;
+            this.ckbCorrectDocumentRecovery.CheckedChanged += new System.EventHandler(this.CorrectCheckboxes_CheckedChanged);
+            // 
+            // ckbCorrectAutorun
+            // 
+            this.ckbCorrectAutorun.AutoSize = true;
+            this.ckbCorrectAutorun.Location = new System.Drawing.Point(211, 199);
+            this.ckbCorrectAutorun.Name = "ckbCorrectAutorun";
+            this.ckbCorrectAutorun.Size = new System.Drawing.Size(166, 17);
+            this.ckbCorrectAutorun.TabIndex = 28;
+            this.ckbCorrectAutorun.Text = "Deaktivierte Autostarteinträge";
+            this.ckbCorrectAutorun.UseVisualStyleBackColor = true;
+            this.ckbCorrectAutorun.CheckedChanged += new System.EventHandler(this.CorrectCheckboxes_CheckedChanged);
+            // 
+            // ckbCorrectDisabledElements
+            // 
+            this.ckbCorrectDisabledElements.AutoSize = true;
+            this.ckbCorrectDisabledElements.Location = new System.Drawing.Point(14, 199);
+            this.ckbCorrectDisabledElements.Name = "ckbCorrectDisabledElements";
+            this.ckbCorrectDisabledElements.Size = new System.Drawing.Size(130, 17);
+            this.ckbCorrectDisabledElements.TabIndex = 27;
+            this.ckbCorrectDisabledElements.Text = "Deaktivierte Elemente";
+            this.ckbCorrectDisabledElements.UseVisualStyleBackColor = true;
+            this.ckbCorrectDisabledElements.CheckedChanged += new System.EventHandler(this.CorrectCheckboxes_CheckedChanged);
+            // 
+            // ckbRepairFactory
+            // 
+            this.ckbRepairFactory.AutoSize = true;
+            this.ckbRepairFactory.Location = new System.Drawing.Point(14, 16);
+            this.ckbRepairFactory.Name = "ckbRepairFactory";
+            this.ckbRepairFactory.Size = new System.Drawing.Size(114, 17);
+            this.ckbRepairFactory.TabIndex = 23;
+            this.ckbRepairFactory.Text = "Alles zurücksetzen";
+            this.ckbRepairFactory.UseVisualStyleBackColor = true;
+            this.ckbRepairFactory.Click += new System.EventHandler(this.RepairCheckboxes_Click);
+            // 
+            // btnQuickRepair
+            // 
+            this.btnQuickRepair.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnQuickRepair.AnimateGlow = true;
+            this.btnQuickRepair.Enabled = false;
+            this.btnQuickRepair.Location = new System.Drawing.Point(534, 14);
+            this.btnQuickRepair.Name = "btnQuickRepair";
+            this.btnQuickRepair.Size = new System.Drawing.Size(154, 36);
+            this.btnQuickRepair.TabIndex = 22;
+            this.btnQuickRepair.Text = "Quick repair";
+            this.btnQuickRepair.Click += new System.EventHandler(this.QuickRepair_Click);
+            // 
+            // InfopathControl
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.BackColor = System.Drawing.Color.Transparent;
+            this.Controls.Add(this.borderPanel1);
+            this.Name = "InfopathControl";
+            this.Load += new System.EventHandler(this.InfopathControl_Load);
+            this.Controls.SetChildIndex(this.borderPanel1, 0);
+            this.borderPanel1.ResumeLayout(false);
+            this.tabControl1.ResumeLayout(false);
+            this.tabRepair.ResumeLayout(false);
+            this.tabRepair.PerformLayout();
+            this.cmnDisabledItems.ResumeLayout(false);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.Timer tmrStart;
+        private Evrefen.Controls.BorderPanel borderPanel1;
+        private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
+        private System.Windows.Forms.TabControl tabControl1;
+        private Evrefen.Controls.Ribbon.RibbonTab tabRepair;
+        private Evrefen.Controls.GlassButton btnQuickRepair;
+        private System.Windows.Forms.ListView lvwDisabledItems;
+        private System.Windows.Forms.ColumnHeader colDisabledItemID;
+        private System.Windows.Forms.ColumnHeader colDisabledFileName;
+        private System.Windows.Forms.Label lblDisabledItemsCount;
+        private System.Windows.Forms.CheckBox ckbRepairWithInstallerInclUser;
+        private System.Windows.Forms.CheckBox ckbCorrectAll;
+        private System.Windows.Forms.CheckBox ckbCorrectDocumentRecovery;
+        private System.Windows.Forms.CheckBox ckbCorrectAutorun;
+        private System.Windows.Forms.CheckBox ckbCorrectDisabledElements;
+        private System.Windows.Forms.CheckBox ckbRepairFactory;
+        private Evrefen.Controls.GlassButton btnCorrect;
+        private Evrefen.Controls.GlassButton btnRepairWithInstaller;
+        private Evrefen.Controls.Divider divider2;
+        private Evrefen.Controls.Divider divider1;
+        private System.Windows.Forms.ContextMenuStrip cmnDisabledItems;
+        private System.Windows.Forms.ToolStripMenuItem mnuRefreshDisabledItems;
+        private System.Windows.Forms.Label lblCorrectDescription;
+    }
+}
