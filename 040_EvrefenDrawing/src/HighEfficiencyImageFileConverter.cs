@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using ImageMagick;
 using System.Linq;
+using Evrefen.Drawing.Contracts;
 
 namespace Evrefen.Drawing
 {

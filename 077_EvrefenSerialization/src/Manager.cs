@@ -217,7 +217,9 @@ namespace Evrefen.Serialization
             _builder.ReadOnly = readOnly;
             // With UTF-16 encoding, a new database file stores its text as UTF-16; an existing
             // file keeps the encoding it was created with.
-            _builder.UseUTF16Encoding = true;
+            // Under Mono the Linux SQLite.Interop returns UTF-16 column names of odd length with a
+            // trailing NUL, so there the connection stays UTF-8.
+            _builder.UseUTF16Encoding = Type.GetType("Mono.Runtime") == null;
             _builder.DataSource = dataBaseName;
             // Synchronization off makes writes faster, but recent commits can be lost if the
             // machine fails before the data reaches disk.

@@ -94,8 +94,8 @@ namespace Evrefen.Shared.Net {
 
 						Socket socket = await this._server.AcceptSocketAsync();
 
-						socket.SendTimeout = (int)this.Timeout.TotalSeconds;
-						socket.ReceiveTimeout = (int)this.Timeout.TotalSeconds;
+						socket.SendTimeout = (int)this.Timeout.TotalMilliseconds;
+						socket.ReceiveTimeout = (int)this.Timeout.TotalMilliseconds;
 						await Task.Delay(50, this._token);
 						//
 						// Process the header

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using Evrefen.Shared.Contracts.Net;
 
 namespace Evrefen.Shared.Net
 {

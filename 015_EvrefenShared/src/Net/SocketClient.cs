@@ -2,7 +2,6 @@ using System;
 using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
-using Evrefen.Shared.Contracts.Net;
 
 namespace Evrefen.Shared.Net
 {

@@ -90,8 +90,8 @@ namespace Evrefen.Shared.Net {
 
 						Socket socket = await this._server.AcceptSocketAsync();
 
-						socket.SendTimeout = (int)this.Timeout.TotalSeconds;
-						socket.ReceiveTimeout = (int)this.Timeout.TotalSeconds;
+						socket.SendTimeout = (int)this.Timeout.TotalMilliseconds;
+						socket.ReceiveTimeout = (int)this.Timeout.TotalMilliseconds;
 
 						await Task.Delay(50, cancellationToken);
 						using (MemoryStream stream = new MemoryStream()) {
@@ -200,8 +200,8 @@ namespace Evrefen.Shared.Net {
 
 						Socket socket = await this._server.AcceptSocketAsync();
 
-						socket.SendTimeout = (int)this.Timeout.TotalSeconds;
-						socket.ReceiveTimeout = (int)this.Timeout.TotalSeconds;
+						socket.SendTimeout = (int)this.Timeout.TotalMilliseconds;
+						socket.ReceiveTimeout = (int)this.Timeout.TotalMilliseconds;
 
 						using (MemoryStream stream = new MemoryStream()) {
 							// Read the response stream.

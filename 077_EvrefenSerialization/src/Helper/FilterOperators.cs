@@ -18,7 +18,9 @@ namespace Evrefen.Serialization.Helper
 		StartWith,
 		EndWith,
 		Contains,
-		Not
+		Not,
+		// Name the callers also use for Equal.
+		EQUAL = Equal
 	}
 
 	/// <summary>

@@ -17,6 +17,10 @@ namespace Evrefen.Serialization.Serializer
 		/// <summary>
 		/// Update mode
 		/// </summary>
-        Update
+        Update,
+		/// <summary>
+		/// Name the SQL Server serializer uses for Auto
+		/// </summary>
+        Upsert = Auto
     }
 }

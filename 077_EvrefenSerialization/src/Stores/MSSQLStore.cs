@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using Evrefen.Serialization.Exceptions;
 using Evrefen.Serialization.Helper;
-using Evrefen.Serialization.Security;
-using Evrefen.Serialization.Statements;
 using System.Data.Common;
 using System.Data.SqlClient;
 

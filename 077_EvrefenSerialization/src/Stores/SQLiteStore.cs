@@ -6,8 +6,6 @@ using System.Linq;
 using System.Threading;
 using Evrefen.Serialization.Exceptions;
 using Evrefen.Serialization.Helper;
-using Evrefen.Serialization.Security;
-using Evrefen.Serialization.Statements;
 using System.Data.SQLite;
 using System.Data.SqlClient;
 

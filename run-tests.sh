@@ -1,0 +1,30 @@
+#!/usr/bin/env bash
+# Builds Evrefen.sln and runs every test project under tests/ with Mono (under Xvfb for the UI tests).
+# Prints a last line "N passed, N failed".
+set -u
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+for b in stubs/*/build.sh; do [ -f "$b" ] && bash "$b"; done
+dotnet build Evrefen.sln -m:4 -v:q -nologo || { echo "0 passed, 1 failed"; exit 1; }
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+passed=0; failed=0; rc=0
+mkdir -p TestResults
+for proj in $(dotnet sln Evrefen.sln list | grep "^tests/" | tr "\\" /); do
+  name=$(basename "$proj" .csproj)
+  dll=$(dirname "$proj")/bin/Debug/$name.dll
+  [ -f "$dll" ] || { echo "missing $dll"; failed=$((failed+1)); continue; }
+  timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -xml "TestResults/$name.xml" || rc=1
+  read p f < <(python3 - "TestResults/$name.xml" <<'PY'
+import sys, xml.etree.ElementTree as E
+try:
+    a = E.parse(sys.argv[1]).getroot().find('assembly')
+    t, f, e, s = (int(a.get(k, 0)) for k in ('total', 'failed', 'errors', 'skipped'))
+    print(t - f - s, f + e)
+except Exception:
+    print(0, 1)
+PY
+)
+  passed=$((passed+p)); failed=$((failed+f))
+done
+echo "$passed passed, $failed failed"
+[ "$failed" -eq 0 ] && [ "$rc" -eq 0 ]

@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using Evrefen.Serialization;
+using Evrefen.Serialization.Attributes;
+using Evrefen.Serialization.Helper;
+using Xunit;
+
+namespace Evrefen.Libraries.Tests
+{
+    public class SerializationTests
+    {
+        [Table(TableName = "Song")]
+        public class Song
+        {
+            public Song()
+            {
+            }
+
+            public Song(IDataAccess dataAccess)
+            {
+            }
+
+            [MappingField(FieldName = "Id", IsPrimaryKey = true, IsIdentity = true)]
+            public long Id { get; set; }
+
+            [MappingField(FieldName = "Title")]
+            public string Title { get; set; }
+
+            [MappingField(FieldName = "Rating")]
+            public int Rating { get; set; }
+        }
+
+        [Fact]
+        public void SQLiteManager_InsertsUpdatesAndReadsObjects()
+        {
+            var dbPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+            try
+            {
+                using (var manager = Manager.ConfigureForSQLite(dbPath))
+                {
+                    manager.ExecuteSQL("CREATE TABLE Song (Id INTEGER PRIMARY KEY AUTOINCREMENT, Title TEXT, Rating INTEGER)");
+
+                    var song = new Song { Title = "First", Rating = 3 };
+                    manager.Serializer.Serialize(song);
+                    manager.Serializer.Serialize(new Song { Title = "Second", Rating = 1 });
+                    song.Rating = 5;
+                    manager.Serializer.Serialize(song);
+
+                    var read = manager.Serializer.Deserialize<Song>(new Filter("Title", "First"));
+                    var all = manager.Serializer.DeserializeList<Song>();
+
+                    Assert.Equal(1, song.Id);
+                    Assert.Equal(5, read.Rating);
+                    Assert.Equal(2, all.Count);
+                }
+            }
+            finally
+            {
+                System.Data.SQLite.SQLiteConnection.ClearAllPools();
+                foreach (var file in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(dbPath) + "*"))
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+    }
+}

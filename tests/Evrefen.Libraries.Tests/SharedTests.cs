@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using Evrefen.Shared.Data;
+using Evrefen.Shared.Net;
+using Xunit;
+
+namespace Evrefen.Libraries.Tests
+{
+    public class SharedTests
+    {
+        [Fact]
+        public async Task FileTransfer_SendsFileOverLoopback()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            var content = new byte[10000];
+            new Random(1).NextBytes(content);
+            var filePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");
+            File.WriteAllBytes(filePath, content);
+
+            var received = new MemoryStream();
+            var done = new TaskCompletionSource<FileTransferPartial>();
+            var communication = new Communication { IPAddress = IPAddress.Loopback.ToString(), Port = port };
+            using (var cancel = new CancellationTokenSource())
+            {
+                IFileTransferServer server = new FileTransferSocketServer(cancel.Token);
+                IFileTransferClient client = new FileTransferSocketClient();
+                try
+                {
+                    await server.StartAsync(communication, partial =>
+                    {
+                        received.Write(partial.ReadBytes, 0, partial.ReadBytes.Length);
+                        if (received.Length == partial.FileSize)
+                        {
+                            done.TrySetResult(partial);
+                        }
+                    });
+                    await Task.Delay(200);
+
+                    var sent = await client.SendAsync(communication, new TransferFile
+                    {
+                        FilePath = filePath,
+                        FileNumber = 1,
+                        TotalFileCount = 1,
+                        Type = JobType.Photo,
+                        DeviceISOCulture = "de-DE",
+                        IDMVersion = new Version(1, 2)
+                    }, CancellationToken.None);
+
+                    var last = await Task.WhenAny(done.Task, Task.Delay(10000)) == done.Task ? done.Task.Result : null;
+                    Assert.True(sent);
+                    Assert.NotNull(last);
+                    Assert.Equal(Path.GetFileName(filePath), last.FileName);
+                    Assert.Equal("de", last.LanguageISOa2);
+                    Assert.Equal(content, received.ToArray());
+                }
+                finally
+                {
+                    server.Close();
+                    server.Dispose();
+                    cancel.Cancel();
+                    File.Delete(filePath);
+                }
+            }
+        }
+    }
+}
