@@ -13,7 +13,7 @@ for proj in $(dotnet sln Evrefen.sln list | grep "^tests/" | tr "\\" /); do
   name=$(basename "$proj" .csproj)
   dll=$(dirname "$proj")/bin/Debug/$name.dll
   [ -f "$dll" ] || { echo "missing $dll"; failed=$((failed+1)); continue; }
-  timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -xml "TestResults/$name.xml" || rc=1
+  timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml" || rc=1
   read p f < <(python3 - "TestResults/$name.xml" <<'PY'
 import sys, xml.etree.ElementTree as E
 try:

@@ -9,7 +9,7 @@ namespace Evrefen.Common
     /// <summary>
     /// Win32 helpers for crash restart, shutdown detection and button shields or notes.
     /// </summary>
-    public class Application : WindowsAPI
+    public partial class Application : WindowsAPI
     {
         // Restart Management (Restart after application crash)
         private const int WM_QUERYENDSESSION = 0x0011;

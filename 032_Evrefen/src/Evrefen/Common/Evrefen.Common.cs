@@ -209,7 +209,7 @@ namespace Evrefen.Common
         public static void Create(string restorePointName, RestorePointType restorePointType)
         {
             // Callers that give no event type get BeginSystemChange.
-            Create(restorePointName, restorePointType, RestorePointEventType.BeginSystemChange);
+            Create(restorePointName, restorePointType, RestorePointEventType.BEGIN_SYSTEM_CHANGE);
         }
 
         public static void Create(string restorePointName, RestorePointType restorePointType, RestorePointEventType restorePointEventType)

@@ -5,6 +5,7 @@ using System.IO;
 using System.Management;
 using System.Windows.Forms;
 using Evrefen.Common.RegistryLib;
+using Evrefen.Common.Update;
 
 namespace Evrefen.Common
 {

@@ -12,7 +12,8 @@ namespace Evrefen.Common
 	public enum SerializedFormats : byte
 	{
 		Binary,
-		Document
+		Document,
+		Xml = Document
 	}
 
 	[Serializable]

@@ -146,7 +146,7 @@ namespace Evrefen.Common.GetLicense
             }
             catch (NotSupportedException ex)
             {
-                Trace.WriteLine(ex, TraceLevel.Info.ToString());
+                System.Diagnostics.Trace.WriteLine(ex, TraceLevel.Info.ToString());
             }
             return decryptedSource;
         }

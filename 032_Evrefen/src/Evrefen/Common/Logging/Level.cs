@@ -17,6 +17,9 @@ namespace Evrefen.Common.Logging
 		/// <summary>ERROR - only errors will be written in the protokoll file.</summary>
 		ERROR,
 		/// <summary>FATAL - only fatal errors will be written in the protokoll file.</summary>
-		FATAL
+		FATAL,
+		// Everything is logged: the lowest level, same as DEBUG.
+		ALL = DEBUG,
+		OFF
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using Evrefen.Common.GetLicense;
-using Evrefen.Common.Diagnostics;
 using System.ComponentModel;
 using Evrefen.Common.Forms;
 

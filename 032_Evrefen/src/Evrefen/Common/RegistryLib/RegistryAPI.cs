@@ -161,7 +161,15 @@ namespace Evrefen.Common.RegistryLib
             // UTF-16, the pair 'AA' is one character followed by a 0x0000 terminator, so lstrlen
             // gives 1 and the size is 3 - 1 = 2. Every string read below branches on this value
             // being 1 or 2.
-            systemDefaultCharSize = 3 - lstrlen(data); //if ascii, will return 2.  unicode will return 1.
+            try
+            {
+                systemDefaultCharSize = 3 - lstrlen(data); //if ascii, will return 2.  unicode will return 1.
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                // no Win32 API (Mono): strings are UTF-16
+                systemDefaultCharSize = 2;
+            }
         }
 
         /// <summary>
@@ -195,6 +203,11 @@ namespace Evrefen.Common.RegistryLib
                 {
                     return false;
                 }
+                return true;
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                // no Win32 registry API (Mono): the managed read decides
                 return true;
             }
             catch

@@ -393,11 +393,11 @@ namespace Evrefen.Common.RegistryLib
 										// next line.
 										if (column < 25)
 										{
-											if (column == 0 && b > 9)
+											if (column == 0 && b > 15)
 												sw.Write("{0:X}", b);
 											else if (column == 0)
 												sw.Write("0{0:X}", b);
-											else if (b < 10)
+											else if (b < 16)
 												sw.Write(",0{0:X}", b);
 											else 
 												sw.Write(",{0:X}", b);
@@ -405,7 +405,7 @@ namespace Evrefen.Common.RegistryLib
 										}
 										else
 										{   // die 24 Paare dürfen nicht überschritten werden
-											if (b < 10)
+											if (b < 16)
 												sw.Write(",0{0:X}", b);
 											else 
 												sw.Write(",{0:X}", b);
@@ -462,11 +462,11 @@ namespace Evrefen.Common.RegistryLib
 											i++;
 											if (column < 25)
 											{
-												if (column == 0 && b > 9)
+												if (column == 0 && b > 15)
 													sw.Write("{0:X}", b);
 												else if (column == 0)
 													sw.Write("0{0:X}", b);
-												else if (b < 10)
+												else if (b < 16)
 													sw.Write(",0{0:X}", b);
 												else 
 													sw.Write(",{0:X}", b);
@@ -474,7 +474,7 @@ namespace Evrefen.Common.RegistryLib
 											}
 											else
 											{   // die 24 Bytepaare dürfen nicht überschritten werden
-												if (b < 10)
+												if (b < 16)
 													sw.Write(",0{0:X}", b);
 												else 
 													sw.Write(",{0:X}", b);
@@ -512,11 +512,11 @@ namespace Evrefen.Common.RegistryLib
 											i++;
 											if (column < 25)
 											{
-												if (column == 0 && b > 9)
+												if (column == 0 && b > 15)
 													sw.Write("{0:X}", b);
 												else if (column == 0)
 													sw.Write("0{0:X}", b);
-												else if (b < 10)
+												else if (b < 16)
 													sw.Write(",0{0:X}", b);
 												else 
 													sw.Write(",{0:X}", b);
@@ -524,7 +524,7 @@ namespace Evrefen.Common.RegistryLib
 											}
 											else
 											{   // die 24 Bytepaare dürfen nicht überschritten werden
-												if (b < 10)
+												if (b < 16)
 													sw.Write(",0{0:X}", b);
 												else 
 													sw.Write(",{0:X}", b);
@@ -564,11 +564,11 @@ namespace Evrefen.Common.RegistryLib
 											i++;
 											if (column < 25)
 											{
-												if (column == 0 && b > 9)
+												if (column == 0 && b > 15)
 													sw.Write("{0:X}", b);
 												else if (column == 0)
 													sw.Write("0{0:X}", b);
-												else if (b < 10)
+												else if (b < 16)
 													sw.Write(",0{0:X}", b);
 												else 
 													sw.Write(",{0:X}", b);
@@ -576,7 +576,7 @@ namespace Evrefen.Common.RegistryLib
 											}
 											else
 											{   // die 24 Bytepaare dürfen nicht überschritten werden
-												if (b < 10)
+												if (b < 16)
 													sw.Write(",0{0:X}", b);
 												else 
 													sw.Write(",{0:X}", b);

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using Evrefen.Common.RegistryLib;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Evrefen.Common.Tests
+{
+    [Collection("Licensed")]
+    public class RegistryTests : IDisposable
+    {
+        private readonly string _subKey = @"Software\EvrefenCommonTests\" + Guid.NewGuid().ToString("N");
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "EvrefenCommonTests" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\EvrefenCommonTests", false);
+            if (Directory.Exists(_dir))
+                Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public void RegistryFunctions_WritesReadsAndDeletesAValue()
+        {
+            using (RegistryFunctions functions = new RegistryFunctions())
+            {
+                Assert.True(functions.SetRegistryValue(Registry.CurrentUser, _subKey, "Name", "Value"));
+                Assert.Equal("Value", functions.GetRegistryValue(Registry.CurrentUser, _subKey, "Name"));
+
+                Assert.True(functions.DelRegistryValue(Registry.CurrentUser, _subKey, "Name"));
+                Assert.Null(functions.GetRegistryValue(Registry.CurrentUser, _subKey, "Name"));
+            }
+        }
+
+        [Fact]
+        public void RegistryFunctions_StoresSmallUInt32AsDword()
+        {
+            using (RegistryFunctions functions = new RegistryFunctions())
+            {
+                functions.SetRegistryValue(Registry.CurrentUser, _subKey, "Count", 7u);
+                Assert.Equal(7, functions.GetRegistryValue(Registry.CurrentUser, _subKey, "Count"));
+            }
+        }
+
+        [Fact]
+        public void RegistryFile_ExportsAKeyAsRegFile()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_subKey))
+            {
+                key.SetValue("Text", "hello");
+                key.SetValue("Number", 26);
+                key.SetValue("Bytes", new byte[] { 0x0A, 0x1F });
+            }
+
+            using (RegistryFunctions functions = new RegistryFunctions())
+            {
+                Assert.True(functions.Export(_dir + "\\", "export.reg", Registry.CurrentUser, _subKey));
+            }
+
+            string file = Directory.GetFiles(_dir, "*.reg")[0];
+            string text = File.ReadAllText(file);
+            Assert.Contains(string.Format("[HKEY_CURRENT_USER\\{0}]", _subKey), text);
+            Assert.Contains("\"Text\"=\"hello\"", text);
+            Assert.Contains("\"Number\"=dword:0000001a", text, StringComparison.OrdinalIgnoreCase);
+            // every byte as two hex digits, 0x0A included
+            Assert.Contains("\"Bytes\"=hex:0A,1F", text);
+        }
+    }
+}
