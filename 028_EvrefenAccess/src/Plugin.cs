@@ -9,12 +9,12 @@ using Evrefen.Access.Forms;
 
 namespace Evrefen.Access
 {
-  [LicenseProvider(typeof(evrefenLicenseProvider))]	
+  [LicenseProvider(typeof(EvrefenLicenseProvider))]	
   public class Plugin : IPlugin
   {
     public event StringReturnEventHandler	OnSetStatusText;
     public event EventHandler				OnExit;
-    private evrefenLicense _license;
+    private EvrefenLicense _license;
     private String _backuppath;
     private String _configpath;
     private String _xmlmainsection;
@@ -38,7 +38,7 @@ namespace Evrefen.Access
     {
       // LicenseManager.Validate throws a LicenseException when the provider grants no licence, so
       // a Plugin cannot be constructed unlicensed.
-      _license = (evrefenLicense) LicenseManager.Validate(this.GetType(), this);
+      _license = (EvrefenLicense) LicenseManager.Validate(this.GetType(), this);
     }
 
     ~Plugin()

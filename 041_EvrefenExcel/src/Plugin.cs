@@ -13,7 +13,7 @@ namespace Evrefen.Excel
 	/// <summary>
 	/// Plug-In-Klasse für Office-Excel
 	/// </summary>
-	[LicenseProviderAttribute(typeof(evrefenLicenseProvider))]
+	[LicenseProviderAttribute(typeof(EvrefenLicenseProvider))]
 	public class Plugin :IPlugin
 	{
 		#region Events
@@ -24,7 +24,7 @@ namespace Evrefen.Excel
 		#endregion
 
 		#region Member-Variable
-		private evrefenLicense _license;
+		private EvrefenLicense _license;
 		private string  _configpath;
 		private string _backuppath;
 		private string _xmlmainsection;
@@ -135,7 +135,7 @@ namespace Evrefen.Excel
 		{
 			// Validate throws when no licence is granted, so the plug-in cannot be constructed
 			// without one.
-			_license=(evrefenLicense)LicenseManager.Validate(this.GetType(),this);
+			_license=(EvrefenLicense)LicenseManager.Validate(this.GetType(),this);
 		}
 		~Plugin()
 		{

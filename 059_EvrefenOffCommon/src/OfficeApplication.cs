@@ -37,7 +37,7 @@ namespace Evrefen.OffCommon
 				}
 				process = new Processing();
 				// ProgramStart is given the file path itself, so no executable is named here.
-				process.ProgramStart(filePath);
+				Processing.ProgramStart(filePath);
 				if (process != null)
 				{
 					process.Dispose();
@@ -81,12 +81,12 @@ namespace Evrefen.OffCommon
 					while (Environment.TickCount < timeToWait)
 					{
 						// Pumping messages while waiting keeps the calling form responsive.
-						Application.DoEvents();
+						System.Windows.Forms.Application.DoEvents();
 						if (proc.HasExited == true)
 						{
 							break;
 						}
-						Application.DoEvents();
+						System.Windows.Forms.Application.DoEvents();
 					}
 					// Still running after ten seconds, the process is forced to end and unsaved
 					// work is lost.

@@ -13,7 +13,7 @@ namespace Evrefen.Office
 	/// <summary>
 	/// Represents the methods and properties necessary to manipulate Microsoft Access
 	/// </summary>
-	public class Access2000 : Access97, Evrefen.Office.Helper.ISecuritySupport, Evrefen.Office.Helper.IRepairWithInstallerSupport, Evrefen.Office.Helper.IRepairSupport
+	public class Access2000 : Access97, Evrefen.Office.ISecuritySupport, Evrefen.Office.IRepairWithInstallerSupport, Evrefen.Office.IRepairSupport
 	{
 		#region private members
 

@@ -3,7 +3,7 @@ using Evrefen.Common;
 using Evrefen.Common.RegistryLib;
 using Evrefen.Office.Abstract;
 using Evrefen.Office.Data;
-using Evrefen.Office.IO.Readers;
+// using Evrefen.Office.IO.Readers;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -22,9 +22,9 @@ namespace Evrefen.Office
       {
         if (_supportedFeatures == null)
         {
-          _supportedFeatures = new SupportedFeatures(isAutoFindPropertyNames: false, isAddinSupport: false,
-            isIgnoreUIControlError: false, isDefaultPathSupport: false, isGetUserInformationRegistrationName: false,
-            isGetUserInformationRegistrationCompany: false, isClientToken: false);
+          _supportedFeatures = new SupportedFeatures(supportCOMAddins: false, supportAddins: false,
+            supportSecurity: false, supportDefaultPathConfig: false, repairWithInstaller: false,
+            quickRepair: false, correctingDisabledItems: false);
         }
         return _supportedFeatures;
       }

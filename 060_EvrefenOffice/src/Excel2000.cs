@@ -15,7 +15,7 @@ namespace Evrefen.Office
 	/// <summary>
 	/// Represents the methods and properties necessary to manipulate Microsoft Excel
 	/// </summary>
-	public class Excel2000 : Excel97, Evrefen.Office.Helper.ISecuritySupport, Evrefen.Office.Helper.IRepairWithInstallerSupport, Evrefen.Office.Helper.IRepairSupport
+	public class Excel2000 : Excel97, Evrefen.Office.ISecuritySupport, Evrefen.Office.IRepairWithInstallerSupport, Evrefen.Office.IRepairSupport
 	{
 		#region private members
 
@@ -281,7 +281,7 @@ namespace Evrefen.Office
 					{
 						// regKeys is always null at this point, so only the first branch runs.
 						if (regKeys == null)
-							regKeys = Evrefen.Common.RegistryLib.RegFunctions.GetRegistryValues(
+							regKeys = RegFunctions.GetRegistryValues(
 								Registry.CurrentUser, RegistrySettingsPath + @"\Options", 
 								true, true);
 						else

@@ -72,7 +72,7 @@ namespace Evrefen.Office
             {
                 if (options.FactorySettings)
                 {
-                    rkl = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath, true);
+                    rkl = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath, true, true);
                 }
                 else
                 {
@@ -81,12 +81,12 @@ namespace Evrefen.Office
                         // rkl is always null at this point, so the else branch is not reached.
                         if (rkl == null)
                         {
-                            rkl = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath + @"\Options", true);
+                            rkl = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath + @"\Options", true, true);
                         }
                         else
                         {
                             rkl.AddRange(RegFunctions.GetRegistryValues(Registry.CurrentUser,
-                                this.RegistrySettingsPath + @"\Options", true));
+                                this.RegistrySettingsPath + @"\Options", true, true));
                         }
                     }
                 }

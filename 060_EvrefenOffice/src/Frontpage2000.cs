@@ -22,16 +22,16 @@ namespace Evrefen.Office
 	/// <seealso cref="Evrefen.Office.ExchangeServer2003"/><br/>
 	/// <seealso cref="Evrefen.Office.Excel2003"/><br/>
 	/// <seealso cref="Evrefen.Office.Frontpage2003"/><br/>
-	/// <seealso cref="Evrefen.Office.Helper.IOfficeComponent"/><br/>
+	/// <seealso cref="Evrefen.Office.IOfficeComponent"/><br/>
 	/// <seealso cref="Evrefen.Office.Office2003"/><br/>
 	/// <seealso cref="Evrefen.Office.Outlook2003"/><br/>
 	/// <seealso cref="Evrefen.Office.Powerpoint2003"/><br/>
 	/// <seealso cref="Evrefen.Office.Project2003"/><br/>
 	/// <seealso cref="Evrefen.Office.Visio2003"/><br/>
 	/// <seealso cref="Evrefen.Office.Word2003"/>
-	public class Frontpage2000 : ComponentBase, Evrefen.Office.Helper.IAddinSupport, Evrefen.Office.Helper.IFolderSupport, 
-		Evrefen.Office.Helper.IRepairWithInstallerSupport, Evrefen.Office.Helper.IRepairSupport, 
-		Evrefen.Office.Helper.IDisabledElementsSupport, Evrefen.Office.Helper.ISecuritySupport
+	public class Frontpage2000 : ComponentBase, Evrefen.Office.IAddinSupport, Evrefen.Office.IFolderSupport, 
+		Evrefen.Office.IRepairWithInstallerSupport, Evrefen.Office.IRepairSupport, 
+		Evrefen.Office.IDisabledElementsSupport, Evrefen.Office.ISecuritySupport
 	{
 		#region private members
 

@@ -165,12 +165,12 @@ namespace Evrefen.Office
 			try
 			{
 				if (options.FactorySettings)
-					keys = Evrefen.Office.RegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, this.RegistrySettingsPath, true, true, null);
+					keys = RegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, this.RegistrySettingsPath, true, true, null);
 
 				// An empty or missing key list leaves the result false, even though nothing
 				// failed.
 				if (keys != null && keys.Count > 0)
-					ret = Evrefen.Office.RegFunctions.DelRegistrySubKeys(keys, true);
+					ret = RegFunctions.DelRegistrySubKeys(keys, true);
 			}
 
 			catch (System.Exception ex)

@@ -19,7 +19,7 @@ namespace Evrefen.Office
 	/// LicenseManager.Validate in the constructor uses this provider and throws LicenseException
 	/// when no valid license is granted, so a Plugin cannot be created without one.
 	/// </summary>
-	[LicenseProvider(typeof(evrefenLicenseProvider))]
+	[LicenseProvider(typeof(EvrefenLicenseProvider))]
 	public class Plugin : IPlugin
 	{
 		#region Imports
@@ -28,7 +28,7 @@ namespace Evrefen.Office
 		#region Member-Variablen
 		private StringReturnEventHandler _setstatustext;
 		private EventHandler _pluginexit;
-		private evrefenLicense _license = null;
+		private EvrefenLicense _license = null;
 
 		private string _configpath;
 		private string _backuppath;
@@ -228,7 +228,7 @@ namespace Evrefen.Office
 		public Plugin()
 		{
 			// LicensementManager hinzunehmen
-			this._license = (evrefenLicense) LicenseManager.Validate(this.GetType(), this);
+			this._license = (EvrefenLicense) LicenseManager.Validate(this.GetType(), this);
 		}
 		#endregion
 

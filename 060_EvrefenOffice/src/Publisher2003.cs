@@ -313,11 +313,11 @@ namespace Evrefen.Office
             {
                 if (options.FactorySettings)
                 {
-                    rkl = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath, true);
+                    rkl = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath, true, true);
                 }
                 else if (options.Options)
                 {
-                    rkl = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath + @"\Settings", true);
+                    rkl = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath + @"\Settings", true, true);
                 }
                 actresult = RegFunctions.DelRegistrySubKeys(rkl, true);
             }

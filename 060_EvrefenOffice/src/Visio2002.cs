@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Microsoft.Win32;
 
 using Evrefen.Common;
-using Evrefen.Common.Translate;
+// using Evrefen.Common.Translate;
 using Evrefen.Common.RegistryLib;
 
 using Evrefen.Office;

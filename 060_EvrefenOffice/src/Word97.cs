@@ -430,9 +430,9 @@ namespace Evrefen.Office
     }
     protected internal override void SetSupportedProperties()
     {
-      SetProperties(supportedFeatures: new SupportedFeatures(isAutoFindPropertyNames: false, isAddinSupport: true,
-        isIgnoreUIControlError: false, isDefaultPathSupport: true, isGetUserInformationRegistrationName: false,
-        isGetUserInformationRegistrationCompany: true, isClientToken: false));
+      SetProperties(supports: new SupportedFeatures(supportCOMAddins: false, supportAddins: true,
+        supportSecurity: false, supportDefaultPathConfig: true, repairWithInstaller: false,
+        quickRepair: true, correctingDisabledItems: false));
 
       // This is set after SetProperties so that the reset it performs does not overwrite the flag.
       RepairSupport.WordNormalDOT = true;

@@ -9,14 +9,14 @@ using Evrefen.Common.RegistryLib;
 
 namespace Evrefen.OfficeReader {
 
-   [LicenseProvider(typeof(evrefenLicenseProvider))]
+   [LicenseProvider(typeof(EvrefenLicenseProvider))]
    public class InstallGUID {
       private Log _logger;
-      private evrefenLicense _license;
+      private EvrefenLicense _license;
 
       public InstallGUID() {
          // Validation in the constructor means an unlicensed use fails before any registry access.
-         _license = (evrefenLicense)LicenseManager.Validate(this.GetType(), this);
+         _license = (EvrefenLicense)LicenseManager.Validate(this.GetType(), this);
          _logger = LogManager.GetLogger(this.GetType());
       }
 
@@ -38,7 +38,7 @@ namespace Evrefen.OfficeReader {
       #region Functions
 
       public string FindInstallGUID(OfficeReader.OfficeProducts Product) {
-         RegKeyCollection mySubKeys = null;
+         RegKeyList mySubKeys = null;
          string ret = null;
          RegistryFunctions myReg = null;
          
@@ -50,7 +50,7 @@ namespace Evrefen.OfficeReader {
             // on the DisplayName value entries.
             mySubKeys = myReg.GetRegistryValues(
                         Registry.LocalMachine,
-                        "Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall", true);
+                        "Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall", true, false);
             _logger.Debug("Registrywerte gelesen");
             if (mySubKeys != null) {
                _logger.Debug("Registrywerte werden ausgewertet");

@@ -16,7 +16,7 @@ using Evrefen.Common.RegistryLib;
 
 
 namespace Evrefen.OfficeReader {
-   [LicenseProvider(typeof(evrefenLicenseProvider))]
+   [LicenseProvider(typeof(EvrefenLicenseProvider))]
    public class OfficeReader : CorrectPath, IDisposable {
       #region Private Felder
       private string _versionlong;
@@ -38,7 +38,7 @@ namespace Evrefen.OfficeReader {
       private System.Xml.XmlDocument _doc;
       private OfficeProducts _currentproduct;
 
-      private evrefenLicense _license;
+      private EvrefenLicense _license;
       private Log _logger;
       #endregion
 
@@ -176,7 +176,7 @@ namespace Evrefen.OfficeReader {
 
          // Validation runs before anything else, so an unlicensed caller fails here and never
          // opens the embedded XML stream.
-         _license = (evrefenLicense)LicenseManager.Validate(GetType(), this);
+         _license = (EvrefenLicense)LicenseManager.Validate(GetType(), this);
          _logger = LogManager.GetLogger(typeof(OfficeReader));
 
          CGR = Assembly.GetExecutingAssembly();
@@ -278,9 +278,9 @@ namespace Evrefen.OfficeReader {
          object tValue = null;
          string guid = null;
          RegistryFunctions myReg = null;
-         RegKeyCollection CompleteSubKeys = null;
-         RegKeyCollection SubKeys = null;
-         RegKeyCollection Tmp = null;
+         RegKeyList CompleteSubKeys = null;
+         RegKeyList SubKeys = null;
+         RegKeyList Tmp = null;
          string retBereitstellerName = null;
          string retVersionName = null;
          string productsPath = null;
@@ -290,9 +290,9 @@ namespace Evrefen.OfficeReader {
          try {
              _logger.Info("FindInstallGUID ->");
             myReg = new RegistryFunctions();
-            SubKeys = myReg.GetRegistrySubKeyNames(
+            SubKeys = myReg.GetRegistrySubKeyNamesList(
                Registry.LocalMachine,
-               "Software\\Microsoft\\Windows\\CurrentVersion\\Installer\\UserData", false);
+               "Software\\Microsoft\\Windows\\CurrentVersion\\Installer\\UserData", false, false);
 
             // The enumeration includes the UserData root itself, which is skipped by comparing
             // against its own path.
@@ -309,7 +309,7 @@ namespace Evrefen.OfficeReader {
                   }
 
 
-                  Tmp = myReg.GetRegistrySubKeyNames(key.MainKey,productsPath, false);
+                  Tmp = myReg.GetRegistrySubKeyNamesList(key.MainKey,productsPath, false, false);
 
                   foreach (RegKey myTmp in Tmp) {
                      // The collection includes the Products key itself, which has no
@@ -367,9 +367,9 @@ namespace Evrefen.OfficeReader {
             // The Uninstall key is searched only when the Installer\UserData search produced
             // nothing.
             if (guid == null) {
-               CompleteSubKeys = myReg.GetRegistrySubKeyNames(
+               CompleteSubKeys = myReg.GetRegistrySubKeyNamesList(
                   Registry.LocalMachine,
-                  "Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall", false);
+                  "Software\\Microsoft\\Windows\\CurrentVersion\\Uninstall", false, false);
 
                _logger.Debug("Registrywerte gelesen");
 
@@ -479,8 +479,8 @@ namespace Evrefen.OfficeReader {
       /// aufgrund vom OfficeProdukt versuchen Pfad unter anderem Registry-Schlüssel zu finden
       /// </summary>
       private void ReadAlternateRegistryPath(OfficeProducts product) {
-         RegKeyCollection col = null;
-         RegKeyCollection col2 = null;
+         RegKeyList col = null;
+         RegKeyList col2 = null;
          string tProtokollierteInstallationenSpeicherPfad = null;
          string tInstallerProductsSpeicherPfad = null;
          object ovalue = null;
@@ -491,7 +491,7 @@ namespace Evrefen.OfficeReader {
              _logger.Info("ReadAlternateRegistryPath ->");
             // Walks Installer\UserData\<SID>\Products\<code>\InstallProperties, the same layout
             // FindInstallGUID searches.
-            col = oReg.GetRegistrySubKeyNames(Registry.LocalMachine, "Software\\Microsoft\\Windows\\CurrentVersion\\Installer\\UserData", false);
+            col = oReg.GetRegistrySubKeyNamesList(Registry.LocalMachine, "Software\\Microsoft\\Windows\\CurrentVersion\\Installer\\UserData", false, false);
             foreach (RegKey key in col) {
                if (key.SubKey != "Software\\Microsoft\\Windows\\CurrentVersion\\Installer\\UserData") {
                   if (key.SubKey != null && key.SubKey.EndsWith("\\")) {
@@ -500,7 +500,7 @@ namespace Evrefen.OfficeReader {
                   else {
                      tInstallerProductsSpeicherPfad = key.SubKey + "\\Products";
                   }
-                  col2 = oReg.GetRegistrySubKeyNames(key.MainKey, tInstallerProductsSpeicherPfad, false);
+                  col2 = oReg.GetRegistrySubKeyNamesList(key.MainKey, tInstallerProductsSpeicherPfad, false, false);
                   foreach (RegKey key2 in col2) {
                      if (key2.SubKey != tInstallerProductsSpeicherPfad) {
                         if (key2.SubKey != null && key2.SubKey.EndsWith("\\")) {
@@ -815,15 +815,15 @@ namespace Evrefen.OfficeReader {
                    _logger.Debug("Der Programmpfad: " + _fullapppath);
 
                   if (System.IO.File.Exists(_fullapppath)) {
-                     _versionlong = oFileFunc.ReadProduktVersion(_fullapppath);
+                     _versionlong = new FileInfoSpecial(_fullapppath).ReadProductVersion;
                      // The short version is built from the file's major and minor numbers, for
                      // example 11 and 0 give "11.0", which picks the marketing name below.
-                     _versionshort = oFileFunc.ReadProduktMajorInfo(_fullapppath) + "." + oFileFunc.ReadProduktMinorInfo(_fullapppath);
-                     _appname = oFileFunc.ReadProduktName(_fullapppath);
+                     _versionshort = new FileInfoSpecial(_fullapppath).ReadProductMajorInfo + "." + new FileInfoSpecial(_fullapppath).ReadProductMinorInfo;
+                     _appname = new FileInfoSpecial(_fullapppath).ReadProductName;
 
-                     _copyright = oFileFunc.ReadLegalCopyright(_fullapppath);
-                     _trademarks = oFileFunc.ReadLegalTrademarks(_fullapppath);
-                     _language = oFileFunc.ReadFileLanguage(_fullapppath);
+                     _copyright = new FileInfoSpecial(_fullapppath).ReadLegalCopyright;
+                     _trademarks = new FileInfoSpecial(_fullapppath).ReadLegalTrademarks;
+                     _language = new FileInfoSpecial(_fullapppath).ReadFileLanguage;
                      _description = oFileFunc.ReadFileDescription(_fullapppath);
                      _servicepack = "noch nicht implementiert";
                      _installed = true;

@@ -16,7 +16,7 @@ namespace Evrefen.Outlook
 	/// <summary>
 	/// Klasse für das Outlook PlugIn
 	/// </summary>
-	[LicenseProviderAttribute(typeof(evrefenLicenseProvider))]
+	[LicenseProviderAttribute(typeof(EvrefenLicenseProvider))]
 	public class Plugin : IPlugin
 	{
 		// Ereignisse
@@ -24,7 +24,7 @@ namespace Evrefen.Outlook
 		public event EventHandler OnExit;
 
 		// Felder
-		private evrefenLicense	_license;
+		private EvrefenLicense	_license;
 		private string				_configpath;
 		private string				_backuppath;
 		private FormOutlook			_formoutlook;
@@ -182,7 +182,7 @@ namespace Evrefen.Outlook
 		{
 			// LicenseManager.Validate throws when no valid license is granted, so construction
 			// fails without one.
-			this._license = (evrefenLicense)LicenseManager.Validate(this.GetType(), this);
+			this._license = (EvrefenLicense)LicenseManager.Validate(this.GetType(), this);
 		}
 		
 		/// <summary>

@@ -11,12 +11,12 @@ using TD.SandBar;
 
 namespace Evrefen.Project
 {
-	[LicenseProviderAttribute(typeof(evrefenLicenseProvider))]
+	[LicenseProviderAttribute(typeof(EvrefenLicenseProvider))]
 	public class Plugin : IPlugin
 	{
 		#region Variablen
 
-		private evrefenLicense _license = null;
+		private EvrefenLicense _license = null;
 
 		public event StringReturnEventHandler OnSetStatusText;
 		public event EventHandler OnExit;
@@ -163,7 +163,7 @@ namespace Evrefen.Project
 		{
 			// LicenseManager.Validate throws when no valid licence is granted, so construction
 			// fails.
-			_license = (evrefenLicense)LicenseManager.Validate(this.GetType(), this);
+			_license = (EvrefenLicense)LicenseManager.Validate(this.GetType(), this);
 		}
 
 		/// <summary>

@@ -14,7 +14,7 @@ using Menu = Evrefen.Publisher.Controls.Menu;
 
 namespace Evrefen.Publisher
 {
-    [LicenseProvider(typeof(evrefenLicenseProvider))]
+    [LicenseProvider(typeof(EvrefenLicenseProvider))]
     public class Plugin : IPlugin
     {
         /// <summary>
@@ -41,7 +41,7 @@ namespace Evrefen.Publisher
             get { return oForm.Text; }
         }
 
-        private evrefenLicense _license;
+        private EvrefenLicense _license;
 
         private string _configpath;
         public string ConfigPath 
@@ -178,7 +178,7 @@ namespace Evrefen.Publisher
         {
             // LicenseManager uses the provider named in the class attribute. It throws
             // LicenseException if no valid licence is granted.
-            _license = (evrefenLicense)LicenseManager.Validate(this.GetType(), this);
+            _license = (EvrefenLicense)LicenseManager.Validate(this.GetType(), this);
         }
 
 		~Plugin()

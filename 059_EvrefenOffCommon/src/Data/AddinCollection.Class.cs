@@ -11,13 +11,13 @@ namespace Evrefen.OffCommon.Data
 	/// <summary>
 	///  This class represents a list of Addin objects
 	/// </summary>
-	[ LicenseProvider( typeof( evrefenLicenseProvider ) ) ] 
+	[ LicenseProvider( typeof( EvrefenLicenseProvider ) ) ] 
 	public class AddinCollection : CollectionBase
 	{
 		//---------------------------
 		// 1. Constructors
 		//---------------------------
-		private evrefenLicense _license;
+		private EvrefenLicense _license;
 
 		/// <summary>
 		/// Default Constructor
@@ -26,13 +26,13 @@ namespace Evrefen.OffCommon.Data
 		{
 			// LicenseManager.Validate throws LicenseException when no valid license is granted, so
 			// no unlicensed list is built.
-			this._license = ( evrefenLicense )LicenseManager.Validate( this.GetType() , this );
+			this._license = ( EvrefenLicense )LicenseManager.Validate( this.GetType() , this );
 		}
 
 		/// <summary>
 		/// Set license when the collection comes from outside
 		/// </summary>
-		public AddinCollection( evrefenLicense license )
+		public AddinCollection( EvrefenLicense license )
 		{
 			// The given license is stored as is, with no further check.
 			this._license = license;

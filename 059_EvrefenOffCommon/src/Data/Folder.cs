@@ -110,13 +110,13 @@ namespace Evrefen.OffCommon.Data
 	/// The license provider attribute is what lets the parameterless constructor run
 	/// LicenseManager.Validate; without it validation cannot find a provider.
 	/// </summary>
-	[LicenseProvider(typeof(evrefenLicenseProvider))]
+	[LicenseProvider(typeof(EvrefenLicenseProvider))]
 	public class SecurityDatas
 	{
 		/// <summary>
 		/// This stays null only when a null license is passed into the second constructor.
 		/// </summary>
-		private evrefenLicense _license = null;
+		private EvrefenLicense _license = null;
 		private string _versionshort;
 		private bool _veryhigh;
 		/// <summary>
@@ -148,14 +148,14 @@ namespace Evrefen.OffCommon.Data
 		{
 			// LicenseManager.Validate throws a LicenseException when no valid license is found, so
 			// construction fails rather than yielding an unlicensed instance.
-			this._license = (evrefenLicense)LicenseManager.Validate(GetType(), this);
+			this._license = (EvrefenLicense)LicenseManager.Validate(GetType(), this);
 		}
 
 		/// <summary>
 		/// Takes an already validated license and skips a second validation; the license is not
 		/// checked here.
 		/// </summary>
-		public SecurityDatas(evrefenLicense license)
+		public SecurityDatas(EvrefenLicense license)
 		{
 			this._license = license;
 		}

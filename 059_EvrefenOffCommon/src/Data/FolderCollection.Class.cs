@@ -14,13 +14,13 @@ namespace Evrefen.OffCommon.Data
 	/// <summary>
 	///  This class represents a list of Folder objects
 	/// </summary>
-	[ LicenseProvider( typeof( evrefenLicenseProvider ) ) ] 
+	[ LicenseProvider( typeof( EvrefenLicenseProvider ) ) ] 
 	public class FolderCollection : CollectionBase
 	{
 		//---------------------------
 		// 1. Constructors
 		//---------------------------
-		private evrefenLicense _license;
+		private EvrefenLicense _license;
 
 		/// <summary>
 		/// Default Constructor
@@ -29,13 +29,13 @@ namespace Evrefen.OffCommon.Data
 		{
 			// Throws LicenseException when no valid license is granted, so no unlicensed list is
 			// built.
-			this._license = ( evrefenLicense )LicenseManager.Validate( this.GetType() , this );
+			this._license = ( EvrefenLicense )LicenseManager.Validate( this.GetType() , this );
 		}
 
 		/// <summary>
 		/// Set license when the collection comes from outside
 		/// </summary>
-		public FolderCollection( evrefenLicense license )
+		public FolderCollection( EvrefenLicense license )
 		{
 			// The given license is stored as is, with no further check.
 			this._license = license;

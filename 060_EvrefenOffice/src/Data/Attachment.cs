@@ -160,7 +160,7 @@ namespace Evrefen.Office.Data {
                     throw new System.NullReferenceException(strings.T90005);
                 }
                 if(attArray == null) {
-                    throw new System.NullReferenceException(strings.T90008);
+                    throw new System.NullReferenceException(Evrefen.Office.strings.T90008);
                 }
                 strbld = new StringBuilder();
                 foreach(Attachment att in attArray) {

@@ -441,10 +441,10 @@ namespace Evrefen.Office.Data
                     else if (m.Groups["File"].Success)
                         str = m.Groups["File"].Value;
                     else
-                        str = strings.T10042;
+                        str = Evrefen.Office.strings.T10042;
                 }
                 else
-                    str = strings.T10042;
+                    str = Evrefen.Office.strings.T10042;
             }
             catch (Exception ex)
             {

@@ -43,7 +43,7 @@ namespace Evrefen.Office.Helper {
             try {
                 // Pumps pending window messages so the form can repaint before the blocking
                 // installer run below.
-                Application.DoEvents();
+                System.Windows.Forms.Application.DoEvents();
                 string[] parameters = new string[2];
                 // An MSI product key takes precedence over an installer file path; the file path
                 // is used only when no key is set.
