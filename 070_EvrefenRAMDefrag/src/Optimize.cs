@@ -432,7 +432,7 @@ namespace Evrefen.RAMDefrag
 
         public PluginCategory PluginCategory
         {
-            get { return PluginCategory.Optimize; }
+            get { return PluginCategory.Memory; }
         }
 
         #endregion Properties

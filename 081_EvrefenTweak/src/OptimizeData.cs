@@ -10,7 +10,7 @@ namespace Evrefen.Tweak
     public enum OptimizeMode : byte
     {
         Standard,
-        Moderat,
+        Moderate,
         Optimal,
         Turbo,
         User
@@ -31,7 +31,7 @@ namespace Evrefen.Tweak
         Advanced,
         Privacy,
         Programs,
-        Menu,
-        ToolbarBackground
+        MenueAndOther,
+        Background
     }
 }

@@ -305,8 +305,8 @@ namespace Evrefen.Tweak
 
                     // Skips this tweak unless the OS is Vista or later and not Windows 7.
                     if (winConfig.Name.Equals("NoUserNameInStartMenu")
-                        && (frame.Windows.WindowsVersionType != WinOSName.VistaOrLater
-                        || frame.Windows.WindowsVersionType == WinOSName.WinSeven))
+                        && (frame.Windows.WindowsVersionType != WinOSName.WindowsVista
+                        || frame.Windows.WindowsVersionType == WinOSName.Windows7))
                         continue;
 
                     winConfig.KeyValue = obj == null ? winConfig.Default : obj;
@@ -322,19 +322,19 @@ namespace Evrefen.Tweak
                         winConfig.Tag = tmpDisk;
                         switch (tmpDisk.DriveType)
                         {
-                            case DriveTypeValues.CDRom: 
+                            case DriveTypeValues.CD: 
                                 winConfig.Description = Evrefen.Tweak.Resources.WinConfigTexts.CDDrive;
                                 break;
-                            case DriveTypeValues.FixedDisk:
+                            case DriveTypeValues.Local_Disk:
                                 winConfig.Description = Evrefen.Tweak.Resources.WinConfigTexts.LocalDrive;
                                 break;
-                            case DriveTypeValues.Network: 
+                            case DriveTypeValues.Network_Disk: 
                                 winConfig.Description = Evrefen.Tweak.Resources.WinConfigTexts.NetworkDrive;
                                 break;
-                            case DriveTypeValues.RAMDisk: 
+                            case DriveTypeValues.RAM_Disk: 
                                 winConfig.Description = Evrefen.Tweak.Resources.WinConfigTexts.RAMDrive;
                                 break;
-                            case DriveTypeValues.RemovalableDisk: 
+                            case DriveTypeValues.Removable_Disk: 
                                 winConfig.Description = Evrefen.Tweak.Resources.WinConfigTexts.RemovableMedium;
                                 break;
                             case DriveTypeValues.Unknown: 

@@ -5,7 +5,7 @@ namespace Evrefen.Web.Service.Contracts.Mapper
     public class AutoMapperConfig : Profile
     {
         [System.Obsolete]
-        protected override void Configure()
+        public AutoMapperConfig()
         {
             // Maps both ways between the job types; Blob has no counterpart in UploadJob.
             CreateMap<DownloadJob, UploadJob>();

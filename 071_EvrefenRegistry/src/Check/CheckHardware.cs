@@ -87,7 +87,7 @@ namespace Evrefen.Registry.Check
 			}
 			catch (ArgumentOutOfRangeException ex)
 			{
-				Evrefen.Common.Trace.WriteLine(owner: null, traceLevel: TraceLevel.Error, ex: ex, category: GetType().Name);
+				Evrefen.Common.Trace.WriteLine(owner: null, traceLevel: TraceLevel.Error, ex: ex, message: GetType().Name);
 				return RegKeyExList;
 			}
 			catch (Exception ex)
