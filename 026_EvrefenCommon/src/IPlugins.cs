@@ -4,6 +4,7 @@ namespace Evrefen.Common
 	using System.Windows.Forms;
 	using TD.Eyefinder;
 	using TD.SandBar;
+	using ToolBar = TD.SandBar.ToolBar;
 
 	/// <summary>
 	/// Grössen für Plugin-Grafiken

@@ -1,5 +1,5 @@
 using Evrefen.Controls.Designers;
-using Evrefen.Controls.License;
+using Evrefen.Common.GetLicense;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
@@ -72,10 +72,10 @@ namespace Evrefen.Controls
     /// Label that paints its own text vertically and can turn it further by RotateRate degrees
     /// around the control's centre. With IsStandardLabel set, the base Label paints it instead.
     /// </summary>
-    [LicenseProvider(typeof(CynovanLicProvider)), DesignTimeVisible(true), Designer(typeof(RotationLabelDesigner))]
+    [LicenseProvider(typeof(EvrefenLicenseProvider)), DesignTimeVisible(true), Designer(typeof(RotationLabelDesigner))]
     public class RotationLabel : Label
     {
-        private CynovanLic _license;
+        private EvrefenLicense _license;
         private bool _rotate;
         private float _rotaterate;
         private bool _standard_label;
@@ -142,7 +142,7 @@ namespace Evrefen.Controls
         public RotationLabel() {
             // The license check runs first, so a failed check throws before any setup. The license
             // is kept so Dispose can release it.
-            this._license = (CynovanLic)LicenseManager.Validate(base.GetType(), this);
+            this._license = (EvrefenLicense)LicenseManager.Validate(base.GetType(), this);
             InitializeComponent();
             // ResizeRedraw repaints the whole label on resize, so text centred on the control
             // stays centred. UserPaint, AllPaintingInWmPaint and DoubleBuffer route all drawing

@@ -1,5 +1,5 @@
 using Evrefen.Controls.Designers;
-using Evrefen.Controls.License;
+using Evrefen.Common.GetLicense;
 using Evrefen.Controls.Helper;
 using System;
 using System.Drawing;
@@ -13,13 +13,13 @@ namespace Evrefen.Controls
     /// Rounded, bordered wrapper around a borderless TextBox. The inner box does the editing, and
     /// this control paints the frame, fill and focus underline.
     /// </summary>
-    [LicenseProvider(typeof(CynovanLicProvider)), DesignTimeVisible(true), Designer(typeof(TextBoxExDesigner))]
+    [LicenseProvider(typeof(EvrefenLicenseProvider)), DesignTimeVisible(true), Designer(typeof(TextBoxExDesigner))]
     public class TextBoxEx : UserControl
     {
         #region Declarations
 
         private Color _bordercolor = System.Drawing.Color.Orange;
-        private Evrefen.Controls.License.CynovanLic _license = null;
+        private Evrefen.Common.GetLicense.EvrefenLicense _license = null;
         private bool _hasfocus;
         private Color _backcolor;
         private Color _forecolor;
@@ -283,7 +283,7 @@ namespace Evrefen.Controls
 
         public TextBoxEx()
         {
-            _license = (Evrefen.Controls.License.CynovanLic)LicenseManager.Validate(GetType(), this);
+            _license = (Evrefen.Common.GetLicense.EvrefenLicense)LicenseManager.Validate(GetType(), this);
             InitializeComponent();
 
             _hasfocus = false;

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using Evrefen.Controls.License;
+using Evrefen.Common.GetLicense;
 using Evrefen.Controls.Designers;
 
 namespace Evrefen.Controls
@@ -11,12 +11,12 @@ namespace Evrefen.Controls
     /// <summary>
     /// Diese Klasse dient zum anzeigen von generische Panel mit Verlaufsfunktion.
     /// </summary>
-    [LicenseProvider(typeof(CynovanLicProvider))]
+    [LicenseProvider(typeof(EvrefenLicenseProvider))]
     [Designer(typeof(Evrefen.Controls.Designers.VerlaufPanelDesigner))]
     [DesignTimeVisible(true)]
     public class VerlaufPanel : System.Windows.Forms.Panel
     {
-        private CynovanLic _license;
+        private EvrefenLicense _license;
 
 		private System.ComponentModel.Container components;
 
@@ -120,7 +120,7 @@ namespace Evrefen.Controls
             {
                 // The licence granted for this type and instance is kept until Dispose releases
                 // it.
-                _license = ((CynovanLic)System.ComponentModel.LicenseManager.Validate(
+                _license = ((EvrefenLicense)System.ComponentModel.LicenseManager.Validate(
                     this.GetType(),
                     this));
                 

@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using Evrefen.Common;
 using Evrefen.Common.PluginBase;
-using Evrefen.Common.Utility;
-using App = Evrefen.Common.Utility.WinAppClasses;
-using Evrefen.Common.WindowsAPI;
+using static Evrefen.Common.WindowsAPI;
 using Evrefen.FileSystem.Resources;
 using System.IO;
 using System.Drawing;
@@ -107,7 +105,7 @@ namespace Evrefen.FileSystem
 
         public Common.PluginBase.PluginCategory PluginCategory
         {
-            get { return PluginCategory.Cleaning; }
+            get { return PluginCategory.HardDisk; }
         }
 
         public byte SortIndex

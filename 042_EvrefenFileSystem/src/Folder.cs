@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using Evrefen.Common;
-using Evrefen.Common.Utility;
 using System.Security.AccessControl;
-using Evrefen.Common.Utility.WinAppClasses;
 #endregion
 
 namespace Evrefen.FileSystem

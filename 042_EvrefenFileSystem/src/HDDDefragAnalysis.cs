@@ -7,6 +7,7 @@ using Evrefen.FileSystem.Resources;
 using Evrefen.Common;
 using System.Drawing;
 using System.Management;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.FileSystem
 {
@@ -41,7 +42,7 @@ namespace Evrefen.FileSystem
                 if (volume.DriveType != null)
                 {
                     // only local file system
-                    if (volume.DriveType.Value == DriveTypeValues.Local)
+                    if (volume.DriveType.Value == DriveTypeValues.Local_Disk)
                     {
                         _worker = new System.ComponentModel.BackgroundWorker();
                         _worker.DoWork += new System.ComponentModel.DoWorkEventHandler(Worker_DoWork);
@@ -122,7 +123,7 @@ namespace Evrefen.FileSystem
 
         public Common.PluginBase.PluginCategory PluginCategory
         {
-            get { return PluginCategory.Analysis; }
+            get { return PluginCategory.HardDiskDefrag; }
         }
 
         public byte SortIndex

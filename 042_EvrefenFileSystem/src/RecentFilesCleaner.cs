@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 using Evrefen.Common;
 using Evrefen.Common.PluginBase;
-using Evrefen.Common.Utility;
-using App = Evrefen.Common.Utility.WinAppClasses;
-using Evrefen.Common.WindowsAPI;
+using static Evrefen.Common.WindowsAPI;
 using Evrefen.FileSystem.Resources;
 using System.Drawing;
 using Microsoft.Win32;
@@ -81,7 +79,7 @@ namespace Evrefen.FileSystem
 
         public Common.PluginBase.PluginCategory PluginCategory
         {
-            get { return PluginCategory.Special; }
+            get { return PluginCategory.ShortcutsRecent; }
         }
 
         public byte SortIndex

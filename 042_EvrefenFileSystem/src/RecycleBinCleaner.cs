@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 using Evrefen.Common;
 using Evrefen.Common.PluginBase;
-using Evrefen.Common.Utility;
+using IPlugin = Evrefen.Common.PluginBase.IPlugin;
 
 
 namespace Evrefen.FileSystem
@@ -114,7 +114,7 @@ namespace Evrefen.FileSystem
 
         public PluginCategory PluginCategory
         {
-            get { return PluginCategory.Cleaning; }
+            get { return PluginCategory.HardDisk; }
         }
 
         #endregion

@@ -117,7 +117,7 @@ namespace Evrefen.FileSystem
 
         public PluginCategory PluginCategory
         {
-            get { return PluginCategory.Cleaning; }
+            get { return PluginCategory.HardDisk; }
         }
 
         #endregion

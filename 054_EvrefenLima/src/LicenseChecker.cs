@@ -449,6 +449,14 @@ namespace Evrefen.Lima
             get { return GetAssemblyAttributs.GetDemoDaysAttribut(); }
         }
 
+        /// <summary>
+        ///     Demo days of the entry assembly ([AssemblyDemoDays])
+        /// </summary>
+        public int DemoDays
+        {
+            get { return GetAssemblyAttributs.GetDemoDaysAttribut(); }
+        }
+
         internal int TimeOut
         {
             get
@@ -742,6 +750,47 @@ namespace Evrefen.Lima
                 Trace.WriteLine(null, TraceLevel.Error, ex, "Validate");
             }
             return result;
+        }
+
+        /// <summary>
+        ///     Validiert die Lizenz beim Programmstart
+        /// </summary>
+        /// <param name="language">Sprache der Texte (zwei Buchstaben)</param>
+        /// <param name="owner">Fenster, dem ein Lizenzdialog gehört</param>
+        /// <returns>Status; Quit, wenn der Demozeitraum abgelaufen ist und das Programm enden soll</returns>
+        public LicenseStatus Validate(string language, System.Windows.Forms.IWin32Window owner)
+        {
+            strings.Culture = new System.Globalization.CultureInfo(language);
+            var status = LicenseStatus;
+            if (status != LicenseStatus.Licensed)
+            {
+                OnShowLicenseDialog(EventArgs.Empty);
+            }
+            return status == LicenseStatus.DemoOut ? LicenseStatus.Quit : status;
+        }
+
+        /// <summary>
+        ///     Zeigt den Lizenzstatus an
+        /// </summary>
+        /// <param name="language">Sprache der Texte (zwei Buchstaben)</param>
+        /// <param name="owner">Besitzer des Dialogs</param>
+        /// <returns>aktueller Status</returns>
+        public LicenseStatus ShowForm(string language, System.Windows.Forms.IWin32Window owner)
+        {
+            strings.Culture = new System.Globalization.CultureInfo(language);
+            var status = LicenseStatus;
+            if (status == LicenseStatus.Licensed)
+            {
+                using (var form = new Forms.FormLicenseOK(this))
+                {
+                    form.ShowDialog(owner);
+                }
+            }
+            else
+            {
+                OnShowLicenseDialog(EventArgs.Empty);
+            }
+            return status;
         }
 
         /// <summary>

@@ -1,12 +1,13 @@
 using Evrefen.Common.GetLicense;
-using Evrefen.Common.Properties;
+using Evrefen.Controls.Forms.Themes;
+using Evrefen.Controls.Properties;
 using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-namespace Evrefen.Common.Forms {
+namespace Evrefen.Controls.Forms {
     // טופס גלאס
     /// <summary>
     /// Клас наслідує роботу стандартної Form.
@@ -95,7 +96,7 @@ namespace Evrefen.Common.Forms {
         internal FormGlassColor ColorSetting {
             get {
                 if (_colorSetting == null) {
-                    _colorSetting = new FormGlassColor();
+                    _colorSetting = new FormGlassColor(_colorScheme);
                 }
                 return _colorSetting;
             }
@@ -141,6 +142,30 @@ namespace Evrefen.Common.Forms {
                 Invalidate();
             }
         }
+        /// <summary>
+        /// Colour scheme of this form; picks the header, border and back colours.
+        /// </summary>
+        private ColorScheme _colorScheme = ThemeManager.ColorScheme;
+        [Category("Appearance")]
+        public ColorScheme ColorScheme {
+            get => _colorScheme;
+            set {
+                _colorScheme = value;
+                ColorSetting = new FormGlassColor(value);
+            }
+        }
+        /// <summary>
+        /// The icon is shown in the taskbar/tray only, not in the form's header.
+        /// </summary>
+        [DefaultValue(false)]
+        [Category("Appearance")]
+        public bool ShowIconOnlyInTray { get; set; }
+        /// <summary>
+        /// Dims the form while the mouse button is held on it (moving/resizing).
+        /// </summary>
+        [DefaultValue(true)]
+        [Category("Behavior")]
+        public bool UseOpacityEffectAtMoving { get; set; } = true;
         #endregion
         // טופס גלאס
         /// <summary>
@@ -270,7 +295,7 @@ namespace Evrefen.Common.Forms {
 
                 e.Graphics.DrawImage(BackgroundImage, rect);
             }
-            if (Icon != null) {
+            if (Icon != null && !ShowIconOnlyInTray) {
                 e.Graphics.DrawIcon(Icon, new Rectangle(3, 3, 16, 18));
             }
             lastRect = ClientRectangle;
@@ -499,11 +524,11 @@ namespace Evrefen.Common.Forms {
             // Each press dims the form to 80 % opacity and the release restores the earlier value.
             // These handlers are wired in InitializeComponent next to the overrides.
             _oldOpacity = Opacity;
-            Opacity = .8;
+            if (UseOpacityEffectAtMoving) Opacity = .8;
         }
 
         private void FormGlass_MouseUp(object sender, MouseEventArgs e) {
-            Opacity = _oldOpacity;
+            if (UseOpacityEffectAtMoving) Opacity = _oldOpacity;
         }
         // Робить активними всі контроли на формі
         private void EnableAllControls() {

@@ -1,6 +1,6 @@
 using Evrefen.Controls.Designers;
 using Evrefen.Controls.Forms.Themes;
-using Evrefen.Controls.License;
+using Evrefen.Common.GetLicense;
 using Evrefen.Controls.Properties;
 using System;
 using System.ComponentModel;
@@ -16,7 +16,7 @@ namespace Evrefen.Controls.Ribbon
     /// drop-down opened from ContextMenuStrip, an arrow glyph and a tooltip extender whose text
     /// defaults to Text.
     /// </summary>
-    [LicenseProvider(typeof(CynovanLicProvider))]
+    [LicenseProvider(typeof(EvrefenLicenseProvider))]
     [Designer(typeof(RibbonButtonDesigner))]
     [DesignTimeVisible(true)]
     [ToolboxBitmap(typeof(Button))]
@@ -25,7 +25,7 @@ namespace Evrefen.Controls.Ribbon
     [Description("Raises an event when the user clicks it.")]
     public class RibbonButton : Label, IRibbonBase
     {
-        private CynovanLic _license;
+        private EvrefenLicense _license;
         private bool _isFlat;
         /// <summary>
         /// _isPressed is the public toggle state raised through PressedChanged; _pressed below is
@@ -154,7 +154,7 @@ namespace Evrefen.Controls.Ribbon
         public RibbonButton()
         {
             // Throws if LicenseManager rejects the type, so no control is built without a license.
-            _license = (CynovanLic)LicenseManager.Validate(this.GetType(), this);
+            _license = (EvrefenLicense)LicenseManager.Validate(this.GetType(), this);
             // Static event: the subscription is never removed here, so the theme manager keeps
             // every button alive and repaints it on each scheme change.
             ThemeManager.SchemeChanged += ThemeManager_SchemeChanged;

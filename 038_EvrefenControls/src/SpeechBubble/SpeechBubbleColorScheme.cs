@@ -9,6 +9,11 @@ namespace Evrefen.Controls.SpeechBubble
         Orange = 0,
         Green = 1,
         Gray = 2,
-        Blue = 3
+        Blue = 3,
+        White = 4,
+        Highlight = 5,
+        IncomingSMS = 6,
+        GreenSMSOutgoing = 7,
+        IMessageOutgoing = 8
     }
 }

@@ -8,6 +8,9 @@ namespace Evrefen.Controls.ThemedControls
         NormalColor = 0,
         HomeStead,
         Metallic,
-        Unthemed
+        Unthemed,
+        Olive,
+        OliveGreen,
+        WindowsLive
     }
 }

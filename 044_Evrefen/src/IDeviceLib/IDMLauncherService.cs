@@ -6,6 +6,7 @@ using Microsoft.Win32;
 using System.Windows.Forms;
 using System.IO;
 using Evrefen.Common.RegistryLib;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IDeviceLib
 {

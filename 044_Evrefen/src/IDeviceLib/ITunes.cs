@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using Evrefen.Common;
 using Evrefen.Common.RegistryLib;
 using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application;
 
 
 namespace Evrefen.IDeviceLib
@@ -371,7 +372,7 @@ namespace Evrefen.IDeviceLib
                         searchPara.StartSubKey = @"Software\Microsoft\Windows\CurrentVersion\App Paths\iTunes.exe";
                         Trace.WriteLine(null, TraceLevel.Verbose, "Looking for App Paths\\iTunes.exe ->");
 
-                        var keyValue = _regFunc.GetRegistryValue(Registry.LocalMachine, @"Software\Microsoft\Windows\CurrentVersion\App Paths\iTunes.exe");
+                        var keyValue = _regFunc.GetRegistryValue(Registry.LocalMachine, @"Software\Microsoft\Windows\CurrentVersion\App Paths\iTunes.exe", string.Empty);
                         if (keyValue != null)
                         {
                             _iTunes.IsITunesInstalled = true;
@@ -709,10 +710,10 @@ namespace Evrefen.IDeviceLib
             
 
             Trace.WriteLine(null, TraceLevel.Verbose, "SetEnvironmentVariableForiTunes ->");
-            Trace.WriteLine(null, TraceLevel.Verbose, "Directory '{0}' {1}found", mobilePath, Directory.Exists(mobilePath) ? null : @"not ");
+            Trace.WriteLine(null, TraceLevel.Verbose, "Directory '{0}' {1}found".FormatPlaceHolders(mobilePath, Directory.Exists(mobilePath) ? null : @"not "));
 
             var appleAppSupport = this.DefaultAppleApplicationSupportPath;
-            Trace.WriteLine(null, TraceLevel.Verbose, "Directory '{0}' {1}found", appleAppSupport, Directory.Exists(appleAppSupport) ? null : @"not ");
+            Trace.WriteLine(null, TraceLevel.Verbose, "Directory '{0}' {1}found".FormatPlaceHolders(appleAppSupport, Directory.Exists(appleAppSupport) ? null : @"not "));
 
 
             var envVarPath = Environment.GetEnvironmentVariable("path", EnvironmentVariableTarget.Machine);
@@ -851,7 +852,7 @@ namespace Evrefen.IDeviceLib
 
             
             // Vista and W7 and windows webserver k8 do not have x64 or x86 appendix at common program files folder
-            if ((Windows.WindowsVersion == WinOSName.VISTA) || (Windows.WindowsVersion == WinOSName.WINDOWS_7) || !Windows.Is64Bit)
+            if ((Windows.WindowsVersion == WinOSName.WindowsVista) || (Windows.WindowsVersion == WinOSName.Windows7) || !Windows.Is64Bit)
             {
                 commonProgramFiles = Environment.SpecialFolder.CommonProgramFiles;
                 folderPath = Environment.GetFolderPath(commonProgramFiles);
@@ -862,8 +863,8 @@ namespace Evrefen.IDeviceLib
                 folderPath = Environment.GetFolderPath(commonProgramFiles);
             }
 
-            Trace.WriteLine(null, TraceLevel.Verbose, "Used special folder: {0}", commonProgramFiles);
-            Trace.WriteLine(null, TraceLevel.Verbose, "CommonProgramFiles path: {0}", folderPath);
+            Trace.WriteLine(null, TraceLevel.Verbose, "Used special folder: {0}".FormatPlaceHolders(commonProgramFiles));
+            Trace.WriteLine(null, TraceLevel.Verbose, "CommonProgramFiles path: {0}".FormatPlaceHolders(folderPath));
             return folderPath;
         }
 

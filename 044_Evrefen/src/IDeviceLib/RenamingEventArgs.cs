@@ -3,7 +3,6 @@ using Evrefen.Common;
 using Evrefen.Common.RegistryLib;
 using Microsoft.Win32;
 using System.Windows.Forms;
-using Evrefen.Core.Wrapper;
 
 namespace Evrefen.IDeviceLib
 {

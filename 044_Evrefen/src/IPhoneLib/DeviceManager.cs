@@ -18,11 +18,9 @@ using Evrefen.Common.GetLicense;
 using Evrefen.IPhoneLib.Data;
 using Evrefen.IPhoneLib.Data.iOS4;
 using Evrefen.IPhoneLib.Data.iOS5;
-using Evrefen.IPhoneLib.Utils;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Exceptions;
 using Evrefen.Serialization.Helper;
-using Evrefen.Util.Extensions;
 using Manager = Evrefen.Serialization.Manager;
 using Path = System.IO.Path;
 using Trace = Evrefen.Common.Trace;
@@ -824,7 +822,7 @@ namespace Evrefen.IPhoneLib
                                                                            Convert.ToInt32(sourceFileSize)));
                                         else
                                             progress(sourceFileOnDevice,
-                                                     new ProgressEventArgs(fileStream.Position, sourceFileSize));
+                                                     new ProgressEventArgs(fileStream.Position, sourceFileSize, 0));
                                     }
                                     catch (Exception ex)
                                     {
@@ -915,7 +913,7 @@ namespace Evrefen.IPhoneLib
                                                                        Convert.ToInt32(sourceFileSize)));
                                     else
                                         progress(sourceFileOnDevice,
-                                                 new ProgressEventArgs(memoryStream.Position, sourceFileSize));
+                                                 new ProgressEventArgs(memoryStream.Position, sourceFileSize, 0));
                                 }
                                 catch (Exception ex)
                                 {
@@ -1050,7 +1048,7 @@ namespace Evrefen.IPhoneLib
                                                                            Convert.ToInt32(sourceFile.Length)));
                                         else
                                             progress(sourceFilePath,
-                                                     new ProgressEventArgs(sourceFile.Position, sourceFile.Length));
+                                                     new ProgressEventArgs(sourceFile.Position, sourceFile.Length, 0));
                                     }
                                     catch (Exception ex)
                                     {
@@ -2072,7 +2070,12 @@ namespace Evrefen.IPhoneLib
             UnknownException = 6,
             ErrorOnPhotoSequenceSerialize = 7,
             FileUploadError = 8,
-            ErrorOnUploadDatabase = 9
+            ErrorOnUploadDatabase = 9,
+            CopyFile_Failed = FileUploadError,
+            CreateFile_Failed = ErrorOnUploadDatabase,
+            CreatePhotoAsset_Failed = ErrorOnPhotoSerialize,
+            CreateThumbnail_Failed = ErrorOnPhotoExtrasSerialize,
+            UnknownType = ImageSizeDetection
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.ExtensionMethods;
 using System.IO;
 using System.Windows.Forms;
 

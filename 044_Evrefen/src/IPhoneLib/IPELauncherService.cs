@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Evrefen.Common;
 using Evrefen.Common.RegistryLib;
 using Microsoft.Win32;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IPhoneLib
 {

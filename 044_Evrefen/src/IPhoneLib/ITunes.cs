@@ -188,7 +188,7 @@ namespace Evrefen.IPhoneLib {
                             Trace.WriteLine(null, TraceLevel.Verbose, "Looking for App Paths\\iTunes.exe ->");
                             // The value read here is treated as the full path of iTunes.exe, so
                             // only its folder is kept.
-                            object regValue = _regFunc.GetRegistryValue(Microsoft.Win32.Registry.LocalMachine, searchParams.StartSubKey);
+                            object regValue = _regFunc.GetRegistryValue(Microsoft.Win32.Registry.LocalMachine, searchParams.StartSubKey, string.Empty);
                             if (regValue != null) {
                                 _iTunes.ITunesIsInstalled = true;
                                 _iTunes.ITunesInstallPath = Path.GetDirectoryName(regValue.ToString());

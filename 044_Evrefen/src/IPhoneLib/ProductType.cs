@@ -29,6 +29,7 @@ namespace Evrefen.IPhoneLib
         /// <summary>
         /// Apple TV
         /// </summary>
-        AppleTV = 4
+        AppleTV = 4,
+        AppleTVDevice = AppleTV
     }
 }

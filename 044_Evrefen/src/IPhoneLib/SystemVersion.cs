@@ -64,7 +64,7 @@ namespace Evrefen.IPhoneLib
         /// while reading it are logged, not thrown. The only exception raised to the caller is for
         /// a null argument.
         /// </summary>
-        public static SystemVersion Deserialize(DeviceManager deviceManager)
+        public static unsafe SystemVersion Deserialize(DeviceManager deviceManager)
         {
             if (deviceManager == null) throw new ArgumentNullException("deviceManager", "The agrument 'iPhoneManager' can not be null.");
 

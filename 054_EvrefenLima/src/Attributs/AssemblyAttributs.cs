@@ -169,7 +169,7 @@ namespace Evrefen.Lima.Attributs
 
         internal static Int32 GetDemoDaysAttribut()
         {
-            AssemblyDemoDaysAttribute attr = (AssemblyDemoDaysAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyDemoDaysAttribute));
+            AssemblyDemoDaysAttribute attr = (AssemblyDemoDaysAttribute)Attribute.GetCustomAttribute(Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly(), typeof(AssemblyDemoDaysAttribute));
             if (attr != null)
                 return (attr.Value);
             return (30);

@@ -38,8 +38,8 @@ namespace Evrefen.Lima.Forms {
             lblInfoText2.Text = strings.T10017;
             
             // The user name and the company become two separate list entries, in that order.
-            lstRegisterUser.Items.Add(oLicenseChecker.oOptions["username"]);
-            lstRegisterUser.Items.Add(oLicenseChecker.oOptions["company"]);
+            lstRegisterUser.Items.Add(oLicenseChecker.Options["username"]);
+            lstRegisterUser.Items.Add(oLicenseChecker.Options["company"]);
 
             // Replaces the title set in InitializeComponent.
             this.Text = strings.T10018;

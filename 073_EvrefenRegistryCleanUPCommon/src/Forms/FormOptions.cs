@@ -15,8 +15,9 @@ namespace Evrefen.RegistryCleanUP.Common.Forms
     using System.Text;
     using System.Threading;
     using System.Windows.Forms;
+    using Application = System.Windows.Forms.Application;
 
-    [LicenseProvider(typeof(evrefenLicenseProvider))]
+    [LicenseProvider(typeof(EvrefenLicenseProvider))]
     public class FormOptions : Form
     {
         private EventHandler _onChangeStatusBar;
@@ -61,7 +62,7 @@ namespace Evrefen.RegistryCleanUP.Common.Forms
         private Thread _savethread;
         private String _xmlsection;
         private SellerDatas _seller;
-        private evrefenLicense _license;
+        private EvrefenLicense _license;
         private Log _logger;
         private bool _plausibily;
 
@@ -121,7 +122,7 @@ namespace Evrefen.RegistryCleanUP.Common.Forms
         {
             // LicenseManager.Validate throws when no valid license is granted, so the form cannot
             // be built without one.
-            this._license = (evrefenLicense) LicenseManager.Validate(base.GetType(), this);
+            this._license = (EvrefenLicense) LicenseManager.Validate(base.GetType(), this);
             this._logger = LogManager.GetLogger(typeof (FormOptions));
             this._xmlsection = xmlSection;
             this.InitializeComponent();
@@ -728,7 +729,7 @@ namespace Evrefen.RegistryCleanUP.Common.Forms
             this.verlaufPanel1.RotationRate = 0F;
             this.verlaufPanel1.Size = new System.Drawing.Size(56, 363);
             this.verlaufPanel1.TabIndex = 55;
-            this.verlaufPanel1.Vertikal = false;
+            this.verlaufPanel1.Vertical = false;
             // 
             // rotationLabel1
             // 

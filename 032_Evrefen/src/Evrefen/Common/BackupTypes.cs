@@ -10,6 +10,7 @@ namespace Evrefen.Common
 	{
 		XmlFormat,
 		RegeditFormat,
-		None
+		None,
+		Normal
 	}
 }

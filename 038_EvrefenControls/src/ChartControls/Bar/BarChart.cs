@@ -11,7 +11,7 @@ namespace Evrefen.Controls.ChartControls.Bar
     ///     Represents a windows user control, that shows basic information in a bar chart.
     /// </summary>   
     [ToolboxBitmap(typeof(BarChart))]
-    [LicenseProvider(typeof(License.CynovanLicProvider))]        
+    [LicenseProvider(typeof(Evrefen.Common.GetLicense.EvrefenLicenseProvider))]        
     [System.ComponentModel.Designer(typeof(Designers.BarChartDesigner))]
     [DesignTimeVisible(true)]
     [DefaultProperty("BarChart")]
@@ -24,7 +24,7 @@ namespace Evrefen.Controls.ChartControls.Bar
         /// </summary>
         private const int BASEHEIGHT = 20;
         private const int BASEWIDTH = 135;
-        private License.CynovanLic _license;
+        private Evrefen.Common.GetLicense.EvrefenLicense _license;
         private System.ComponentModel.IContainer components = null;
         private bool _autosize = true;
         private BarChartBorderStyle _border = null;
@@ -95,7 +95,7 @@ namespace Evrefen.Controls.ChartControls.Bar
         #region Constructors
         public BarChart()
         {            
-            _license = (License.CynovanLic)System.ComponentModel.LicenseManager.Validate(GetType(), this);            
+            _license = (Evrefen.Common.GetLicense.EvrefenLicense)System.ComponentModel.LicenseManager.Validate(GetType(), this);            
 
             InitializeComponent();
             AutoSize = true;

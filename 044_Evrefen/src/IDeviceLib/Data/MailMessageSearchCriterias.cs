@@ -106,27 +106,27 @@ namespace Evrefen.IDeviceLib.Data
 
                 if (!Subject.IsNullOrTrimmedEmpty())
                 {
-                    filters.Add(new Filter("subject", Subject, FilterType.Like));
+                    filters.Add(new Filter("subject", Subject, FilterType.PartOf));
                 }
 
                 if (!Sender.IsNullOrTrimmedEmpty())
                 {
-                    filters.Add(new Filter("sender", Sender, FilterType.Like));
+                    filters.Add(new Filter("sender", Sender, FilterType.PartOf));
                 }
 
                 if (!To.IsNullOrTrimmedEmpty())
                 {
-                    filters.Add(new Filter("_to", To, FilterType.Like));
+                    filters.Add(new Filter("_to", To, FilterType.PartOf));
                 }
 
                 if (!Cc.IsNullOrTrimmedEmpty())
                 {
-                    filters.Add(new Filter("Cc", Cc, FilterType.Like));
+                    filters.Add(new Filter("Cc", Cc, FilterType.PartOf));
                 }
 
                 if (!Bcc.IsNullOrTrimmedEmpty())
                 {
-                    filters.Add(new Filter("Bcc", Bcc, FilterType.Like));
+                    filters.Add(new Filter("Bcc", Bcc, FilterType.PartOf));
                 }
 
                 // The deleted and read flags are compared as the strings "1" and "0", not as
@@ -147,14 +147,14 @@ namespace Evrefen.IDeviceLib.Data
                 // midnight shifts the window.
                 if (ReceivedDate != null)
                 {
-                    filters.Add(new Filter("date_received", ReceivedDate.Value.ToUnixDateTime(), FilterType.GreaterThanOrEqual));
-                    filters.Add(new Filter("date_received", ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.LessThan));
+                    filters.Add(new Filter("date_received", ReceivedDate.Value.ToUnixDateTime(), FilterType.GreaterEqual));
+                    filters.Add(new Filter("date_received", ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.Lesser));
                 }
 
                 if (SentDate != null)
                 {
-                    filters.Add(new Filter("date_sent", SentDate.Value.ToUnixDateTime(), FilterType.GreaterThanOrEqual));
-                    filters.Add(new Filter("date_sent", SentDate.Value.AddDays(1).ToUnixDateTime(), FilterType.LessThan));
+                    filters.Add(new Filter("date_sent", SentDate.Value.ToUnixDateTime(), FilterType.GreaterEqual));
+                    filters.Add(new Filter("date_sent", SentDate.Value.AddDays(1).ToUnixDateTime(), FilterType.Lesser));
                 }
 
                 if (Mailbox != null)

@@ -71,7 +71,7 @@ namespace Evrefen.IDeviceLib.Data
 
                 if (!String.IsNullOrEmpty(Title))
                 {
-                    filters.Add(new Filter("title", Title, FilterType.Like));
+                    filters.Add(new Filter("title", Title, FilterType.PartOf));
                 }
 
                 if (Year.HasValue)
@@ -81,12 +81,12 @@ namespace Evrefen.IDeviceLib.Data
 
                 if (!String.IsNullOrEmpty(Artist))
                 {
-                    filters.Add(new Filter("artist", Artist, FilterType.Like));
+                    filters.Add(new Filter("artist", Artist, FilterType.PartOf));
                 }
 
                 if (!String.IsNullOrEmpty(Album))
                 {
-                    filters.Add(new Filter("album", Album, FilterType.Like));
+                    filters.Add(new Filter("album", Album, FilterType.PartOf));
                 }
 
                 if (GenreID.HasValue)
@@ -112,39 +112,39 @@ namespace Evrefen.IDeviceLib.Data
                                 // All media-type filters share OperatorGroupName "MediaType" with
                                 // Or. Selecting Movie and Song therefore matches either kind
                                 // instead of requiring both.
-                                filters.Add(new Filter("is_audio_book", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_audio_book", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.Movie:
-                                filters.Add(new Filter("is_movie", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_movie", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.MusicVideo:
-                                filters.Add(new Filter("is_music_video", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_music_video", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.PodCast:
-                                filters.Add(new Filter("is_podcast", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_podcast", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.Rental:
-                                filters.Add(new Filter("is_rental", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_rental", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.Ringtone:
-                                filters.Add(new Filter("is_ringtone", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_ringtone", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.Song:
-                                filters.Add(new Filter("is_song", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_song", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.TVShow:
-                                filters.Add(new Filter("is_tv_show", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_tv_show", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.VoiceMemo:
-                                filters.Add(new Filter("is_voice_memo", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_voice_memo", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
                         }
                     }
@@ -159,7 +159,7 @@ namespace Evrefen.IDeviceLib.Data
                         switch (mType)
                         {
                             case MediaType.AudioBook:
-                                filters.Add(new Filter("is_audible_audio_book", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("is_audible_audio_book", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             // Movie and MusicVideo both map to media_kind 2. The existence check
@@ -167,7 +167,7 @@ namespace Evrefen.IDeviceLib.Data
                             case MediaType.Movie:                                
                                 if (!IsFilterExists(filters, "media_kind", 2))
                                 {
-                                    filters.Add(new Filter("media_kind", 2) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                    filters.Add(new Filter("media_kind", 2) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 }
 
                                 break;
@@ -175,36 +175,36 @@ namespace Evrefen.IDeviceLib.Data
                             case MediaType.MusicVideo:                                
                                 if (!IsFilterExists(filters, "media_kind", 2))
                                 {
-                                    filters.Add(new Filter("media_kind", 2) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                    filters.Add(new Filter("media_kind", 2) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 }
                                 break;
 
                             case MediaType.MP4_Video:
-                                filters.Add(new Filter("media_kind", 1024) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("media_kind", 1024) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.MPEG4_Video:
-                                filters.Add(new Filter("media_kind", 2048) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("media_kind", 2048) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.PodCast:
-                                filters.Add(new Filter("media_kind", 4) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("media_kind", 4) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.TVShow:
-                                filters.Add(new Filter("media_kind", 64) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("media_kind", 64) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.Ringtone:
-                                filters.Add(new Filter("media_kind", 16384) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("media_kind", 16384) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.VoiceMemo:
-                                filters.Add(new Filter("media_kind", 1048576) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("media_kind", 1048576) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
                             case MediaType.Song:
-                                filters.Add(new Filter("media_kind", 1) { Operator = OperatorType.Or, OperatorGroupName = "MediaType" });
+                                filters.Add(new Filter("media_kind", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
                         }
                     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Evrefen.Common;
+using System.Globalization;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
 using Trace = Evrefen.Common.Trace;

@@ -73,19 +73,19 @@ namespace Evrefen.IDeviceLib.Data
 
                 if (!Text.IsNullOrTrimmedEmpty())
                 {
-                    filters.Add(new Filter("text", Text, FilterType.Like));
+                    filters.Add(new Filter("text", Text, FilterType.PartOf));
                 }
 
                 if (!Subject.IsNullOrTrimmedEmpty())
                 {
-                    filters.Add(new Filter("subject", Subject, FilterType.Like));
+                    filters.Add(new Filter("subject", Subject, FilterType.PartOf));
                 }
 
                 if (!FromPhoneNumber.IsNullOrTrimmedEmpty())
                 {
                     // The sender is matched with Like on the raw address text, not on a normalized
                     // phone number.
-                    filters.Add(new Filter("address", FromPhoneNumber, FilterType.Like));
+                    filters.Add(new Filter("address", FromPhoneNumber, FilterType.PartOf));
                 }
 
                 // Only major version 5 and above add a read filter. Version 5 compares the string
@@ -107,8 +107,8 @@ namespace Evrefen.IDeviceLib.Data
                 // to 24 hours later.
                 if (ReceivedDate.HasValue)
                 {
-                    filters.Add(new Filter("date", ReceivedDate.Value.ToUnixDateTime(), FilterType.GreaterThanOrEqual));
-                    filters.Add(new Filter("date", ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.LessThan));
+                    filters.Add(new Filter("date", ReceivedDate.Value.ToUnixDateTime(), FilterType.GreaterEqual));
+                    filters.Add(new Filter("date", ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.Lesser));
                 }
 
                 // A group member takes precedence, and GroupID is used only when no member is set.
@@ -131,7 +131,7 @@ namespace Evrefen.IDeviceLib.Data
                     }
                     else if (Device.GetInstance().ProductVersion.Major >= 6)
                     {
-                        filters.Add(new Filter("Service", "iMessage", (MessageType.Value == Data.MessageType.iMessage) ? FilterType.Equal : FilterType.NotEqual));
+                        filters.Add(new Filter("Service", "iMessage", (MessageType.Value == Data.MessageType.iMessage) ? FilterType.Equal : FilterType.Not));
                     }
                 }
 

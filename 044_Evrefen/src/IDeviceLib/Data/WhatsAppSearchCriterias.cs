@@ -29,7 +29,7 @@ namespace Evrefen.IDeviceLib.Data
 
 				if (!this.Text.IsNullOrTrimmedEmpty())
 				{
-					rv.Add(new Filter("ZTEXT", this.Text, FilterType.Contains));
+					rv.Add(new Filter("ZTEXT", this.Text, FilterType.PartOf));
 				}
 
 				// Covers the whole calendar day from midnight up to, but not including, the next
@@ -37,8 +37,8 @@ namespace Evrefen.IDeviceLib.Data
 				// ReceivedDate has no time part.
 				if (this.ReceivedDate.HasValue)
 				{
-					rv.Add(new Filter("ZMESSAGEDATE", (this.ReceivedDate.Value.ToUnixDateTime().FixToUnixDateTime()), FilterType.GreaterOrEqual));
-					rv.Add(new Filter("ZMESSAGEDATE", (this.ReceivedDate.Value.AddDays(1).ToUnixDateTime().FixToUnixDateTime()), FilterType.Less));
+					rv.Add(new Filter("ZMESSAGEDATE", (this.ReceivedDate.Value.ToUnixDateTime().FixToUnixDateTime()), FilterType.GreaterEqual));
+					rv.Add(new Filter("ZMESSAGEDATE", (this.ReceivedDate.Value.AddDays(1).ToUnixDateTime().FixToUnixDateTime()), FilterType.Lesser));
 				}
 
 				return rv.ToArray();

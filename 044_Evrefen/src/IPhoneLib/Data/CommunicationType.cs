@@ -106,6 +106,12 @@ namespace Evrefen.IPhoneLib.Data
         /// <summary>
         /// Central office.
         /// </summary>
-        CentralOffice = 16
+        CentralOffice = 16,
+        Email = Private_Email,
+        Facebook = 17,
+        GoogleMail = 18,
+        Skype = 19,
+        Twitter = 20,
+        iMessage = 21
     }
 }

@@ -11,6 +11,10 @@ namespace Evrefen.IPhoneLib.Data
         UTF7 = 65000,
         UTF8 = 65001,
         Windows1252 = 1252,
-        Binary = 99999
+        Binary = 99999,
+        QPrintable = QuotedPrintable,
+        Plain = 20127,
+        None = -1,
+        Undefined = -2
     }
 }

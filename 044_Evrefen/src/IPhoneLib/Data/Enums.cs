@@ -7,7 +7,12 @@ namespace Evrefen.IPhoneLib.Data
     {
         Mrs,
         Mr,
-        Company
+        Company,
+        Woman = Mrs,
+        Man = Mr,
+        Mister = Mr,
+        Miss = 3,
+        Dr = 4
     }
 
     public enum PropertyType : byte
@@ -29,7 +34,12 @@ namespace Evrefen.IPhoneLib.Data
         TwoStars,
         ThreeStars,
         FourStars,
-        FiveStars
+        FiveStars,
+        One = OneStar,
+        Two = TwoStars,
+        Three = ThreeStars,
+        Four = FourStars,
+        Five = FiveStars
     }
 
     public enum SMSType
@@ -39,7 +49,8 @@ namespace Evrefen.IPhoneLib.Data
         /// </summary>
         Unknown = 0,
         Received = 2,
-        Sent = 3
+        Sent = 3,
+        Out = Sent
     }
 
     public enum SMSContentType
@@ -53,7 +64,8 @@ namespace Evrefen.IPhoneLib.Data
     public enum PhotoMediaType : byte
     {
         Photo = 0,
-        Video = 1
+        Video = 1,
+        Image = Photo
     }
 
     [Serializable]
@@ -66,7 +78,10 @@ namespace Evrefen.IPhoneLib.Data
         Exactly = 1,
         Turned90Clockwise = 6,
         Turned180 = 3,
-        Turned90Anticlockwise = 8
+        Turned90Anticlockwise = 8,
+        Up = Exactly,
+        Top = Exactly,
+        Left = Turned90Clockwise
     }
 
     public enum PhotoExtrasIdentifier : byte
@@ -86,6 +101,10 @@ namespace Evrefen.IPhoneLib.Data
         Orientation = 10,
         Number11 = 11,
         Number12 = 12,
-        Number13 = 13
+        Number13 = 13,
+        Filename = FileName,
+        ObjectSize = FileSize,
+        Title = 14,
+        Thumbnail = 15
     }
 }

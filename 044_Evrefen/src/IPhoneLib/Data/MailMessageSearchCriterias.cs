@@ -90,23 +90,23 @@ namespace Evrefen.IPhoneLib.Data
 				// as null, adds no filter.
 				if (!this.Subject.IsNullOrTrimmedEmpty())
 				{
-					filters.Add(new Filter("subject", Subject, FilterType.Ilike));
+					filters.Add(new Filter("subject", Subject, FilterType.PartOf));
 				}
 				if (!this.Sender.IsNullOrTrimmedEmpty())
 				{
-					filters.Add(new Filter("sender", this.Sender, FilterType.Ilike));
+					filters.Add(new Filter("sender", this.Sender, FilterType.PartOf));
 				}
 				if (!this.To.IsNullOrTrimmedEmpty())
 				{
-					filters.Add(new Filter("_to", this.To, FilterType.Ilike));
+					filters.Add(new Filter("_to", this.To, FilterType.PartOf));
 				}
 				if (!this.Cc.IsNullOrTrimmedEmpty())
 				{
-					filters.Add(new Filter("Cc", this.Cc, FilterType.Ilike));
+					filters.Add(new Filter("Cc", this.Cc, FilterType.PartOf));
 				}
 				if (!this.Bcc.IsNullOrTrimmedEmpty())
 				{
-					filters.Add(new Filter("Bcc", this.Bcc, FilterType.Ilike));
+					filters.Add(new Filter("Bcc", this.Bcc, FilterType.PartOf));
 				}
 				if (this.Deleted != null)
 				{
@@ -123,13 +123,13 @@ namespace Evrefen.IPhoneLib.Data
 					// Two inclusive bounds on the same column select a 24-hour window starting at
 					// the given time. With a midnight value the next midnight also matches, since
 					// both ends use or-equal.
-					filters.Add(new Filter("date_received", this.ReceivedDate.Value.ToUnixDateTime(), FilterType.GreaterOrEqual));
-					filters.Add(new Filter("date_received", this.ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.LowerOrEqual));
+					filters.Add(new Filter("date_received", this.ReceivedDate.Value.ToUnixDateTime(), FilterType.GreaterEqual));
+					filters.Add(new Filter("date_received", this.ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.LesserEqual));
 				}
 				if (this.SentDate != null)
 				{
-					filters.Add(new Filter("date_sent", this.SentDate.Value.ToUnixDateTime(), FilterType.GreaterOrEqual));
-					filters.Add(new Filter("date_sent", this.SentDate.Value.AddDays(1).ToUnixDateTime(), FilterType.LowerOrEqual));
+					filters.Add(new Filter("date_sent", this.SentDate.Value.ToUnixDateTime(), FilterType.GreaterEqual));
+					filters.Add(new Filter("date_sent", this.SentDate.Value.AddDays(1).ToUnixDateTime(), FilterType.LesserEqual));
 				}
 				if (this.Mailbox != null)
 				{

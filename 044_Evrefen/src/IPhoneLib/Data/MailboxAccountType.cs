@@ -13,6 +13,8 @@ namespace Evrefen.IPhoneLib.Data
         POP3 = 0,
         Exchange = 1,
         IMAP = 2,
-        Unknown = 3
+        Unknown = 3,
+        Pop3 = POP3,
+        Mobile_Me = 4
     }
 }

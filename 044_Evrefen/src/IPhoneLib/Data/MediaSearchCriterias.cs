@@ -61,16 +61,16 @@ namespace Evrefen.IPhoneLib.Data
                 var filters = new List<Filter>();
 
                 if (!string.IsNullOrEmpty(Title))
-                    filters.Add(new Filter("title", Title, FilterType.StringLike));
+                    filters.Add(new Filter("title", Title, FilterType.PartOf));
 
                 if (Year.HasValue)
                     filters.Add(new Filter("year", Year));
 
                 if (!string.IsNullOrEmpty(Artist))
-                    filters.Add(new Filter("artist", Artist, FilterType.StringLike));
+                    filters.Add(new Filter("artist", Artist, FilterType.PartOf));
 
                 if (!string.IsNullOrEmpty(Album))
-                    filters.Add(new Filter("album", Album, FilterType.StringLike));
+                    filters.Add(new Filter("album", Album, FilterType.PartOf));
 
                 if (GenreID.HasValue)
                     filters.Add(new Filter("genre_id", GenreID));
@@ -89,7 +89,7 @@ namespace Evrefen.IPhoneLib.Data
 				*/
                 if (iDevice.SystemVersion.ProductVersion.Major < 5)
                 {
-                    // All media type filters share the group "MediaType" with OperatorType.Or. A
+                    // All media type filters share the group "MediaType" with OperatorType.OR. A
                     // row then matches any one chosen type instead of having to match all of them.
                     foreach (var mapping in MediaTypes)
                     {
@@ -99,7 +99,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.AudioBook:
                                 filters.Add(new Filter("is_audio_book", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -107,7 +107,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.Song:
                                 filters.Add(new Filter("is_song", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -115,7 +115,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.Movie:
                                 filters.Add(new Filter("is_movie", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -123,7 +123,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.MusicVideo:
                                 filters.Add(new Filter("is_music_video", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -131,7 +131,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.PodCast:
                                 filters.Add(new Filter("is_podcast", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -139,7 +139,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.Rental:
                                 filters.Add(new Filter("is_rental", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -147,7 +147,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.Ringtone:
                                 filters.Add(new Filter("is_ringtone", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -155,14 +155,14 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.TVShow:
                                 filters.Add(new Filter("is_tv_show", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
                             case MediaType.VoiceMemo:
                                 filters.Add(new Filter("is_voice_memo", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -181,7 +181,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.Song:
                                 filters.Add(new Filter("media_kind", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -189,7 +189,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.AudioBook:
                                 filters.Add(new Filter("is_audible_audio_book", 1)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;
@@ -200,7 +200,7 @@ namespace Evrefen.IPhoneLib.Data
                             case MediaType.MusicVideo:
                                 filters.Add(new Filter("media_kind", 2)
                                 {
-                                    Operator = OperatorType.Or,
+                                    Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"
                                 });
                                 break;

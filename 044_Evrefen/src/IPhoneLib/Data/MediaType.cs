@@ -20,5 +20,18 @@ namespace Evrefen.IPhoneLib.Data
         Ringtone = 0x4000,
         Rental = 0x8000,
         VoiceMemo = 0x100000,
+        None = Other,
+        Audio = Song,
+        Music = Song,
+        Libary = Song,
+        Video = Movie,
+        Podcast = PodCast,
+        PodcastMemo = PodCast,
+        PopvoiceMemo = VoiceMemo,
+        ITunesMemo = VoiceMemo,
+        MediaTypeMovie = Movie,
+        MediaTypeMusicVideo = MusicVideo,
+        MediaTypeTVShow = TVShow,
+        MediaTypeVideoPodcast = PodCast | Movie,
     }
 }

@@ -72,13 +72,13 @@ namespace Evrefen.IPhoneLib.Data
                 var filters = new List<Filter>();
 
                 if (!this.Text.IsNullOrTrimmedEmpty())
-                    filters.Add(new Filter("text", this.Text, FilterType.Contains));
+                    filters.Add(new Filter("text", this.Text, FilterType.PartOf));
 
                 if (!this.Subject.IsNullOrTrimmedEmpty())
-                    filters.Add(new Filter("subject", this.Subject, FilterType.Contains));
+                    filters.Add(new Filter("subject", this.Subject, FilterType.PartOf));
 
                 if (!this.FromPhoneNumber.IsNullOrTrimmedEmpty())
-                    filters.Add(new Filter("address", this.FromPhoneNumber, FilterType.Contains));
+                    filters.Add(new Filter("address", this.FromPhoneNumber, FilterType.PartOf));
 
                 if (Read.HasValue)
                     filters.Add(new Filter("read", Read.Value ? "1" : "0"));
@@ -87,8 +87,8 @@ namespace Evrefen.IPhoneLib.Data
                 // For a ReceivedDate at midnight this covers exactly that calendar day.
                 if (ReceivedDate.HasValue)
                 {
-                    filters.Add(new Filter("date", this.ReceivedDate.Value.ToUnixDateTime(), FilterType.GreaterThanEqual));
-                    filters.Add(new Filter("date", this.ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.LessThan));
+                    filters.Add(new Filter("date", this.ReceivedDate.Value.ToUnixDateTime(), FilterType.GreaterEqual));
+                    filters.Add(new Filter("date", this.ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.Lesser));
                 }
 
                 // GroupMember takes precedence over GroupID; when both are set, GroupID is

@@ -91,7 +91,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11_1
         /// </summary>
         internal static NoteAccount[] GetVisibleAll(IDataAccess access)
         {
-            var ac = access.Serializer.DeserializeArray<NoteAccount>(new Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", null, FilterType.IsNotNull));
+            var ac = access.Serializer.DeserializeArray<NoteAccount>(new Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", null, FilterType.Not));
 
             var groups = new List<NoteAccount>();
             foreach (var noteAccount in ac.Where(a => !a.IsTrash && !string.IsNullOrEmpty(a.Name)))
@@ -114,14 +114,14 @@ namespace Evrefen.IDeviceLib.Data.iOS11_1
         /// </summary>
         internal static NoteAccount[] GetTrashes(IDataAccess access)
         {
-            return access.Serializer.DeserializeArray<NoteAccount>(new Filter("ZIDENTIFIER", "Trash", FilterType.Contains));
+            return access.Serializer.DeserializeArray<NoteAccount>(new Filter("ZIDENTIFIER", "Trash", FilterType.PartOf));
         }
 
         internal static NoteAccount[] GetAll(IDataAccess access)
         {
             return access.Serializer.DeserializeArray<NoteAccount>(
-                new Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", null, FilterType.IsNotNull),
-                new Filter("ZTITLE2", null, FilterType.IsNotNull));
+                new Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", null, FilterType.Not),
+                new Filter("ZTITLE2", null, FilterType.Not));
         }
 
 

@@ -61,9 +61,9 @@ namespace Evrefen.IDeviceLib.Data.iOS12
         /// ForceInsert adds a new row even though the key is not an identity column; inserting a
         /// pair that already exists may conflict with the composite key.
         /// </summary>
-        public void Insert() => Manager.Serializer.Serialize(this, Evrefen.Serialization.Serializer.SerializationMode.ForceInsert);
+        public void Insert() => Manager.Serializer.Serialize(this, Evrefen.Serialization.Serializer.SerializationMode.Insert);
 
-        public void Update() => Manager.Serializer.Serialize(this, Evrefen.Serialization.Serializer.SerializationMode.ForceUpdate);
+        public void Update() => Manager.Serializer.Serialize(this, Evrefen.Serialization.Serializer.SerializationMode.Update);
 
         public void Destroy() => Manager.Serializer.Destroy(this);
     }

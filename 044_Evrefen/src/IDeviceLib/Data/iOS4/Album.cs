@@ -196,11 +196,11 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         {
             return Device.GetInstance(null).ProductVersion.Major < 4
                        ? manager.Serializer.DeserializeArray<Album>(FIRMWARE_3_EXCLUDE_TAG,
-                                                                    new Filter("Name", name, FilterType.LikeInsensitive),
-                                                                    new Filter("Artist", artist, FilterType.LikeInsensitive))
+                                                                    new Filter("Name", name, FilterType.PartOf),
+                                                                    new Filter("Artist", artist, FilterType.PartOf))
                        : manager.Serializer.DeserializeArray<Album>(FIRMWARE_4_EXCLUDE_TAG,
-                                                                    new Filter("Name", name, FilterType.LikeInsensitive),
-                                                                    new Filter("Artist", artist, FilterType.LikeInsensitive));
+                                                                    new Filter("Name", name, FilterType.PartOf),
+                                                                    new Filter("Artist", artist, FilterType.PartOf));
         }
 
         public virtual void Serialize()

@@ -81,8 +81,8 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         internal static AlbumArtist[] Deserialize(IDataAccess manager, string artistName)
         {
             return Device.GetInstance(null).ProductVersion.Major < 4
-                       ? manager.Serializer.DeserializeArray<AlbumArtist>(FIRMWARE_3_EXCLUDE_TAG, new Filter("name", artistName, FilterType.LikeInsensitive))
-                       : manager.Serializer.DeserializeArray<AlbumArtist>(FIRMWARE_4_EXCLUDE_TAG, new Filter("name", artistName, FilterType.LikeInsensitive));
+                       ? manager.Serializer.DeserializeArray<AlbumArtist>(FIRMWARE_3_EXCLUDE_TAG, new Filter("name", artistName, FilterType.PartOf))
+                       : manager.Serializer.DeserializeArray<AlbumArtist>(FIRMWARE_4_EXCLUDE_TAG, new Filter("name", artistName, FilterType.PartOf));
         }
 
         public virtual void Serialize()

@@ -87,8 +87,8 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         internal new static Artist[] Deserialize(IDataAccess manager, string name)
         {
             return Device.GetInstance(null).ProductVersion.Major < 4
-                       ? manager.Serializer.DeserializeArray<Artist>(FIRMWARE_3_EXCLUDE_TAG, new Filter("name", name, FilterType.LikeInsensitive))
-                       : manager.Serializer.DeserializeArray<Artist>(FIRMWARE_4_EXCLUDE_TAG, new Filter("name", name, FilterType.LikeInsensitive));
+                       ? manager.Serializer.DeserializeArray<Artist>(FIRMWARE_3_EXCLUDE_TAG, new Filter("name", name, FilterType.PartOf))
+                       : manager.Serializer.DeserializeArray<Artist>(FIRMWARE_4_EXCLUDE_TAG, new Filter("name", name, FilterType.PartOf));
         }
 
         public override void Serialize()

@@ -50,7 +50,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         /// </summary>
         internal static BaseLocation[] DeserializeByPartOfPath(IDataAccess manager, string partOfPath)
         {
-            return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.LikeInsensitive));
+            return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.PartOf));
         }
 
         public object Clone() => MemberwiseClone();

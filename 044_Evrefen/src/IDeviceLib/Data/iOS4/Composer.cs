@@ -163,11 +163,11 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         {
             if (Device.GetInstance(null).ProductVersion.Major < 4)
             {
-                return (manager.Serializer.DeserializeArray<Composer>(FIRMWARE_3_EXCLUDE_TAG, new Filter("name", name, FilterType.Like)));
+                return (manager.Serializer.DeserializeArray<Composer>(FIRMWARE_3_EXCLUDE_TAG, new Filter("name", name, FilterType.PartOf)));
             }
             else
             {
-                return (manager.Serializer.DeserializeArray<Composer>(FIRMWARE_4_EXCLUDE_TAG, new Filter("name", name, FilterType.Like)));
+                return (manager.Serializer.DeserializeArray<Composer>(FIRMWARE_4_EXCLUDE_TAG, new Filter("name", name, FilterType.PartOf)));
             }
         }
 

@@ -216,7 +216,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
                 System.Array.Exists(_labels, label => !string.Equals(label.LabelOriginal, LabelOriginal, System.StringComparison.InvariantCultureIgnoreCase)) &&
                 !Manager.Serializer.Exists<ContactLabel>(Label))
             {
-                Manager.Serializer.Serialize(this, Serializer.SerializationMode.Add);
+                Manager.Serializer.Serialize(this, Serializer.SerializationMode.Insert);
                 if (_labels == null) { _labels = new ContactLabel[0]; }
                 // Keeps the cache in sync with the new row and re-sorts it so custom labels stay
                 // at the end.

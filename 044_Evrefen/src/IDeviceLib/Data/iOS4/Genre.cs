@@ -73,7 +73,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
                 return new[] { genre };
 
             // This fallback passes no firmware tag, unlike the exact lookup above.
-            return manager.Serializer.DeserializeArray<Genre>(new Filter("genre", genreName, FilterType.Contains));
+            return manager.Serializer.DeserializeArray<Genre>(new Filter("genre", genreName, FilterType.PartOf));
         }
 
         #endregion Deserializers

@@ -241,7 +241,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         internal static Mailbox[] Deserialize(IDataAccess manager, string url)
         {
             // Matches any mailbox whose url contains the given text, not only an exact url.
-            Mailbox[] result = manager.Serializer.DeserializeArray<Mailbox>(new Filter("url", url) { FilterType = FilterType.Contains });
+            Mailbox[] result = manager.Serializer.DeserializeArray<Mailbox>(new Filter("url", url) { FilterType = FilterType.PartOf });
             SortByUrl(result);
             SetMajorExchangeAccount(result);
 

@@ -120,7 +120,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         {
             // LIKE matching, so wildcard characters in fileName widen the match; only the first id
             // is returned.
-            return manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM location WHERE location LIKE @location LIMIT 1", new Filter("location", fileName, FilterType.Like));
+            return manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM location WHERE location LIKE @location LIMIT 1", new Filter("location", fileName, FilterType.PartOf));
         }
 
         internal static Boolean Exists(IDataAccess manager, string fileName)
@@ -135,11 +135,11 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 
             if (Device.GetInstance(null).ProductVersion.Major < 4)
             {
-                Manager.Serializer.Serialize(this, FIRMWARE_3_EXCLUDE_TAG, isNew ? Serializer.SerializationMode.Add : Serializer.SerializationMode.Update);
+                Manager.Serializer.Serialize(this, FIRMWARE_3_EXCLUDE_TAG, isNew ? Serializer.SerializationMode.Insert : Serializer.SerializationMode.Update);
             }
             else
             {
-                Manager.Serializer.Serialize(this, FIRMWARE_4_EXCLUDE_TAG, isNew ? Serializer.SerializationMode.Add : Serializer.SerializationMode.Update);
+                Manager.Serializer.Serialize(this, FIRMWARE_4_EXCLUDE_TAG, isNew ? Serializer.SerializationMode.Insert : Serializer.SerializationMode.Update);
             }
         }
 

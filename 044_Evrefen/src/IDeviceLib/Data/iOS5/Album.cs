@@ -84,7 +84,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
     /// </summary>
     internal new static Album[] Deserialize(IDataAccess manager, string albumName)
     {
-      return manager.Serializer.DeserializeArray<Album>(new Filter[] { new Filter("album", albumName, FilterType.NotEquals) });
+      return manager.Serializer.DeserializeArray<Album>(new Filter[] { new Filter("album", albumName, FilterType.Not) });
     }
 
     public virtual void Serialize()

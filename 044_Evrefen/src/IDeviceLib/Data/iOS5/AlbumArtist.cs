@@ -64,7 +64,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 		/// </summary>
 		internal static AlbumArtist[] Deserialize(IDataAccess manager, string artistName)
 		{
-			return manager.Serializer.DeserializeArray<AlbumArtist>(new Filter("album_artist", artistName, FilterType.Like));
+			return manager.Serializer.DeserializeArray<AlbumArtist>(new Filter("album_artist", artistName, FilterType.PartOf));
 		}
 
 		public virtual void Serialize()

@@ -66,7 +66,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 		/// </summary>
 		internal static Artist[] Deserialize(IDataAccess manager, string name)
 		{
-			return manager.Serializer.DeserializeArray<Artist>(new Filter("item_artist", name, FilterType.Like));
+			return manager.Serializer.DeserializeArray<Artist>(new Filter("item_artist", name, FilterType.PartOf));
 		}
 
 		public virtual void Serialize()

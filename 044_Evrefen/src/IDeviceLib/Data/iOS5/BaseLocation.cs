@@ -41,7 +41,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 		/// </summary>
 		public static BaseLocation[] DeserializeByPartOfPath(IDataAccess manager, string partOfPath)
 		{
-			return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.Like));
+			return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.PartOf));
 		}
 
 		public virtual void Serialize()

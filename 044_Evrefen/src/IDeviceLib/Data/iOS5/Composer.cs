@@ -53,7 +53,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 		/// </summary>
 		internal static Composer[] Deserialize(IDataAccess manager, string name)
 		{
-			return manager.Serializer.DeserializeArray<Composer>(new Filter("composer", name, FilterType.Like));
+			return manager.Serializer.DeserializeArray<Composer>(new Filter("composer", name, FilterType.PartOf));
 		}
 
 		public virtual void Serialize()

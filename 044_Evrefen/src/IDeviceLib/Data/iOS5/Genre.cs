@@ -47,7 +47,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
             Genre genre = manager.Serializer.Deserialize<Genre>("genre".GetFilter(genreName));
             if(genre != null)
                 return new[] {genre};
-            return manager.Serializer.DeserializeArray<Genre>("genre".GetFilter(genreName, FilterType.Equals));
+            return manager.Serializer.DeserializeArray<Genre>("genre".GetFilter(genreName, FilterType.Equal));
         }
          public virtual void Serialize()
         {

@@ -73,7 +73,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 			if(fileName == null)
 				throw new ArgumentNullException("fileName");
 
-			var md = manager.Serializer.Deserialize<MediaData>(new Filter("location", fileName, FilterType.Like));
+			var md = manager.Serializer.Deserialize<MediaData>(new Filter("location", fileName, FilterType.PartOf));
 
 			if(md == null)
 				return null;
@@ -85,7 +85,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 		{
 			// Only whether a row exists matters, so one item_pid is fetched and a null result
 			// means no match.
-			var exists = manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM item_extra WHERE location LIKE @location LIMIT 1", new Filter("location", fileName, FilterType.Like));
+			var exists = manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM item_extra WHERE location LIKE @location LIMIT 1", new Filter("location", fileName, FilterType.PartOf));
 			return exists.HasValue;
 		}
 
@@ -95,7 +95,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 		/// </summary>
 		public void Serialize(bool isNew)
 		{
-			Manager.Serializer.Serialize(this, isNew ? Serializer.SerializationMode.ForceInsert : Serializer.SerializationMode.ForceUpdate);
+			Manager.Serializer.Serialize(this, isNew ? Serializer.SerializationMode.Insert : Serializer.SerializationMode.Update);
 		}
 
 		public virtual void Serialize()

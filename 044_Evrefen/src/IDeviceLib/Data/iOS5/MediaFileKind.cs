@@ -38,7 +38,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 
 			for(var i = 0; i < partOfPath.Length; i++)
 			{
-				filters[i] = new Filter("Kind", partOfPath[i], FilterType.Like, OperatorType.OR);
+				filters[i] = new Filter("Kind", partOfPath[i], FilterType.PartOf, OperatorType.OR);
 			}
 			
 			return manager.Serializer.DeserializeArray<MediaFileKind>(filters);

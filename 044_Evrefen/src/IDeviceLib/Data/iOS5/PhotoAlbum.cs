@@ -167,12 +167,12 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 
         public void Insert()
         {
-            Manager.Serializer.Serialize(this, Serializer.SerializationMode.AllFields);
+            Manager.Serializer.Serialize(this, Serializer.SerializationMode.Auto);
         }
 
         public void Update()
         {
-            Manager.Serializer.Serialize(this, Serializer.SerializationMode.SpecificFields);
+            Manager.Serializer.Serialize(this, Serializer.SerializationMode.Update);
         }
 
         public void Destroy()

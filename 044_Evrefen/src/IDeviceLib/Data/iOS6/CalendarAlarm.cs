@@ -50,7 +50,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6
         internal static CalendarAlarm[] Deserialize(IDataAccess dataAccess)
         {
             return dataAccess.Serializer.DeserializeArray<CalendarAlarm>(new Filter("disabled", 0),
-                                                                          new Filter("calendar_owner_id", typeof(int?), null, Serialization.Helper.FilterType.NotEqualOrNull));
+                                                                          new Filter("calendar_owner_id", typeof(int?), null, Serialization.Helper.FilterType.Not));
         }
 
         internal static CalendarAlarm Deserialize(IDataAccess dataAccess, uint id)

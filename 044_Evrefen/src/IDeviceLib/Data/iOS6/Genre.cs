@@ -80,7 +80,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6
 				return new Genre[] { result };
 			}
 			return manager.Serializer.DeserializeArray<Genre>(
-				new Filter("genre", genreName, FilterType.Like));
+				new Filter("genre", genreName, FilterType.PartOf));
 		}
 
 		public virtual void Serialize()

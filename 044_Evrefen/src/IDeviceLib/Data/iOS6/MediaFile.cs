@@ -186,7 +186,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6
 
             // The path is matched with LIKE, so wildcard characters in fileName widen the match
             // and the first hit is returned.
-            MediaData mediaData = manager.Serializer.Deserialize<MediaData>(new Filter("location", fileName, FilterType.Like));
+            MediaData mediaData = manager.Serializer.Deserialize<MediaData>(new Filter("location", fileName, FilterType.PartOf));
 
             return mediaData == null ? null : mediaData.File;
         }
@@ -195,7 +195,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6
         {
             // Asks only whether any item_extra row has a matching location, without loading
             // objects; LIKE rules apply to fileName.
-            return manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM item_extra WHERE location LIKE @location LIMIT 1", new Filter("location", fileName, FilterType.Like)).HasValue;
+            return manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM item_extra WHERE location LIKE @location LIMIT 1", new Filter("location", fileName, FilterType.PartOf)).HasValue;
         }
 
         public void Serialize(bool isNew)

@@ -61,7 +61,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6
             {
                 // Each part becomes a LIKE filter joined by OR, so kinds matching any part are
                 // returned; an empty argument list yields no filters.
-                filters[i] = new Filter("Kind", partOfPath[i], FilterType.Like, OperatorType.Or);
+                filters[i] = new Filter("Kind", partOfPath[i], FilterType.PartOf, OperatorType.OR);
             }
 
             return manager.Serializer.DeserializeArray<MediaFileKind>(filters);

@@ -41,11 +41,11 @@ namespace Evrefen.IDeviceLib.Data.iOS6 {
 		}
 
 		public void Insert() {
-			this.Manager.Serializer.Serialize(this, SerializationMode.InsertInDatabase);
+			this.Manager.Serializer.Serialize(this, SerializationMode.Insert);
 		}
 
 		public void Update() {
-			this.Manager.Serializer.Serialize(this, SerializationMode.UpdateDatabase);
+			this.Manager.Serializer.Serialize(this, SerializationMode.Update);
 		}
 
 		public void Destroy() {
@@ -111,7 +111,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6 {
 		internal static Album[] Deserialize(IDataAccess manager, string albumName) {
 			// The name is matched with LIKE, so wildcards in it take effect and more than one
 			// album may match.
-			return manager.Serializer.DeserializeArray<Album>(new Filter("album", albumName, FilterType.LIKE));
+			return manager.Serializer.DeserializeArray<Album>(new Filter("album", albumName, FilterType.PartOf));
 		}
 
 		public virtual void Serialize() {
@@ -185,7 +185,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6 {
 		}
 
 		internal static AlbumArtist[] Deserialize(IDataAccess manager, string artistName) {
-			return manager.Serializer.DeserializeArray<AlbumArtist>(new Filter("album_artist", artistName, FilterType.LIKE));
+			return manager.Serializer.DeserializeArray<AlbumArtist>(new Filter("album_artist", artistName, FilterType.PartOf));
 		}
 
 		public virtual void Serialize() {
@@ -266,7 +266,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6 {
 		}
 
 		internal static Artist[] Deserialize(IDataAccess manager, string name) {
-			return manager.Serializer.DeserializeArray<Artist>(new Filter("item_artist", name, FilterType.LIKE));
+			return manager.Serializer.DeserializeArray<Artist>(new Filter("item_artist", name, FilterType.PartOf));
 		}
 
 		public virtual void Serialize() {
@@ -324,7 +324,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6 {
 		/// The part of the path is used as a LIKE pattern, so the caller supplies any wildcards.
 		/// </summary>
 		public static BaseLocation[] DeserializeByPartOfPath(IDataAccess manager, string partOfPath) {
-			return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.LIKE));
+			return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.PartOf));
 		}
 
 		public virtual void Serialize() {
@@ -423,7 +423,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6 {
 		}
 
 		internal static Composer[] Deserialize(IDataAccess manager, string name) {
-			return manager.Serializer.DeserializeArray<Composer>(new Filter("composer", name, FilterType.LIKE));
+			return manager.Serializer.DeserializeArray<Composer>(new Filter("composer", name, FilterType.PartOf));
 		}
 
 		public virtual void Serialize() {

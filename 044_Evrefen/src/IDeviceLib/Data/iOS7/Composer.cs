@@ -62,7 +62,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
         /// </summary>
         internal static Composer[] Deserialize(IDataAccess manager, string name)
         {
-            return manager.Serializer.DeserializeArray<Composer>(new Filter("composer", name, FilterType.Contains));
+            return manager.Serializer.DeserializeArray<Composer>(new Filter("composer", name, FilterType.PartOf));
         }
         #endregion
         #region Methods

@@ -67,8 +67,8 @@ namespace Evrefen.IDeviceLib.Data.iOS7
 
         internal static AlbumArtist[] Deserialize(IDataAccess manager, string artistName)
         {
-            // The match uses FilterType.Like, so several artists can be returned for one name.
-            return manager.Serializer.DeserializeArray<AlbumArtist>(new Filter[] { new Filter("album_artist", artistName, FilterType.Like) });
+            // The match uses FilterType.PartOf, so several artists can be returned for one name.
+            return manager.Serializer.DeserializeArray<AlbumArtist>(new Filter[] { new Filter("album_artist", artistName, FilterType.PartOf) });
         }
 
         public virtual void Serialize() { Manager.Serializer.Serialize<AlbumArtist>(this); }
@@ -149,7 +149,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
 
         internal static Artist[] Deserialize(IDataAccess manager, string name)
         {
-            return manager.Serializer.DeserializeArray<Artist>(new[] { new Filter("item_artist", name, FilterType.Like) });
+            return manager.Serializer.DeserializeArray<Artist>(new[] { new Filter("item_artist", name, FilterType.PartOf) });
         }
 
         public virtual void Serialize() { this.Manager.Serializer.Serialize<Artist>(this); }
@@ -327,7 +327,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             return dataAccess.Serializer.DeserializeArray<CalendarAlarm>(new[]
             {
                 new Filter("disabled", 0),
-                new Filter("owner_id", typeof (int?), null, FilterType.Is)
+                new Filter("owner_id", typeof (int?), null, FilterType.Equal)
             });
         }
 

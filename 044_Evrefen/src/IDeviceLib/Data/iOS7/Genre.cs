@@ -44,7 +44,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
 		{
 			Genre genre = manager.Serializer.Deserialize<Genre>(new Filter("genre", genreName));
 			if (genre != null) return new[] { genre };
-			return manager.Serializer.DeserializeArray<Genre>(new Filter("genre", genreName, FilterType.Contains));
+			return manager.Serializer.DeserializeArray<Genre>(new Filter("genre", genreName, FilterType.PartOf));
 		}
 		public virtual void Serialize()
 		{

@@ -59,7 +59,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                 {
                     Name = "Kind",
                     Value = partOfPath[i],
-                    FilterType = FilterType.Like,
+                    FilterType = FilterType.PartOf,
                     OperatorType = OperatorType.OR
                 };
             }            

@@ -236,7 +236,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
 
             // The name is matched with LIKE on item_extra.location, so "%" and "_" in fileName act
             // as wildcards.
-            MediaData mediaData = manager.Serializer.Deserialize<MediaData>(new Filter("location", fileName, FilterType.Like));
+            MediaData mediaData = manager.Serializer.Deserialize<MediaData>(new Filter("location", fileName, FilterType.PartOf));
             if (mediaData == null)
             {
                 return null;
@@ -252,7 +252,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             // True when at least one item_extra row matches; the LIMIT stops after the first hit.
             return manager.Store.ExecuteScalarSQL<long?>(
                 "SELECT item_pid FROM item_extra WHERE location LIKE @location LIMIT 1",
-                new Filter[] { new Filter("location", fileName, FilterType.Like) }).HasValue;
+                new Filter[] { new Filter("location", fileName, FilterType.PartOf) }).HasValue;
         }
 
         public void Serialize(bool isNew)
@@ -260,7 +260,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             // New rows are created, so the identity column fills ID; existing rows are updated by
             // ID.
             Manager.Serializer.Serialize<MediaFile>(this, isNew
-                ? Evrefen.Serialization.Serializer.SerializationMode.Create
+                ? Evrefen.Serialization.Serializer.SerializationMode.Insert
                 : Evrefen.Serialization.Serializer.SerializationMode.Update);
         }
 

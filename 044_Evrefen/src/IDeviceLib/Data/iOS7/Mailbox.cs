@@ -254,7 +254,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
         /// </summary>
         internal static Mailbox[] Deserialize(IDataAccess manager, string url)
         {
-            var mailBoxes = manager.Serializer.DeserializeArray<Mailbox>(new Helper.Filter("url", url) {FilterType = Helper.FilterType.Contains});
+            var mailBoxes = manager.Serializer.DeserializeArray<Mailbox>(new Helper.Filter("url", url) {FilterType = Helper.FilterType.PartOf});
             SortByUrl(mailBoxes);
             SetMajorExchangeAccount(mailBoxes);
             return mailBoxes;

@@ -58,7 +58,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
         /// </summary>
         internal static Album[] Deserialize(IDataAccess manager, string albumName)
         {
-            return manager.Serializer.DeserializeArray<Album>(new Filter[] { new Filter("album", albumName, FilterType.InsensitiveEquals) });
+            return manager.Serializer.DeserializeArray<Album>(new Filter[] { new Filter("album", albumName, FilterType.Equal) });
         }
 
         public virtual void Serialize()
@@ -172,7 +172,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
         internal static AlbumArtist[] Deserialize(IDataAccess manager, string artistName)
         {
-            return manager.Serializer.DeserializeArray<AlbumArtist>(new Filter[] { new Filter("album_artist", artistName, FilterType.InsensitiveEquals) });
+            return manager.Serializer.DeserializeArray<AlbumArtist>(new Filter[] { new Filter("album_artist", artistName, FilterType.Equal) });
         }
 
         public virtual void Serialize()
@@ -272,7 +272,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
         internal static Artist[] Deserialize(IDataAccess manager, string name)
         {
-            return manager.Serializer.DeserializeArray<Artist>(new Filter[] { new Filter("item_artist", name, FilterType.InsensitiveEquals) });
+            return manager.Serializer.DeserializeArray<Artist>(new Filter[] { new Filter("item_artist", name, FilterType.Equal) });
         }
 
         public virtual void Serialize()
@@ -366,7 +366,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
         internal static Composer[] Deserialize(IDataAccess manager, string name)
         {
-            return manager.Serializer.DeserializeArray<Composer>(new Filter[] { new Filter("composer", name, FilterType.InsensitiveEquals) });
+            return manager.Serializer.DeserializeArray<Composer>(new Filter[] { new Filter("composer", name, FilterType.Equal) });
         }
 
         public virtual void Serialize()
@@ -453,7 +453,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
             {
                 return new Genre[] { genre };
             }
-            return manager.Serializer.DeserializeArray<Genre>(new Filter[] { new Filter("genre", genreName, FilterType.InsensitiveEquals) });
+            return manager.Serializer.DeserializeArray<Genre>(new Filter[] { new Filter("genre", genreName, FilterType.Equal) });
         }
 
         public virtual void Serialize()

@@ -161,7 +161,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
             if (fileName == null) throw new ArgumentNullException("fileName");
             // Matches any item whose location contains the given text, not only an exact match, so
             // the first hit is returned.
-            MediaData mediaData = manager.Serializer.Deserialize<MediaData>("location", fileName, Helper.FilterType.Contains);
+            MediaData mediaData = manager.Serializer.Deserialize<MediaData>("location", fileName, Helper.FilterType.PartOf);
             if (mediaData == null) return null;
             else return mediaData.File;
         }
@@ -169,14 +169,14 @@ namespace Evrefen.IDeviceLib.Data.iOS8
         internal static bool Exists(Serialization.IDataAccess manager, string fileName)
         {
             // Substring match on item_extra.location; true as soon as any row contains fileName.
-            return manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM item_extra WHERE location LIKE @location LIMIT 1", new Helper.Filter("location", fileName, Helper.FilterType.Contains)).HasValue;
+            return manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM item_extra WHERE location LIKE @location LIMIT 1", new Helper.Filter("location", fileName, Helper.FilterType.PartOf)).HasValue;
         }
 
         public void Serialize(bool isNew)
         {
             // isNew forces an INSERT; otherwise an UPDATE, so a row that does not exist yet is not
             // created.
-            Manager.Serializer.Serialize(this, isNew ? Serializer.SerializationMode.ForceInsert : Serializer.SerializationMode.ForceUpdate);
+            Manager.Serializer.Serialize(this, isNew ? Serializer.SerializationMode.Insert : Serializer.SerializationMode.Update);
         }
 
         public virtual void Serialize()

@@ -154,7 +154,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
         public virtual void Serialize()
         {
             // Normal mode leaves the choice between insert and update to the serializer.
-            Serialize(Serializer.SerializationMode.Normal);
+            Serialize(Serializer.SerializationMode.Auto);
         }
 
         public virtual void Serialize(Serializer.SerializationMode mode)

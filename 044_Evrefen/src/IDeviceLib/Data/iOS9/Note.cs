@@ -254,8 +254,8 @@ namespace Evrefen.IDeviceLib.Data.iOS9
             // Both attachment columns are required to be null, because the same table also holds
             // attachment rows; a row with either column set is not treated as a note.
             return access.Serializer.DeserializeArray<Note>(
-                    new Evrefen.Serialization.Helper.Filter("ZATTACHMENT", null, Evrefen.Serialization.Helper.FilterType.Equal, Evrefen.Serialization.Helper.OperatorType.And),
-                    new Evrefen.Serialization.Helper.Filter("ZATTACHMENT1", null, Evrefen.Serialization.Helper.FilterType.Equal, Evrefen.Serialization.Helper.OperatorType.And)
+                    new Evrefen.Serialization.Helper.Filter("ZATTACHMENT", null, Evrefen.Serialization.Helper.FilterType.Equal, Evrefen.Serialization.Helper.OperatorType.AND),
+                    new Evrefen.Serialization.Helper.Filter("ZATTACHMENT1", null, Evrefen.Serialization.Helper.FilterType.Equal, Evrefen.Serialization.Helper.OperatorType.AND)
                 );
         }
 

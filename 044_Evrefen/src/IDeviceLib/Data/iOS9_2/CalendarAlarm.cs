@@ -63,7 +63,7 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2
 			                                                              new Filter( "calendar_owner_id",
 			                                                                          typeof( int? ),
 			                                                                          null,
-			                                                                          FilterType.IsNot ) );
+			                                                                          FilterType.Not ) );
 		}
 
 		internal static CalendarAlarm Deserialize( IDataAccess dataAccess, uint id )

@@ -436,11 +436,11 @@ namespace Evrefen.IPhoneLib.Data.iOS4
             // iOS 3 has no 'sort_name_section'.
             if (d.SystemVersion.ProductVersion.Major < 4)
                 return manager.Serializer.DeserializeArray<Album>(FIRMWARE_3_EXCLUDE_TAG,
-                    new Filter("Name", name, FilterType.IsLike), new Filter("Artist", artist, FilterType.IsLike));
+                    new Filter("Name", name, FilterType.PartOf), new Filter("Artist", artist, FilterType.PartOf));
 
             // iOS 4 has no 'name_order_section'.
             return manager.Serializer.DeserializeArray<Album>(FIRMWARE_4_EXCLUDE_TAG,
-                new Filter("Name", name, FilterType.IsLike), new Filter("Artist", artist, FilterType.IsLike));
+                new Filter("Name", name, FilterType.PartOf), new Filter("Artist", artist, FilterType.PartOf));
         }
 
         public override void Serialize()

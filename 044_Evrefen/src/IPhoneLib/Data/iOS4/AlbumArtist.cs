@@ -2,7 +2,6 @@ using System;
 
 using ID3Lib;
 
-using Evrefen.Common.Collections.Generic;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
@@ -78,7 +77,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
 		internal static AlbumArtist[] Deserialize( IDataAccess manager, string artistName )
 		{
 			Evrefen.IPhoneLib.DeviceManager deviceManager = Evrefen.IPhoneLib.DeviceManager.GetInstance();
-			return deviceManager.SystemVersion.ProductVersion.Major < 4 ? manager.Serializer.DeserializeArray<AlbumArtist>( FIRMWARE_3_EXCLUDE_TAG, new Filter( "name", artistName, FilterType.Equals ) ) : manager.Serializer.DeserializeArray<AlbumArtist>( FIRMWARE_4_EXCLUDE_TAG, new Filter( "name", artistName, FilterType.Equals ) );
+			return deviceManager.SystemVersion.ProductVersion.Major < 4 ? manager.Serializer.DeserializeArray<AlbumArtist>( FIRMWARE_3_EXCLUDE_TAG, new Filter( "name", artistName, FilterType.Equal ) ) : manager.Serializer.DeserializeArray<AlbumArtist>( FIRMWARE_4_EXCLUDE_TAG, new Filter( "name", artistName, FilterType.Equal ) );
 		}
 
 		public override void Serialize()

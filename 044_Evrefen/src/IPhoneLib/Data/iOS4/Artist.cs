@@ -1,6 +1,5 @@
 using ID3Lib;
 
-using Evrefen.Common.Collections.Generic;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
@@ -79,7 +78,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
 		{
 			Evrefen.IPhoneLib.DeviceManager deviceManager = Evrefen.IPhoneLib.DeviceManager.GetInstance();
 			// Exact match on name, so several rows may come back.
-			return deviceManager.SystemVersion.ProductVersion.Major < 4 ? manager.Serializer.DeserializeArray<Artist>( FIRMWARE_3_EXCLUDE_TAG, new Filter( "name", name, FilterType.Equals ) ) : manager.Serializer.DeserializeArray<Artist>( FIRMWARE_4_EXCLUDE_TAG, new Filter( "name", name, FilterType.Equals ) );
+			return deviceManager.SystemVersion.ProductVersion.Major < 4 ? manager.Serializer.DeserializeArray<Artist>( FIRMWARE_3_EXCLUDE_TAG, new Filter( "name", name, FilterType.Equal ) ) : manager.Serializer.DeserializeArray<Artist>( FIRMWARE_4_EXCLUDE_TAG, new Filter( "name", name, FilterType.Equal ) );
 		}
 
 		public override void Serialize()

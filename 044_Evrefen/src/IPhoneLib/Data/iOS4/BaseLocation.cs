@@ -56,7 +56,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
 
     internal static BaseLocation[] DeserializeByPartOfPath(IDataAccess manager, string partOfPath)
     {
-      return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.Contains));
+      return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.PartOf));
     }
 
     #endregion

@@ -264,9 +264,9 @@ namespace Evrefen.IPhoneLib.Data.iOS4
             DeviceManager deviceManager = DeviceManager.GetInstance();
 
             if (deviceManager.SystemVersion.ProductVersion.Major < 4)
-                return manager.Serializer.DeserializeArray<Composer>(FIRMWARE_3_EXCLUDE_TAG, new Filter("name", name, FilterType.ContainsVariable));
+                return manager.Serializer.DeserializeArray<Composer>(FIRMWARE_3_EXCLUDE_TAG, new Filter("name", name, FilterType.PartOf));
             else
-                return manager.Serializer.DeserializeArray<Composer>(FIRMWARE_4_EXCLUDE_TAG, new Filter("name", name, FilterType.ContainsVariable));
+                return manager.Serializer.DeserializeArray<Composer>(FIRMWARE_4_EXCLUDE_TAG, new Filter("name", name, FilterType.PartOf));
         }
 
         #endregion

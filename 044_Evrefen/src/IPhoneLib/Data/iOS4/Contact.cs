@@ -13,6 +13,11 @@ namespace Evrefen.IPhoneLib.Data.iOS4
 	[Table(TableName = "ABMultiValue")]
 	internal class Contact : DataBase, ICloneable, IContact
 	{
+	    public override void Serialize()
+	    {
+	        Manager.Serializer.Serialize(this);
+	    }
+
 		[MappingField(IsPrimaryKey = true, FieldName = "uid")]
 		public int? ID { get; private set;}
 		[MappingField(FieldName = "record_id")]

@@ -1,6 +1,5 @@
 using System;
 using Evrefen.Serialization;
-using ML = Evrefen.IPhoneLib.Localization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
 
@@ -81,7 +80,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
                 return new[] { genre };
 
             // This fallback passes no firmware exclude tag, unlike the exact-match lookup above.
-            return manager.Serializer.DeserializeArray<Genre>(new Filter("genre", genreName, FilterType.Contains));
+            return manager.Serializer.DeserializeArray<Genre>(new Filter("genre", genreName, FilterType.PartOf));
         }
 
         /// <summary>

@@ -1,12 +1,10 @@
 using System;
-using Evrefen.IPhoneLib.Data.IDeviceLib.Data.iOS;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Helper;
 using Evrefen.IPhoneLib.Data;
 using System.Net.Mail;
 using Evrefen.IPhoneLib.Data.iOS5;
-using Evrefen.Util.Logging;
 
 namespace Evrefen.IPhoneLib.Data.iOS4
 {
@@ -17,6 +15,11 @@ namespace Evrefen.IPhoneLib.Data.iOS4
     [Table(TableName="message_data")]
     internal class MailMessageData : DataBase, IMailMessageData
     {
+        public override void Serialize()
+        {
+            Manager.Serializer.Serialize(this);
+        }
+
         /// <summary>
         /// Eindeutige Id des E-Mail-Inhaltes.
         /// </summary>

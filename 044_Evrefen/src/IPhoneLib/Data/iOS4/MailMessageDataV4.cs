@@ -1,6 +1,5 @@
 using System;
 using System.Data.SQLite;
-using Evrefen.Common.Extensions;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;

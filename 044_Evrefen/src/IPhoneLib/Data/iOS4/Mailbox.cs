@@ -339,7 +339,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
         internal static Mailbox[] Deserialize(IDataAccess manager, string url)
         {
             // The url is passed as a LIKE pattern, so "%" and "_" in it act as wildcards.
-            Mailbox[] mailBoxes = manager.Serializer.DeserializeArray<Mailbox>(new Filter("url", url, FilterType.IsLike));
+            Mailbox[] mailBoxes = manager.Serializer.DeserializeArray<Mailbox>(new Filter("url", url, FilterType.PartOf));
 
             // Sort the list. Local accounts have to been on top of the list.
             SortByUrl(mailBoxes);

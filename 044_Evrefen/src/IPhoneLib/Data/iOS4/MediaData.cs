@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using ID3Lib;
 using Evrefen.Common;
-using Evrefen.IPhoneLib.IO;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Exceptions;
 using Evrefen.Serialization.Helper;

@@ -3,6 +3,7 @@ using System.Linq;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
+using Serializer = Evrefen.Serialization.Serializer;
 
 using System.IO;
 
@@ -150,7 +151,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
         /// </summary>
         internal static long? GetItemId( IDataAccess manager, string fileName )
         {
-            return manager.Store.ExecuteScalarSQL<long?>( "SELECT item_pid FROM location WHERE location LIKE @location LIMIT 1", new Filter( "location", fileName, FilterType.Includes ) );
+            return manager.Store.ExecuteScalarSQL<long?>( "SELECT item_pid FROM location WHERE location LIKE @location LIMIT 1", new Filter( "location", fileName, FilterType.PartOf ) );
         }
 
         internal static bool Exists( IDataAccess manager, string fileName )
@@ -175,11 +176,11 @@ namespace Evrefen.IPhoneLib.Data.iOS4
             var currentFirmwareVersion = DeviceManager.GetInstance();
             if( currentFirmwareVersion.SystemVersion.ProductVersion.Major < 4 )
             {
-                Manager.Serializer.Serialize<MediaFile>( this, FIRMWARE_3_EXCLUDE_TAG, isNew ? Serializer.SerializationMode.INSERT : Serializer.SerializationMode.UPDATE );
+                Manager.Serializer.Serialize<MediaFile>( this, FIRMWARE_3_EXCLUDE_TAG, isNew ? Serializer.SerializationMode.Insert : Serializer.SerializationMode.Update );
             }
             else
             {
-                Manager.Serializer.Serialize<MediaFile>( this, FIRMWARE_4_EXCLUDE_TAG, isNew ? Serializer.SerializationMode.INSERT : Serializer.SerializationMode.UPDATE );
+                Manager.Serializer.Serialize<MediaFile>( this, FIRMWARE_4_EXCLUDE_TAG, isNew ? Serializer.SerializationMode.Insert : Serializer.SerializationMode.Update );
             }
         }
 

@@ -43,7 +43,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
             var filters = new Filter[partOfPath.Length];
             for( int index = 0; index < partOfPath.Length; index++)
 	        {
-                filters[index] = new Filter( "Kind", partOfPath[index], FilterType.Includes, OperatorType.OR );
+                filters[index] = new Filter( "Kind", partOfPath[index], FilterType.PartOf, OperatorType.OR );
             }
 
             return manager.Serializer.DeserializeArray<MediaFileKind>( filters );

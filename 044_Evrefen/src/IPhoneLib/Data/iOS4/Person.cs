@@ -13,6 +13,11 @@ namespace Evrefen.IPhoneLib.Data.iOS4
     [Table(TableName = "abperson")]
     internal class Person : DataBase, ICloneable, IPerson, ISerialize
     {
+        public override void Serialize()
+        {
+            Manager.Serializer.Serialize(this);
+        }
+
         [MappingField(IsPrimaryKey = true, FieldName = "rowid")]
         public int? ID { get; private set; }
         [MappingField(FieldName = "first")]

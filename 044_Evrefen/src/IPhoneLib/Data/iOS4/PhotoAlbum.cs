@@ -1,6 +1,5 @@
 using System;
 using Evrefen.Serialization;
-using ML = Evrefen.IPhoneLib.Localization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
 

@@ -5,7 +5,6 @@ namespace Evrefen.IPhoneLib.Data.iOS4
     using Evrefen.Serialization;
     using Evrefen.Serialization.Attributes;
     using Evrefen.Serialization.Helper;
-    using Evrefen.Serialization.Helper.Converter;
 
     /// <summary>
     /// Represent statistic information about media data.

@@ -107,7 +107,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         {
             // These filters use "Name" and "Artist" with Contains, unlike the column names used by
             // the other lookups.
-            return manager.Serializer.DeserializeArray<Album>(new Filter("Name", name, FilterType.Contains), new Filter("Artist", artist, FilterType.Contains));
+            return manager.Serializer.DeserializeArray<Album>(new Filter("Name", name, FilterType.PartOf), new Filter("Artist", artist, FilterType.PartOf));
         }
 
         #endregion

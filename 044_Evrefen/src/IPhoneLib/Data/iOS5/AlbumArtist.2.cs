@@ -108,7 +108,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
     internal static AlbumArtist[] Deserialize(IDataAccess manager, string artistName)
     {
       return manager.Serializer.DeserializeArray<AlbumArtist>(new Filter("album_artist", artistName,
-                                                                         FilterType.Contains));
+                                                                         FilterType.PartOf));
     }
 
     #endregion

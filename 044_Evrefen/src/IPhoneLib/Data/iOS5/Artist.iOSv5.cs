@@ -81,9 +81,9 @@ namespace Evrefen.IPhoneLib.Data.iOS5
 		}
         internal static Artist[] Deserialize(IDataAccess manager, String name)
 		{
-            // The name filter uses FilterType.Ending, so several artists can be returned for one
+            // The name filter uses FilterType.EndWith, so several artists can be returned for one
             // name.
-            Artist[] artists = manager.Serializer.DeserializeArray<Artist>(new Filter("item_artist", name, FilterType.Ending));
+            Artist[] artists = manager.Serializer.DeserializeArray<Artist>(new Filter("item_artist", name, FilterType.EndWith));
 			return artists;
 		}
 		public override void Serialize()

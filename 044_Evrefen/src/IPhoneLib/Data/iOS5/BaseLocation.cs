@@ -1,7 +1,6 @@
 using System;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
-using ML = Evrefen.IPhoneLib.Localization;
 using Evrefen.Serialization.Helper;
 
 namespace Evrefen.IPhoneLib.Data.iOS5
@@ -51,7 +50,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
 		/// </summary>
 		public static BaseLocation[] DeserializeByPartOfPath(IDataAccess manager, String partOfPath)
 		{
-			return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.Contains));
+			return manager.Serializer.DeserializeArray<BaseLocation>(new Filter("Path", partOfPath, FilterType.PartOf));
 		}
 
         public override void Serialize()

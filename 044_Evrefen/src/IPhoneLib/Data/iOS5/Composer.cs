@@ -114,7 +114,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         {
             // This matches with the serializer's Like filter, so more than one composer may be
             // returned.
-            return manager.Serializer.DeserializeArray<Composer>(new Filter("composer", name, FilterType.Like));
+            return manager.Serializer.DeserializeArray<Composer>(new Filter("composer", name, FilterType.PartOf));
         }
 
         /// <summary>

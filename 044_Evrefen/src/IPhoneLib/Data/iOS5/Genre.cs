@@ -62,7 +62,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
       // Check result
       if (genre != null) return new[] { genre };
       // Search for genres containing the name
-      return manager.Serializer.DeserializeArray<Genre>(new Filter("genre", genreName, FilterType.Contains));
+      return manager.Serializer.DeserializeArray<Genre>(new Filter("genre", genreName, FilterType.PartOf));
     }
 
     /// <summary>Serialize this object</summary>

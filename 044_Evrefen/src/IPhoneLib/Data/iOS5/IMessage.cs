@@ -1,6 +1,5 @@
 using System;
 using System.Text.RegularExpressions;
-using Evrefen.IPhoneLib.Data.IDeviceLib.Data.iOS;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Helper;

@@ -204,7 +204,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
 
             // Matches any media data whose location contains the given name, and returns the file
             // of the first one found.
-            var mediaData = manager.Serializer.Deserialize<MediaData>(new Filter("location", fileName, FilterType.ContainsVariable));
+            var mediaData = manager.Serializer.Deserialize<MediaData>(new Filter("location", fileName, FilterType.PartOf));
 
             if (mediaData == null) return null;
 
@@ -215,7 +215,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         {
             // Only existence matters: the query stops at the first matching row and a null scalar
             // means none.
-            return manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM item_extra WHERE location LIKE @location LIMIT 1", new Filter("location", fileName, FilterType.ContainsVariable)).HasValue;
+            return manager.Store.ExecuteScalarSQL<long?>("SELECT item_pid FROM item_extra WHERE location LIKE @location LIMIT 1", new Filter("location", fileName, FilterType.PartOf)).HasValue;
         }
         #endregion
 
@@ -225,7 +225,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         {
             // A new object is always inserted and an existing one always updated; the mode is not
             // inferred from the ID.
-            Manager.Serializer.Serialize<MediaFile>(this, isNew ? Evrefen.Serialization.Serializer.SerializationMode.AlwaysInsert : Evrefen.Serialization.Serializer.SerializationMode.AlwaysUpdate);
+            Manager.Serializer.Serialize<MediaFile>(this, isNew ? Evrefen.Serialization.Serializer.SerializationMode.Insert : Evrefen.Serialization.Serializer.SerializationMode.Update);
         }
 
         public override void Serialize()

@@ -1,0 +1,4 @@
+namespace Evrefen.Controls
+{
+    public delegate void TravelButtonItemClickedEventHandler(object sender, TravelButtonItemClickedEventArgs e);
+}

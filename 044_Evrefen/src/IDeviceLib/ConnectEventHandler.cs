@@ -1,0 +1,4 @@
+namespace Evrefen.IDeviceLib
+{
+    public delegate void ConnectEventHandler(object sender, ConnectEventArgs args);
+}
