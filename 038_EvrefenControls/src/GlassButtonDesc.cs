@@ -46,13 +46,13 @@ namespace Evrefen.Controls
         }
 
         [Category("Layout")]
-        public int TextLeftDistance { get; set; }
+        public float TextLeftDistance { get; set; }
 
         [Category("Layout")]
-        public int TextTopDistance { get; set; }
+        public float TextTopDistance { get; set; }
 
         [Category("Layout")]
-        public int TextRightDistance { get; set; }
+        public float TextRightDistance { get; set; }
 
         protected override void PaintContent(Graphics g, Rectangle face)
         {
@@ -64,12 +64,12 @@ namespace Evrefen.Controls
                 if (imageRect.Right < face.Right - 20)
                     left = imageRect.Right;
             }
-            left += TextLeftDistance;
-            int width = face.Right - left - TextRightDistance - 2;
+            left += (int)TextLeftDistance;
+            int width = face.Right - left - (int)TextRightDistance - 2;
             if (width <= 0)
                 return;
             Color textColor = Enabled ? ForeColor : SystemColors.GrayText;
-            int top = face.Y + TextTopDistance;
+            int top = face.Y + (int)TextTopDistance;
             Size titleSize = TextRenderer.MeasureText(Text ?? string.Empty, Font, new Size(width, 0), TextFormatFlags.WordBreak);
             TextRenderer.DrawText(g, Text, Font, new Rectangle(left, top, width, titleSize.Height), textColor, TextFormatFlags.WordBreak);
             TextRenderer.DrawText(g, _descriptionText, DescriptionFont,

@@ -47,6 +47,12 @@ namespace Evrefen.Controls
             Controls.Remove(control);
         }
 
+        public void ClearEmbeddedControls()
+        {
+            foreach (EmbeddedControl entry in _embedded.ToArray())
+                RemoveEmbeddedControl(entry.Control);
+        }
+
         public Control GetEmbeddedControl(int column, int row)
         {
             EmbeddedControl entry = _embedded.Find(e => e.Column == column && e.Row == row);

@@ -99,6 +99,14 @@ namespace Evrefen.Controls
             }
         }
         
+        /// <summary>Same as Vertical (name used by older forms).</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public bool Vertikal
+        {
+            get { return Vertical; }
+            set { Vertical = value; }
+        }
+
         [Category("Appearance"),DefaultValue(250.0f),
         Description("Legt gibt die Gradzahl an, in der der Verlauf gezeichnet werden soll.")]
         public float RotationRate
