@@ -12,15 +12,15 @@ namespace Evrefen.Update.Data
 	/// which throws when none is granted.
 	/// </summary>
 	[Serializable()]
-	[LicenseProvider(typeof(evrefenLicenseProvider))]
+	[LicenseProvider(typeof(EvrefenLicenseProvider))]
 	public class OptionCollection : System.Collections.CollectionBase, IDisposable
 	{
 		private Log _logger = null;
-		private evrefenLicense _license ;
+		private EvrefenLicense _license ;
 
 		public OptionCollection()
 		{
-			_license  = (evrefenLicense)LicenseManager.Validate(GetType(), this);
+			_license  = (EvrefenLicense)LicenseManager.Validate(GetType(), this);
 			_logger = LogManager.GetLogger(typeof(OptionCollection));
 		}
 

@@ -8,10 +8,10 @@ using Evrefen.Common.Logging;
 namespace Evrefen.Update.Data
 {
 	[Serializable()]
-	[LicenseProvider(typeof(evrefenLicenseProvider))]
+	[LicenseProvider(typeof(EvrefenLicenseProvider))]
 	public class UpdaterSettings
 	{
-		private evrefenLicense _license;
+		private EvrefenLicense _license;
 		private Log _logger = null;
         
 		private string FIRMENNAME = @"Evrefen\Updater\";
@@ -62,7 +62,7 @@ namespace Evrefen.Update.Data
 
 		public UpdaterSettings()
 		{
-			_license  = (evrefenLicense)LicenseManager.Validate(GetType(), this);
+			_license  = (EvrefenLicense)LicenseManager.Validate(GetType(), this);
 		    _logger  = LogManager.GetLogger(typeof(UpdaterSettings));
 		}
 		~UpdaterSettings()

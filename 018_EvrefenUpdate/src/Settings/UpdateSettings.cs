@@ -9,13 +9,13 @@ using System.ComponentModel;
 
 namespace Evrefen.Update.Settings
 {
-    [LicenseProvider(typeof(evrefenLicenseProvider))]	
+    [LicenseProvider(typeof(EvrefenLicenseProvider))]	
 	public class UpdateSettings
 	{						
 		private string FIRMENNAME = "Evrefen\\Updater\\";
 		private string XMLFILE = "update.config";
         private string _configdatapath = null;
-        private evrefenLicense _license;
+        private EvrefenLicense _license;
 
 		private static OptionCollection _optioncol = null;
 		private static UpdateSettings _settings = null;    
@@ -25,7 +25,7 @@ namespace Evrefen.Update.Settings
 		public UpdateSettings()
 		{
             // Creation fails with LicenseException when the licence provider rejects this type.
-            _license = (evrefenLicense)LicenseManager.Validate(this.GetType(), this);
+            _license = (EvrefenLicense)LicenseManager.Validate(this.GetType(), this);
 		}
 
         #endregion
@@ -230,7 +230,7 @@ namespace Evrefen.Update.Settings
             try
             {
                 // The licence is checked again each time a file is read by path.
-                this._license = (evrefenLicense)LicenseManager.Validate(this.GetType(), this);
+                this._license = (EvrefenLicense)LicenseManager.Validate(this.GetType(), this);
 
                 //PrÅfe ob der Schreibschutz gesetzt ist
                 if (File.Exists(settingsFilePath))
