@@ -9,7 +9,7 @@ namespace Evrefen.Backup
     /// This class works on the files in one backup folder. Its helper objects are created lazily
     /// and released in Dispose.
     /// </summary>
-    [System.ComponentModel.LicenseProvider(typeof(Evrefen.Common.GetLicense.evrefenLicenseProvider))]
+    [System.ComponentModel.LicenseProvider(typeof(Evrefen.Common.GetLicense.EvrefenLicenseProvider))]
     public class Files : System.IDisposable
     {
         private Log logger;

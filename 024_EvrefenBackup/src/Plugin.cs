@@ -13,7 +13,7 @@ namespace Evrefen.Backup
     /// LicenseManager.Validate throws when the provider grants no license, so a Plugin cannot be
     /// constructed without one.
     /// </summary>
-    [LicenseProvider(typeof(Licenses.evrefenLicenseProvider))]
+    [LicenseProvider(typeof(Licenses.EvrefenLicenseProvider))]
     public class Plugin : IPlugin
     {
         #region "Items"
@@ -27,7 +27,7 @@ namespace Evrefen.Backup
         #endregion
 
         #region "eigene Properties"
-		private Licenses.evrefenLicense license;
+		private Licenses.EvrefenLicense license;
 		private string  _configpath;
 		private string  _backuppath;
 		private string  _xmlmainsection;
@@ -46,7 +46,7 @@ namespace Evrefen.Backup
         #region Constructor & Destructor
         public Plugin()
         {
-            license = (Licenses.evrefenLicense)LicenseManager.Validate(this.GetType(),this);
+            license = (Licenses.EvrefenLicense)LicenseManager.Validate(this.GetType(),this);
         }
         ~Plugin()
         {

@@ -6,10 +6,12 @@ namespace Evrefen.SCObserver
     using System.Windows.Forms;
 
     using Common;
+    using Common.Update;
 
     using Evrefen.Registry;
 
     using Trace = Evrefen.Common.Trace;
+    using Application = System.Windows.Forms.Application;
 
     #pragma warning disable 1591
 
@@ -73,7 +75,7 @@ namespace Evrefen.SCObserver
                     {
                         // AppSettings.xml sits next to the executable; a missing or unreadable
                         // file is only traced at Info level and built-in defaults are used.
-                        _appSettings = XMLSerializerAbstract<AppSettings>.Deserialize(Path.Combine(this.StartupPath, "AppSettings.xml"));
+                        _appSettings = XMLSerializer<AppSettings>.Deserialize(Path.Combine(this.StartupPath, "AppSettings.xml"));
                     }
                 }
                 catch (Exception ex)
@@ -240,8 +242,8 @@ namespace Evrefen.SCObserver
             // The name is an 18-digit timestamp, from four year digits down to four
             // fractional-second digits, so two calls within the same 0.1 ms return the same path.
             string now = DateTime.Now.ToString("yyyyMMddHHmmssffff");
-            // Every type other than RegBackup gets ".xml".
-            string value = backupType == BackupTypes.RegBackup ? ".reg" : ".xml";
+            // Every type other than RegeditFormat gets ".xml".
+            string value = backupType == BackupTypes.RegeditFormat ? ".reg" : ".xml";
 
             Trace.WriteLine(this.Form, TraceLevel.Info, $"save file: {this.BackupPath}{now}{value}");
 

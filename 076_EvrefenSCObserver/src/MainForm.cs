@@ -13,6 +13,7 @@ namespace Evrefen.SCObserver
     using Evrefen.SCObserver.Resources;
 
     using Trace = Evrefen.Common.Trace;
+    using Application = System.Windows.Forms.Application;
 
     #pragma warning disable 1591
 
@@ -230,7 +231,7 @@ namespace Evrefen.SCObserver
         private void RemoveRegistryProblemsMenuItem_Click(object sender, EventArgs e)
         {
             // Errors are deleted only after the XML backup was written successfully.
-            if (this.Frame.RegScan.BackupErrors(this.Frame.CreateRegistryBackupFile(BackupTypes.XMLBackup), BackupTypes.XMLBackup))
+            if (this.Frame.RegScan.BackupErrors(this.Frame.CreateRegistryBackupFile(BackupTypes.XmlFormat), BackupTypes.XmlFormat))
             {
                 this.Frame.RegScan.DeleteErrors();
             }

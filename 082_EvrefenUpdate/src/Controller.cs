@@ -8,6 +8,8 @@ using System.ComponentModel;
 
 using Evrefen.Common;
 using Evrefen.Common.Logging;
+using Application = System.Windows.Forms.Application;
+using Trace = System.Diagnostics.Trace;
 
 namespace Evrefen.Update {
     [Serializable]
@@ -365,17 +367,17 @@ namespace Evrefen.Update {
                     if (args[i].ToLower().IndexOf("loglevel") != -1) {
                         arrStr = args[i].Split('=');
                         if (arrStr[1].ToLower() == "warn") {
-                            _config.SetLogLevel(Level.Warn);
+                            _config.SetLogLevel(Level.WARN);
                         } else if (arrStr[1].ToLower() == "error") {
-                            _config.SetLogLevel(Level.Error);
+                            _config.SetLogLevel(Level.ERROR);
                         } else if (arrStr[1].ToLower() == "fatal") {
-                            _config.SetLogLevel(Level.Fatal);
+                            _config.SetLogLevel(Level.FATAL);
                         } else if (arrStr[1].ToLower() == "info") {
-                            _config.SetLogLevel(Level.Info);
+                            _config.SetLogLevel(Level.INFO);
                         } else if (arrStr[1].ToLower() == "debug") {
-                            _config.SetLogLevel(Level.Debug);
+                            _config.SetLogLevel(Level.DEBUG);
                         } else {
-                            _config.SetLogLevel(Level.Warn);
+                            _config.SetLogLevel(Level.WARN);
                         }
                     }
                     if (args[i].ToLower().IndexOf("lang") != -1) {
@@ -405,7 +407,7 @@ namespace Evrefen.Update {
             try {
                 MessageBox.Show(Language.GetString(10036).Replace("$",CalledProgramName), Language.GetString(10002), MessageBoxButtons.OK, MessageBoxIcon.Information);    
                 oProcess = new Processing();
-                oProcess.ProgramStart(DownloadFileName, SavePath, "/silent");
+                Processing.ProgramStart(DownloadFileName, SavePath, "/silent");
                 oProcess = null;
                 Exit(); 
             } catch (Exception oEx) {
@@ -437,7 +439,7 @@ namespace Evrefen.Update {
             Processing oProcess=null;
             try {
                 oProcess = new Processing();
-                oProcess.ProgramStart(PROTOKOLLFILE, Settings.UpdateSettings.SettingsPath);
+                Processing.ProgramStart(PROTOKOLLFILE, Settings.UpdateSettings.SettingsPath);
             } catch (Exception oEx) {
                 _logger.Error("ShowLogFile", oEx);
             }

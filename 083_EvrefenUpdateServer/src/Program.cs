@@ -4,6 +4,7 @@ namespace Evrefen.UpdateServer
     using System.Windows.Forms;
     using Evrefen.Common;
     using Evrefen.Common.RegistryLib;
+    using Application = System.Windows.Forms.Application;
 
     /// <summary>
     /// Main Methods for the Update Server.

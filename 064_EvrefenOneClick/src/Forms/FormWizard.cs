@@ -11,7 +11,7 @@ using Evrefen.Controls;
 using Evrefen.Lima;
 using Timer = System.Windows.Forms.Timer;
 using Trace = Evrefen.Common.Trace;
-using PluginManager = Evrefen.Lima.PluginManager;
+using Application = System.Windows.Forms.Application;
 using Evrefen.Registry;
 using Evrefen.FileSystem;
 using Evrefen.RAMDefrag;
@@ -138,7 +138,7 @@ namespace Evrefen.OneClick.Forms
                         {
                             // Each task gets a fresh registry backup file path as its only extra
                             // argument, created before the task runs whatever its type.
-                            object result = pair.Value.StartCleaning(this, Frame.DataPath, new object[] { Frame.CreateRegistryBackupFile(BackupTypes.RegScan) });
+                            object result = pair.Value.StartCleaning(this, Frame.DataPath, new object[] { Frame.CreateRegistryBackupFile(BackupTypes.XmlFormat) });
 
                             // A null result is reported as cleaned, and a zero int or long as
                             // nothing found; these checks come before the type-specific branches,

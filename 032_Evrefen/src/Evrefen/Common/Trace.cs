@@ -10,7 +10,7 @@ namespace Evrefen.Common
     /// Wraps System.Diagnostics.Trace, adding timestamps, severity filtering, buffered low-level
     /// history and an optional error dialog.
     /// </summary>
-    public static class Trace
+    public static partial class Trace
     {
         public const string LOGFILENAME = "log.txt";
 

@@ -10,7 +10,7 @@ namespace Evrefen.Common.IconHelper
 	/// file extension; AddFullFileIcon one per full path (for files with their own icon, like
 	/// programs). Both return the image index, which is the same in both lists.
 	/// </summary>
-	public class IconListManager
+	public partial class IconListManager
 	{
 		private readonly Hashtable _extensionList = new Hashtable();
 		private readonly ImageList _smallImageList;

@@ -1,0 +1,28 @@
+namespace Evrefen.Common.Update
+{
+    using System.Web.Services;
+    using System.Web.Services.Description;
+    using System.Web.Services.Protocols;
+    using Evrefen.Web.Service.Contracts;
+
+    /// <summary>
+    /// SOAP client of the update web service (CheckForUpdate).
+    /// </summary>
+    [WebServiceBinding(Name = "OverviewV1Soap", Namespace = NAMESPACE)]
+    internal class UpdateService : SoapHttpClientProtocol
+    {
+        internal const string NAMESPACE = "http://tempuri.org/";
+
+        internal UpdateService(string url)
+        {
+            this.Url = url;
+        }
+
+        [SoapDocumentMethod(NAMESPACE + "CheckForUpdate", RequestNamespace = NAMESPACE, ResponseNamespace = NAMESPACE, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public ApplicationInfoResponse CheckForUpdate(string applicationName, VersionRequest version)
+        {
+            object[] results = this.Invoke("CheckForUpdate", new object[] { applicationName, version });
+            return (ApplicationInfoResponse)results[0];
+        }
+    }
+}

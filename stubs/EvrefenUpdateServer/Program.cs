@@ -1,0 +1,72 @@
+// Stands in for the maker's update and registration web service (OverviewV1, SOAP) that
+// Evrefen.SystemControl asks. CheckForUpdate is answered from a file this server reads; every
+// RegisterLicense is refused with a SOAP fault.
+//
+// Usage: mono EvrefenUpdateServer.exe [prefix] [answer file]
+//   prefix       default http://127.0.0.1:8731/
+//   answer file  default update.xml beside the exe: the child elements of the ApplicationInfoResponse,
+//                e.g. <OnlineVersion><Major>9</Major><Minor>0</Minor><Build>0</Build><Revision>0</Revision></OnlineVersion>
+//                     <Name>SystemControl</Name><DownloadUrl>http://127.0.0.1/setup.exe</DownloadUrl>
+namespace EvrefenUpdateServer
+{
+    using System;
+    using System.IO;
+    using System.Net;
+    using System.Text;
+
+    internal static class Program
+    {
+        private const string Envelope =
+            "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>{0}</soap:Body></soap:Envelope>";
+
+        private static int Main(string[] args)
+        {
+            string prefix = args.Length > 0 ? args[0] : "http://127.0.0.1:8731/";
+            string answerFile = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "update.xml");
+            var listener = new HttpListener();
+            listener.Prefixes.Add(prefix);
+            listener.Start();
+            Console.WriteLine("listening on {0}, answers from {1}", prefix, answerFile);
+            while (true)
+            {
+                var context = listener.GetContext();
+                try
+                {
+                    Answer(context, answerFile);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex.Message);
+                }
+            }
+        }
+
+        private static void Answer(HttpListenerContext context, string answerFile)
+        {
+            string action = context.Request.Headers["SOAPAction"] ?? string.Empty;
+            string body;
+            using (var reader = new StreamReader(context.Request.InputStream))
+            {
+                body = reader.ReadToEnd();
+            }
+            Console.WriteLine("{0} {1}", action, body.Length);
+            string soapBody;
+            if (action.Contains("CheckForUpdate") && File.Exists(answerFile))
+            {
+                soapBody = string.Format("<CheckForUpdateResponse xmlns=\"http://tempuri.org/\"><CheckForUpdateResult>{0}</CheckForUpdateResult></CheckForUpdateResponse>", File.ReadAllText(answerFile));
+                context.Response.StatusCode = 200;
+            }
+            else
+            {
+                string reason = action.Contains("RegisterLicense") ? "Licence registration refused" : "No update information";
+                soapBody = string.Format("<soap:Fault><faultcode>soap:Server</faultcode><faultstring>{0}</faultstring></soap:Fault>", reason);
+                context.Response.StatusCode = 500;
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(string.Format(Envelope, soapBody));
+            context.Response.ContentType = "text/xml; charset=utf-8";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+    }
+}

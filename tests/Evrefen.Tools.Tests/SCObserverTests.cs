@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Evrefen.ObserverLib;
+using Evrefen.SCObserver;
+using Xunit;
+
+namespace Evrefen.Tools.Tests
+{
+    public class SCObserverTests : ToolsFixture
+    {
+        private static void Main(params string[] args)
+        {
+            typeof(MainForm).Assembly.GetType("Evrefen.SCObserver.Program")
+                .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { args });
+        }
+
+        [Fact]
+        public void InstallAndUninstallWriteAndRemoveTheRunEntry()
+        {
+            Main("/install");
+            Assert.True(Service.IsInstalled);
+            Main("/uninstall");
+            Assert.False(Service.IsInstalled);
+        }
+
+        [Fact]
+        public void BackgroundScanCountsErrorsAndRemoveBacksUpAndDeletes()
+        {
+            CreateBrokenUninstallEntry();
+            using (MainForm form = new MainForm())
+            {
+                object notifyIcon = Get(form, "notifyIcon1");
+                Call(form, "StartTimer_Tick", form, EventArgs.Empty);
+                WaitFor(() => (string)Get(notifyIcon, "Text") == "Analysis finished", 300);
+
+                int errors = (int)Get(form, "_errorsFound");
+                Assert.True(errors > 0);
+                Assert.Equal($"Found {errors} registry problems.", Get(notifyIcon, "BalloonTipText"));
+
+                string backupPath = (string)Get(Get(form, "Frame"), "BackupPath");
+                DateTime before = DateTime.Now.AddSeconds(-1);
+                Call(form, "RemoveRegistryProblemsMenuItem_Click", form, EventArgs.Empty);
+
+                Assert.False(BrokenUninstallEntryExists());
+                FileInfo backup = new DirectoryInfo(backupPath).GetFiles("*.xml").OrderBy(f => f.LastWriteTime).Last();
+                Assert.True(backup.LastWriteTime >= before);
+                Assert.Contains(BrokenKey, File.ReadAllText(backup.FullName));
+                backup.Delete();
+                Call(form, "MainForm_FormClosing", form, new FormClosingEventArgs(CloseReason.UserClosing, false));
+            }
+        }
+    }
+}

@@ -1,0 +1,112 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Evrefen.Tools.Tests
+{
+    using Registry = Microsoft.Win32.Registry;
+
+    /// <summary>
+    /// Starts the tests behind the component licence check; helpers for a broken-uninstall
+    /// registry fixture, the update stand-in server and private members of the programs.
+    /// </summary>
+    public abstract class ToolsFixture : IDisposable
+    {
+        protected const string UninstallPath = @"Software\Microsoft\Windows\CurrentVersion\Uninstall";
+        protected readonly string BrokenKey = "evrefentoolstest" + Guid.NewGuid().ToString("N");
+        private Process _server;
+
+        protected ToolsFixture()
+        {
+            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+        }
+
+        /// <summary>An uninstall entry whose uninstaller does not exist: a registry problem.</summary>
+        protected void CreateBrokenUninstallEntry()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(UninstallPath + @"\" + BrokenKey))
+            {
+                key.SetValue("DisplayName", "Evrefen tools test");
+                key.SetValue("UninstallString", @"C:\EvrefenMissing\uninstall.exe");
+            }
+        }
+
+        protected bool BrokenUninstallEntryExists()
+        {
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(UninstallPath + @"\" + BrokenKey))
+                return key != null;
+        }
+
+        /// <summary>Starts stubs/EvrefenUpdateServer on a free loopback port, answering with the version given.</summary>
+        protected string StartUpdateServer(string onlineVersion)
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string answer = Path.Combine(Path.GetTempPath(), "evrefen-update-" + Guid.NewGuid().ToString("N") + ".xml");
+            Version v = new Version(onlineVersion);
+            File.WriteAllText(answer,
+                $"<OnlineVersion><Major>{v.Major}</Major><Minor>{v.Minor}</Minor><Build>{v.Build}</Build><Revision>{v.Revision}</Revision></OnlineVersion>" +
+                $"<Name>TestApp</Name><FileLength>10</FileLength><DownloadUrl>http://127.0.0.1:{port}/setup.exe</DownloadUrl>");
+            _server = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(dir, "EvrefenUpdateServer.exe")}\" http://127.0.0.1:{port}/ \"{answer}\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            _server.StandardOutput.ReadLine(); // "listening on ..."
+            return $"http://127.0.0.1:{port}/OverviewV1.asmx";
+        }
+
+        protected static object Get(object target, string name)
+        {
+            Type type = target.GetType();
+            for (; type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return field.GetValue(target);
+                PropertyInfo property = type.GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (property != null)
+                    return property.GetValue(target);
+            }
+            throw new MissingMemberException(name);
+        }
+
+        protected static object Call(object target, string name, params object[] args)
+        {
+            return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+
+        /// <summary>Pumps the UI until the condition holds.</summary>
+        protected static void WaitFor(Func<bool> condition, int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.True(condition(), "timed out");
+        }
+
+        public virtual void Dispose()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(UninstallPath + @"\" + BrokenKey, false);
+            if (_server != null && !_server.HasExited)
+                _server.Kill();
+        }
+    }
+}
