@@ -55,7 +55,7 @@ namespace Evrefen.Tools.Tests
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = Path.GetDirectoryName(typeof(ToolsFixture).Assembly.Location);
             string answer = Path.Combine(Path.GetTempPath(), "evrefen-update-" + Guid.NewGuid().ToString("N") + ".xml");
             Version v = new Version(onlineVersion);
             File.WriteAllText(answer,
