@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using Evrefen.Common;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.Util;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IPhoneExplorer
 {

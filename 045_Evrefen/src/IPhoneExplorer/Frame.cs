@@ -16,6 +16,9 @@ using Evrefen.IPhoneExplorer.Resources;
 using Evrefen.IPhoneExplorer.EvrefenWebservice;
 using Evrefen.IPhoneLib;
 using Evrefen.Serialization;
+using Evrefen.Web.Service.Contracts;
+using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IPhoneExplorer
 {
@@ -124,7 +127,11 @@ namespace Evrefen.IPhoneExplorer
                         {
                             try
                             {
-                                if (WinService.Exists("Apple Mobile Device"))
+                                // Mono: there is no Windows service manager; the phone stand-in needs no service.
+                                if (RunsOnMono)
+                                {
+                                }
+                                else if (WinService.Exists("Apple Mobile Device"))
                                 {
                                     if (!WinService.IsRunning("Apple Mobile Device"))
                                     {
@@ -175,7 +182,9 @@ namespace Evrefen.IPhoneExplorer
                                     string mobileDevicePath =
                                         processes.Select(
                                             process => Path.GetDirectoryName(process.MainModule.FileName))
-                                                 .FirstOrDefault();
+                                                 .FirstOrDefault()
+                                                 // Mono: the phone stand-in library sits beside the program.
+                                                 ?? (RunsOnMono ? Application.StartupPath : null);
                                     Trace.WriteLine(TraceLevel.Verbose,
                                                     "Get Mobile device service file path from process <- Result:{0}"
                                                         .FormatPlaceHolders(mobileDevicePath));
@@ -257,6 +266,11 @@ namespace Evrefen.IPhoneExplorer
                 }
                 return _iDevice;
             }
+        }
+
+        private static bool RunsOnMono
+        {
+            get { return Type.GetType("Mono.Runtime") != null; }
         }
 
         public static ITunes ITunes
@@ -677,7 +691,8 @@ namespace Evrefen.IPhoneExplorer
         {
             try
             {
-                if (ITunes.MobileSupportIsInstalled && ITunes.ITunesIsInstalled)
+                // Mono: iTunes itself cannot be installed; the phone stand-in serves the device.
+                if (ITunes.MobileSupportIsInstalled && (ITunes.ITunesIsInstalled || RunsOnMono))
                 {
                     try
                     {

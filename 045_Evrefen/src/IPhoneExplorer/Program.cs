@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Evrefen.Common;
 using Evrefen.IPhoneExplorer.Resources;
+using Application = System.Windows.Forms.Application;
 namespace Evrefen.IPhoneExplorer
 {
   static class Program

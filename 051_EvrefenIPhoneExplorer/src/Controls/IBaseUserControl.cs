@@ -6,7 +6,7 @@ using Evrefen.Common.ColumnSorter;
 
 namespace Evrefen.IPhoneExplorer.Controls
 {
-  public enum ContentType { Music, Video, Picture, Ringtone }
+  public enum ContentType { Music, Video, Picture, Ringtone, RingtoneMaker, SMS, Email, Explorer, Storage }
 
   /// <summary>
   /// Contract shared by browsing views. Sorter has no setter, so callers cannot swap a view's

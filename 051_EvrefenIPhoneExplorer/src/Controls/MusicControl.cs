@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using Evrefen.Common;
 using Evrefen.Controls;
-using Evrefen.IPhoneExplorer.Entities;
 using Evrefen.IPhoneExplorer.Resources;
 using Evrefen.IPhoneLib;
 

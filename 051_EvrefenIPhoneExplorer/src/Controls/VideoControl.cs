@@ -5,8 +5,6 @@ using Evrefen.IPhoneLib;
 using Evrefen.Common;
 using Evrefen.IPhoneExplorer.Resources;
 using System.IO;
-using Evrefen.IPhoneExplorer.IPhoneLib;
-using ID3;
 using System.Drawing;
 
 namespace Evrefen.IPhoneExplorer.Controls

@@ -79,7 +79,7 @@ namespace Evrefen.IPhoneExplorer.Forms {
         /// <summary>
         /// Only the end of a slide-out (false) closes the form; the end of the slide-in is ignored.
         /// </summary>
-        private void FormSlider_SliderEnd(object sender, Common.EventArgs<bool> e) {
+        private void FormSlider_SliderEnd(object sender, EventArgs<bool> e) {
             if (!e.Value) {
                 Close();
             }

@@ -20,7 +20,7 @@ namespace Evrefen.IPhoneExplorer.Forms
         }
 
         private WebBrowser Browser;
-        private Controls.GlassButton CloseButton;
+        private Evrefen.Controls.GlassButton CloseButton;
         private Timer CloseTimer;
         byte _closeInSeconds;
 

@@ -1,6 +1,5 @@
 using System.Text;
 
-using Evrefen.Common.Attributes;
 
 namespace Evrefen.IPhoneExplorer.Media
 {

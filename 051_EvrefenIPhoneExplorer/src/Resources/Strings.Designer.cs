@@ -2208,5 +2208,119 @@ namespace Evrefen.IPhoneExplorer.Resources {
                 return ResourceManager.GetString("ZoomOut", resourceCulture);
             }
         }
+        
+        public static string CreateCustomRingtones {
+            get {
+                return ResourceManager.GetString("CreateCustomRingtones", resourceCulture);
+            }
+        }
+        
+        public static string CreateCustomRingtonesDesc {
+            get {
+                return ResourceManager.GetString("CreateCustomRingtonesDesc", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_NotSupportedFromDevice {
+            get {
+                return ResourceManager.GetString("ERROR_NotSupportedFromDevice", resourceCulture);
+            }
+        }
+        
+        public static string ERROR_RingtoneCreatingDB_IO5 {
+            get {
+                return ResourceManager.GetString("ERROR_RingtoneCreatingDB_IO5", resourceCulture);
+            }
+        }
+        
+        public static string ExploreTheFilesSystem {
+            get {
+                return ResourceManager.GetString("ExploreTheFilesSystem", resourceCulture);
+            }
+        }
+        
+        public static string ExploreTheFilesSystemDesc {
+            get {
+                return ResourceManager.GetString("ExploreTheFilesSystemDesc", resourceCulture);
+            }
+        }
+        
+        public static string NotesImages {
+            get {
+                return ResourceManager.GetString("NotesImages", resourceCulture);
+            }
+        }
+        
+        public static string ReadAndSaveEmails {
+            get {
+                return ResourceManager.GetString("ReadAndSaveEmails", resourceCulture);
+            }
+        }
+        
+        public static string ReadAndSaveEmailsDesc {
+            get {
+                return ResourceManager.GetString("ReadAndSaveEmailsDesc", resourceCulture);
+            }
+        }
+        
+        public static string ReadAndSaveSMS {
+            get {
+                return ResourceManager.GetString("ReadAndSaveSMS", resourceCulture);
+            }
+        }
+        
+        public static string ReadAndSaveSMSDesc {
+            get {
+                return ResourceManager.GetString("ReadAndSaveSMSDesc", resourceCulture);
+            }
+        }
+        
+        public static string SearchAndDownloadMusic {
+            get {
+                return ResourceManager.GetString("SearchAndDownloadMusic", resourceCulture);
+            }
+        }
+        
+        public static string SearchAndDownloadMusicDesc {
+            get {
+                return ResourceManager.GetString("SearchAndDownloadMusicDesc", resourceCulture);
+            }
+        }
+        
+        public static string SearchAndDownloadVideos {
+            get {
+                return ResourceManager.GetString("SearchAndDownloadVideos", resourceCulture);
+            }
+        }
+        
+        public static string SearchAndDownloadVideosDesc {
+            get {
+                return ResourceManager.GetString("SearchAndDownloadVideosDesc", resourceCulture);
+            }
+        }
+        
+        public static string ShowThePhotos {
+            get {
+                return ResourceManager.GetString("ShowThePhotos", resourceCulture);
+            }
+        }
+        
+        public static string ShowThePhotosDesc {
+            get {
+                return ResourceManager.GetString("ShowThePhotosDesc", resourceCulture);
+            }
+        }
+        
+        public static string UseTheDeviceAsStorage {
+            get {
+                return ResourceManager.GetString("UseTheDeviceAsStorage", resourceCulture);
+            }
+        }
+        
+        public static string UseTheDeviceAsStorageDesc {
+            get {
+                return ResourceManager.GetString("UseTheDeviceAsStorageDesc", resourceCulture);
+            }
+        }
     }
 }

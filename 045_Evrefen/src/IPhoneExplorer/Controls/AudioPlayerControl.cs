@@ -14,7 +14,7 @@ namespace Evrefen.IPhoneExplorer.Controls
     /// <summary>
     /// Contol for a Audio player
     /// </summary>
-    public class AudioPlayerControl : BaseUserControl
+    public partial class AudioPlayerControl : BaseUserControl
     {
         private MCIMediaPlayer _player = null;
         private bool _initialize;

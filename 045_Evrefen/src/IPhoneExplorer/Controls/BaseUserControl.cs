@@ -25,6 +25,7 @@ using Evrefen.IPhoneLib.Data;
 using Brushes = System.Drawing.Brushes;
 using EventArgs = System.EventArgs;
 using TraceLevel = System.Diagnostics.TraceLevel;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IPhoneExplorer.Controls
 {
@@ -1973,7 +1974,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                             }
                             else
                             {
-                                container.Transfer.NotLoaded.Add(new TransferException(file));
+                                container.Transfer.NotLoaded.Add(new TransferException(file, null));
                                 result.Exception = new IOException("Not all files uploaded.");
                             }
                         }
@@ -2060,7 +2061,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                             }
                             else
                             {
-                                result.Result.Transfer.NotLoaded.Add(new TransferException(file));
+                                result.Result.Transfer.NotLoaded.Add(new TransferException(file, null));
                             }
                         }
                         catch (NotSupportedException ex)
@@ -2494,7 +2495,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                                     }
                                     else
                                     {
-                                        result.Result.Transfer.NotLoaded.Add(new TransferException(destinationFile));
+                                        result.Result.Transfer.NotLoaded.Add(new TransferException(destinationFile, null));
                                     }
                                 }
                                 else
@@ -2811,7 +2812,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                             }
                             else
                             {
-                                container.Transfer.NotLoaded.Add(new TransferException(deviceFile));
+                                container.Transfer.NotLoaded.Add(new TransferException(deviceFile, null));
                             }
                         }
                     }

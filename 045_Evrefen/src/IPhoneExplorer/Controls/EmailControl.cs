@@ -16,7 +16,6 @@ using Evrefen.Controls.Forms;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.IO;
 using Evrefen.IPhoneExplorer.Forms;
-using Evrefen.IPhoneExplorer.Forms.Dialogs;
 using Evrefen.IPhoneExplorer.Properties;
 using Evrefen.IPhoneExplorer.Resources;
 using Evrefen.IPhoneLib;
@@ -24,6 +23,7 @@ using Evrefen.IPhoneLib.Data;
 
 using MIMAPI = Microsoft.Office.Interop.Outlook;
 using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IPhoneExplorer.Controls
 {

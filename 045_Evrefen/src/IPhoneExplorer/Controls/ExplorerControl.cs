@@ -12,6 +12,7 @@ using Evrefen.Common;
 using Evrefen.IPhoneExplorer;
 using Evrefen.IPhoneExplorer.Properties;
 using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IPhoneExplorer.Controls
 {

@@ -3,16 +3,15 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.ExtensionMethods;
+using static System.ExtensionMethods;
 using System.Windows.Forms;
 using Evrefen.Common;
 using Evrefen.Controls;
-using Evrefen.Controls.ListViewEmbeddedControls;
-using Evrefen.IPhoneExplorer.Utils;
 using Evrefen.IPhoneLib;
 using Evrefen.IPhoneLib.Data;
 using Timer = System.Windows.Forms.Timer;
 using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application;
 
 #endregion
 

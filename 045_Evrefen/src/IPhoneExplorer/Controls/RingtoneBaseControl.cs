@@ -385,7 +385,7 @@ namespace Evrefen.IPhoneExplorer.Controls
       }
     }
 
-    private void ConvertWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
+    private void ConvertWorker_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
     {
       ProgressInfo progressInfo = (ProgressInfo)e.UserState;
       if (progressInfo.ProgressDelegate != null)

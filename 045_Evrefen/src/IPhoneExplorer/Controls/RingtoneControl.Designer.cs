@@ -293,7 +293,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             this.Player.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
             this.Player.Frame = null;
-            this.Player.ListTypes = ((System.Collections.Generic.IEnumerable<Evrefen.IPhoneLib.ListType>)(null));
+            this.Player.ListTypes = ((Evrefen.IPhoneExplorer.Controls.ListType[])(null));
             this.Player.Location = new System.Drawing.Point(6, 286);
             this.Player.Name = "Player";
             this.Player.Size = new System.Drawing.Size(295, 56);

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using Evrefen.IPhoneLib;
 using Evrefen.Common;
 using Evrefen.Common.ColumnSorter;
-using Evrefen.Common.Threading;
-using Evrefen.Common.Utils;
 using Evrefen.IPhoneExplorer.Resources;
 using TraceLevel = System.Diagnostics.TraceLevel;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Evrefen.Common;
 using Evrefen.Common.ShellLib;
-using Evrefen.Common.SysInfo;
 using Evrefen.Controls;
 using Evrefen.IPhoneExplorer.Properties;
 using Evrefen.IPhoneLib;
@@ -65,7 +64,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 			InitializeComponent();
 		}
 
-		public Video2Control(Frame frame): base(frame,ListType.Videos)
+		public Video2Control(Frame frame): base(frame,ListType.Video)
 		{
 			InitializeComponent();
 
@@ -200,7 +199,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 						// picked earlier is offered again the next time.
 						if (DownloadBrowserDialog.SelectedPath.IsNullOrTrimmedEmpty())
 						{
-							DownloadBrowserDialog.SelectedPath = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.MYVIDEO);
+							DownloadBrowserDialog.SelectedPath = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.CSIDL_MYVIDEO);
 						}
 
 					}
@@ -230,7 +229,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 					{
 						if (DownloadFileDialog.InitialDirectory.IsNullOrTrimmedEmpty())
 						{
-							DownloadFileDialog.InitialDirectory = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.MYVIDEO);
+							DownloadFileDialog.InitialDirectory = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.CSIDL_MYVIDEO);
 						}
 					}
 					catch

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Evrefen.Controls.Ribbon;
 using Evrefen.IPhoneExplorer.Resources;
-using Evrefen.IPhoneExplorer.Forms.Support;
 using Evrefen.IPhoneExplorer.Properties;
 
 namespace Evrefen.IPhoneExplorer.Forms {
