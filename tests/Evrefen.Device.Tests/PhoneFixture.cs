@@ -38,7 +38,8 @@ namespace Evrefen.Device.Tests
 
             LicenseManager.CurrentContext = new DesigntimeLicenseContext();
             var iTunes = ITunes.CreateInstance();
-            iTunes.SetMobileDeviceComponent(AppDomain.CurrentDomain.BaseDirectory);
+            // The stand-in lies beside this assembly (the runner's base folder differs under -noappdomain).
+            iTunes.SetMobileDeviceComponent(Path.GetDirectoryName(typeof(PhoneFixture).Assembly.Location));
             var connected = new ManualResetEvent(false);
             Device = new DeviceManager(iTunes, TempPath);
             Device.Connect += (sender, args) => connected.Set();

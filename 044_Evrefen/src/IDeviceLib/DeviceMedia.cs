@@ -9,7 +9,6 @@ using Evrefen.Common;
 using Evrefen.IDeviceLib.Data;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Exceptions;
-using Evrefen.Serialization.Interfaces;
 using System.Windows.Forms;
 using ID3Lib;
 using Trace = Evrefen.Common.Trace;

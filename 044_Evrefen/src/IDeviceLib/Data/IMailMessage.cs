@@ -169,19 +169,6 @@ namespace Evrefen.IDeviceLib.Data
         #endregion
 
         /// <summary>
-        /// Gets the mesage file path.
-        /// </summary>
-        /// <returns>Message file path.</returns>
-        string GetMessageFilePath();
-
-        /// <summary>
-        /// Gets the mesage file path.
-        /// </summary>
-        /// <param name="mailbox">The mailbox.</param>
-        /// <returns>Message file path.</returns>
-        string GetMessageFilePath(IMailbox mailbox);
-
-        /// <summary>
         /// Destroy is declared separately from Serialize and from the read-only properties above.
         /// </summary>
         void Destroy();

@@ -1,69 +1,26 @@
 using System;
 using System.Drawing;
+using System.Collections.Generic;
 
 namespace Evrefen.IDeviceLib.Data
 {
     /// <summary>
-    /// Interface photo.
+    /// Members shared by the entity classes of every iOS version that implement it.
     /// </summary>
     public interface IPhoto
     {
-        /// <summary>
-        /// Gets the id.
-        /// </summary>
-        /// <value>The id.</value>
-        long? Id { get; }
-
-        /// <summary>
-        /// Gets or sets the type.
-        /// </summary>
-        /// <value>The type.</value>
-        PhotoMediaType Type { get; set; }
-
-        /// <summary>
-        /// Gets or sets the title.
-        /// </summary>
-        /// <value>The title.</value>
-        string Title { get; set; }
-
-        /// <summary>
-        /// Gets or sets the capture time.
-        /// </summary>
-        /// <value>The capture time.</value>
-        DateTime CaptureTime { get; set; }
-
-        /// <summary>
-        /// Gets or sets the width.
-        /// </summary>
-        /// <value>The width.</value>
-        int Width { get; set; }
-
-        /// <summary>
-        /// Gets or sets the height.
-        /// </summary>
-        /// <value>The height.</value>
-        int Height { get; set; }
-
-        /// <summary>
-        /// Gets or sets the size.
-        /// </summary>
-        /// <value>The size.</value>
-        Size Size { get; set; }
-
-        /// <summary>
-        /// UserRating is an int here, while IStatistic.UserRating is a byte.
-        /// </summary>
-        int UserRating { get; set; }
-
-        PhotoMediaOrientation Orientation { get; set; }
-
-        string Directory { get; set; }
-
-        string FileName { get; set; }
-
-        /// <summary>
-        /// Duration is typed as DateTime rather than TimeSpan, like IMediaData.TotalTime.
-        /// </summary>
-        DateTime Duration { get; set; }
+        DateTime CaptureTime { get; }
+        string Directory { get; }
+        string FileName { get; }
+        FilePathInfo FilePathInfo { get; }
+        int Height { get; }
+        uint? Id { get; }
+        bool IsDeleted { get; }
+        PhotoMediaOrientation Orientation { get; }
+        Size Size { get; }
+        FilePathInfo Thumbnail { get; }
+        PhotoMediaType Type { get; }
+        int UserRating { get; }
+        int Width { get; }
     }
 }

@@ -1,20 +1,20 @@
+using System;
+using System.Drawing;
+using System.Collections.Generic;
+
 namespace Evrefen.IDeviceLib.Data
 {
     /// <summary>
-    /// Interface photoAlbum.
+    /// Members shared by the entity classes of every iOS version that implement it.
     /// </summary>
     public interface IPhotoAlbum
     {
-        /// <summary>
-        /// Gets the id.
-        /// </summary>
-        /// <value>The id.</value>
-        int? Id { get; }
-
-        /// <summary>
-        /// Gets or sets the title.
-        /// </summary>
-        /// <value>The title.</value>
-        string Title { get; set; }
+        PhotoAlbumType AlbumType { get; }
+        uint CachedPhotoCount { get; }
+        uint? Id { get; }
+        List<IPhoto> Photos { get; }
+        string Title { get; }
+        uint Z_Ent { get; }
+        uint Z_Opt { get; }
     }
 }

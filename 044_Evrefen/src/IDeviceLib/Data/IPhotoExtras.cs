@@ -1,33 +1,20 @@
+using System;
+using System.Drawing;
+using System.Collections.Generic;
+
 namespace Evrefen.IDeviceLib.Data
 {
     /// <summary>
-    /// Value is typed object, so callers must check its runtime type before casting. Identifier
-    /// tells which extra the value belongs to.
+    /// Members shared by the entity classes of every iOS version that implement it.
     /// </summary>
     public interface IPhotoExtras
     {
-        /// <summary>
-        /// Gets the id.
-        /// </summary>
-        /// <value>The id.</value>
-        long? Id { get; }
-
-        /// <summary>
-        /// Gets or sets the photo id.
-        /// </summary>
-        /// <value>The photo id.</value>
-        long PhotoId { get; set; }
-
-        /// <summary>
-        /// Gets or sets the identifier.
-        /// </summary>
-        /// <value>The identifier.</value>
-        PhotoExtrasIdentifier Identifier { get; set; }
-
-        /// <summary>
-        /// Gets or sets the value.
-        /// </summary>
-        /// <value>The value.</value>
-        object Value { get; set; }
+        void Destroy();
+        uint? Id { get; }
+        PhotoExtrasIdentifier Identifier { get; }
+        uint PhotoId { get; }
+        int Sequence { get; }
+        void Serialize();
+        object Value { get; }
     }
 }

@@ -8,7 +8,6 @@ namespace Evrefen.IDeviceLib.Data
 	using System.IO;
 	using System.Linq;
 
-	using Helper;
 
 	using JetBrains.Annotations;
 

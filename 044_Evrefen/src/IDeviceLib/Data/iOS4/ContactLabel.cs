@@ -1,6 +1,6 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Serialization;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 

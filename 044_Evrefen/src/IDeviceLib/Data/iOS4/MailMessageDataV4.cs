@@ -1,4 +1,3 @@
-using System.Serialization;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;

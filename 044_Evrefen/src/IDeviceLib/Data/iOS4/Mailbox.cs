@@ -4,8 +4,6 @@ using System.Management.Instrumentation;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web;
-using Evrefen.IDeviceLib.Data.Attachments;
-using Evrefen.IDeviceLib.Descriptions;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Serialization;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;

@@ -1,6 +1,4 @@
 using System;
-using Evrefen.IDeviceLib.Definitions;
-using Evrefen.IDeviceLib.Descriptions;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;

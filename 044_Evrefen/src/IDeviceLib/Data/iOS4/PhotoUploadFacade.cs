@@ -6,8 +6,6 @@ using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using Evrefen.Common;
-using Evrefen.Core.Wrapper;
-using Evrefen.IDeviceLib.Xml;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Exceptions;
 using Trace = Evrefen.Common.Trace;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.ExtensionMethods;
 using System.IO;
 using System.Text;
 using LumiSoft.Net.Mime.vCard;

@@ -1,8 +1,6 @@
 #region Using Directives
 
-using LumiSoft.Net.IMAP.Client;
 using Evrefen.IDeviceLib.Data;
-using Evrefen.IDeviceLib.Exceptions;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Exceptions;

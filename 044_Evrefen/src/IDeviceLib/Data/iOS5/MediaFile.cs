@@ -1,4 +1,3 @@
-using Evrefen.IDeviceLib.Interfaces;
 using System;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;

@@ -2,10 +2,10 @@ using System;
 using System.Deployment;
 using System.Web;
 using Evrefen.Serialization;
+using Serializer = Evrefen.Serialization.Serializer;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
 using System.Linq;
-using Evrefen.Shared.Global;
 
 namespace Evrefen.IDeviceLib.Data.iOS5
 {

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 using Evrefen.Common;
-using Evrefen.IDeviceLib.Data.DeviceDirectory;
 using Evrefen.Serialization;
 using Trace = Evrefen.Common.Trace;
 

@@ -1,5 +1,4 @@
 using System;
-using Evrefen.IDeviceLib.Data.DeviceDirectory;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 

@@ -3,7 +3,6 @@ using System.IO;
 
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
-using Evrefen.Serialization.EventArguments;
 using Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS6

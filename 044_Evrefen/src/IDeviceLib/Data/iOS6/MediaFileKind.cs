@@ -2,7 +2,6 @@ using System;
 
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
-using Evrefen.Serialization.EventArguments;
 using Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS6

@@ -1,8 +1,8 @@
 using System;
 
 using Evrefen.Serialization;
+using Serializer = Evrefen.Serialization.Serializer;
 using Evrefen.Serialization.Attributes;
-using Evrefen.Serialization.EventArguments;
 using Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS6

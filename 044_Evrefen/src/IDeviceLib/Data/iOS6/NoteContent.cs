@@ -1,6 +1,5 @@
 using System;
 using Evrefen.Serialization.Attributes;
-using MappingField = Evrefen.Serialization.Attributes.MappingFieldAttribute;
 
 namespace Evrefen.IDeviceLib.Data.iOS6
 {

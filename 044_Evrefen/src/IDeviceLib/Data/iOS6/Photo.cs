@@ -1,6 +1,5 @@
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
-using Evrefen.IDeviceLib.Exceptions;
 using System;
 using System.Drawing;
 

@@ -5,7 +5,6 @@ using Evrefen.Serialization.Helper;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.ExtensionMethods;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;

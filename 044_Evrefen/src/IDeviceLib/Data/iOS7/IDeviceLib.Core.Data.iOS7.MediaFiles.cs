@@ -1,4 +1,3 @@
-using Evrefen.IDeviceLib.Data.Interface;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;

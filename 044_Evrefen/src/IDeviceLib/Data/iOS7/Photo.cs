@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.ExtensionMethods;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;

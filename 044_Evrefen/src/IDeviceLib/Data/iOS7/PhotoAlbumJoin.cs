@@ -1,5 +1,4 @@
 using System;
-using System.ExtensionMethods;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Evrefen.Common;
 using Evrefen.Serialization;
-using Evrefen.Serialization.Aide;
 using Evrefen.Serialization.Exceptions;
 using Trace = Evrefen.Common.Trace;
 

@@ -1,4 +1,5 @@
 using Evrefen.Serialization;
+using Serializer = Evrefen.Serialization.Serializer;
 using Evrefen.Serialization.Attributes;
 using System;
 

@@ -1,0 +1,13 @@
+using System;
+
+namespace Evrefen.IDeviceLib.Data
+{
+    /// <summary>
+    /// Members shared by the entity classes of every iOS version that implement it.
+    /// </summary>
+    public interface IPhotoMoment
+    {
+        uint? ID { get; }
+        string Title { get; }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Evrefen.IDeviceLib
+{
+    /// <summary>
+    /// Which device database a <see cref="DeviceDataAccess"/> holds a local copy of.
+    /// </summary>
+    public enum DatabaseType
+    {
+        Calendar,
+        Music,
+        MusicDynamic,
+        MusicLocation,
+        Note,
+        Photo,
+        Recording,
+        ShortMessage,
+        WhatsAppMessage
+    }
+}
