@@ -236,7 +236,7 @@ namespace Evrefen.RegistryCleanUP
 			}
 			catch (Exception ex)
 			{
-				Common.Trace.WriteLine(null, System.Diagnostics.TraceLevel.Info, ex);
+				Evrefen.Common.Trace.WriteLine(null, System.Diagnostics.TraceLevel.Info, ex);
 			}
 
 			return finalString;
@@ -268,7 +268,7 @@ namespace Evrefen.RegistryCleanUP
 			}
 			catch (Exception ex)
 			{
-				Common.Trace.WriteLine(null, System.Diagnostics.TraceLevel.Info, ex);
+				Evrefen.Common.Trace.WriteLine(null, System.Diagnostics.TraceLevel.Info, ex);
 				finalString = text;
 			}
 

@@ -6,6 +6,7 @@ namespace Evrefen.RegistryCleanUP
 	using System.Reflection;
 	using System.Runtime.CompilerServices;
 	using System.Windows.Forms;
+	using Application = System.Windows.Forms.Application;
 	using System.Xml.Serialization;
 
 	using Evrefen.Common;

@@ -8,12 +8,14 @@ namespace Evrefen.RegistryCleanUP
     using Evrefen.Common.Settings;
     using Evrefen.Lima;
     using Evrefen.RegistryCleanUP.Common;
+    using Evrefen.OfficeCleanUP.Common;
     using Evrefen.RegistryCleanUP.Common.Forms;
     using Evrefen.RegistryCleanUP.Forms;
     using System.IO;
     using System.Reflection;
     using System.Collections.Generic;
     using System.Windows.Forms;
+    using Application = System.Windows.Forms.Application;
     using System.Security.Principal;
     using System;
     using System.Diagnostics;
@@ -717,17 +719,17 @@ namespace Evrefen.RegistryCleanUP
 
         private void StartRegedit(object sender, EventArgs e)
         {
-            this.oProcessing.ProgramStart("regedit.exe", this.oPC_Info.GetWindowsPath());
+            Processing.ProgramStart("regedit.exe", this.oPC_Info.GetWindowsPath());
         }
 
         private void OnShowServicecenter(object sender, EventArgs e)
         {
-            this.oProcessing.GoToWeb(GetAssemblyAttributs.GetWWWSupportAttribut());
+            Processing.GoToWeb(GetAssemblyAttributs.GetWWWSupportAttribut());
         }
 
         private void OnShowEvrefenInWeb(object sender, EventArgs e)
         {
-            this.oProcessing.GoToWeb(GetAssemblyAttributs.GetWWWAttribut());
+            Processing.GoToWeb(GetAssemblyAttributs.GetWWWAttribut());
         }
 
         private void OnUpdaterStart(object sender, EventArgs e)
@@ -750,14 +752,14 @@ namespace Evrefen.RegistryCleanUP
             _parameter.Add("Loglevel=" + this._config.LogLevel.ToString());
             _parameter.Add("lang=" + ApplicationCulture.GetAppCulture.TwoLetterISOLanguageName);
 
-            this.oProcessing.ProgramStart(UPDATEPROGRAM, Application.StartupPath, _parameter.ToArray());
+            Processing.ProgramStart(UPDATEPROGRAM, Application.StartupPath, _parameter.ToArray());
             // LastUpdate is recorded when the updater is launched, not when it finishes.
             Settings.SetValue(this.XMLSECTION, "LastUpdate", DateTime.Today);
         }
 
         private void OnShowOrderPage(object sender, EventArgs e)
         {
-            this.oProcessing.GoToWeb(GetAssemblyAttributs.GetWWWOrderAttribut());
+            Processing.GoToWeb(GetAssemblyAttributs.GetWWWOrderAttribut());
         }
 
         private void OnShowRegisterForm(object sender, EventArgs e)
@@ -826,12 +828,12 @@ namespace Evrefen.RegistryCleanUP
 
         private void OpenNewEMail(object sender, EventArgs e)
         {
-            this.oProcessing.GoToWeb("mailto:" + GetAssemblyAttributs.GetInfoEMailAttribut());
+            Processing.GoToWeb("mailto:" + GetAssemblyAttributs.GetInfoEMailAttribut());
         }
 
         private void ShowHomepage(object sender, EventArgs e)
         {
-            this.oProcessing.GoToWeb(GetAssemblyAttributs.GetWWWAttribut());
+            Processing.GoToWeb(GetAssemblyAttributs.GetWWWAttribut());
         }
 
         private void ShowProtokoll(object sender, EventArgs e)
@@ -843,7 +845,7 @@ namespace Evrefen.RegistryCleanUP
                 if (File.Exists(this.ConfigPath + this.PROTOKOLLFILE))
                 {
                     Processing _processing = new Processing();
-                    _processing.ProgramStart(this.PROTOKOLLFILE, this.ConfigPath);
+                    Processing.ProgramStart(this.PROTOKOLLFILE, this.ConfigPath);
                 }
                 else
                 {
@@ -873,7 +875,7 @@ namespace Evrefen.RegistryCleanUP
                     Processing _processing = new Processing();
                     // Explorer opens at the data folder, which holds the settings, log and
                     // backups.
-                    _processing.ProgramStart("explorer.exe", _savepath, this.ConfigPath);
+                    Processing.ProgramStart("explorer.exe", _savepath, this.ConfigPath);
                 }
                 else
                 {

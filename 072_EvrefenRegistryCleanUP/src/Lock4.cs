@@ -21,7 +21,7 @@ namespace Evrefen.RegistryCleanUP
             Log         log             = null;
             bool        found           = false;
             object      dummy           = null;
-            RegKeyCollection    keys    = null;
+            RegKeyList          keys    = null;
             RegistryFunctions   reg     = null;
             
             try
@@ -31,14 +31,14 @@ namespace Evrefen.RegistryCleanUP
                 log     = LogManager.GetLogger(typeof(Lock4));
                 reg     = new RegistryFunctions();
                 
-                keys    = reg.GetRegistrySubKeyNames(Microsoft.Win32.Registry.LocalMachine,
+                keys    = reg.GetRegistrySubKeyNamesList(Microsoft.Win32.Registry.LocalMachine,
                                                      @"Software\Microsoft\Windows NT\CurrentVersion\ProfileList",
-                                                     false);
+                                                     false, false);
                  
                 #endregion               
                 // Walks every profile entry under ProfileList and stops at the first one for this
                 // user that names a central profile.
-                foreach(RegKey k in (CollectionBase)keys)
+                foreach(RegKey k in keys)
                 {
                     dummy   = reg.GetRegistryValue(Microsoft.Win32.Registry.LocalMachine,
                                                                k.SubKey,

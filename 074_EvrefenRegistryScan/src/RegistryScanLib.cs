@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Evrefen.RegistryScan.Data;
-using Evrefen.RegistryScan.XmlConfig;
 
 namespace Evrefen.RegistryScan
 {

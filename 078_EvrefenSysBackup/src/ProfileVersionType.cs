@@ -12,6 +12,10 @@ namespace Evrefen.SysBackup
         /// <summary>
         /// 1.Version
         /// </summary>
-        Version1 = 0
+        Version1 = 0,
+        /// <summary>
+        /// Profiles of the 2007 program generation
+        /// </summary>
+        System2007 = 1
     }
 }

@@ -28,6 +28,11 @@ namespace SteepValley.Windows.Forms
         }
 
         /// <param name="timeout">Seconds the balloon stays open.</param>
+        public void Show(Control control, string title, string text, BalloonTipAPI.ToolTipIcon icon)
+        {
+            Show(control, title, text, icon, 5);
+        }
+
         public void Show(Control control, string title, string text, BalloonTipAPI.ToolTipIcon icon, int timeout)
         {
             if (!Enabled || control == null)

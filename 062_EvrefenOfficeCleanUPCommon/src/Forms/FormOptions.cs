@@ -17,13 +17,13 @@ namespace Evrefen.OfficeCleanUP.Common.Forms
 	/// <summary>
 	/// This tells LicenseManager.Validate in the constructor which provider checks this form.
 	/// </summary>
-	[LicenseProvider(typeof(evrefenLicenseProvider))]
+	[LicenseProvider(typeof(EvrefenLicenseProvider))]
 	public class FormOptions : System.Windows.Forms.Form
 	{
         #region Private Fields
         //Logger
         private Log _logger;
-        private evrefenLicense _license;
+        private EvrefenLicense _license;
 
         //publics
         public event EventHandler OnChangeStatusBar;        //enabled, disabled statusbar in mainform
@@ -79,7 +79,7 @@ namespace Evrefen.OfficeCleanUP.Common.Forms
 		{
 			try
 			{
-                _license = (evrefenLicense)LicenseManager.Validate(this.GetType(), this);
+                _license = (EvrefenLicense)LicenseManager.Validate(this.GetType(), this);
 
                 _logger = LogManager.GetLogger(typeof(FormOptions));
                 _xmlsection = xmlSection;

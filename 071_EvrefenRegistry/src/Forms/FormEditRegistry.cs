@@ -72,7 +72,7 @@ namespace Evrefen.Registry.Forms
             this.txtSubKey = new System.Windows.Forms.TextBox();
             this.lblSubKey = new System.Windows.Forms.Label();
             this.lblMainKey = new System.Windows.Forms.Label();
-            this.hexTextbox1 = new Evrefen.Registry.Controls.HexTextbox();
+            this.hexTextbox1 = new Evrefen.Controls.HexTextbox();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.helpProvider1 = new System.Windows.Forms.HelpProvider();
             this.SuspendLayout();

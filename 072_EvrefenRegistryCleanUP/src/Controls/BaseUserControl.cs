@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Evrefen.Core.Wrapper;
 
 namespace Evrefen.RegistryCleanUP.Controls
 {
@@ -39,7 +38,7 @@ namespace Evrefen.RegistryCleanUP.Controls
             // running timer would tick again and stack further prompts.
             LicenseRequiredTimer.Stop();
             if (MessageBox.Show(this, Resources.strings.LicenseRequired, Resources.strings.Info, MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
-                Common.Processing.LoadURLinBrowser(Frame.AppSettings.CompanyShopUrl);
+                Evrefen.Common.Processing.LoadURLinBrowser(Frame.AppSettings.CompanyShopUrl);
         }
 
         private void InitializeComponent()

@@ -5,12 +5,12 @@ namespace Evrefen.RegistryCleanUP.Controls
     using System.ComponentModel;
     using System.Diagnostics;
     using System.Windows.Forms;
+    using Application = System.Windows.Forms.Application;
     using Evrefen.Common;
     using Evrefen.Common.RegistryLib;
     using Evrefen.Controls;
     using Evrefen.Controls.Forms.Themes;
     using Evrefen.Registry.Data;
-    using Evrefen.Registry.Functions;
     using Evrefen.RegistryCleanUP.Resources;
     using Trace = Evrefen.Common.Trace;
 

@@ -169,6 +169,45 @@ namespace Evrefen.RegistryCleanUP.Controls
         }
         #endregion
 
+        #region DriveList
+        /// <summary>
+        /// The fixed drives of this computer, after a first entry that asks for a choice.
+        /// </summary>
+        private List<NamedDrive> DriveList
+        {
+            get
+            {
+                if (_driveList == null)
+                {
+                    _driveList = new List<NamedDrive> { new NamedDrive(strings.PartCheckSelectDrive, null) };
+                    foreach (var drive in DriveInfo.GetDrives())
+                    {
+                        if (drive.DriveType == DriveType.Fixed)
+                        {
+                            _driveList.Add(new NamedDrive(drive.Name, new LogicalDisk(drive)));
+                        }
+                    }
+                }
+                return _driveList;
+            }
+        }
+        #endregion
+
+        #region StartPartitionCheck
+        /// <summary>
+        /// Start the partition check
+        /// </summary>
+        /// <param name="sender">event sender</param>
+        /// <param name="e">event arguments</param>
+        private void StartPartitionCheck(object sender, DoWorkEventArgs e)
+        {
+            // The check is Windows' chkdsk over WMI, a host this computer does not offer: it is
+            // reported as not available.
+            Invoke((MethodInvoker)(() => MessageBox.Show(this, strings.PartCheckNotAvailable, strings.Warning,
+                                                         MessageBoxButtons.OK, MessageBoxIcon.Warning)));
+        }
+        #endregion
+
         #region StartPartitionCheck
         /// <summary>
         /// Partition Check completed

@@ -5,7 +5,6 @@ using System.Reflection;
 using Evrefen.Common;
 using Evrefen.Controls;
 using Evrefen.Controls.Ribbon;
-using Evrefen.Controls.Xtra;
 
 namespace Evrefen.RegistryCleanUP.Forms
 {

@@ -16,7 +16,7 @@ namespace Evrefen.RegistryCleanUP.Forms
         private System.ComponentModel.IContainer components;
         private DefragControl Defrag;
 
-        protected override System.Drawing.Image StartButtonImage => Resources.registry_compress_24;
+        protected override System.Drawing.Image StartButtonImage => Properties.Resources.registry_compress_24;
         protected override SingleAppType CurrentSingleApp { get { return SingleAppType.Defrag; } }
 
 

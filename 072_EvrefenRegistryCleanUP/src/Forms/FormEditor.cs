@@ -14,7 +14,7 @@ namespace Evrefen.RegistryCleanUP.Forms
     {
         private System.ComponentModel.IContainer components;
 
-        protected override System.Drawing.Image StartButtonImage => Resources.registry_find_48;
+        protected override System.Drawing.Image StartButtonImage => Properties.Resources.registry_find_48;
         protected override SingleAppType CurrentSingleApp { get { return SingleAppType.Editor; } }
 
         private RegistryEditControl Editor { get; set; }

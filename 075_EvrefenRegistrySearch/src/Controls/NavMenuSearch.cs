@@ -6,7 +6,6 @@ namespace Evrefen.RegistrySearch.Controls
 	using System.Windows.Forms;
 	using Microsoft.Win32;
 	using Evrefen.Common;
-	using Evrefen.Common.Collections;
 	using Evrefen.Common.RegistryLib;
 	using Evrefen.Common.Logging;
 	using Evrefen.Common.Settings;

@@ -2038,7 +2038,7 @@ namespace Evrefen.RegistrySearch.Forms
                                 // The placeholder child is added only when the key has subkeys.
                                 // This shows the expand glyph on those nodes alone, and
                                 // AfterExpand swaps the placeholder for the real children later.
-                                if(oSearch.GetRegistryKeyCount(res.MainKey, res.SubKey) > 0)
+                                if(oSearch.GetRegistrySubKeyCount(res.MainKey, res.SubKey) > 0)
                                 {
                                     node.Nodes.Add(DUMMYNODE);
                                 }

@@ -9,7 +9,6 @@ using Evrefen.Arc.Zip;
 using Evrefen.SysBackup.Data;
 using Evrefen.Common;
 using Evrefen.Common.WMI;
-using Evrefen.Common.Security;
 using System.Timers;
 using System.Diagnostics;
 using Evrefen.SysBackup.Resources;
@@ -786,7 +785,7 @@ namespace Evrefen.SysBackup.Worker
                 Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, string.Format("NetworkConnection: {0} Total: {1}", ncon.Name, ncon.TotalSize));
                 // For a network connection, its TotalSize is what gets stored as the available
                 // space.
-                if( find.StartsWith(ncon.LocalName) ) {
+                if( find.StartsWith(ncon.Name) ) {
                   _availableDisksize = ncon.TotalSize < 0 ? 0 : Convert.ToInt64(ncon.TotalSize);
                   Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Drive found");
                   if( _availableDisksize > 0 )

@@ -310,7 +310,7 @@ namespace Evrefen.SysBackup.Worker
                 Reset();
                 OnStarted(EventArgs.Empty);
                 Message(ProtocolType.Info, string.Format(Resources.strings.DriveAnalysing, WorkerProfile.BackupDrive));
-                Application.DoEvents();
+                System.Windows.Forms.Application.DoEvents();
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, string.Format("Backup drive: {0}", WorkerProfile.BackupDrive));
 
                 if (!Windows.IsXPOrLater)
@@ -639,7 +639,7 @@ namespace Evrefen.SysBackup.Worker
             // successfully. It lies on the cache drive root and is placed at the disc root.
             RestoreProfile.ProfileFileName = RestoreFile;
             RestoreProfile.ProfilePath = WorkerProfile.BackupPath;
-            Profile.Save(RestoreProfile, CacheDrive + RestoreFile);
+            Profile.Save(RestoreProfile, CacheDrive.Name);
             CDBurner.AddFile(CacheDrive + RestoreFile, RestoreFile);
 
             Message(ProtocolType.OK, Resources.strings.CachingCompleted);
@@ -685,7 +685,7 @@ namespace Evrefen.SysBackup.Worker
                 // Blocks while pumping window messages until caching reports it has finished, so
                 // the folder is not deleted while files are still being written into it.
                 while (!_cachingFinish)
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
 
                 if (Directory.Exists(CachePath))
                     Directory.Delete(CachePath, true);

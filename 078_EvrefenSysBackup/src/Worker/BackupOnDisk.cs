@@ -6,8 +6,6 @@ using System.ComponentModel;
 
 using Evrefen.Common;
 using Evrefen.Controls;
-using Evrefen.Controls.ProgressBar;
-using Evrefen.Controls.Designer;
 using Evrefen.SysBackup.Resources;
 using Evrefen.SysBackup.Data;
 
@@ -141,7 +139,7 @@ namespace Evrefen.SysBackup.Worker
                 OnStarted(EventArgs.Empty);
 
                 Message(ProtocolType.Info, String.Format(Evrefen.SysBackup.Resources.strings.DriveAnalysing, WorkerProfile.BackupDrive));
-                Application.DoEvents();
+                System.Windows.Forms.Application.DoEvents();
 
                 Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Backup drive: {0}", WorkerProfile.BackupDrive));
                 Trace.WriteLine(null, TraceLevel.Verbose, String.Format("backup path: {0}", RestorePath));
@@ -383,7 +381,7 @@ namespace Evrefen.SysBackup.Worker
                 if (fileInfo.Exists)
                 {
                     OnCurrentCopiedFile(new EventArgs<FileInfo>(fileInfo));
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
 
                     try
                     {                        
@@ -486,7 +484,7 @@ namespace Evrefen.SysBackup.Worker
             RestoreProfile.ProfilePath = WorkerProfile.BackupPath;
 
             // The restore list is saved into BackupPath, next to the backup folder.
-            Profile.Save(RestoreProfile, RestoreFilePath);
+            Profile.Save(RestoreProfile, WorkerProfile.BackupPath);
 
             Trace.WriteLine(null, TraceLevel.Info, "CopyFiles <-");
         }

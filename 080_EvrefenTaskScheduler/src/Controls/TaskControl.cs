@@ -252,9 +252,9 @@ namespace Evrefen.TaskScheduler.Controls
 							// time, so the time picker is hidden for them.
 							switch (lTaskType)
 							{
-								case TaskTriggerType.TASK_TRIGGER_SYSTEMSTART:
-								case TaskTriggerType.TASK_TRIGGER_LOGON:
-								case TaskTriggerType.TASK_TRIGGER_IDLE:
+								case TaskTriggerType.EVENT_TRIGGER_AT_SYSTEMSTART:
+								case TaskTriggerType.EVENT_TRIGGER_AT_LOGON:
+								case TaskTriggerType.EVENT_TRIGGER_ON_IDLE:
 									this.dtpStartTime.Visible = false;
 									this.lblStarttime.Visible = false;
 									break;

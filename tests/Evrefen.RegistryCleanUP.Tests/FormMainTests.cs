@@ -1,0 +1,129 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Evrefen.Registry.Data;
+using Evrefen.RegistryCleanUP;
+using Evrefen.RegistryCleanUP.Controls;
+using Evrefen.RegistryCleanUP.Forms;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Evrefen.RegistryCleanUP.Tests
+{
+    /// <summary>
+    /// The main window on a registry fixture: an Uninstall entry (under a unique key name) whose
+    /// uninstaller file is missing. The scan paths are the program's own, so the fixture sits in
+    /// the real Uninstall key and is removed afterwards.
+    /// </summary>
+    public class FormMainTests : IDisposable
+    {
+        private const string UNINSTALL = @"Software\Microsoft\Windows\CurrentVersion\Uninstall";
+        private readonly string _fixtureKey = UNINSTALL + @"\EvrefenRCTest" + Guid.NewGuid().ToString("N");
+
+        public FormMainTests()
+        {
+            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+            using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(_fixtureKey))
+            {
+                key.SetValue("DisplayName", "Evrefen test program");
+                key.SetValue("UninstallString", @"C:\EvrefenMissing\" + Guid.NewGuid().ToString("N") + @"\uninstall.exe");
+            }
+        }
+
+        public void Dispose()
+        {
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(_fixtureKey, false);
+        }
+
+        private bool FixtureExists()
+        {
+            using (RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(_fixtureKey))
+                return key != null;
+        }
+
+        private bool IsFixture(RegKeyEx regKeyEx)
+        {
+            return regKeyEx != null && string.Equals(regKeyEx.SubKey, _fixtureKey, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>Runs the body on an STA thread with its own message loop.</summary>
+        private static void RunSta(Action body)
+        {
+            Exception failure = null;
+            var thread = new Thread(() =>
+            {
+                try { body(); }
+                catch (Exception ex) { failure = ex; }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(TimeSpan.FromMinutes(5)), "UI thread did not end");
+            if (failure != null)
+                throw new Exception("UI thread failed", failure);
+        }
+
+        private static void PumpUntil(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddMinutes(3);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(condition(), "timed out");
+        }
+
+        private static string[] BackupFiles(Frame frame)
+        {
+            return Directory.GetFiles(frame.BackupPath, "*.xml");
+        }
+
+        [Fact]
+        public void AnalysisListsTheBrokenUninstallEntry_CleanWritesBackupAndRemovesIt()
+        {
+            RunSta(() =>
+            {
+                using (var form = new FormMain(new Controller()))
+                {
+                    form.Show();
+                    string[] before = BackupFiles(form.Frame);
+                    AnalyseControl analysis = form.AnalyseControl;
+                    analysis.StartAnalysis();
+                    PumpUntil(() => analysis.StartButtonMode == StartButtonMode.Clear || analysis.StartButtonMode == StartButtonMode.Cleared);
+
+                    var found = new RegKeyExList();
+                    found.AddRange(analysis.RegKeyExList.FindAll(IsFixture));
+                    Assert.NotEmpty(found);
+
+                    Assert.NotEqual(RegistryClearStatus.NoKeyRemoved, analysis.ClearRegistryErrors(found));
+                    Assert.False(FixtureExists());
+                    string backup = BackupFiles(form.Frame).Except(before).Single();
+                    // Mono's registry keeps key names in lower case.
+                    Assert.Contains(_fixtureKey.Substring(UNINSTALL.Length + 1), File.ReadAllText(backup), StringComparison.OrdinalIgnoreCase);
+                    form.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void AutoModeScansCleansAndClosesUnattended()
+        {
+            RunSta(() =>
+            {
+                var form = new FormMain(new Controller()) { AutoMode = true };
+                bool closed = false;
+                form.FormClosed += (s, e) => closed = true;
+                string[] before = BackupFiles(form.Frame);
+                form.Show();
+                PumpUntil(() => closed);
+
+                Assert.False(FixtureExists());
+                Assert.NotEmpty(BackupFiles(form.Frame).Except(before));
+            });
+        }
+    }
+}
