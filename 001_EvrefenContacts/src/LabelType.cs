@@ -77,6 +77,19 @@ namespace Evrefen.Contacts
         /// </summary>
         EX_RadioPhone = 14,
 
+        // Names the per-source repositories (CSV, Google, Microsoft 365, Outlook) use.
+        Main = 15,
+
+        BackupMobile = 16,
+
+        Company = 17,
+
+        OtherAddress = 18,
+
+        HomePage = Homepage,
+
+        Page = Pager,
+
         /// <summary>
         /// Ringtone
         /// </summary>

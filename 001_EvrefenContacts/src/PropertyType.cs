@@ -43,5 +43,10 @@ namespace Evrefen.Contacts
         /// Ruft als  kombinierten Vor- und Nachnamen ab oder legt einen fest.
         /// </summary>
         CombinedFirstLastName = 23,
+
+        // Names the CSV repository uses: faxes and phones are one property, like the homepage and websites.
+        Phone = PhoneFax,
+
+        Homepage = Website,
     }
 }

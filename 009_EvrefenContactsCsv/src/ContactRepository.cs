@@ -147,7 +147,7 @@ namespace Evrefen.Contacts.Csv
             // Header names are resource strings resolved for the current UI culture. Whether
             // German or English headers match therefore depends on that culture.
             if (csv.HeaderRecord == null || csv.HeaderRecord.Length == 0)
-                throw new BadDataException($"The file doesn't contains any headers. Expected are headers like " +
+                throw new BadDataException(csv.Context, $"The file doesn't contains any headers. Expected are headers like " +
                     $"{OlkCsvColumns.Firstname}, " +
                     $"{OlkCsvColumns.Lastname}, " +
                     $"{OlkCsvColumns.Company}, " +
@@ -160,7 +160,7 @@ namespace Evrefen.Contacts.Csv
             if (!csv.HeaderRecord.Contains(OlkCsvColumns.Firstname) &&
                 !csv.HeaderRecord.Contains(OlkCsvColumns.Lastname) &&
                 !csv.HeaderRecord.Contains(OlkCsvColumns.Company))
-                throw new BadDataException($"The file doesn't contains expected headers like " +
+                throw new BadDataException(csv.Context, $"The file doesn't contains expected headers like " +
                     $"{OlkCsvColumns.Firstname}, " +
                     $"{OlkCsvColumns.Lastname} and " +
                     $"{OlkCsvColumns.Company}. Supported are German and English Outlook Standard export formats.");

@@ -129,8 +129,9 @@ namespace Evrefen.MediaToolkit
                 return MagickFormat.Tiff;
             if(Equals(format, ImageFormat.Wmf))
                 return MagickFormat.Wmf;
+            // Magick.NET 14 has no Exif format; a GDI+ Exif image is a JPEG with an EXIF block.
             if(Equals(format, ImageFormat.Exif))
-                return MagickFormat.Exif;
+                return MagickFormat.Jpg;
             if(Equals(format,ImageFormat.MemoryBmp))
                 return MagickFormat.Bmp;
             throw new NotSupportedException($"The format {format} can not converted.");

@@ -7,7 +7,7 @@ namespace Evrefen.MobileDevice
     ///  Image extensions were deprecated in lieu of file extensions. This allows expanding the list to catch outlying
     ///  extensions that would have been missed previously. 
     /// </remarks>
-    public static class Known 
+    public static partial class Known 
     {
        /// <summary>
        ///  File extensions (with dot prefix) associated with various types of picture/image/video/audio contents

@@ -374,7 +374,7 @@ namespace Evrefen.Excel
 		{
 			SecurityDatas d = null;
 			object zw = null;
-			RegKeyCollection regKeyCol = null;
+			RegKeyList regKeyCol = null;
 
 			try
 			{
@@ -455,7 +455,7 @@ namespace Evrefen.Excel
 							_logger.Debug("Quellen vertrauen, nicht erkannt: Defaultwert");
 						}
 
-						regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\DisabledItems", true);
+						regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\DisabledItems", true, false);
 						// Two entries of the returned collection are not counted as items, so 5
 						// entries give 3, and 2 or fewer give 0. The byte cast keeps only the low
 						// 8 bits, so 260 entries give 258, which is stored as 2.
@@ -465,14 +465,14 @@ namespace Evrefen.Excel
 						{ d.DisabledItems = (byte)0; }
 						_logger.Debug(d.DisabledItems + " deaktivierte Elemente");
 
-						regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\DocumentRecovery", true);
+						regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\DocumentRecovery", true, false);
 						if (regKeyCol != null && regKeyCol.Count > 2)
 						{ d.DocumentRecovery = (byte)(regKeyCol.Count - 2); }
 						else
 						{ d.DocumentRecovery = (byte)0; }
 						_logger.Debug(d.DocumentRecovery + " DocumentRecovery");
 
-						regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\StartupItems", true);
+						regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\StartupItems", true, false);
 						if (regKeyCol != null && regKeyCol.Count > 2)
 						{ d.StartupItems = (byte)(regKeyCol.Count - 2); }
 						else
@@ -765,7 +765,7 @@ namespace Evrefen.Excel
 		{
 			bool retVal = false;
 			RegKey regKey = null;
-			RegKeyCollection regKeyCol = null;
+			RegKeyList regKeyCol = null;
 			string path = null;
 			string fileName = null;
 
@@ -777,7 +777,7 @@ namespace Evrefen.Excel
 				if (_appregdatapath == null) { return retVal; }
 
 				if (factorySettings)
-				{ regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath, true); }
+				{ regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath, true, false); }
 				else
 				{
 					if (toolbar && oOffReader.Versionshort.Equals("8.0"))
@@ -791,7 +791,7 @@ namespace Evrefen.Excel
 							regKey.KeyName = "CmdBarData";
 							regKey.KeyType = zw.GetType();
 							regKey.KeyValue = zw;
-							regKeyCol = new RegKeyCollection();
+							regKeyCol = new RegKeyList();
 							regKeyCol.Add(regKey);
 						}
 					}
@@ -799,9 +799,9 @@ namespace Evrefen.Excel
 					if (options)
 					{
 						if (regKeyCol == null)
-						{ regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Options", true); }
+						{ regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Options", true, false); }
 						else
-						{ regKeyCol.AddCollection(oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Options", true)); }
+						{ regKeyCol.AddRange(oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Options", true, false)); }
 					}
 				}
 
@@ -911,7 +911,7 @@ namespace Evrefen.Excel
 
 				if (argv[1] != null && argv[1] != "")
 				{
-					oProcessing.ProgramStart(@"MsiExec.exe", System.Environment.SystemDirectory, argv);
+					Processing.ProgramStart(@"MsiExec.exe", System.Environment.SystemDirectory, argv);
 					retVal = true;
 					_logger.Debug("Erkennen und Reparieren ausgeführt");
 				}
@@ -964,8 +964,8 @@ namespace Evrefen.Excel
 			string subKey = null;
 			string strKeyName = null;
 
-			RegKeyCollection regKeyCol = null;
-			RegKeyCollection regValCol = null;
+			RegKeyList regKeyCol = null;
+			RegKeyList regValCol = null;
 
 			try
 			{
@@ -994,8 +994,8 @@ namespace Evrefen.Excel
 				{
 					subKey = @"Software\Microsoft\Office\Excel\Addins";
 
-					regKeyCol = oRegFunctions.GetRegistrySubKeyNames(Registry.CurrentUser, subKey, true);
-					regKeyCol.AddCollection(oRegFunctions.GetRegistrySubKeyNames(Registry.LocalMachine, subKey, true));
+					regKeyCol = oRegFunctions.GetRegistrySubKeyNamesList(Registry.CurrentUser, subKey, true, false);
+					regKeyCol.AddRange(oRegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, subKey, true, false));
 
 					if (regKeyCol != null || regKeyCol.Count > 0)
 					{
@@ -1005,7 +1005,7 @@ namespace Evrefen.Excel
 							// case-insensitively. Only its subkeys become add-ins.
 							if (!keyRow.SubKey.ToLower().Equals(subKey.ToLower()))
 							{
-								regValCol = oRegFunctions.GetRegistryValues(keyRow.MainKey, keyRow.SubKey, false);
+								regValCol = oRegFunctions.GetRegistryValues(keyRow.MainKey, keyRow.SubKey, false, false);
 								if (regValCol != null && regValCol.Count != 0)
 								{
 									addClass = new Addin();
@@ -1140,7 +1140,7 @@ namespace Evrefen.Excel
 						else
 						{ addClass.Description = fileDes; }
 						addClass.LoadBehavior = Addin.LoadType.Automatical;
-						fileDes = oFileFunc.ReadProduktName(file.FullName);
+						fileDes = oFileFunc.ReadProductName(file.FullName);
 						if (fileDes == null || fileDes.Equals(string.Empty))
 						{ fileDes = file.Name; }
 						addClass.FriendlyName = fileDes;
@@ -1200,7 +1200,7 @@ namespace Evrefen.Excel
 			string path = null;
 			string fileName = null;
 
-			RegKeyCollection regKeyCol = null;
+			RegKeyList regKeyCol = null;
 
 			try
 			{
@@ -1227,7 +1227,7 @@ namespace Evrefen.Excel
 				}
 				else
 				{
-					regKeyCol = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true);
+					regKeyCol = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
 					// Unlike Repair, this deletes the subtree even when backups are off or the
 					// export fails.
 					if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))

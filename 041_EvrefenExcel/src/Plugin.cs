@@ -75,8 +75,8 @@ namespace Evrefen.Excel
 					{
 						_navpane = new TD.Eyefinder.NavigationPane();
 						_navpane.Text=Language.GetString(10005);
-						_navpane.LargeImage=global::Evrefen.Common.Plugin.GetImage(ImageSize.large);
-						_navpane.SmallImage=global::Evrefen.Common.Plugin.GetImage(ImageSize.small);
+						_navpane.LargeImage=global::Evrefen.Common.Plugin.GetImage(ImageSize.Large);
+						_navpane.SmallImage=global::Evrefen.Common.Plugin.GetImage(ImageSize.Small);
 						_navpane.Controls.Add(oMenu);
 					}
 				}

@@ -245,7 +245,7 @@ namespace Evrefen.Outlook
 		{
 			OLKSecurityDatas oOLKData = null;
 			object value = null;
-			RegKeyCollection oCol = null;
+			RegKeyList oCol = null;
 
 			try
 			{
@@ -332,7 +332,7 @@ namespace Evrefen.Outlook
 						// lese deaktivierte Elemente
 						try
 						{
-							oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath+"\\Resiliency\\DisabledItems",true);
+							oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath+"\\Resiliency\\DisabledItems",true, false);
 							if(oCol != null && oCol.Count > 2)
 								oOLKData.DisabledItems = (byte)(oCol.Count-2);
 							else
@@ -345,7 +345,7 @@ namespace Evrefen.Outlook
 						}
 
 						// lese zuwiederherstellende Dateien
-						oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath+"\\Resiliency\\DocumentRecovery",true);
+						oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath+"\\Resiliency\\DocumentRecovery",true, false);
 						if(oCol != null && oCol.Count > 2)
 							oOLKData.DocumentRecovery = (byte)(oCol.Count-2);
 						else
@@ -353,7 +353,7 @@ namespace Evrefen.Outlook
 						_logger.Debug(oOLKData.DocumentRecovery+" DocumentRecovery");
 
 						// lese Autostart Elemente
-						oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath+"\\Resiliency\\StartupItems",true);
+						oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath+"\\Resiliency\\StartupItems",true, false);
 						if(oCol != null && oCol.Count > 2)
 							oOLKData.StartupItems = (byte)(oCol.Count-2);
 						else
@@ -686,7 +686,7 @@ namespace Evrefen.Outlook
 		internal bool Repair(bool options, bool toolbars, bool savedEMail, bool olkGroin, bool factorySettings)
 		{
 			bool retValue = false;
-			RegKeyCollection oCol = null;
+			RegKeyList oCol = null;
 			String[] files = null;
 			 
 			try
@@ -700,7 +700,7 @@ namespace Evrefen.Outlook
 
 				if(factorySettings)
 				{
-					oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath,true);
+					oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath,true, false);
 
 					if(oOffReader.Versionshort.Equals("8.0"))
 					{
@@ -727,7 +727,7 @@ namespace Evrefen.Outlook
 				{
 					// Optionen löschen
 					if(options)
-						oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath+"\\Options",false);
+						oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser,_appregdatapath+"\\Options",false, false);
 
 					// OParams löschen
 					if(toolbars)
@@ -735,9 +735,9 @@ namespace Evrefen.Outlook
 						if(oOffReader.Versionshort.Equals("8.0"))
 						{
 							if (oCol == null)
-								oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Explorer Toolbar", true);
+								oCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Explorer Toolbar", true, false);
 							else
-								oCol.AddCollection(oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Explorer Toolbar", true));
+								oCol.AddRange(oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Explorer Toolbar", true, false));
 						}
 						else
 						{
@@ -852,12 +852,12 @@ namespace Evrefen.Outlook
 				else
 					args[0] = "/fedcums";
 
-				args[1] = oOffReader.FindInstallGUID(Evrefen.OfficeReader.OfficeReader.OfficeProducts.outlook,displayVersion);
+				args[1] = oOffReader.FindInstallGUID(Evrefen.OfficeReader.OfficeReader.OfficeProducts.Outlook,displayVersion);
 
 				_logger.Debug("Parameter[1]="+args[1]);
 
 				if (args[1] != null && (!(args[1].Equals(string.Empty))) ){
-					oProc.ProgramStart("MsiExec.exe", Environment.SystemDirectory, args);
+					Processing.ProgramStart("MsiExec.exe", Environment.SystemDirectory, args);
 					retVal = true;
 
 					_logger.Debug("Erkennen und Reparieren ausgeführt");
@@ -1087,8 +1087,8 @@ namespace Evrefen.Outlook
 			Addin oAddin = null;
 			String tmpVar = null;
 			String subKey = null;
-			RegKeyCollection oColKeys = null;
-			RegKeyCollection oColValues = null;
+			RegKeyList oColKeys = null;
+			RegKeyList oColValues = null;
 
 			try
 			{
@@ -1101,8 +1101,8 @@ namespace Evrefen.Outlook
 				if(!oOffReader.Versionshort.Equals("8.0"))
 				{
 					subKey = OFFICEREGPATH+@"Outlook\Addins";
-					oColKeys = oRegFunctions.GetRegistrySubKeyNames(Registry.CurrentUser,subKey, true);
-					oColKeys.AddCollection(oRegFunctions.GetRegistrySubKeyNames(Registry.LocalMachine,subKey, true));
+					oColKeys = oRegFunctions.GetRegistrySubKeyNamesList(Registry.CurrentUser,subKey, true, false);
+					oColKeys.AddRange(oRegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine,subKey, true, false));
 
 					if(oColKeys != null || oColKeys.Count > 0)
 					{
@@ -1110,7 +1110,7 @@ namespace Evrefen.Outlook
 						{
 							if(!oKey.SubKey.ToLower().Equals(subKey.ToLower()))
 							{
-								oColValues = oRegFunctions.GetRegistryValues(oKey.MainKey, oKey.SubKey, false);
+								oColValues = oRegFunctions.GetRegistryValues(oKey.MainKey, oKey.SubKey, false, false);
 
 								if(oColValues != null && oColValues.Count != 0)
 								{
@@ -1282,7 +1282,7 @@ namespace Evrefen.Outlook
 		{
 			string path = null;
 			string fname = null;
-			RegKeyCollection oCol = null;
+			RegKeyList oCol = null;
 
 			try
 			{
@@ -1310,7 +1310,7 @@ namespace Evrefen.Outlook
 				else
 				{
 					// Registry Schlüssel verarbeiten
-					oCol = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true);
+					oCol = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
 					// Ordner Backup
 					if((bool)Settings.GetValue(_plugin.XmlMainSection,"BackupBeforeDel",true))
 						oRegFile.Export(oCol);
@@ -1345,8 +1345,8 @@ namespace Evrefen.Outlook
 		}
 		private void ReadEMailKonten()
 		{
-			RegKeyCollection oCol = null;
-			RegKeyCollection oCol2 = null;
+			RegKeyList oCol = null;
+			RegKeyList oCol2 = null;
 			EMailCollection oEvalCol = null;
 			EMail oEval = null;
 			object retVal = null;
@@ -1364,7 +1364,7 @@ namespace Evrefen.Outlook
 					ProfileKey = @"Software\Microsoft\Office\Outlook\OMI Account Manager\Accounts";
 
 					// Alle Profilnamen lesen
-					oCol = oRegFunctions.GetRegistrySubKeyNames(Registry.CurrentUser, ProfileKey, true);
+					oCol = oRegFunctions.GetRegistrySubKeyNamesList(Registry.CurrentUser, ProfileKey, true, false);
 					if(oCol != null)
 					{
 						// Prüfung alle Profilnamen lesen
@@ -1434,7 +1434,7 @@ namespace Evrefen.Outlook
 						ProfileKey = @"Software\Microsoft\Windows Messaging Subsystem\Profiles";
 
 					// Alle Profilnamen lesen
-					oCol = oRegFunctions.GetRegistrySubKeyNames(Registry.CurrentUser,ProfileKey, false);
+					oCol = oRegFunctions.GetRegistrySubKeyNamesList(Registry.CurrentUser,ProfileKey, false, false);
 					if(oCol != null)
 					{
 						// Alle Konten der Profile lesen
@@ -1444,7 +1444,7 @@ namespace Evrefen.Outlook
 								return;
 							if(ProfKey.SubKey.Length != ProfileKey.Length)
 							{
-								oCol2 = oRegFunctions.GetRegistrySubKeyNames(ProfKey.MainKey,ProfKey.SubKey,true);
+								oCol2 = oRegFunctions.GetRegistrySubKeyNamesList(ProfKey.MainKey,ProfKey.SubKey,true, false);
 								foreach(RegKey oKey in oCol2)
 								{
 									if(_disposed)
@@ -1584,8 +1584,8 @@ namespace Evrefen.Outlook
 		internal bool ExportEMailKonten(EMailCollection emCol, string exportFilePath, bool single)
 		{
 			bool retVal = false;
-			RegKeyCollection oldCol = null;
-			RegKeyCollection newCol = null;
+			RegKeyList oldCol = null;
+			RegKeyList newCol = null;
 			EMailCollection oEmCol = null;
 			String[] profiles = null;
 			RegistryFile oRegFile = null;
@@ -1649,9 +1649,9 @@ namespace Evrefen.Outlook
 								subPath = oEmCol[0].SubKey.Substring(0,oEmCol[0].SubKey.IndexOf(profiles[i]))+profiles[i];
 							_logger.Debug("subkey: "+subPath);
 							if(newCol == null)
-								newCol = oRegFunctions.GetRegistryValues(oEmCol[0].MainKey, subPath, true);
+								newCol = oRegFunctions.GetRegistryValues(oEmCol[0].MainKey, subPath, true, false);
 							else
-								newCol.AddCollection(oRegFunctions.GetRegistryValues(oEmCol[0].MainKey, subPath, true));
+								newCol.AddRange(oRegFunctions.GetRegistryValues(oEmCol[0].MainKey, subPath, true, false));
 
 							_logger.Debug("reg2Col Count: "+newCol.Count);
 						}
@@ -1663,16 +1663,16 @@ namespace Evrefen.Outlook
 								// und Schreibe diese initial in die Exportregistrycollection
 								// danach sukzesives anfügen
 								if(oldCol == null)
-									oldCol = oRegFunctions.GetRegistryValues(TmpKonto.MainKey, TmpKonto.SubKey, true);
+									oldCol = oRegFunctions.GetRegistryValues(TmpKonto.MainKey, TmpKonto.SubKey, true, false);
 								else
-									oldCol.AddCollection(oRegFunctions.GetRegistryValues(TmpKonto.MainKey, TmpKonto.SubKey, true));
+									oldCol.AddRange(oRegFunctions.GetRegistryValues(TmpKonto.MainKey, TmpKonto.SubKey, true, false));
 								_logger.Debug("regCol Count: "+oldCol.Count);
 							}
 						
 							if(newCol == null)
 								newCol = oldCol;
 							else
-								newCol.AddCollection(oldCol);
+								newCol.AddRange(oldCol);
 						}
 
 						if(oEmCol != null)
@@ -1761,7 +1761,7 @@ namespace Evrefen.Outlook
 
 				if(File.Exists(FilePath))
 				{
-					Process proc = oProcess.ProgramStart("regedit.exe", oPCInfo.GetWindowsPath(),args);
+					Process proc = Processing.ProgramStart("regedit.exe", oPCInfo.GetWindowsPath(),args);
 					proc.WaitForExit();
 					File.Delete(FilePath);
 				}
@@ -2197,8 +2197,8 @@ namespace Evrefen.Outlook
 		}
 		private void ReadPSTFiles()
 		{
-			RegKeyCollection oCol = null;
-			RegKeyCollection oCol2 = null;
+			RegKeyList oCol = null;
+			RegKeyList oCol2 = null;
 			PSTFileCollection oEvalCol = null;
 			PSTFile oEval = null;
 			object retVal = null;
@@ -2241,7 +2241,7 @@ namespace Evrefen.Outlook
 					ProfileKey = @"Software\Microsoft\Windows Messaging Subsystem\Profiles";
 
 				// Alle Profilnamen lesen
-				oCol = oRegFunctions.GetRegistrySubKeyNames(Registry.CurrentUser,ProfileKey, false);
+				oCol = oRegFunctions.GetRegistrySubKeyNamesList(Registry.CurrentUser,ProfileKey, false, false);
 				if(oCol != null)
 				{
 					// Alle Konten der Profile lesen
@@ -2251,7 +2251,7 @@ namespace Evrefen.Outlook
 							return;
 						if(ProfKey.SubKey.Length != ProfileKey.Length)
 						{
-							oCol2 = oRegFunctions.GetRegistrySubKeyNames(ProfKey.MainKey,ProfKey.SubKey,true);
+							oCol2 = oRegFunctions.GetRegistrySubKeyNamesList(ProfKey.MainKey,ProfKey.SubKey,true, false);
 							foreach(RegKey oKey in oCol2)
 							{
 								if(oKey.SubKey.LastIndexOf("\\000") == -1)
@@ -2530,7 +2530,7 @@ namespace Evrefen.Outlook
 		internal void StartPSTRepairTool(object sender, EventArgs e)
 		{
 			string path = null;
-			RegKeyCollection oCol = null;
+			RegKeyList oCol = null;
 			bool retVal = false;
 			object oValue = null;
 
@@ -2565,7 +2565,7 @@ namespace Evrefen.Outlook
 				// Ordner im Programm
 				if(File.Exists(path+AppProperties.PSTREPAIRTOOL))
 				{
-					this.oProcess.ProgramStart(AppProperties.PSTREPAIRTOOL, path);
+					Processing.ProgramStart(AppProperties.PSTREPAIRTOOL, path);
 				}
 				else
 				{
@@ -2574,7 +2574,7 @@ namespace Evrefen.Outlook
 					if(WinVer.IsNT)
 					{
 						_logger.Debug("IsNT");
-						oCol = oRegFunctions.GetRegistryValues(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows\CurrentVersion\SharedDlls", false);
+						oCol = oRegFunctions.GetRegistryValues(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows\CurrentVersion\SharedDlls", false, false);
 						foreach(RegKey oKey in oCol)
 						{
 							if(oKey.KeyName != null && oKey.KeyName.ToLower().IndexOf(AppProperties.PSTREPAIRTOOL.ToLower()) != -1)
@@ -2607,7 +2607,7 @@ namespace Evrefen.Outlook
 						throw new FileNotFoundException(Language.GetString(80011), AppProperties.PSTREPAIRTOOL);
 					
 					_logger.Debug("Tool found -> now start it");
-					this.oProcess.ProgramStart(path);
+					Processing.ProgramStart(path);
 				}
 			}
 			catch(FileNotFoundException fe)

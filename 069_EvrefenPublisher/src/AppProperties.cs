@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using Eyefinder;
 using Microsoft.Win32;
 using Evrefen.Common;
 using Evrefen.Common.Logging;
@@ -11,7 +10,6 @@ using Evrefen.Common.RegistryLib;
 using Evrefen.Common.Settings;
 using Evrefen.OffCommon.Data;
 using Evrefen.OfficeReader;
-using Evrefen.OfficeReader.AddIns;
 
 namespace Evrefen.Publisher
 {
@@ -350,7 +348,7 @@ namespace Evrefen.Publisher
 		{
 			SecurityDatas secData = null;
 			Object keyValue = null;
-			RegKeyCollection regkey = null;
+			RegKeyList regkey = null;
 
 			try
 			{
@@ -448,7 +446,7 @@ namespace Evrefen.Publisher
 							}
 						}
 
-						regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Resiliency\\DisabledItems", true);
+						regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Resiliency\\DisabledItems", true, false);
 
 						// The cast keeps only the low byte, so 258 values would give 0. Example: 5
 						// values give 3.
@@ -465,7 +463,7 @@ namespace Evrefen.Publisher
 						_logger.Debug(secData.DisabledItems + " deaktivierte Elemente");
 
 
-						regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Resiliency\\DocumentRecovery", true);
+						regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Resiliency\\DocumentRecovery", true, false);
 
 						if (regkey != null && regkey.Count > 2)
 						{
@@ -480,7 +478,7 @@ namespace Evrefen.Publisher
 						_logger.Debug(secData.DocumentRecovery + " DocumentRecovery");
 
 
-						regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Resiliency\\StartupItems", true);
+						regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Resiliency\\StartupItems", true, false);
 
 						if (regkey != null && regkey.Count > 2)
 						{
@@ -820,7 +818,7 @@ namespace Evrefen.Publisher
 		internal bool Repair(bool options, bool factorySettings)
 		{
 			bool retVal = false;
-			RegKeyCollection regkey = null;
+			RegKeyList regkey = null;
 
 			try
 			{
@@ -833,11 +831,11 @@ namespace Evrefen.Publisher
 
 				if (factorySettings)
 				{
-					regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath, true);
+					regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath, true, false);
 				}
 				else if (options)
 				{
-					regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Settings", true);
+					regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Settings", true, false);
 				}
 
 				// The export has to succeed before anything is deleted. A false from Export leaves
@@ -912,7 +910,7 @@ namespace Evrefen.Publisher
 
 				if (parameter[1] != null && parameter[1] != "")
 				{
-					processing.ProgramStart("MsiExec.exe", Environment.SystemDirectory, parameter);
+					Processing.ProgramStart("MsiExec.exe", Environment.SystemDirectory, parameter);
 					retVal = true;
 					_logger.Debug("Erkennen und Reparieren ausgeführt");
 				}
@@ -961,8 +959,8 @@ namespace Evrefen.Publisher
 			AddinCollection addinCol = null;
 			string tmp = null;
 			string registryAddinsPath = null;
-			RegKeyCollection addinRegKey = null;
-			RegKeyCollection addinElements = null;
+			RegKeyList addinRegKey = null;
+			RegKeyList addinElements = null;
 
 			try
 			{
@@ -980,8 +978,8 @@ namespace Evrefen.Publisher
 
 				registryAddinsPath = @"Software\Microsoft\Office\Publisher\Addins";
 
-				addinRegKey = oRegFunctions.GetRegistrySubKeyNames(Registry.CurrentUser, registryAddinsPath, true);
-				addinRegKey.AddCollection(oRegFunctions.GetRegistrySubKeyNames(Registry.LocalMachine, registryAddinsPath, true));
+				addinRegKey = oRegFunctions.GetRegistrySubKeyNamesList(Registry.CurrentUser, registryAddinsPath, true, false);
+				addinRegKey.AddRange(oRegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, registryAddinsPath, true, false));
 
 				if (addinRegKey != null || addinRegKey.Count > 0)
 				{
@@ -990,7 +988,7 @@ namespace Evrefen.Publisher
 						// Skips the Addins root key itself, compared without regard to case.
 						if (!rkey.SubKey.ToLower().Equals(registryAddinsPath.ToLower()))
 						{
-							addinElements = oRegFunctions.GetRegistryValues(rkey.MainKey, rkey.SubKey, false);
+							addinElements = oRegFunctions.GetRegistryValues(rkey.MainKey, rkey.SubKey, false, false);
 
 							if (addinElements != null && addinElements.Count != 0)
 							{
@@ -1171,7 +1169,7 @@ namespace Evrefen.Publisher
 		{
 			string path = null;
 			string file = null;
-			RegKeyCollection addinElements = null;
+			RegKeyList addinElements = null;
 
 			try
 			{
@@ -1207,7 +1205,7 @@ namespace Evrefen.Publisher
 				else
 				{
 
-					addinElements = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true);
+					addinElements = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
 
 					if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))
 					{

@@ -111,7 +111,7 @@ namespace Evrefen.Publisher
                     {
                         _navpane = new NavigationPane();
                         _navpane.Text = Language.GetString(10005);
-                        _navpane.LargeImage = Evrefen.Common.Plugin.GetImage(ImageSize.Big);
+                        _navpane.LargeImage = Evrefen.Common.Plugin.GetImage(ImageSize.Large);
                         _navpane.SmallImage = Evrefen.Common.Plugin.GetImage(ImageSize.Small);
                         // The same menu instance is hosted in the pane.
                         _navpane.Controls.Add(this.oMenu);

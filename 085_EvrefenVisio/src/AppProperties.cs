@@ -6,9 +6,7 @@ using Microsoft.Win32;
 using Evrefen.Common.Logging;
 using Evrefen.Common.RegistryLib;
 using Evrefen.Common.Settings;
-using Evrefen.Common.Replacement;
 using Evrefen.OffCommon.Data;
-using Evrefen.IPlug;
 using Evrefen.OfficeReader;
 using System.IO;
 using Evrefen.Visio.Data;
@@ -455,7 +453,7 @@ namespace Evrefen.Visio
 		{
             VisioSecurity security  = null;
             object val              = null;
-            RegKeyCollection col    = null;
+            RegKeyList col    = null;
 
 			try
 			{
@@ -534,7 +532,7 @@ namespace Evrefen.Visio
                     _logger.Debug("Quellen vertrauen, nicht erkannt: Defaultwert");
                 }
 
-                col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\DisabledItems", true);
+                col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\DisabledItems", true, false);
                 // Counts of two or less report zero; otherwise two are subtracted, e.g. 7 entries
                 // give 5. The byte cast keeps only the low eight bits, so above 257 entries the
                 // count wraps (300 gives 42). The same rule applies to the two lists below.
@@ -545,7 +543,7 @@ namespace Evrefen.Visio
 
                 _logger.Debug(security.DisabledItems + " deaktivierte Elemente");
 
-                col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\DocumentRecovery", true);
+                col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\DocumentRecovery", true, false);
                 if (col != null && col.Count > 2)
                     security.DocumentRecovery = (byte)(col.Count - 2);
                 else
@@ -553,7 +551,7 @@ namespace Evrefen.Visio
 
                 _logger.Debug(security.DocumentRecovery + " DocumentRecovery");
 
-                col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\StartupItems", true);
+                col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\StartupItems", true, false);
                 if (col != null && col.Count > 2)
                     security.StartupItems = (byte)(col.Count - 2);
                 else
@@ -1177,7 +1175,7 @@ namespace Evrefen.Visio
         internal bool Repair(bool options, bool toolbars, bool factorySettings)
         {
             bool success = false;
-            RegKeyCollection col = null;
+            RegKeyList col = null;
 
             try
             {
@@ -1192,21 +1190,21 @@ namespace Evrefen.Visio
                 // then ignored.
                 if (factorySettings)
                 {
-                    col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath, true);
+                    col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath, true, false);
                 }
                 else
                 {
                     if (options)
                     {
-                        col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Application", true);
+                        col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Application", true, false);
                     }
 
                     if (toolbars)
                     {
                         if (col == null)
-                            col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Toolbars", true);
+                            col = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Toolbars", true, false);
                         else
-                            col.AddCollection(oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Toolbars", true));
+                            col.AddRange(oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Toolbars", true, false));
                     }
                 }
 
@@ -1294,7 +1292,7 @@ namespace Evrefen.Visio
                 // the caller just sees false.
                 if ((parameter[1] != null) && (parameter[1] != ""))
                 {
-                    p.ProgramStart("MsiExec.exe", Environment.SystemDirectory, parameter);
+                    Processing.ProgramStart("MsiExec.exe", Environment.SystemDirectory, parameter);
                     // Set once ProgramStart returns without throwing.
                     success = true;
                     _logger.Debug("Erkennen und Reparieren ausgeführt");
@@ -1343,8 +1341,8 @@ namespace Evrefen.Visio
             AddinCollection addiCol     = null;
             string val                  = null;
             string Key_AddIns           = null;
-            RegKeyCollection subKeyCol  = null;
-            RegKeyCollection valueCol   = null;
+            RegKeyList subKeyCol  = null;
+            RegKeyList valueCol   = null;
 
             try
             {
@@ -1359,8 +1357,8 @@ namespace Evrefen.Visio
                 // so the list is the same for every installed version.
                 Key_AddIns = @"Software\Microsoft\Visio\Addins";
 
-                subKeyCol = oRegFunctions.GetRegistrySubKeyNames(Registry.CurrentUser, Key_AddIns, true);
-                subKeyCol.AddCollection(oRegFunctions.GetRegistrySubKeyNames(Registry.LocalMachine, Key_AddIns, true));
+                subKeyCol = oRegFunctions.GetRegistrySubKeyNamesList(Registry.CurrentUser, Key_AddIns, true, false);
+                subKeyCol.AddRange(oRegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, Key_AddIns, true, false));
                 
                 if (subKeyCol != null || subKeyCol.Count > 0)
                 {
@@ -1370,7 +1368,7 @@ namespace Evrefen.Visio
                         // that only its children become add-ins.
                         if (!key.SubKey.ToLower().Equals(Key_AddIns.ToLower()))
                         {
-                            valueCol = oRegFunctions.GetRegistryValues(key.MainKey, key.SubKey, false);
+                            valueCol = oRegFunctions.GetRegistryValues(key.MainKey, key.SubKey, false, false);
 
                             if (valueCol != null && valueCol.Count != 0)
                             {
@@ -1574,7 +1572,7 @@ namespace Evrefen.Visio
 		{
             string ordner = null;
             string datei  = null;
-            RegKeyCollection subKeyCol = null;
+            RegKeyList subKeyCol = null;
 
 			try
 			{
@@ -1615,7 +1613,7 @@ namespace Evrefen.Visio
                 {
                     // The whole add-in key is collected so that the same collection can be
                     // exported and then deleted.
-                    subKeyCol = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true);
+                    subKeyCol = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
 
                     if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) == true)
                     {

@@ -439,7 +439,7 @@ namespace Evrefen.Word
         {
             SecurityDatas secDats = null;
             object oHigh = null;
-            Evrefen.Common.RegistryLib.RegKeyCollection regs = null;
+            RegKeyList regs = null;
             try
             {
                 // When the object is disposed or has no reader, secDats stays null and the finally
@@ -528,7 +528,7 @@ namespace Evrefen.Word
                             _logger.Debug("Quellen vertrauen, nicht erkannt: Defaultwert");
                         }
 
-                        regs = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, _appregdatapath + "\\Resiliency\\DisabledItems", true);
+                        regs = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, _appregdatapath + "\\Resiliency\\DisabledItems", true, false);
                         // Two entries of the collection are not counted as items. For example, 5
                         // entries report 3, and 2 or fewer entries report 0.
                         if (regs != null && regs.Count > 2)
@@ -541,7 +541,7 @@ namespace Evrefen.Word
                         }
                         _logger.Debug(secDats.DisabledItems + " deaktivierte Elemente");
 
-                        regs = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, _appregdatapath + "\\Resiliency\\DocumentRecovery", true);
+                        regs = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, _appregdatapath + "\\Resiliency\\DocumentRecovery", true, false);
                         if (regs != null && regs.Count > 2)
                         {
                             secDats.DocumentRecovery = (byte)(regs.Count - 2);
@@ -552,7 +552,7 @@ namespace Evrefen.Word
                         }
                         _logger.Debug(secDats.DocumentRecovery + " DocumentRecovery");
 
-                        regs = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, _appregdatapath + "\\Resiliency\\StartupItems", true);
+                        regs = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, _appregdatapath + "\\Resiliency\\StartupItems", true, false);
                         if (regs != null && regs.Count > 2)
                         {
                             secDats.StartupItems = (byte)(regs.Count - 2);
@@ -891,7 +891,7 @@ namespace Evrefen.Word
         internal bool Repair(bool options, bool toolbars, bool normalDOT, bool factorySettings)
         {
             bool success = false;
-            Evrefen.Common.RegistryLib.RegKeyCollection regKeys = null;
+            RegKeyList regKeys = null;
             string oFolder = null;
             object oValue = null;
             try
@@ -905,14 +905,14 @@ namespace Evrefen.Word
                 if (factorySettings == true)
                 {
                     // A factory reset takes the whole application key, including its subkeys.
-                    regKeys = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, this._appregdatapath, true);
+                    regKeys = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, this._appregdatapath, true, false);
                 }
                 else
                 {
                     if (options == true)
                     {
                         // Only the values directly under Data are taken, without subkeys.
-                        regKeys = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, this._appregdatapath + "\\Data", false);
+                        regKeys = oRegFunctions.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, this._appregdatapath + "\\Data", false, false);
                     }
                     if (toolbars == true)
                     {
@@ -927,7 +927,7 @@ namespace Evrefen.Word
                             regKey.KeyName = "Settings";
                             regKey.KeyType = oValue.GetType();
                             regKey.KeyValue = oValue;
-                            regKeys = new RegKeyCollection();
+                            regKeys = new RegKeyList();
                             regKeys.Add(regKey);
                         }
                     }
@@ -1066,7 +1066,7 @@ namespace Evrefen.Word
                 _logger.Debug("Parameter[1]=" + args[1]);
                 if (args[1] != null && args[1] != "")
                 {
-                    oProg.ProgramStart("MsiExec.exe", Environment.SystemDirectory, args);
+                    Processing.ProgramStart("MsiExec.exe", Environment.SystemDirectory, args);
                     success = true;
                     _logger.Debug("Erkennen und Reparieren ausgeführt");
                 }
@@ -1117,8 +1117,8 @@ namespace Evrefen.Word
             string folder = null;
             string strVal = null;
             string oKey = null;
-            Evrefen.Common.RegistryLib.RegKeyCollection regKeys = null;
-            Evrefen.Common.RegistryLib.RegKeyCollection regAddKeys = null;
+            RegKeyList regKeys = null;
+            RegKeyList regAddKeys = null;
             try
             {
                 // The collection is created before the early return, so listeners get an empty
@@ -1137,11 +1137,11 @@ namespace Evrefen.Word
                 if (!oOffReader.Versionshort.Equals("8.0"))
                 {
                     oKey = "Software\\Microsoft\\Office\\Word\\Addins";
-                    regKeys = oRegFunctions.GetRegistrySubKeyNames(Microsoft.Win32.Registry.CurrentUser, oKey, true);
+                    regKeys = oRegFunctions.GetRegistrySubKeyNamesList(Microsoft.Win32.Registry.CurrentUser, oKey, true, false);
                     // Per-user and per-machine registrations are merged into one collection. Each
                     // add-in keeps the MainKey it was read from, so SetAddin and DeleteAddin write
                     // back to the same hive.
-                    regKeys.AddCollection(oRegFunctions.GetRegistrySubKeyNames(Microsoft.Win32.Registry.LocalMachine, oKey, true));
+                    regKeys.AddRange(oRegFunctions.GetRegistrySubKeyNamesList(Microsoft.Win32.Registry.LocalMachine, oKey, true, false));
                     if (regKeys != null || regKeys.Count > 0)
                     {
                         foreach (Evrefen.Common.RegistryLib.RegKey r in regKeys)
@@ -1152,7 +1152,7 @@ namespace Evrefen.Word
                             {
                                 continue;
                             }
-                            regAddKeys = oRegFunctions.GetRegistryValues(r.MainKey, r.SubKey, false);
+                            regAddKeys = oRegFunctions.GetRegistryValues(r.MainKey, r.SubKey, false, false);
                             if (regAddKeys != null && regAddKeys.Count != 0)
                             {
                                 tmpAddin = new Addin();
@@ -1308,7 +1308,7 @@ namespace Evrefen.Word
                         tmpAddin.LoadBehavior = Addin.LoadType.NotLoaded;
 
                         // FriendlyName falls back to the file name when no product name is stored.
-                        prodName = oFileFunc.ReadProduktName(fi.FullName);
+                        prodName = oFileFunc.ReadProductName(fi.FullName);
                         if (prodName == null || prodName.Equals(string.Empty) == true)
                         {
                             prodName = fi.Name;
@@ -1388,7 +1388,7 @@ namespace Evrefen.Word
         {
             string folder = null;
             string fileName = null;
-            RegKeyCollection regs = null;
+            RegKeyList regs = null;
             try
             {
                 if (addi == null)
@@ -1420,7 +1420,7 @@ namespace Evrefen.Word
                 else
                 {
                     // COM add-ins are removed from the registry only, and their DLL stays on disk.
-                    regs = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true);
+                    regs = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
 
                     if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", (bool)true))
                     {

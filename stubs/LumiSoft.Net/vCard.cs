@@ -7,7 +7,7 @@ using System.Text;
 
 namespace LumiSoft.Net.Mime.vCard
 {
-    public class vCard
+    public partial class vCard
     {
         public Name Name { get; set; }
         public string FormattedName { get; set; }
@@ -66,7 +66,7 @@ namespace LumiSoft.Net.Mime.vCard
     }
 
     /// <summary>The N property: last name;first name;additional names;prefix;suffix.</summary>
-    public class Name
+    public partial class Name
     {
         public string LastName { get; set; }
         public string FirstName { get; set; }

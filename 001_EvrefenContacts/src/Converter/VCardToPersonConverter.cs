@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Globalization;
 using System.Threading;
 using LumiSoft.Net.Mime.vCard;
 using Evrefen.App;
-using Evrefen.Diagnostics.Contracts;
 
 namespace Evrefen.Contacts.Converter
 {
@@ -134,7 +134,7 @@ namespace Evrefen.Contacts.Converter
                 var newContact = new Contact
                 {
                     Address = address.Email?.Trim(),
-                    Property = PropertyType.Email
+                    Property = (int)PropertyType.Email
                 };
 
                 switch (address.EmailType)
@@ -158,7 +158,7 @@ namespace Evrefen.Contacts.Converter
                 var newContact = new Contact
                 {
                     Label = label.ToString(),
-                    Property = PropertyType.Website,
+                    Property = (int)PropertyType.Website,
                     Address = url?.Trim()
                 };
                 contactsData.Add(newContact);
@@ -189,7 +189,7 @@ namespace Evrefen.Contacts.Converter
                 var newContact = new Contact
                 {
                     Address = phone.Number?.Trim(),
-                    Property = PropertyType.PhoneFax
+                    Property = (int)PropertyType.PhoneFax
                 };
 
                 switch (phone.NumberType)

@@ -7,6 +7,9 @@ using Evrefen.Diagnostics;
 
 namespace Evrefen.MobileDevice.Backup
 {
+    using DirectoryInfo = System.IO.DirectoryInfo;
+    using FileInfo = System.IO.FileInfo;
+
     /// <summary>
     /// Checks all backup paths for the given device an creates a Backup info
     /// </summary>

@@ -21,7 +21,22 @@ namespace Evrefen.OffCommon.Data
 			/// <summary>
 			/// Unknown lies outside the flag values and cannot be made by combining them.
 			/// </summary>
-			Unknown = 999
+			Unknown = 999,
+			// The names the application back ends use for the same LoadBehavior numbers
+			// (0, 1, 2, 3, 8, 9, 16); each application names them in its own words.
+			// Excel
+			Manual = 0, Automatical = 1, StartupUnloaded = 2, Startup = 3, OnDemand = 8, FirstTime = 16,
+			// Publisher
+			NotLoaded = 0, LoadAtDocumentOpen = 1, LoadFirstOnceThenLoadAtDocumentOpen = 2, ConnectAtStartup = 3,
+			LoadOnDemand = 8, ConnectFirstOnceThenConnectAtStartup = 16, LoadNA = Unknown,
+			// Visio
+			Off = 0, OnOnly = 1, OffOnceLoaded = 2, OnStart = 3, TempUnLoaded = 16, NotSupported = Unknown,
+			// Word
+			Disabled = 0, OnStartLoad = 3, Loaded = 8, FirstStart = 16, notDefined = Unknown,
+			// Outlook
+			NotAvailable = 0, IsLoaded = 1, LoadedEachTime = 2, IsNoConnected = 3, LoadedEachTime2 = 8,
+			LoadedEachTime3 = 9, InternalError = 16, error = Unknown,
+			Requeststart = 1, NoLoad = 2, FirstUse = 16
 		}
 
 		private string _friendlyname;

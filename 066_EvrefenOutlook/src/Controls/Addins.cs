@@ -13,6 +13,8 @@ using Evrefen.Common.Logging;
 using Evrefen.OffCommon.Data;
 using SteepValley.Windows.Forms;
 using Microsoft.Win32;
+using Application = System.Windows.Forms.Application;
+using Trace = System.Diagnostics.Trace;
 
 
 
@@ -29,7 +31,7 @@ namespace Evrefen.Outlook.Controls
     GetWindowsVersion _winver;
     bool _disposing;
     Computerinfo _computerinfo;
-    private CatDescription catDescription1;
+    private Evrefen.Onenote.Controls.CatDescription catDescription1;
     private SteepValley.Windows.Forms.XPDivider xpDivider1;
     private System.Windows.Forms.Label lblAddins;
     private System.Windows.Forms.ColumnHeader colHeadFile;
@@ -185,7 +187,7 @@ namespace Evrefen.Outlook.Controls
       this.xpFocusProvider1 = new SteepValley.Windows.Forms.XPFocusProvider(this.components);
       this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
       this.txtAddinTyp = new System.Windows.Forms.TextBox();
-      this.catDescription1 = new CatDescription();
+      this.catDescription1 = new Evrefen.Onenote.Controls.CatDescription();
       this.SuspendLayout();
       // 
       // xpLVWAddins

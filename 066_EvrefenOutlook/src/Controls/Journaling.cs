@@ -29,7 +29,7 @@ namespace Evrefen.Outlook.Controls
         private bool _loaded = false;
 
         private SteepValley.Windows.Forms.XPDivider xpDivider1;
-        private Evrefen.Outlook.Controls.CatDescription catDescription;
+        private Evrefen.Onenote.Controls.CatDescription catDescription;
         private System.Windows.Forms.Label lblJournals;
         private SteepValley.Windows.Forms.XPListView xpLVWJournals;
         internal XPListView XPListView
@@ -76,7 +76,7 @@ namespace Evrefen.Outlook.Controls
             this.components = new System.ComponentModel.Container();
             this.lblJournals = new System.Windows.Forms.Label();
             this.xpDivider1 = new SteepValley.Windows.Forms.XPDivider();
-            this.catDescription = new Evrefen.Outlook.Controls.CatDescription();
+            this.catDescription = new Evrefen.Onenote.Controls.CatDescription();
             this.xpLVWJournals = new SteepValley.Windows.Forms.XPListView(this.components);
             this.colName = new System.Windows.Forms.ColumnHeader();
             this.colUserEntry = new System.Windows.Forms.ColumnHeader();
@@ -292,7 +292,7 @@ namespace Evrefen.Outlook.Controls
             if (!_loaded) return;
 
             XPListViewItem lvItem = null;
-            lvItem = xpLVWJournals.Items[e.Index];
+            lvItem = (XPListViewItem)xpLVWJournals.Items[e.Index];
             // The item text doubles as the lookup key into the collection, so each journal's
             // Description must be unique and must match the key the collection indexes by;
             // otherwise the wrong journal or none is changed.

@@ -5,7 +5,6 @@ using Evrefen.Common;
 using Evrefen.Common.Logging;
 
 using Evrefen.Outlook.Data;
-using Evrefen.Outlook.Setting;
 
 namespace Evrefen.Outlook.Controls{
 	/// <summary>
@@ -73,7 +72,7 @@ namespace Evrefen.Outlook.Controls{
 		#region Component Designer generated code
 
 		private System.Windows.Forms.ToolTip toolTip;
-		private Evrefen.Outlook.Controls.CatDescription catDescription;
+		private Evrefen.Onenote.Controls.CatDescription catDescription;
 		private SteepValley.Windows.Forms.XPDivider xpDivider1;
 		private SteepValley.Windows.Forms.XPDivider xpDivider2;
 		private System.Windows.Forms.Button btnExport;
@@ -92,7 +91,7 @@ namespace Evrefen.Outlook.Controls{
 		private void InitializeComponent() {
 			this.components					= new System.ComponentModel.Container();
 			this.toolTip					= new System.Windows.Forms.ToolTip( this.components );
-			this.catDescription				= new Evrefen.Outlook.Controls.CatDescription();
+			this.catDescription				= new Evrefen.Onenote.Controls.CatDescription();
 			this.xpDivider1					= new SteepValley.Windows.Forms.XPDivider();
 			this.lblSignatures				= new System.Windows.Forms.Label();
 			this.lblSignatur				= new System.Windows.Forms.Label();

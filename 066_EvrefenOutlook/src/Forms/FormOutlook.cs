@@ -18,6 +18,8 @@ using Evrefen.Outlook.Data;
 
 namespace Evrefen.Outlook.Forms
 {
+	using OfficeReader = Evrefen.OfficeReader.OfficeReader;
+	using Application = System.Windows.Forms.Application;
 	/// <summary>
 	/// Zusammenfassung für FormOutlook.
 	/// </summary>
@@ -1160,7 +1162,7 @@ namespace Evrefen.Outlook.Forms
 		/// </summary>
 		private void MyInitializeComponent()
 		{
-			headerCtlMain.Image = Plugin.GetImage(ImageSize.Small);
+			headerCtlMain.Image = Evrefen.Common.Plugin.GetImage(ImageSize.Small);
 			SetCultureInfo();
 		}
 
@@ -2268,7 +2270,7 @@ namespace Evrefen.Outlook.Forms
                 folderBrowserDialog1.SelectedPath = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
                 if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
                 {
-                    ret = oAppProperties.ExportPSTFiles(pstCol, folderBrowserDialog1.SelectedPath, this.Handle);
+                    oAppProperties.ExportPSTFiles(pstCol, folderBrowserDialog1.SelectedPath, this.Handle);
                 }
             }
             finally

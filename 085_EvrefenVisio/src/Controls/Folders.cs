@@ -9,6 +9,7 @@ namespace Evrefen.Visio.Controls
     using Evrefen.OffCommon;
     using Evrefen.OffCommon.Data;
     using XPCommonControls;
+    using Evrefen.Onenote.Controls;
 	
 	internal class Folders : System.Windows.Forms.UserControl
 	{

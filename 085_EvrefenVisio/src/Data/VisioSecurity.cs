@@ -1,6 +1,5 @@
 using Domain = Evrefen.Visio;
 using CommonData = Evrefen.OffCommon.Data;
-using common = Evrefen.OffCommon.Common;
 
 namespace Evrefen.Visio.Data {
   /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using Evrefen.App.Extensions;
 
 namespace Evrefen.MobileDevice.Backup.Parser
 {

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Evrefen.Media
+{
+    public interface IAudioConverter
+    {
+        Task ConvertAsync(string sourceFilePath, string targetFilePath);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Evrefen.MobileDevice.Backup
+{
+    public enum MobileDeviceBackupError
+    {
+        BackupCommandFailed
+    }
+}

@@ -1,0 +1,11 @@
+namespace Evrefen.MobileDevice.Backup
+{
+    public sealed class BackupOptions : DefaultOptions
+    {
+        public bool FullBackup { get; set; }
+
+        public bool Protected { get; set; }
+
+        public string BackupPassword { get; set; }
+    }
+}

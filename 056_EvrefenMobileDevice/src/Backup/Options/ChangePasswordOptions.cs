@@ -1,0 +1,9 @@
+namespace Evrefen.MobileDevice.Backup
+{
+    public sealed class ChangePasswordOptions : DefaultOptions
+    {
+        public string OldPassword { get; set; }
+
+        public string NewPassword { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Evrefen.MobileDevice.Backup
+{
+    public sealed class TotalProgressEventArgs : EventArgs
+    {
+        public int Percentage { get; set; }
+
+        public string Transferred { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Evrefen.MobileDevice
+{
+    public enum DeviceConnectionType
+    {
+        USB,
+        WiFi
+    }
+}

@@ -1,0 +1,22 @@
+namespace Evrefen.MobileDevice
+{
+    /// <summary>
+    /// A folder on the device: <see cref="Path"/> is its parent folder, <see cref="Name"/> its name.
+    /// </summary>
+    public class DirectoryInfo
+    {
+        public string Name { get; set; }
+
+        public string Path { get; set; }
+
+        public bool HasSubdirectories { get; set; }
+
+        public string GetAbsolutePath()
+        {
+            if (string.IsNullOrEmpty(Name))
+                return string.IsNullOrEmpty(Path) ? "/" : Path;
+            var path = string.IsNullOrEmpty(Path) ? "/" : Path;
+            return path.EndsWith("/") ? path + Name : path + "/" + Name;
+        }
+    }
+}

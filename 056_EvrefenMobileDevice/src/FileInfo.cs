@@ -1,0 +1,53 @@
+using System;
+
+namespace Evrefen.MobileDevice
+{
+    /// <summary>
+    /// A file on the device: <see cref="Path"/> is its folder on the device, <see cref="Name"/> its file name.
+    /// </summary>
+    public class FileInfo
+    {
+        public string Name { get; set; }
+
+        public string Path { get; set; }
+
+        public uint Size { get; set; }
+
+        public DateTime? CreateDate { get; set; }
+
+        public DateTime? ModifiedDate { get; set; }
+
+        public string Extension => System.IO.Path.GetExtension(Name);
+
+        public string NameWithoutExtension => System.IO.Path.GetFileNameWithoutExtension(Name);
+
+        /// <summary>
+        /// Image or video by the extension, else Other.
+        /// </summary>
+        public UnifiedFileType FileType
+        {
+            get
+            {
+                var extension = Extension?.ToUpperInvariant();
+                if (Array.IndexOf(Known.ImageExtensionsUpper, extension) >= 0)
+                    return UnifiedFileType.Image;
+                if (Array.IndexOf(Known.VideoExtensionsUpper, extension) >= 0)
+                    return UnifiedFileType.Video;
+                return UnifiedFileType.Other;
+            }
+        }
+
+        public FileInfo Clone() => (FileInfo)MemberwiseClone();
+
+        public string GetFileNameForDisplay() => Name;
+
+        /// <summary>
+        /// The full path of the file on the device ("/DCIM/100APPLE/IMG_0001.JPG").
+        /// </summary>
+        public string GetAbsoluteFilePath()
+        {
+            var path = string.IsNullOrEmpty(Path) ? "/" : Path;
+            return path.EndsWith("/") ? path + Name : path + "/" + Name;
+        }
+    }
+}

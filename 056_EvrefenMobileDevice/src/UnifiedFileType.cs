@@ -1,0 +1,9 @@
+namespace Evrefen.MobileDevice
+{
+    public enum UnifiedFileType
+    {
+        Other,
+        Image,
+        Video
+    }
+}

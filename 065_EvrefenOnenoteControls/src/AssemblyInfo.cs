@@ -1,0 +1,5 @@
+using System.Runtime.CompilerServices;
+
+// CatDescription is shared with the Visio and Outlook plug-ins, which use it in their controls.
+[assembly: InternalsVisibleTo("Evrefen.Visio")]
+[assembly: InternalsVisibleTo("Evrefen.Outlook")]

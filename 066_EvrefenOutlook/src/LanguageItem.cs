@@ -1,0 +1,63 @@
+namespace Evrefen.Outlook
+{
+	/// <summary>
+	/// Text numbers of the Outlook window's menus, buttons and messages in the language table
+	/// (Language.GetString).
+	/// </summary>
+	internal enum LanguageItem
+	{
+		MNUFile = 42000,
+		MNUEdit = 42001,
+		MNUView = 42002,
+		MNUFileComponentStart = 42003,
+		MNURepair = 42004,
+		MNUAttachment = 42005,
+		MNUAddin = 42006,
+		MNUJournal = 42007,
+		MNUSignature = 42008,
+		MNUPSTFile = 42009,
+		MNURefresh = 42010,
+		MNUBACK = 42011,
+		MNUNEXT = 42012,
+		Large = 42013,
+		Small = 42014,
+		List = 42015,
+		Detail = 42016,
+		TTIPView = 42017,
+		BTNGetEMailProfile = 42018,
+		BTNSaveSelectedEMailProfile = 42019,
+		BTNUnselect = 42020,
+		BTNSelectAll = 42021,
+		BTNSelectedPSTFile = 42022,
+		BTNLockAll = 42023,
+		BTNLockCurrent = 42024,
+		BTNUnlockAll = 42025,
+		BTNUnlockCurrent = 42026,
+		BTNClose = 42027,
+		BTNRegisterNew = 42028,
+		BTNRestore = 42029,
+		BTNSecurity = 42030,
+		BTNServicePack = 42031,
+		Delete = 42032,
+		STRBACK = 42033,
+		STRNext = 42034,
+		STRAppNotInstalled = 42035,
+		STRChangeFilter = 42036,
+		STRCopyright = 42037,
+		STREMailSaveFile = 42038,
+		STREMailSaveFilter = 42039,
+		STREMailSaveTitel = 42040,
+		STRFileFilterPST = 42041,
+		STRFileFilterSignature = 42042,
+		STRIsRuning = 42043,
+		STRSelectFolder = 42044,
+		STRSelectTargetFolder = 42045,
+		ERREMailKeinEintrag = 42046,
+		ERRMailExportOk = 42047,
+		ERRMailImportExportError = 42048,
+		ERRPSTFileImport2 = 42049,
+		ERRPSTFileImport3 = 42050,
+		TTITLEERROR = 42051,
+		TTITLEINFO = 42052
+	}
+}
