@@ -9,6 +9,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using Application = System.Windows.Forms.Application;
 using Evrefen.Common;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.Controls.ObjectListView;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Evrefen.Controls;
-using Evrefen.DataExchange;
 using Evrefen.IDeviceManager.Properties;
 using Evrefen.IDeviceManager.Resources;
 

@@ -35,7 +35,7 @@ namespace Evrefen.IDeviceManager.Controls
             {
                 Text = Evrefen.IDeviceManager.Resources.Strings.ZoomIn,
                 Image = Evrefen.IDeviceManager.Properties.Resources.Plus__orange_16,
-                ShortcutKeys = Keys.Control | Keys.OemPlus,
+                ShortcutKeys = Keys.Control | Keys.Oemplus,
                 ShowShortcutKeys = true
             };
 

@@ -1,11 +1,8 @@
 using System;
 using Evrefen.IDeviceLib.Data;
-using Evrefen.IDeviceManager.Converters;
 using Evrefen.Lima;
-using Evrefen.Lima.Model;
 using Evrefen.Common;
 using Evrefen.Shared;
-using Evrefen.Shared.Base;
 
 namespace Evrefen.IDeviceManager.Controls
 {

@@ -12,7 +12,6 @@ using Evrefen.Controls;
 using Evrefen.Controls.ThemedControls;
 using Evrefen.IDeviceLib;
 using Evrefen.IDeviceLib.Data;
-using Evrefen.IDeviceManager.Capabilities;
 using Evrefen.IDeviceManager.Forms;
 using Evrefen.IDeviceManager.Limitation;
 using Evrefen.IDeviceManager.Properties;

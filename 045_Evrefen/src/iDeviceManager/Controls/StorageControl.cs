@@ -12,7 +12,7 @@ using Evrefen.Common.ColumnSorter;
 using Evrefen.IDeviceLib;
 using Evrefen.IDeviceManager.Properties;
 using Evrefen.Controls;
-using Evrefen.lima;
+using Evrefen.Lima;
 using Trace = Evrefen.Common.Trace;
 
 namespace Evrefen.IDeviceManager.Controls

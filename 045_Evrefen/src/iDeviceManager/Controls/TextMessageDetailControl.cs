@@ -23,7 +23,7 @@ namespace Evrefen.IDeviceManager.Controls
 
 			ToolStripMenuItem menu = new ToolStripMenuItem();
 			menu.Text = Strings.ZoomIn;
-			menu.Image = Resources.Plus__orange_16;
+			menu.Image = Properties.Resources.Plus__orange_16;
 			// Shortcut keys are only shown on the menu and only fire while the context menu is
 			// open.
 			menu.ShortcutKeys = Keys.Oemplus | Keys.Control;
@@ -33,7 +33,7 @@ namespace Evrefen.IDeviceManager.Controls
 
 			menu = new ToolStripMenuItem();
 			menu.Text = Strings.ZoomOut;
-			menu.Image = Resources.Minus__orange_16;
+			menu.Image = Properties.Resources.Minus__orange_16;
 			menu.ShortcutKeys = Keys.OemMinus | Keys.Control;
 			menu.ShowShortcutKeys = true;
 			menu.Click += MenuItem_Click;

@@ -5,6 +5,7 @@ namespace Evrefen.IDeviceManager.DataTransfer
     using Evrefen.IDeviceLib;
     using Evrefen.IDeviceLib.Data;
     using ID3Lib;
+    using Evrefen.IDeviceManager.Controls;
     using System.Windows.Forms;
 
     /// <summary>

@@ -3,7 +3,8 @@ namespace Evrefen.IDeviceManager.Forms
 	using System;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using Controls.Forms;
+	using Evrefen.Controls.Forms;
+	using Controls = Evrefen.Controls;
 
 	public class ChangePasswordForm : FormGlass
 	{

@@ -2,7 +2,8 @@ namespace Evrefen.IDeviceManager.Forms
 {
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using Controls.Forms;
+	using Evrefen.Controls.Forms;
+	using Controls = Evrefen.Controls;
 
 	public class LicenseSwappedForm : FormGlass
 	{
@@ -125,7 +126,7 @@ namespace Evrefen.IDeviceManager.Forms
 			// divider1
 			// 
 			this.divider1.Anchor = AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			this.divider1.DirectionX = Controls.Direction.Horizontal;
+			this.divider1.DirectionX = Evrefen.Controls.Direction.Horizontal;
 			this.divider1.Location = new System.Drawing.Point(15, 133);
 			this.divider1.Name = "divider1";
 			this.divider1.PointColor = System.Drawing.Color.DarkGray;

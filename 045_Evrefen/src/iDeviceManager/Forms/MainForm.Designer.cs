@@ -8,7 +8,6 @@ using Evrefen.Controls.Forms;
 using Evrefen.Controls.Properties;
 using Evrefen.Controls.Ribbon;
 using Evrefen.IDeviceManager.Controls;
-using Evrefen.IDeviceManager.Helper;
 using Evrefen.Controls;
 
 namespace Evrefen.IDeviceManager.Forms {

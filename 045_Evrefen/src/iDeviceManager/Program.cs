@@ -1,0 +1,38 @@
+using System;
+using System.Windows.Forms;
+using Evrefen.IDeviceManager.Resources;
+using Application = System.Windows.Forms.Application;
+using Trace = Evrefen.Common.Trace;
+namespace Evrefen.IDeviceManager
+{
+  static class Program
+  {
+    [STAThread]
+    static void Main()
+    {
+      try
+      {
+        Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+        AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
+        Application.ThreadException += Application_ThreadException;
+        Application.EnableVisualStyles();
+        Application.SetCompatibleTextRenderingDefault(false);
+        Application.Run(new Forms.MainForm());
+      }
+      catch (Exception exception)
+      {
+        Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, exception);
+        Trace.WriteLine((IWin32Window)new Form(), System.Diagnostics.TraceLevel.Error, exception, Strings.ApplicationException);
+      }
+    }
+    static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
+    {
+      Trace.WriteLine((IWin32Window)new Form(), System.Diagnostics.TraceLevel.Error, e.ExceptionObject as Exception, Strings.ApplicationException);
+    }
+    static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+    {
+      Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, e.Exception);
+      Trace.WriteLine((IWin32Window)new Form(), System.Diagnostics.TraceLevel.Error, e.Exception, Strings.ApplicationException);
+    }
+  }
+}
