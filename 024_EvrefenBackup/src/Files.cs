@@ -250,7 +250,7 @@ namespace Evrefen.Backup
                 {
                     pi.Verb = "Open";
                 }
-                oProcess.ProgramStart(pi);
+                Evrefen.Common.Processing.ProgramStart(pi);
             }
             catch (System.Exception err)
             {
@@ -279,7 +279,7 @@ namespace Evrefen.Backup
 
                     // WaitForExit blocks until regedit has finished, so callers see the import
                     // completed.
-                    var p = oProcess.ProgramStart("regedit.exe", oComputerinfo.GetWindowsPath(), arguments);
+                    var p = Evrefen.Common.Processing.ProgramStart("regedit.exe", oComputerinfo.GetWindowsPath(), arguments);
                     p.WaitForExit();
 
                     logger.Debug("Zurücksichern nach Process");

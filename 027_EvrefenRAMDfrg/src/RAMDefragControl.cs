@@ -456,15 +456,15 @@ namespace Evrefen.RAMDfrg
         {
             if (rdoAtTime.Checked)
             {
-                AutoRAMDefrag.Model = AutoRAMDefragModel.Time;
+                AutoRAMDefrag.Model = AutoRAMDefragModel.AtTime;
             }
             else if (rdoByMinMemory.Checked)
             {
-                AutoRAMDefrag.Model = AutoRAMDefragModel.MinMemory;
+                AutoRAMDefrag.Model = AutoRAMDefragModel.ByMinimumMemory;
             }
             else if (rdoByTimer.Checked)
             {
-                AutoRAMDefrag.Model = AutoRAMDefragModel.Timer;
+                AutoRAMDefrag.Model = AutoRAMDefragModel.ByTimer;
             }
 
             AutoRAMDefrag.MinimumMemory = (uint)trbByMinMemory.Value;
@@ -479,13 +479,13 @@ namespace Evrefen.RAMDfrg
             // timer. An unknown model falls back to timer mode.
             switch (AutoRAMDefrag.Model)
             {
-                case AutoRAMDefragModel.Time:
+                case AutoRAMDefragModel.AtTime:
                     rdoAtTime.Checked = true;
                     break;
-                case AutoRAMDefragModel.MinMemory:
+                case AutoRAMDefragModel.ByMinimumMemory:
                     rdoByMinMemory.Checked = true;
                     break;
-                case AutoRAMDefragModel.Timer:
+                case AutoRAMDefragModel.ByTimer:
                 default:
                     rdoByTimer.Checked = true;
                     break;

@@ -362,13 +362,13 @@ namespace Evrefen.Autorun
 		internal bool Delete(AutostartSettings autoset, string mainXmlSection)
 		{
 			RegKey oRegKey = null;
-			RegKeyCollection oRegKeyCol = null;
+			RegKeyList oRegKeyCol = null;
 			bool deleted = false;
 			string[] FilesToDelete = null;
 
 			try
 			{
-				oRegKeyCol = new RegKeyCollection();
+				oRegKeyCol = new RegKeyList();
 				// There is a single slot, which stays null when the entry is a registry value.
 				FilesToDelete = new string[1];
 
@@ -436,7 +436,7 @@ namespace Evrefen.Autorun
 		internal bool Delete(AutostartSettingsCollection autosetcol)
 		{
 			RegKey oRegKey = null;
-			RegKeyCollection oRegKeyCol = null;
+			RegKeyList oRegKeyCol = null;
 			bool deleted = false;
 			string[] FilesToDelete = null;
 			int i = 0;
@@ -444,7 +444,7 @@ namespace Evrefen.Autorun
 
 			try
 			{
-				oRegKeyCol = new RegKeyCollection();
+				oRegKeyCol = new RegKeyList();
 				// Slots follow the position in the collection, so registry entries leave null
 				// slots in this array.
 				FilesToDelete = new string[autosetcol.Count];
@@ -526,7 +526,7 @@ namespace Evrefen.Autorun
 		}
 
 		/// <returns>false wenn der Registry-Eintrag nicht gelöscht wurde</returns>
-		private bool DelRegistry(RegKeyCollection RKCol)
+		private bool DelRegistry(RegKeyList RKCol)
 		{	
 			// An empty collection exports nothing and returns false.
 			bool nResult = false;
@@ -567,7 +567,7 @@ namespace Evrefen.Autorun
 		#region Registry lesen
 		internal void ReadAutorunElements()
 		{
-			RegKeyCollection RKCol = null;
+			RegKeyList RKCol = null;
 			string Section = null;
 			DirectoryInfo Dir = null;
 			object RegValue = null;
@@ -592,28 +592,28 @@ namespace Evrefen.Autorun
 					Section = Language.GetString(globals_HKEYCODE) +" / " + Language.GetString(globals_LOCALMACHINE) +" / "+Language.GetString(globals_ALLWAYS);
 
 					RKCol = oRegistryFunc.GetRegistryValues(Microsoft.Win32.Registry.LocalMachine, 
-						"Software\\Microsoft\\Windows\\CurrentVersion\\Run", false);
+						"Software\\Microsoft\\Windows\\CurrentVersion\\Run", false, false);
 					ProcressRegistryValues(RKCol, Section);
                     RKCol.Dispose();
 
 					Section = Language.GetString(globals_HKEYCODE) +" / " + Language.GetString(globals_LOCALMACHINE) +" / "+Language.GetString(globals_ONCE);
 
 					RKCol = oRegistryFunc.GetRegistryValues(Microsoft.Win32.Registry.LocalMachine, 
-						"Software\\Microsoft\\Windows\\CurrentVersion\\RunOnce", false);
+						"Software\\Microsoft\\Windows\\CurrentVersion\\RunOnce", false, false);
 					ProcressRegistryValues(RKCol, Section);
                     RKCol.Dispose();
 
 					Section = Language.GetString(globals_HKEYCODE) +" / " + Language.GetString(globals_CURRENTUSER) +" / "+Language.GetString(globals_ALLWAYS);
 
 					RKCol = oRegistryFunc.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, 
-						"Software\\Microsoft\\Windows\\CurrentVersion\\Run", false);
+						"Software\\Microsoft\\Windows\\CurrentVersion\\Run", false, false);
 					ProcressRegistryValues(RKCol, Section);
                     RKCol.Dispose();
 
 					Section = Language.GetString(globals_HKEYCODE) +" / " + Language.GetString(globals_CURRENTUSER) +" / "+Language.GetString(globals_ONCE);
 
 					RKCol = oRegistryFunc.GetRegistryValues(Microsoft.Win32.Registry.CurrentUser, 
-						"Software\\Microsoft\\Windows\\CurrentVersion\\RunOnce", false);
+						"Software\\Microsoft\\Windows\\CurrentVersion\\RunOnce", false, false);
 					ProcressRegistryValues(RKCol, Section);
                     RKCol.Dispose();
                     
@@ -650,7 +650,7 @@ namespace Evrefen.Autorun
 			}
 		}
 
-		private void ProcressRegistryValues(RegKeyCollection RKC, string Section)
+		private void ProcressRegistryValues(RegKeyList RKC, string Section)
 		{
 			AutostartSettings oAutoset = null;
 			string Value=null;

@@ -12,6 +12,7 @@ using System.Diagnostics;
 
 using Evrefen.Common;
 using Evrefen.Common.Logging;
+using Trace = System.Diagnostics.Trace;
 
 namespace Evrefen.Backup.Forms
 {

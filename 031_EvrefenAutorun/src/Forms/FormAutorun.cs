@@ -22,6 +22,9 @@ using Evrefen.Common.Logging;
 using Evrefen.Common.RegistryLib;
 using Evrefen.Controls;
 using Evrefen.Autorun.Data;
+using Settings = Evrefen.Common.Settings;
+using Trace = System.Diagnostics.Trace;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.Autorun.Forms
 {
