@@ -60,14 +60,14 @@ namespace Evrefen.OfficeCleanUP
         {
             if (loadBehavior == null)
             {
-                return AddinLoadType.Off;
+                return AddinLoadType.Disconnected;
             }
             LoadBehavior find = LoadBehaviorList.Find(loadBehaviorIntern => loadBehaviorIntern.LoadType == loadBehavior.LoadType);
             if (find != null)
             {
                 return find.LoadType;
             }
-            return AddinLoadType.Off;
+            return AddinLoadType.Disconnected;
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Evrefen.OfficeCleanUP
 		internal static void CentralProfile()
 		{
 			RegistryFunctions regFunc = null;
-			RegKeyCollection regKeys = null;
+			RegKeyList regKeys = null;
 			object profileValue = null;
 			bool profileIsLocked = false;
 			Log log = null;
@@ -32,7 +32,7 @@ namespace Evrefen.OfficeCleanUP
 
 				regFunc = new RegistryFunctions();
 
-				regKeys = regFunc.GetRegistrySubKeyNames(Registry.LocalMachine, @"Software\Microsoft\Windows NT\CurrentVersion\ProfileList", false);
+				regKeys = regFunc.GetRegistrySubKeyNamesList(Registry.LocalMachine, @"Software\Microsoft\Windows NT\CurrentVersion\ProfileList", false, false);
 				foreach (RegKey subKey in regKeys)
 				{
 					profileValue = regFunc.GetRegistryValue(Registry.LocalMachine, subKey.SubKey, @"ProfileImagePath");

@@ -59,14 +59,14 @@ namespace Evrefen.OfficeCleanUP
         {
             if (namedMenuAnimation == null)
             {
-                return MenuAnimation.None;
+                return MenuAnimation.SystemDefault;
             }
             NamedMenuAnimation find = MenuAnimationList.Find(namedMenuAnimationIntern => namedMenuAnimationIntern.Animation == namedMenuAnimation.Animation);
             if (find != null)
             {
                 return find.Animation;
             }
-            return MenuAnimation.None;
+            return MenuAnimation.SystemDefault;
         }
 
         public override string ToString()

@@ -19,7 +19,9 @@ namespace Evrefen.OfficeCleanUP
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
             // Registered before the main window is created so a crash during startup still
             // qualifies for restart.
-            Common.Application.RegisterApplicationForRestart("ABCDEFG");
+            // Windows only (kernel32); on other systems the entry point is missing.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                Common.Application.RegisterApplicationForRestart("ABCDEFG");
             try
             {
                 Application.Run(new FormMain());

@@ -449,7 +449,7 @@ namespace Evrefen.OfficeCleanUP.Controls
             {
                 var addIn = lvwAddins.SelectedItems[0].Tag as Evrefen.Office.Data.Addin;
                 // Add-ins of the Manage type, or rows without an Addin tag, can't be edited here.
-                if (addIn == null || addIn.Addintype == Office.Data.AddinTypes.Manage)
+                if (addIn == null || addIn.Addintype.ToString() == "Manage")
                 {
                     EnableAddinEditControls(false);
                 }

@@ -1,7 +1,7 @@
 using Evrefen.Common;
 using Evrefen.Controls;
 using Evrefen.Office;
-using Evrefen.Office.Data.DisabledElements;
+using static Evrefen.Office.Data.DisabledElements;
 using Evrefen.OfficeCleanUP.Resources;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using Evrefen.Office;
 using Evrefen.Office.Data;
 using System.ComponentModel;
 using System.Collections.Generic;
-using Evrefen.Core.Wrapper;
 using Evrefen.Web.Service.Contracts;
 using System.Windows.Forms;
 using Application = System.Windows.Forms.Application;
@@ -284,13 +283,13 @@ namespace Evrefen.OfficeCleanUP.Controls
                 // Any value not listed here shows as the safe-for-initialisation prompt option.
                 switch (config.ActiveXControl)
                 {
-                    case UFIControlSettings.EnableAll:
+                    case UFIControlSettings.ActivateAllControlsWithoutConstrains:
                         rdoActivateAllControlsWithoutConstrains.Checked = true;
                         break;
-                    case UFIControlSettings.LimitSafeFOR:
+                    case UFIControlSettings.PromptBeforeActivateControls:
                         rdoPromptBeforeActivateControls.Checked = true;
                         break;
-                    case UFIControlSettings.LimitUFIOnly:
+                    case UFIControlSettings.PromptBeforeActivateUFIControls:
                         rdoPromptBeforeActivateUFIControls.Checked = true;
                         break;
                     default:
@@ -472,7 +471,7 @@ namespace Evrefen.OfficeCleanUP.Controls
             OfficeCommon common = ((IOfficeCommon)OfficeComponent).CommonSettings;
             if (null != common)
             {
-                common.ActiveXControl = UFIControlSettings.LimitUFIOnly;
+                common.ActiveXControl = UFIControlSettings.PromptBeforeActivateUFIControls;
             }
         }
 
@@ -483,7 +482,7 @@ namespace Evrefen.OfficeCleanUP.Controls
             OfficeCommon common = ((IOfficeCommon)OfficeComponent).CommonSettings;
             if (null != common)
             {
-                common.ActiveXControl = UFIControlSettings.LimitSafeFOR;
+                common.ActiveXControl = UFIControlSettings.PromptBeforeActivateControls;
             }
         }
 
@@ -493,7 +492,7 @@ namespace Evrefen.OfficeCleanUP.Controls
             OfficeCommon common = ((IOfficeCommon)OfficeComponent).CommonSettings;
             if (null != common)
             {
-                common.ActiveXControl = UFIControlSettings.EnableAll;
+                common.ActiveXControl = UFIControlSettings.ActivateAllControlsWithoutConstrains;
             }
         }
 

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Evrefen.Office;
 using Evrefen.Office.Data;
-using Evrefen.Office.Data.DisabledElements;
+using static Evrefen.Office.Data.DisabledElements;
 using Evrefen.OfficeCleanUP.Resources;
 
 namespace Evrefen.OfficeCleanUP.Controls
@@ -12,7 +12,7 @@ namespace Evrefen.OfficeCleanUP.Controls
 		#region Constructor
 
 		public OneNoteControl(IFrame frame)
-			: base(frame, OfficeProducts.IOneNote)
+			: base(frame, OfficeProducts.OneNote)
 		{
 			// Subscribed before InitializeComponent, so a culture change relabels this control as
 			// well. The call below passes a null e, which skips the language switch and tab

@@ -673,13 +673,13 @@ namespace Evrefen.OfficeCleanUP.Controls
             rdoVeryHigh.Enabled = SecuritySupportVeryHigh;
             // Each radio button carries its SecurityLevel in Tag. SetSecurity reads it from the
             // clicked button, so a Tag and the switch below must change together.
-            rdoVeryHigh.Tag = SecurityLevel.msoAutomationSecurityForceDisable;
+            rdoVeryHigh.Tag = SecurityLevel.VeryHigh;
             rdoHigh.Enabled = SecuritySupportHigh;
-            rdoHigh.Tag = SecurityLevel.msoAutomationSecurityByUI;
+            rdoHigh.Tag = SecurityLevel.High;
             rdoMiddle.Enabled = SecuritySupportMiddle;
-            rdoMiddle.Tag = SecurityLevel.msoAutomationSecurityLow;
+            rdoMiddle.Tag = SecurityLevel.Middle;
             rdoLow.Enabled = SecuritySupportLow;
-            rdoLow.Tag = SecurityLevel.msoAutomationSecurityForceEnable;
+            rdoLow.Tag = SecurityLevel.Low;
             ckbTrustAddins.Visible = SecuritySupportDontTrustInstalledFiles;
             ckbTrustVBProjects.Visible = SecuritySupportAccessVBOMSupport;
 
@@ -693,16 +693,16 @@ namespace Evrefen.OfficeCleanUP.Controls
 
             switch (sec.Level)
             {
-                case SecurityLevel.msoAutomationSecurityForceDisable:
+                case SecurityLevel.VeryHigh:
                     rdoVeryHigh.Checked = true;
                     break;
-                case SecurityLevel.msoAutomationSecurityByUI:
+                case SecurityLevel.High:
                     rdoHigh.Checked = true;
                     break;
-                case SecurityLevel.msoAutomationSecurityLow:
+                case SecurityLevel.Middle:
                     rdoMiddle.Checked = true;
                     break;
-                case SecurityLevel.msoAutomationSecurityForceEnable:
+                case SecurityLevel.Low:
                     rdoLow.Checked = true;
                     break;
                 // An unknown level leaves whichever radio button was checked before, at first
@@ -1061,7 +1061,7 @@ namespace Evrefen.OfficeCleanUP.Controls
 
             ai = lvwAddins.SelectedItems[0].Tag as Addin;
             // VSTO add-ins are listed but their load behaviour cannot be edited here.
-            if (ai == null || ai.Addintype == AddinTypes.VSTO)
+            if (ai == null || ai.Addintype.ToString() == "VSTO")
             {
                 EnableAddinEditControls(false);
                 return;
@@ -1545,7 +1545,7 @@ namespace Evrefen.OfficeCleanUP.Controls
             if (lvwEMails.SelectedItems.Count < 1)
                 return;
             saveFileDialog1.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            saveFileDialog1.FileName = Frame.CreateRegistryBackupFile(saveFileDialog1.InitialDirectory, BackupTypes.Registry);
+            saveFileDialog1.FileName = Frame.CreateRegistryBackupFile(saveFileDialog1.InitialDirectory, BackupTypes.RegeditFormat);
             saveFileDialog1.Filter = Evrefen.OfficeCleanUP.Resources.strings.EMailFileDialogFilter;
             saveFileDialog1.Title = Evrefen.OfficeCleanUP.Resources.strings.SaveAs;
             if (saveFileDialog1.ShowDialog() == DialogResult.Cancel)
@@ -1558,7 +1558,7 @@ namespace Evrefen.OfficeCleanUP.Controls
                     emailList.Add(item.Tag as EMail);
                 }
             }
-            EMail.Export(OfficeComponent, emailList, saveFileDialog1.FileName, BackupTypes.Registry);
+            EMail.Export(OfficeComponent, emailList, saveFileDialog1.FileName, BackupTypes.RegeditFormat);
         }
 
         /// <summary>
@@ -1574,11 +1574,11 @@ namespace Evrefen.OfficeCleanUP.Controls
             openFileDialog1.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             if (openFileDialog1.ShowDialog() == DialogResult.Cancel)
                 return;
-            BackupTypes backupType = BackupTypes.Registry;
+            BackupTypes backupType = BackupTypes.RegeditFormat;
             // The extension decides the format. ".ocb" in any case is read as a settings backup,
             // anything else as a registry export.
             if (openFileDialog1.FileName.EndsWith(".ocb", StringComparison.InvariantCultureIgnoreCase))
-                backupType = BackupTypes.Settings;
+                backupType = BackupTypes.XmlFormat;
             EMail.Import(openFileDialog1.FileName, backupType);
 
             // The list is reloaded so imported accounts appear.

@@ -10,7 +10,7 @@ using Evrefen.Controls.Ribbon;
 using Evrefen.Office;
 using Evrefen.Office.Data;
 using Strings = Evrefen.OfficeCleanUP.Resources.strings;
-using Evrefen.Office.Data.DisabledElements;
+using static Evrefen.Office.Data.DisabledElements;
 using System.Collections.Generic;
 #endregion
 
@@ -18,7 +18,7 @@ namespace Evrefen.OfficeCleanUP.Controls
 {
   /// <summary>
   /// Settings panel for one office application, built on the shared base control with the product
-  /// fixed to OfficeProducts.PROJECT. Each tab rebuilds its contents from OfficeComponent when it
+  /// fixed to OfficeProducts.Project. Each tab rebuilds its contents from OfficeComponent when it
   /// is selected, so the lists always reflect the current component state rather than a cached
   /// copy.
   /// </summary>
@@ -33,7 +33,7 @@ namespace Evrefen.OfficeCleanUP.Controls
     #region Constructors
 
 
-    public ProjectControl(IFrame frame) : base (frame, OfficeProducts.PROJECT)
+    public ProjectControl(IFrame frame) : base (frame, OfficeProducts.Project)
 		{
       Frame.CultureChanged += new EventHandler(SetDefaultTexts);
 
@@ -616,7 +616,7 @@ namespace Evrefen.OfficeCleanUP.Controls
 
 			// COM add-ins are shown but cannot be edited here, and neither can rows without an
 			// Addin tag.
-			if (ai == null || ai.Addintype == AddinTypes.COM)
+			if (ai == null || ai.Addintype == AddinTypes.COMAddin)
 			{
         EnableAddinEditControls(false);
 				return;

@@ -7,7 +7,7 @@ using Evrefen.Controls;
 using Evrefen.Controls.Ribbon;
 using Evrefen.Office;
 using Evrefen.Office.Data;
-using Evrefen.Office.Data.DisabledElements;
+using static Evrefen.Office.Data.DisabledElements;
 using Evrefen.OfficeCleanUP.Resources;
 
 namespace Evrefen.OfficeCleanUP.Controls
@@ -600,7 +600,7 @@ namespace Evrefen.OfficeCleanUP.Controls
                 return;
             }
             var def = lvwAddins.SelectedItems[0].Tag as Addin;
-            if (def == null || def.Addintype == AddinTypes.COM)
+            if (def == null || def.Addintype == AddinTypes.COMAddin)
             {
                 EnableAddinEditControls(false);
                 return;

@@ -6,6 +6,7 @@ using Evrefen.Office;
 using Evrefen.OfficeCleanUP.Forms;
 using Evrefen.OfficeCleanUP.Resources;
 using Evrefen.Lima;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.OfficeCleanUP.Controls
 {
@@ -159,7 +160,7 @@ namespace Evrefen.OfficeCleanUP.Controls
       }
       // OfficeCommon follows the "all" box only in quick repair mode. In installer mode it stays
       // cleared and disabled.
-      if (IsApplicationInstalled(OfficeProducts.OfficeCommon) && rdoQuickRepair.Checked)
+      if (IsApplicationInstalled(OfficeProducts.Office) && rdoQuickRepair.Checked)
       {
         ckbOfficeCommon.Checked = ckbAllInstalledOfficeApplications.Checked;
         ckbOfficeCommon.Enabled = !ckbAllInstalledOfficeApplications.Checked;
@@ -211,7 +212,7 @@ namespace Evrefen.OfficeCleanUP.Controls
       ckbRepairWithInstallerInclUser.Enabled = rdoUseInstaller.Checked;
       // The installer mode never offers OfficeCommon. Leaving it also clears the user-settings
       // option. This handler fires both ways because the two radio buttons share a container.
-      if (!rdoUseInstaller.Checked && IsApplicationInstalled(OfficeProducts.OfficeCommon))
+      if (!rdoUseInstaller.Checked && IsApplicationInstalled(OfficeProducts.Office))
       {
         ckbOfficeCommon.Enabled = true;
         ckbRepairWithInstallerInclUser.Checked = rdoUseInstaller.Checked;
@@ -243,7 +244,7 @@ namespace Evrefen.OfficeCleanUP.Controls
       ckbExcel.Enabled = IsApplicationInstalled(OfficeProducts.Excel);
       ckbFrontpage.Enabled = IsApplicationInstalled(OfficeProducts.Frontpage);
       ckbInfopath.Enabled = IsApplicationInstalled(OfficeProducts.Infopath);
-      ckbOfficeCommon.Enabled = IsApplicationInstalled(OfficeProducts.OfficeCommon);
+      ckbOfficeCommon.Enabled = IsApplicationInstalled(OfficeProducts.Office);
       ckbOneNote.Enabled = IsApplicationInstalled(OfficeProducts.OneNote);
       ckbOutlook.Enabled = IsApplicationInstalled(OfficeProducts.Outlook);
       ckbPowerpoint.Enabled = IsApplicationInstalled(OfficeProducts.Powerpoint);
@@ -253,9 +254,9 @@ namespace Evrefen.OfficeCleanUP.Controls
       ckbWord.Enabled = IsApplicationInstalled(OfficeProducts.Word);
 
       // The "all" box and both mode choices are available only when OfficeCommon is detected.
-      ckbAllInstalledOfficeApplications.Enabled = IsApplicationInstalled(OfficeProducts.OfficeCommon);
-      rdoQuickRepair.Enabled = IsApplicationInstalled(OfficeProducts.OfficeCommon);
-      rdoUseInstaller.Enabled = IsApplicationInstalled(OfficeProducts.OfficeCommon);
+      ckbAllInstalledOfficeApplications.Enabled = IsApplicationInstalled(OfficeProducts.Office);
+      rdoQuickRepair.Enabled = IsApplicationInstalled(OfficeProducts.Office);
+      rdoUseInstaller.Enabled = IsApplicationInstalled(OfficeProducts.Office);
 
       WindowsAPI.ReduceAppMemory();
     }
@@ -311,7 +312,7 @@ namespace Evrefen.OfficeCleanUP.Controls
     {
       var repairOptions = new RepairOptions();
       // OfficeCommon resets its common settings. Every other product resets to factory settings.
-      if (officeProduct == OfficeProducts.OfficeCommon)
+      if (officeProduct == OfficeProducts.Office)
       {
         repairOptions.OfficeCommonSettings = true;
       }
@@ -356,7 +357,7 @@ namespace Evrefen.OfficeCleanUP.Controls
       if (rdoQuickRepair.Checked && ckbAllInstalledOfficeApplications.Checked)
       {
         var repairOptions = new RepairOptions {OfficeAllSettings = true};
-        RepairApplication(OfficeProducts.OfficeCommon, rdoQuickRepair.Checked, ckbRepairWithInstallerInclUser.Checked, repairOptions);
+        RepairApplication(OfficeProducts.Office, rdoQuickRepair.Checked, ckbRepairWithInstallerInclUser.Checked, repairOptions);
       }
       else
       {
@@ -371,7 +372,7 @@ namespace Evrefen.OfficeCleanUP.Controls
         RepairApplicationHelper(ckbExcel, OfficeProducts.Excel);
         RepairApplicationHelper(ckbFrontpage, OfficeProducts.Frontpage);
         RepairApplicationHelper(ckbInfopath, OfficeProducts.Infopath);
-        RepairApplicationHelper(ckbOfficeCommon, OfficeProducts.OfficeCommon);
+        RepairApplicationHelper(ckbOfficeCommon, OfficeProducts.Office);
         RepairApplicationHelper(ckbOneNote, OfficeProducts.OneNote);
         RepairApplicationHelper(ckbOutlook, OfficeProducts.Outlook);
         RepairApplicationHelper(ckbPowerpoint, OfficeProducts.Powerpoint);

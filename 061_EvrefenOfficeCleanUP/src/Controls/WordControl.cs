@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Evrefen.Controls;
 using Evrefen.Office;
 using Evrefen.Office.Data;
-using Evrefen.Office.Data.DisabledElements;
+using static Evrefen.Office.Data.DisabledElements;
 
 using Evrefen.OfficeCleanUP.Resources;
 
@@ -872,7 +872,7 @@ namespace Evrefen.OfficeCleanUP.Controls
 			}
 			Addin addin = lvwAddins.SelectedItems[0].Tag as Addin;
 			// Entries of type Dotmenu are listed but cannot be edited or removed.
-			if (addin == null || addin.Addintype == AddinTypes.Dotmenu)
+			if (addin == null || addin.Addintype.ToString() == "Dotmenu")
 			{
 				EnableAddinEditControls(false);
 				return;

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 
 using Evrefen.Common;
-using Evrefen.Common.win32;
 using Evrefen.Controls;
 using Evrefen.Controls.Ribbon;
 using Evrefen.Lima;

@@ -135,7 +135,7 @@ namespace Evrefen.OfficeCleanUP.Forms
           emails.Add(item.Tag as EMail);
         }
 
-        var result = EMail.Export(OutlookComponent, emails, _frame.CreateRegistryBackupFile(cboDestinationPathList.Text, BackupTypes.Backup), true, BackupTypes.Backup);
+        var result = EMail.Export(OutlookComponent, emails, _frame.CreateRegistryBackupFile(cboDestinationPathList.Text, BackupTypes.RegeditFormat), true, BackupTypes.RegeditFormat);
 
         Trace.WriteLine(this, TraceLevel.Verbose, string.Format("email backup {0}", result));
 

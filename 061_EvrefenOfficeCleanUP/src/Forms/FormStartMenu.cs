@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Evrefen.Controls.Others;
 
 
 using Evrefen.Core;
