@@ -22,6 +22,7 @@ namespace Evrefen.Office.Tests
         public readonly string InstallPath;
         public readonly string AppData;
         readonly string _oldAppData;
+        readonly bool _hadWordKey = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Office\Word") != null;
 
         public OfficeFixture()
         {
@@ -57,20 +58,11 @@ namespace Evrefen.Office.Tests
             Registry.LocalMachine.DeleteSubKeyTree(@"Software\Microsoft\Office\" + Version, false);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Office\" + Version, false);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Office\Word\Addins\Evrefen.Test.Connect", false);
-            DeleteIfEmpty(@"Software\Microsoft\Office\Word\Addins");
-            DeleteIfEmpty(@"Software\Microsoft\Office\Word");
+            if (!_hadWordKey)
+                Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Office\Word", false);
             Directory.Delete(InstallPath, true);
         }
 
-        static void DeleteIfEmpty(string subKey)
-        {
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(subKey))
-            {
-                if (key == null || key.SubKeyCount > 0 || key.ValueCount > 0)
-                    return;
-            }
-            Registry.CurrentUser.DeleteSubKey(subKey, false);
-        }
     }
 
     public class OfficeTests : IClassFixture<OfficeFixture>
