@@ -58,7 +58,7 @@ namespace Evrefen.Net.IManager
                     if (!stream.CanRead)
                         throw new IOException($"Stream of file {transferFile.FilePath} is not readable.");
 
-                    using (ITransferClient client = new TcpClient(config.IPAddress, config.Port))
+                    using (ITransferClient client = new SocketClient(config.IPAddress, config.Port))
                     {
                         // Number of body chunks, rounded up so a partial last chunk is sent. For
                         // example, 10000 bytes with a BodyBufferSize of 4096 gives three chunks. A

@@ -185,7 +185,7 @@ namespace Evrefen.Contacts.Ms365
             return new GraphServiceClient(authProvider);
         }
 
-        private void GetPersons(IEnumerable<Contact> contacts, ref List<Person> persons)
+        private void GetPersons(IEnumerable<Microsoft.Graph.Contact> contacts, ref List<Person> persons)
         {
             foreach (var contact in contacts)
             {
@@ -198,7 +198,7 @@ namespace Evrefen.Contacts.Ms365
             }
         }
 
-        private List<PersonContactPreview> GetPersonPreview(IEnumerable<Contact> contacts)
+        private List<PersonContactPreview> GetPersonPreview(IEnumerable<Microsoft.Graph.Contact> contacts)
         {
             var result = new List<PersonContactPreview>();
 
@@ -232,7 +232,7 @@ namespace Evrefen.Contacts.Ms365
 
         private readonly string                            _appId;
         private readonly IAuthenticationProviderFactory    _factory;
-        private readonly IConverter<Contact, Person>       _converter;
+        private readonly IConverter<Microsoft.Graph.Contact, Person> _converter;
         /// <summary>
         /// These scopes are passed on every client creation by GetAuthenticatedClientAsync.
         /// </summary>

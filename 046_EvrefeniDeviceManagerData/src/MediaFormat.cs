@@ -58,6 +58,21 @@ namespace Evrefen.iDeviceManager.Data
         /// <summary>
         /// An unknown or unsupported format.
         /// </summary>
-        Unknown = 0xFF
+        Unknown = 0xFF,
+
+        // Names the callers use for the same formats (047 DevicePhotoProvider, the view models).
+        jpg = Jpeg,
+        Jpg = Jpeg,
+        mov = QuickTime,
+        png = Png,
+        gif = Gif,
+        mp4 = Mp4,
+        heic = Heic,
+        Heif = Heic,
+        dng = Dng,
+        raw = Raw,
+        avi = Avi,
+        hevc = Hevc,
+        unset = Unknown
     }
 }

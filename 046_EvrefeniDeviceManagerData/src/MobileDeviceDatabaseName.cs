@@ -21,6 +21,10 @@ namespace Evrefen.iDeviceManager.Data
         /// <summary>
         /// Ringtones database name.
         /// </summary>
-        Ringtones
+        Ringtones,
+        // Further device databases the database factory (047) names.
+        ImageMetadata,
+        Voicemail,
+        Hfv
     }
 }

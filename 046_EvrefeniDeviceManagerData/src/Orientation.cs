@@ -49,6 +49,22 @@ namespace Evrefen.iDeviceManager.Data
         /// <summary>
         /// It's rotated 90 degrees.
         /// </summary>
-        Rotate90 = 8
+        Rotate90 = 8,
+
+        // The same values named after where the first row of the image lies (the view models and
+        // 047 DevicePhotoProvider use these names).
+        Top = Normal,
+        TopMirrored = FlipHorizontal,
+        Bottom = Rotate180,
+        BottomMirrored = FlipVertical,
+        LeftMirrored = Transpose,
+        Right = Rotate270,
+        RightMirrored = Transverse,
+        Left = Rotate90,
+
+        /// <summary>
+        /// Row 1 on top, column 1 on the left: upright, the default for a photo not yet read.
+        /// </summary>
+        ImageROW1LEFTCOL1TOP = Normal
     }
 }

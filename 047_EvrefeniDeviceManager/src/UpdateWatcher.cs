@@ -95,5 +95,9 @@ namespace Evrefen.iDeviceManager
 			return false;
 		}
 		#endregion
+
+		private readonly IWebservice _service;
+		private readonly Version _appVersion;
+		private readonly ILogging _logging;
 	}
 }

@@ -1,13 +1,14 @@
 namespace Evrefen.MobileDevice
 {
     /// <summary>
-    /// A file read from the device into memory, handed to the callback of <see cref="IFileSystem.CopyFilesToAsync"/>.
+    /// A file read from the device, handed to the callback of <see cref="IFileSystem.CopyFilesToAsync"/>:
+    /// <see cref="Buffer"/> is the path of the local temporary copy.
     /// </summary>
     public sealed class BufferContainer
     {
         public FileInfo File { get; set; }
 
-        public byte[] Buffer { get; set; }
+        public string Buffer { get; set; }
 
         public bool FileReadFinished { get; set; }
     }

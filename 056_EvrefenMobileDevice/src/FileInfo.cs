@@ -11,11 +11,19 @@ namespace Evrefen.MobileDevice
 
         public string Path { get; set; }
 
-        public uint Size { get; set; }
+        /// <summary>
+        /// The size in bytes.
+        /// </summary>
+        public ulong Length { get; set; }
 
-        public DateTime? CreateDate { get; set; }
+        /// <summary>
+        /// The size in bytes as the transfer limits count it.
+        /// </summary>
+        public uint Size => (uint)Math.Min(Length, uint.MaxValue);
 
-        public DateTime? ModifiedDate { get; set; }
+        public DateTime CreateDate { get; set; }
+
+        public DateTime ModifiedDate { get; set; }
 
         public string Extension => System.IO.Path.GetExtension(Name);
 

@@ -4,7 +4,7 @@ using ID3Lib.ID3.Quicktime;
 
 namespace ID3Lib
 {
-    public class ID3Info : IDisposable
+    public partial class ID3Info : IDisposable
     {
         public ID3Info(string filePath, bool load) : this(null, filePath, load) { }
 
@@ -32,15 +32,6 @@ namespace ID3Lib
 
         public void Dispose()
         {
-        }
-    }
-
-    public static class ID3Base
-    {
-        /// <summary>The standard genre names.</summary>
-        public static string[] Genres
-        {
-            get { return TagLib.Genres.Audio; }
         }
     }
 }

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace ID3Lib
 {
-    public abstract class TagReader : IID3, IDisposable
+    public abstract class TagReader : ID3Base, IID3, IDisposable
     {
         private readonly TagLib.TagTypes _type;
 
@@ -49,6 +49,7 @@ namespace ID3Lib
                 {
                     if (file.Properties != null && file.Properties.Duration > TimeSpan.Zero)
                         TotalTime_Milliseconds = file.Properties.Duration;
+                    ReadMPEGHeader(file);
                     var tag = file.GetTag(_type, false);
                     if (tag == null || tag.IsEmpty)
                         return;

@@ -7,6 +7,7 @@ namespace Microsoft.Office.Interop.Outlook
     public interface Attachments : IEnumerable
     {
         Attachment Add(object Source, object Type = null, object Position = null, object DisplayName = null);
+        Attachment this[object Index] { get; }
     }
 
     public interface _MailItem

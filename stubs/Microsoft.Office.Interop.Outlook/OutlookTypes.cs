@@ -1,5 +1,5 @@
-// Stand-in for the Outlook interop types that the local partial copy (OutlookClasses.cs) lacks:
-// Application/ApplicationClass, NameSpace, MAPIFolder, Attachment, OlDefaultFolders.
+// Stand-in for the Outlook interop types that the local partial copy (OutlookClasses.cs) lacks
+// (Application/ApplicationClass, NameSpace, MAPIFolder, Attachment, OlDefaultFolders) and the members 037 calls.
 using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Outlook
@@ -21,21 +21,25 @@ namespace Microsoft.Office.Interop.Outlook
 
     public interface Attachment
     {
+        void SaveAsFile(string Path);
     }
 
     public interface MAPIFolder
     {
+        Items Items { get; }
     }
 
     public interface NameSpace
     {
         MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType);
+        void Logon(object Profile, object Password, object ShowDialog, object NewSession);
     }
 
     public interface Application
     {
         NameSpace GetNamespace(string Type);
         object CreateItem(OlItemType ItemType);
+        void Quit();
     }
 
     /// <summary>
@@ -59,6 +63,10 @@ namespace Microsoft.Office.Interop.Outlook
         public object CreateItem(OlItemType ItemType)
         {
             return null;
+        }
+
+        public void Quit()
+        {
         }
     }
 }

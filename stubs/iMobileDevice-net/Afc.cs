@@ -32,13 +32,13 @@ namespace iMobileDevice.Afc
         protected override bool ReleaseHandle() => true;
     }
 
-    public interface IAfcApi
+    public partial interface IAfcApi
     {
         AfcError afc_client_new(iDeviceHandle device, LockdownServiceDescriptorHandle service, out AfcClientHandle client);
         AfcError afc_get_device_info(AfcClientHandle client, out ReadOnlyCollection<string> deviceInformation);
     }
 
-    public class AfcApi : IAfcApi
+    public partial class AfcApi : IAfcApi
     {
         private readonly ILibiMobileDevice _parent;
 

@@ -101,14 +101,14 @@ namespace iMobileDevice.Lockdown
         protected override bool ReleaseHandle() => true;
     }
 
-    public interface ILockdownApi
+    public partial interface ILockdownApi
     {
         LockdownError lockdownd_client_new_with_handshake(iDeviceHandle device, out LockdownClientHandle client, string label);
         LockdownError lockdownd_client_set_label(LockdownClientHandle client, string label);
         LockdownError lockdownd_start_service(LockdownClientHandle client, string identifier, out LockdownServiceDescriptorHandle service);
     }
 
-    public class LockdownApi : ILockdownApi
+    public partial class LockdownApi : ILockdownApi
     {
         private readonly ILibiMobileDevice _parent;
 

@@ -10,7 +10,11 @@ namespace Evrefen.iDeviceManager.Models
         DateAsFolder,
         InAlbum,
         FileNamePattern,
-        Title
+        Title,
+        // Used by the photos page (PhotosViewModel file names and folders).
+        DateTimeAsFileName,
+        FormattedDateTime,
+        SourceFileName
     }
     
     public class SaveFilePatternBaseModel : App.NotifyPropertyChanged

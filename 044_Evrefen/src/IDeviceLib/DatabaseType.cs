@@ -6,6 +6,7 @@ namespace Evrefen.IDeviceLib
     public enum DatabaseType
     {
         Calendar,
+        Contact,
         Music,
         MusicDynamic,
         MusicLocation,

@@ -61,6 +61,7 @@ namespace Evrefen.IDeviceLib
         public ProductType ProductType { get; private set; }
         public string ProductName { get; private set; }
         public string DeviceName { get; private set; }
+        public string UniqueDeviceId { get; private set; }
 
         internal IntPtr DeviceHandle
         {
@@ -144,6 +145,7 @@ namespace Evrefen.IDeviceLib
         private void ReadDeviceValues()
         {
             DeviceName = MobileDevice.AMDeviceCopyValue(_deviceHandle, MobileDevice.DeviceInfo.DeviceName);
+            UniqueDeviceId = MobileDevice.AMDeviceCopyValue(_deviceHandle, MobileDevice.DeviceInfo.UniqueDeviceID);
             var productType = MobileDevice.AMDeviceCopyValue(_deviceHandle, MobileDevice.DeviceInfo.ProductType);
             ProductName = productType;
             ProductType = productType.StartsWith("iPhone") ? ProductType.iPhone
@@ -169,14 +171,14 @@ namespace Evrefen.IDeviceLib
             MobileDevice.AMDeviceDisconnect(_deviceHandle);
         }
 
-        public void DeleteFile(string path)
+        public bool DeleteFile(string path)
         {
-            FileSystem.DeleteFile(path);
+            return FileSystem.DeleteFile(path);
         }
 
-        public void DeleteDirectory(string path, bool recursive)
+        public bool DeleteDirectory(string path, bool recursive)
         {
-            FileSystem.DeleteDirectory(path, recursive);
+            return FileSystem.DeleteDirectory(path, recursive);
         }
 
         public bool Rename(string sourcePath, string destinationPath)

@@ -81,6 +81,21 @@ namespace Evrefen.IDeviceLib
             return Select(device, "/var/mobile/Library/SMS/sms.db", "../Library/SMS/sms.db");
         }
 
+        public static string GetAddressbookDatabasePath(Device device)
+        {
+            return Select(device, "/var/mobile/Library/AddressBook/AddressBook.sqlitedb", "../Library/AddressBook/AddressBook.sqlitedb");
+        }
+
+        public static string GetAddressbook_WALDatabasePath(Device device)
+        {
+            return GetAddressbookDatabasePath(device) + "-wal";
+        }
+
+        public static string GetAddressbook_SHMDatabasePath(Device device)
+        {
+            return GetAddressbookDatabasePath(device) + "-shm";
+        }
+
         public static string GetCalendarDatabasePath(Device device)
         {
             return Select(device, "/var/mobile/Library/Calendar/Calendar.sqlitedb", "../Library/Calendar/Calendar.sqlitedb");

@@ -50,6 +50,11 @@ namespace Evrefen.IDeviceLib
             return Open(device, path, FileAccess.Read);
         }
 
+        public static DeviceFileStream OpenRead(FileSystem fileSystem, string path)
+        {
+            return OpenRead(fileSystem.Device, path);
+        }
+
         public static DeviceFileStream OpenWrite(Device device, string path)
         {
             return Open(device, path, FileAccess.Write);

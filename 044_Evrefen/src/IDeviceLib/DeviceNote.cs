@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Evrefen.IDeviceLib.Interop;
 using Evrefen.IDeviceLib.Data.iOS6;
 using Evrefen.IDeviceLib.Data.iOS7;
 using Trace = Evrefen.Common.Trace;

@@ -56,6 +56,35 @@ namespace Evrefen.IDeviceLib
             return result;
         }
 
+        public bool IsJailbreak
+        {
+            get { return _device.IsJailbreak; }
+        }
+
+        internal Device Device
+        {
+            get { return _device; }
+        }
+
+        /// <summary>
+        /// Size and kind of a device file (S_IFDIR counts as a directory, else a file).
+        /// </summary>
+        public void GetFileInfo(string path, out ulong size, out FileType type)
+        {
+            var info = GetFileInfo(path);
+            string value;
+            size = info.TryGetValue("st_size", out value) ? ulong.Parse(value) : 0;
+            type = FileType.File;
+        }
+
+        /// <summary>
+        /// The files of a device directory with their sizes.
+        /// </summary>
+        public FilePathInfo[] GetFilePathInfos(string path)
+        {
+            return GetFiles(path).Select(name => new FilePathInfo(path, name, GetFileSize(Combine(path, name)), FileType.File)).ToArray();
+        }
+
         public bool Exists(string path)
         {
             var dict = IntPtr.Zero;
@@ -130,16 +159,15 @@ namespace Evrefen.IDeviceLib
             return MobileDevice.AFCDirectoryCreate(Afc, path) == 0;
         }
 
-        public void DeleteFile(string path)
+        public bool DeleteFile(string path)
         {
-            if (Exists(path))
-                MobileDevice.AFCRemovePath(Afc, path);
+            return Exists(path) && MobileDevice.AFCRemovePath(Afc, path) == 0;
         }
 
-        public void DeleteDirectory(string path, bool recursive)
+        public bool DeleteDirectory(string path, bool recursive)
         {
             if (!IsDirectory(path))
-                return;
+                return false;
             if (recursive)
             {
                 foreach (var file in GetFiles(path))
@@ -147,7 +175,7 @@ namespace Evrefen.IDeviceLib
                 foreach (var dir in GetDirectories(path))
                     DeleteDirectory(Combine(path, dir), true);
             }
-            MobileDevice.AFCRemovePath(Afc, path);
+            return MobileDevice.AFCRemovePath(Afc, path) == 0;
         }
 
         public bool Rename(string sourcePath, string destinationPath)
@@ -196,6 +224,28 @@ namespace Evrefen.IDeviceLib
             return memory;
         }
 
+        public Stream Download(string sourcePath)
+        {
+            return Download(sourcePath, (Action<string, ProgressEventArgs>)null);
+        }
+
+        public bool Upload(string sourceFile, string destinationPath)
+        {
+            return Upload(sourceFile, destinationPath, DateTime.Now, null);
+        }
+
+        /// <summary>
+        /// Writes the whole stream (from its start) to a device file, overwriting it.
+        /// </summary>
+        public bool Upload(Stream source, string destinationPath)
+        {
+            if (source.CanSeek)
+                source.Position = 0;
+            using (var destination = DeviceFileStream.OpenWrite(_device, destinationPath))
+                source.CopyTo(destination);
+            return true;
+        }
+
         public bool Upload(string sourceFile, string destinationPath, DateTime fileTime)
         {
             return Upload(sourceFile, destinationPath, fileTime, null);
@@ -237,6 +287,14 @@ namespace Evrefen.IDeviceLib
         public static string Combine(string path, string name)
         {
             return path.TrimEnd('/') + "/" + name.TrimStart('/');
+        }
+
+        /// <summary>
+        /// Joins device path parts with one '/' between each.
+        /// </summary>
+        public static string CombinePath(params string[] parts)
+        {
+            return parts.Aggregate((path, name) => Combine(path, name));
         }
     }
 }

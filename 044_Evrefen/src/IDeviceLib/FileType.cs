@@ -11,6 +11,7 @@ namespace Evrefen.IDeviceLib
         Attachment,
         BackupFilePath,
         FILE = File,
-        Multimedia = Media
+        Multimedia = Media,
+        iOSMedia = Media
     }
 }

@@ -8,26 +8,9 @@ using Evrefen.IDeviceLib.Data.iOS6;
 
 namespace Evrefen.IDeviceLib
 {
-    internal static class Helpers
+    internal static partial class Helpers
     {
         private static readonly Random _random = new Random();
-
-        /// <summary>
-        /// Shifts seconds by the fixed offset of 978310800 between the Unix epoch and the device's
-        /// reference epoch, so 0 device seconds becomes 978310800 Unix seconds.
-        /// </summary>
-        internal static double FixFromUnixDateTime(double source)
-        {
-            return source + 978310800.0;
-        }
-
-        /// <summary>
-        /// Inverse of FixFromUnixDateTime; applying both in turn returns the input unchanged.
-        /// </summary>
-        internal static double FixToUnixDateTime(double source)
-        {
-            return source - 978310800.0;
-        }
 
         /// <summary>
         /// Maps the display name of a built-in alert tone to its sound file path on the device.

@@ -9,6 +9,7 @@ using System.Xml;
 using ID3Lib;
 using Evrefen.Common;
 using Evrefen.IDeviceLib.Data;
+using Evrefen.iDeviceManager.Data;
 
 namespace Evrefen.IDeviceLib
 {

@@ -22,6 +22,11 @@ namespace Evrefen.IDeviceLib.Data
         internal static ICalendarAlarm[] CalendarAlarms { get; private set; }
         internal static ICalendarItemRepetition[] Repetitions { get; private set; }
 
+        /// <summary>
+        /// The date the calendar database counts its seconds from.
+        /// </summary>
+        protected static readonly DateTime CalendarOffset = new DateTime(2001, 1, 1, 0, 0, 0);
+
         static CalendarCacheBase()
         {
             InitCacheObjects();

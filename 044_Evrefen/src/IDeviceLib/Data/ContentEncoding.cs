@@ -9,6 +9,7 @@ namespace Evrefen.IDeviceLib.Data
         Base64 = 0,
         QuotedPrintable = 28591,
         UTF7 = 65000,
+        UTF1 = UTF7,
         UTF8 = 65001,
         Windows1252 = 1252,
         Binary = 99999,

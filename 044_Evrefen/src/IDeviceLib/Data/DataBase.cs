@@ -31,6 +31,14 @@ namespace Evrefen.IDeviceLib.Data
         }
 
         /// <summary>
+        /// The version number of the mail database (0 when not found).
+        /// </summary>
+        protected internal static byte GetMessageDatabaseVersionNr(IDataAccess manager)
+        {
+            return iOS4.MailMessageVersion.GetMailMessageDatabaseVersion(manager);
+        }
+
+        /// <summary>
         /// Writes the row back through its data access object; row types with firmware-specific
         /// columns override it.
         /// </summary>

@@ -23,6 +23,10 @@ namespace Evrefen.IDeviceLib.Data
         /// <summary>
         /// MediaFile Extension = M4A
         /// </summary>
-        M4A = 1295270176//MP4AAudioFile
+        M4A = 1295270176,//MP4AAudioFile
+
+        M4B = 1295270432,
+
+        CAF = 1128351264
     }
 }

@@ -5,9 +5,9 @@ namespace Evrefen.IDeviceLib.Data
         /// <summary>
         /// ID is nullable and read-only. PersonID, Identifier and Label can be set.
         /// </summary>
-        int? ID { get; }
+        uint? ID { get; }
 
-        int PersonID { get; set; }
+        uint PersonID { get; set; }
 
         PropertyType Property { get; set; }
 

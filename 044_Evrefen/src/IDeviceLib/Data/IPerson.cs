@@ -14,7 +14,7 @@ namespace Evrefen.IDeviceLib.Data
         /// Gets or sets the id.
         /// </summary>
         /// <value>The id.</value>
-        int? ID { get; }
+        uint? ID { get; }
 
         /// <summary>
         /// Gets or sets the first name.

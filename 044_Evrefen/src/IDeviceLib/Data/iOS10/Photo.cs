@@ -5,6 +5,7 @@ using System.Linq;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
+using Helper = Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS10
 {

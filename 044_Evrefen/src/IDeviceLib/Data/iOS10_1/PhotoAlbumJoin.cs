@@ -1,6 +1,8 @@
 using System;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
+using Helper = Evrefen.Serialization.Helper;
+using Serializer = Evrefen.Serialization.Serializer;
 
 namespace Evrefen.IDeviceLib.Data.iOS10_1
 {

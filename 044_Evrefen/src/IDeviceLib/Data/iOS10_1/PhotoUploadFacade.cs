@@ -9,9 +9,7 @@ using System.Drawing;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Exceptions;
 using System.Data;
-using Evrefen.IDeviceLib.Data.iOS10_1.NetDataProtocol;
 using Evrefen.IDeviceLib.Data.iOS7;
-using File = Evrefen.IDeviceLib.Data.iOS10.File;
 using Trace = Evrefen.Common.Trace;
 using Evrefen.IDeviceLib.Data.iOS10;
 

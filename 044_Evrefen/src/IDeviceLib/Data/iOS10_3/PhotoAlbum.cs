@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
+using Helper = Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS10_3
 {

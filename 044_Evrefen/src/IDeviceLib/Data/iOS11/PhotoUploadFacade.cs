@@ -161,7 +161,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11
             IPhotoAlbum infoAlbum = new PhotoAlbum(PhotoDBAccess) { Id = CameraAlbumId, Title = CameraAlbumTitle };
             _cachedPhotoAlbums[1] = infoAlbum;
 
-            IPhotoAlbum deletedAlbum = new iOS12.PhotoAlbum(PhotoDBAccess) { Id = DeletedAlbumId, Title = DeletedAlbumTitle };
+            IPhotoAlbum deletedAlbum = new PhotoAlbum(PhotoDBAccess) { Id = DeletedAlbumId, Title = DeletedAlbumTitle };
             _cachedPhotoAlbums[2] = deletedAlbum;
 
             deserializedAlbums.CopyTo(_cachedPhotoAlbums, 3);

@@ -91,7 +91,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11_1
         /// </summary>
         internal static NoteAccount[] GetVisibleAll(IDataAccess access)
         {
-            var ac = access.Serializer.DeserializeArray<NoteAccount>(new Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", null, FilterType.Not));
+            var ac = access.Serializer.DeserializeArray<NoteAccount>(new Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", (object)null, FilterType.Not));
 
             var groups = new List<NoteAccount>();
             foreach (var noteAccount in ac.Where(a => !a.IsTrash && !string.IsNullOrEmpty(a.Name)))
@@ -120,8 +120,8 @@ namespace Evrefen.IDeviceLib.Data.iOS11_1
         internal static NoteAccount[] GetAll(IDataAccess access)
         {
             return access.Serializer.DeserializeArray<NoteAccount>(
-                new Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", null, FilterType.Not),
-                new Filter("ZTITLE2", null, FilterType.Not));
+                new Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", (object)null, FilterType.Not),
+                new Filter("ZTITLE2", (object)null, FilterType.Not));
         }
 
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
+using Serializer = Evrefen.Serialization.Serializer;
 
 namespace Evrefen.IDeviceLib.Data.iOS4
 {

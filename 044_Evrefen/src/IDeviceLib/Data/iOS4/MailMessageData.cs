@@ -49,11 +49,11 @@ namespace Evrefen.IDeviceLib.Data.iOS4
             // them; from 17 the Data column is left out and read separately.
             if (DataBase.GetMessageDatabaseVersionNr(manager) < 17)
             {
-                mailDataItems = manager.Serializer.DeserializeArray<MailMessageData>(exclude: FIRMWARE_3_EXCLUDE_TAG, filters: new Filter("message_id", id));
+                mailDataItems = manager.Serializer.DeserializeArray<MailMessageData>(tag: FIRMWARE_3_EXCLUDE_TAG, filters: new Filter("message_id", id));
             }
             else
             {
-                mailDataItems = manager.Serializer.DeserializeArray<MailMessageData>(exclude: FIRMWARE_4_EXCLUDE_TAG, filters: new Filter("message_id", id));
+                mailDataItems = manager.Serializer.DeserializeArray<MailMessageData>(tag: FIRMWARE_4_EXCLUDE_TAG, filters: new Filter("message_id", id));
             }
 
             // No stored row for the message gives null, not an exception.
@@ -94,11 +94,11 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         {
             if (DataBase.GetMessageDatabaseVersionNr(manager) < 17)
             {
-                return manager.Serializer.Deserialize<MailMessageData>(exclude: FIRMWARE_3_EXCLUDE_TAG, filters: new[] { new Filter("message_id", id), new Filter("part", part) });
+                return manager.Serializer.Deserialize<MailMessageData>(tag: FIRMWARE_3_EXCLUDE_TAG, filters: new[] { new Filter("message_id", id), new Filter("part", part) });
             }
             else
             {
-                return manager.Serializer.Deserialize<MailMessageData>(exclude: FIRMWARE_4_EXCLUDE_TAG, filters: new[] { new Filter("message_id", id), new Filter("part", part) });
+                return manager.Serializer.Deserialize<MailMessageData>(tag: FIRMWARE_4_EXCLUDE_TAG, filters: new[] { new Filter("message_id", id), new Filter("part", part) });
             }
         }
 

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Text;
 using ID3Lib;
 using Evrefen.Core;
+using Serializer = Evrefen.Serialization.Serializer;
 #endregion
 
 namespace Evrefen.IDeviceLib.Data.iOS5

@@ -3,6 +3,7 @@ using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
 using System.Collections.Generic;
+using Serializer = Evrefen.Serialization.Serializer;
 
 namespace Evrefen.IDeviceLib.Data.iOS5
 {

@@ -1,5 +1,6 @@
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
+using Helper = Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS5
 {

@@ -2,6 +2,7 @@ using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using System;
 using System.Drawing;
+using Helper = Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS6
 {

@@ -1,6 +1,7 @@
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using System;
+using Helper = Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS6
 {

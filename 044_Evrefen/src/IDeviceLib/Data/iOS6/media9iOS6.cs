@@ -681,16 +681,16 @@ namespace Evrefen.IDeviceLib.Data.iOS6 {
 				// Only the handles and messages in HandleIDs and MessageIDs are removed. Both are
 				// empty unless set, in which case only the chat row is deleted.
 				foreach (ChatHandleJoin handleId in this.HandleIDs) {
-					this.Manager.Store.Delete("DELETE FROM handle WHERE rowid = @rowid", new Filter("rowid", handleId.HandleID));
+					this.Manager.Store.Delete("DELETE FROM handle WHERE rowid = @rowid", new[] { new Filter("rowid", handleId.HandleID) });
 					handleId.Destroy();
 				}
 				foreach (ChatMessageJoin messageId in this.MessageIDs) {
 					// Attachments are looked up by message id before the message itself is
 					// deleted.
 					foreach (var attachmentMessageJoin in SMSMessageAttachmentJoin.Deserialize(this.Manager, messageId.MessageID)) {
-						this.Manager.Store.Delete("DELETE FROM attachment WHERE rowid = @rowid", new Filter("rowid", attachmentMessageJoin.AttachmentID));
+						this.Manager.Store.Delete("DELETE FROM attachment WHERE rowid = @rowid", new[] { new Filter("rowid", attachmentMessageJoin.AttachmentID) });
 					}
-					this.Manager.Store.Delete("DELETE FROM message WHERE rowid = @rowid", new Filter("rowid", messageId.MessageID));
+					this.Manager.Store.Delete("DELETE FROM message WHERE rowid = @rowid", new[] { new Filter("rowid", messageId.MessageID) });
 					messageId.Destroy();
 				}
 				this.Manager.Serializer.Destroy(this);

@@ -40,11 +40,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
         internal static MediaFileKind Deserialize(IDataAccess manager, long id)
         {
             return manager.Serializer.Deserialize<MediaFileKind>(
-                new Filter
-                {
-                    Name = "location_kind_id",
-                    Value = id
-                });
+                new Filter("location_kind_id", id));
         }
 
         internal static MediaFileKind[] DeserializeByPartOfPath(IDataAccess manager, params string[] partOfPath)
@@ -54,13 +50,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             Filter[] filterArray = new Filter[partOfPath.Length];
             for (int i = 0; i < partOfPath.Length; i++)
             {
-                filterArray[i] = new Filter
-                {
-                    Name = "Kind",
-                    Value = partOfPath[i],
-                    FilterType = FilterType.PartOf,
-                    OperatorType = OperatorType.OR
-                };
+                filterArray[i] = new Filter("Kind", partOfPath[i], FilterType.PartOf, OperatorType.OR);
             }            
 
             return manager.Serializer.DeserializeArray<MediaFileKind>(filterArray);

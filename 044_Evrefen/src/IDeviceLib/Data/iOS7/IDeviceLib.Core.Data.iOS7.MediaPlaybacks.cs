@@ -111,11 +111,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             // Looks up by the MediaData ID since playback rows share the item key; returns what
             // the serializer gives when no row matches.
             return dataAccess.Serializer.Deserialize<MediaPlayback>(
-                    new Filter
-                    {
-                        Name = "item_pid",
-                        Value = mediaData.ID
-                    });
+                    new Filter("item_pid", mediaData.ID));
         }
 
         public object Clone()

@@ -7,6 +7,7 @@ using System.Threading;
 using Evrefen.IDeviceLib;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
+using Helper = Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS7
 {

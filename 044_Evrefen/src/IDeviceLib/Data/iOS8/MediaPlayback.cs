@@ -1,5 +1,6 @@
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
+using Evrefen.Serialization.Helper;
 using System;
 
 namespace Evrefen.IDeviceLib.Data.iOS8
@@ -70,7 +71,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                 throw new ArgumentNullException("mediaData");
 
             // Looked up by the MediaData's ID, since the row shares the item's item_pid.
-            return dataAccess.Serializer.Deserialize<MediaPlayback>("item_pid", mediaData.ID);
+            return dataAccess.Serializer.Deserialize<MediaPlayback>(new Filter("item_pid", mediaData.ID));
         }
 
         public object Clone()

@@ -4,6 +4,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
     using Serialization;
     using Serialization.Attributes;
     using Serialization.Helper;
+    using Serializer = Evrefen.Serialization.Serializer;
 
     /// <summary>
     /// Each row links one album to one photo; the pair of ids is the composite key, so the same

@@ -411,7 +411,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                 // and the join.
                 var photoAlbum = (PhotoAlbum)(customAlbum ?? cameraAlbum);
 
-                Trace.WriteLine(null, TraceLevel.Verbose, "Used album: {0}".FormatPlaceHolders(customAlbum != null ? customAlbum.Title : this.CameraAlbumTitle));
+                Trace.WriteLine(null, TraceLevel.Verbose, "Used album: {0}".FormatPlaceHolders(customAlbum != null ? customAlbum.Title : CameraAlbumTitle));
 
                 //create photo object
                 var photo = new Photo(PhotoDBAccess)
@@ -643,7 +643,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
                     var photoAlbum = (PhotoAlbum)(customAlbum ?? cameraAlbum);
 
-                    Trace.WriteLine(null, TraceLevel.Verbose, "Used album: {0}".FormatPlaceHolders(customAlbum != null ? customAlbum.Title : this.CameraAlbumTitle));
+                    Trace.WriteLine(null, TraceLevel.Verbose, "Used album: {0}".FormatPlaceHolders(customAlbum != null ? customAlbum.Title : CameraAlbumTitle));
 
                     //Album for update
                     if (photoAlbum != null)

@@ -2,6 +2,7 @@ using System;
 
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
+using Helper = Evrefen.Serialization.Helper;
 
 namespace Evrefen.IDeviceLib.Data.iOS8_3
 {

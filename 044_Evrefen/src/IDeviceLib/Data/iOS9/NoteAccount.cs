@@ -119,7 +119,7 @@ namespace Evrefen.IDeviceLib.Data.iOS9
             // Only rows with a name are treated as visible accounts; rows in the shared table
             // without ZNAME are skipped.
             return access.Serializer.DeserializeArray<NoteAccount>(
-                new Evrefen.Serialization.Helper.Filter("ZNAME", null, Evrefen.Serialization.Helper.FilterType.Not)
+                new Evrefen.Serialization.Helper.Filter("ZNAME", (object)null, Evrefen.Serialization.Helper.FilterType.Not)
             );
         }
 
@@ -130,7 +130,7 @@ namespace Evrefen.IDeviceLib.Data.iOS9
         internal static NoteAccount[] GetAll(IDataAccess access)
         {
             return access.Serializer.DeserializeArray<NoteAccount>(
-                    new Evrefen.Serialization.Helper.Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", null, Evrefen.Serialization.Helper.FilterType.Not)
+                    new Evrefen.Serialization.Helper.Filter("ZACCOUNTNAMEFORACCOUNTLISTSORTING", (object)null, Evrefen.Serialization.Helper.FilterType.Not)
                 );
         }
 

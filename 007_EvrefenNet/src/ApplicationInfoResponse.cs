@@ -1,0 +1,6 @@
+namespace Evrefen.Net
+{
+    public class ApplicationInfoResponse : Evrefen.Web.Service.Contracts.ApplicationInfoResponse
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Evrefen.Net
+{
+    public class AuthorizationResponse : Evrefen.Web.Service.Contracts.AuthorizationResponse
+    {
+    }
+}

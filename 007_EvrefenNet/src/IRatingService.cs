@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Evrefen.Net
+{
+    public interface IRatingService
+    {
+        Task SendAsync(RatingRequest source);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Evrefen.Net
+{
+    public class LicenseCheckResponse : Evrefen.Web.Service.Contracts.LicenseCheckResponse
+    {
+    }
+}

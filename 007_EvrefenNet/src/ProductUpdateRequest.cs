@@ -1,0 +1,6 @@
+namespace Evrefen.Net
+{
+    public class ProductUpdateRequest : Evrefen.Web.Service.Contracts.ProductUpdateRequest
+    {
+    }
+}

@@ -1,0 +1,174 @@
+using System;
+using Evrefen.Serialization;
+using Evrefen.Serialization.Attributes;
+using Evrefen.Serialization.Helper;
+
+namespace Evrefen.IDeviceLib.Data.iOS4
+{
+	/// <summary>
+	/// Ported from Evrefen.IPhoneLib.Data.iOS4 (PropertyType 5 and 16 are named Address and Ringtone here).
+	/// One entry of the "ABMultiValue" table: a phone number, e-mail, web address or similar value
+	/// belonging to the person in PersonID.
+	/// </summary>
+	[Serializable]
+	[Table(TableName = "ABMultiValue")]
+	internal class Contact : DataBase, ICloneable, IContact
+	{
+	    public override void Serialize()
+	    {
+	        Manager.Serializer.Serialize(this);
+	    }
+
+		[MappingField(IsPrimaryKey = true, FieldName = "uid")]
+		public uint? ID { get; private set;}
+		[MappingField(FieldName = "record_id")]
+        public uint PersonID { get; set;}
+		[MappingField]
+        public PropertyType Property { get; set;}
+		[MappingField]
+        public int Identifier {get;set;}
+		[MappingField]
+		public int Label {get;set;}
+		/// <summary>
+		/// Derived from Property and the numeric Label; any combination not listed falls back to
+		/// Other.
+		/// </summary>
+		public CommunicationType CommunicationType
+		{
+			get
+			{
+				CommunicationType type = CommunicationType.Other;
+                switch (Property)
+                {
+                    case PropertyType.Email:
+                    // Unknown properties share the e-mail label mapping.
+                    case PropertyType.Address:
+                        switch (Label)
+                        {
+                            case 2:
+                                type = CommunicationType.Other;
+                                break;
+                            case 1:
+                                type = CommunicationType.Company_Email;
+                                break;
+                            // Label 3 maps to a telephone type here even under the e-mail
+                            // property.
+                            case 3:
+                                type = CommunicationType.Private_Telephone_1;
+                                break;
+                            case 7:
+                                type = CommunicationType.Other;
+                                break;
+                        }
+                        break;
+                    // Labels 1 and 6 both map to the same fax type.
+                    case PropertyType.PhoneFax:
+                        switch (Label)
+                        {
+                            case 1:
+                                type = CommunicationType.Private_Telefax_1;
+                                break;
+                            case 2:
+                                type = CommunicationType.Private_Mobile;
+                                break;
+                            case 3:
+                                type = CommunicationType.Private_Telephone_2;
+                                break;
+                            case 5:
+                                type = CommunicationType.Private_Telephone_1;
+                                break;
+                            case 6:
+                                type = CommunicationType.Private_Telefax_1;
+                                break;
+                            case 7:
+                                type = CommunicationType.Other;
+                                break;
+                            case 8:
+                                type = CommunicationType.IPhone;
+                                break;
+                            case 9:
+                                type = CommunicationType.Pager;
+                                break;
+                            case 10:
+                                type = CommunicationType.CentralOffice;
+                                break;
+                        }
+                        break;
+                    // Every System entry is treated as iTunes regardless of Label.
+                    case PropertyType.Ringtone:
+                        type = CommunicationType.System_iTunes;
+                        break;
+                    case PropertyType.Website:
+                        switch (Label)
+                        {
+                            case 2:
+                                type = CommunicationType.Website_Company;
+                                break;
+                            case 4:
+                                type = CommunicationType.Website;
+                                break;
+                            case 5:
+                                type = CommunicationType.Website_Private;
+                                break;
+                        }
+                        break;
+                    default:
+                        type = CommunicationType.Other;
+                        break;
+                }
+				return type;
+			}
+		}
+		[MappingField(FieldName = "value")]
+        public String Address {get;set;}
+		public PhoneNumber AddressNormalized
+		{
+			get
+			{
+				return PhoneNumber.Normalize(Address);
+			}
+		}
+
+		#region contructor
+        private Contact(IDataAccess manager)
+            : base(manager)
+		{}
+		#endregion contructor
+		#region methods
+		#region static members
+		internal static Contact Deserialize(IDataAccess manager, int id)
+		{
+            Contact contact = manager.Serializer.Deserialize<Contact>((new Filter("uid", id)));
+			return contact;
+		}
+		internal static Contact[] DeserializeByPersonID(IDataAccess manager, uint personID)
+		{
+            Contact[] contacts = manager.Serializer.DeserializeArray<Contact>(new Filter("record_id", personID));
+			return contacts;
+		}
+		internal static Contact[] Deserialize(IDataAccess manager)
+		{
+            Contact[] contacts = manager.Serializer.DeserializeArray<Contact>();
+			return contacts;
+		}
+		#endregion static members
+		#region ICloneable
+		public object Clone()
+		{
+			return MemberwiseClone();
+		}
+		#endregion ICloneable
+		#region Internal Methods
+        /// <summary>
+        /// Clearing ID makes the copy save as a new row; PersonID and Address are copied unchanged.
+        /// </summary>
+        internal Contact CreateNewFromClone()
+		{
+			Contact contact = (Contact)Clone();
+			contact.ID = null;
+			return contact;
+		}
+		#endregion Internal Methods
+		#endregion methods
+	}
+}
