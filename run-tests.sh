@@ -13,7 +13,9 @@ for proj in $(dotnet sln Evrefen.sln list | grep "^tests/" | tr "\\" /); do
   name=$(basename "$proj" .csproj)
   dll=$(dirname "$proj")/bin/Debug/$name.dll
   [ -f "$dll" ] || { echo "missing $dll"; failed=$((failed+1)); continue; }
-  timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml" || rc=1
+  # each test project gets a fresh home: its own Mono registry (~/.mono/registry) and settings folders
+  home=$(mktemp -d)
+  HOME="$home" timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml" || rc=1
   read p f < <(python3 - "TestResults/$name.xml" <<'PY'
 import sys, xml.etree.ElementTree as E
 try:
@@ -25,6 +27,7 @@ except Exception:
 PY
 )
   passed=$((passed+p)); failed=$((failed+f))
+  rm -rf "$home"
 done
 echo "$passed passed, $failed failed"
 [ "$failed" -eq 0 ] && [ "$rc" -eq 0 ]
