@@ -14,5 +14,7 @@ namespace Evrefen.Web.Service.Contracts
         AccessDenied,
         UnkownCallerToken,
         InvalidArgument,
+        /// <summary>The licence key has run out (the name the iDevice Manager reads from the validation).</summary>
+        licence_expired,
     }
 }

@@ -302,9 +302,13 @@ namespace Evrefen.IDeviceManager
             return document.Root;
         }
 
-        public string SelectAndSetITunesMediaPath()
+        /// <summary>
+        /// Asks for the iTunes media folder when none (or no existing one) is set, or always when
+        /// the user chose to select it.
+        /// </summary>
+        public string SelectAndSetITunesMediaPath(bool select = false)
         {
-            if (UserSettings.ITunesMediaPath.IsNullOrTrimmedEmpty() || !Directory.Exists(UserSettings.ITunesMediaPath))
+            if (select || UserSettings.ITunesMediaPath.IsNullOrTrimmedEmpty() || !Directory.Exists(UserSettings.ITunesMediaPath))
             {
                 using (var folderDialog = new FolderBrowserDialog { SelectedPath = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic) })
                 {

@@ -8,7 +8,7 @@ namespace Evrefen.IDeviceManager.Controls
     /// The base of the device views: DependencyLessUserControl's events, limits and list helpers
     /// plus the device's file transfers.
     /// </summary>
-    public class BaseUserControl : DependencyLessUserControl, IBaseUserControl
+    public partial class BaseUserControl : DependencyLessUserControl, IBaseUserControl
     {
         public BaseUserControl()
         {

@@ -179,7 +179,7 @@ namespace Evrefen.IDeviceManager.Controls
 
             // Attaching needs no work here, since fresh data arrives through Set; only a
             // non-attach message clears the panel.
-            if (args.Message == NotificationMessage.Attached)
+            if (args.Message == NotificationMessage.Connected)
             {
                 return;
             }

@@ -105,7 +105,7 @@ namespace Evrefen.IDeviceManager.Controls
 				FilesListView.Enabled = false;
 				SelectFilesButton.Enabled = false;
 				ConvertButton.Enabled = false;
-				var heifConverter = new HighEfficiencyImageFileConverter();
+				Evrefen.Drawing.Contracts.IHighEfficiencyImageFileConverter heifConverter = new HighEfficiencyImageFileConverter();
 				var processTaskList = new Dictionary<Task, FileInfo>();
 				// In the single-file branch this variable is captured by the task and also reused
 				// as the out target below. There is only one task, and it has ended before

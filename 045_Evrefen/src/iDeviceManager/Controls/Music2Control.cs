@@ -15,6 +15,7 @@ using Evrefen.IDeviceManager.Resources;
 using ID3Lib;
 using Evrefen.Common;
 using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IDeviceManager.Controls
 {

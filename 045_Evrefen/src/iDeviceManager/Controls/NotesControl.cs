@@ -8,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using AutoMapper;
 using Evrefen.Common;
 using Evrefen.Controls;
 using Evrefen.Controls.ObjectListView;

@@ -370,13 +370,13 @@ namespace Evrefen.IDeviceManager.Controls
 					// redraws. The zoom was already computed from the unrotated size.
 					switch (orientation)
 					{
-						case PhotoMediaOrientation.Rotate180: //Rotate 180
+						case PhotoMediaOrientation.Turned180: //Rotate 180
 							RotationComboBox.SelectedIndex = 1;
 							break;
-						case PhotoMediaOrientation.Rotate90CCW: //Rotate 90 CCW
+						case PhotoMediaOrientation.Turned90Anticlockwise: //Rotate 90 CCW
 							RotationComboBox.SelectedIndex = 3;
 							break;
-						case PhotoMediaOrientation.Rotate90CW: //Rotate 90 CW
+						case PhotoMediaOrientation.Turned90Clockwise: //Rotate 90 CW
 							RotationComboBox.SelectedIndex = 2;
 							break;
 						default:

@@ -15,6 +15,7 @@ using Evrefen.IDeviceManager.Resources;
 using Evrefen.Serialization.Exceptions;
 
 using TraceLevel = System.Diagnostics.TraceLevel;
+using ProgressChangedEventArgs = System.ComponentModel.ProgressChangedEventArgs;
 
 namespace Evrefen.IDeviceManager.Controls
 {

@@ -22,6 +22,7 @@ namespace Evrefen.IDeviceManager.Controls
     using LumiSoft.Net.Mime.vCard;
     using Resources;
     using Trace = Evrefen.Common.Trace;
+    using Application = System.Windows.Forms.Application;
 
     [Limitation]
     public class ShortMessageControl : BaseUserControl

@@ -19,6 +19,7 @@ using Evrefen.IDeviceManager.Properties;
 using Evrefen.IDeviceManager.Resources;
 using Evrefen.Shared.Data;
 using TraceLevel = System.Diagnostics.TraceLevel;
+using Image = System.Drawing.Image;
 
 namespace Evrefen.IDeviceManager.Controls
 {
@@ -693,6 +694,14 @@ namespace Evrefen.IDeviceManager.Controls
         public override void SetFileView(View view)
         {
             FilesListView.View = view;
+        }
+
+        /// <summary>
+        /// The device's videos; the search box filters the loaded list.
+        /// </summary>
+        public MediaSearchCriterias SearchCriterias
+        {
+            get { return new MediaSearchCriterias { MediaTypes = new[] { MediaType.Movie, MediaType.MusicVideo, MediaType.TVShow } }; }
         }
 
         #endregion

@@ -23,7 +23,8 @@ using Evrefen.IDeviceManager.Resources;
 using GoogleAnalytics;
 
 using Strings = Evrefen.IDeviceManager.Resources.Strings;
-using Trace = Evrefen.Common.Trace; 
+using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application; 
 
 namespace Evrefen.IDeviceManager.Controls
 {

@@ -12,7 +12,6 @@ using Evrefen.App;
 using Evrefen.Caching;
 using Evrefen.Configuration;
 using Evrefen.Diagnostics;
-using Evrefen.iDeviceManager.Extensions;
 using Evrefen.iDeviceManager.MVVM;
 using Evrefen.iDeviceManager.Models;
 using Evrefen.IO;

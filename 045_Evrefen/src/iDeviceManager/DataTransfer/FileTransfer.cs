@@ -158,14 +158,14 @@ namespace Evrefen.IDeviceManager.DataTransfer
         private async Task SendFileAsync(Communication communication, string filePath, int fileNumber, int totalFileCount)
         {
             // Each file gets its own client instance.
-            IFileTransferClient client = new FileTransferTcpClient();
+            IFileTransferClient client = new FileTransferSocketClient();
 
             var transferFile = new TransferFile
             {
                 DeviceISOCulture = _frame.CurrentUICultureInfo.ToString(),
                 FilePath = filePath,
                 IDMVersion = _frame.CurrentDataVersion.CurrentVersion,
-                Operation = JobOperation.Store,
+                Operation = JobOperation.New,
                 Type = GetType(filePath),
                 UniqueIManagerId = _frame.Device.UniqueIManagerId,
                 FileNumber = fileNumber,
@@ -194,7 +194,7 @@ namespace Evrefen.IDeviceManager.DataTransfer
                 case ".GIF":
                 case ".HEIC":
                 case ".HEIF":
-                    return JobType.Image;
+                    return JobType.Photo;
                 case ".MOV":
                 case ".MP4":
                 case ".MPG":
@@ -203,11 +203,11 @@ namespace Evrefen.IDeviceManager.DataTransfer
                     return JobType.Video;
                 case ".BIN":
                 case ".VCF":
-                    return JobType.Contact;
+                    return JobType.Person;
                 case ".ICS":
-                    return JobType.calender;
+                    return JobType.Calendar;
                 default:
-                    return JobType.Image;
+                    return JobType.Photo;
             }
         }
     }

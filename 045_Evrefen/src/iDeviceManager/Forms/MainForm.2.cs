@@ -26,6 +26,7 @@ using Evrefen.Serialization;
 using Evrefen.Web.Service;
 using Process = System.Diagnostics.Process;
 using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IDeviceManager.Forms
 {
@@ -56,7 +57,7 @@ namespace Evrefen.IDeviceManager.Forms
         {
 
             ConnectButton.IsPressed = message == NotificationMessage.Connected;
-            Trace.WriteLine(null, TraceLevel.Verbose, "Connection changed: {0}", message);
+            Trace.WriteLine(null, TraceLevel.Verbose, "Connection changed: {0}", message.ToString());
 
             // DoEvents lets the status strip repaint before the remaining, possibly slow, device
             // queries run on the UI thread; it can also re-enter other queued event handlers.

@@ -25,6 +25,7 @@ using Evrefen.Drawing;
 using Image = System.Drawing.Image;
 using Timer = System.Windows.Forms.Timer;
 using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application;
 
 
 namespace Evrefen.IDeviceManager.Forms
@@ -319,7 +320,7 @@ namespace Evrefen.IDeviceManager.Forms
 			AutoUpdateCheckMenuItem.Checked = Frame.UserSettings.LookForUpdates;
 			RunAppLauncherToolStripMenuItem.Checked = IDMLauncherService.IsInstalled;
 			// Controls start in the disconnected state until Frame reports a connection.
-			SetControlsAccessibility(NotificationMessage.Disconnect);
+			SetControlsAccessibility(NotificationMessage.Disconnected);
 			// The versions history is shown once after an upgrade, meaning the stored version is
 			// lower than the current one, but not on the first start. The stored version is then
 			// advanced so it is not shown again.
@@ -481,7 +482,7 @@ namespace Evrefen.IDeviceManager.Forms
 			_ = Frame.UserSettings.CultureInfo;
 			try
 			{
-				if (e.Message == NotificationMessage.Connect)
+				if (e.Message == NotificationMessage.Connected)
 				{
 					Trace.WriteLine(null, TraceLevel.Verbose, Frame.LicenseChecker.LicenseKey);
 					Trace.WriteLine(null, TraceLevel.Verbose, Frame.LicenseChecker.LicenseStatus.ToString());
@@ -521,7 +522,7 @@ namespace Evrefen.IDeviceManager.Forms
 							catch (HttpRequestException exceptionObject)
 							{
 								Trace.WriteLine(null, TraceLevel.Warning, exceptionObject);
-								EasyTracker.GetTracker().SendException(exceptionObject, fatal: false);
+								EasyTracker.GetTracker().SendException(exceptionObject, false);
 							}
 							catch (Exception exceptionObject2)
 							{

@@ -1,7 +1,6 @@
 using Evrefen.Configuration;
 using Evrefen.iDeviceManager.UserControls;
 using Evrefen.iDeviceManager.ViewModels;
-using Evrefen.Shared.Contracts.Resources;
 using System;
 using System.ComponentModel;
 using System.IO;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Evrefen.iDeviceManager.Models;
-using Evrefen.iDeviceManager.Pages.Base;
 using Evrefen.iDeviceManager.ViewModels;
 
 namespace Evrefen.iDeviceManager.Pages

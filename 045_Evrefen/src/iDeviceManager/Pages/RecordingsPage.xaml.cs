@@ -1,4 +1,5 @@
 using Evrefen.App;
+using IMapper = Evrefen.Core.IMapper;
 using Evrefen.App.Extensions;
 using Evrefen.Configuration;
 using Evrefen.iDeviceManager.Models;

@@ -8,12 +8,9 @@ using System.Windows.Input;
 using MaterialDesignThemes.Wpf;
 using Evrefen.Configuration;
 using Evrefen.Diagnostics;
-using Evrefen.iDeviceManager.Controls;
 using Evrefen.iDeviceManager.Models;
 using Evrefen.iDeviceManager.MVVM;
 using Evrefen.iDeviceManager.UserControls;
-using Evrefen.Net.Contracts;
-using Evrefen.Shared.Contracts;
 using Unity;
 
 namespace Evrefen.iDeviceManager.Pages

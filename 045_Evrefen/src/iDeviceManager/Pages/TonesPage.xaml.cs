@@ -2,10 +2,8 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using Evrefen.Configuration;
-using Evrefen.iDeviceManager.Controls;
 using Evrefen.iDeviceManager.Models;
 using Evrefen.iDeviceManager.UserControls;
-using Evrefen.Shared.Contracts;
 using Unity;
 
 namespace Evrefen.iDeviceManager.Pages

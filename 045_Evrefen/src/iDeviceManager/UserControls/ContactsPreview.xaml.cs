@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Evrefen.App;
 using MaterialDesignThemes.Wpf;
 using Evrefen.Configuration;
 using Evrefen.Diagnostics;

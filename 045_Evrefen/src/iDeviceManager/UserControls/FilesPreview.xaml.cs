@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Evrefen.App;
 using Evrefen.Diagnostics;
 using Evrefen.iDeviceManager.Models;
 using Evrefen.iDeviceManager.MVVM;

@@ -1,4 +1,3 @@
-using Evrefen.iDeviceManager.Logic;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Evrefen.Configuration;
-using Evrefen.iDeviceManager.Logic;
 
 namespace Evrefen.iDeviceManager.UserControls
 {

@@ -6,12 +6,11 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using Evrefen.App;
+using IMapper = Evrefen.Core.IMapper;
 using Evrefen.App.Messaging;
 using Evrefen.Diagnostics;
-using Evrefen.Diagnostics.Contracts;
 using Evrefen.iDeviceManager.IoC;
 using Evrefen.iDeviceManager.Models;
-using Evrefen.Net.Contracts;
 using Unity;
 using DirectoryInfo = Evrefen.Net.DirectoryInfo;
 

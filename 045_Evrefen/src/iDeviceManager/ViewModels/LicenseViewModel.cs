@@ -3,6 +3,7 @@ using System.IO;
 using System.Net.Http;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
+using RelayCommand = GalaSoft.MvvmLight.CommandWpf.RelayCommand;
 using Evrefen.App.Messaging;
 using Evrefen.Diagnostics;
 using Evrefen.iDeviceManager.Data;

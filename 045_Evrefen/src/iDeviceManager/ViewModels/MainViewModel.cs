@@ -16,7 +16,6 @@ using GalaSoft.MvvmLight.CommandWpf;
 using MaterialDesignThemes.Wpf;
 using Evrefen.App;
 using Evrefen.App.Messaging;
-using Evrefen.App.ViewModels;
 using Evrefen.Configuration;
 using Evrefen.Diagnostics;
 using Evrefen.iDeviceManager.IoC;
@@ -27,10 +26,9 @@ using Evrefen.IO;
 using Evrefen.Lic;
 using Evrefen.MobileDevice;
 using Evrefen.Net;
-using Evrefen.Shared.Contracts;
 using Unity;
 using DeviceInfo = Evrefen.MobileDevice.DeviceInfo;
-using IMapper = Evrefen.App.IMapper;
+using IMapper = Evrefen.Core.IMapper;
 
 namespace Evrefen.iDeviceManager.ViewModels
 {

@@ -1,8 +1,8 @@
 using GalaSoft.MvvmLight.Command;
 using Evrefen.App;
+using IMapper = Evrefen.Core.IMapper;
 using Evrefen.App.Messaging;
 using Evrefen.Diagnostics;
-using Evrefen.iDeviceManager.Contracts;
 using Evrefen.iDeviceManager.IoC;
 using Evrefen.iDeviceManager.Models;
 using Evrefen.Net;

@@ -5,8 +5,6 @@ using Evrefen.Diagnostics;
 using Evrefen.iDeviceManager.Data;
 using Evrefen.iDeviceManager.IoC;
 using Evrefen.iDeviceManager.Models;
-using Evrefen.iDeviceManager.Resources;
-using Evrefen.iDeviceManager.Services;
 using Evrefen.IO;
 using Evrefen.Lic;
 using Evrefen.MobileDevice;

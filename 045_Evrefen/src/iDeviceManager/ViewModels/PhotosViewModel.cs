@@ -23,9 +23,9 @@ using Evrefen.Lic;
 using Evrefen.Media;
 using Evrefen.MobileDevice;
 using Evrefen.Net;
-using Evrefen.Shared.Extensions;
 using Unity;
 using Evrefen.App;
+using IMapper = Evrefen.Core.IMapper;
 
 // ReSharper disable StringLiteralTypo
 
