@@ -45,7 +45,16 @@ namespace Evrefen.FileSystem
         {
             // Rules are read as SecurityIdentifier so they can be compared with user.User and cast
             // for IsInRole.
-            AuthorizationRuleCollection collection = directory.GetAccessControl().GetAccessRules(true, true, typeof(SecurityIdentifier));
+            AuthorizationRuleCollection collection;
+            try
+            {
+                collection = directory.GetAccessControl().GetAccessRules(true, true, typeof(SecurityIdentifier));
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // No NTFS rules on this platform (Mono): the file system decides when the folder is used.
+                return true;
+            }
 
             bool allow = false;
             bool denied = false;
@@ -143,7 +152,16 @@ namespace Evrefen.FileSystem
         /// </summary>
         public static bool CheckFileAccess(WindowsIdentity user, WindowsPrincipal principal, FileInfo file, params FileSystemRights[] requiredRights)
         {
-            AuthorizationRuleCollection collection = file.GetAccessControl().GetAccessRules(true, true, typeof(SecurityIdentifier));
+            AuthorizationRuleCollection collection;
+            try
+            {
+                collection = file.GetAccessControl().GetAccessRules(true, true, typeof(SecurityIdentifier));
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // No NTFS rules on this platform (Mono): the file system decides when the file is used.
+                return true;
+            }
 
             bool allow = false;
             bool denied = false;

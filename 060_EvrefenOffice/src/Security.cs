@@ -28,6 +28,11 @@ namespace Evrefen.Office.Data
 	public enum SecurityLevel
 	{
 		/// <summary>
+		/// The product has no macro security level.
+		/// </summary>
+		NotSupported = 0,
+
+		/// <summary>
 		/// Represents the very high level of security.
 		/// The office program allowes running only signed and certified macros.
 		/// </summary>

@@ -16,15 +16,17 @@ using Evrefen.Registry.Data;
 using Evrefen.SystemControl.Forms;
 using Evrefen.SystemControl.Resources;
 using Evrefen.SystemControl.Webservice;
+using Evrefen.Web.Service.Contracts;
 using Application=System.Windows.Forms.Application;
 using Directory=System.IO.Directory;
 using Timer=System.Windows.Forms.Timer;
 using Trace=Evrefen.Common.Trace;
+using IconHelper=Evrefen.Common.IconHelper;
 
 namespace Evrefen.SystemControl
 {
     [Serializable]
-    public sealed class Frame : FrameBase, IFrame
+    public sealed partial class Frame : FrameBase, IFrame
     {
         public const string UPDATE_SERVER_NAME = "Evrefen.UpdateServer.exe";
         public const string ONECLICK_APPLICATION = "Evrefen.OneClick.exe";
@@ -176,7 +178,7 @@ namespace Evrefen.SystemControl
                 String fileToFind;
                 switch (AppSettings.HelpFileFormat)
                 {
-                    case HelpfileFormat.CompiledHtml:
+                    case HelpfileFormat.CHM:
                         #region CompiledHtml
 
                         helpFiles = Directory.GetFiles(StartupPath, "*.chm", SearchOption.TopDirectoryOnly);
@@ -608,7 +610,7 @@ namespace Evrefen.SystemControl
             string backupFileExtension = null;
             switch (backupType)
             {
-                case BackupTypes.RegFile:
+                case BackupTypes.RegeditFormat:
                     backupFileExtension = ".reg";
                     break;
                 default:
@@ -637,7 +639,7 @@ namespace Evrefen.SystemControl
             string backupFileExtension = null;
             switch (backupType)
             {
-                case BackupTypes.Obk:
+                case BackupTypes.XmlFormat:
                     backupFileExtension = OUTLOOK_EXPORT_EXTENSION_OLD;
                     break;
                 default:
@@ -809,6 +811,16 @@ namespace Evrefen.SystemControl
 
             return false;
         }
+
+        /// <summary>
+        /// Version of this program (its own assembly, whichever process hosts it).
+        /// </summary>
+        public override Version InternalProductVersion
+        {
+            get { return typeof(Frame).Assembly.GetName().Version; }
+        }
+
+        public bool IsRestorePointCreated { get; set; }
 
         bool IFrame.IsRestorePointCreated
         {

@@ -3,17 +3,12 @@ using System.Windows.Forms;
 using System.Drawing;
 using Evrefen.Controls;
 using Evrefen.Controls.Forms.Themes;
-using Evrefen.Office.Data.DisabledElements;
+using static Evrefen.Office.Data.DisabledElements;
 using Evrefen.Office;
 using System.Threading;
-using Evrefen.TaskScheduler.Control;
 using Evrefen.SystemControl.Controls;
-using Evrefen.Controls.Specialized;
 using Evrefen.Controls.Ribbon;
 using Evrefen.SysBackup;
-using Evrefen.SysBackup.User;
-using Evrefen.Common.DiagProcess;
-using Evrefen.BackupControl;
 using Evrefen.Controls.Forms;
 
 namespace Evrefen.SystemControl

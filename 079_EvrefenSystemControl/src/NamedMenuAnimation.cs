@@ -60,14 +60,14 @@ namespace Evrefen.SystemControl
         }
 
         /// <summary>
-        /// Returns the matching entry's animation, or None for null input or when the value is not
+        /// Returns the matching entry's animation, or SystemDefault for null input or when the value is not
         /// in the list.
         /// </summary>
         public static MenuAnimation Find(NamedMenuAnimation namedMenuAnimation)
         {
             if (namedMenuAnimation == null)
             {
-                return MenuAnimation.None;
+                return MenuAnimation.SystemDefault;
             }
 
             NamedMenuAnimation menuAnimation = MenuAnimationList.Find(
@@ -82,7 +82,7 @@ namespace Evrefen.SystemControl
                 return menuAnimation.Animation;
             }
 
-            return MenuAnimation.None;
+            return MenuAnimation.SystemDefault;
         }
 
         public override string ToString()

@@ -5,6 +5,7 @@ namespace Evrefen.SystemControl
     using System.Diagnostics;
     using System.Windows.Forms;
 
+    using Evrefen.Common;
     using Evrefen.Common.WMI;
 
     using Trace = Evrefen.Common.Trace;

@@ -5,14 +5,11 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 
-using Evrefen.Office.Outlook;
 
-using Evrefen.Common.Data;
 using Evrefen.Common;
 
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.Controls.Forms;
-using Evrefen.Controls.Manager;
 
 using Settings = Evrefen.SystemControl.Properties.Settings;
 using Evrefen.Office;

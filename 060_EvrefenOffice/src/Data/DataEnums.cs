@@ -31,7 +31,15 @@ namespace Evrefen.Office.Data
 	public enum AddinTypes
 	{
 		COMAddin = 0,
-		Addin = 1
+		Addin = 1,
+		// kinds the product controls list but cannot edit
+		SmartTag = 2,
+		COMx86 = 3,
+		Standard = 4,
+		Template = 5,
+		Doc = 6,
+		Word = 7,
+		Unknown = 8
 	}
 
 	/// <summary>

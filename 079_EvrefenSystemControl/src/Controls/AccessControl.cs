@@ -5,9 +5,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 using Evrefen.Office;
-using Evrefen.Office.Common;
 using Evrefen.Office.Data;
-using Evrefen.Office.Events;
 
 namespace Evrefen.SystemControl.Controls
 {
@@ -20,7 +18,7 @@ namespace Evrefen.SystemControl.Controls
         /// Called from the Frame-Object to Show the Userinterface Control
         /// </summary>
         public AccessControl(IFrame frame)
-            : base(frame, OfficeProducts.OfficeXP)
+            : base(frame, OfficeProducts.Access)
         {
             // Texts are set again on every culture change of the frame, not only at construction.
             this.Frame.CultureChanged += new EventHandler(SetDefaultTexts);

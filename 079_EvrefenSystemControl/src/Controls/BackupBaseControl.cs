@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Evrefen.SysBackup.Gui;
 using Evrefen.SysBackup.Data;
 using System.IO;
 using Evrefen.SysBackup.Worker;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Evrefen.SysBackup;
 using Evrefen.SysBackup.Worker;
 using Evrefen.SysBackup.Data;
-using Evrefen.SysBackup.Gui;
 using Evrefen.SystemControl.Properties;
 using Evrefen.Common;
 

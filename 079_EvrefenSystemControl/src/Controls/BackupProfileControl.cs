@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 using Evrefen.Common;
 using Evrefen.Controls.Forms.Themes;
-using Evrefen.SystemControl.Constants;
 using Evrefen.SysBackup.Data;
 using Evrefen.SystemControl.Forms;
 using Helper = Evrefen.SysBackup.Helper;
@@ -142,7 +141,7 @@ namespace Evrefen.SystemControl.Controls
         {
             SelectedPathErrorProvider.Clear();
             // A TEMPORARY PROFILE MUST GET A NEW NAME
-            if (CurrentProfile.Type == ProfileType.Temporary && CurrentProfile.Name.Equals(ProfileComboBox.Text, StringComparison.InvariantCultureIgnoreCase))
+            if (CurrentProfile.Type == ProfileType.Application && CurrentProfile.Name.Equals(ProfileComboBox.Text, StringComparison.InvariantCultureIgnoreCase))
             {
                 SelectedPathErrorProvider.SetError(ProfileComboBox, Resources.strings.RenameDefaultProfile);
                 ProfileComboBox.SelectAll();
@@ -168,12 +167,12 @@ namespace Evrefen.SystemControl.Controls
             }
 
             // CHECKED TEMPORARY PROFILE
-            if (CurrentProfile.Type == ProfileType.Temporary)
-                CurrentProfile.Type = ProfileType.Default;
+            if (CurrentProfile.Type == ProfileType.Application)
+                CurrentProfile.Type = ProfileType.User;
 
             // A new name with ProfileFileName cleared makes Save treat this as a profile under the
             // new name rather than overwriting the old file.
-            if (CurrentProfile.Type == ProfileType.Default && !CurrentProfile.Name.Equals(ProfileComboBox.Text, StringComparison.InvariantCultureIgnoreCase))
+            if (CurrentProfile.Type == ProfileType.User && !CurrentProfile.Name.Equals(ProfileComboBox.Text, StringComparison.InvariantCultureIgnoreCase))
             {
                 CurrentProfile.Name = ProfileComboBox.Text;
                 CurrentProfile.ProfileFileName = null;

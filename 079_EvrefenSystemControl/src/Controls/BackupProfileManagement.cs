@@ -6,6 +6,7 @@ using Evrefen.Common;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.Controls.Forms;
 using Evrefen.SysBackup.Data;
+using Evrefen.SysBackup.Forms;
 using Evrefen.SystemControl.Forms;
 using Evrefen.SysBackup;
 using Trace = Evrefen.Common.Trace;
@@ -180,7 +181,7 @@ namespace Evrefen.SystemControl.Controls
                                 // Old formats are converted to ProfileVersion10; closing the
                                 // progress form stops the converter, and a stopped conversion is
                                 // not saved.
-                                var profile = ProfileConverter.Start(fileName, Evrefen.SysBackup.ProfileVersionType.ProfileVersion10);
+                                var profile = ProfileConverter.Start(fileName, Evrefen.SysBackup.ProfileVersionType.Version1);
                                 profile.ProfilePath = Frame.DataPath;
                                 if (ProfileConverter.IsStopped == false)
                                 {

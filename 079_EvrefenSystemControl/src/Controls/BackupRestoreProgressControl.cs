@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Evrefen.Controls;
 using Evrefen.Controls.Forms;
 using Evrefen.Controls.Forms.Themes;
-using Evrefen.Controls.UserControls;
 
 
 namespace Evrefen.SystemControl.Controls

@@ -1390,13 +1390,13 @@ namespace Evrefen.SystemControl.Controls
             }
 
             WinConfig newWinConfig = ctrl.Tag as WinConfig;
-            WinTweakType configSection = WinTweakType.RegisteredOwner;
+            WinTweakType configSection = WinTweakType.Owner;
 
             // The control name selects the section. Any other text box using this handler is
             // treated as the registered owner.
             if (ctrl.Name.Equals("txtRegisteredOrganization"))
             {
-                configSection = WinTweakType.RegisteredOrganization;
+                configSection = WinTweakType.Organisation;
             }
 
             WinConfig[] defaultWinConfigs = WinConfig.GetTweakOptions(Frame, configSection);
@@ -1552,12 +1552,12 @@ namespace Evrefen.SystemControl.Controls
                     checkedState = false;
                     switch (tweakType)
                     {
-                        case WinTweakType.RegisteredOrganization:
+                        case WinTweakType.Organisation:
                             txtRegisteredOrganization.Text = winConfig.KeyValue.ToString();
                             txtRegisteredOrganization.Tag = winConfig;
                             break;
 
-                        case WinTweakType.RegisteredOwner:
+                        case WinTweakType.Owner:
                             txtRegisteredOwner.Text = winConfig.KeyValue.ToString();
                             txtRegisteredOwner.Tag = winConfig;
                             break;
@@ -1760,39 +1760,39 @@ namespace Evrefen.SystemControl.Controls
             // connection, no root directory, then unknown. Any group whose Tag matches none of
             // these is dropped from the list view. For each type only the first matching group is
             // kept.
-            ListViewGroup group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.DRIVE_REMOVABLE)));
+            ListViewGroup group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.Removable_Disk)));
             if (group != null)
             {
                 lvwDrives.Groups.Add(group);
             }
-            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.DRIVE_FIXED)));
+            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.Local_Disk)));
             if (group != null)
             {
                 lvwDrives.Groups.Add(group);
             }
-            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.DRIVE_CDROM)));
+            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.CD)));
             if (group != null)
             {
                 lvwDrives.Groups.Add(group);
             }
-            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.DRIVE_RAMDISK)));
+            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.RAM_Disk)));
             if (group != null)
             {
                 lvwDrives.Groups.Add(group);
             }
             group = Array.Find(groups, group1 =>
-                                     (group1.Tag is LogicalDisk && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.DRIVE_REMOTE)
+                                     (group1.Tag is LogicalDisk && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.Network_Disk)
                                       || group1.Tag is NetworkConnection));
             if (group != null)
             {
                 lvwDrives.Groups.Add(group);
             }
-            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.DRIVE_NOROOT_DIR)));
+            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.No_Root_Directory)));
             if (group != null)
             {
                 lvwDrives.Groups.Add(group);
             }
-            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.DRIVE_UNKNOWN)));
+            group = Array.Find(groups, group1 => ((group1.Tag is LogicalDisk) && ((group1.Tag as LogicalDisk).DriveType == DriveTypeValues.Unknown)));
             if (group != null)
             {
                 lvwDrives.Groups.Add(group);
@@ -1931,7 +1931,7 @@ namespace Evrefen.SystemControl.Controls
             switch (tabControl1.SelectedIndex)
             {
                 case 0:
-                    FillListView(lvwDesktop, ckbDesktopSelectAll, WinTweakType.Desktop, updateList);
+                    FillListView(lvwDesktop, ckbDesktopSelectAll, WinTweakType.DesktopAndStartmenu, updateList);
                     break;
                 case 1:
                     FillControlPanel(updateList);
@@ -1973,7 +1973,7 @@ namespace Evrefen.SystemControl.Controls
             // way typed, unapplied values survive tab switches.
             if (updateContent || string.IsNullOrEmpty(RegistrationHiddenInfoField.Text))
             {
-                WinConfig[] winConfigCollection = WinConfig.GetTweakOptions(Frame, WinTweakType.RegisteredOrganization);
+                WinConfig[] winConfigCollection = WinConfig.GetTweakOptions(Frame, WinTweakType.Organisation);
                 foreach (WinConfig winConfig in winConfigCollection)
                 {
                     if (winConfig.KeyValue != null)
@@ -1983,7 +1983,7 @@ namespace Evrefen.SystemControl.Controls
                     }
                 }
 
-                winConfigCollection = WinConfig.GetTweakOptions(Frame, WinTweakType.RegisteredOwner);
+                winConfigCollection = WinConfig.GetTweakOptions(Frame, WinTweakType.Owner);
                 foreach (WinConfig winConfig in winConfigCollection)
                 {
                     if (winConfig.KeyValue != null)

@@ -11,6 +11,7 @@ namespace Evrefen.SystemControl.Controls {
     using System.Diagnostics;
     using System.Drawing;
     using System.Windows.Forms;
+    using Application = System.Windows.Forms.Application;
     
     public class DefragControl : UserControl {
         
@@ -307,7 +308,7 @@ namespace Evrefen.SystemControl.Controls {
             this.cptProgress.Size = new System.Drawing.Size(108, 22);
             this.cptProgress.TabIndex = 1;
             this.cptProgress.Text = "Progress";
-            this.cptProgress.TextAlign = System.Drawing.StringAlignment.Center;
+            this.cptProgress.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // cptRegistryInformation
             // 
@@ -491,7 +492,7 @@ namespace Evrefen.SystemControl.Controls {
                             restorePointForm.Show(this._frame.Form);
                             // Lets the progress form paint before the blocking restore-point call.
                             Application.DoEvents();
-                            RestorePoint.Create(String.Format("{0} {1}", Resources.strings.Defrag, this._frame.AppSettings.AppDisplayName), RestorePointType.BeginSystemChange);
+                            RestorePoint.Create(String.Format("{0} {1}", Resources.strings.Defrag, this._frame.AppSettings.AppDisplayName), RestorePointType.ModifySettings);
                             this._frame.IsRestorePointCreated = true;
                         }
                     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Application = System.Windows.Forms.Application;
 using Evrefen.Common;
 using Evrefen.Common.RegistryLib;
 using Evrefen.Controls;

@@ -212,7 +212,7 @@ namespace Evrefen.SystemControl.Controls
                 int selectedDrive = this.DriveList.FindIndex(drive =>
                                                              drive.LogicalDisk != null &&
                                                              drive.LogicalDisk.DriveType ==
-                                                             DriveTypeValues.HardDrive);
+                                                             DriveTypeValues.Local_Disk);
                 this.cboAvailableDrives.SelectedIndex = selectedDrive;
             }
             this.lblCurrentScannedFolder.Text = string.Format(SystemControl.Resources.strings.CurrentScannedPath, string.Empty);
@@ -341,6 +341,30 @@ namespace Evrefen.SystemControl.Controls
                                                    ckbOrphanedShortCuts.Checked;
         }
 
+        /// <summary>
+        /// "All drives" first, then the local drives of this computer, then the entry that lets
+        /// the user browse for a folder.
+        /// </summary>
+        private List<NamedDrive> DriveList
+        {
+            get
+            {
+                if (_driveList == null)
+                {
+                    _driveList = new List<NamedDrive> { new NamedDrive(SystemControl.Resources.strings.AllDrives, null) };
+                    using (var computerinfo = new Computerinfo())
+                    {
+                        foreach (LogicalDisk disk in computerinfo.AvailableLocalDrives)
+                        {
+                            _driveList.Add(new NamedDrive(disk.Name, disk));
+                        }
+                    }
+                    _driveList.Add(new NamedDrive(SystemControl.Resources.strings.Browse, null));
+                }
+                return _driveList;
+            }
+        }
+
         private void AvailableDrives_SelectedIndexChanged(object sender, EventArgs e)
         {
             NamedDrive drive = this.cboAvailableDrives.SelectedValue as NamedDrive;
@@ -423,7 +447,7 @@ namespace Evrefen.SystemControl.Controls
             {
                 foreach (NamedDrive drive in DriveList)
                 {
-                    if (drive.LogicalDisk != null && drive.LogicalDisk.DriveType == DriveTypeValues.HardDrive)
+                    if (drive.LogicalDisk != null && drive.LogicalDisk.DriveType == DriveTypeValues.Local_Disk)
                     {
                         search = new SearchCriteria(drive.LogicalDisk.Caption, this.ckbSearchInSubFolders.Checked);
                         search.EmptyFoldes = this.ckbFindEmptyFolders.Checked;
@@ -503,6 +527,10 @@ namespace Evrefen.SystemControl.Controls
 
         private void FileSearch_Finish(object sender, EventArgs e)
         {
+            this.FileFindTimer.Stop();
+            // The timer is stopped first so that no tick runs while this last flush is adding the
+            // leftover hits. The flush comes before the count is read below.
+            this.FileFindTimer_Tick(sender, e);
             // With nothing found the button goes back to Scanning, so the next click starts a new
             // scan and does not run the delete branch.
             if (_foundedFileAndFolderCount > 0)
@@ -518,10 +546,6 @@ namespace Evrefen.SystemControl.Controls
             this.Cursor = Cursors.Default;
             this.StartScanning(false);
             this.DiscardResultButton.Enabled = this._foundedFileAndFolderCount > 0;
-            this.FileFindTimer.Stop();
-            // The timer is stopped first so that no tick runs while this last flush is adding the
-            // leftover hits.
-            this.FileFindTimer_Tick(sender, e);
             FilesListView.Sorting = SortOrder.Ascending;
             FilesListView.Sort();
         }

@@ -1,4 +1,3 @@
-using Evrefen.Common.Culture;
 using Evrefen.Common.IconHelper;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.SystemControl.Properties;
@@ -664,10 +663,10 @@ namespace Evrefen.SystemControl.Controls
         }
       }
 
-      // An unset machine variable gives null. Equals is called on each list entry, so null can
-      // still be added, and the load loop later discards it.
+      // An unset machine variable (always so under Mono) gives null, which the list refuses, so it
+      // is skipped.
       folder = Environment.GetEnvironmentVariable("temp", EnvironmentVariableTarget.Machine);
-      if (!SelectedDirectoryList.Exists(fol => fol.Equals(folder, StringComparison.InvariantCultureIgnoreCase)))
+      if (folder != null && !SelectedDirectoryList.Exists(fol => fol.Equals(folder, StringComparison.InvariantCultureIgnoreCase)))
       {
         SelectedDirectoryList.Add(folder);
 
@@ -678,7 +677,7 @@ namespace Evrefen.SystemControl.Controls
       }
 
       folder = Environment.GetEnvironmentVariable("tmp", EnvironmentVariableTarget.Machine);
-      if (!SelectedDirectoryList.Exists(fol => fol.Equals(folder, StringComparison.InvariantCultureIgnoreCase)))
+      if (folder != null && !SelectedDirectoryList.Exists(fol => fol.Equals(folder, StringComparison.InvariantCultureIgnoreCase)))
       {
         SelectedDirectoryList.Add(folder);
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Evrefen.Controls;
 using Evrefen.Office;
 using Evrefen.Office.Data;
-using Evrefen.Office.Data.LevelData;
 using Common = Evrefen.Common;
 using Evrefen.SystemControl.Resources;
 namespace Evrefen.SystemControl.Controls

@@ -13,10 +13,8 @@ using Evrefen.Controls.Ribbon;
 using Evrefen.FileSystem;
 using Evrefen.Office;
 using Evrefen.Office.Data;
+using Folder = Evrefen.Office.Data.Folder;
 using Evrefen.Registry;
-using Evrefen.Registry.Security;
-using Evrefen.SystemControl.Data;
-using Evrefen.SystemControl.Controls.OfficeNames;
 using Evrefen.SystemControl.Resources;
 
 #endregion Using Directives
@@ -798,13 +796,13 @@ namespace Evrefen.SystemControl.Controls
                     ckbSecuredMode.Checked = settings.SecuredMode;
                     switch (settings.ActiveXControl)
                     {
-                        case UFIControlSettings.EnableAllControls:
+                        case UFIControlSettings.ActivateAllControlsWithoutConstrains:
                             rdoActivateAllControlsWithoutConstrains.Checked = true;
                             break;
-                        case UFIControlSettings.EnableSafeControls:
+                        case UFIControlSettings.PromptBeforeActivateControls:
                             rdoPromptBeforeActivateControls.Checked = true;
                             break;
-                        case UFIControlSettings.EnableUnsafeControls:
+                        case UFIControlSettings.PromptBeforeActivateUFIControls:
                             rdoPromptBeforeActivateUFIControls.Checked = true;
                             break;
                         // Any ActiveXControl value not matched above shows the
@@ -963,7 +961,7 @@ namespace Evrefen.SystemControl.Controls
             OfficeCommon settings = (OfficeComponent as IOfficeCommon).CommonSettings;
             if (settings != null)
             {
-                settings.ActiveXControl = UFIControlSettings.EnableUnsafeControls;
+                settings.ActiveXControl = UFIControlSettings.PromptBeforeActivateUFIControls;
             }
         }
 
@@ -973,7 +971,7 @@ namespace Evrefen.SystemControl.Controls
             OfficeCommon settings = (OfficeComponent as IOfficeCommon).CommonSettings;
             if (settings != null)
             {
-                settings.ActiveXControl = UFIControlSettings.EnableSafeControls;
+                settings.ActiveXControl = UFIControlSettings.PromptBeforeActivateControls;
             }
         }
 
@@ -983,7 +981,7 @@ namespace Evrefen.SystemControl.Controls
             OfficeCommon settings = (OfficeComponent as IOfficeCommon).CommonSettings;
             if (settings != null)
             {
-                settings.ActiveXControl = UFIControlSettings.EnableAllControls;
+                settings.ActiveXControl = UFIControlSettings.ActivateAllControlsWithoutConstrains;
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
+using Application = System.Windows.Forms.Application;
 using Evrefen.Controls;
 using Evrefen.Common;
 using Evrefen.Controls.Forms.Themes;
@@ -242,13 +243,13 @@ namespace Evrefen.SystemControl.Controls
 
             // The common product is included only in quick repair, matching
             // rdoUseInstaller_CheckedChanged.
-            if (IsApplicationInstalled(OfficeProducts.OfficeCommon) && rdoQuickRepair.Checked)
+            if (IsApplicationInstalled(OfficeProducts.Office) && rdoQuickRepair.Checked)
             {
                 ckbOfficeCommon.Checked = ckbAllInstalledOfficeApplications.Checked;
                 ckbOfficeCommon.Enabled = !ckbAllInstalledOfficeApplications.Checked;
             }
 
-            if (IsApplicationInstalled(OfficeProducts.Onenote))
+            if (IsApplicationInstalled(OfficeProducts.OneNote))
             {
                 ckbOneNote.Checked = ckbAllInstalledOfficeApplications.Checked;
                 ckbOneNote.Enabled = !ckbAllInstalledOfficeApplications.Checked;
@@ -306,7 +307,7 @@ namespace Evrefen.SystemControl.Controls
         {
             ckbRepairWithInstallerInclUser.Enabled = rdoUseInstaller.Checked;
 
-            if (!rdoUseInstaller.Checked && IsApplicationInstalled(OfficeProducts.OfficeCommon))
+            if (!rdoUseInstaller.Checked && IsApplicationInstalled(OfficeProducts.Office))
             {
                 ckbOfficeCommon.Enabled = true;
                 ckbRepairWithInstallerInclUser.Checked = rdoUseInstaller.Checked;
@@ -358,8 +359,8 @@ namespace Evrefen.SystemControl.Controls
             ckbExcel.Enabled = IsApplicationInstalled(OfficeProducts.Excel);
             ckbFrontpage.Enabled = IsApplicationInstalled(OfficeProducts.Frontpage);
             ckbInfopath.Enabled = IsApplicationInstalled(OfficeProducts.Infopath);
-            ckbOfficeCommon.Enabled = IsApplicationInstalled(OfficeProducts.OfficeCommon);
-            ckbOneNote.Enabled = IsApplicationInstalled(OfficeProducts.Onenote);
+            ckbOfficeCommon.Enabled = IsApplicationInstalled(OfficeProducts.Office);
+            ckbOneNote.Enabled = IsApplicationInstalled(OfficeProducts.OneNote);
             ckbOutlook.Enabled = IsApplicationInstalled(OfficeProducts.Outlook);
             ckbPowerpoint.Enabled = IsApplicationInstalled(OfficeProducts.Powerpoint);
             ckbProject.Enabled = IsApplicationInstalled(OfficeProducts.Project);
@@ -368,9 +369,9 @@ namespace Evrefen.SystemControl.Controls
             ckbWord.Enabled = IsApplicationInstalled(OfficeProducts.Word);
             // The "all" box and both repair modes depend on the common Office product, not on any
             // single application.
-            ckbAllInstalledOfficeApplications.Enabled = IsApplicationInstalled(OfficeProducts.OfficeCommon);
-            rdoQuickRepair.Enabled = IsApplicationInstalled(OfficeProducts.OfficeCommon);
-            rdoUseInstaller.Enabled = IsApplicationInstalled(OfficeProducts.OfficeCommon);
+            ckbAllInstalledOfficeApplications.Enabled = IsApplicationInstalled(OfficeProducts.Office);
+            rdoQuickRepair.Enabled = IsApplicationInstalled(OfficeProducts.Office);
+            rdoUseInstaller.Enabled = IsApplicationInstalled(OfficeProducts.Office);
 
             WindowsAPI.ReduceAppMemory();
         }
@@ -437,7 +438,7 @@ namespace Evrefen.SystemControl.Controls
             RepairOptions repairOptions = new RepairOptions();
             // The common Office product resets its shared settings; every other product resets to
             // factory settings.
-            if (officeProduct == OfficeProducts.OfficeCommon)
+            if (officeProduct == OfficeProducts.Office)
                 repairOptions.OfficeCommonSettings = true;
             else
                 repairOptions.FactorySettings = true;
@@ -484,7 +485,7 @@ namespace Evrefen.SystemControl.Controls
                 RepairOptions repairOptions = new RepairOptions();
                 repairOptions.OfficeAllSettings = true;
 
-                RepairApplication(OfficeProducts.OfficeCommon,
+                RepairApplication(OfficeProducts.Office,
                                     rdoQuickRepair.Checked,
                                     ckbRepairWithInstallerInclUser.Checked, repairOptions);
             }
@@ -502,8 +503,8 @@ namespace Evrefen.SystemControl.Controls
                 RepairApplicationHelper(ckbExcel, OfficeProducts.Excel);
                 RepairApplicationHelper(ckbFrontpage, OfficeProducts.Frontpage);
                 RepairApplicationHelper(ckbInfopath, OfficeProducts.Infopath);
-                RepairApplicationHelper(ckbOfficeCommon, OfficeProducts.OfficeCommon);
-                RepairApplicationHelper(ckbOneNote, OfficeProducts.Onenote);
+                RepairApplicationHelper(ckbOfficeCommon, OfficeProducts.Office);
+                RepairApplicationHelper(ckbOneNote, OfficeProducts.OneNote);
                 RepairApplicationHelper(ckbOutlook, OfficeProducts.Outlook);
                 RepairApplicationHelper(ckbPowerpoint, OfficeProducts.Powerpoint);
                 RepairApplicationHelper(ckbProject, OfficeProducts.Project);

@@ -6,7 +6,6 @@ namespace Evrefen.SystemControl.Controls
 	using System.Windows.Forms;
 	using Evrefen.Controls;
 	using Evrefen.Office;
-	using Evrefen.Common.Tools;
 
 	#endregion
 

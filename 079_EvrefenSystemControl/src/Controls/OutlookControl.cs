@@ -7,11 +7,12 @@ using System.Drawing;
 using Microsoft.Win32;
 
 using Evrefen.Common;
+using ShellLib = Evrefen.Common.ShellLib;
 using Evrefen.Controls;
 using Evrefen.FileSystem;
 using Evrefen.Office;
 using Evrefen.Office.Data;
-using Evrefen.Office.Data.DisabledElements;
+using static Evrefen.Office.Data.DisabledElements;
 using Evrefen.SystemControl.Resources;
 
 namespace Evrefen.SystemControl.Controls
@@ -879,7 +880,7 @@ namespace Evrefen.SystemControl.Controls
       add = lvwAddins.SelectedItems[0].Tag as Addin;
       // COM add-ins cannot have their load behavior edited here, so selecting one disables the
       // edit controls.
-      if (add == null || add.Addintype == AddinTypes.Com)
+      if (add == null || add.Addintype == AddinTypes.COMAddin)
       {
         EnableAddinEditControls(false);
         return;
@@ -1292,7 +1293,7 @@ namespace Evrefen.SystemControl.Controls
 
       saveFileDialog1.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
       // The suggested file name is built in the Documents folder for an EXE backup.
-      saveFileDialog1.FileName = Frame.CreateOutlookBackupFile(saveFileDialog1.InitialDirectory, BackupTypes.EXE);
+      saveFileDialog1.FileName = Frame.CreateOutlookBackupFile(saveFileDialog1.InitialDirectory, BackupTypes.RegeditFormat);
       saveFileDialog1.Filter = strings.EMailFileDialogFilter;
       saveFileDialog1.Title = strings.SaveAs;
       if (saveFileDialog1.ShowDialog() == DialogResult.Cancel)
@@ -1305,7 +1306,7 @@ namespace Evrefen.SystemControl.Controls
           lstEMails.Add(lvItm.Tag as EMail);
       }
 
-      EMail.Export(OfficeComponent, lstEMails, saveFileDialog1.FileName, BackupTypes.EXE);
+      EMail.Export(OfficeComponent, lstEMails, saveFileDialog1.FileName, BackupTypes.RegeditFormat);
     }
     void EMailImport_Click(object sender, EventArgs e)
     {
@@ -1316,11 +1317,11 @@ namespace Evrefen.SystemControl.Controls
       if (openFileDialog1.ShowDialog() == DialogResult.Cancel)
         return;
 
-      BackupTypes backupType = BackupTypes.EXE;
+      BackupTypes backupType = BackupTypes.RegeditFormat;
       // The backup type comes only from the file extension. Anything that does not end in .ocb,
       // ignoring case, is treated as EXE.
       if (openFileDialog1.FileName.EndsWith(".ocb", StringComparison.InvariantCultureIgnoreCase))
-        backupType = BackupTypes.OCB;
+        backupType = BackupTypes.XmlFormat;
 
       EMail.Import(openFileDialog1.FileName, backupType);
       SetEMailControls();

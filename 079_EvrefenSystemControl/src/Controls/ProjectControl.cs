@@ -6,7 +6,7 @@ namespace Evrefen.SystemControl.Controls
     using Evrefen.Controls.Forms.Themes;
     using Evrefen.Office;
     using Evrefen.Office.Data;
-    using Evrefen.Office.Data.DisabledElements;
+    using static Evrefen.Office.Data.DisabledElements;
     using Evrefen.SystemControl.Resources;
     using System.Threading;
     using Evrefen.SystemControl.Properties;
@@ -627,7 +627,7 @@ namespace Evrefen.SystemControl.Controls
             {
                 Addin tag = this.lvwAddins.SelectedItems[0].Tag as Addin;
                 // Registry add-ins are listed but cannot be edited or removed here.
-                if ((tag == null) || (tag.Addintype == AddinTypes.AddinRegistry))
+                if ((tag == null) || (tag.Addintype == AddinTypes.COMAddin))
                 {
                     this.EnableAddinEditControls(false);
                 }

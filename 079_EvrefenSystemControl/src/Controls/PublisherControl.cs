@@ -8,7 +8,7 @@ using Evrefen.Controls.Ribbon;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.Office;
 using Evrefen.Office.Data;
-using Evrefen.Office.Data.DisabledElements;
+using static Evrefen.Office.Data.DisabledElements;
 using Evrefen.SystemControl.Resources;
 using Evrefen.Controls;
 using Evrefen.ObserverLib;

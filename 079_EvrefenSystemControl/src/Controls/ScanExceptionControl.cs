@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
+using Application = System.Windows.Forms.Application;
 using Microsoft.Win32;
 
 using Evrefen.Common;

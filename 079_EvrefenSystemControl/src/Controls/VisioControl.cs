@@ -7,7 +7,7 @@ using Evrefen.Controls;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.Office;
 using Evrefen.Office.Data;
-using Evrefen.Office.Data.DisabledElements;
+using static Evrefen.Office.Data.DisabledElements;
 
 namespace Evrefen.SystemControl.Controls
 {
@@ -391,16 +391,16 @@ namespace Evrefen.SystemControl.Controls
             // The Tag of each radio button carries its security level, and
             // SetSecurity(RadioButton) reads the level from it, so every button must have a tag
             // before it can be clicked.
-            rdoVeryHigh.Tag = Office.Data.SecurityLevel.MsoSecureMsoSecurityLevelVeryHigh;
+            rdoVeryHigh.Tag = Office.Data.SecurityLevel.VeryHigh;
 
             rdoHigh.Enabled = SecuritySupportHigh;
-            rdoHigh.Tag = Office.Data.SecurityLevel.MsoSecureMsoSecurityLevelHigh;
+            rdoHigh.Tag = Office.Data.SecurityLevel.High;
 
             rdoMiddle.Enabled = SecuritySupportMiddle;
-            rdoMiddle.Tag = Office.Data.SecurityLevel.MsoSecureMsoSecurityLevelMedium;
+            rdoMiddle.Tag = Office.Data.SecurityLevel.Middle;
 
             rdoLow.Enabled = SecuritySupportLow;
-            rdoLow.Tag = Office.Data.SecurityLevel.MsoSecureMsoSecurityLevelLow;
+            rdoLow.Tag = Office.Data.SecurityLevel.Low;
 
             ckbTrustAddins.Visible = SecuritySupportDontTrustInstalledFiles;
             ckbTrustVBProjects.Visible = SecuritySupportAccessVBOMSupport;
@@ -446,16 +446,16 @@ namespace Evrefen.SystemControl.Controls
             // designer default of "very high".
             switch (sec.Level)
             {
-                case SecurityLevel.MsoSecureMsoSecurityLevelVeryHigh:
+                case SecurityLevel.VeryHigh:
                     rdoVeryHigh.Checked = true;
                     break;
-                case SecurityLevel.MsoSecureMsoSecurityLevelHigh:
+                case SecurityLevel.High:
                     rdoHigh.Checked = true;
                     break;
-                case SecurityLevel.MsoSecureMsoSecurityLevelMedium:
+                case SecurityLevel.Middle:
                     rdoMiddle.Checked = true;
                     break;
-                case SecurityLevel.MsoSecureMsoSecurityLevelLow:
+                case SecurityLevel.Low:
                     rdoLow.Checked = true;
                     break;
                 default:

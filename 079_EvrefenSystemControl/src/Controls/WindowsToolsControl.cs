@@ -4,7 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using Evrefen.Common;
 using Evrefen.Controls.Forms.Themes;
-using Evrefen.SystemControl.Tools;
 
 namespace Evrefen.SystemControl.Controls
 {
@@ -172,6 +171,39 @@ namespace Evrefen.SystemControl.Controls
             // Index 0 and no selection (-1) both keep the partition button disabled; only a later
             // entry enables it.
             btnDiskPartitionAnalysis.Enabled = (cboAvailableDrives.SelectedIndex > 0);
+        }
+
+        /// <summary>
+        /// The fixed drives of this computer, after a first entry that asks for a choice.
+        /// </summary>
+        private List<NamedDrive> DriveList
+        {
+            get
+            {
+                if (_driveList == null)
+                {
+                    _driveList = new List<NamedDrive> { new NamedDrive(Resources.strings.PartCheckSelectDrive, null) };
+                    using (var computerinfo = new Computerinfo())
+                    {
+                        foreach (LogicalDisk disk in computerinfo.AvailableLocalDrives)
+                        {
+                            if (disk.Type == DriveType.Fixed)
+                            {
+                                _driveList.Add(new NamedDrive(disk.Name, disk));
+                            }
+                        }
+                    }
+                }
+                return _driveList;
+            }
+        }
+
+        private void btnDiskPartitionAnalysis_Click(object sender, EventArgs e)
+        {
+            // The check is Windows' chkdsk over WMI, a host this computer does not offer: it is
+            // reported as not available.
+            MessageBox.Show(this, Resources.strings.PartCheckNotAvailable, Resources.strings.Warning,
+                            MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         /// <summary>

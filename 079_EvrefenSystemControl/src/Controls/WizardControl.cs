@@ -3,6 +3,7 @@ using Evrefen.Common;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
+using Application = System.Windows.Forms.Application;
 using System.Drawing;
 using Evrefen.SystemControl.Forms;
 using Evrefen.Registry;
@@ -263,7 +264,7 @@ namespace Evrefen.SystemControl.Controls
                             // Lets the restore point form paint before RestorePoint.Create holds
                             // the UI thread.
                             Application.DoEvents();
-                            RestorePoint.Create(string.Format("{0} {1}", Resources.strings.WizardHeader, _frame.AppSettings.AppDisplayName), RestorePointType.Assistant);
+                            RestorePoint.Create(string.Format("{0} {1}", Resources.strings.WizardHeader, _frame.AppSettings.AppDisplayName), RestorePointType.ModifySettings);
                             _frame.IsRestorePointCreated = true;
                         }
                         catch (Exception ex)
@@ -344,7 +345,7 @@ namespace Evrefen.SystemControl.Controls
             {
                 // The errors are written to a wizard backup file before DeleteErrors removes them,
                 // so the cleaning can be undone from that file.
-                RegScan.BackupErrors(_frame.CreateRegistryBackupFile(BackupTypes.Wizard), BackupTypes.Wizard);
+                RegScan.BackupErrors(_frame.CreateRegistryBackupFile(BackupTypes.Normal), BackupTypes.Normal);
                 RegScan.DeleteErrors();
                 btnRegistryAnalysis.Image = Properties.Resources.Finish_32;
             }

@@ -1,11 +1,8 @@
 using Evrefen.Controls;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.Office;
-using Evrefen.Office.Common;
 using Evrefen.Office.Data;
-using Evrefen.Office.Data.DisabledElements;
-using Evrefen.Office.Data.OfficeObjects.WordVBA;
-using Evrefen.Office.Data.OfficeObjects;
+using static Evrefen.Office.Data.DisabledElements;
 using Evrefen.SystemControl.Properties;
 using Evrefen.SystemControl.Resources;
 using System;
@@ -1273,7 +1270,7 @@ namespace Evrefen.SystemControl.Controls
             this.rdoHigh.Enabled = this.SecuritySupportHigh;
             this.rdoHigh.Tag = SecurityLevel.High;
             this.rdoMiddle.Enabled = this.SecuritySupportMiddle;
-            this.rdoMiddle.Tag = SecurityLevel.Medium;
+            this.rdoMiddle.Tag = SecurityLevel.Middle;
             this.rdoLow.Enabled = this.SecuritySupportLow;
             this.rdoLow.Tag = SecurityLevel.Low;
             this.ckbTrustAddins.Visible = this.SecuritySupportDontTrustInstalledFiles;
@@ -1293,7 +1290,7 @@ namespace Evrefen.SystemControl.Controls
                 case SecurityLevel.High:
                     this.rdoHigh.Checked = true;
                     break;
-                case SecurityLevel.Medium:
+                case SecurityLevel.Middle:
                     this.rdoMiddle.Checked = true;
                     break;
                 case SecurityLevel.Low:

@@ -14,8 +14,6 @@ using Evrefen.SysBackup;
 using Evrefen.SystemControl.Controls;
 using Evrefen.SystemControl.Webservice;
 using Evrefen.Tweak;
-using Evrefen.Tweak.HDD;
-using Evrefen.UpdateLibrary;
 using Timer = System.Windows.Forms.Timer;
 
 namespace Evrefen.SystemControl.Forms

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.Web.Services.Protocols;
 
 using Evrefen.Common;
-using Evrefen.Common.Objects;
 using Evrefen.Registry;
 using Evrefen.Registry.Data;
 using Evrefen.Tweak;
@@ -19,15 +18,10 @@ using Evrefen.TaskScheduler;
 using Evrefen.Controls.Ribbon;
 using Evrefen.Controls.Forms;
 using Evrefen.FileSystem;
-using Evrefen.Windows;
 using Evrefen.RAMDefrag;
 using Evrefen.SystemControl.Forms;
 using Evrefen.ObserverLib;
 using Evrefen.Lima;
-using Evrefen.Controls.Recording;
-using Evrefen.Lima.WinForms;
-using Evrefen.Controls.Buttons;
-using Evrefen.Controls.Menus;
 
 namespace Evrefen.SystemControl.Forms
 {

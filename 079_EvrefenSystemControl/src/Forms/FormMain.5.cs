@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Evrefen.Common;
-using Evrefen.Common.Data;
 using Evrefen.Controls;
 using Evrefen.Controls.Forms;
 using Evrefen.Controls.Forms.Themes;
@@ -16,11 +15,10 @@ using Evrefen.SystemControl.Controls;
 using Evrefen.SystemControl.Properties;
 using Evrefen.SystemControl.Resources;
 using Evrefen.SystemControl.Webservice;
+using Evrefen.Web.Service.Contracts;
 using Evrefen.TaskScheduler;
-using Evrefen.UpdateLibrary;
 using Evrefen.Lima;
 using Evrefen.Office;
-using Evrefen.Controls.FormUtils;
 using Evrefen.ObserverLib;
 
 namespace Evrefen.SystemControl.Forms

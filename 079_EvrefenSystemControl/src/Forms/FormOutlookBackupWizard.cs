@@ -323,7 +323,7 @@ namespace Evrefen.SystemControl.Forms
                     emailList.Add(item.Tag as EMail);
                 }
 
-                bool emailExport = EMail.Export((IOfficeComponent)this.OutlookComponent, emailList, _frame.CreateOutlookBackupFile(this.cboDestinationPathList.Text, BackupTypes.ByUser), true, BackupTypes.ByUser);
+                bool emailExport = EMail.Export((IOfficeComponent)this.OutlookComponent, emailList, _frame.CreateOutlookBackupFile(this.cboDestinationPathList.Text, BackupTypes.RegeditFormat), true, BackupTypes.RegeditFormat);
                 Evrefen.Common.Trace.WriteLine(this, TraceLevel.Verbose, string.Format("email backup {0}", emailExport));
                 // Data files are exported only after the account export succeeds; a failed account
                 // export throws below and skips the success message and closing.

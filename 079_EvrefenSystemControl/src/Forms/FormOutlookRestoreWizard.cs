@@ -5,17 +5,9 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using Evrefen.Common;
-using Evrefen.Common.UnsafeNativeMethods;
-using Evrefen.Common.Helpers;
-using Evrefen.Controls.Forms.Helpers;
-using Evrefen.Controls.Forms.Interfaces;
-using Evrefen.Controls.Forms.Xml;
 using Evrefen.Office;
 using Evrefen.Office.Data;
-using Evrefen.Office.Excel;
-using Evrefen.Office.Word;
 using Evrefen.SystemControl.Forms;
-using Evrefen.SystemControl.Tools;
 using Evrefen.Controls;
 using Evrefen.Controls.Forms;
 using Evrefen.Controls.Forms.Themes;
@@ -116,7 +108,7 @@ namespace Evrefen.SystemControl.Forms
                 bool exitWithSuccess = true;
                 try
                 {
-                    exitWithSuccess = EMail.Import(fileInfo, BackupTypes.Outlook);
+                    exitWithSuccess = EMail.Import(fileInfo, BackupTypes.XmlFormat);
                 }
                 catch (Exception ex_)
                 {

@@ -7,7 +7,7 @@ namespace Evrefen.SystemControl.Forms
 	/// <summary>
 	/// Summary description for AppProtectionForm.
 	/// </summary>
-	public class FormProtection : Controls.Forms.FormGlass     
+	public class FormProtection : Evrefen.Controls.Forms.FormGlass     
 	{
 		private Frame _frame;
         private bool _passwordCorrect;

@@ -1,9 +1,6 @@
 using Settings = Evrefen.SystemControl.Properties.Settings;
-using Evrefen.Common.Data;
 using Evrefen.Common;
-using Evrefen.Controls.Manager;
 using Evrefen.Controls.Forms;
-using Evrefen.Controls.Dialogs;
 using System;
 using System.Windows.Forms;
 using Evrefen.Controls.Forms.Themes;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Evrefen.Controls.Forms.Themes;
-using Evrefen.Controls.Forms.VisualStyles;
 using Evrefen.Controls;
 using Evrefen.Controls.Forms;
 using Evrefen.SystemControl.Resources;

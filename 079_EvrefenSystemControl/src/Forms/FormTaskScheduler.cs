@@ -146,7 +146,7 @@ namespace Evrefen.SystemControl.Forms
             // did not throw.
             try
             {
-                this.RegScan.BackupErrors(this._frame.CreateRegistryBackupFile(Common.BackupTypes.Registry), Common.BackupTypes.Registry);
+                this.RegScan.BackupErrors(this._frame.CreateRegistryBackupFile(Common.BackupTypes.XmlFormat), Common.BackupTypes.XmlFormat);
                 this.RegScan.DeleteErrors();
             }
             catch (Exception exc)

@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Evrefen.Registry.Data;
+using Evrefen.SystemControl.Controls;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Evrefen.SystemControl.Tests
+{
+    [Collection("FormMain")]
+    public class FormMainTests
+    {
+        private const string RunKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
+        private readonly FormMainFixture _fixture;
+
+        public FormMainTests(FormMainFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        [Theory]
+        [InlineData("rbbRegistryScan_Click", typeof(AnalyseControl))]
+        [InlineData("rbbRegistryDefrag_Click", typeof(DefragControl))]
+        [InlineData("rbbRegistryEditor_Click", typeof(RegistryEditControl))]
+        [InlineData("rbbAutoStart_Click", typeof(AutostartControl))]
+        [InlineData("WMIDefragButton_Click", typeof(DefragWMIControl))]
+        [InlineData("rbbScheduler_Click", typeof(SchedulerControl))]
+        [InlineData("rbiUpdate_Click", typeof(UpdateControl))]
+        [InlineData("rbbOfficeWizard_Click", typeof(OfficeWizardControl))]
+        [InlineData("rbbOffice_Click", typeof(OfficeControl))]
+        [InlineData("rbbAccess_Click", typeof(AccessControl))]
+        [InlineData("rbbExcel_Click", typeof(ExcelControl))]
+        [InlineData("rbbPowerpoint_Click", typeof(PowerpointControl))]
+        [InlineData("rbbWord_Click", typeof(WordControl))]
+        [InlineData("rbbOutlook_Click", typeof(OutlookControl))]
+        [InlineData("rbbOneNote_Click", typeof(OneNoteControl))]
+        [InlineData("rbbFrontpage_Click", typeof(FrontpageControl))]
+        [InlineData("rbbInfopath_Click", typeof(InfopathControl))]
+        [InlineData("rbbProject_Click", typeof(ProjectControl))]
+        [InlineData("rbbPublisher_Click", typeof(PublisherControl))]
+        [InlineData("rbbVisio_Click", typeof(VisioControl))]
+        [InlineData("rbbMemoryDefrag_Click", typeof(RAMDefragControl))]
+        [InlineData("rbbWindowsTools_Click", typeof(WindowsToolsControl))]
+        [InlineData("rbbHarddiskCleaning_Click", typeof(HDDAnalysisControl))]
+        [InlineData("rbbAutomaticFolderClearing_Click", typeof(HDDAutoClearingControl))]
+        [InlineData("rbbControlPanel_Click", typeof(ControlPanelControl))]
+        [InlineData("rbbInternetExplorer_Click", typeof(IExplorerControl))]
+        [InlineData("rbbFirefox_Click", typeof(FirefoxControl))]
+        [InlineData("rbbBackup_Click", typeof(BackupMainControl))]
+        [InlineData("ConvertToFullversionToolStripMenuItem_Click", typeof(LicenseControl))]
+        public void RibbonFunctionShowsItsControl(string handler, Type controlType)
+        {
+            _fixture.Click(handler);
+            Assert.IsType(controlType, _fixture.ClientControl);
+        }
+
+        [Fact]
+        public void RegistryAnalysisFindsBrokenRunEntryAndCleaningWritesRescueFile()
+        {
+            string name = "EvrefenTest" + Guid.NewGuid().ToString("N");
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(RunKey))
+            {
+                key.SetValue(name, @"C:\nonexistent\" + name + ".exe");
+            }
+            var analyse = (AnalyseControl)FormMainFixture.Get(_fixture.Form, "AnalyseControl");
+            bool finished = false;
+            analyse.AnalysisFinish += (s, e) => finished = true;
+            analyse.StartAnalysis();
+            FormMainFixture.Pump(() => finished);
+            Assert.True(finished);
+
+            var found = new RegKeyExList();
+            // The Run key is reached by more than one category; one finding is cleaned.
+            found.AddRange(analyse.RegKeyExList.Where(k => k.KeyName == name).Take(1));
+            Assert.Single(found);
+            found[0].Delete = true;
+            var backupFiles = Directory.GetFiles(((Frame)FormMainFixture.Get(_fixture.Form, "Frame")).BackupPath, "*.xml").Length;
+
+            analyse.ClearRegistryErrors(found);
+
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RunKey))
+            {
+                Assert.Null(key.GetValue(name));
+            }
+            var rescueFiles = Directory.GetFiles(((Frame)FormMainFixture.Get(_fixture.Form, "Frame")).BackupPath, "*.xml");
+            Assert.Equal(backupFiles + 1, rescueFiles.Length);
+            Assert.Contains(rescueFiles, f => File.ReadAllText(f).Contains(name));
+        }
+
+        [Fact]
+        public void AutostartManagerAddsDisablesEnablesAndDeletes()
+        {
+            string name = "EvrefenAuto" + Guid.NewGuid().ToString("N");
+            _fixture.Click("rbbAutoStart_Click");
+            var autostart = (AutostartControl)FormMainFixture.Get(_fixture.Form, "AutostartControl");
+            Func<object> value = () => { using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RunKey)) return key.GetValue(name); };
+            Func<ListViewItem> item = () => autostart.ListView.Items.Cast<ListViewItem>().Single(i => i.Text == name);
+
+            autostart.Add(name, "/bin/true");
+            Assert.Equal("/bin/true", value());
+
+            item().Selected = true;
+            _fixture.Click("rbiAutostartDisable_Click");
+            Assert.Null(value());
+            Assert.False(item().Checked);
+
+            item().Selected = true;
+            _fixture.Click("rbiAutostartEnable_Click");
+            Assert.Equal("/bin/true", value());
+
+            item().Selected = true;
+            _fixture.Click("rbiAutostartDelete_Click");
+            Assert.Null(value());
+            Assert.DoesNotContain(autostart.ListView.Items.Cast<ListViewItem>(), i => i.Text == name);
+        }
+
+        [Fact]
+        public void RegistryEditorAddsAndDeletesValue()
+        {
+            string sub = @"Software\EvrefenEditTest" + Guid.NewGuid().ToString("N");
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(sub).Close();
+            try
+            {
+                _fixture.Click("rbbRegistryEditor_Click");
+                var editor = (RegistryEditControl)FormMainFixture.Get(_fixture.Form, "EditControl");
+                Assert.True(editor.SelectKey(@"HKEY_CURRENT_USER\" + sub));
+
+                editor.SetValue(new RegKeyEx { MainKey = editor.SelectedMainKey, SubKey = editor.SelectedSubKey, KeyName = "Answer", KeyValue = "42" });
+                Assert.Equal("42", Microsoft.Win32.Registry.CurrentUser.OpenSubKey(sub).GetValue("Answer"));
+                Assert.Single(editor.ValueList.Items);
+
+                editor.ValueList.Items[0].Selected = true;
+                _fixture.Click("rbiEditorDelete_Click");
+                Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(sub).GetValue("Answer"));
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(sub);
+            }
+        }
+    }
+}
