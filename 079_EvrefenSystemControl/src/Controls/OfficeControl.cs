@@ -74,7 +74,7 @@ namespace Evrefen.SystemControl.Controls
         /// Office-Module
         /// </summary>
         /// <param name="frame">Formularschnittstelle von SystemControl.</param>
-        public OfficeControl(IFrame frame) : base(frame, OfficeProducts.Word)
+        public OfficeControl(IFrame frame) : base(frame, OfficeProducts.Office)
         {
             this.Frame.CultureChanged += new EventHandler(SetDefaultTexts);
             ThemeManager.SchemeChanged += new EventHandler(ThemeManager_SchemeChanged);
