@@ -11,6 +11,7 @@ using Evrefen.App.Messaging.WindowsNotifications;
 using Evrefen.Caching;
 using Evrefen.Configuration;
 using Evrefen.Contacts;
+using Evrefen.Core;
 using Evrefen.Contacts.Csv;
 using Evrefen.Contacts.Google;
 using Evrefen.Contacts.Ms365;
@@ -43,7 +44,7 @@ using Evrefen.Shared.Net;
 using Unity;
 using Unity.Injection;
 using Unity.Lifetime;
-using Unity.RegistrationByConvention;
+using IJsonSerializer = Evrefen.Shared.IJsonSerializer;
 
 namespace Evrefen.iDeviceManager.IoC
 {
@@ -288,7 +289,7 @@ namespace Evrefen.iDeviceManager.IoC
             // singleton Logging and then overrides it with a concrete instance writing to log.txt
             // in the roaming folder. The LoggingLevelSwitch resolved here is the singleton
             // registered just above, so other consumers of the switch change this logger's level.
-            _container.RegisterInstance(_container.RegisterSingleton<ILogging, Logging>(),
+            _container.RegisterSingleton<ILogging, Logging>().RegisterInstance(
                 new Logging(Path.Combine(_container.Resolve<SystemConfiguration>().RoamingFolder.Path, "log.txt"), _container.Resolve<LoggingLevelSwitch>()));
         }
 
@@ -341,7 +342,7 @@ namespace Evrefen.iDeviceManager.IoC
             // The same pattern as logging: IMapper is mapped to AutoMapperWrapper, and
             // AutoMapper's own IMapper is registered as an instance built from the configuration.
             // The configuration is created once, here, from the single profile resolved above.
-            _container.RegisterInstance<global::AutoMapper.IMapper>(_container.RegisterSingleton<IMapper, AutoMapperWrapper>(), configuration.CreateMapper());
+            _container.RegisterSingleton<IMapper, AutoMapperWrapper>().RegisterInstance<global::AutoMapper.IMapper>(configuration.CreateMapper());
             // The two path builders are told apart only by name. The factory below receives both,
             // with the 5005 builder first and the 5003 builder second, matching its constructor
             // order.
@@ -432,7 +433,7 @@ namespace Evrefen.iDeviceManager.IoC
 
             _container.RegisterSingleton<IAuthenticationInfo, DropboxAuthenticationInfo>();
 
-            _container.RegisterType<IAuthenticationProvider, DropboxAuthenticationProvider>();
+            _container.RegisterType<Evrefen.Net.IAuthenticationProvider, DropboxAuthenticationProvider>();
 
             // The handler is shared by the singleton HttpClient below. Redirects are not followed,
             // the system proxy is bypassed, and credentials are sent with the first request.

@@ -11,7 +11,7 @@ namespace Evrefen.Configuration
 	/// Registers the launcher in the current user's Run key so it starts at logon, and starts or
 	/// stops the manager process.
 	/// </summary>
-	public static class LauncherService
+	public static partial class LauncherService
 	{
 		private const string LauncherApp = "Evrefen.Launcher.exe";
 		private const string IDeviceManagerApp = "Evrefen.iDeviceManager.exe";

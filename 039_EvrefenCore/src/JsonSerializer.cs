@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 
 namespace Evrefen.Core
 {
-    public class JsonSerializer : IJsonSerializer
+    public partial class JsonSerializer : IJsonSerializer
     {
         public string Serialize<T>(T source)
         {

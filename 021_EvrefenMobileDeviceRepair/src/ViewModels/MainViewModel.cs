@@ -4,11 +4,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
+using RelayCommand = GalaSoft.MvvmLight.CommandWpf.RelayCommand;
 using iMobileDevice.Lockdown;
 using MaterialDesignThemes.Wpf;
 using Evrefen.App.Messaging;
 using Evrefen.Configuration;
 using Evrefen.Diagnostics;
+using Evrefen.MobileDevice.AMD;
 using Evrefen.MobileDevice.Repair.Strings;
 
 namespace Evrefen.MobileDevice.Repair.ViewModels
@@ -155,7 +157,7 @@ namespace Evrefen.MobileDevice.Repair.ViewModels
 				{
 					try
 					{
-						LauncherService.StopIDeviceManager();
+						LauncherService.Stop();
 					}
 					catch (Exception ex)
 					{
