@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Data.SQLite;
 using System.Threading;
 using System.Windows.Forms;
 using Evrefen.IPhoneExplorer;
@@ -39,7 +43,7 @@ namespace Evrefen.IPhoneExplorer.Tests
             Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", Root);
 
             LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            Frame.ITunes.SetMobileDeviceComponent(AppDomain.CurrentDomain.BaseDirectory);
+            Frame.ITunes.SetMobileDeviceComponent(Path.GetDirectoryName(typeof(MainFormFixture).Assembly.Location));
 
             var shown = new ManualResetEvent(false);
             _uiThread = new Thread(() =>
@@ -59,6 +63,129 @@ namespace Evrefen.IPhoneExplorer.Tests
         public T OnUi<T>(Func<T> func)
         {
             return (T)Form.Invoke(func);
+        }
+
+        public void OnUi(Action action)
+        {
+            Form.Invoke(action);
+        }
+
+        /// <summary>
+        /// Writes an SQLite database into the phone folder: the statements run in order, each
+        /// taking its values (if any) as parameters @p0, @p1...
+        /// </summary>
+        public void CreateDatabase(string phonePath, params (string Sql, object[] Values)[] statements)
+        {
+            var file = Path.Combine(Root, phonePath.TrimStart('/'));
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            using (var connection = new SQLiteConnection("Data Source=" + file))
+            {
+                connection.Open();
+                foreach (var statement in statements)
+                {
+                    using (var command = new SQLiteCommand(statement.Sql, connection))
+                    {
+                        for (int i = 0; statement.Values != null && i < statement.Values.Length; i++)
+                            command.Parameters.AddWithValue("@p" + i, statement.Values[i]);
+                        command.ExecuteNonQuery();
+                    }
+                }
+            }
+            SQLiteConnection.ClearAllPools();
+        }
+
+        public static (string, object[]) Sql(string sql, params object[] values) => (sql, values);
+
+        /// <summary>Waits (off the UI thread) until the condition, read on the UI thread, holds.</summary>
+        public bool WaitFor(Func<bool> condition, int seconds = 20)
+        {
+            for (int i = 0; i < seconds * 10; i++)
+            {
+                if (OnUi(condition))
+                    return true;
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+
+        /// <summary>Clicks a function button of the summary (PhotoButton, MusicButton...) as the user does.</summary>
+        public Control Press(string button)
+        {
+            return OnUi(() =>
+            {
+                Call(Field<Control>(Form.FunctionSummaryControl, button), "OnClick", EventArgs.Empty);
+                return Form.CurrentContent;
+            });
+        }
+
+        /// <summary>Writes a file into the phone folder.</summary>
+        public string PhoneFile(string phonePath, string text)
+        {
+            var file = Path.Combine(Root, phonePath.TrimStart('/'));
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, text);
+            return file;
+        }
+
+        /// <summary>Answers the next modal dialog the program opens, as the user would.</summary>
+        public void AnswerNextDialog(Action<Form> answer)
+        {
+            OnUi(() =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (sender, args) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                    {
+                        if (open != Form && open.Modal && open.Visible)
+                        {
+                            timer.Stop();
+                            answer(open);
+                            return;
+                        }
+                    }
+                };
+                timer.Start();
+            });
+        }
+
+        /// <summary>Answers a dialog with the result, typing the text into its first text box.</summary>
+        public static void Answer(Form dialog, DialogResult result, string text = null)
+        {
+            if (text != null)
+                FindAll<TextBox>(dialog).First().Text = text;
+            dialog.DialogResult = result;
+        }
+
+        public static IEnumerable<T> FindAll<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T found)
+                    yield return found;
+                foreach (var inner in FindAll<T>(child))
+                    yield return inner;
+            }
+        }
+
+        /// <summary>Calls a (private) handler or method of a control as its menu or button would.</summary>
+        public static object Call(object target, string name, params object[] args)
+        {
+            var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length &&
+                            m.GetParameters().Zip(args, (p, a) => a == null || p.ParameterType.IsInstanceOfType(a)).All(ok => ok));
+            return method.Invoke(target, args);
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            for (var type = target.GetType(); type != null; type = type.BaseType)
+            {
+                var field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (field != null)
+                    return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
         }
 
         public void Dispose()

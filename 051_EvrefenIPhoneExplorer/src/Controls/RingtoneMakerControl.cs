@@ -69,7 +69,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             // Texts are refreshed on culture change and set once now so the designer defaults are
             // replaced.
             frame.CultureChanged += SetCultureTexts;
-            frame.IPhone.Connect += IPhone_Connected;
+            frame.IDevice.Connect += IPhone_Connected;
             SetCultureTexts(null, EventArgs.Empty);
         }
 
@@ -401,7 +401,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         {
             // The button is only usable with an open connection and a source file that still
             // exists on disk; any other notification disables it.
-            StartConvertingButton.Enabled = e.Message == NotificationMessage.Open &&
+            StartConvertingButton.Enabled = e.Message == NotificationMessage.Connected &&
                 !SourceFile.IsNullOrTrimmedEmpty() &&
                 File.Exists(SourceFile);
         }
@@ -411,7 +411,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         {
             // SourceFile is normally still empty at load, so this usually leaves the button
             // disabled until a file is analysed.
-            StartConvertingButton.Enabled = Frame.IPhone.IsConnected &&
+            StartConvertingButton.Enabled = Frame.IDevice.IsConnected &&
                 !SourceFile.IsNullOrTrimmedEmpty() &&
                 File.Exists(SourceFile);
             wmPlayerControl1.Frame = Frame;
@@ -444,7 +444,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 {
                     Cursor = Cursors.WaitCursor;
                     StartConvertingButton.Enabled = false;
-                    Application.DoEvents();
+                    System.Windows.Forms.Application.DoEvents();
                     // Missing tags abort before any file work; CreateRingtone_Finished is still
                     // called so the buttons and cursor are restored.
                     if (!ID3InfoControl.AllID3TagAvailable)
@@ -455,7 +455,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                     }
 
                     // Only informs the user; conversion continues even without a connection.
-                    if (!Frame.IPhone.IsConnected)
+                    if (!Frame.IDevice.IsConnected)
                         Frame.ShowNoConnectionToiPhone();
                     // Playback is stopped and the player disabled so the segment cannot change
                     // while the file is copied or cut.
@@ -524,16 +524,14 @@ namespace Evrefen.IPhoneExplorer.Controls
                 Trace.WriteLine(null, TraceLevel.Verbose,
                     "SourceFile: {0} - Exists: {1}".FormatPlaceHolders(sFile, File.Exists(sFile)));
 
-                // Works on a copy of the library database; a null manager means no database could
-                // be opened and no ringtone is created.
-                var mediaManager = Frame.GetIPhoneDatabaseManager(CopyOfLibraryDatabase);
-                if (mediaManager == null)
+                // Works on a copy of the library database; without it no ringtone is created.
+                if (!Frame.IDevice.IsMediaDataServiceAccessible)
                 {
                     MessageBox.Show(this, Strings.CouldNotConnectToDatabase, Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     CreateRingtone_Finished(new EventArgs<bool>(false));
                     return;
                 }
-                IID3 id3Info = new MediaData(mediaManager);
+                IID3 id3Info = new ID3v2Info(sFile, false);
                 Trace.WriteLine(null, TraceLevel.Verbose, "Title: {0}".FormatPlaceHolders(ID3InfoControl.Title));
                 id3Info.Title = ID3InfoControl.Title;
                 Trace.WriteLine(null, TraceLevel.Verbose, "Album: {0}".FormatPlaceHolders(ID3InfoControl.Album));
@@ -620,7 +618,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         /// </summary>
         private void CreateRingtone_Finished(EventArgs<bool> e)
         {
-            StartConvertingButton.Enabled = Frame.IPhone.IsConnected;
+            StartConvertingButton.Enabled = Frame.IDevice.IsConnected;
             EditorFromIPhoneButton.Enabled = true;
             LoadAudioFileButton.Enabled = true;
             ITunesStartWarningLabel.Visible = false;
@@ -692,7 +690,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             return sb;
         }
 
-        public void AnalysisFile(MediaData mediaData)
+        public void AnalysisFile(IMediaData mediaData)
         {
             try
             {
@@ -702,7 +700,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // The song is first copied from the phone to the local temp folder because
                 // analysis, playback and cutting all work on a local path; the record travels in
                 // Tag so the completion callback can reach it.
-                var downloads = new TransferContainer(Frame.IPhone, GetSourceFile(mediaData),
+                var downloads = new TransferContainer(Frame.IDevice, GetSourceFile(mediaData),
                                                       Path.GetTempPath(),
                                                       true, AnalysisFileFinished) { Tag = mediaData };
                 DownloadFilesAsync(downloads);
@@ -727,7 +725,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // in Tag so the phone's metadata takes precedence over the file's own.
                 AnalysisFile(result.Loaded[0]);
                 ID3InfoControl.ShowID3Info(
-                    result.Tag as MediaData, result.Loaded[0], false, true);
+                    result.Tag as IMediaData, result.Loaded[0], false, true);
             }
             catch (Exception ex)
             {
@@ -772,7 +770,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // Runs even after the not-found early return or a thrown argument error, so the
                 // button is re-enabled whenever the phone is connected, regardless of whether a
                 // valid file is loaded.
-                StartConvertingButton.Enabled = Frame.IPhone.IsConnected;
+                StartConvertingButton.Enabled = Frame.IDevice.IsConnected;
                 OnLoaded(EventArgs.Empty);
                 Cursor = Cursors.Default;
             }

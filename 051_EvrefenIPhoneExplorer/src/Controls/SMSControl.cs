@@ -38,11 +38,11 @@ namespace Evrefen.IPhoneExplorer.Controls
         /// filter. An indeterminate Read box means read state is ignored (null); otherwise it
         /// filters on the checked state.
         /// </summary>
-        private SMSMessage.SearchCriterias SearchCriteria
+        private SMSMessageSearchCriterias SearchCriteria
         {
             get
             {
-                return new SMSMessage.SearchCriterias
+                return new SMSMessageSearchCriterias
                 {
                     ReceivedDate = ReceiveDateTimePicker.Checked ? (DateTime?)ReceiveDateTimePicker.Value : null,
                     FromPhoneNumber = NumbersComboBox.Text,
@@ -70,7 +70,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             InitializeComponent();
             frame.CultureChanged += Frame_CultureChanged;
             Evrefen.Controls.Forms.Themes.ThemeManager.SchemeChanged += ThemeManager_SchemeChanged;
-            Frame.IPhone.Connect += IPhone_Connect;
+            Frame.IDevice.Connect += IPhone_Connect;
             Frame_CultureChanged(null, EventArgs.Empty);
             ThemeManager_SchemeChanged(null,EventArgs.Empty);
             SMSTreeView.TreeViewNodeSorter = new SMSNodeComparer(ListSortDirection.Ascending);
@@ -100,20 +100,18 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 Cursor = Cursors.WaitCursor;
 
-                SMSTreeView.Enabled = Frame.IPhone.IsConnected;
+                SMSTreeView.Enabled = Frame.IDevice.IsConnected;
 
-                if (Frame.IPhone.IsConnected)
+                if (Frame.IDevice.IsConnected)
                 {
                     // InAction(true) clears the tree and disables the inputs. The finally block
                     // re-enables them, so every exit path (including the early return on a missing
                     // database) leaves the control usable.
                     InAction(true);
 
-                    if (Frame.IPhone.IsJailbreak)
+                    if (Frame.IDevice.IsJailbreak)
                     {
-                        var sms = Frame.GetIPhoneDatabaseManager(CopyOfSMSDatabase);
-
-                        if (sms == null)
+                        if (!Frame.IDevice.IsSMSServiceAccessible)
                         {
                             MessageBox.Show(this, Resources.Strings.CouldNotConnectToDatabase, Resources.Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return;
@@ -121,7 +119,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                             
                         // The database query is filtered by the current search fields. Contact
                         // filtering is not part of the query; it happens in FillTree.
-                        var smsMessageArray = SMSMessage.Deserialize(sms, SearchCriteria);
+                        var smsMessageArray = Frame.IDevice.GetSMSMessages(SearchCriteria);
                         FillTree(smsMessageArray);
                     }
                     else
@@ -233,9 +231,9 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 Cursor = Cursors.WaitCursor;
 
-                if (e.Node.Tag is IOrderedEnumerable<SMSMessage>)
+                if (e.Node.Tag is IOrderedEnumerable<ISMSMessage>)
                 {
-                    var smsMessages = e.Node.Tag as IOrderedEnumerable<SMSMessage>;
+                    var smsMessages = e.Node.Tag as IOrderedEnumerable<ISMSMessage>;
                     SpeechBubbleListControl.Items.Clear();
 
                     SMSMessageDetailControl.Visible = false;
@@ -283,9 +281,9 @@ namespace Evrefen.IPhoneExplorer.Controls
 
                     SpeechBubbleListControl.Items.AddRange(speechBubbles);
                 }
-                else if(e.Node.Tag is SMSMessage)
+                else if(e.Node.Tag is ISMSMessage)
                 {
-                    var smsMessage = e.Node.Tag as SMSMessage;
+                    var smsMessage = e.Node.Tag as ISMSMessage;
 
                     SpeechBubbleListControl.Visible = false;
                     SMSMessageDetailControl.Visible = true;
@@ -421,7 +419,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         {
             if(e.KeyCode == Keys.F5)
             {
-                ReloadDatabases();
+                Frame.IDevice.ReloadDatabases();
             }
         }
         #endregion
@@ -434,7 +432,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         /// index lists every message flat under the root. A null or empty array leaves the tree
         /// empty, because InAction(true) has already cleared it.
         /// </summary>
-        private void FillTree(SMSMessage[] smsArray)
+        private void FillTree(ISMSMessage[] smsArray)
         {
             try
             {
@@ -459,7 +457,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 
                 if (ViewModeComboBox.SelectedIndex == 0 || ViewModeComboBox.SelectedIndex == 1)
                 {
-                    var smsGroupMembers = SMSGroupMember.Deserialize(Frame.GetIPhoneDatabaseManager(CopyOfSMSDatabase));
+                    var smsGroupMembers = Frame.IDevice.GetSMSGroupMembers();
                     // Groups are keyed by GroupID and ordered by that key. Each group becomes one
                     // conversation node, tagged either with the group or with its messages ordered
                     // by date.
@@ -468,12 +466,12 @@ namespace Evrefen.IPhoneExplorer.Controls
                     // Collects the groups already placed under a person. The ungrouped pass below
                     // skips these, so a conversation never appears both under a contact and at
                     // root level.
-                    var lastGroupedSMSMessages = new List<IGrouping<int, SMSMessage>>();
+                    var lastGroupedSMSMessages = new List<IGrouping<int, ISMSMessage>>();
 
                     // Persons come from the address book. Without them, no person nodes are built
                     // and the root is only added by the flat branch. In grouped modes,
                     // conversations are then listed only if the root was already added.
-                    var configuredPersons = BaseUserControl.GetPersons(Frame, CopyOfAddressbookDatabase);
+                    var configuredPersons = BaseUserControl.GetPersons(Frame);
 
                     if (configuredPersons != null)
                     {
@@ -770,7 +768,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         /// <summary>
         /// Exports the subtree under the given node, with behaviour chosen by the node's Tag. The
         /// root is tagged with the boxed int 0, so Tag.Equals(0) is how it is recognised. Person,
-        /// grouping and ordered-sequence tags each export their own messages. A single SMSMessage
+        /// grouping and ordered-sequence tags each export their own messages. A single ISMSMessage
         /// prompts for one file name instead of a folder. A null node or a node without a Tag is
         /// ignored. Failures are traced rather than thrown, so the success box only appears when no
         /// exception escaped.
@@ -797,14 +795,14 @@ namespace Evrefen.IPhoneExplorer.Controls
                     
                     foreach (TreeNode node1 in node.Nodes)
                     {
-                        if (node1.Tag is Person)
+                        if (node1.Tag is IPerson)
                         {
-                            var personName = CreatePersonDisplayName(node1.Tag as Person);
+                            var personName = CreatePersonDisplayName(node1.Tag as IPerson);
                             foreach (TreeNode node2 in node1.Nodes)
                             {
-                                if (node2.Tag is IGrouping<PhoneNumber, SMSMessage>)
+                                if (node2.Tag is IGrouping<PhoneNumber, ISMSMessage>)
                                 {
-                                    var messageGroup = node2.Tag as IGrouping<PhoneNumber, SMSMessage>;
+                                    var messageGroup = node2.Tag as IGrouping<PhoneNumber, ISMSMessage>;
                                     var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, Resources.Strings.AllMessages, personName, ((object)messageGroup.Key).ToString());
 
                                     foreach (var message in messageGroup)
@@ -812,9 +810,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                                         CreateFile(message, personName, destinationPath, null, exportFormat);
                                     }
                                 }
-                                else if (node2.Tag is IOrderedEnumerable<SMSMessage>)
+                                else if (node2.Tag is IOrderedEnumerable<ISMSMessage>)
                                 {
-                                    var messages = node2.Tag as IOrderedEnumerable<SMSMessage>;
+                                    var messages = node2.Tag as IOrderedEnumerable<ISMSMessage>;
                                     var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, personName);
 
                                     foreach (var message in messages)
@@ -824,9 +822,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                                 }
                             }
                         }
-                        else if (node1.Tag is IGrouping<PhoneNumber, SMSMessage>)
+                        else if (node1.Tag is IGrouping<PhoneNumber, ISMSMessage>)
                         {
-                            var messageGroup = node1.Tag as IGrouping<PhoneNumber, SMSMessage>;
+                            var messageGroup = node1.Tag as IGrouping<PhoneNumber, ISMSMessage>;
                             var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, Resources.Strings.AllMessages, ((object)messageGroup.Key).ToString());
                             var personName = CreatePersonDisplayName(DeterminePersonRecursive(node1));
 
@@ -835,9 +833,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                                 CreateFile(message, personName, destinationPath, null, exportFormat);
                             }
                         }
-                        else if (node1.Tag is IOrderedEnumerable<SMSMessage>)
+                        else if (node1.Tag is IOrderedEnumerable<ISMSMessage>)
                         {
-                            var orderedMessagesByDate = node1.Tag as IOrderedEnumerable<SMSMessage>;
+                            var orderedMessagesByDate = node1.Tag as IOrderedEnumerable<ISMSMessage>;
                             var firstMessage = orderedMessagesByDate.FirstOrDefault();
                             string destinationPath;
                             // A conversation's folder is named after its group member's address
@@ -855,32 +853,32 @@ namespace Evrefen.IPhoneExplorer.Controls
                         }
                     }
                 }
-                else if (node.Tag is Person)
+                else if (node.Tag is IPerson)
                 {
                     if (DownloadDialog.ShowDialog(this) == DialogResult.Cancel)
                     {
                         return;
                     }
 
-                    var personName = CreatePersonDisplayName(node.Tag as Person);
+                    var personName = CreatePersonDisplayName(node.Tag as IPerson);
                     foreach (TreeNode node1 in node.Nodes)
                     {
-                        if(node1.Tag is IGrouping<PhoneNumber, SMSMessage>)
+                        if(node1.Tag is IGrouping<PhoneNumber, ISMSMessage>)
                         {
-                            var messageGroup = node1.Tag as IGrouping<PhoneNumber, SMSMessage>;
+                            var messageGroup = node1.Tag as IGrouping<PhoneNumber, ISMSMessage>;
                             var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, personName, ((object)messageGroup.Key).ToString());
                             
                             Export(messageGroup, personName, destinationPath, null, exportFormat);
                         }
-                        else if(node1.Tag is IOrderedEnumerable<SMSMessage>)
+                        else if(node1.Tag is IOrderedEnumerable<ISMSMessage>)
                         {
-                            var orderedMessagesByDate = node1.Tag as IOrderedEnumerable<SMSMessage>;
+                            var orderedMessagesByDate = node1.Tag as IOrderedEnumerable<ISMSMessage>;
                             var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, personName);
                             Export(orderedMessagesByDate, personName, destinationPath, null, exportFormat);
                         }
                     }
                 }
-                else if(node.Tag is IGrouping<PhoneNumber, SMSMessage>)
+                else if(node.Tag is IGrouping<PhoneNumber, ISMSMessage>)
                 {
                     if (DownloadDialog.ShowDialog(this) == DialogResult.Cancel)
                     {
@@ -896,16 +894,16 @@ namespace Evrefen.IPhoneExplorer.Controls
                     }
                     var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, personName);
                     
-                    Export((node.Tag as IGrouping<PhoneNumber, SMSMessage>), personName, destinationPath, null, exportFormat);
+                    Export((node.Tag as IGrouping<PhoneNumber, ISMSMessage>), personName, destinationPath, null, exportFormat);
                 }
-                else if(node.Tag is IOrderedEnumerable<SMSMessage>)
+                else if(node.Tag is IOrderedEnumerable<ISMSMessage>)
                 {
                     if (DownloadDialog.ShowDialog(this) == DialogResult.Cancel)
                     {
                         return;
                     }
 
-                    var firstMessage = (node.Tag as IOrderedEnumerable<SMSMessage>).FirstOrDefault();
+                    var firstMessage = (node.Tag as IOrderedEnumerable<ISMSMessage>).FirstOrDefault();
                     string destinationPath;
                     if (firstMessage != null && firstMessage.GroupMember != null)
                     {
@@ -916,11 +914,11 @@ namespace Evrefen.IPhoneExplorer.Controls
                         destinationPath = CreateExportPath(DownloadDialog.SelectedPath, node.Text);
                     }
 
-                    Export((node.Tag as IOrderedEnumerable<SMSMessage>), Resources.Strings.Name, destinationPath, null, exportFormat);
+                    Export((node.Tag as IOrderedEnumerable<ISMSMessage>), Resources.Strings.Name, destinationPath, null, exportFormat);
                 }
-                else if (node.Tag is SMSMessage)
+                else if (node.Tag is ISMSMessage)
                 {
-                    var selectedMessage = node.Tag as SMSMessage;
+                    var selectedMessage = node.Tag as ISMSMessage;
                     
                     // Proposes a file name from the address and the localized date, with ':' and
                     // '/' removed so the name stays a valid file name.
@@ -950,7 +948,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         /// non-empty fileName would make every message overwrite the same file, so callers pass
         /// null.
         /// </summary>
-        private void Export(IEnumerable<SMSMessage> messages, string personName, string destinationPath, string fileName, ExportFormat exportFormat)
+        private void Export(IEnumerable<ISMSMessage> messages, string personName, string destinationPath, string fileName, ExportFormat exportFormat)
         {
             if (messages == null)
             {
@@ -983,7 +981,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         /// Writes one message to a TXT or CSV file. A null message or a blank folder writes
         /// nothing. Only IOException is caught here; other exceptions reach the caller's handler.
         /// </summary>
-        private void CreateFile(SMSMessage message, string personName, string destinationPath, string fileName, ExportFormat exportFormat)
+        private void CreateFile(ISMSMessage message, string personName, string destinationPath, string fileName, ExportFormat exportFormat)
         {
             if (message == null || destinationPath.IsNullOrTrimmedEmpty())
             {
@@ -1062,9 +1060,9 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 InAction(true);
                 int count = 1;
-                if (node.Tag is IGrouping<PhoneNumber, SMSMessage>)
+                if (node.Tag is IGrouping<PhoneNumber, ISMSMessage>)
                 {
-                    var messageGroup = node.Tag as IGrouping<PhoneNumber, SMSMessage>;
+                    var messageGroup = node.Tag as IGrouping<PhoneNumber, ISMSMessage>;
                     count = messageGroup.Count();
                     foreach (var message in messageGroup)
                     {
@@ -1072,9 +1070,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                         message.Destroy();
                     }
                 }
-                else if(node.Tag is SMSMessage)
+                else if(node.Tag is ISMSMessage)
                 {
-                    (node.Tag as SMSMessage).Destroy();
+                    (node.Tag as ISMSMessage).Destroy();
                 }
                 MessageBox.Show(this, Resources.Strings.SMSDeleted.FormatPlaceHolders(count), Resources.Strings.Info, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
@@ -1128,16 +1126,16 @@ namespace Evrefen.IPhoneExplorer.Controls
         /// Walks up the parents to the nearest node tagged with a Person. Returns null when no
         /// ancestor has one, for example an unclaimed conversation.
         /// </summary>
-        private static Person DeterminePersonRecursive(TreeNode node)
+        private static IPerson DeterminePersonRecursive(TreeNode node)
         {
             if (node == null)
             {
                 return null;
             }
 
-            if (node.Tag is Person)
+            if (node.Tag is IPerson)
             {
-                return node.Tag as Person;
+                return node.Tag as IPerson;
             }
             return DeterminePersonRecursive(node.Parent);
         }
@@ -1174,15 +1172,15 @@ namespace Evrefen.IPhoneExplorer.Controls
 
                 if (_direction == ListSortDirection.Ascending)
                 {
-                    if (node1.Tag is SMSMessage && node2.Tag is SMSMessage)
+                    if (node1.Tag is ISMSMessage && node2.Tag is ISMSMessage)
                     {
                         // A positive tick difference means node1 is later, so "ascending" places
                         // later messages first.
-                        if ((node1.Tag as SMSMessage).Date.Subtract((node2.Tag as SMSMessage).Date).Ticks > 0)
+                        if ((node1.Tag as ISMSMessage).Date.Subtract((node2.Tag as ISMSMessage).Date).Ticks > 0)
                         {
                             return -1;
                         }
-                        if ((node1.Tag as SMSMessage).Date.Subtract((node2.Tag as SMSMessage).Date).Ticks < 0)
+                        if ((node1.Tag as ISMSMessage).Date.Subtract((node2.Tag as ISMSMessage).Date).Ticks < 0)
                         {
                             return 1;
                         }
@@ -1190,15 +1188,15 @@ namespace Evrefen.IPhoneExplorer.Controls
 
                     }
 
-                    if (node1.Tag is Person && node2.Tag is Person)
+                    if (node1.Tag is IPerson && node2.Tag is IPerson)
                     {
-                        return string.Compare((node1.Tag as Person).LastName, (node2.Tag as Person).LastName);
+                        return string.Compare((node1.Tag as IPerson).LastName, (node2.Tag as IPerson).LastName);
                     }
-                    if (node1.Tag is Person && !(node2.Tag is Person))
+                    if (node1.Tag is IPerson && !(node2.Tag is IPerson))
                     {
                         return -1;
                     }
-                    if (!(node1.Tag is Person) && node2.Tag is Person)
+                    if (!(node1.Tag is IPerson) && node2.Tag is IPerson)
                     {
                         return 1;
                     }
@@ -1208,28 +1206,28 @@ namespace Evrefen.IPhoneExplorer.Controls
                     return string.Compare(node1.Text, node2.Text);
                 }
 
-                if (node1.Tag is SMSMessage && node2.Tag is SMSMessage)
+                if (node1.Tag is ISMSMessage && node2.Tag is ISMSMessage)
                 {
-                    if ((node1.Tag as SMSMessage).Date.Subtract((node2.Tag as SMSMessage).Date).Ticks < 0)
+                    if ((node1.Tag as ISMSMessage).Date.Subtract((node2.Tag as ISMSMessage).Date).Ticks < 0)
                     {
                         return -1;
                     }
-                    if ((node1.Tag as SMSMessage).Date.Subtract((node2.Tag as SMSMessage).Date).Ticks > 0)
+                    if ((node1.Tag as ISMSMessage).Date.Subtract((node2.Tag as ISMSMessage).Date).Ticks > 0)
                     {
                         return 1;
                     }
                     return 0;
                 }
 
-                if (node1.Tag is Person && node2.Tag is Person)
+                if (node1.Tag is IPerson && node2.Tag is IPerson)
                 {
-                    return string.Compare((node2.Tag as Person).LastName, (node1.Tag as Person).LastName);
+                    return string.Compare((node2.Tag as IPerson).LastName, (node1.Tag as IPerson).LastName);
                 }
-                if (node1.Tag is Person && !(node2.Tag is Person))
+                if (node1.Tag is IPerson && !(node2.Tag is IPerson))
                 {
                     return -1;
                 }
-                if (!(node1.Tag is Person) && node2.Tag is Person)
+                if (!(node1.Tag is IPerson) && node2.Tag is IPerson)
                 {
                     return 1;
                 }

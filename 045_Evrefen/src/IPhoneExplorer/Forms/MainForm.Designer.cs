@@ -17,6 +17,7 @@ namespace Evrefen.IPhoneExplorer.Forms
         {
             this.MainMenuStrip = new System.Windows.Forms.MenuStrip();
             this.FileMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.RingtonesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.CloseMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.FavoritesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ShowFavoritesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -45,9 +46,15 @@ namespace Evrefen.IPhoneExplorer.Forms
             // FileMenuItem
             // 
             this.FileMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.RingtonesMenuItem,
             this.CloseMenuItem});
             this.FileMenuItem.Name = "FileMenuItem";
             this.FileMenuItem.Text = "File";
+            // 
+            // RingtonesMenuItem
+            // 
+            this.RingtonesMenuItem.Name = "RingtonesMenuItem";
+            this.RingtonesMenuItem.Click += new System.EventHandler(this.RingtonesMenuItem_Click);
             // 
             // CloseMenuItem
             // 
@@ -129,6 +136,7 @@ namespace Evrefen.IPhoneExplorer.Forms
 
         private new System.Windows.Forms.MenuStrip MainMenuStrip;
         private System.Windows.Forms.ToolStripMenuItem FileMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem RingtonesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem CloseMenuItem;
         private System.Windows.Forms.ToolStripMenuItem FavoritesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem ShowFavoritesMenuItem;

@@ -6,6 +6,7 @@ using Evrefen.Common;
 using Evrefen.IPhoneExplorer.Controls;
 using Evrefen.IPhoneExplorer.Resources;
 using Evrefen.IPhoneLib;
+using Evrefen.IPhoneLib.Data;
 using Evrefen.Web.Service.Contracts;
 using Trace = Evrefen.Common.Trace;
 
@@ -97,16 +98,35 @@ namespace Evrefen.IPhoneExplorer.Forms
                 case ContentType.Email:
                     return new EmailControl(_frame);
                 case ContentType.Music:
-                    return new Music2Control(_frame);
+                    var music = new Music2Control(_frame);
+                    music.ConvertToRingtone += Music_ConvertToRingtone;
+                    return music;
                 case ContentType.Video:
                     return new Video2Control(_frame);
                 case ContentType.Storage:
                     return new StorageControl(_frame);
                 case ContentType.Ringtone:
                     return new RingtoneControl(_frame);
-                // gap: SMSControl and RingtoneMakerControl (051) are not yet ported to the 044 API.
+                case ContentType.SMS:
+                    return new SMSControl(_frame);
+                case ContentType.RingtoneMaker:
+                    var ringtoneMaker = new RingtoneMakerControl(_frame);
+                    ringtoneMaker.LoadFromIPhoneLibrary += RingtoneMaker_LoadFromIPhoneLibrary;
+                    return ringtoneMaker;
             }
             return null;
+        }
+
+        private void RingtoneMaker_LoadFromIPhoneLibrary(object sender, EventArgs e)
+        {
+            // The ringtone maker takes a song of the phone's library: the music list opens in its
+            // pick mode and hands the chosen song back through ConvertToRingtone.
+            ((Music2Control)ShowArea(ContentType.Music)).LoadFilesForRingtoneMaker(false);
+        }
+
+        private void Music_ConvertToRingtone(object sender, EventArgs<IMediaData> e)
+        {
+            ((RingtoneMakerControl)ShowArea(ContentType.RingtoneMaker)).AnalysisFile(e.Value);
         }
 
         private void MainForm_Load(object sender, EventArgs e)
@@ -120,7 +140,29 @@ namespace Evrefen.IPhoneExplorer.Forms
 
         private void FunctionSummaryControl_DisplayArea(object sender, EventArgs<ContentType> e)
         {
-            ShowArea(e.Value);
+            OpenArea(e.Value);
+        }
+
+        /// <summary>
+        /// Shows the content control of a function and loads the lists of its device folders.
+        /// </summary>
+        public Control OpenArea(ContentType contentType)
+        {
+            var control = ShowArea(contentType);
+            if (control is PictureControl)
+                ((PictureControl)control).LoadFiles(DeviceDirectories.GetPictureDir(_frame.IDevice));
+            else if (control is RingtoneControl)
+                ((RingtoneControl)control).LoadFiles(DeviceDirectories.GetRingtonesDir(_frame.IDevice));
+            else if (control is Music2Control)
+                ((Music2Control)control).LoadFiles();
+            else if (control is Video2Control)
+                ((Video2Control)control).LoadFiles();
+            return control;
+        }
+
+        private void RingtonesMenuItem_Click(object sender, EventArgs e)
+        {
+            OpenArea(ContentType.Ringtone);
         }
 
         private void FunctionSummaryControl_DonateClicked(object sender, EventArgs e)
@@ -162,6 +204,7 @@ namespace Evrefen.IPhoneExplorer.Forms
             LanguageMenuItem.Text = Strings.Languages;
             CheckForUpdateMenuItem.Text = Strings.CheckForUpdate;
             AboutMenuItem.Text = Strings.About.FormatPlaceHolders(_frame.InternalProductName);
+            RingtonesMenuItem.Text = Strings.Ringtones;
             CloseMenuItem.Text = Strings.Close;
         }
 

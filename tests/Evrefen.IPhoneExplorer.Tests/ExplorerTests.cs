@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Evrefen.IPhoneExplorer.Controls;
+using Xunit;
+using static Evrefen.IPhoneExplorer.Tests.MainFormFixture;
+
+namespace Evrefen.IPhoneExplorer.Tests
+{
+    /// <summary>The explorer's jobs on the stand-in phone, through the explorer's own handlers.</summary>
+    [Collection("MainForm")]
+    public class ExplorerTests
+    {
+        private readonly MainFormFixture _app;
+        private ExplorerControl _explorer;
+
+        public ExplorerTests(MainFormFixture app)
+        {
+            _app = app;
+            _explorer = _app.OnUi(() => (ExplorerControl)_app.Form.ShowArea(ContentType.Explorer));
+            // The first listing pumps messages; a browse that came in before it ends would wait on it.
+            Assert.True(_app.WaitFor(() => Field<bool>(_explorer, "_isFirstLoaded") && Tree.Nodes.Count > 0 && Tree.Nodes[0].Nodes.Count > 0));
+        }
+
+        private TreeView Tree => Field<TreeView>(_explorer, "DirectoryTreeView");
+        private ListView Files => Field<ListView>(_explorer, "FilesListView");
+
+        private void BrowseTo(string path)
+        {
+            _app.OnUi(() =>
+            {
+                Field<ComboBox>(_explorer, "BrowseToComboBox").Text = path;
+                Call(_explorer, "BrowseToPictureBox_Click", null, EventArgs.Empty);
+            });
+        }
+
+        private bool Listed(string name) => Files.Items.Cast<ListViewItem>().Any(item => item.Text == name);
+
+        private void Select(string name) => _app.OnUi(() =>
+        {
+            foreach (ListViewItem item in Files.Items)
+                item.Selected = item.Text == name;
+        });
+
+        [Fact]
+        public void Browses_to_a_folder_and_downloads_a_file()
+        {
+            BrowseTo("/DCIM/100APPLE");
+            Assert.True(_app.WaitFor(() => Listed("IMG_0001.JPG")));
+            Select("IMG_0001.JPG");
+            // The download menu asks for a folder, then downloads the selection there.
+            _app.OnUi(() => Call(_explorer, "DownloadFilesAsync", Files.SelectedItems, _app.LocalPath, true, null));
+            Assert.True(_app.WaitFor(() => File.Exists(Path.Combine(_app.LocalPath, "IMG_0001.JPG"))));
+        }
+
+        [Fact]
+        public void Uploads_a_dropped_file_and_deletes_it()
+        {
+            BrowseTo("/DCIM/100APPLE");
+            Assert.True(_app.WaitFor(() => Listed("IMG_0001.JPG")));
+            var local = Path.Combine(_app.LocalPath, "dropped.txt");
+            File.WriteAllText(local, "from the pc");
+            var drop = new DataObject(DataFormats.FileDrop, new[] { local });
+            _app.OnUi(() => Call(_explorer, "FilesListView_DragDrop", Files, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
+            var onPhone = Path.Combine(_app.Root, "DCIM/100APPLE/dropped.txt");
+            Assert.True(_app.WaitFor(() => File.Exists(onPhone) && Listed("dropped.txt")));
+            Assert.Equal("from the pc", File.ReadAllText(onPhone));
+
+            Select("dropped.txt");
+            _app.AnswerNextDialog(dialog => Answer(dialog, DialogResult.Yes));
+            _app.OnUi(() => Call(_explorer, "DeleteToolStripMenuItem_Click", null, EventArgs.Empty));
+            Assert.False(File.Exists(onPhone));
+        }
+
+        [Fact]
+        public void Creates_and_renames_a_folder()
+        {
+            BrowseTo("/DCIM");
+            Assert.True(_app.WaitFor(() => Tree.SelectedNode != null && Tree.SelectedNode.Text == "DCIM"));
+            _app.AnswerNextDialog(dialog => Answer(dialog, DialogResult.OK, "Album"));
+            _app.OnUi(() => Call(_explorer, "NewFolderContextMenuItem_Click", null, EventArgs.Empty));
+            Assert.True(Directory.Exists(Path.Combine(_app.Root, "DCIM/Album")));
+
+            BrowseTo("/DCIM/Album");
+            Assert.True(_app.WaitFor(() => Tree.SelectedNode != null && Tree.SelectedNode.Text == "Album"));
+            _app.AnswerNextDialog(dialog => Answer(dialog, DialogResult.OK, "Trip"));
+            _app.OnUi(() => Call(_explorer, "RenameFolderContextMenuItem_Click", null, EventArgs.Empty));
+            Assert.True(Directory.Exists(Path.Combine(_app.Root, "DCIM/Trip")));
+            Assert.False(Directory.Exists(Path.Combine(_app.Root, "DCIM/Album")));
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Evrefen.IPhoneExplorer.Controls;
+using Xunit;
+using static Evrefen.IPhoneExplorer.Tests.MainFormFixture;
+
+namespace Evrefen.IPhoneExplorer.Tests
+{
+    /// <summary>The photo, ringtone and music lists, opened with the function buttons and menu.</summary>
+    [Collection("MainForm")]
+    public class MediaTests
+    {
+        private readonly MainFormFixture _app;
+
+        public MediaTests(MainFormFixture app)
+        {
+            _app = app;
+        }
+
+        private static string[] Names(ListView list) => list.Items.Cast<ListViewItem>().Select(item => item.Text).ToArray();
+
+        [Fact]
+        public void Lists_the_camera_photos_and_downloads_one()
+        {
+            _app.PhoneFile("/User/Media/DCIM/100APPLE/IMG_0002.JPG", "jpeg");
+            var pictures = (PictureControl)_app.Press("PhotoButton");
+            var list = Field<ListView>(pictures, "FilesListView");
+            Assert.True(_app.WaitFor(() => Names(list).Contains("IMG_0002.JPG")));
+
+            _app.OnUi(() =>
+            {
+                list.Items.Cast<ListViewItem>().Single(item => item.Text == "IMG_0002.JPG").Selected = true;
+                // The download button asks for a folder, then downloads the selection there.
+                Call(pictures, "DownloadFilesAsync", list.SelectedItems, _app.LocalPath, false, null);
+            });
+            Assert.True(_app.WaitFor(() => File.Exists(Path.Combine(_app.LocalPath, "IMG_0002.JPG"))));
+        }
+
+        [Fact]
+        public void Lists_the_ringtones_of_the_ringtone_list()
+        {
+            _app.PhoneFile("/var/mobile/Media/iTunes_Control/Ringtones/ABCD.m4r", "tone");
+            _app.PhoneFile("/var/mobile/Media/iTunes_Control/iTunes/Ringtones.plist",
+                "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<plist version=\"1.0\">\n<dict>\n\t<key>Ringtones</key>\n\t<dict>\n" +
+                "\t\t<key>ABCD.m4r</key>\n\t\t<dict>\n\t\t\t<key>GUID</key>\n\t\t\t<string>0A1B2C3D4E5F6071</string>\n" +
+                "\t\t\t<key>Name</key>\n\t\t\t<string>Morning Bell</string>\n\t\t\t<key>Total Time</key>\n\t\t\t<integer>20000</integer>\n" +
+                "\t\t</dict>\n\t</dict>\n</dict>\n</plist>\n");
+            var ringtones = (RingtoneControl)_app.OnUi(() =>
+            {
+                Field<ToolStripMenuItem>(_app.Form, "RingtonesMenuItem").PerformClick();
+                return _app.Form.CurrentContent;
+            });
+            var list = Field<ListView>(ringtones, "FilesListView");
+            Assert.True(_app.WaitFor(() => Names(list).Contains("Morning Bell")));
+        }
+
+        [Fact]
+        public void Lists_the_songs_of_the_media_library()
+        {
+            _app.PhoneFile("/var/mobile/Media/iTunes_Control/Music/F00/ABCD.mp3", "mp3");
+            _app.CreateDatabase("/var/mobile/Media/iTunes_Control/iTunes/MediaLibrary.sqlitedb",
+                Sql("CREATE TABLE item_extra (item_pid INTEGER PRIMARY KEY, media_kind, file_size, file_creator, is_rental, is_podcast, date_modified, year, is_user_disabled, content_rating, content_rating_level, artwork_cache_id, location_type, location, extension, start_time_ms, stop_time_ms, total_time_ms, genius_id, title, sort_title, track_count, comment, total_burn_time_ms, bpm, relative_volume, eq_preset, grouping, description_long, description, copyright, is_audible_audio_book, is_compilation, remember_bookmark, exclude_from_shuffle, disc_count)"),
+                Sql("CREATE TABLE item (item_pid INTEGER PRIMARY KEY, media_type, disc_number, track_number, genre_id, category_id, album_pid, item_artist_pid, album_artist_pid, composer_pid, title_order, item_artist_order, album_order, genre_order, composer_order, album_artist_order, series_name_order, title_order_section, item_artist_order_section, album_order_section, album_artist_order_section, composer_order_section, genre_order_section, series_name_order_section, location_kind_id, episode_sort_id, store_link_id, base_location_id)"),
+                Sql("CREATE TABLE base_location (base_location_id INTEGER PRIMARY KEY, path)"),
+                Sql("CREATE TABLE item_artist (item_artist_pid INTEGER PRIMARY KEY, item_artist, sort_item_artist, series_name, sort_series_name, representative_item_pid, grouping_key, cloud_status)"),
+                Sql("CREATE TABLE album (album_pid INTEGER PRIMARY KEY, album, sort_album, album_artist_pid, representative_item_pid, grouping_key, cloud_status, artwork_cache_id, user_rating, all_compilations, feed_url, season_number)"),
+                Sql("CREATE TABLE album_artist (album_artist_pid INTEGER PRIMARY KEY, album_artist, sort_album_artist, representative_item_pid, grouping_key, cloud_status, artwork_cache_id)"),
+                Sql("CREATE TABLE genre (genre_id INTEGER PRIMARY KEY, genre, grouping_key, cloud_status, representative_item_pid)"),
+                Sql("CREATE TABLE composer (composer_pid INTEGER PRIMARY KEY, composer, sort_composer, representative_item_pid, grouping_key, cloud_status)"),
+                Sql("CREATE TABLE location_kind (location_kind_id INTEGER PRIMARY KEY, kind)"),
+                Sql("CREATE TABLE item_stats (item_pid INTEGER PRIMARY KEY, has_been_played, date_played, user_rating, play_count_user, play_count_recent, date_skipped, skip_count_user, skip_count_recent, bookmark_time_ms, hidden, is_downloading, download_identifier)"),
+                Sql("INSERT INTO base_location VALUES (@p0, @p1)", 1, "iTunes_Control/Music/F00"),
+                Sql("INSERT INTO item_artist (item_artist_pid, item_artist) VALUES (@p0, @p1)", 1, "The Testers"),
+                Sql("INSERT INTO album (album_pid, album, album_artist_pid) VALUES (@p0, @p1, @p2)", 1, "First Light", 1),
+                Sql("INSERT INTO album_artist (album_artist_pid, album_artist) VALUES (@p0, @p1)", 1, "The Testers"),
+                Sql("INSERT INTO item (item_pid, media_type, track_number, album_pid, item_artist_pid, album_artist_pid, base_location_id) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)", 7, 1, 1, 1, 1, 1, 1),
+                Sql("INSERT INTO item_extra (item_pid, media_kind, year, location, total_time_ms, title, file_size) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6)", 7, 1, 2011, "ABCD.mp3", 180000, "Blue Sky", 3));
+            _app.OnUi(() => _app.Form.Frame.IDevice.ReloadDatabases());
+
+            var music = (Music2Control)_app.Press("MusicButton");
+            var list = Field<ListView>(music, "FilesListView");
+            Assert.True(_app.WaitFor(() => Names(list).Contains("Blue Sky")));
+        }
+    }
+}
