@@ -1,12 +1,14 @@
 // Stands in for the maker's update and registration web service (OverviewV1, SOAP) that
 // Evrefen.SystemControl asks. CheckForUpdate is answered from a file this server reads; every
-// RegisterLicense is refused with a SOAP fault.
+// RegisterLicense is refused with a SOAP fault. A GET for a file name is answered with that file
+// from the files folder, when one is given (the setups the updaters download).
 //
-// Usage: mono EvrefenUpdateServer.exe [prefix] [answer file]
+// Usage: mono EvrefenUpdateServer.exe [prefix] [answer file] [files folder]
 //   prefix       default http://127.0.0.1:8731/
 //   answer file  default update.xml beside the exe: the child elements of the ApplicationInfoResponse,
 //                e.g. <OnlineVersion><Major>9</Major><Minor>0</Minor><Build>0</Build><Revision>0</Revision></OnlineVersion>
 //                     <Name>SystemControl</Name><DownloadUrl>http://127.0.0.1/setup.exe</DownloadUrl>
+//   files folder none by default: no files are served
 namespace EvrefenUpdateServer
 {
     using System;
@@ -23,6 +25,7 @@ namespace EvrefenUpdateServer
         {
             string prefix = args.Length > 0 ? args[0] : "http://127.0.0.1:8731/";
             string answerFile = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "update.xml");
+            string filesFolder = args.Length > 2 ? args[2] : null;
             var listener = new HttpListener();
             listener.Prefixes.Add(prefix);
             listener.Start();
@@ -32,13 +35,28 @@ namespace EvrefenUpdateServer
                 var context = listener.GetContext();
                 try
                 {
-                    Answer(context, answerFile);
+                    if (!ServeFile(context, filesFolder))
+                        Answer(context, answerFile);
                 }
                 catch (Exception ex)
                 {
                     Console.WriteLine(ex.Message);
                 }
             }
+        }
+
+        private static bool ServeFile(HttpListenerContext context, string filesFolder)
+        {
+            string file = filesFolder == null ? null : Path.Combine(filesFolder, Path.GetFileName(context.Request.Url.LocalPath));
+            if (context.Request.HttpMethod != "GET" || file == null || !File.Exists(file))
+                return false;
+            Console.WriteLine("GET {0}", file);
+            byte[] bytes = File.ReadAllBytes(file);
+            context.Response.ContentType = "application/octet-stream";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+            return true;
         }
 
         private static void Answer(HttpListenerContext context, string answerFile)

@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Evrefen.ObserverLib;
 using Evrefen.SCObserver;
@@ -24,6 +26,38 @@ namespace Evrefen.Tools.Tests
             Assert.True(Service.IsInstalled);
             Main("/uninstall");
             Assert.False(Service.IsInstalled);
+        }
+
+        [Fact]
+        public void ASecondStartOnlyReportsThatTheObserverRuns()
+        {
+            using (new Mutex(true, Application.ProductName))
+                Assert.Equal(new[] { "Observer is running" }, CloseMessageBoxes(() => Main()));
+            Assert.Empty(Application.OpenForms);
+        }
+
+        [Fact]
+        public void StartMainProgramStartsTheRegistryCleanerBesideTheObserver()
+        {
+            // The observer starts Evrefen.RegistryCleanUP.exe from its own folder; Mono looks the
+            // file up in the current directory, so the fixture stands there (a script in its place).
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "evrefen-observer-" + Guid.NewGuid().ToString("N"))).FullName;
+            string program = Path.Combine(dir, "Evrefen.RegistryCleanUP.exe");
+            File.WriteAllText(program, "#!/bin/sh\necho started > \"$(dirname \"$0\")/started\"\n");
+            Process.Start("chmod", $"+x \"{program}\"").WaitForExit();
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = dir;
+            try
+            {
+                using (MainForm form = new MainForm())
+                    Call(form, "StartMainAppMenuItem_Click", form, EventArgs.Empty);
+                WaitFor(() => File.Exists(Path.Combine(dir, "started")), 10);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Diagnostics;
@@ -26,6 +27,7 @@ namespace Evrefen.Tools.Tests
         protected const string UninstallPath = @"Software\Microsoft\Windows\CurrentVersion\Uninstall";
         protected readonly string BrokenKey = "evrefentoolstest" + Guid.NewGuid().ToString("N");
         private Process _server;
+        private string _answer;
 
         protected ToolsFixture()
         {
@@ -48,20 +50,23 @@ namespace Evrefen.Tools.Tests
                 return key != null;
         }
 
-        /// <summary>Starts stubs/EvrefenUpdateServer on a free loopback port, answering with the version given.</summary>
-        protected string StartUpdateServer(string onlineVersion)
+        /// <summary>
+        /// Starts stubs/EvrefenUpdateServer on a free loopback port, answering with the version given
+        /// and serving the files of filesFolder (the setup named in the answer).
+        /// </summary>
+        protected string StartUpdateServer(string onlineVersion, string filesFolder = null, string setupName = "setup.exe")
         {
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             string dir = Path.GetDirectoryName(typeof(ToolsFixture).Assembly.Location);
-            string answer = Path.Combine(Path.GetTempPath(), "evrefen-update-" + Guid.NewGuid().ToString("N") + ".xml");
+            string answer = _answer = Path.Combine(Path.GetTempPath(), "evrefen-update-" + Guid.NewGuid().ToString("N") + ".xml");
             Version v = new Version(onlineVersion);
             File.WriteAllText(answer,
                 $"<OnlineVersion><Major>{v.Major}</Major><Minor>{v.Minor}</Minor><Build>{v.Build}</Build><Revision>{v.Revision}</Revision></OnlineVersion>" +
-                $"<Name>TestApp</Name><FileLength>10</FileLength><DownloadUrl>http://127.0.0.1:{port}/setup.exe</DownloadUrl>");
-            _server = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(dir, "EvrefenUpdateServer.exe")}\" http://127.0.0.1:{port}/ \"{answer}\"")
+                $"<Name>TestApp</Name><FileLength>10</FileLength><DownloadUrl>http://127.0.0.1:{port}/{setupName}</DownloadUrl>");
+            _server = Process.Start(new ProcessStartInfo("mono", $"\"{Path.Combine(dir, "EvrefenUpdateServer.exe")}\" http://127.0.0.1:{port}/ \"{answer}\"" + (filesFolder == null ? "" : $" \"{filesFolder}\""))
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
@@ -90,6 +95,22 @@ namespace Evrefen.Tools.Tests
             return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
         }
 
+        /// <summary>Runs the action, closing each message box it shows; returns their captions.</summary>
+        protected static List<string> CloseMessageBoxes(Action action)
+        {
+            var captions = new List<string>();
+            var closer = new System.Windows.Forms.Timer { Interval = 200 };
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                    if (open.GetType().FullName.Contains("MessageBox")) { captions.Add(open.Text); open.Close(); break; }
+            };
+            closer.Start();
+            try { action(); }
+            finally { closer.Dispose(); }
+            return captions;
+        }
+
         /// <summary>Pumps the UI until the condition holds.</summary>
         protected static void WaitFor(Func<bool> condition, int seconds)
         {
@@ -107,6 +128,8 @@ namespace Evrefen.Tools.Tests
             Registry.CurrentUser.DeleteSubKeyTree(UninstallPath + @"\" + BrokenKey, false);
             if (_server != null && !_server.HasExited)
                 _server.Kill();
+            if (_answer != null)
+                File.Delete(_answer);
         }
     }
 }

@@ -1,5 +1,9 @@
 using System;
+using System.Configuration;
+using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
+using Evrefen.UpdateServer;
 using Evrefen.Common.Update;
 using Xunit;
 
@@ -19,6 +23,50 @@ namespace Evrefen.Tools.Tests
 
             Assert.Equal(new Version(2, 1, 0, 0), found.OnlineVersion);
             Assert.True(new OnlineVersion().Read(found).CompareVersion(found) > 0);
+        }
+
+        [Fact]
+        public void UpdateServerInstallAndUninstallWriteAndRemoveTheMachineRunEntry()
+        {
+            // HKLM needs admin rights: without them the switches change nothing.
+            Action<string> main = arg => typeof(AutoUpdater).Assembly.GetType("Evrefen.UpdateServer.Program")
+                .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new[] { arg } });
+            Func<object> entry = () => Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run")?.GetValue("Evrefen-UpdateServer");
+            main("/install");
+            Assert.Equal(Evrefen.Common.Computerinfo.HasAdminRights() ? Application.ExecutablePath : null, entry());
+            main("/uninstall");
+            Assert.Null(entry());
+        }
+
+        [Fact]
+        public void UpdateServerDownloadsTheNewerSetupOfAProgramItFinds()
+        {
+            string name = "evrefen-setup-" + Guid.NewGuid().ToString("N") + ".exe";
+            string served = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "evrefen-files-" + Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(served, name), "setup bytes");
+            string config = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Evrefen", "TestApp", "CurrentData.xml");
+            Directory.CreateDirectory(Path.GetDirectoryName(config));
+            new CurrentVersionData("TestApp", "/tmp", new Version(2, 0, 0, 0), "/tmp") { LastUpdate = DateTime.Today.AddDays(-7) }.Serialize(config);
+            var settings = (SettingsBase)typeof(AutoUpdater).Assembly.GetType("Evrefen.UpdateServer.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["UpdateServiceUrl"] = StartUpdateServer("2.1.0.0", served, name);
+            var form = (AutoUpdater)Activator.CreateInstance(typeof(AutoUpdater), true);
+            try
+            {
+                Assert.NotEqual(IntPtr.Zero, form.Handle);
+                Call(form, "StartTimer_Elapsed", form, null);
+                WaitFor(() => form.IsDisposed, 30);
+
+                Assert.Equal("setup bytes", File.ReadAllText(Path.Combine(Path.GetTempPath(), name)));
+                Assert.Equal(DateTime.Today, CurrentVersionData.Deserialize(config).LastUpdate);
+            }
+            finally
+            {
+                ((System.Timers.Timer)Get(form, "_exitTimer"))?.Stop();
+                ((System.Timers.Timer)Get(form, "_notifyTimer"))?.Stop();
+                File.Delete(Path.Combine(Path.GetTempPath(), name));
+                Directory.Delete(served, true);
+                Directory.Delete(Path.GetDirectoryName(config), true);
+            }
         }
 
         [Theory]
@@ -46,6 +94,38 @@ namespace Evrefen.Tools.Tests
             finally
             {
                 Evrefen.Update.Settings.UpdateSettings.SetValue("Update", "updateurl", "http://127.0.0.1:8731/OverviewV1.asmx");
+            }
+        }
+
+        [Fact]
+        public void UpdaterDownloadsTheSetupIntoTheSavePathAndStartsIt()
+        {
+            string name = "evrefen-setup-" + Guid.NewGuid().ToString("N") + ".exe";
+            string served = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "evrefen-files-" + Guid.NewGuid().ToString("N"))).FullName;
+            File.WriteAllText(Path.Combine(served, name), "setup bytes");
+            Evrefen.Update.Settings.UpdateSettings.SetValue("Update", "updateurl", StartUpdateServer("2.1.0.0", served, name));
+            string[] args = { "programm=TestApp", "version=2.0.0.0" };
+            Evrefen.Update.Controller controller = null;
+            var thread = new System.Threading.Thread(() => controller = new Evrefen.Update.Controller(ref args));
+            thread.Start();
+            thread.Join();
+            string saved = null;
+            try
+            {
+                Call(Get(controller, "oOnlineVersion"), "Get");
+                saved = Path.Combine((string)Get(controller, "SavePath"), (string)Get(controller, "DownloadFileName"));
+
+                // Saved without the window, the download goes on to StartSetup, which announces the
+                // setup and starts it (the file, /silent, in SavePath; under Mono the start of a
+                // Windows setup fails and is logged).
+                Assert.Equal(new[] { "Update" }, CloseMessageBoxes(() => Call(Get(controller, "oDownloadThread"), "Download")));
+                Assert.Equal("setup bytes", File.ReadAllText(saved));
+            }
+            finally
+            {
+                Evrefen.Update.Settings.UpdateSettings.SetValue("Update", "updateurl", "http://127.0.0.1:8731/OverviewV1.asmx");
+                if (saved != null) File.Delete(saved);
+                Directory.Delete(served, true);
             }
         }
     }

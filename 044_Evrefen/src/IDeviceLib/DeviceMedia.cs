@@ -12,6 +12,7 @@ using Evrefen.Serialization.Exceptions;
 using System.Windows.Forms;
 using ID3Lib;
 using Trace = Evrefen.Common.Trace;
+using Application = System.Windows.Forms.Application;
 
 namespace Evrefen.IDeviceLib
 {
@@ -609,7 +610,7 @@ namespace Evrefen.IDeviceLib
         /// <param name="sourceRingtoneFilePath"></param>
         public void SetRingtone(IID3 ringtone, string sourceRingtoneFilePath)
         {
-            RingtoneManager.Add(ringtone, sourceRingtoneFilePath,isDuplicatedRingtone: false);
+            RingtoneManager.Add(ringtone, sourceRingtoneFilePath, save: false);
         }
 
         /// <summary>

@@ -93,7 +93,7 @@ namespace Evrefen.IDeviceLib
 								.ToDictionary(a => a.MediaId.Value);
 							foreach(var noteAccount in noteAccounts)
 							{
-								foreach(var item in noteAccount.Items)
+								foreach(Note item in noteAccount.Items)
 								{
 									SetNoteDates(item);
 

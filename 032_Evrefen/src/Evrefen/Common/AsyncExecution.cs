@@ -212,7 +212,7 @@ namespace Evrefen.Common
   /// <summary>
   /// Diese Klasse dient dazu, Methoden ohne Parameter asynchron auszuführen.
   /// </summary>
-  public class AsyncExecution : AsyncExecutionBase
+  public partial class AsyncExecution : AsyncExecutionBase
   {
     private AsyncExecution(Action delAction)
     {

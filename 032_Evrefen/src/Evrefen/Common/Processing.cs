@@ -40,6 +40,10 @@ namespace Evrefen.Common
 		{
 			try
 			{
+				// Mono looks a relative program up only in the current folder; Windows also in the working folder.
+				if (!string.IsNullOrEmpty(startInfo.WorkingDirectory) && !System.IO.Path.IsPathRooted(startInfo.FileName)
+					&& System.IO.File.Exists(System.IO.Path.Combine(startInfo.WorkingDirectory, startInfo.FileName)))
+					startInfo.FileName = System.IO.Path.Combine(startInfo.WorkingDirectory, startInfo.FileName);
 				return Process.Start(startInfo);
 			}
 			catch (Exception ex)

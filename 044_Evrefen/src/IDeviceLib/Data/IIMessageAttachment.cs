@@ -1,12 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
+using LumiSoft.Net.Mime.vCard;
 
 namespace Evrefen.IDeviceLib.Data
 {
     public interface IIMessageAttachment
     {
         /// <summary>
-        /// ID is a read-only uint, while MessageId below is a settable long.
+        /// The row id of the attachment.
         /// </summary>
         uint ID { get; }
 
@@ -20,19 +23,33 @@ namespace Evrefen.IDeviceLib.Data
 
         DateTime StartDate { get; set; }
 
-
-        string FilePath { get; set; }
-
         /// <summary>
-        /// Gets the name of the file.
+        /// The file on the device, or in the backup when the messages are read from a backup.
         /// </summary>
-        /// <value>The name of the file.</value>
-        string FileName { get; }
+        FilePathInfo FileInfo { get; set; }
 
         /// <summary>
         /// Gets the file stream.
         /// </summary>
         Stream FileStream { get; }
+
+        bool IsImageFile { get; }
+
+        Image FileAsImage { get; }
+
+        bool IsVideoFile { get; }
+
+        bool IsCoreAudioFormatFile { get; }
+
+        bool IsTextFile { get; }
+
+        bool IsVoiceMessage { get; }
+
+        TextReader FileAsText { get; }
+
+        bool IsVCardFile { get; }
+
+        List<vCard> FileAsVCard { get; }
 
         string UTI_Type { get; set; }
 
@@ -41,7 +58,5 @@ namespace Evrefen.IDeviceLib.Data
         uint TransferState { get; set; }
 
         bool IsIncoming { get; set; }
-
-        long MessageId { get; set; }
     }
 }

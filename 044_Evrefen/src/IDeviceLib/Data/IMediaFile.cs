@@ -16,7 +16,8 @@ namespace Evrefen.IDeviceLib.Data
         long? ID { get; }
         string Location { get; }
         int LocationType { get; }
-        MediaFileFormat MediaFileFormat { get; }
+        MediaFileFormat MediaFileFormat { get; set; }
+        ulong Size { get; }
         string Name { get; }
         void Serialize(bool newFile);
         int? SubID { get; }

@@ -9,26 +9,26 @@ namespace Evrefen.IDeviceLib.Data
     /// </summary>
     internal interface IMediaItem
     {
-        long AlbumArtistID { get; }
+        long AlbumArtistID { get; set; }
         long AlbumArtistOrder { get; }
         long AlbumArtistOrderSection { get; }
-        long AlbumID { get; }
+        long AlbumID { get; set; }
         long AlbumOrder { get; }
         long AlbumOrderSection { get; }
-        long ArtistID { get; }
+        long ArtistID { get; set; }
         long ArtistOrder { get; }
         long ArtistOrderSection { get; }
-        long BaseLocationId { get; }
-        long ComposerID { get; }
+        long BaseLocationId { get; set; }
+        long ComposerID { get; set; }
         long ComposerOrder { get; }
         long ComposerOrderSection { get; }
         void Destroy();
-        int DiscNumber { get; }
+        int DiscNumber { get; set; }
         long EpisodeSortId { get; }
-        long GenreID { get; }
+        long GenreID { get; set; }
         long GenreOrder { get; }
         long GenreOrderSection { get; }
-        long ID { get; }
+        long ID { get; set; }
         MediaType MediaType { get; }
         void Serialize();
         long SeriesNameOrder { get; }

@@ -16,6 +16,13 @@ namespace Evrefen.IDeviceLib.Data
 
         FourStars = 4,
 
-        FiveStars = 5
+        FiveStars = 5,
+
+        /// <summary>
+        /// Other names of the ratings used by the callers.
+        /// </summary>
+        Star1 = OneStar, Star2 = TwoStars, Star3 = ThreeStars, Star4 = FourStars, Star5 = FiveStars,
+
+        Star_1 = OneStar, Star_2 = TwoStars, Star_3 = ThreeStars, Star_4 = FourStars, Star_5 = FiveStars
     }
 }

@@ -21,7 +21,14 @@ namespace Evrefen.IDeviceLib.Data
         /// 2: Possible on address of local user
         /// 3: Everything send by yourself
         /// </summary>
-        Sent = 3
+        Sent = 3,
+
+        /// <summary>
+        /// Other names of Sent used by the callers.
+        /// </summary>
+        Outgoing = Sent,
+
+        Send = Sent
     }
 
 
@@ -35,7 +42,12 @@ namespace Evrefen.IDeviceLib.Data
 
         MMS = 0x02,
 
-        iMessage = 0x04
+        iMessage = 0x04,
+
+        /// <summary>
+        /// Other name of iMessage used by the callers.
+        /// </summary>
+        IMessage = iMessage
     }
 
 

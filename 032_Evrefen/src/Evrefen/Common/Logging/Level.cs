@@ -18,8 +18,9 @@ namespace Evrefen.Common.Logging
 		ERROR,
 		/// <summary>FATAL - only fatal errors will be written in the protokoll file.</summary>
 		FATAL,
+		// Nothing is logged: above every level.
+		OFF,
 		// Everything is logged: the lowest level, same as DEBUG.
-		ALL = DEBUG,
-		OFF
+		ALL = DEBUG
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Evrefen.Serialization;
+using Serializer = Evrefen.Serialization.Serializer;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
 
@@ -88,7 +89,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         }
 
         public object Tag { get; set; }
-        public FileType Type { get { return Evrefen.IDeviceLib.Data.FileType.File; } }
+        public FileType Type { get { return Evrefen.IDeviceLib.FileType.File; } }
 
         public MediaFile(IDataAccess manager) : base(manager) { }
         #region Internal Statics from Serialization Utility

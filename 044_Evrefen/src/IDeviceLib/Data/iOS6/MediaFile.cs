@@ -2,6 +2,7 @@ using System;
 using System.IO;
 
 using Evrefen.Serialization;
+using Serializer = Evrefen.Serialization.Serializer;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
 

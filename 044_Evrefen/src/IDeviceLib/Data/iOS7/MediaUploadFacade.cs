@@ -1,3 +1,5 @@
+// iOS 7 keeps its albums like iOS 8.
+using Album = Evrefen.IDeviceLib.Data.iOS8.Album;
 namespace Evrefen.IDeviceLib.Data.iOS7
 {
     #region using
@@ -7,6 +9,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
     using Evrefen.Common;
     using System;
     using System.Diagnostics;
+    using Trace = Evrefen.Common.Trace;
     using System.IO;
 
     #endregion

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using Evrefen.Serialization;
+using Serializer = Evrefen.Serialization.Serializer;
+using Helper = Evrefen.Serialization.Helper;
 using Evrefen.Serialization.Attributes;
 
 namespace Evrefen.IDeviceLib.Data.iOS8
@@ -140,7 +142,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
         static MediaFile Deserialize(IDataAccess manager, long baseLocationId)
         {
-            return manager.Serializer.Deserialize<MediaFile>("base_location_id", baseLocationId);
+            return manager.Serializer.Deserialize<MediaFile>(new Helper.Filter("base_location_id", baseLocationId));
         }
 
         internal static MediaFile Deserialize(IDataAccess manager, MediaData mediaData)
@@ -161,7 +163,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
             if (fileName == null) throw new ArgumentNullException("fileName");
             // Matches any item whose location contains the given text, not only an exact match, so
             // the first hit is returned.
-            MediaData mediaData = manager.Serializer.Deserialize<MediaData>("location", fileName, Helper.FilterType.PartOf);
+            MediaData mediaData = manager.Serializer.Deserialize<MediaData>(new Helper.Filter("location", fileName, Helper.FilterType.PartOf));
             if (mediaData == null) return null;
             else return mediaData.File;
         }

@@ -140,7 +140,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
         internal static MediaItem Deserialize(IDataAccess manager, long id)
         {
-            return manager.Serializer.Deserialize<MediaItem>("item_pid", id);
+            return manager.Serializer.Deserialize<MediaItem>(new Serialization.Helper.Filter("item_pid", id));
         }
 
         internal static MediaItem Deserialize(IDataAccess manager, MediaData mediaData)
@@ -149,7 +149,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                 throw new ArgumentNullException("mediaData", "The argument 'mediaData' can not be null.");
 
             // Item and MediaData share item_pid, so the MediaData's ID picks the item.
-            return manager.Serializer.Deserialize<MediaItem>("item_pid", mediaData.ID);
+            return manager.Serializer.Deserialize<MediaItem>(new Serialization.Helper.Filter("item_pid", mediaData.ID));
         }
 
         public virtual void Serialize()

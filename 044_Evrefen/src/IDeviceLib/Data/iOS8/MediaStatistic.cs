@@ -106,7 +106,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
         internal static MediaStatistic Deserialize(IDataAccess manager, long mediaDataID)
         {
-            return manager.Serializer.Deserialize<MediaStatistic>("item_pid", mediaDataID);
+            return manager.Serializer.Deserialize<MediaStatistic>(new Serialization.Helper.Filter("item_pid", mediaDataID));
         }
 
         public virtual void Serialize()

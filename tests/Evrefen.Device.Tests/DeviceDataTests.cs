@@ -1,0 +1,91 @@
+using System.Linq;
+using Evrefen.IDeviceLib.Data;
+using Xunit;
+
+namespace Evrefen.Device.Tests
+{
+    /// <summary>
+    /// The device's databases (iOS 9.3 layout) read through Evrefen.IDeviceLib's feature classes.
+    /// </summary>
+    [Collection("phone")]
+    public class DeviceDataTests
+    {
+        private readonly PhoneFixture _phone;
+
+        public DeviceDataTests(PhoneFixture phone)
+        {
+            _phone = phone;
+        }
+
+        [Fact]
+        public void Lists_the_photos_of_an_album()
+        {
+            using (var db = new PhoneDatabase(_phone.Root, "/var/mobile/Media/PhotoData/Photos.sqlite",
+                "iOS9_2.Photo", "iOS9_2.PhotoAdditional", "iOS7.PhotoNumber", "iOS9_2.PhotoAlbum", "iOS9_2.PhotoAlbumJoin"))
+            {
+                db.Insert("ZGENERICASSET", "Z_PK", 1, "ZFILENAME", "IMG_0001.JPG", "ZDIRECTORY", "DCIM/100APPLE", "ZUNIFORMTYPEIDENTIFIER", "public.jpeg", "ZUUID", "A1");
+                db.Insert("ZGENERICALBUM", "Z_PK", 3, "ZTITLE", "Holidays", "ZKIND", 1505);
+                db.Insert("Z_15ASSETS", "Z_15ALBUMS", 3, "Z_22ASSETS", 1);
+            }
+
+            var album = _phone.IDevice.Photo.GetPhotoAlbums(true).Single();
+            Assert.Equal("Holidays", album.Title);
+            Assert.Equal("IMG_0001.JPG", album.Photos.Single().FileName);
+            Assert.Equal(PhotoMediaType.Jpeg, album.Photos.Single().Type);
+        }
+
+        [Fact]
+        public void Lists_the_music()
+        {
+            using (var db = new PhoneDatabase(_phone.Root, "/var/mobile/Media/iTunes_Control/iTunes/MediaLibrary.sqlitedb",
+                "iOS8.MediaData", "iOS8.MediaItem"))
+            {
+                db.Insert("item_extra", "item_pid", 7, "title", "Song", "location", "ABCD.mp3", "file_size", 1234, "media_kind", (int)MediaType.Song);
+                db.Insert("item", "item_pid", 7, "media_type", (int)MediaType.Song, "base_location_id", 5);
+            }
+
+            var song = _phone.IDevice.MultiMedia.GetAllMediaData(true).Single();
+            Assert.Equal("Song", song.Title);
+            Assert.Equal(MediaType.Song, song.MediaType);
+        }
+
+        [Fact]
+        public void Reads_the_messages_of_a_chat()
+        {
+            using (var db = new PhoneDatabase(_phone.Root, "/var/mobile/Library/SMS/sms.db",
+                "iOS6.ShortMessage", "iOS6.ChatMessageJoin", "iOS6.ChatHandleJoin", "iOS6.ShortMessageDetail", "iOS6.ShortMessageAttachment", "iOS6.SMSMessageAttachmentJoin"))
+            {
+                db.Insert("chat", "ROWID", 1, "chat_identifier", "+49123", "service_name", "SMS", "guid", "SMS;-;+49123");
+                db.Insert("message", "ROWID", 10, "text", "Hello", "is_from_me", 1, "date", 480000000.0, "service", "SMS");
+                db.Insert("message", "ROWID", 11, "text", "Hi back", "is_from_me", 0, "date", 480000060.0, "service", "SMS");
+                db.Insert("chat_message_join", "chat_id", 1, "message_id", 10);
+                db.Insert("chat_message_join", "chat_id", 1, "message_id", 11);
+            }
+
+            var chat = _phone.IDevice.ShortMessage.GetMessages(new ShortMessageSearchCriterias()).Single();
+            Assert.Equal("+49123", chat.Address);
+            var details = _phone.IDevice.ShortMessage.GetShortMessageDetails(chat, new ShortMessageSearchCriterias());
+            Assert.Equal(new[] { "Hi back", "Hello" }, details.Select(d => d.Text));
+            Assert.Equal(MessageMode.Outgoing, details[1].Mode);
+            Assert.Empty(details[1].Attachment);
+        }
+
+        [Fact]
+        public void Lists_the_notes()
+        {
+            using (var db = new PhoneDatabase(_phone.Root, "/var/mobile/Library/Notes/notes.sqlite",
+                "iOS7.NoteAccount", "iOS7.Note", "iOS7.NoteContent"))
+            {
+                // The account query filters on the migration flag, which no row maps.
+                db.Execute("ALTER TABLE ZACCOUNT ADD COLUMN ZDIDCHOOSETOMIGRATE");
+                db.Insert("ZACCOUNT", "Z_PK", 1, "ZNAME", "On My iPhone", "ZDEFAULTSTORE", 2);
+                db.Insert("ZNOTE", "Z_PK", 5, "ZTITLE", "Shopping", "ZSTORE", 2, "ZBODY", 6);
+                db.Insert("ZNOTEBODY", "Z_PK", 6, "ZOWNER", 5, "ZCONTENT", "Milk");
+            }
+
+            var note = _phone.IDevice.Note.GetAllNoteItems(true).Single();
+            Assert.Equal("Shopping", note.Title);
+            Assert.Equal("Milk", note.Content);
+        }
+    }
+}
