@@ -153,7 +153,11 @@ namespace Evrefen.OfficeCleanUP.Forms
             {
                 if (_instance != null)
                 {
-                    _instance.Close();
+                    // Closed on the splash thread, whose message loop owns the form once it is shown.
+                    if (_instance.IsHandleCreated)
+                        _instance.Invoke(new MethodInvoker(_instance.Close));
+                    else
+                        _instance.Close();
                     // Close, dispose and clearing happen in this order; any exception, for example
                     // from a cross-thread close, is swallowed.
                     _instance.Dispose(true);
@@ -162,8 +166,13 @@ namespace Evrefen.OfficeCleanUP.Forms
 
                 if (_instanceCaller != null)
                 {
-                    // Aborting ends the splash thread even when ShowDialog is still running on it.
-                    _instanceCaller.Abort();
+                    // The thread ends by itself once the form is closed. Aborting a thread that still runs a
+                    // message loop makes Mono tear down the other windows as well, so the abort only ends a
+                    // thread that did not finish within a short wait.
+                    if (!_instanceCaller.Join(2000))
+                    {
+                        _instanceCaller.Abort();
+                    }
                 }
             }
             catch
