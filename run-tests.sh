@@ -14,8 +14,8 @@ for proj in $(dotnet sln Evrefen.sln list | grep "^tests/" | tr "\\" /); do
   dll=$(dirname "$proj")/bin/Debug/$name.dll
   [ -f "$dll" ] || { echo "missing $dll"; failed=$((failed+1)); continue; }
   # each test project gets a fresh home: its own Mono registry (~/.mono/registry) and settings folders
-  home=$(mktemp -d)
-  HOME="$home" timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml" || rc=1
+  home=$(mktemp -d); rm -f "TestResults/$name.xml"
+  HOME="$home" timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml" || rc=1
   read p f < <(python3 - "TestResults/$name.xml" <<'PY'
 import sys, xml.etree.ElementTree as E
 try:

@@ -73,6 +73,17 @@ namespace Evrefen.iDeviceManager.Data
         raw = Raw,
         avi = Avi,
         hevc = Hevc,
-        unset = Unknown
+        unset = Unknown,
+
+        // The kinds the photo filter offers (045 UserControls/PhotoFilter): photo, high-quality (HEIF) photo, raw
+        // photo, screenshot, and one "video" choice that stands for the four video formats.
+        Photo = Jpeg,
+        HQPhoto = Heic,
+        RawPhoto = Dng,
+        PNG = Png,
+        Video = QuickTime,
+        Slomo = Mp4,
+        Timelapse = Hevc,
+        Audio = Avi
     }
 }

@@ -7,6 +7,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using AutoMapper;
+using Evrefen.App;
+using Evrefen.App.Extensions;
 using Evrefen.Caching;
 using Evrefen.Configuration;
 using Evrefen.Diagnostics;
@@ -16,10 +18,11 @@ using Evrefen.iDeviceManager.Data.Access;
 using Evrefen.iDeviceManager.Mapper;
 using Evrefen.Media;
 using Evrefen.MobileDevice;
-using Evrefen.Plist;
+using Claunia.PropertyList;
 using Unity;
 using FileInfo = Evrefen.MobileDevice.FileInfo;
 using DirectoryInfo = Evrefen.MobileDevice.DirectoryInfo;
+using Orientation = Evrefen.iDeviceManager.Data.Orientation;
 
 namespace Evrefen.iDeviceManager
 {
@@ -627,7 +630,7 @@ namespace Evrefen.iDeviceManager
             {
                 _logging.Debug("PhotoViewModel.LoadPhotosWithProgressAsync download photos database");
                 var databaseFactory = _container.Resolve<IMobileDeviceDatabaseFactory>();
-                var databaseFile = await databaseFactory.CreateAsync(_deviceInfo, MobileDeviceDatabaseName.MediaAnalysis_mediaanalysisd, _cancellationToken);
+                var databaseFile = await databaseFactory.CreateAsync(_deviceInfo, MobileDeviceDatabaseName.Photos, _cancellationToken);
                 // The downloaded database file is registered in the container under this name
                 // before the photo facade is resolved.
                 _container.RegisterInstance("MobilePhotosSqliteDatabaseFile", databaseFile);

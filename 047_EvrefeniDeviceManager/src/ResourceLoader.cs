@@ -25,29 +25,29 @@ namespace Evrefen.iDeviceManager
 			return CreateResourceLoader("Resources");
 		}
 
-		public static ResourceLoader GetForCurrentView(string resourceFileName)
+		public static ResourceLoader GetForCurrentView(string resource)
 		{
-			return CreateResourceLoader(resourceFileName);
+			return CreateResourceLoader(resource);
 		}
 
 		/// <summary>
 		/// The key itself is returned when no text is found or the lookup throws, so a missing text
 		/// shows its key instead of failing.
 		/// </summary>
-		public string GetString(string resource)
+		public string GetString(string key)
 		{
 			if (_resourceManager != null)
 			{
 				try
 				{
-					return _resourceManager.GetString(resource) ?? resource;
+					return _resourceManager.GetString(key) ?? key;
 				}
 				catch (Exception exc)
 				{
 					Console.WriteLine(exc);
 				}
 			}
-			return resource;
+			return key;
 		}
 
 		public string GetString(string resource, params object[] args)

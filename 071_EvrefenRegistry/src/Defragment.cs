@@ -2,6 +2,7 @@
 // RegSaveKey/RegReplaceKey and a restart). Here nothing is compacted: Start reports every step
 // done at once, with the sizes unchanged, and raises DefragFinish.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Evrefen.Common;
 using Evrefen.Common.RegistryLib;
@@ -38,6 +39,10 @@ namespace Evrefen.Registry
             try
             {
                 SetStatusText?.Invoke(this, new StringReturnEventArgs("Registry defragmentation done."));
+                // Each hive of the hive list is reported done with its size unchanged.
+                List<RegHive> hives = RegHive.GetRegHives() ?? new List<RegHive>();
+                foreach (RegHive regHive in hives)
+                    Progress?.Invoke(this, new ProcessHiveEventArgs(hives.IndexOf(regHive) + 1, 0, hives.Count, new Hive { Name = regHive.Name, DisplayName = regHive.DisplayName, FileName = regHive.FileName, SizeBefore = regHive.Size, SizeAfter = regHive.Size }));
                 Progress?.Invoke(this, new ProcessHiveEventArgs(1, 0, 1, null));
             }
             catch (Exception ex)

@@ -129,6 +129,7 @@ namespace Evrefen.RegistryCleanUP
 				this.CreateXmlDocument(doc);
 			}
 
+			Directory.CreateDirectory(this.Path);
 			doc.Save(this.CompleteFilePath);
 		}
 

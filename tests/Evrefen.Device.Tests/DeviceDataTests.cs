@@ -1,5 +1,6 @@
 using System.Linq;
 using Evrefen.IDeviceLib.Data;
+using LabelType = Evrefen.IDeviceLib.Data.iOS4.LabelType;
 using Xunit;
 
 namespace Evrefen.Device.Tests
@@ -86,6 +87,55 @@ namespace Evrefen.Device.Tests
             var note = _phone.IDevice.Note.GetAllNoteItems(true).Single();
             Assert.Equal("Shopping", note.Title);
             Assert.Equal("Milk", note.Content);
+        }
+
+        [Fact]
+        public void Reads_the_WhatsApp_chats_and_their_messages()
+        {
+            using (var db = new PhoneDatabase(_phone.Root, "/Documents/ChatStorage.sqlite",
+                "WhatsApp2.Chat", "WhatsApp2.Message", "WhatsApp2.Attachment"))
+            {
+                db.Insert("ZWACHATSESSION", "Z_PK", 1, "ZPARTNERNAME", "Anna", "ZMESSAGECOUNTER", 2, "ZCONTACTJID", "49123@s.whatsapp.net");
+                db.Insert("ZWAMESSAGE", "Z_PK", 10, "ZCHATSESSION", 1, "ZTEXT", "Hello", "ZISFROMME", 1, "ZMESSAGEDATE", 480000000.0);
+                db.Insert("ZWAMESSAGE", "Z_PK", 11, "ZCHATSESSION", 1, "ZMESSAGETYPE", 1, "ZMESSAGEDATE", 480000060.0);
+                db.Insert("ZWAMEDIAITEM", "Z_PK", 20, "ZMESSAGE", 11, "ZMEDIALOCALPATH", "Media/49123@s.whatsapp.net/a.jpg");
+            }
+
+            var chat = _phone.IDevice.WhatsApp.GetMessageChats(null, true).Single();
+            Assert.Equal("Anna", chat.ChatName);
+            Assert.Single(_phone.IDevice.WhatsApp.GetMessageChats(new WhatsAppSearchCriterias { Text = "Hel" }, false));
+            var messages = _phone.IDevice.WhatsApp.GetMessages(new WhatsAppSearchCriterias { ChatID = chat.ID }).OrderBy(m => m.Date).ToArray();
+            Assert.Equal(MessageMode.Sent, messages[0].Mode);
+            Assert.Null(messages[0].Attachment);
+            Assert.True(messages[1].Attachment.IsImageFile);
+            Assert.Equal("a.jpg", messages[1].Attachment.FileInfo.Name);
+        }
+
+        [Fact]
+        public void Reads_a_contact_with_its_address()
+        {
+            using (var db = new PhoneDatabase(_phone.Root, "/var/mobile/Library/AddressBook/AddressBook.sqlitedb",
+                "iOS4.Person", "iOS4.Contact", "iOS4.ContactLabel", "iOS4.AddressKey", "iOS4.Address+ABMultiValueEntry"))
+            {
+                db.Insert("abperson", "rowid", 1, "first", "Anna", "last", "Bell");
+                db.Insert("ABMultiValueLabel", "ROWID", 1, "value", "_$!<Home>!$_");
+                db.Insert("ABMultiValueEntryKey", "ROWID", 1, "value", "street");
+                db.Insert("ABMultiValueEntryKey", "ROWID", 2, "value", "city");
+                db.Insert("ABMultiValue", "uid", 7, "record_id", 1, "property", (int)PropertyType.Address, "label", 1);
+                db.Insert("ABMultiValueEntry", "parent_id", 7, "key", 1, "value", "Main St 1\nBuilding B");
+                db.Insert("ABMultiValueEntry", "parent_id", 7, "key", 2, "value", "Berlin");
+            }
+
+            var person = _phone.IDevice.Contact.GetPersons(true).Single();
+            Assert.Equal("Anna Bell", person.ConcatedDisplayName);
+            var address = person.GetAddresses().Single();
+            Assert.Equal(LabelType.universaladdresslabel_home, address.LabelType);
+            Assert.Equal("Main St 1", address.Street);
+            Assert.Equal("Berlin", address.City);
+            // The person as the manager sends it to the phone app: the label keeps its own name.
+            var shared = Converter.ToPerson(person);
+            Assert.Equal("Home", shared.Contacts.Single().LabelType);
+            Assert.Equal("Berlin", shared.Addresses.Single().City);
         }
     }
 }

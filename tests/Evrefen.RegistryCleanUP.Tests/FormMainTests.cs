@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Evrefen.Registry.Data;
 using Evrefen.RegistryCleanUP;
@@ -50,33 +49,6 @@ namespace Evrefen.RegistryCleanUP.Tests
             return regKeyEx != null && string.Equals(regKeyEx.SubKey, _fixtureKey, StringComparison.OrdinalIgnoreCase);
         }
 
-        /// <summary>Runs the body on an STA thread with its own message loop.</summary>
-        private static void RunSta(Action body)
-        {
-            Exception failure = null;
-            var thread = new Thread(() =>
-            {
-                try { body(); }
-                catch (Exception ex) { failure = ex; }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromMinutes(5)), "UI thread did not end");
-            if (failure != null)
-                throw new Exception("UI thread failed", failure);
-        }
-
-        private static void PumpUntil(Func<bool> condition)
-        {
-            DateTime end = DateTime.Now.AddMinutes(3);
-            while (!condition() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(condition(), "timed out");
-        }
-
         private static string[] BackupFiles(Frame frame)
         {
             return Directory.GetFiles(frame.BackupPath, "*.xml");
@@ -85,7 +57,7 @@ namespace Evrefen.RegistryCleanUP.Tests
         [Fact]
         public void AnalysisListsTheBrokenUninstallEntry_CleanWritesBackupAndRemovesIt()
         {
-            RunSta(() =>
+            Ui.RunSta(() =>
             {
                 using (var form = new FormMain(new Controller()))
                 {
@@ -93,7 +65,7 @@ namespace Evrefen.RegistryCleanUP.Tests
                     string[] before = BackupFiles(form.Frame);
                     AnalyseControl analysis = form.AnalyseControl;
                     analysis.StartAnalysis();
-                    PumpUntil(() => analysis.StartButtonMode == StartButtonMode.Clear || analysis.StartButtonMode == StartButtonMode.Cleared);
+                    Ui.PumpUntil(() => analysis.StartButtonMode == StartButtonMode.Clear || analysis.StartButtonMode == StartButtonMode.Cleared);
 
                     var found = new RegKeyExList();
                     found.AddRange(analysis.RegKeyExList.FindAll(IsFixture));
@@ -112,17 +84,58 @@ namespace Evrefen.RegistryCleanUP.Tests
         [Fact]
         public void AutoModeScansCleansAndClosesUnattended()
         {
-            RunSta(() =>
+            Ui.RunSta(() =>
             {
                 var form = new FormMain(new Controller()) { AutoMode = true };
                 bool closed = false;
                 form.FormClosed += (s, e) => closed = true;
                 string[] before = BackupFiles(form.Frame);
                 form.Show();
-                PumpUntil(() => closed);
+                Ui.PumpUntil(() => closed);
 
                 Assert.False(FixtureExists());
                 Assert.NotEmpty(BackupFiles(form.Frame).Except(before));
+            });
+        }
+
+        [Fact]
+        public void ScanExceptionPickedInTheKeyTreeHidesTheEntryFromTheNextAnalysis()
+        {
+            Ui.RunSta(() =>
+            {
+                using (var form = new FormMain(new Controller()))
+                {
+                    form.Show();
+                    string exceptionsFile = form.Frame.DataPath + Frame.SCANEXCEPTION_FILENAME;
+                    try
+                    {
+                        Ui.Click(form, "rbbScanExceptions");
+                        ScanExceptionControl page = form.ScanExceptionControl;
+                        TreeView tree = Ui.Find<TreeView>(page, "tvwKeys");
+                        TreeNode node = tree.Nodes[0];
+                        foreach (string name in (Microsoft.Win32.Registry.CurrentUser.Name + "\\" + _fixtureKey).Split('\\'))
+                        {
+                            node.Expand();
+                            Application.DoEvents();
+                            node = node.Nodes.Cast<TreeNode>().Single(n => string.Equals(n.Text, name, StringComparison.OrdinalIgnoreCase));
+                        }
+                        tree.SelectedNode = node;
+                        Ui.Click(page, "btnToScanExceptionList");
+                        Ui.Click(page, "btnBackAndSave");
+                        Assert.Same(form.AnalyseControl, form.AnalyseControl.Parent.Controls[0]);
+                        Assert.Contains(_fixtureKey.Substring(UNINSTALL.Length + 1), File.ReadAllText(exceptionsFile), StringComparison.OrdinalIgnoreCase);
+
+                        AnalyseControl analysis = form.AnalyseControl;
+                        analysis.StartAnalysis();
+                        Ui.PumpUntil(() => analysis.StartButtonMode == StartButtonMode.Clear || analysis.StartButtonMode == StartButtonMode.Cleared);
+                        Assert.DoesNotContain(analysis.RegKeyExList, IsFixture);
+                        Assert.True(FixtureExists());
+                    }
+                    finally
+                    {
+                        File.Delete(exceptionsFile);
+                    }
+                }
             });
         }
     }

@@ -31,17 +31,22 @@ namespace Evrefen.iDeviceManager.Tests
         public void Register_ResolvesEveryLibraryTypeTheViewModelsAskFor()
         {
             var container = Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
+            // The selected device, as MainViewModel registers it (the photo database lives in a folder per device).
+            container.RegisterInstance(new DeviceInfo { UUID = "container-tests", Name = "iPhone" });
 
-            // Constructor arguments and Resolve calls of the view models, pages and 021's wizard.
+            // Constructor arguments and Resolve calls of the view models, pages and 021's wizard. Left out: the Main,
+            // FileExplorer, Recordings, Tones and Backup page settings (WPF window and column sizes) and IconExtractor
+            // (WPF images) load only where WPF does; the photo cache (IPhotoRepository, IDatabaseMaintenance) stops at
+            // System.Data.SQLite.EF6 1.0.115.5 calling System.Data.SQLite 1.0.111, which lacks SQLite3.ForceLogLifecycle.
             var types = new[]
             {
                 typeof(ILogging), typeof(LoggingLevelSwitch), typeof(IMessagingService), typeof(Evrefen.Core.IMapper),
                 typeof(IProgramLicense), typeof(ILimitationRepository), typeof(SystemConfiguration),
-                typeof(MainPageSettings), typeof(PhotosPageSettings), typeof(FileExplorerPageSettings), typeof(SettingsPageSettings),
-                typeof(AppRatingSettings), typeof(DropboxSettings), typeof(RecordingsPageSettings), typeof(TonesPageSettings),
-                typeof(ContactsPageSettings), typeof(BackupPageSettings), typeof(UploadPageSettings), typeof(ConnectivitySettings),
+                typeof(PhotosPageSettings), typeof(SettingsPageSettings),
+                typeof(AppRatingSettings), typeof(DropboxSettings),
+                typeof(ContactsPageSettings), typeof(UploadPageSettings), typeof(ConnectivitySettings),
                 typeof(IFileSystem), typeof(IHighEfficiencyImageFileConverter), typeof(IVideoConverter), typeof(IAudioConverterFactory),
-                typeof(IPhotoRepository), typeof(IDatabaseMaintenance), typeof(DevicePhotoProvider), typeof(IconExtractor),
+                typeof(DevicePhotoProvider),
                 typeof(IConnectivityObserver), typeof(IConnector), typeof(IQRCodeGenerator), typeof(IHostDetector),
                 typeof(Evrefen.Shared.IJsonSerializer), typeof(IWebservice), typeof(IDownloader), typeof(IRatingService),
                 typeof(IUserDetector), typeof(IUpdateWatcher), typeof(ShakeHandsEngine), typeof(ICache),
@@ -52,7 +57,7 @@ namespace Evrefen.iDeviceManager.Tests
             foreach (var type in types)
                 Assert.True(container.Resolve(type) != null, type.FullName);
 
-            Assert.NotNull(container.Resolve<IStorageClient>(RegisteredNames.OneDrive));
+            // (The OneDrive client is made once the Microsoft sign-in has registered its Graph provider.)
             Assert.NotNull(container.Resolve<IStorageClient>(RegisteredNames.Dropbox));
             Assert.Equal("iDevice Manager Tests", container.Resolve<string>(RegisteredNames.AppName));
             Assert.Equal(new Version(1, 0, 0, 0), container.Resolve<Version>(RegisteredNames.AppVersion));

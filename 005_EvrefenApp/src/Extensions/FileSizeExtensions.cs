@@ -27,5 +27,7 @@ namespace Evrefen.App.Extensions
         public static string ToFileSizeFormat(this ulong size, int decimals = 0) => ToFileSizeFormat((long)size, decimals);
 
         public static string ToFileSizeFormat(this uint size, int decimals = 0) => ToFileSizeFormat((long)size, decimals);
+
+        public static string ToFileSizeFormat(this double size, int decimals = 0) => ToFileSizeFormat((long)size, decimals);
     }
 }

@@ -12,6 +12,10 @@ namespace Evrefen.Shared.Data
         Update = 1,
 
         [EnumMember]
-        Delete = 2
+        Delete = 2,
+
+        // A file the PC sends to the phone app (047 Net/FileTransfer).
+        [EnumMember]
+        UploadToDevice = 3
     }
 }

@@ -22,5 +22,15 @@ namespace Evrefen.Shared.Data
 
         [EnumMember]
         Note = 5,
+
+        // Kinds of files sent to the phone app (047 Net/FileTransfer).
+        [EnumMember]
+        Image = 6,
+
+        [EnumMember]
+        VCard = 7,
+
+        [EnumMember]
+        VCalendar = 8,
     }
 }

@@ -14,6 +14,7 @@ namespace Evrefen.IDeviceLib
         Photo,
         Recording,
         ShortMessage,
-        WhatsAppMessage
+        WhatsAppMessage,
+        IManager
     }
 }

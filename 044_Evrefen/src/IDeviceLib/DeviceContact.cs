@@ -10,6 +10,15 @@ namespace Evrefen.IDeviceLib
     public class DeviceContact : DeviceDataAccess
     {
         private IPerson[] _cachedPersons;
+        private DeviceDataAccess _images;
+
+        /// <summary>
+        /// The images database of the address book (the persons' pictures).
+        /// </summary>
+        internal DeviceDataAccess Images
+        {
+            get { return _images ?? (_images = new DeviceDataAccess(DatabaseType.Contact, Device, TempPath, DeviceDirectories.GetAddressbookImagesDatabasePath(Device))); }
+        }
 
         internal DeviceContact(Device device, string tempPath)
             : base(DatabaseType.Contact, device, tempPath, DeviceDirectories.GetAddressbookDatabasePath(device),
@@ -41,6 +50,8 @@ namespace Evrefen.IDeviceLib
         {
             base.ClearCache();
             _cachedPersons = null;
+            _images?.ClearCache();
+            _images = null;
         }
     }
 }

@@ -86,6 +86,14 @@ namespace Evrefen.IDeviceLib
             return Select(device, "/var/mobile/Library/AddressBook/AddressBook.sqlitedb", "../Library/AddressBook/AddressBook.sqlitedb");
         }
 
+        /// <summary>
+        /// The pictures of the address book's persons.
+        /// </summary>
+        public static string GetAddressbookImagesDatabasePath(Device device)
+        {
+            return Select(device, "/var/mobile/Library/AddressBook/AddressBookImages.sqlitedb", "../Library/AddressBook/AddressBookImages.sqlitedb");
+        }
+
         public static string GetAddressbook_WALDatabasePath(Device device)
         {
             return GetAddressbookDatabasePath(device) + "-wal";
@@ -226,6 +234,15 @@ namespace Evrefen.IDeviceLib
             result.Add(GetMediaDir(device) + "/Photos");
             result.Add(dcim + "/.MISC");
             return result.ToArray();
+        }
+
+        /// <summary>
+        /// The database of the iManager phone app inside the app's container, with its AppInfo
+        /// table. The first commit names no file; this name is the library's own.
+        /// </summary>
+        public static string GetIManagerDatabasePath()
+        {
+            return "/Documents/iManager.sqlite";
         }
 
         /// <summary>

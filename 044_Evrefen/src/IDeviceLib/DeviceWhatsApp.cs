@@ -6,6 +6,7 @@ using Evrefen.IDeviceLib.Data;
 using Evrefen.IDeviceLib.Data.WhatsApp2;
 using Evrefen.Serialization.Helper;
 using TraceLevel = System.Diagnostics.TraceLevel;
+using Message = Evrefen.IDeviceLib.Data.WhatsApp2.Message;
 
 namespace Evrefen.IDeviceLib
 {

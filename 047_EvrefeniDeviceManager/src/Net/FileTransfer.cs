@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Evrefen.App;
 using Evrefen.Diagnostics;
 using Evrefen.Shared;
 using Evrefen.Shared.Data;

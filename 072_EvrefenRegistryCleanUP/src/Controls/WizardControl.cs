@@ -388,6 +388,12 @@ namespace Evrefen.RegistryCleanUP.Controls
 
         private void RegScan_ScanIsDone(object sender, EventArgs e)
         {
+            // The scan ends on its own thread; the wizard goes on on the UI thread.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new EventHandler(RegScan_ScanIsDone), sender, e);
+                return;
+            }
             _wizardProcess = WizardProgress.AnalysisFinish;
             btnStartWizard_Click(sender, e);
         }

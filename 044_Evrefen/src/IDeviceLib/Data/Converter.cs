@@ -7,6 +7,7 @@ using Evrefen.Shared.Data;
 
 using Image = Evrefen.Shared.Data.Image;
 using MediaType = Evrefen.Shared.Data.MediaType;
+using Person = Evrefen.Shared.Data.Person;
 
 namespace Evrefen.IDeviceLib.Data
 {
@@ -23,7 +24,7 @@ namespace Evrefen.IDeviceLib.Data
 
             Person sharedPerson = new Person()
                            {
-                               Birthday = person.Birthday,
+                               Birthday = ToBirthday(person.Birthday),
                                Department = person.Department,
                                DisplayName = person.DisplayName,
                                FirstName = person.FirstName,
@@ -80,10 +81,21 @@ namespace Evrefen.IDeviceLib.Data
         }
 
         /// <summary>
+        /// The address book keeps the birthday as text: seconds since 1 Jan 2001.
+        /// </summary>
+        private static System.DateTime? ToBirthday(string birthday)
+        {
+            double seconds;
+            if (!double.TryParse(birthday, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                return null;
+            return System.ExtensionMethods.FromUnixDateTime(Helpers.FixFromUnixDateTime(seconds));
+        }
+
+        /// <summary>
         /// Matching is case-insensitive, for example "IMG.HEIC" gives JPG. Returns false with type
         /// null when the extension is missing or unknown.
         /// </summary>
-        public static bool TryGetMediaType(string sourceFile, out MediaType? type)
+        public static bool TryGetMediaType(string sourceFile, out Shared.Data.MediaType? type)
         {
             type = null;
             var extension = Path.GetExtension(sourceFile);
@@ -93,25 +105,25 @@ namespace Evrefen.IDeviceLib.Data
             switch (extension.ToLower())
             {
                 case ".png":
-                    type = MediaType.PNG;
+                    type = Shared.Data.MediaType.Png;
                     break;
                 case ".gif":
-                    type = MediaType.GIF;
+                    type = Shared.Data.MediaType.Gif;
                     break;
                 case ".mov":
-                    type = MediaType.MOV;
+                    type = Shared.Data.MediaType.Mov;
                     break;
                 case ".mp4":
-                    type = MediaType.MP4;
+                    type = Shared.Data.MediaType.MP4;
                     break;
                 // HEIF and HEIC files are reported as JPG, and HEVC files as MP4.
                 case ".jpg":
                 case ".heif":
                 case ".heic":
-                    type = MediaType.JPG;
+                    type = Shared.Data.MediaType.Jpeg;
                     break;
                 case ".hevc":
-                    type = MediaType.MP4;
+                    type = Shared.Data.MediaType.MP4;
                     break;
                 default:
                     return false;

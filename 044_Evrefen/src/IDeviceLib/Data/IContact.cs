@@ -24,5 +24,12 @@ namespace Evrefen.IDeviceLib.Data
         string Address { get; set; }
 
         PhoneNumber AddressNormalized { get; }
+
+        /// <summary>
+        /// The label row the entry's Label points at, or null.
+        /// </summary>
+        IContactLabel ContactType { get; }
+
+        Evrefen.IDeviceLib.Data.iOS4.LabelType LabelType { get; }
     }
 }

@@ -41,8 +41,6 @@ namespace Evrefen.IDeviceLib.Data
 
         IMessageFlags IMessageFlags { get; set; }
 
-        byte[] AttachmentInfo { get; set; }
-
         string Url { get; set; }
 
         /// <summary>

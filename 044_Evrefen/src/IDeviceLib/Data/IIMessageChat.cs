@@ -10,7 +10,7 @@ namespace Evrefen.IDeviceLib.Data
     {
         uint ID { get; }
 
-        uint Style { get; set; }
+        MessageStyle Style { get; set; }
 
         uint State { get; set; }
 
@@ -20,25 +20,21 @@ namespace Evrefen.IDeviceLib.Data
         string AccountID { get; set; }
 
         /// <summary>
-        /// Gets or sets the properties.
+        /// The chat partner's address (the iOS 5 row's chat_identifier column).
         /// </summary>
-        /// <value>The properties.</value>
-        byte[] Properties { get; set; }
-
-        string ChatIdentifier { get; set; }
+        string Identifier { get; set; }
 
         string Service { get; set; }
 
         string GUID { get; set; }
 
-        string RoomName { get; set; }
+        string ChatRoomName { get; set; }
 
         string AccountLogin { get; set; }
 
 
         /// <summary>
-        /// Participants and Properties stay raw byte arrays, and this interface does not decode
-        /// them.
+        /// Participants stay a raw byte array, and this interface does not decode it.
         /// </summary>
         byte[] Participants { get; set; }
     }

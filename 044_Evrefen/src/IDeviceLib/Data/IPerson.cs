@@ -116,5 +116,34 @@ namespace Evrefen.IDeviceLib.Data
         /// Salutation is nullable, so callers must handle a missing value.
         /// </summary>
         Salutation? Salutation { get; }        
+
+        /// <summary>
+        /// The title before the name (the prefix, e.g. "Dr").
+        /// </summary>
+        string Title { get; set; }
+
+        string Note { get; set; }
+
+        /// <summary>
+        /// The display name, else the name parts joined by blanks, else the organization.
+        /// </summary>
+        string ConcatedDisplayName { get; }
+
+        IAddress[] GetAddresses();
+
+        /// <summary>
+        /// The person's picture, or null.
+        /// </summary>
+        IPersonImage GetPersonImage();
+
+        /// <summary>
+        /// A new entry of the person, in memory only, added to <see cref="Contacts"/>.
+        /// </summary>
+        IContact CreateNewContact(PropertyType property, Evrefen.IDeviceLib.Data.iOS4.LabelType type, string value);
+
+        /// <summary>
+        /// Sets the person's own ringtone (in memory; the caller writes the person).
+        /// </summary>
+        void SetPhoneRingtone(IMediaData ringtone);
     }
 }

@@ -16,7 +16,7 @@ namespace Evrefen.IDeviceLib.Data.iManager
         public string UniqueIdentifier { get; private set; }
 
         [MappingField(FieldName = "Version")]
-        private string AppVersionInternal { get; set; }
+        internal string AppVersionInternal { get; private set; }
 
         private Version _appVersion;
         public Version AppVersion

@@ -129,10 +129,41 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 			}
 		}
 
+		/// <summary>
+		/// Label holds the row number of the label (ABMultiValueLabel); the tone entries hold the
+		/// negative Ringtone and SMSTone values instead.
+		/// </summary>
+		public IContactLabel ContactType
+		{
+			get { return Label > 0 ? ContactLabel.GetContactLabel(Manager, Label) : null; }
+		}
+
+		public LabelType LabelType
+		{
+			get
+			{
+				if (Label < 0)
+					return (LabelType)Label;
+				return ContactType == null ? LabelType.Other : ContactType.LabelType;
+			}
+		}
+
 		#region contructor
         private Contact(IDataAccess manager)
             : base(manager)
 		{}
+
+        /// <summary>
+        /// A new entry of a person, not yet in the database (ID null).
+        /// </summary>
+        internal Contact(IDataAccess manager, uint personID, PropertyType property, int label, string value)
+            : base(manager)
+        {
+            PersonID = personID;
+            Property = property;
+            Label = label;
+            Address = value;
+        }
 		#endregion contructor
 		#region methods
 		#region static members
@@ -152,6 +183,10 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 			return contacts;
 		}
 		#endregion static members
+		public void Destroy()
+		{
+			Manager.Serializer.Destroy(this);
+		}
 		#region ICloneable
 		public object Clone()
 		{

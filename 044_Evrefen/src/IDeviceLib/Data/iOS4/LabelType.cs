@@ -5,6 +5,15 @@ namespace Evrefen.IDeviceLib.Data.iOS4
     /// </summary>
     public enum LabelType : sbyte
     {
+        /// <summary>
+        /// Names the callers use for the home and work labels of an address. They stand before
+        /// Home and Work so that ToString, which the label texts are made from, keeps giving
+        /// "Home" and "Work" (with equal values the runtime picks the later of the two names).
+        /// </summary>
+        universaladdresslabel_home = Home,
+
+        universaladdresslabel_work = Work,
+
         Mobile = 1,
 
         iPhone = 2,

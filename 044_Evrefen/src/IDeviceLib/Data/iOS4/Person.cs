@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Evrefen.Serialization;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
@@ -142,6 +143,31 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         public int LastSortLanguageIndex { get; set; }
         public IContact[] Contacts { get; private set; }
 
+        [MappingField]
+        public String Note { get; set; }
+
+        public String Title
+        {
+            get { return Prefix; }
+            set { Prefix = value; }
+        }
+
+        public String ConcatedDisplayName
+        {
+            get
+            {
+                if (!DisplayName.IsNullOrTrimmedEmpty())
+                    return DisplayName;
+                var name = String.Join(" ", new[] { FirstName, MiddleName, LastName }.Where(n => !n.IsNullOrTrimmedEmpty()));
+                return name.Length > 0 ? name : Organization;
+            }
+        }
+
+        /// <summary>
+        /// The addresses read by <see cref="Address.DeserializeAll"/>, which keeps them here.
+        /// </summary>
+        internal IAddress[] Addresses { get; set; } = new IAddress[0];
+
         #region constructor
         private Person(IDataAccess manager)
             : base(manager)
@@ -201,6 +227,49 @@ namespace Evrefen.IDeviceLib.Data.iOS4
             Contacts = Contact.DeserializeByPersonID(Manager, ID.Value);
         }
         #endregion IDataBase
+        #region contact details
+
+        public IAddress[] GetAddresses()
+        {
+            return Address.DeserializeAll(Manager, this);
+        }
+
+        /// <summary>
+        /// The full size picture, else the first thumbnail, of the images database.
+        /// </summary>
+        public IPersonImage GetPersonImage()
+        {
+            var images = Device.Contact.Images;
+            if (!ID.HasValue || !images.IsAccessible)
+                return null;
+            return (IPersonImage)PersonImage.Deserialize(images.Database, ID.Value)
+                ?? PersonThumbnailImage.DeserializeAll(images.Database, ID.Value).FirstOrDefault();
+        }
+
+        public IContact CreateNewContact(PropertyType property, LabelType type, string value)
+        {
+            // The tone entries keep their label type itself; the others point at the label row.
+            var label = type < 0 ? (int)type : ContactLabel.GetContactLabel(Manager, type)?.LabelNr ?? 0;
+            var contact = new Contact(Manager, ID.GetValueOrDefault(), property, label, value);
+            Contacts = (Contacts ?? new IContact[0]).Concat(new IContact[] { contact }).ToArray();
+            return contact;
+        }
+
+        public void SetPhoneRingtone(IMediaData ringtone)
+        {
+            if (ringtone == null || ringtone.File == null)
+                return;
+            // Prefixed as the default tones are: system tones under /Library/Ringtones, else iTunes.
+            var value = (ringtone.File.FullFilePath != null && ringtone.File.FullFilePath.Contains("/Library/Ringtones")
+                ? TonePrefix.SYSTEM_TONE_PREFIX : TonePrefix.CUSTOM_TONE_PREFIX) + ringtone.File.Tag;
+            var contact = Array.Find(Contacts ?? new IContact[0], c => c.Property == PropertyType.Ringtone && c.LabelType == LabelType.Ringtone);
+            if (contact == null)
+                CreateNewContact(PropertyType.Ringtone, LabelType.Ringtone, value);
+            else
+                contact.Address = value;
+        }
+
+        #endregion contact details
         #region ICloneable
 
         public object Clone()

@@ -157,7 +157,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 					{
 						// If the file is missing on the device the stream stays null, and this
 						// check runs again on the next access.
-						_downloadedFileStream = Device.FileSystem.Download(FileInfo.FullFilePath, null);
+						_downloadedFileStream = Device.FileSystem.Download(FileInfo.FullFilePath, (Action<string, ProgressEventArgs>)null);
 					}
 				}
 				return _downloadedFileStream;

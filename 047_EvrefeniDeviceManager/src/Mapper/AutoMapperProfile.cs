@@ -1,0 +1,66 @@
+using System;
+using Evrefen.App;
+using Evrefen.App.Extensions;
+using Evrefen.iDeviceManager.Data;
+using Evrefen.iDeviceManager.Models;
+using Evrefen.IO;
+using Evrefen.Net;
+using MobileDevice = Evrefen.MobileDevice;
+using FileInfo = Evrefen.Net.FileInfo;
+using DirectoryInfo = Evrefen.Net.DirectoryInfo;
+
+namespace Evrefen.iDeviceManager.Mapper
+{
+    /// <summary>
+    /// The maps the view models and pages ask the mapper (Evrefen.Core.IMapper) for: device files and folders,
+    /// online storage files and folders, photos, recordings and the rating.
+    /// </summary>
+    public sealed class AutoMapperProfile : Profile, IAutoMapperProfile
+    {
+        public AutoMapperProfile()
+        {
+            CreateMap<RatingModel, RatingRequest>();
+
+            CreateMap<PhotoFileInfo, ImagePropertiesModel>();
+            CreateMap<PhotoFileInfo, ImageModel>()
+                .ForMember(d => d.FilePath, o => o.Ignore())
+                .ForMember(d => d.FileSize, o => o.MapFrom(s => ((long)s.Length).ToFileSizeFormat(0)))
+                .ForMember(d => d.CreateDateTime, o => o.MapFrom(s => s.CreateDate))
+                .ForMember(d => d.CreateDateOnly, o => o.MapFrom(s => s.CreateDate.ToShortDateString()))
+                .ForMember(d => d.HasCopied, o => o.MapFrom(s => s.CopiedDate != null))
+                .ForMember(d => d.Properties, o => o.MapFrom(s => s));
+            CreateMap<PhotoFileInfo, MobileDevice.FileInfo>();
+
+            // FileInfoModel holds a WPF image (Icon): its maps are made only where WPF loads, so the container
+            // is also made where it doesn't (Mono).
+            if (Type.GetType("System.Windows.Media.Imaging.BitmapSource, PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35") != null)
+            {
+                CreateMap<MobileDevice.FileInfo, FileInfoModel>();
+                CreateMap<FileInfoModel, MobileDevice.FileInfo>();
+            }
+
+            CreateMap<DirectoryInfoModel, MobileDevice.DirectoryInfo>();
+            CreateMap<MobileDevice.DirectoryInfo, DirectoryInfoModel>();
+            CreateMap<RecordingModel, MobileDevice.FileInfo>()
+                .ForMember(d => d.Name, o => o.MapFrom(s => s.FileName));
+
+            CreateMap<MobileDevice.FileInfo, FileInfo>()
+                .ForMember(d => d.CreateDate, o => o.MapFrom(s => (DateTimeOffset?)s.CreateDate))
+                .ForMember(d => d.ModifiedDate, o => o.MapFrom(s => (DateTimeOffset?)s.ModifiedDate))
+                .ForMember(d => d.IsImage, o => o.MapFrom(s => s.FileType == MobileDevice.UnifiedFileType.Image))
+                .ForMember(d => d.IsVideo, o => o.MapFrom(s => s.FileType == MobileDevice.UnifiedFileType.Video))
+                .ForMember(d => d.Content, o => o.Ignore());
+            CreateMap<StorageFile, FileInfo>()
+                .ForMember(d => d.Content, o => o.Ignore());
+            CreateMap<DirectoryInfo, DirectoryInfoModel>();
+            CreateMap<DirectoryInfoModel, DirectoryInfo>()
+                .ForMember(d => d.CreateDate, o => o.MapFrom(s => ToDateTimeOffset(s.CreateDate)))
+                .ForMember(d => d.ModifiedDate, o => o.MapFrom(s => ToDateTimeOffset(s.ModifiedDate)));
+        }
+
+        private static DateTimeOffset? ToDateTimeOffset(string value)
+        {
+            return DateTimeOffset.TryParse(value, out var result) ? result : (DateTimeOffset?)null;
+        }
+    }
+}

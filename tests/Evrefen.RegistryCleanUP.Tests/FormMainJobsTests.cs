@@ -1,0 +1,166 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Evrefen.Common.Logging;
+using Evrefen.Common.Settings;
+using Evrefen.RegistryCleanUP.Common.Forms;
+using Evrefen.RegistryCleanUP.Controls;
+using Evrefen.RegistryCleanUP.Forms;
+using Evrefen.RegistryCleanUP.Resources;
+using Xunit;
+
+namespace Evrefen.RegistryCleanUP.Tests
+{
+    /// <summary>The jobs of the main window's ribbon besides scan and clean.</summary>
+    public class FormMainJobsTests
+    {
+        public FormMainJobsTests()
+        {
+            LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+        }
+
+        private static void WithMainForm(Action<FormMain> body)
+        {
+            Ui.RunSta(() =>
+            {
+                using (var form = new FormMain(new Controller()))
+                {
+                    form.Show();
+                    body(form);
+                }
+            });
+        }
+
+        [Fact]
+        public void WizardRunsAnalysisCleaningAndDefragmentationToTheEnd()
+        {
+            WithMainForm(form =>
+            {
+                WizardControl wizard = form.WizardControl;
+                Label status = Ui.Find<Label>(wizard, "lblStatus");
+                bool defragmented = false;
+                wizard.Defragmentation.DefragFinish += (s, e) => defragmented = true;
+                Ui.Click(wizard, "btnStartWizard");
+                Ui.PumpUntil(() => status.Text == strings.WizardFinish);
+                Assert.True(defragmented);
+            });
+        }
+
+        [Fact]
+        public void SchedulerSavesTheUnattendedCleaningTask()
+        {
+            string tasksFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            Environment.SetEnvironmentVariable("EVREFEN_TASKS_FILE", tasksFile);
+            try
+            {
+                WithMainForm(form =>
+                {
+                    Ui.Click(form, "rbbScheduler");
+                    SchedulerControl page = form.SchedulerControl;
+                    // Free-edition gate as written: AppSettings.IsFreeware is false, so the page stays enabled.
+                    Assert.True(page.Enabled);
+                    Ui.Click(page, "btnActivateTask");
+                    var task = page.TaskManager.OpenTask(string.Format(strings.TaskSchedulerNameDE, form.Frame.AppSettings.AppDisplayName));
+                    Assert.Equal(form.Frame.ExecutablePath, task.ApplicationName);
+                    Assert.Contains(Frame.SCHEDULE_AUTO_PARAM, task.Parameters);
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("EVREFEN_TASKS_FILE", null);
+                File.Delete(tasksFile);
+            }
+        }
+
+        [Fact]
+        public void WindowsToolReportsThatItIsNotAvailable()
+        {
+            WithMainForm(form =>
+            {
+                Ui.Click(form, "rbbWindowsTools");
+                // The program's error dialog (Evrefen.Common.Trace with an owner) names the missing tool.
+                string reported = null;
+                Ui.OnNextDialog(f => f.Text == "Error", f => { reported = f.Controls.OfType<TextBox>().Single().Text; f.Close(); });
+                Ui.Click(form.WindowsToolsControl, "btnWindowsCleanTool");
+                Assert.Contains("cleanmgr.exe", reported);
+            });
+        }
+
+        [Fact]
+        public void OptionsDialogSavesAChangedSetting()
+        {
+            Ui.RunSta(() =>
+            {
+                // Settings file and logging as the start (Controller.PreLoad) sets them; its splash
+                // thread is left out (libgdiplus draws on one thread at a time).
+                var controller = new Controller();
+                Settings.Config(controller.ConfigPath, controller.CONFIGFILE);
+                LogManager.Config(new LogConfig { LogPath = controller.ConfigPath });
+                FormMain form = controller.oFormMain;
+                form.Show();
+                Ui.OnNextDialog(f => f is FormOptions, f =>
+                {
+                    Ui.Find<CheckBox>(f, "ckbRegScanAutoStart").Checked = true;
+                    Ui.Click(f, "btnOK");
+                });
+                Ui.Click(form, "rbbOptions");
+                Assert.True((bool)Settings.GetValue(controller.XMLSECTION, "ScanAutostart", false));
+                Assert.Contains("ScanAutostart", File.ReadAllText(controller.ConfigPath + controller.CONFIGFILE));
+                form.Dispose();
+            });
+        }
+
+        [Fact]
+        public void PasswordSetInTheAppIsAskedAtTheNextStart()
+        {
+            string password = Guid.NewGuid().ToString("N");
+            string protectionFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Evrefen", "protection.config");
+            string protectionBefore = File.Exists(protectionFile) ? File.ReadAllText(protectionFile) : null;
+            string userSettings = null;
+            try
+            {
+                WithMainForm(form =>
+                {
+                    userSettings = form.Frame.DataPath + UserSettings.FILENAME;
+                    Ui.OnNextDialog(f => f is FormProtection, f =>
+                    {
+                        Ui.Find<TextBox>(f, "PasswordTextBox").Text = password;
+                        Ui.Find<TextBox>(f, "RepeatPasswordTextBox").Text = password;
+                        Ui.Click(f, "OKButton");
+                    });
+                    Ui.Click(form, "rbbAppProtection");
+                    form.Close();
+                });
+
+                bool asked = false;
+                Ui.RunSta(() =>
+                {
+                    Ui.OnNextDialog(f => f is FormProtection, f =>
+                    {
+                        asked = true;
+                        Ui.Find<TextBox>(f, "PasswordTextBox").Text = password;
+                        Ui.Click(f, "OKButton");
+                    });
+                    using (var form = new FormMain(new Controller()))
+                    {
+                        form.Show();
+                        Ui.PumpUntil(() => asked && !Application.OpenForms.OfType<FormProtection>().Any());
+                        Assert.False(form.IsDisposed);
+                    }
+                });
+            }
+            finally
+            {
+                if (userSettings != null)
+                    File.Delete(userSettings);
+                if (protectionBefore == null)
+                    File.Delete(protectionFile);
+                else
+                    File.WriteAllText(protectionFile, protectionBefore);
+            }
+        }
+    }
+}
