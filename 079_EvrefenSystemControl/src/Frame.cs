@@ -447,7 +447,8 @@ namespace Evrefen.SystemControl
         {
             WriteBaseLogInfos();
             VersionCheckTimer.Start();
-            DeleteTimer.Start();
+            if (UserSettings.DeleteRescueFileAfterXDays)
+                DeleteTimer.Start();
         }
 
         private void Form_FormClosing(object sender, FormClosingEventArgs e)

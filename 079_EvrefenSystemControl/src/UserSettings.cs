@@ -78,7 +78,7 @@ namespace Evrefen.SystemControl
         {
             get
             {
-                // Green when no scheme was stored.
+                // Orange when no scheme was stored.
                 return !_colorScheme.HasValue ? ColorScheme.Orange : _colorScheme.Value;
             }
             set

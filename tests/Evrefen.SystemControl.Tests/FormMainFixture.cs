@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Evrefen.SystemControl;
@@ -16,6 +17,10 @@ namespace Evrefen.SystemControl.Tests
     public sealed class FormMainFixture : IDisposable
     {
         public FormMain Form { get; }
+
+        public const string OfficeKey = @"Software\Microsoft\Office\14.0";
+
+        private const string HiveListKey = @"SYSTEM\CurrentControlSet\Control\hivelist";
 
         /// <summary>The per-user config folder of this run (data path, Firefox profile).</summary>
         public static readonly string ConfigHome = Path.Combine(Path.GetTempPath(), "EvrefenSC" + Guid.NewGuid().ToString("N"));
@@ -33,6 +38,19 @@ namespace Evrefen.SystemControl.Tests
             Directory.CreateDirectory(FirefoxProfile);
             File.WriteAllText(Path.Combine(ConfigHome, "Mozilla", "Firefox", "profiles.ini"), "[Profile0]\nName=default\nIsRelative=1\nPath=test.default\n");
             File.WriteAllText(Path.Combine(FirefoxProfile, "prefs.js"), "user_pref(\"browser.tabs.warnOnClose\", true);\n");
+            // Office 2010 with Word and Outlook: install keys point at a folder holding this test assembly
+            // (version 14.0.4760.1000) as WINWORD.EXE and OUTLOOK.EXE.
+            string office = Path.Combine(ConfigHome, "Office14");
+            Directory.CreateDirectory(office);
+            foreach (var app in new[] { "Word", "Outlook" })
+            {
+                File.Copy(typeof(FormMainFixture).Assembly.Location, Path.Combine(office, app == "Word" ? "WINWORD.EXE" : "OUTLOOK.EXE"));
+                using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(OfficeKey + @"\" + app + @"\InstallRoot"))
+                    key.SetValue("Path", office + Path.DirectorySeparatorChar);
+            }
+            // The hive list names one hive (a file of this run) for the registry defrag page.
+            using (var hiveList = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(HiveListKey))
+                hiveList.SetValue(@"\REGISTRY\MACHINE\EVREFENTEST", typeof(FormMainFixture).Assembly.Location);
             using (var probe = new Form())
             {
                 var frame = new Frame(probe);
@@ -51,16 +69,70 @@ namespace Evrefen.SystemControl.Tests
             return property != null ? property.GetValue(target) : type.GetField(name, flags).GetValue(target);
         }
 
+        public Frame Frame
+        {
+            get { return (Frame)Get(Form, "Frame"); }
+        }
+
         public void Click(string handler)
         {
-            typeof(FormMain).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(Form, new object[] { null, EventArgs.Empty });
+            Call(Form, handler);
+        }
+
+        /// <summary>Calls an event handler of the control (sender, EventArgs) as its button would, or a method without parameters.</summary>
+        public static void Call(object target, string handler, object sender = null, EventArgs e = null)
+        {
+            var method = target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+            method.Invoke(target, method.GetParameters().Length == 0 ? null : new object[] { sender, e ?? EventArgs.Empty });
             Application.DoEvents();
+        }
+
+        /// <summary>Runs the action; the first modal window it opens is read (caption, texts) and closed, answered, or used.</summary>
+        public static string CloseDialog(Action action, DialogResult answer = DialogResult.None, Action<Form> inDialog = null)
+        {
+            string text = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                if (inDialog != null)
+                {
+                    inDialog(dialog);
+                    return;
+                }
+                if (answer != DialogResult.None)
+                {
+                    dialog.DialogResult = answer;
+                    return;
+                }
+                var message = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                text = string.Join("|", new[] { dialog.Text, message == null ? null : (string)message.GetValue(dialog) }
+                    .Concat(Texts(dialog)));
+                dialog.Close();
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            return text;
         }
 
         public Control ClientControl
         {
             get { return ((Panel)Get(Form, "pnlClient")).Controls[0]; }
+        }
+
+        private static System.Collections.Generic.IEnumerable<string> Texts(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c.Text }.Concat(Texts(c)));
         }
 
         public static void Pump(Func<bool> done, int seconds = 60)
@@ -76,6 +148,9 @@ namespace Evrefen.SystemControl.Tests
         public void Dispose()
         {
             Form.Dispose();
+            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(HiveListKey, false);
+            Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(OfficeKey, false);
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(OfficeKey, false);
             Directory.Delete(ConfigHome, true);
         }
     }

@@ -57,7 +57,7 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
-        public void RegistryAnalysisFindsBrokenRunEntryAndCleaningWritesRescueFile()
+        public void RegistryAnalysisFindsBrokenRunEntryCleaningWritesRescueFileAndRescueRestoresIt()
         {
             string name = "EvrefenTest" + Guid.NewGuid().ToString("N");
             using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(RunKey))
@@ -86,7 +86,19 @@ namespace Evrefen.SystemControl.Tests
             }
             var rescueFiles = Directory.GetFiles(((Frame)FormMainFixture.Get(_fixture.Form, "Frame")).BackupPath, "*.xml");
             Assert.Equal(backupFiles + 1, rescueFiles.Length);
-            Assert.Contains(rescueFiles, f => File.ReadAllText(f).Contains(name));
+            string rescueFile = rescueFiles.Single(f => File.ReadAllText(f).Contains(name));
+
+            // Rescue: the popup lists the rescue file; Restore writes the cleaned entry back.
+            _fixture.Click("rbbRegistryRescue_Click");
+            var rescue = FormMainFixture.Get(_fixture.Form, "RescueForm");
+            ((ListView)FormMainFixture.Get(rescue, "lvwBackupFiles")).Items.Cast<ListViewItem>()
+                .Single(i => i.Text == Path.GetFileName(rescueFile)).Selected = true;
+            FormMainFixture.Call(rescue, "btnRestore_Click");
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RunKey, true))
+            {
+                Assert.Equal(@"C:\nonexistent\" + name + ".exe", key.GetValue(name));
+                key.DeleteValue(name);
+            }
         }
 
         [Fact]

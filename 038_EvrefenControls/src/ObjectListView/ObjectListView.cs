@@ -15,7 +15,7 @@ namespace Evrefen.Controls.ObjectListView
     /// In VirtualMode the rows are created on demand.
     /// </summary>
     [ToolboxItem(true)]
-    public class ObjectListView : ListView
+    public partial class ObjectListView : ListView
     {
         private List<object> _objects = new List<object>();
         private string _emptyListMsg;

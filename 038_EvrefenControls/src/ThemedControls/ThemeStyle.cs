@@ -11,6 +11,7 @@ namespace Evrefen.Controls.ThemedControls
         Unthemed,
         Olive,
         OliveGreen,
-        WindowsLive
+        WindowsLive,
+        Custom
     }
 }

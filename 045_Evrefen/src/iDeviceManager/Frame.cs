@@ -60,6 +60,15 @@ namespace Evrefen.IDeviceManager
             get { return Type.GetType("Mono.Runtime") != null; }
         }
 
+        /// <summary>
+        /// This program's own version (the base reads the version of whichever program started
+        /// the process).
+        /// </summary>
+        public override Version InternalProductVersion
+        {
+            get { return typeof(Frame).Assembly.GetName().Version; }
+        }
+
         public static ITunes ITunes
         {
             get { return ITunes.GetInstance(); }

@@ -49,8 +49,10 @@ namespace Evrefen.IDeviceManager
         {
             get
             {
+                // A system without a language (the invariant culture, "iv", e.g. LANG=C under
+                // Mono) starts in the program's default language.
                 if (string.IsNullOrEmpty(_culture))
-                    Culture = CultureInfo.InstalledUICulture.TwoLetterISOLanguageName;
+                    Culture = (CultureInfo.InstalledUICulture.Equals(CultureInfo.InvariantCulture) ? CultureInfo.GetCultureInfo(Frame.DEFAULT_SYSTEM_CULTURE) : CultureInfo.InstalledUICulture).TwoLetterISOLanguageName;
                 return _culture;
             }
             set

@@ -107,7 +107,9 @@ namespace Evrefen.IDeviceManager.Controls
             TreeNode node = DirectoryTreeView.Nodes[0];
             foreach (var part in path.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                AddSubDirectories(node);
+                // Expanding reads the folders (BeforeExpand) once; selecting a node inside a
+                // collapsed folder would expand it then and replace the node being selected.
+                node.Expand();
                 var child = node.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == part);
                 if (child == null)
                     break;

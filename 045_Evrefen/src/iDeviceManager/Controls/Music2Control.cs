@@ -724,6 +724,20 @@ namespace Evrefen.IDeviceManager.Controls
         }
 
 		/// <summary>
+		/// Clears the list and loads the device's songs in the background; UpdateUIMediaData shows
+		/// them.
+		/// </summary>
+		private void FillListViewAsync(bool reload)
+		{
+			ClearList();
+			FilesListView.EmptyListMsg = Strings.LoadingMusic;
+			InProcess(true);
+
+			var container = new MediaTransferContainer(Frame.Device, new MediaSearchCriterias { MediaTypes = new[] { MediaType.Song } }) { Reload = reload };
+			AsyncExecutionFinishedCallback<MediaTransferContainer, List<IMediaData>>.Execute(GetMediaDataAsync, container, UpdateUIMediaData);
+		}
+
+		/// <summary>
 		/// Never throws: errors go into Exception. A null argument gives an empty result. An
 		/// inaccessible database deletes the temporary database copy and reports a DataException.
 		/// </summary>

@@ -400,6 +400,14 @@ namespace Evrefen.IDeviceManager.Controls
             FilesListView.View = view;
         }
 
+        /// <summary>
+        /// The device's voice memos; the search box filters the loaded list.
+        /// </summary>
+        public MediaSearchCriterias SearchCriterias
+        {
+            get { return new MediaSearchCriterias { MediaTypes = new[] { MediaType.VoiceMemo } }; }
+        }
+
         private void CheckForLimitReachedBeforeDownload(Environment.SpecialFolder target)
         {
             if (IsLimitReached(LimitationType.Download, GetType(), true)) return;

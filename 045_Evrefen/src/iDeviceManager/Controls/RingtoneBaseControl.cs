@@ -222,7 +222,7 @@ namespace Evrefen.IDeviceManager.Controls
                     Trace.WriteLine(null, TraceLevel.Verbose, "Percent finished {0}".FormatPlaceHolders(convertResult.PercentFinished));
 
                     Trace.WriteLine(null, TraceLevel.Verbose, "Convert media ->");
-                    convertResult.ConvertedFile = AudioConverter.Start(workerInfo.SourceFile, destinationFileOffline, OutputFormat.Ringtone, workerInfo.Frame.UserSettings.CustomTempPath, workerInfo.ID3Object);
+                    convertResult.ConvertedFile = AudioConverter.Start(workerInfo.SourceFile, destinationFileOffline, OutputFormat.M4R, workerInfo.Frame.UserSettings.CustomTempPath, workerInfo.ID3Object);
                     Trace.WriteLine(null, TraceLevel.Verbose, "Convert media <-");
 
                     // Only sources under the custom or system temp folder are deleted, because

@@ -80,7 +80,8 @@ namespace Evrefen.IDeviceManager.Controls
             try
             {
                 OnLoading(new EventArgs<string>(Strings.RingtoneCutting));
-                var id3 = new ID3Info(SourceFile, true);
+                var id3Info = new ID3Info(SourceFile, true);
+                IID3 id3 = id3Info.ID3v2Info.HaveTag ? id3Info.ID3v2Info : id3Info.ID3v1Info.HaveTag ? (IID3)id3Info.ID3v1Info : id3Info.QTReader;
                 string ringtoneFile = new AudioConverter().Start(SourceFile, OutputFormat.M4R, Frame.UserSettings.CustomTempPath, id3);
                 if (!Frame.Device.MultiMedia.SetAndSaveRingtone(id3, ringtoneFile))
                     return null;

@@ -539,7 +539,7 @@ namespace Evrefen.IDeviceManager.Controls
 
             try
             {
-                if (this.IsLimitReached(LimitationType.Export, this.GetType()))
+                if (this.IsLimitReached(LimitationType.Export, this.GetType(), true))
                 {
                     return;
                 }

@@ -35,7 +35,9 @@ namespace Evrefen.IDeviceManager.Controls
         Email,
         SMS,
         iMessage,
-        Contact
+        Contact,
+        Video2,
+        ALBUMS
     }
 
     /// <summary>
@@ -46,6 +48,7 @@ namespace Evrefen.IDeviceManager.Controls
     {
         TXT,
         CSV,
-        TXTAllInOne
+        TXTAllInOne,
+        Text = TXT
     }
 }

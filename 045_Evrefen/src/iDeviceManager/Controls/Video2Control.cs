@@ -20,6 +20,7 @@ using Evrefen.IDeviceManager.Resources;
 using Evrefen.Shared.Data;
 using TraceLevel = System.Diagnostics.TraceLevel;
 using Image = System.Drawing.Image;
+using MediaType = Evrefen.IDeviceLib.Data.MediaType;
 
 namespace Evrefen.IDeviceManager.Controls
 {
@@ -200,7 +201,7 @@ namespace Evrefen.IDeviceManager.Controls
                 {
                     try
                     {
-                        DownloadBrowserDialog.SelectedPath = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.MyVideo);
+                        DownloadBrowserDialog.SelectedPath = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.CSIDL_MYVIDEO);
                     }
                     catch
                     {
@@ -267,7 +268,7 @@ namespace Evrefen.IDeviceManager.Controls
                     {
                         try
                         {
-                            DownloadBrowserDialog.SelectedPath = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.MyVideo);
+                            DownloadBrowserDialog.SelectedPath = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.CSIDL_MYVIDEO);
                         }
                         catch
                         {
@@ -319,7 +320,7 @@ namespace Evrefen.IDeviceManager.Controls
                 {
                     try
                     {
-                        DownloadFileDialog.InitialDirectory = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.MyVideo);
+                        DownloadFileDialog.InitialDirectory = ShellFunctions.GetSpecialFolderPath(ShellApi.CSIDL.CSIDL_MYVIDEO);
                     }
                     catch
                     {
@@ -707,6 +708,17 @@ namespace Evrefen.IDeviceManager.Controls
         #endregion
 
         #region Private
+
+        /// <summary>
+        /// Videos reach the device through the iManager app; without it the user is told so.
+        /// </summary>
+        private bool CheckForiManagerAndShowInfo()
+        {
+            if (Frame.Device.IManager.IsAccessible)
+                return true;
+            MessageBox.Show(this, Strings.ERROR_iManagerAppNotFound, Strings.Info, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            return false;
+        }
 
         private void CheckForLimitReachedBeforeDownload(Environment.SpecialFolder target)
         {

@@ -1,6 +1,8 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
+using Evrefen.App;
+using Evrefen.App.Extensions;
 
 namespace Evrefen.iDeviceManager.Converters
 {

@@ -4,6 +4,7 @@ namespace Evrefen.iDeviceManager.Selectors
     using System.IO;
     using System.Linq;
     using System.Windows.Media.Imaging;
+    using Evrefen.App;
     using Evrefen.Diagnostics;
 
     /// <summary>

@@ -7,6 +7,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
+using Evrefen.iDeviceManager.Data;
+using Evrefen.App;
+using Evrefen.App.Extensions;
 
 namespace Evrefen.iDeviceManager.UserControls
 {

@@ -23,6 +23,10 @@ using Evrefen.MobileDevice;
 using Evrefen.IO;
 using Microsoft.Win32;
 using Unity;
+using DeviceInfo = Evrefen.MobileDevice.DeviceInfo;
+using FileInfo = Evrefen.MobileDevice.FileInfo;
+using DirectoryInfo = Evrefen.MobileDevice.DirectoryInfo;
+using Evrefen.App.Extensions;
 
 namespace Evrefen.iDeviceManager.ViewModels
 {

@@ -29,6 +29,12 @@ namespace Evrefen.iDeviceManager.ViewModels
 
     using Unity;
 
+    using global::Evrefen.App;
+
+    using global::Evrefen.App.Extensions;
+
+    using Orientation = Evrefen.iDeviceManager.Models.Orientation;
+
     using FileInfo = MobileDevice.FileInfo;
 
     /// <summary>The photos view model.</summary>

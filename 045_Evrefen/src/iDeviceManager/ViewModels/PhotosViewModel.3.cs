@@ -24,6 +24,9 @@ using Evrefen.App;
 
 namespace Evrefen.iDeviceManager.ViewModels
 {
+	// Evrefen.Net (online storage files), not this program's Evrefen.iDeviceManager.Net.
+	using Net = global::Evrefen.Net;
+
 	public sealed partial class PhotosViewModel
 	{
 		private bool ImageNameFilter(ImageModel model)

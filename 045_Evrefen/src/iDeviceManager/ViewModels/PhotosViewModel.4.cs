@@ -30,6 +30,9 @@ using DirectoryInfo = Evrefen.Net.DirectoryInfo;
 
 namespace Evrefen.iDeviceManager.ViewModels
 {
+    // Evrefen.Net (online storage files), not this program's Evrefen.iDeviceManager.Net.
+    using Net = global::Evrefen.Net;
+
     public sealed partial class PhotosViewModel : ViewModelBase
     {
         private async Task CopyToDropbox(DirectoryInfoModel directoryInfoModel, FileSavePatternModel fileNamePattern)

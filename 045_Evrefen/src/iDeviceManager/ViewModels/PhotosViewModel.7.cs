@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using Evrefen.iDeviceManager.Data;
 using Evrefen.iDeviceManager.Models;
+using Evrefen.App;
+using Evrefen.App.Extensions;
 
 namespace Evrefen.iDeviceManager.ViewModels
 {

@@ -14,6 +14,7 @@ using Evrefen.iDeviceManager.Data.Access;
 using Evrefen.IO;
 using Evrefen.MobileDevice;
 using Unity;
+using Evrefen.App.Extensions;
 
 namespace Evrefen.iDeviceManager.ViewModels
 {

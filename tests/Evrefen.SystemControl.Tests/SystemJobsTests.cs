@@ -1,0 +1,231 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Evrefen.Controls.ChartControls.Pie;
+using Evrefen.Controls.Forms.Themes;
+using Evrefen.SysBackup.Data;
+using Evrefen.SystemControl.Controls;
+using Evrefen.Tweak;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Evrefen.SystemControl.Tests
+{
+    /// <summary>One short test per ribbon/menu job, each through FormMain's own controls.</summary>
+    [Collection("FormMain")]
+    public class SystemJobsTests
+    {
+        private const string RunKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
+        private readonly FormMainFixture _fixture;
+
+        public SystemJobsTests(FormMainFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        private static T Field<T>(object target, string name)
+        {
+            return (T)FormMainFixture.Get(target, name);
+        }
+
+        [Fact]
+        public void ScanExceptionKeepsKeyOutOfAnalysis()
+        {
+            string name = "EvrefenExcept" + Guid.NewGuid().ToString("N");
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(RunKey))
+                key.SetValue(name, @"C:\nonexistent\" + name + ".exe");
+            _fixture.Click("rbbRegistryScan_Click");
+            var analyse = Field<AnalyseControl>(_fixture.Form, "AnalyseControl");
+            FormMainFixture.Call(analyse, "btnEditScanExceptions_Click");
+            var exceptions = Assert.IsType<ScanExceptionControl>(_fixture.ClientControl);
+            var tree = Field<TreeView>(exceptions, "tvwKeys");
+            TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "HKEY_CURRENT_USER");
+            foreach (string part in RunKey.Split('\\'))
+            {
+                node.Expand();
+                // Mono's registry keeps key names in lower case.
+                node = node.Nodes.Cast<TreeNode>().Single(n => string.Equals(n.Text, part, StringComparison.OrdinalIgnoreCase));
+            }
+            tree.SelectedNode = node;
+            FormMainFixture.Call(exceptions, "btnToScanExceptionList_Click");
+            FormMainFixture.Call(exceptions, "btnSave_Click");
+            try
+            {
+                Assert.Contains(RunKey, File.ReadAllText(_fixture.Frame.DataPath + "ScanExceptions.xml"), StringComparison.OrdinalIgnoreCase);
+                bool finished = false;
+                analyse.AnalysisFinish += (s, e) => finished = true;
+                analyse.StartAnalysis();
+                FormMainFixture.Pump(() => finished);
+                Assert.True(finished);
+                Assert.DoesNotContain(analyse.RegKeyExList, k => k.KeyName == name);
+            }
+            finally
+            {
+                Field<ListView>(exceptions, "lvwScanExceptions").Items.Cast<ListViewItem>().Last().Selected = true;
+                FormMainFixture.Call(exceptions, "btnFromScanExceptionList_Click");
+                FormMainFixture.Call(exceptions, "btnSave_Click");
+                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RunKey, true))
+                    key.DeleteValue(name);
+            }
+        }
+
+        [Fact]
+        public void RegistryDefragStandInReportsDone()
+        {
+            _fixture.Click("rbbRegistryDefrag_Click");
+            var defrag = Assert.IsType<DefragControl>(_fixture.ClientControl);
+            string message = FormMainFixture.CloseDialog(() => FormMainFixture.Call(defrag, "btnStartDefrag_Click"));
+            Assert.Contains("Defrag success message: 0.00", message);
+            Assert.Equal("Registry defragmentation done.", Field<Label>(defrag, "lblStatusValue").Text);
+        }
+
+        [Fact]
+        public void MemoryDefragShowsTheMachinesMemory()
+        {
+            _fixture.Click("rbbMemoryDefrag_Click");
+            var ram = Assert.IsType<RAMDefragControl>(_fixture.ClientControl);
+            var used = Field<PieChartItem>(ram, "UsedPhysicalMem");
+            var free = Field<PieChartItem>(ram, "AvailPhysicalMem");
+            FormMainFixture.Pump(() => used.Weight > 0, 10);
+            long totalMb = long.Parse(File.ReadLines("/proc/meminfo").First().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[1]) / 1024;
+            Assert.InRange(used.Weight + free.Weight, totalMb - 2, totalMb);
+            Assert.Contains("Megabyte", used.Text);
+        }
+
+        [Fact]
+        public void WindowsToolsReportTheyAreNotAvailable()
+        {
+            _fixture.Click("rbbWindowsTools_Click");
+            var tools = Assert.IsType<WindowsToolsControl>(_fixture.ClientControl);
+            string message = FormMainFixture.CloseDialog(() => FormMainFixture.Call(tools, "DiskDefrag_Click"));
+            Assert.Contains("was not found", message);
+        }
+
+        private void CheckAndApply(Control control, string listName, string tweak, string applyHandler, bool check)
+        {
+            var list = Field<ListView>(control, listName);
+            Func<ListViewItem> item = () => list.Items.Cast<ListViewItem>().SingleOrDefault(i => ((BaseConfig)i.Tag).Name == tweak);
+            // Applying reloads the list on a timer: the item shows the stored state again.
+            FormMainFixture.Pump(() => item() != null && item().Checked != check, 10);
+            item().Checked = check;
+            FormMainFixture.Call(control, applyHandler);
+        }
+
+        [Fact]
+        public void ControlPanelTweakIsWrittenToTheRegistryAndRemovedAgain()
+        {
+            const string policies = @"Software\Microsoft\Windows\CurrentVersion\Policies\Explorer";
+            _fixture.Click("rbbControlPanel_Click");
+            var panel = Assert.IsType<ControlPanelControl>(_fixture.ClientControl);
+            CheckAndApply(panel, "lvwDesktop", "NoRun", "ApplySettings_Click", true);
+            Assert.Equal(1, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(policies).GetValue("NoRun"));
+            CheckAndApply(panel, "lvwDesktop", "NoRun", "ApplySettings_Click", false);
+            Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(policies).GetValue("NoRun"));
+        }
+
+        [Fact]
+        public void InternetExplorerTweakIsWrittenToTheRegistryAndRemovedAgain()
+        {
+            const string policies = @"Software\Policies\Microsoft\Internet Explorer\Control Panel";
+            _fixture.Click("rbbInternetExplorer_Click");
+            var ie = Assert.IsType<IExplorerControl>(_fixture.ClientControl);
+            CheckAndApply(ie, "lvwGeneral", "HomePage", "ApplySettings_Click", true);
+            Assert.Equal(1, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(policies).GetValue("HomePage"));
+            CheckAndApply(ie, "lvwGeneral", "HomePage", "ApplySettings_Click", false);
+            Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(policies).GetValue("HomePage"));
+        }
+
+        [Fact]
+        public void BackupOfAProfileWritesItsArchiveToDisk()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "EvrefenBackup" + Guid.NewGuid().ToString("N"));
+            string source = Path.Combine(root, "source");
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "letter.txt"), "hello backup");
+            var profile = new Profile { Name = "EvrefenTest" + Guid.NewGuid().ToString("N"), BackupPath = Path.Combine(root, "backup"), Compress = true };
+            profile.AddCheckedElement(source, BackupElementType.Folder);
+            Directory.CreateDirectory(profile.BackupPath);
+            Profile.Save(profile, _fixture.Frame.DataPath);
+            try
+            {
+                _fixture.Click("rbbBackup_Click");
+                var main = Assert.IsType<BackupMainControl>(_fixture.ClientControl);
+                FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "StartBackup_Click");
+                var backup = Field<BackupControl>(main, "BackupControl");
+                backup.FillProfiles();
+                backup.ProfileComboBox.SelectedItem = backup.ProfileComboBox.Items.Cast<Profile>().Single(p => p.Name == profile.Name);
+                bool finished = false;
+                backup.BackupFinished += (s, e) => finished = true;
+                Field<Button>(backup, "btnStartBackup").PerformClick();
+                FormMainFixture.Pump(() => finished);
+                Assert.True(finished, backup.StatusLabel.Text);
+                Assert.Single(Directory.GetFiles(profile.BackupPath, "*.sbp", SearchOption.AllDirectories));
+            }
+            finally
+            {
+                File.Delete(_fixture.Frame.DataPath + profile.ProfileFileName);
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void MadeUpLicenceKeyIsRefused()
+        {
+            _fixture.Click("ConvertToFullversionToolStripMenuItem_Click");
+            var licence = Assert.IsType<LicenseControl>(_fixture.ClientControl);
+            licence.LicenseKeyTextBox.Text = "ABCDE-12345-FGHIJ-67890";
+            Field<Button>(licence, "btnActivate").PerformClick();
+            Assert.Equal("License key invalid", licence.ResultLabel.Text);
+        }
+
+        [Fact]
+        public void ObserverAutostartIsSwitchedOnAndOff()
+        {
+            Func<object> run = () => Microsoft.Win32.Registry.CurrentUser.OpenSubKey(RunKey).GetValue("Evrefen Registry Observer");
+            FormMainFixture.Call(_fixture.Form, "cmsOptions_Opening", null, new CancelEventArgs());
+            _fixture.Click("SystemObserverAutomaticallyStartToolStripMenuItem_Click");
+            Assert.EndsWith("Evrefen.SCObserver.exe", (string)run());
+            _fixture.Click("SystemObserverAutomaticallyStartToolStripMenuItem_Click");
+            Assert.Null(run());
+        }
+
+        [Fact]
+        public void OneClickStartFailsWhereTheProgramIsMissing()
+        {
+            Assert.False(File.Exists(_fixture.Frame.OneClickApplicationPath));
+            var ex = Assert.Throws<System.Reflection.TargetInvocationException>(() => _fixture.Click("StartButtonForm_OpenOneClickOptimizer"));
+            Assert.IsType<Win32Exception>(ex.InnerException);
+        }
+
+        [Fact]
+        public void OptionsAreSavedInTheUserSettings()
+        {
+            var settings = _fixture.Frame.UserSettings;
+            FormMainFixture.Call(_fixture.Form, "cmsOptions_Opening", null, new CancelEventArgs());
+            FormMainFixture.Call(_fixture.Form, "Language_Changed", FormMainFixture.Get(_fixture.Form, "mnuLanguagesGerman"));
+            FormMainFixture.Call(_fixture.Form, "ColorScheme_Changed", FormMainFixture.Get(_fixture.Form, "mnuColorSchemeBlue"));
+            _fixture.Click("mnuShowRAMDefragSuccessMessage_Click");
+            _fixture.Click("mnuDeleteRecuseFiles_Click");
+            try
+            {
+                FormMainFixture.Call(_fixture.Frame, "SaveUserSettingsFile");
+                var saved = UserSettings.Deserialize(_fixture.Frame.DataPath + "UserSettings.xml");
+                Assert.Equal("de", saved.Culture);
+                Assert.Equal(ColorScheme.Blue, saved.ColorScheme);
+                Assert.False(saved.ShowRAMDefragSuccess);
+                Assert.True(saved.DeleteRescueFileAfterXDays);
+                Assert.Equal(30, saved.DaysToDeleteRescueFiles);
+            }
+            finally
+            {
+                FormMainFixture.Call(_fixture.Form, "Language_Changed", FormMainFixture.Get(_fixture.Form, "mnuLanguagesEnglish"));
+                FormMainFixture.Call(_fixture.Form, "ColorScheme_Changed", FormMainFixture.Get(_fixture.Form, "mnuColorSchemeOrange"));
+                _fixture.Click("mnuShowRAMDefragSuccessMessage_Click");
+                _fixture.Click("mnuDeleteRecuseFiles_Click");
+            }
+        }
+    }
+}
