@@ -6,7 +6,7 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace Evrefen.Arc.Zip
 {
     /// <summary>
-    /// Packs a single file into a password protected zip archive (over SharpZipLib).
+    /// Packs a single file into a password protected zip archive and unpacks it again (over SharpZipLib).
     /// </summary>
     public class FastZip
     {
@@ -43,6 +43,24 @@ namespace Evrefen.Arc.Zip
             }
 
             return new FileInfo(zipFileName).Length;
+        }
+
+        /// <summary>
+        /// Writes the only entry of the archive <paramref name="zipFileName"/> to
+        /// <paramref name="targetFile"/>, opened with <paramref name="password"/>.
+        /// </summary>
+        public void ExtractZip(string zipFileName, string targetFile, string password)
+        {
+            using (ZipFile zipFile = new ZipFile(zipFileName))
+            {
+                zipFile.Password = password;
+
+                using (Stream input = zipFile.GetInputStream(zipFile[0]))
+                using (FileStream output = File.Create(targetFile))
+                {
+                    input.CopyTo(output);
+                }
+            }
         }
     }
 }

@@ -111,6 +111,7 @@ namespace Evrefen.SystemControl
             {
                 CreateXmlDocument(xmlDocument);
             }
+            Directory.CreateDirectory(Path);
             xmlDocument.Save(CompleteFilePath);
         }
         #endregion

@@ -8,6 +8,7 @@ using Evrefen.Controls.ChartControls.Pie;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.SysBackup.Data;
 using Evrefen.SystemControl.Controls;
+using Evrefen.SystemControl.Forms;
 using Evrefen.Tweak;
 using Microsoft.Win32;
 using Xunit;
@@ -139,7 +140,7 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
-        public void BackupOfAProfileWritesItsArchiveToDisk()
+        public void BackupOfAProfileWritesItsArchiveToDiskAndRestoreBringsTheFilesBack()
         {
             string root = Path.Combine(Path.GetTempPath(), "EvrefenBackup" + Guid.NewGuid().ToString("N"));
             string source = Path.Combine(root, "source");
@@ -163,11 +164,66 @@ namespace Evrefen.SystemControl.Tests
                 FormMainFixture.Pump(() => finished);
                 Assert.True(finished, backup.StatusLabel.Text);
                 Assert.Single(Directory.GetFiles(profile.BackupPath, "*.sbp", SearchOption.AllDirectories));
+                File.Delete(Path.Combine(source, "letter.txt"));
+                FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "StartRestore_Click");
+                FormMainFixture.Call(Assert.IsType<RestoreControl>(((Control)FormMainFixture.Get(main, "ContentPanel")).Controls[0]), "StartRestoreButton_Click");
+                Assert.Equal("hello backup", File.ReadAllText(Path.Combine(source, "letter.txt")));
             }
             finally
             {
                 File.Delete(_fixture.Frame.DataPath + profile.ProfileFileName);
                 Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void PasswordSetInTheAppIsAskedAtTheNextStart()
+        {
+            string password = Guid.NewGuid().ToString("N");
+            string protectionFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Evrefen", "protection.config");
+            string protectionBefore = File.Exists(protectionFile) ? File.ReadAllText(protectionFile) : null;
+            string userSettings = _fixture.Frame.DataPath + "UserSettings.xml";
+            string settingsBefore = File.ReadAllText(userSettings);
+            try
+            {
+                using (var first = new FormMain())
+                {
+                    first.Show();
+                    // The window has faded in (the fade's end is where the start asks for the password).
+                    var slider = ((Frame)FormMainFixture.Get(first, "Frame")).FormSlider;
+                    FormMainFixture.Pump(() => !Field<System.Windows.Forms.Timer>(slider, "SlideTimer").Enabled);
+                    FormMainFixture.CloseDialog(() => FormMainFixture.Call(first, "mnuAppProtect_Click"), inDialog: f =>
+                    {
+                        Field<TextBox>(f, "PasswordTextBox").Text = password;
+                        Field<TextBox>(f, "RepeatPasswordTextBox").Text = password;
+                        FormMainFixture.Call(f, "OKButton_Click");
+                    });
+                    first.Close();
+                }
+                bool asked = false;
+                using (var second = new FormMain())
+                {
+                    FormMainFixture.CloseDialog(() =>
+                    {
+                        second.Show();
+                        FormMainFixture.Pump(() => asked && !Application.OpenForms.OfType<FormProtection>().Any());
+                    }, inDialog: f =>
+                    {
+                        asked = f is FormProtection;
+                        Field<TextBox>(f, "PasswordTextBox").Text = password;
+                        FormMainFixture.Call(f, "OKButton_Click");
+                    });
+                    Assert.True(asked);
+                    Assert.False(second.IsDisposed);
+                }
+            }
+            finally
+            {
+                File.WriteAllText(userSettings, settingsBefore);
+                if (protectionBefore == null)
+                    File.Delete(protectionFile);
+                else
+                    File.WriteAllText(protectionFile, protectionBefore);
             }
         }
 

@@ -67,6 +67,7 @@ namespace Evrefen.SystemControl.Controls
       {
         StartRestoreButton.Text = strings.BreakRestore;
       }
+      new Evrefen.SysBackup.Worker.RestoreFromDisk().Start(BackupRestoreWorker.LastBackupProfile);
     }
   }
 }
