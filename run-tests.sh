@@ -15,7 +15,13 @@ for proj in $(dotnet sln Evrefen.sln list | grep "^tests/" | tr "\\" /); do
   [ -f "$dll" ] || { echo "missing $dll"; failed=$((failed+1)); continue; }
   # each test project gets a fresh home: its own Mono registry (~/.mono/registry) and settings folders
   home=$(mktemp -d); rm -f "TestResults/$name.xml"
-  HOME="$home" timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml" || rc=1
+  for try in 1 2; do
+    # a run that ends without its result file (the runtime or the X server died) is run once more
+    HOME="$home" timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml"
+    code=$?
+    [ -f "TestResults/$name.xml" ] && break
+  done
+  [ "$code" -eq 0 ] || rc=1
   read p f < <(python3 - "TestResults/$name.xml" <<'PY'
 import sys, xml.etree.ElementTree as E
 try:

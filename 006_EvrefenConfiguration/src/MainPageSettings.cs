@@ -31,6 +31,15 @@ namespace Evrefen.Configuration
             set => SetValue(value);
         }
 
+        /// <summary>
+        /// Hides the Wi-Fi hint shown when a device is selected over Wi-Fi.
+        /// </summary>
+        public bool HideWifiConnectivityInformation
+        {
+            get => GetValue(false);
+            set => SetValue(value);
+        }
+
         public async Task ResetSettingsAsync()
         {
             await ResetAsync();

@@ -88,7 +88,7 @@ namespace Evrefen.iDeviceManager.Pages
 
             if (dir == null)
             {
-                dir = ((IEnumerable<DirectoryInfoModel>)Breadcrumb.Items).LastOrDefault();
+                dir = Breadcrumb.Items.Cast<DirectoryInfoModel>().LastOrDefault();
             }
 
             var viewModel = (DropboxViewModel)DataContext;

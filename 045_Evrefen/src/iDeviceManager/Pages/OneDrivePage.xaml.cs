@@ -78,7 +78,7 @@ namespace Evrefen.iDeviceManager.Pages
         {
             // Falls back to the last breadcrumb entry when nothing is selected; it is null for an
             // empty breadcrumb.
-            var dir = (DirectoryInfoModel)FolderListView.SelectedItem ?? ((IEnumerable<DirectoryInfoModel>)Breadcrumb.Items).LastOrDefault();
+            var dir = (DirectoryInfoModel)FolderListView.SelectedItem ?? Breadcrumb.Items.Cast<DirectoryInfoModel>().LastOrDefault();
             var viewModel = (OneDriveViewModel)DataContext;
             viewModel.ApplyCommand.Execute(dir);
         }

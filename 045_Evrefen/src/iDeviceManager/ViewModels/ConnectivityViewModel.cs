@@ -270,15 +270,16 @@ namespace Evrefen.iDeviceManager.ViewModels
             Logging.Information($"Connected with: {deviceInfo}");
 
             ToDoMessage = string.Format(_connectivityResources.GetString("ConnectedWith"), deviceInfo.Name);
-            if (string.IsNullOrWhiteSpace(deviceInfo.DeviceType) && deviceInfo.OsVersion.Major > 0)
+            var osMajor = Version.TryParse(deviceInfo.OsVersion, out var osVersion) ? osVersion.Major : 0;
+            if (string.IsNullOrWhiteSpace(deviceInfo.DeviceType) && osMajor > 0)
             {
                 DeviceType = $"iOS {deviceInfo.OsVersion}";
             }
-            else if (string.IsNullOrWhiteSpace(deviceInfo.DeviceType) && deviceInfo.OsVersion.Major == 0)
+            else if (string.IsNullOrWhiteSpace(deviceInfo.DeviceType) && osMajor == 0)
             {
                 DeviceType = null;
             }
-            else if (!string.IsNullOrWhiteSpace(deviceInfo.DeviceType) && deviceInfo.OsVersion.Major == 0)
+            else if (!string.IsNullOrWhiteSpace(deviceInfo.DeviceType) && osMajor == 0)
             {
                 DeviceType = deviceInfo.DeviceType ?? "";
             }

@@ -504,7 +504,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                     transferredSize += fileInfoModel.Length;
                     FileCopyValue += 1;
                     FileCopyName = string.Format(_globalResourceLoader.GetString("CopyFileWithoutSizeTo"),
-                        GetFileTypeName(fileInfo.Name), fileInfoModel.DisplayName, storageFolder.Path,
+                        GetFileTypeName(fileInfo.Name), fileInfoModel.Name, storageFolder.Path,
                         transferredSize.ToFileSizeFormat());
                     var storageFile = await destinationFolder.CreateFileAsync(fileInfoModel.Name);
                     await WriteFileAsync(storageFile, fileInfo);
@@ -602,7 +602,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                     var fileInfo = _autoMapper.Map<FileInfoModel, FileInfo>(fileInfoModel);
                     transferredSize += fileInfoModel.Length;
                     FileCopyValue += 1;
-                    FileCopyName = string.Format(_globalResourceLoader.GetString("CopyFileWithoutSizeTo"), GetFileTypeName(fileInfo.Name), fileInfoModel.DisplayName, storageFolder.Path, transferredSize.ToFileSizeFormat());
+                    FileCopyName = string.Format(_globalResourceLoader.GetString("CopyFileWithoutSizeTo"), GetFileTypeName(fileInfo.Name), fileInfoModel.Name, storageFolder.Path, transferredSize.ToFileSizeFormat());
                     // Files are written into the chosen folder under their device names.
                     var storageFile = await storageFolder.CreateFileAsync(fileInfo.Name);
                     await WriteFileAsync(storageFile, fileInfo);

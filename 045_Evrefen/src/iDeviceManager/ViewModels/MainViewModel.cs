@@ -428,7 +428,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                             ShowWiFiConnectivityInformation =
                                 notification.Content?.ConnectionType == DeviceConnectionType.WiFi &&
                                 !Settings.HideWifiConnectivityInformation;
-                            ShowRecordingsMenuItem = notification.Content?.OsVersion.Major < 15;
+                            ShowRecordingsMenuItem = Version.TryParse(notification.Content?.OsVersion, out var osVersion) && osVersion.Major < 15;
 
                             await RunDatabaseMigrationAsync();
                         }

@@ -373,7 +373,6 @@ namespace Evrefen.iDeviceManager.ViewModels
 								var timeremaining = TimeSpan.FromSeconds(restime).ToDynamicString(CultureInfo.CurrentUICulture);
 								RestCopyRuntime = string.Format(_photosResources.GetString("FinishIn"), timeremaining);
 							}
-							var settings = new Settings();
 							// A GUID suffix keeps parallel temp copies of files with the same name
 							// apart.
 							var tempLocalCopy = await tempFolder.CreateFileAsync($"{Path.GetFileNameWithoutExtension(sourceFileInfo.Name)}_{Guid.NewGuid().ToString().Replace("-", "")}{Constants.ZipFileExtension}");
@@ -402,49 +401,43 @@ namespace Evrefen.iDeviceManager.ViewModels
 									ICollection<Net.FileInfo> targetFiles;
 									if (fileNamePattern.AutoHeifToJpg && SupportedFiles.HighEfficiencyImageFormats.Any(e => string.Equals(e, sourceFileInfo.Extension, StringComparison.OrdinalIgnoreCase)))
 									{
-										// The converted JPG goes into the target name list, but
-										// the upload below still reads tempLocalCopy.
-										var tempLocalConvertedCopy = await _systemConfiguration.TempFolder.CreateFileAsync(sourceFileInfo.FileNameWithoutExtension + Constants.JpgFileExtension);
+										// The converted JPG goes into the target name list and is
+										// what the upload below reads.
+										var tempLocalConvertedCopy = await _systemConfiguration.TempFolder.CreateFileAsync(Path.GetFileNameWithoutExtension(sourceFileInfo.Name) + Constants.JpgFileExtension);
 										_highEfficiencyImageFileConverter.ToJpg(tempLocalCopy.FilePath, tempLocalConvertedCopy.FilePath);
-										targetFiles = await CreateOneDriveTargetFilesAsync(sourceFileInfo, tempLocalConvertedCopy, fileNamePattern, oneDriveClient, destinationFolder, sourceFileInfo.InAlbums);
+										targetFiles = new[] { await CopyToNetFileInfo(tempLocalConvertedCopy, tempLocalConvertedCopy, fileNamePattern) };
 									}
 									else
 									{
 										if (fileNamePattern.WindowsCompatibility && sourceFileInfo.Is4KVideo && SupportedFiles.VideoFormats.Any(e => string.Equals(e, sourceFileInfo.Extension, StringComparison.OrdinalIgnoreCase)))
 										{
-											var videoOptions = new VideoOptions
-											{
-												ConstantBitrate = settings.MaximumVideoWindowsBitrate * 1_000_000,
-												FrameHeight = settings.MaximumVideoWindowsHeight,
-												TimeLimit = settings.MaximumVideoWindowsMinutes
-											};
-											var tempLocalConvertedCopy = await _systemConfiguration.TempFolder.CreateFileAsync(sourceFileInfo.FileNameWithoutExtension + Constants.Mp4FileExtension);
+											var videoOptions = CreateVideoOptions();
+											var tempLocalConvertedCopy = await _systemConfiguration.TempFolder.CreateFileAsync(Path.GetFileNameWithoutExtension(sourceFileInfo.Name) + Constants.Mp4FileExtension);
 											await _videoConverter.ConvertAsync(tempLocalCopy.FilePath, tempLocalConvertedCopy.FilePath, videoOptions);
-											targetFiles = await CreateOneDriveTargetFilesAsync(sourceFileInfo, tempLocalConvertedCopy, fileNamePattern, oneDriveClient, destinationFolder, sourceFileInfo.InAlbums);
+											targetFiles = new[] { await CopyToNetFileInfo(tempLocalConvertedCopy, tempLocalConvertedCopy, fileNamePattern) };
 										}
 										else
 										{
-											targetFiles = await CreateOneDriveTargetFilesAsync(sourceFileInfo, tempLocalCopy, fileNamePattern, oneDriveClient, destinationFolder, sourceFileInfo.InAlbums);
+											targetFiles = new[] { await CopyToNetFileInfo(tempLocalCopy, tempLocalCopy, fileNamePattern) };
 										}
 									}
 									foreach (var targetFile in targetFiles)
 									{
 										transferredItems++;
-										// Each upload reports bytes, so the progress bar is
-										// switched to bytes for that file. transferredSize grows
-										// once the callback sees all bytes sent.
+										// Each upload reports its file's position in the batch, so
+										// the progress bar counts files of that upload.
+										// transferredSize grows by the file's length once it is sent.
 										var progress = new Progress<ProgressInfo>(info =>
 										{
-											FileCopyMaximum = info.TotalNumberOfBytes;
-											FileCopyValue = info.TransferredBytes;
+											FileCopyMaximum = info.Max;
+											FileCopyValue = info.Value;
 											if (FileCopyValue >= FileCopyMaximum)
 											{
 												transferredSize +=
-													Convert.ToUInt64(info
-														.TotalNumberOfBytes);
+													targetFile.Length;
 											}
 										});
-										RunOnUIThread.Execute(() =>
+										DispatcherHelper.CheckBeginInvokeOnUI(() =>
 										{
 											FileCopyName = $"'{fileInfo.NameWithoutExtension}' => '{targetFile.Path}' ({transferredSize.ToFileSizeFormat()}) ({transferredItems} / {FileCopyMaximum})";
 										});
@@ -452,8 +445,10 @@ namespace Evrefen.iDeviceManager.ViewModels
 										// starts from empty. A maximum of 1 avoids a zero range.
 										FileCopyValue = 0;
 										FileCopyMaximum = 1;
-										var newTargetFile = await oneDriveClient.UploadFileAsync(destinationFolder, tempLocalCopy.FilePath, targetFile, progress,
-											_cancellationTokenSource.Token, false, !fileNamePattern.OverwriteSameFile);
+										targetFile.CreateDate = sourceFileInfo.CreateDate;
+										targetFile.ModifiedDate = sourceFileInfo.ModifiedDate.ToDateTimeOffset(sourceFileInfo.CreateDate.ToDateTimeOffset(DateTime.Now).DateTime);
+										var newTargetFile = (await oneDriveClient.UploadFilesAsync(destinationFolder, new[] { targetFile }, ((IProgress<ProgressInfo>)progress).Report,
+											_cancellationTokenSource.Token)).FirstOrDefault();
 										// A null result queues the target for the bulk retry after
 										// the loop. Date setting and companions are skipped for
 										// it.
@@ -462,38 +457,33 @@ namespace Evrefen.iDeviceManager.ViewModels
 											reTryUpload.Add(targetFile);
 											continue;
 										}
-										var properties = new Net.BasicProperties
-										{
-											DateModified = sourceFileInfo.ModifiedDate.ToDateTimeOffset(sourceFileInfo.CreateDate.ToDateTimeOffset(DateTime.Now).DateTime),
-											ItemDate = sourceFileInfo.CreateDate
-										};
-										await newTargetFile.SetBasicPropertiesAsync(properties);
-										await SetFileTime(sourceFileInfo, newTargetFile);
 										if (sourceFileInfo.IsLivePhoto && fileNamePattern.CopyLivePhotoFiles)
 										{
 											// The live-photo movie is looked up on the device by
 											// the photo's path. It is uploaded only if an entry is
 											// found and it is not a directory.
 											var movFileInfo = await _fileSystem.FindItemOfTypeAsync(_deviceInfo, fileInfo.Path, typeof(PhotoFileInfo));
-											if ((movFileInfo != null) && !movFileInfo.IsDirectory)
+											if (movFileInfo != null)
 											{
 												var movTargetFile = targetFile;
 												var movProgress = new Progress<ProgressInfo>(info =>
 												{
-													FileCopyMaximum = info.TotalNumberOfBytes;
-													FileCopyValue = info.TransferredBytes;
+													FileCopyMaximum = info.Max;
+													FileCopyValue = info.Value;
 													if (FileCopyValue >= FileCopyMaximum)
 													{
 														transferredSize +=
-															Convert.ToUInt64(info
-																.TotalNumberOfBytes);
+															targetFile.Length;
 													}
 												});
-												movTargetFile = Net.FileInfo.Create(targetFile.Path, targetFile.Name + Constants.MovFileExtension.ToUpper(), targetFile.SizeInBytes, targetFile.ParentPath);
 												var movTempTransferFile = await _systemConfiguration.TempFolder.CreateFileAsync(movFileInfo.Name);
 												await _fileSystem.CopyFileToAsync(_deviceInfo, movFileInfo, movTempTransferFile.FilePath, _cancellationTokenSource.Token);
-												var movFile = await oneDriveClient.UploadFileAsync(destinationFolder, movTempTransferFile.FilePath, movTargetFile,
-													movProgress, _cancellationTokenSource.Token, false, !fileNamePattern.OverwriteSameFile);
+												movTargetFile = await CopyToNetFileInfo(movTempTransferFile, movTempTransferFile, fileNamePattern);
+												movTargetFile.Name = targetFile.Name + Constants.MovFileExtension.ToUpper();
+												movTargetFile.CreateDate = targetFile.CreateDate;
+												movTargetFile.ModifiedDate = targetFile.ModifiedDate;
+												var movFile = (await oneDriveClient.UploadFilesAsync(destinationFolder, new[] { movTargetFile },
+													((IProgress<ProgressInfo>)movProgress).Report, _cancellationTokenSource.Token)).FirstOrDefault();
 												if (movFile is null)
 												{
 													reTryUpload.Add(movTargetFile);
@@ -502,39 +492,37 @@ namespace Evrefen.iDeviceManager.ViewModels
 													// it.
 													continue;
 												}
-												await movFile.SetBasicPropertiesAsync(properties);
-												await SetFileTime(movFileInfo, movFile);
 											}
 										}
 										if (sourceFileInfo.HasRawImage && fileNamePattern.CopyRawPhotoFiles)
 										{
 											var oldFileInfo = await _fileSystem.FindItemOfTypeAsync(_deviceInfo, sourceFileInfo.RawFilePath, typeof(PhotoFileInfo));
-											if ((oldFileInfo != null) && !oldFileInfo.IsDirectory)
+											if (oldFileInfo != null)
 											{
 												var oldTargetFile = targetFile;
 												var oldProgress = new Progress<ProgressInfo>(info =>
 												{
-													FileCopyMaximum = info.TotalNumberOfBytes;
-													FileCopyValue = info.TransferredBytes;
+													FileCopyMaximum = info.Max;
+													FileCopyValue = info.Value;
 													if (FileCopyValue >= FileCopyMaximum)
 													{
 														transferredSize +=
-															Convert.ToUInt64(info
-																.TotalNumberOfBytes);
+															targetFile.Length;
 													}
 												});
-												oldTargetFile = Net.FileInfo.Create(targetFile.Path, targetFile.Name + Path.GetExtension(sourceFileInfo.RawFilePath).ToUpper(), targetFile.SizeInBytes, targetFile.ParentPath);
 												var oldTempTransferFile = await _systemConfiguration.TempFolder.CreateFileAsync(oldFileInfo.Name);
 												await _fileSystem.CopyFileToAsync(_deviceInfo, oldFileInfo, oldTempTransferFile.FilePath, _cancellationTokenSource.Token);
-												var newOldTargetFile = await oneDriveClient.UploadFileAsync(destinationFolder, oldTempTransferFile.FilePath, oldTargetFile,
-													oldProgress, _cancellationTokenSource.Token, false, !fileNamePattern.OverwriteSameFile);
+												oldTargetFile = await CopyToNetFileInfo(oldTempTransferFile, oldTempTransferFile, fileNamePattern);
+												oldTargetFile.Name = targetFile.Name + Path.GetExtension(sourceFileInfo.RawFilePath).ToUpper();
+												oldTargetFile.CreateDate = targetFile.CreateDate;
+												oldTargetFile.ModifiedDate = targetFile.ModifiedDate;
+												var newOldTargetFile = (await oneDriveClient.UploadFilesAsync(destinationFolder, new[] { oldTargetFile },
+													((IProgress<ProgressInfo>)oldProgress).Report, _cancellationTokenSource.Token)).FirstOrDefault();
 												if (newOldTargetFile is null)
 												{
 													reTryUpload.Add(oldTargetFile);
 													continue;
 												}
-												await newOldTargetFile.SetBasicPropertiesAsync(properties);
-												await SetFileTime(sourceFileInfo, newOldTargetFile);
 											}
 										}
 										await SetImageAsCopiedAsync(sourceToCopy.FirstOrDefault(i => i.Id == sourceFileInfo.Id), sourceFileInfo, _cancellationTokenSource.Token);

@@ -130,13 +130,11 @@ namespace Evrefen.iDeviceManager.ViewModels
                         {
                             static void HandleLimitation(uint size, Tuple<ImageModel, PhotoFileInfo> item, MobileDevice.BufferContainer container, string destinationFolderNameOrPath, LimitationBase limitation)
                             {
-                                // A skipped item still gets its size, dates and target recorded.
+                                // A skipped item still gets its size and dates recorded.
                                 // Its size is added to the limit, so skipped items also count
                                 // toward the daily total.
-                                item.Item1.FileSize = size.GetFileSize();
-                                item.Item2.Status = ItemFileStatus.Skipped;
-                                item.Item2.TargetNameOrPath = destinationFolderNameOrPath;
-                                item.Item2.Size = size;
+                                item.Item1.FileSize = size.ToFileSizeFormat();
+                                item.Item2.Length = size;
                                 item.Item2.CreateDate = container.File.CreateDate;
                                 item.Item2.ModifiedDate = container.File.ModifiedDate;
                                 limitation.Transferred += size;
@@ -154,9 +152,8 @@ namespace Evrefen.iDeviceManager.ViewModels
                                     if (!isProEdition)
                                     {
                                         // Only the free edition is limited. The item is skipped if
-                                        // the daily maximum is already reached or if this file's
-                                        // size would exceed the configured maximum.
-                                        if (photoLimit.IsReachedMaximum || photoLimit.IsMaximumForSettingsReached(container.File.Size))
+                                        // the daily maximum is already reached.
+                                        if (photoLimit.Transferred >= photoLimit.MaxItemsPerDay)
                                         {
                                             HandleLimitation(container.File.Size, item, container, destinationFolder.Name, photoLimit);
                                             photoLimitReached = true;
@@ -170,18 +167,16 @@ namespace Evrefen.iDeviceManager.ViewModels
                                     // The upload name comes from the user's save pattern, not the
                                     // device file name.
                                     fileInfo.Name = CreateFileNameAsync(fileNamePattern, fileInfo);
-                                    FilePartTransferResult result = await dropboxClient.UploadFilesAsync(destinationFolder, new[] { fileInfo }, info =>
-                                    Logging.Debug(string.Format("PhotosViewModel.CopyToOneDrive UploadFilesAsync; Progress info: Bytes sent:{0}; Total bytes:{1}; Progress:{2}; Token cancelled:{3}", info.TransferredBytesCount, info.TotalBytesCount,
-                                            info.Progress, _cancellationTokenSource.IsCancellationRequested)), _cancellationTokenSource.Token);
+                                    var result = await dropboxClient.UploadFilesAsync(destinationFolder, new[] { fileInfo }, info =>
+                                    Logging.Debug(string.Format("PhotosViewModel.CopyToOneDrive UploadFilesAsync; Progress info: Bytes sent:{0}; Total bytes:{1}; Progress:{2}; Token cancelled:{3}", info.Value, info.Max,
+                                            info.Name, _cancellationTokenSource.IsCancellationRequested)), _cancellationTokenSource.Token);
                                     // Only a successful upload updates the record and the
                                     // counters. Failed files are queued and retried once after all
                                     // groups finish.
-                                    if (result.Succeed)
+                                    if (result.Count > 0)
                                     {
-                                        item.Item2.Status = ItemFileStatus.Retained;
-                                        item.Item2.TargetNameOrPath = destinationFolder.Path;
                                         item.Item2.CopiedDate = DateTime.UtcNow;
-                                        item.Item2.Size = container.File.Size;
+                                        item.Item2.Length = container.File.Size;
                                         item.Item2.CreateDate = container.File.CreateDate;
                                         item.Item2.ModifiedDate = container.File.ModifiedDate;
                                         ++transferredItems;
@@ -191,7 +186,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                                     }
                                     else
                                     {
-                                        reTryUpload.AddRange(result.NotUploadedFiles);
+                                        reTryUpload.Add(fileInfo);
                                     }
                                     break;
                                 // Videos are converted to H.264 in the temp folder before upload,
@@ -199,7 +194,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                                 case MobileDevice.UnifiedFileType.Video:
                                     if (!isProEdition)
                                     {
-                                        if (videoLimit.IsReachedMaximum || videoLimit.IsMaximumForSettingsReached(container.File.Size))
+                                        if (videoLimit.Transferred >= videoLimit.MaxItemsPerDay)
                                         {
                                             HandleLimitation(container.File.Size, item, container, destinationFolder.Name, videoLimit);
                                             videoLimitReached = true;
@@ -211,26 +206,20 @@ namespace Evrefen.iDeviceManager.ViewModels
                                     var destinationNetFileInfo = _autoMapper.Map<FileInfo, Net.FileInfo>(container.File);
                                     destinationNetFileInfo.Content = bufferStream;
                                     destinationNetFileInfo.Name = CreateFileNameAsync(fileNamePattern, destinationNetFileInfo);
-                                    // The record's target is the full path of the uploaded file.
-                                    // For images it is the folder path only.
-                                    var destinationName = Path.Combine(destinationFolder.Path, destinationNetFileInfo.Name);
-                                    tempTransferFile = await StorageFile.GetFileFromPathAsync(tempFolder.CombinePath(destinationNetFileInfo.Name));
-                                    // Conversion reads the device file's own source, not the
-                                    // buffer stream opened just above.
-                                    await _mediaConverter.ConvertVideoAsync(container.File.Source, tempTransferFile.Path, CreateVideoOptions(), _cancellationTokenSource.Token);
-                                    destinationNetFileInfo.Content = await OpenStorageFileForRewrite(tempTransferFile);
+                                    tempTransferFile = await StorageFile.GetFileFromPathAsync(Path.Combine(tempFolder.Path, destinationNetFileInfo.Name));
+                                    // Conversion reads the buffer file read from the device.
+                                    await _videoConverter.ConvertAsync(container.Buffer, tempTransferFile.FilePath, CreateVideoOptions());
+                                    destinationNetFileInfo.Content = await tempTransferFile.OpenReadAsync();
                                     destinationNetFileInfo.ModifiedDate = container.File.ModifiedDate;
                                     // The upload result is not checked here, so a video is marked
                                     // Retained whenever no exception is thrown.
                                     await dropboxClient.UploadFilesAsync(destinationFolder, new[] { destinationNetFileInfo }, info =>
-                                            Logging.Debug(string.Format("Bytes sent: {0}; Total bytes: {1}; Progress: {2}; Token cancelled: {3}", info.TransferredBytesCount, info.TotalBytesCount,
-                                            info.Progress, _cancellationTokenSource.IsCancellationRequested)), _cancellationTokenSource.Token);
-                                    item.Item2.Status = ItemFileStatus.Retained;
-                                    item.Item2.TargetNameOrPath = destinationName;
+                                            Logging.Debug(string.Format("Bytes sent: {0}; Total bytes: {1}; Progress: {2}; Token cancelled: {3}", info.Value, info.Max,
+                                            info.Name, _cancellationTokenSource.IsCancellationRequested)), _cancellationTokenSource.Token);
                                     item.Item2.CopiedDate = DateTime.UtcNow;
                                     // The stored size is the size of the converted file, while the
                                     // transfer and limit counters use the original device size.
-                                    item.Item2.Size = (uint)(await tempTransferFile.GetSizeAsync()).Size();
+                                    item.Item2.Length = (await tempTransferFile.GetBasicPropertiesAsync()).Size;
                                     item.Item2.CreateDate = container.File.CreateDate;
                                     item.Item2.ModifiedDate = container.File.ModifiedDate;
                                     transferredItems++;

@@ -76,7 +76,7 @@ namespace Evrefen.iDeviceManager.ViewModels
             // The device counts as connected only when its identifier is non-empty; a null
             // deviceInfo yields disconnected. Connect and disconnect notifications keep this flag
             // current afterwards.
-            _isConnected = !string.IsNullOrEmpty(((DeviceIdent) deviceInfo)?.UUID);
+            _isConnected = !string.IsNullOrEmpty(deviceInfo?.UUID);
             UseSkypeForCalls = _contactsPageSettings.SkypeForCalls;
 
             // The subscription receives every notification message, but only the two connection
@@ -85,11 +85,11 @@ namespace Evrefen.iDeviceManager.ViewModels
             {
                 try
                 {
-                    if (message.Notification == Notification.iPhoneDisconnected)
+                    if (message.Notification == Notification.DeviceDisconnected)
                     {
                         _isConnected = false;
                     }
-                    else if (message.Notification == Notification.iPhoneConnected)
+                    else if (message.Notification == Notification.DeviceConnected)
                     {
                         _isConnected = true;
                     }
@@ -1232,7 +1232,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                     // EnumerateFiles already yields full paths. Path.Combine returns its second
                     // argument unchanged when that argument is rooted, so the combine has no
                     // effect on the path.
-                    var fi = new FileInfo(Path.Combine(storageFolder.Path, file));
+                    var fi = new System.IO.FileInfo(Path.Combine(storageFolder.Path, file));
 
                     // In case all file were generated meantime, but previous enumeration is old
                     if (fi.Exists)
