@@ -17,7 +17,7 @@ for proj in $(dotnet sln Evrefen.sln list | grep "^tests/" | tr "\\" /); do
   home=$(mktemp -d); rm -f "TestResults/$name.xml"
   for try in 1 2; do
     # a run that ends without its result file (the runtime or the X server died) is run once more
-    HOME="$home" timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml"
+    HOME="$home" TMPDIR="$home" timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml"
     code=$?
     [ -f "TestResults/$name.xml" ] && break
   done

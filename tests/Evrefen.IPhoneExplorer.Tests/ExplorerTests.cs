@@ -89,5 +89,37 @@ namespace Evrefen.IPhoneExplorer.Tests
             Assert.True(Directory.Exists(Path.Combine(_app.Root, "DCIM/Trip")));
             Assert.False(Directory.Exists(Path.Combine(_app.Root, "DCIM/Album")));
         }
+
+        [Fact]
+        public void Adds_a_favourite_and_opens_it_from_the_menu()
+        {
+            BrowseTo("/DCIM/100APPLE");
+            Assert.True(_app.WaitFor(() => Tree.SelectedNode != null && Tree.SelectedNode.Text == "100APPLE"));
+            _app.OnUi(() => Call(_explorer, "AddToFavoritesMenuItem_Click", null, EventArgs.Empty));
+            BrowseTo("/DCIM");
+            Assert.True(_app.WaitFor(() => Tree.SelectedNode != null && Tree.SelectedNode.Text == "DCIM" && !Listed("IMG_0001.JPG")));
+            _app.OnUi(() =>
+            {
+                var menu = Field<ToolStripMenuItem>(_app.Form, "FavoritesMenuItem");
+                Call(_app.Form, "FavoritesMenuItem_DropDownOpening", menu, EventArgs.Empty);
+                var item = menu.DropDownItems.OfType<ToolStripMenuItem>().Single(entry => entry.Tag is Favorite favorite && favorite.AbsolutePath == "/DCIM/100APPLE");
+                Call(_app.Form, "FavoriteMenuItem_Click", item, EventArgs.Empty);
+            });
+            Assert.True(_app.WaitFor(() => Listed("IMG_0001.JPG")));
+        }
+
+        [Fact]
+        public void Stores_a_file_on_the_phone_used_as_storage()
+        {
+            var storage = (StorageControl)_app.Press("StorageButton");
+            var tree = Field<TreeView>(storage, "DirectoryTreeView");
+            Assert.True(_app.WaitFor(() => tree.Nodes.Count > 0));
+            var local = Path.Combine(_app.LocalPath, "stored.txt");
+            File.WriteAllText(local, "kept on the phone");
+            // The upload button asks for the files, then uploads them into the selected folder.
+            _app.OnUi(() => Call(storage, "UploadFilesAndFolders", new[] { local }, tree.Nodes[0]));
+            var onPhone = Path.Combine(_app.Root, "var/mobile/Media/Downloads/stored.txt");
+            Assert.True(_app.WaitFor(() => File.Exists(onPhone) && Field<ListView>(storage, "FilesListView").Items.Cast<ListViewItem>().Any(item => item.Text == "stored.txt")));
+        }
     }
 }

@@ -24,6 +24,7 @@ namespace Evrefen.IPhoneExplorer.Tests
         public string Root { get; }
         public string LocalPath { get; }
         public MainForm Form { get; private set; }
+        public string UpdateServerPrefix { get; }
 
         public MainFormFixture()
         {
@@ -40,7 +41,18 @@ namespace Evrefen.IPhoneExplorer.Tests
             Directory.CreateDirectory(Path.Combine(Root, "DCIM/100APPLE"));
             File.WriteAllBytes(Path.Combine(Root, "DCIM/100APPLE/IMG_0001.JPG"), new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
             File.WriteAllText(Path.Combine(Root, "notes.txt"), "hello phone");
+            Directory.CreateDirectory(Path.Combine(Root, "var/mobile/Media/Downloads"));
             Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", Root);
+
+            // The update address (a setting of the program) points at a free port of this machine,
+            // where the update test starts the stand-in update server.
+            var port = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            port.Start();
+            UpdateServerPrefix = "http://127.0.0.1:" + ((System.Net.IPEndPoint)port.LocalEndpoint).Port + "/";
+            port.Stop();
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(Frame).Assembly
+                .GetType("Evrefen.IPhoneExplorer.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["Evrefen_IPhoneExplorer_EvrefenWebservice_Overview"] = UpdateServerPrefix + "OverviewV1.asmx";
 
             LicenseManager.CurrentContext = new DesigntimeLicenseContext();
             Frame.ITunes.SetMobileDeviceComponent(Path.GetDirectoryName(typeof(MainFormFixture).Assembly.Location));
@@ -155,6 +167,12 @@ namespace Evrefen.IPhoneExplorer.Tests
             if (text != null)
                 FindAll<TextBox>(dialog).First().Text = text;
             dialog.DialogResult = result;
+        }
+
+        /// <summary>The text of a message box (Mono draws it; it is no control).</summary>
+        public static string MessageText(Form box)
+        {
+            return (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
         }
 
         public static IEnumerable<T> FindAll<T>(Control parent) where T : Control

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Evrefen.IPhoneExplorer.Controls;
@@ -18,27 +19,67 @@ namespace Evrefen.IPhoneExplorer.Tests
             _app = app;
         }
 
-        [Fact]
-        public void Reads_the_messages_of_sms_db()
+        private static bool _smsDatabase;
+
+        private void CreateSMSDatabase()
         {
+            if (_smsDatabase)
+                return;
+            _smsDatabase = true;
             _app.CreateDatabase("/var/mobile/Library/SMS/sms.db",
                 Sql("CREATE TABLE message (ROWID INTEGER PRIMARY KEY, address TEXT, date INTEGER, text TEXT, flags INTEGER, replace INTEGER, svc_center TEXT, group_id INTEGER, association_id INTEGER, height INTEGER, UIFlags INTEGER, version INTEGER, subject TEXT, country TEXT, headers BLOB, recipients BLOB, read INTEGER, is_madrid INTEGER)"),
                 Sql("CREATE TABLE group_member (ROWID INTEGER PRIMARY KEY, group_id INTEGER, address TEXT, country TEXT)"),
                 Sql("INSERT INTO message (address, date, text, flags, group_id, read) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)", "+491701234567", 1300000000, "See you at eight", 2, 1, 1),
                 Sql("INSERT INTO group_member (group_id, address, country) VALUES (@p0, @p1, @p2)", 1, "+491701234567", "de"));
             _app.OnUi(() => _app.Form.Frame.IDevice.ReloadDatabases());
+        }
 
-            var sms = _app.OnUi(() => (SMSControl)_app.Form.ShowArea(ContentType.SMS));
+        private TreeView ShowMessages(SMSControl sms, int viewMode)
+        {
             var tree = Field<TreeView>(sms, "SMSTreeView");
-            // The plain list view shows every message under the root.
-            _app.OnUi(() => Field<ComboBox>(sms, "ViewModeComboBox").SelectedIndex = 2);
+            _app.OnUi(() => Field<ComboBox>(sms, "ViewModeComboBox").SelectedIndex = viewMode);
             Assert.True(_app.WaitFor(() => tree.Nodes.Count > 0 && tree.Nodes[0].Nodes.Count > 0));
+            return tree;
+        }
+
+        [Fact]
+        public void Reads_the_messages_of_sms_db()
+        {
+            CreateSMSDatabase();
+            var sms = _app.OnUi(() => (SMSControl)_app.Form.ShowArea(ContentType.SMS));
+            // The plain list view shows every message under the root.
+            var tree = ShowMessages(sms, 2);
             var text = _app.OnUi(() =>
             {
                 tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().First(node => node.Tag is ISMSMessage);
                 return Field<Control>(sms, "SMSMessageDetailControl").Text;
             });
             Assert.Equal("See you at eight", text);
+        }
+
+        [Fact]
+        public void Saves_a_message_as_a_text_file()
+        {
+            CreateSMSDatabase();
+            var sms = _app.OnUi(() => (SMSControl)_app.Form.ShowArea(ContentType.SMS));
+            var tree = ShowMessages(sms, 2);
+            var file = Path.Combine(_app.LocalPath, "message.txt");
+            // The export asks for the file name (typed into the save dialog), then reports that it is done.
+            var saveDialog = Field<SaveFileDialog>(sms, "DownloadFileDialog");
+            _app.AnswerNextDialog(dialog =>
+            {
+                Field<ComboBox>(saveDialog, "fileNameComboBox").Text = file;
+                Field<Button>(saveDialog, "openSaveButton").PerformClick();
+                _app.AnswerNextDialog(done => done.Close());
+            });
+            _app.OnUi(() =>
+            {
+                // A right click on the message opens the menu of that message.
+                var bounds = tree.Nodes[0].Nodes.Cast<TreeNode>().First(node => node.Tag is ISMSMessage).Bounds;
+                Call(sms, "SMSTreeView_MouseClick", tree, new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 2, bounds.Y + bounds.Height / 2, 0));
+                Call(sms, "TextExportMenuItem_Click", null, EventArgs.Empty);
+            });
+            Assert.Contains("See you at eight", File.ReadAllText(file));
         }
     }
 }

@@ -33,10 +33,10 @@ namespace Evrefen.IPhoneLib
 		/// <param name="file"><seealso cref="TransferException.File"/></param>
 		/// <param name="ex"><seealso cref="Exception.Exception"/></param>
 		public TransferException(string file, Exception ex)
-			: base(ex.Message, ex)
+			: base(ex == null ? null : ex.Message, ex)
 		{
-			// The inner exception's message is reused. Passing a null ex throws a
-			// NullReferenceException before the base constructor runs.
+			// The inner exception's message is reused; callers pass null for a file that simply
+			// failed.
 			File = file;
 		}
 	}

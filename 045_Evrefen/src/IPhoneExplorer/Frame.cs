@@ -738,6 +738,14 @@ namespace Evrefen.IPhoneExplorer
             return false;
         }
 
+        /// <summary>
+        /// Version of this program (its own assembly, whichever process hosts it).
+        /// </summary>
+        public override Version InternalProductVersion
+        {
+            get { return typeof(Frame).Assembly.GetName().Version; }
+        }
+
         public void ShowNoConnectionToiPhone()
         {
             MessageBox.Show(Form, Strings.UnknownConnection, Strings.Info

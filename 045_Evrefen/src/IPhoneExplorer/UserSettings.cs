@@ -269,9 +269,7 @@ namespace Evrefen.IPhoneExplorer {
 
         [XmlElement(IsNullable = true, ElementName = "VisitVersionsHistory")]
         public string VisitVersionsHistoryString {
-            // _visitVersion is never set in the constructor, so this throws a
-            // NullReferenceException until a value has been assigned.
-            get { return _visitVersion.ToString(); }
+            get { return _visitVersion == null ? null : _visitVersion.ToString(); }
             set {
                 if (value.IsNullOrTrimmedEmpty()) {
                     _visitVersion = new Version(0, 0, 0, 0);

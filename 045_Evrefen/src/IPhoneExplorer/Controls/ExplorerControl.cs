@@ -230,7 +230,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             NavigateTo(BrowseToComboBox.Text);
         }
 
-        private void NavigateTo(string iPhonePath)
+        public void NavigateTo(string iPhonePath)
         {
             if (string.IsNullOrEmpty(iPhonePath))
                 return;

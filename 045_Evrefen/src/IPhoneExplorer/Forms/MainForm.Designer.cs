@@ -18,6 +18,7 @@ namespace Evrefen.IPhoneExplorer.Forms
             this.MainMenuStrip = new System.Windows.Forms.MenuStrip();
             this.FileMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.RingtonesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.RunAppLauncherMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.CloseMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.FavoritesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.ShowFavoritesMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -47,6 +48,7 @@ namespace Evrefen.IPhoneExplorer.Forms
             // 
             this.FileMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.RingtonesMenuItem,
+            this.RunAppLauncherMenuItem,
             this.CloseMenuItem});
             this.FileMenuItem.Name = "FileMenuItem";
             this.FileMenuItem.Text = "File";
@@ -55,6 +57,11 @@ namespace Evrefen.IPhoneExplorer.Forms
             // 
             this.RingtonesMenuItem.Name = "RingtonesMenuItem";
             this.RingtonesMenuItem.Click += new System.EventHandler(this.RingtonesMenuItem_Click);
+            // 
+            // RunAppLauncherMenuItem
+            // 
+            this.RunAppLauncherMenuItem.Name = "RunAppLauncherMenuItem";
+            this.RunAppLauncherMenuItem.Click += new System.EventHandler(this.RunAppLauncherMenuItem_Click);
             // 
             // CloseMenuItem
             // 
@@ -137,6 +144,7 @@ namespace Evrefen.IPhoneExplorer.Forms
         private new System.Windows.Forms.MenuStrip MainMenuStrip;
         private System.Windows.Forms.ToolStripMenuItem FileMenuItem;
         private System.Windows.Forms.ToolStripMenuItem RingtonesMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem RunAppLauncherMenuItem;
         private System.Windows.Forms.ToolStripMenuItem CloseMenuItem;
         private System.Windows.Forms.ToolStripMenuItem FavoritesMenuItem;
         private System.Windows.Forms.ToolStripMenuItem ShowFavoritesMenuItem;

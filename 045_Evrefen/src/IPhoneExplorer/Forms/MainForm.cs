@@ -205,6 +205,8 @@ namespace Evrefen.IPhoneExplorer.Forms
             CheckForUpdateMenuItem.Text = Strings.CheckForUpdate;
             AboutMenuItem.Text = Strings.About.FormatPlaceHolders(_frame.InternalProductName);
             RingtonesMenuItem.Text = Strings.Ringtones;
+            RunAppLauncherMenuItem.Text = Strings.RunAppLauncher;
+            RunAppLauncherMenuItem.Checked = IPELauncherService.IsInstalled;
             CloseMenuItem.Text = Strings.Close;
         }
 
@@ -258,7 +260,7 @@ namespace Evrefen.IPhoneExplorer.Forms
         {
             var explorer = ShowArea(ContentType.Explorer) as ExplorerControl;
             if (explorer != null && favorite != null && favorite.AbsolutePath != null)
-                explorer.LoadFiles(favorite.AbsolutePath);
+                explorer.NavigateTo(favorite.AbsolutePath);
         }
 
         private void ShowFavoritesMenuItem_Click(object sender, EventArgs e)
@@ -286,6 +288,28 @@ namespace Evrefen.IPhoneExplorer.Forms
         {
             using (var about = new FormAboutBox())
                 about.ShowDialog(this);
+        }
+
+        private void RunAppLauncherMenuItem_Click(object sender, EventArgs e)
+        {
+            // The launcher starts with Windows (its Run entry) and offers the program when a device connects.
+            try
+            {
+                if (IPELauncherService.IsInstalled)
+                {
+                    IPELauncherService.Stop();
+                    IPELauncherService.Uninstall();
+                }
+                else
+                {
+                    IPELauncherService.Install();
+                }
+            }
+            catch (Exception ex)
+            {
+                Trace.WriteLine(null, TraceLevel.Error, ex);
+            }
+            RunAppLauncherMenuItem.Checked = IPELauncherService.IsInstalled;
         }
 
         private void CloseMenuItem_Click(object sender, EventArgs e)
