@@ -11,7 +11,7 @@ namespace Evrefen.Common
 {
 	[Serializable]
 	[LicenseProvider(typeof(EvrefenLicenseProvider))]
-	public class WindowsTools
+	public partial class WindowsTools
 	{
 		#region "Private Members"
 		private EvrefenLicense _license;
