@@ -3086,6 +3086,8 @@ namespace Evrefen.IPhoneLib
                 if(Directory.Exists(tempPathDir))
                     Directory.Delete(tempPathDir, true);
                 Directory.CreateDirectory(tempPathDir);
+                // The copy is opened in WAL mode: the deletes reach its main file (the one uploaded) only by a checkpoint.
+                MailDataAccess.Store.ExecuteScalarSQL<int>("PRAGMA wal_checkpoint(FULL)");
                 tempMailDatabaseFile = Path.Combine(tempPathDir, Path.GetFileName(CopyOfMailDatabase) ?? String.Empty);
                 File.Copy(CopyOfMailDatabase, tempMailDatabaseFile);
                 String deviceMailDatabaseFile = DeviceDirectories.GetMailDatabasePath(this);

@@ -642,6 +642,18 @@ namespace System
                 throw new ArgumentNullException("fileStream", "The parameter 'fileStream' can not be null.");
             }
 
+            // Mono's System.Net.Mail has no MailWriter: there the SMTP client writes the message
+            // into a pickup folder and that file is copied into the stream.
+            if (MailWriterType == null)
+            {
+                DirectoryInfo pickup = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+                new SmtpClient { DeliveryMethod = SmtpDeliveryMethod.SpecifiedPickupDirectory, PickupDirectoryLocation = pickup.FullName }.Send(message);
+                using (FileStream eml = pickup.GetFiles()[0].OpenRead())
+                    eml.CopyTo(fileStream);
+                pickup.Delete(true);
+                return;
+            }
+
             object mailWriter = GetMailWriter(fileStream);
             // Invokes the non-public MailMessage.Send with the writer and true, so the message is
             // serialized into the stream instead of going to an SMTP server.

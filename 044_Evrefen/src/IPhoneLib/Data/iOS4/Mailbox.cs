@@ -357,7 +357,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
             // DeviceManager is needed to resolve the device mail root, so a detached mailbox
             // cannot build a path.
             if (this.DeviceManager == null)
-                throw new InstanceNotFoundException("The instance of the class 'IPhoneManager' were not found.");
+                throw new InvalidOperationException("The instance of the class 'IPhoneManager' were not found.");
 
             string path = DeviceDirectories.GetMailPath(this.DeviceManager);
 

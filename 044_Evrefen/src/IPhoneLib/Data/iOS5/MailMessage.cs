@@ -51,7 +51,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
           var directory = Path.GetDirectoryName(Manager.Store.AttachDBFilename);
           // The v4 index is a separate SQLite file named "Protected Index" in the same folder as
           // this store's database. It is opened once, on first use, and then reused.
-          var connectionString = String.Format("{0}\\Protected Index", directory);
+          var connectionString = Path.Combine(directory, "Protected Index");
           // Create manager
           _managerForMailMessageV4 = Evrefen.Serialization.Manager.ConfigureForSQLite(connectionString);
         }
@@ -592,7 +592,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
     {
       // Path building needs the device manager, so it fails early with an exception when there is
       // none.
-      if (DeviceManager == null) throw new InstanceNotFoundException("The instance of the class 'IPhoneManager' were not found.");
+      if (DeviceManager == null) throw new InvalidOperationException("The instance of the class 'IPhoneManager' were not found.");
       // Check mailbox
       if (mailbox == null) mailbox = Evrefen.IPhoneLib.Data.iOS4.Mailbox.Deserialize(Manager, MailboxID);
       // Check id of mailbox
