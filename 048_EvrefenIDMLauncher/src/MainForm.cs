@@ -43,6 +43,8 @@ namespace Evrefen.IDMLauncher
 
 		private void MainForm_Load(object sender, EventArgs e)
 		{
+			// Mono raises Load again each time ShowInTaskbar recreates the handle; the setup runs once.
+			if (this._device != null) return;
 			try
 			{
 				this._device = Device.GetInstance(System.IO.Path.GetTempPath());
@@ -82,6 +84,8 @@ namespace Evrefen.IDMLauncher
 
 		private void Device_Connect(object sender, ConnectEventArgs args)
 		{
+			// The device raises its events on its own thread; the form is changed on its own.
+			if (this.InvokeRequired) { this.BeginInvoke(new ConnectEventHandler(this.Device_Connect), sender, args); return; }
 			// A null argument or any message other than Connected hides the form.
 			if (args != null && args.Message == NotificationMessage.Connected)
 			{

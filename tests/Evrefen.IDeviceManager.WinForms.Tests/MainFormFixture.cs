@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -83,6 +84,32 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         public static object Call(object target, string name, params object[] args)
         {
             return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        /// <summary>Runs the action on the UI thread and returns the text of the message box it opens (answered No/closed).</summary>
+        public string Dialog(Action action)
+        {
+            string text = null;
+            var closed = new ManualResetEvent(false);
+            OnUi(() =>
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (sender, args) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != Form && f.Modal && f.Visible);
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    text = (string)dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog) ?? dialog.Text;
+                    dialog.DialogResult = DialogResult.No;
+                    closed.Set();
+                };
+                timer.Start();
+                action();
+                return true;
+            });
+            closed.WaitOne(TimeSpan.FromSeconds(30));
+            return text;
         }
 
         public static T Field<T>(object target, string name)

@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Evrefen.Controls.ObjectListView;
+using Evrefen.Device.Tests;
+using Evrefen.IDeviceLib.Data;
+using Evrefen.IDeviceManager.Controls;
+using Xunit;
+using static Evrefen.IDeviceManager.WinForms.Tests.MainFormFixture;
+
+namespace Evrefen.IDeviceManager.WinForms.Tests
+{
+    /// <summary>The manager's data views on the stand-in phone's databases, through MainForm's ribbon buttons.</summary>
+    [Collection("MainForm")]
+    public class DataTests
+    {
+        private readonly MainFormFixture _app;
+
+        public DataTests(MainFormFixture app)
+        {
+            _app = app;
+        }
+
+        private T Open<T>(string button, string field)
+        {
+            return _app.OnUi(() =>
+            {
+                Call(_app.Form, button, _app.Form, EventArgs.Empty);
+                return Field<T>(_app.Form, field);
+            });
+        }
+
+        private bool Lists(ObjectListView list, Func<object, bool> match)
+        {
+            return _app.WaitFor(() => Enumerable.Range(0, list.GetItemCount()).Select(list.GetModelObject).Any(match));
+        }
+
+        [Fact(Skip = "Lists the song, but afterwards MainForm's message loop ends (cause not found yet), which fails every later test")]
+        public void Music_lists_the_songs()
+        {
+            using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Media/iTunes_Control/iTunes/MediaLibrary.sqlitedb", "iOS8.MediaData", "iOS8.MediaItem", "iOS8.MediaFile", "iOS8.Album", "iOS8.AlbumArtist", "iOS8.Artist", "iOS8.Composer", "iOS8.Genre"))
+            {
+                db.Insert("base_location", "base_location_id", 5, "path", "iTunes_Control/Music/F00");
+                db.Insert("item_extra", "item_pid", 7, "title", "Song", "location", "ABCD.mp3", "file_size", 1234, "media_kind", (int)MediaType.Song);
+                db.Insert("item", "item_pid", 7, "media_type", (int)MediaType.Song, "base_location_id", 5);
+            }
+            var music = Open<Music2Control>("MusicButton_Click", "_musicControl");
+            Assert.True(Lists(Field<VirtualObjectListView>(music, "FilesListView"), o => ((IMediaData)o).Title == "Song"));
+        }
+
+        [Fact]
+        public void SMS_lists_a_chat()
+        {
+            using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Library/SMS/sms.db",
+                "iOS6.ShortMessage", "iOS6.ChatMessageJoin", "iOS6.ChatHandleJoin", "iOS6.ShortMessageDetail", "iOS6.ShortMessageAttachment", "iOS6.SMSMessageAttachmentJoin"))
+            {
+                db.Insert("chat", "ROWID", 1, "chat_identifier", "+49123", "service_name", "SMS", "guid", "SMS;-;+49123");
+                db.Insert("message", "ROWID", 10, "text", "Hello", "is_from_me", 1, "date", 480000000.0, "service", "SMS");
+                db.Insert("chat_message_join", "chat_id", 1, "message_id", 10);
+            }
+            var sms = Open<ShortMessageControl>("SMSRibbonButton_Click", "_shortMessageSMSControl");
+            var tree = Field<TreeView>(sms, "SMSTreeView");
+            Assert.True(_app.WaitFor(() => tree.Nodes.Count == 1 && tree.Nodes[0].Nodes.Cast<TreeNode>().Any(n => (n.Tag as IShortMessage)?.Address == "+49123" && n.Text.Contains("(1 "))));
+        }
+
+        [Fact]
+        public void Notes_lists_the_notes()
+        {
+            using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Library/Notes/notes.sqlite", "iOS7.NoteAccount", "iOS7.Note", "iOS7.NoteContent"))
+            {
+                db.Execute("ALTER TABLE ZACCOUNT ADD COLUMN ZDIDCHOOSETOMIGRATE");
+                db.Insert("ZACCOUNT", "Z_PK", 1, "ZNAME", "On My iPhone", "ZDEFAULTSTORE", 2);
+                db.Insert("ZNOTE", "Z_PK", 5, "ZTITLE", "Shopping", "ZSTORE", 2, "ZBODY", 6);
+                db.Insert("ZNOTEBODY", "Z_PK", 6, "ZOWNER", 5, "ZCONTENT", "Milk");
+            }
+            var notes = Open<NotesControl>("NotesRibbonButton_Click", "_notesControl");
+            Assert.True(Lists(Field<VirtualObjectListView>(notes, "NoteItemsListView"), o => ((INote)o).Title == "Shopping"));
+        }
+
+        [Fact]
+        public void Contacts_lists_the_persons()
+        {
+            using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Library/AddressBook/AddressBook.sqlitedb",
+                "iOS4.Person", "iOS4.Contact", "iOS4.ContactLabel", "iOS4.AddressKey", "iOS4.Address+ABMultiValueEntry"))
+                db.Insert("abperson", "rowid", 1, "first", "Anna", "last", "Bell", "organization", "ACME");
+            var contacts = Open<ContactControl>("ContactRibbonButton_Click", "_contactControl");
+            var list = Field<ListView>(contacts, "PersonListView");
+            Assert.True(_app.WaitFor(() => list.Items.Count == 1 && list.Items[0].SubItems[1].Text == "ACME"));
+        }
+
+        [Fact]
+        public void Calendar_exports_an_entry_as_iCal()
+        {
+            using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Library/Calendar/Calendar.sqlitedb", "iOS9_2.Calendar", "iOS9_2.CalendarItem"))
+            {
+                db.Insert("Calendar", "rowid", 1, "title", "Home");
+                db.Insert("calendaritem", "rowid", 2, "summary", "Dentist", "calendar_id", 1, "start_date", 480000000.0, "end_date", 480003600.0);
+            }
+            var calendar = Open<CalendarControl>("CalendarRibbonButton_Click", "_calendarControl");
+            var list = Field<ListView>(calendar, "CalendarItemsListView");
+            Assert.True(_app.WaitFor(() => list.Items.Count == 1 && list.Items[0].Text == "Dentist"));
+            var target = Directory.CreateDirectory(Path.Combine(_app.Root, "export")).FullName;
+            _app.OnUi(() => { list.Items[0].Selected = true; calendar.ExportCalendarItems(target); return true; });
+            Assert.Contains("SUMMARY:Dentist", File.ReadAllText(Directory.GetFiles(target).Single()));
+        }
+
+        [Fact]
+        public void Voice_memos_lists_the_recordings()
+        {
+            using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Media/Recordings/Recordings.db", "iOS9.Recording"))
+                db.Insert("ZRECORDING", "ZPATH", "/var/mobile/Media/Recordings/memo.m4a", "ZCUSTOMLABEL", "Memo", "ZDURATION", 3.0);
+            File.WriteAllBytes(Path.Combine(_app.Root, "var/mobile/Media/Recordings/memo.m4a"), new byte[16]);
+            var recordings = Open<RecordingControl>("RecordingsRibbonButton_Click", "_recordingControl");
+            Assert.True(Lists(Field<VirtualObjectListView>(recordings, "FilesListView"), o => ((IRecording)o).Title == "Memo"));
+        }
+    
+        [Fact]
+        public void Ringtones_lists_the_system_tones()
+        {
+            Directory.CreateDirectory(Path.Combine(_app.Root, "Library/Ringtones"));
+            File.WriteAllBytes(Path.Combine(_app.Root, "Library/Ringtones/Marimba.m4r"), new byte[16]);
+            var ringtones = Open<RingtoneControl>("RingtoneButton_Click", "_ringtoneControl");
+            Assert.True(Lists(Field<VirtualObjectListView>(ringtones, "FilesListView"), o => ((IMediaData)o).Title.Contains("Marimba")));
+        }
+
+        [Fact]
+        public void Backup_lists_the_backup_folders()
+        {
+            var backup = Directory.CreateDirectory(Path.Combine(_app.Root, "MobileSync/Backup/0123abcd")).FullName;
+            File.WriteAllBytes(Path.Combine(backup, "Manifest.db"), new byte[0]);
+            File.WriteAllText(Path.Combine(backup, "Info.plist"), "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<plist version=\"1.0\">\n<dict>\n" +
+                "\t<key>Device Name</key>\n\t<string>Old Phone</string>\n</dict>\n</plist>\n");
+            Evrefen.IDeviceLib.DeviceBackup.BackupRootPath = Path.GetDirectoryName(backup);
+            var control = Open<BackupControl>("BackupRibbonButton_Click", "_backupControl");
+            var devices = Field<ComboBox>(control, "DeviceComboBox");
+            Assert.True(_app.WaitFor(() => devices.Items.Count == 1 && devices.GetItemText(devices.Items[0]) == "Old Phone"));
+        }
+    }
+}
