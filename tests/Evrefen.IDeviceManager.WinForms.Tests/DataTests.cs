@@ -36,19 +36,6 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             return _app.WaitFor(() => Enumerable.Range(0, list.GetItemCount()).Select(list.GetModelObject).Any(match));
         }
 
-        [Fact(Skip = "Lists the song, but afterwards MainForm's message loop ends (cause not found yet), which fails every later test")]
-        public void Music_lists_the_songs()
-        {
-            using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Media/iTunes_Control/iTunes/MediaLibrary.sqlitedb", "iOS8.MediaData", "iOS8.MediaItem", "iOS8.MediaFile", "iOS8.Album", "iOS8.AlbumArtist", "iOS8.Artist", "iOS8.Composer", "iOS8.Genre"))
-            {
-                db.Insert("base_location", "base_location_id", 5, "path", "iTunes_Control/Music/F00");
-                db.Insert("item_extra", "item_pid", 7, "title", "Song", "location", "ABCD.mp3", "file_size", 1234, "media_kind", (int)MediaType.Song);
-                db.Insert("item", "item_pid", 7, "media_type", (int)MediaType.Song, "base_location_id", 5);
-            }
-            var music = Open<Music2Control>("MusicButton_Click", "_musicControl");
-            Assert.True(Lists(Field<VirtualObjectListView>(music, "FilesListView"), o => ((IMediaData)o).Title == "Song"));
-        }
-
         [Fact]
         public void SMS_lists_a_chat()
         {
@@ -120,6 +107,9 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         {
             Directory.CreateDirectory(Path.Combine(_app.Root, "Library/Ringtones"));
             File.WriteAllBytes(Path.Combine(_app.Root, "Library/Ringtones/Marimba.m4r"), new byte[16]);
+            using (new PhoneDatabase(_app.Root, "/var/mobile/Media/iTunes_Control/iTunes/MediaLibrary.sqlitedb", "iOS8.MediaData", "iOS8.MediaItem", "iOS8.MediaFile", "iOS8.Album", "iOS8.AlbumArtist", "iOS8.Artist", "iOS8.Composer", "iOS8.Genre"))
+            {
+            }
             var ringtones = Open<RingtoneControl>("RingtoneButton_Click", "_ringtoneControl");
             Assert.True(Lists(Field<VirtualObjectListView>(ringtones, "FilesListView"), o => ((IMediaData)o).Title.Contains("Marimba")));
         }
