@@ -115,6 +115,19 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         }
 
         [Fact]
+        public void Music_lists_the_songs()
+        {
+            using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Media/iTunes_Control/iTunes/MediaLibrary.sqlitedb", "iOS8.MediaData", "iOS8.MediaItem", "iOS8.MediaFile", "iOS8.Album", "iOS8.AlbumArtist", "iOS8.Artist", "iOS8.Composer", "iOS8.Genre", "iOS8.MediaStatistic"))
+            {
+                db.Insert("base_location", "base_location_id", 5, "path", "iTunes_Control/Music/F00");
+                db.Insert("item_extra", "item_pid", 7, "title", "Song", "location", "ABCD.mp3", "file_size", 1234, "media_kind", (int)MediaType.Song);
+                db.Insert("item", "item_pid", 7, "media_type", (int)MediaType.Song, "base_location_id", 5);
+            }
+            var music = Open<Music2Control>("MusicButton_Click", "_musicControl");
+            Assert.True(Lists(Field<VirtualObjectListView>(music, "FilesListView"), o => ((IMediaData)o).Title == "Song"));
+        }
+
+        [Fact]
         public void Backup_lists_the_backup_folders()
         {
             var backup = Directory.CreateDirectory(Path.Combine(_app.Root, "MobileSync/Backup/0123abcd")).FullName;
