@@ -139,5 +139,69 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             var devices = Field<ComboBox>(control, "DeviceComboBox");
             Assert.True(_app.WaitFor(() => devices.Items.Count == 1 && devices.GetItemText(devices.Items[0]) == "Old Phone"));
         }
+            [Fact]
+        public void Storage_uploads_a_file_into_the_download_folder()
+        {
+            Directory.CreateDirectory(Path.Combine(_app.Root, "var/mobile/Media/Downloads"));
+            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(_app.Root, "local")).FullName, "note.txt");
+            File.WriteAllText(file, "note");
+            var storage = Open<StorageControl>("StorageRibbonButton_Click", "_storageControl");
+            var tree = Field<TreeView>(storage, "DirectoryTreeView");
+            Assert.True(_app.WaitFor(() => tree.SelectedNode != null));
+            var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+            _app.OnUi(() => Call(storage, "FilesListView_DragDrop", null, drop));
+            Assert.True(_app.WaitFor(() => File.Exists(Path.Combine(_app.Root, "var/mobile/Media/Downloads/note.txt"))));
+        }
+
+        [Fact]
+        public void Photos_downloads_the_selected_photo_into_the_chosen_folder()
+        {
+            var target = Directory.CreateDirectory(Path.Combine(_app.Root, "photos")).FullName;
+            var photos = Open<PictureControl>("PictureButton_Click", "_pictureControl");
+            var list = Field<ListView>(photos, "PicturesListView");
+            Assert.True(_app.WaitFor(() => list.Items.Count > 0));
+            _app.OnUi(() =>
+            {
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (sender, args) =>
+                {
+                    var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != _app.Form && f.Modal && f.Visible);
+                    if (dialog == null)
+                        return;
+                    timer.Stop();
+                    var browser = dialog.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Select(f => f.GetValue(dialog)).OfType<FolderBrowserDialog>().Single();
+                    browser.SelectedPath = target;
+                    dialog.DialogResult = DialogResult.OK;
+                };
+                timer.Start();
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "IMG_0002.JPG").Selected = true;
+                return Call(photos, "DownloadToolStripMenuItem_Click", null, EventArgs.Empty);
+            });
+            Assert.True(File.Exists(Path.Combine(target, "IMG_0002.JPG")));
+        }
+
+        [Fact]
+        public void WhatsApp_lists_a_chat()
+        {
+            using (var db = new PhoneDatabase(_app.Root, "/Documents/ChatStorage.sqlite", "WhatsApp2.Chat", "WhatsApp2.Message", "WhatsApp2.Attachment"))
+            {
+                db.Insert("ZWACHATSESSION", "Z_PK", 1, "ZPARTNERNAME", "Anna", "ZMESSAGECOUNTER", 1, "ZCONTACTJID", "49123@s.whatsapp.net");
+                db.Insert("ZWAMESSAGE", "Z_PK", 10, "ZCHATSESSION", 1, "ZTEXT", "Hello", "ZISFROMME", 1, "ZMESSAGEDATE", 480000000.0);
+            }
+            var whatsApp = Open<WhatsAppControl>("WhatsAppRibbonButton_Click", "_whatsAppControl");
+            var tree = Field<TreeView>(whatsApp, "ChatTreeView");
+            Assert.True(_app.WaitFor(() => tree.Nodes.Count == 1 && tree.Nodes[0].Nodes.Cast<TreeNode>().Any(n => (n.Tag as IWhatsAppChat)?.ChatName == "Anna")));
+        }
+
+        [Fact]
+        public void Mail_lists_the_emlx_files()
+        {
+            Directory.CreateDirectory(Path.Combine(_app.Root, "var/mobile/Library/Mail/INBOX.mbox/Messages"));
+            File.WriteAllText(Path.Combine(_app.Root, "var/mobile/Library/Mail/INBOX.mbox/Messages/12.emlx"), "20\nSubject: Hi\n\nHello\n");
+            var mail = Open<EmailControl>("MailRibbonButton_Click", "_emailControl");
+            var list = Field<ListView>(mail, "MessagesListView");
+            Assert.True(_app.WaitFor(() => list.Items.Cast<ListViewItem>().Any(i => i.Text == "12.emlx")));
+        }
     }
 }
