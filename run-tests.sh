@@ -13,10 +13,11 @@ for proj in $(dotnet sln Evrefen.sln list | grep "^tests/" | tr "\\" /); do
   name=$(basename "$proj" .csproj)
   dll=$(dirname "$proj")/bin/Debug/$name.dll
   [ -f "$dll" ] || { echo "missing $dll"; failed=$((failed+1)); continue; }
-  # each test project gets a fresh home: its own Mono registry (~/.mono/registry) and settings folders
-  home=$(mktemp -d); rm -f "TestResults/$name.xml"
+  rm -f "TestResults/$name.xml"
   for try in 1 2; do
+    # each run gets a fresh home: its own Mono registry (~/.mono/registry) and settings folders;
     # a run that ends without its result file (the runtime or the X server died) is run once more
+    rm -rf "${home:-}"; home=$(mktemp -d)
     HOME="$home" TMPDIR="$home" timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml"
     code=$?
     [ -f "TestResults/$name.xml" ] && break
