@@ -501,5 +501,28 @@ namespace Evrefen.OfficeCleanUP.Tests
             Assert.False(File.Exists(Path.Combine(folder, "Office.rtf")));
             Assert.False(File.Exists(Path.Combine(folder, "Office.txt")));
         }
+
+        /// <summary>
+        /// The options dialog of 062 as the older Controller opened it (section "Main" of the settings file); the
+        /// FormMain in the tree keeps these settings in its own Options menu and does not open it.
+        /// </summary>
+        [Fact]
+        public void OptionsDialogSavesItsSettings()
+        {
+            Evrefen.Common.Settings.Settings.Config(_fixture.AppData, "settings.xml");
+            Evrefen.Common.Logging.LogManager.Config(new Evrefen.Common.Logging.LogConfig { LogPath = _fixture.AppData });
+            using (var options = new Evrefen.OfficeCleanUP.Common.Forms.FormOptions("Main"))
+            {
+                OnDialogs(form =>
+                {
+                    UserClick(Field<CheckBox>(form, "ckbBackupBeforeDelete"));
+                    Field<Button>(form, "btnOK").PerformClick();
+                });
+                options.ShowDialog();
+            }
+            // The settings are read again after the dialog, as the Controller did.
+            Evrefen.Common.Settings.Settings.Config(_fixture.AppData, "settings.xml");
+            Assert.False((bool)Evrefen.Common.Settings.Settings.GetValue("Main", "BackupBeforeDel", true));
+        }
     }
 }
