@@ -75,8 +75,6 @@ namespace Evrefen.App.Messaging
 
         public const string MsAuthenticationSucceeded = "MsAuthenticationSucceeded";
 
-        public const string NavigateTo = "NavigateTo";
-
         public const string NavigateToContentPage = "NavigateToContentPage";
 
         public const string OnlineStorageCancel = "OnlineStorageCancel";

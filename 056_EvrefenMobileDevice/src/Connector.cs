@@ -5,6 +5,7 @@ namespace Evrefen.MobileDevice
     using iMobileDevice;
     using iMobileDevice.iDevice;
     using iMobileDevice.Lockdown;
+    using iMobileDevice.Plist;
 
     /// <summary>
     /// Lists the connected devices through lockdown; a device that is locked or not trusted yet is told by
@@ -30,7 +31,14 @@ namespace Evrefen.MobileDevice
                         continue;
                     api.Lockdown.lockdownd_client_new_with_handshake(device, out lockdown, Services.LockdownLabel).ThrowOnError();
                     api.Lockdown.lockdownd_get_device_name(lockdown, out var name).ThrowOnError();
-                    result.Add(new DeviceInfo { UUID = udid, Name = name, ConnectionType = DeviceConnectionType.USB });
+                    result.Add(new DeviceInfo
+                    {
+                        UUID = udid,
+                        Name = name,
+                        OsVersion = GetValue(api, lockdown, "ProductVersion"),
+                        DeviceType = GetValue(api, lockdown, "DeviceClass"),
+                        ConnectionType = DeviceConnectionType.USB
+                    });
                 }
                 finally
                 {
@@ -40,6 +48,20 @@ namespace Evrefen.MobileDevice
             }
 
             return result.AsReadOnly();
+        }
+
+        /// <summary>
+        /// A lockdown value as a string; null when the device has none (it is then shown as unknown).
+        /// </summary>
+        private static string GetValue(ILibiMobileDevice api, LockdownClientHandle lockdown, string key)
+        {
+            if (api.Lockdown.lockdownd_get_value(lockdown, null, key, out PlistHandle node).IsError())
+                return null;
+            using (node)
+            {
+                api.Plist.plist_get_string_val(node, out string value);
+                return value;
+            }
         }
 
         public ConnectivityState CheckConnectivityState(DeviceInfo device)

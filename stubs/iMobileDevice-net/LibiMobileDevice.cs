@@ -4,6 +4,7 @@ using System.IO;
 using iMobileDevice.Afc;
 using iMobileDevice.iDevice;
 using iMobileDevice.Lockdown;
+using iMobileDevice.Plist;
 
 namespace iMobileDevice
 {
@@ -12,6 +13,7 @@ namespace iMobileDevice
         IiDeviceApi iDevice { get; }
         ILockdownApi Lockdown { get; }
         IAfcApi Afc { get; }
+        IPlistApi Plist { get; }
     }
 
     public class LibiMobileDevice : ILibiMobileDevice
@@ -21,12 +23,14 @@ namespace iMobileDevice
         public IiDeviceApi iDevice { get; }
         public ILockdownApi Lockdown { get; }
         public IAfcApi Afc { get; }
+        public IPlistApi Plist { get; }
 
         private LibiMobileDevice()
         {
             iDevice = new iDeviceApi(this);
             Lockdown = new LockdownApi(this);
             Afc = new AfcApi(this);
+            Plist = new PlistApi(this);
         }
 
         /// <summary>

@@ -5,7 +5,8 @@
  * folder's System/Library/CoreServices/SystemVersion.plist and serves that folder as the AFC file
  * system. The folder comes from EVREFEN_PHONE_ROOT. The device counts as jailbroken (com.apple.afc2
  * serves the whole folder) unless EVREFEN_PHONE_JAILBREAK=0; plain com.apple.afc serves
- * <root>/var/mobile/Media.
+ * <root>/var/mobile/Media. The device's UniqueDeviceID is the plist's value or a fixed one. With
+ * EVREFEN_PHONE_LOCKED=1 the device is locked with a passcode: validating the pairing fails.
  */
 #define _GNU_SOURCE
 #include <dirent.h>
@@ -25,6 +26,8 @@
 #define AFC_E_INVALID_ARG 7
 #define AFC_E_IO 9
 #define MAX_FILES 256
+#define AMD_PASSWORD_PROTECTED 0xe800001a
+#define DEFAULT_UDID "0123456789abcdef0123456789abcdef01234567"
 
 /* CFString layout the managed code reads: a length byte at +8 and the text from +9. */
 typedef struct { unsigned char header[8]; unsigned char len; char text[]; } cfstring;
@@ -126,7 +129,11 @@ EXPORT unsigned AMDeviceConnect(void *dev) { return 0; }
 EXPORT unsigned AMDeviceDisconnect(void *dev) { return 0; }
 EXPORT unsigned AMDeviceIsPaired(void *dev) { return 1; }
 EXPORT unsigned AMDevicePair(void *dev) { return 0; }
-EXPORT unsigned AMDeviceValidatePairing(void *dev) { return 0; }
+EXPORT unsigned AMDeviceValidatePairing(void *dev)
+{
+    const char *l = getenv("EVREFEN_PHONE_LOCKED");
+    return l && strcmp(l, "1") == 0 ? AMD_PASSWORD_PROTECTED : 0;
+}
 EXPORT unsigned AMDeviceStartSession(void *dev) { return 0; }
 EXPORT unsigned AMDeviceStopSession(void *dev) { return 0; }
 EXPORT unsigned AMDeviceGetConnectionID(void *dev) { return 1; }
@@ -147,7 +154,9 @@ EXPORT void *AMDeviceCopyValue(void *dev, unsigned domain, cfstring *key)
     if (!key)
         return NULL;
     snprintf(name, sizeof name, "%.*s", key->len, key->text);
-    if (!(value = device_value(name)))
+    if (!(value = device_value(name)) && strcmp(name, "UniqueDeviceID") == 0)
+        value = strdup(DEFAULT_UDID);
+    if (!value)
         return NULL;
     result = make_cfstring(value);
     free(value);

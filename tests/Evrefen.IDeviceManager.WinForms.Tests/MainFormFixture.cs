@@ -19,11 +19,18 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
     {
         private readonly Thread _uiThread;
 
+        [System.Runtime.InteropServices.DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string file, int mode);
+
         public string Root { get; }
         public MainForm Form { get; private set; }
 
         public MainFormFixture()
         {
+            // Magick.NET's native part carries its own GLib, cairo and fontconfig. Mono opens it globally: opened
+            // later, it meets libgdiplus' system GLib (abort); opened first, libgdiplus finds its cairo and
+            // fontconfig (no fonts, crash). Opened here first, bound to itself and kept local, the two stay apart.
+            dlopen(Path.Combine(Path.GetDirectoryName(typeof(MainFormFixture).Assembly.Location), "libMagick.Native-Q8-x64.dll.so"), 2 | 8); // RTLD_NOW | RTLD_DEEPBIND
             Root = Path.Combine(Path.GetTempPath(), "idm-phone-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(Root, "System/Library/CoreServices"));
             File.WriteAllText(Path.Combine(Root, "System/Library/CoreServices/SystemVersion.plist"),

@@ -21,7 +21,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         [Fact]
         public void Restore_without_a_backup_of_this_phone_says_so()
         {
-            // The stand-in phone reports no unique id, so no backup folder counts as its own.
+            // No backup folder carries the phone's unique id, so none counts as its own.
             string backup = Directory.CreateDirectory(Path.Combine(_app.Root, "MobileSync/RestoreBackups/0123abcd")).FullName;
             File.WriteAllBytes(Path.Combine(backup, "Manifest.db"), new byte[0]);
             Evrefen.IDeviceLib.DeviceBackup.BackupRootPath = Path.GetDirectoryName(backup);

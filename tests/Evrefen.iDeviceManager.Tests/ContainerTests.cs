@@ -25,6 +25,7 @@ namespace Evrefen.iDeviceManager.Tests
     /// The container both WPF programs start with (IoC.Registry.Register, as the ViewModelLocators
     /// call it), without the WPF view models themselves, which cannot load under Mono.
     /// </summary>
+    [Collection(PhoneCollection.Name)]
     public class ContainerTests
     {
         [Fact]
@@ -36,8 +37,7 @@ namespace Evrefen.iDeviceManager.Tests
 
             // Constructor arguments and Resolve calls of the view models, pages and 021's wizard. Left out: the Main,
             // FileExplorer, Recordings, Tones and Backup page settings (WPF window and column sizes) and IconExtractor
-            // (WPF images) load only where WPF does; the photo cache (IPhotoRepository, IDatabaseMaintenance) stops at
-            // System.Data.SQLite.EF6 1.0.115.5 calling System.Data.SQLite 1.0.111, which lacks SQLite3.ForceLogLifecycle.
+            // (WPF images) load only where WPF does.
             var types = new[]
             {
                 typeof(ILogging), typeof(LoggingLevelSwitch), typeof(IMessagingService), typeof(Evrefen.Core.IMapper),
@@ -46,7 +46,7 @@ namespace Evrefen.iDeviceManager.Tests
                 typeof(AppRatingSettings), typeof(DropboxSettings),
                 typeof(ContactsPageSettings), typeof(UploadPageSettings), typeof(ConnectivitySettings),
                 typeof(IFileSystem), typeof(IHighEfficiencyImageFileConverter), typeof(IVideoConverter), typeof(IAudioConverterFactory),
-                typeof(DevicePhotoProvider),
+                typeof(DevicePhotoProvider), typeof(IPhotoRepository), typeof(IDatabaseMaintenance),
                 typeof(IConnectivityObserver), typeof(IConnector), typeof(IQRCodeGenerator), typeof(IHostDetector),
                 typeof(Evrefen.Shared.IJsonSerializer), typeof(IWebservice), typeof(IDownloader), typeof(IRatingService),
                 typeof(IUserDetector), typeof(IUpdateWatcher), typeof(ShakeHandsEngine), typeof(ICache),

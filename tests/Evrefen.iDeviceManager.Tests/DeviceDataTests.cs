@@ -11,6 +11,7 @@ using Xunit;
 
 namespace Evrefen.iDeviceManager.Tests
 {
+    [Collection(PhoneCollection.Name)]
     public class DeviceDataTests
     {
         [Fact]

@@ -25,9 +25,11 @@ namespace Evrefen.IDeviceLib
         private IntPtr _serviceHandle;
         private IntPtr _afcHandle;
         private FileSystem _fileSystem;
+        private AMDeviceNotificationCallbackInfo _attachInfo;
 
         public event ConnectEventHandler Connected;
         public event ConnectEventHandler Disconnected;
+        public event EventHandler<EventArgs<DeviceException>> ConnectingFailed;
 
         private Device(string tempPath)
         {
@@ -80,10 +82,13 @@ namespace Evrefen.IDeviceLib
 
         /// <summary>
         /// Subscribes to the device notifications; Connected is raised once a device is attached
-        /// and its connection is open.
+        /// and its connection is open, ConnectingFailed when the device refuses it (e.g. it is
+        /// locked with a passcode). Called again, an attached device not reached is tried once more.
         /// </summary>
         public void Connect()
         {
+            if (_isSubscribed && _deviceHandle != IntPtr.Zero)
+                Attach();
             lock (_lock)
             {
                 if (_isSubscribed)
@@ -102,15 +107,22 @@ namespace Evrefen.IDeviceLib
             if (callback.Message == NotificationMessage.Connected)
             {
                 _deviceHandle = callback.Device;
-                if (!IsConnected && ConnectToDevice())
-                    OnConnected(new ConnectEventArgs(callback));
+                _attachInfo = callback;
+                Attach();
             }
             else if (callback.Message == NotificationMessage.Disconnected)
             {
                 IsConnected = false;
                 _fileSystem = null;
+                _deviceHandle = IntPtr.Zero;
                 OnDisconnected(new ConnectEventArgs(callback));
             }
+        }
+
+        private void Attach()
+        {
+            if (!IsConnected && ConnectToDevice())
+                OnConnected(new ConnectEventArgs(_attachInfo));
         }
 
         private bool ConnectToDevice()
@@ -121,7 +133,10 @@ namespace Evrefen.IDeviceLib
                     throw new DeviceException("Device in recovery mode");
                 if (MobileDevice.AMDeviceIsPaired(_deviceHandle) == 0 && MobileDevice.AMDevicePair(_deviceHandle) != 0)
                     return false;
-                if (MobileDevice.AMDeviceValidatePairing(_deviceHandle) != 0)
+                var pairing = MobileDevice.AMDeviceValidatePairing(_deviceHandle);
+                if (pairing == MobileDevice.PASSWORD_PROTECTED_ERROR)
+                    throw new DeviceException(DeviceException.Error.DevicePasswordProtected, "The device is locked with a passcode");
+                if (pairing != 0)
                     return false;
                 if (MobileDevice.AMDeviceStartSession(_deviceHandle) == 1)
                     return false;
@@ -138,6 +153,8 @@ namespace Evrefen.IDeviceLib
             catch (Exception ex)
             {
                 Trace.WriteLine(null, TraceLevel.Error, ex);
+                if (ex is DeviceException)
+                    OnConnectingFailed(new EventArgs<DeviceException>((DeviceException)ex));
                 return false;
             }
         }
@@ -194,6 +211,13 @@ namespace Evrefen.IDeviceLib
         protected virtual void OnConnected(ConnectEventArgs e)
         {
             var handler = Connected;
+            if (handler != null)
+                handler(this, e);
+        }
+
+        protected virtual void OnConnectingFailed(EventArgs<DeviceException> e)
+        {
+            var handler = ConnectingFailed;
             if (handler != null)
                 handler(this, e);
         }

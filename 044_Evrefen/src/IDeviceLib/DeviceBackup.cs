@@ -19,6 +19,7 @@ namespace Evrefen.IDeviceLib
     /// </summary>
     public class DeviceBackup
     {
+        private static readonly string[] MobileDomains = { "HomeDomain", "MediaDomain", "CameraRollDomain" };
         private IBackupFileRecord[] _records;
         private PListDict _info;
 
@@ -118,7 +119,9 @@ namespace Evrefen.IDeviceLib
                     return _records;
                 if (File.Exists(ManifestDbPath))
                 {
-                    using (var dataAccess = Manager.ConfigureForSQLite(ManifestDbPath, true))
+                    // Read-only without the WAL journal mode ConfigureForSQLite(path, true) sets: switching an
+                    // index to WAL is a write, which a read-only connection refuses.
+                    using (var dataAccess = Manager.ConfigureForSQLite(new System.Data.SQLite.SQLiteConnectionStringBuilder { DataSource = ManifestDbPath, ReadOnly = true }))
                         _records = IOS10BackupFileRecord.Deserialize(dataAccess, FullPath);
                 }
                 else if (File.Exists(ManifestMbdbPath))
@@ -180,14 +183,29 @@ namespace Evrefen.IDeviceLib
         }
 
         /// <summary>
-        /// Restoring and changing the password go through the device's backup service
-        /// (com.apple.mobilebackup2), which the device connection here does not serve.
+        /// The device's backup service (com.apple.mobilebackup2) is not served here, so the backed-up
+        /// files are written back over the device's file connection: those of the domains kept under
+        /// /var/mobile (others are skipped; without a jailbreak only its Media folder is reached).
+        /// An encrypted backup needs the backup service.
         /// </summary>
         public void Restore()
         {
-            throw new NotSupportedException("The device backup service is not available.");
+            if (IsEncrypted)
+                throw new NotSupportedException("An encrypted backup is restored only by the device backup service.");
+            var device = Device.GetInstance();
+            foreach (var record in Records.Where(r => MobileDomains.Contains(r.Domain) && !r.PathOnDevice.IsNullOrTrimmedEmpty() && File.Exists(r.LocalPath)))
+            {
+                var path = "/var/mobile/" + record.PathOnDevice;
+                if (!device.IsJailbreak && !path.StartsWith("/var/mobile/Media/"))
+                    continue;
+                device.FileSystem.Upload(record.LocalPath, device.IsJailbreak ? path : path.Substring("/var/mobile/Media".Length));
+            }
         }
 
+        /// <summary>
+        /// Changing the password goes through the device's backup service, which the device
+        /// connection here does not serve.
+        /// </summary>
         public void ChangePassword(string currentPassword, string newPassword)
         {
             throw new NotSupportedException("The device backup service is not available.");

@@ -23,6 +23,7 @@ namespace Evrefen.IDeviceLib
                     FullFilePath = sound.Value,
                     Location = System.IO.Path.GetDirectoryName(sound.Value).Replace('\\', '/'),
                     ExtensionType = FileExtensionType.CAF,
+                    Tag = sound.Key,
                 };
                 tones.Add(mediadata);
             }

@@ -1261,6 +1261,8 @@ namespace Evrefen.IDeviceLib
                 FullFilePath = _systemRingtoneLocation + "/" + file,
                 Location = _systemRingtoneLocation,
                 ExtensionType = FileExtensionType.M4R,
+                // The settings name a system tone by its title ("system:Marimba").
+                Tag = mediadata.Title,
             };
 
             Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Created media data object <-"));

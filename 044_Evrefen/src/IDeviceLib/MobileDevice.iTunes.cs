@@ -11,6 +11,8 @@ namespace Evrefen.IDeviceLib
         /// </summary>
         internal const string AFC2SVC = "com.apple.afc2";
         internal const string AFCSVC = "com.apple.afc";
+        // kAMDPasswordProtectedError: the device is locked with a passcode.
+        internal const uint PASSWORD_PROTECTED_ERROR = 0xe800001a;
 
         internal const string AMSVC_SYNC_CANCEL_REQUEST = "com.apple.itunes-client.syncCancelRequest";
 

@@ -91,6 +91,7 @@ namespace Evrefen.IDeviceManager
                             var device = Device.GetInstance(UserSettings.CustomTempPath);
                             device.Connected += Device_Connected;
                             device.Disconnected += Device_Disconnected;
+                            device.ConnectingFailed += Device_ConnectingFailed;
                             _device = device;
                         }
                     }
@@ -231,8 +232,7 @@ namespace Evrefen.IDeviceManager
                 catch (DeviceException e)
                 {
                     Trace.WriteLine(null, TraceLevel.Error, e);
-                    OnConnectingFailed(new EventArgs<Error>(e.ErrorCode == DeviceException.Error.DevicePasswordProtected || e.ErrorCode == DeviceException.Error.NotPaired
-                        ? Error.NoAccess : Error.Unknown));
+                    Device_ConnectingFailed(this, new EventArgs<DeviceException>(e));
                 }
                 catch (Exception e)
                 {
@@ -381,6 +381,15 @@ namespace Evrefen.IDeviceManager
             Trace.WriteLine(null, TraceLevel.Info, "iTunes installed: " + ITunes.IsITunesInstalled);
             Raise(PreInitialized, EventArgs.Empty);
             Raise(IPhoneConnected, args);
+        }
+
+        /// <summary>
+        /// The device refused the connection (on its attach, after Connect returned).
+        /// </summary>
+        private void Device_ConnectingFailed(object sender, EventArgs<DeviceException> e)
+        {
+            OnConnectingFailed(new EventArgs<Error>(e.Value.ErrorCode == DeviceException.Error.DevicePasswordProtected || e.Value.ErrorCode == DeviceException.Error.NotPaired
+                ? Error.NoAccess : Error.Unknown));
         }
 
         private void Device_Disconnected(object sender, ConnectEventArgs args)

@@ -52,9 +52,9 @@ namespace Evrefen.iDeviceManager.Pages
       /// </summary>
       protected void NavigateTo(string pageName)
       {
-         // The page name is sent as a NavigateTo notification; the receiver that maps it to a page
-         // is registered elsewhere.
-         MVVM.ViewModelLocator.UnityContainer.Resolve<IMessagingService>().Send(new NotificationMessage<string>(this, pageName, Notification.NavigateTo), null);
+         // The page name is sent as a NavigateToContentPage notification; MainWindow navigates its
+         // frame to that page.
+         MVVM.ViewModelLocator.UnityContainer.Resolve<IMessagingService>().Send(new NotificationMessage<string>(this, pageName, Notification.NavigateToContentPage), null);
       }
    }
 }

@@ -1,0 +1,159 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Evrefen.App;
+using Evrefen.iDeviceManager.Data;
+using Evrefen.iDeviceManager.Data.Access;
+using Evrefen.iDeviceManager.IoC;
+using Evrefen.MobileDevice;
+using Evrefen.MobileDevice.AMD;
+using Evrefen.MobileDevice.Backup;
+using Unity;
+using Xunit;
+
+namespace Evrefen.iDeviceManager.Tests
+{
+    /// <summary>
+    /// Further jobs of the WPF manager through the library calls its view models make (ConnectivityViewModel,
+    /// the tones page's repository, BackupViewModel/RestoreViewModel, 021's repair wizard), on the stand-in phone.
+    /// </summary>
+    [Collection(PhoneCollection.Name)]
+    public class MoreJobsTests : IDisposable
+    {
+        private readonly string _root = Path.Combine(Path.GetTempPath(), "idm-more-" + Guid.NewGuid().ToString("N"));
+        private readonly string _previousPhone = Environment.GetEnvironmentVariable("EVREFEN_PHONE_ROOT");
+
+        public MoreJobsTests()
+        {
+            Directory.CreateDirectory(Path.Combine(_root, "phone", "var", "mobile", "Media"));
+            Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", Path.Combine(_root, "phone"));
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", _previousPhone);
+            Directory.Delete(_root, true);
+        }
+
+        private static IUnityContainer Container() =>
+            Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
+
+        private string Media(string path) => Path.Combine(_root, "phone", "var", "mobile", "Media", path);
+
+        [Fact]
+        public void ConnectivityObserver_ReportsThePluggedPhoneAndTheConnectorItsName()
+        {
+            var coreServices = Directory.CreateDirectory(Path.Combine(_root, "phone", "System", "Library", "CoreServices")).FullName;
+            File.WriteAllText(Path.Combine(coreServices, "SystemVersion.plist"),
+                "<plist version=\"1.0\"><dict><key>DeviceClass</key><string>iPad</string>" +
+                "<key>ProductVersion</key><string>12.4</string></dict></plist>");
+            var events = new BlockingCollection<ListenerResult>();
+            var observer = Container().Resolve<IConnectivityObserver>();
+            observer.Start(events.Add);
+            try
+            {
+                Assert.True(events.TryTake(out var plugged, 5000));
+                Assert.Equal(DeviceActionType.Add, plugged.ActionType);
+                Assert.Equal("phone", plugged.UUID);
+
+                // ConnectivityViewModel.LoadDevices, then the name it shows.
+                var device = Container().Resolve<IConnector>().GetDevices(new ConnectivityOptions()).Single(d => d.UUID == plugged.UUID);
+                Assert.Equal("phone", device.Name);
+                Assert.Equal(DeviceConnectionType.USB, device.ConnectionType);
+                // What ConnectivityViewModel.SetDeviceName shows ("iPad (iOS 12.4)") and MainViewModel's recordings item checks.
+                Assert.Equal("12.4", device.OsVersion);
+                Assert.Equal("iPad", device.DeviceType);
+
+                Directory.Delete(Media(""), true);
+                Assert.True(events.TryTake(out var unplugged, 5000));
+                Assert.Equal(DeviceActionType.Remove, unplugged.ActionType);
+            }
+            finally
+            {
+                observer.Stop();
+            }
+        }
+
+        [Fact]
+        public async Task RingtoneRepository_ListsTheTonesAndAddsOneToThePhonesList()
+        {
+            Directory.CreateDirectory(Media("iTunes_Control/iTunes"));
+            File.WriteAllText(Media("iTunes_Control/iTunes/Ringtones.plist"),
+                "<?xml version=\"1.0\" encoding=\"UTF-8\"?><plist version=\"1.0\"><dict><key>Ringtones</key><dict>" +
+                "<key>ABCD.m4r</key><dict><key>Name</key><string>Bell</string><key>GUID</key><string>0123456789ABCDEF</string>" +
+                "<key>Total Time</key><integer>30000</integer></dict></dict></dict></plist>");
+            var container = Container();
+            var device = new DeviceInfo { UUID = "phone", Name = "phone" };
+            var transfer = container.Resolve<IDatabaseTransferFactory>().Create(DatabaseName.Ringtones);
+            var local = await transfer.DownloadAsync(device, Path.Combine(_root, "db"), CancellationToken.None);
+            container.RegisterInstance(RegisteredNames.MobileRingtonesDatabaseFile,
+                new DatabaseFile { DbType = MobileDeviceDatabaseName.Ringtones, Path = Path.GetDirectoryName(local), FilePath = local });
+            var repository = container.Resolve<IMobileRingtoneRepository>();
+
+            var tone = (await repository.LoadAsync(CancellationToken.None)).Single();
+            Assert.Equal("Bell", tone.Title);
+            Assert.Equal(TimeSpan.FromSeconds(30), tone.Duration);
+
+            await repository.SaveAsync(new Ringtone { Title = "Chime", FileInfo = new Evrefen.iDeviceManager.Data.FileInfo { Name = "EFGH.m4r" } }, CancellationToken.None);
+            await transfer.UploadAsync(device, local, CancellationToken.None);
+
+            File.Delete(local);
+            await transfer.DownloadAsync(device, Path.Combine(_root, "db"), CancellationToken.None);
+            Assert.Equal(new[] { "Bell", "Chime" }, (await repository.LoadAsync(CancellationToken.None)).Select(t => t.Title).OrderBy(t => t));
+        }
+
+        [Fact]
+        public async Task BackupPage_ListsTheBackupAndTheBackupItselfStopsAtTheMissingTool()
+        {
+            var backups = Path.Combine(_root, "Backups");
+            Directory.CreateDirectory(Path.Combine(backups, "phone"));
+            File.WriteAllText(Path.Combine(backups, "phone", "Status.plist"), "status");
+            var device = new DeviceInfo { UUID = "phone", Name = "phone" };
+            var infoService = Container().Resolve<IBackupInfoService>();
+            var found = new List<BackupInfo>();
+            infoService.ReadBackupInfo += (sender, e) => found.Add(e.BackupInfo);
+
+            var result = await infoService.GetAsync(device, new DefaultOptions { CustomBackupPath = backups });
+
+            Assert.True(result.Success);
+            // BackupViewModel.GetBackupFolder: the backup root joined with the phone's UUID.
+            Assert.Equal(Path.Combine(backups, "phone"), Path.GetFullPath(Path.Combine(found.Single().BackupPath, device.UUID)));
+            Assert.True(found.Single().TotalLength > 0);
+            // idevicebackup2.exe (the phone's backup service) is looked for below the working folder.
+            var error = await Assert.ThrowsAsync<MobileDeviceBackupException>(() =>
+                Container().Resolve<IBackupService>().StartAsync(device, new Evrefen.MobileDevice.Backup.BackupOptions { CustomBackupPath = backups, FullBackup = true }));
+            Assert.Equal(MobileDeviceBackupError.BackupCommandFailed, error.Error);
+        }
+
+        [Fact]
+        public async Task RestorePage_SaysWhenThePhoneHasNoBackupAndOtherwiseStopsAtTheMissingTool()
+        {
+            var backups = Directory.CreateDirectory(Path.Combine(_root, "Backups")).FullName;
+            var device = new DeviceInfo { UUID = "phone", Name = "phone" };
+            var restore = Container().Resolve<IRestoreService>();
+
+            var result = await restore.StartAsync(device, new RestoreOptions { CustomBackupPath = backups });
+            Assert.Contains(ServiceErrors.BackupFilesMissing, result.Errors.Keys);
+
+            Directory.CreateDirectory(Path.Combine(backups, "phone"));
+            File.WriteAllText(Path.Combine(backups, "phone", "Status.plist"), "status");
+            var error = await Assert.ThrowsAsync<MobileDeviceBackupException>(() => restore.StartAsync(device, new RestoreOptions { CustomBackupPath = backups }));
+            Assert.Equal(MobileDeviceBackupError.BackupCommandFailed, error.Error);
+        }
+
+        [Fact]
+        public void LockdownRepair_StopsAtTheWindowsServiceList()
+        {
+            // 021's MainViewModel: IsInstalled decides between repair and download/msiexec; the repair stops the
+            // Apple Mobile Device Service. Windows services are a host: Mono's ServiceController lists none.
+            var container = Container();
+            Assert.Throws<NotImplementedException>(() => container.Resolve<IAmdService>().IsInstalled());
+            var error = Assert.Throws<AggregateException>(() => container.Resolve<IRepairService>().StartAsync(CancellationToken.None));
+            Assert.IsType<NotImplementedException>(error.InnerException);
+        }
+    }
+}
