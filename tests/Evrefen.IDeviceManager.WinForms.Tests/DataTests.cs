@@ -182,6 +182,17 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         }
 
         [Fact]
+        public void Photos_uploads_a_picture_into_the_camera_folder()
+        {
+            var file = Path.Combine(Directory.CreateDirectory(Path.Combine(_app.Root, "local")).FullName, "IMG_9000.JPG");
+            File.WriteAllBytes(file, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+            var photos = Open<PictureControl>("PictureButton_Click", "_pictureControl");
+            // What the Upload menu does with the files chosen in its dialog.
+            _app.OnUi(() => { photos.UploadPictures(file); return true; });
+            Assert.True(File.Exists(Path.Combine(_app.Root, "var/mobile/Media/DCIM/100APPLE/IMG_9000.JPG")));
+        }
+
+        [Fact]
         public void WhatsApp_lists_a_chat()
         {
             using (var db = new PhoneDatabase(_app.Root, "/Documents/ChatStorage.sqlite", "WhatsApp2.Chat", "WhatsApp2.Message", "WhatsApp2.Attachment"))
