@@ -22,15 +22,6 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             _app = app;
         }
 
-        private T Open<T>(string button, string field)
-        {
-            return _app.OnUi(() =>
-            {
-                Call(_app.Form, button, _app.Form, EventArgs.Empty);
-                return Field<T>(_app.Form, field);
-            });
-        }
-
         private bool Lists(ObjectListView list, Func<object, bool> match)
         {
             return _app.WaitFor(() => Enumerable.Range(0, list.GetItemCount()).Select(list.GetModelObject).Any(match));
@@ -46,7 +37,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
                 db.Insert("message", "ROWID", 10, "text", "Hello", "is_from_me", 1, "date", 480000000.0, "service", "SMS");
                 db.Insert("chat_message_join", "chat_id", 1, "message_id", 10);
             }
-            var sms = Open<ShortMessageControl>("SMSRibbonButton_Click", "_shortMessageSMSControl");
+            var sms = _app.Open<ShortMessageControl>("SMSRibbonButton_Click", "_shortMessageSMSControl");
             var tree = Field<TreeView>(sms, "SMSTreeView");
             Assert.True(_app.WaitFor(() => tree.Nodes.Count == 1 && tree.Nodes[0].Nodes.Cast<TreeNode>().Any(n => (n.Tag as IShortMessage)?.Address == "+49123" && n.Text.Contains("(1 "))));
         }
@@ -61,7 +52,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
                 db.Insert("ZNOTE", "Z_PK", 5, "ZTITLE", "Shopping", "ZSTORE", 2, "ZBODY", 6);
                 db.Insert("ZNOTEBODY", "Z_PK", 6, "ZOWNER", 5, "ZCONTENT", "Milk");
             }
-            var notes = Open<NotesControl>("NotesRibbonButton_Click", "_notesControl");
+            var notes = _app.Open<NotesControl>("NotesRibbonButton_Click", "_notesControl");
             Assert.True(Lists(Field<VirtualObjectListView>(notes, "NoteItemsListView"), o => ((INote)o).Title == "Shopping"));
         }
 
@@ -71,7 +62,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Library/AddressBook/AddressBook.sqlitedb",
                 "iOS4.Person", "iOS4.Contact", "iOS4.ContactLabel", "iOS4.AddressKey", "iOS4.Address+ABMultiValueEntry"))
                 db.Insert("abperson", "rowid", 1, "first", "Anna", "last", "Bell", "organization", "ACME");
-            var contacts = Open<ContactControl>("ContactRibbonButton_Click", "_contactControl");
+            var contacts = _app.Open<ContactControl>("ContactRibbonButton_Click", "_contactControl");
             var list = Field<ListView>(contacts, "PersonListView");
             Assert.True(_app.WaitFor(() => list.Items.Count == 1 && list.Items[0].SubItems[1].Text == "ACME"));
         }
@@ -84,7 +75,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
                 db.Insert("Calendar", "rowid", 1, "title", "Home");
                 db.Insert("calendaritem", "rowid", 2, "summary", "Dentist", "calendar_id", 1, "start_date", 480000000.0, "end_date", 480003600.0);
             }
-            var calendar = Open<CalendarControl>("CalendarRibbonButton_Click", "_calendarControl");
+            var calendar = _app.Open<CalendarControl>("CalendarRibbonButton_Click", "_calendarControl");
             var list = Field<ListView>(calendar, "CalendarItemsListView");
             Assert.True(_app.WaitFor(() => list.Items.Count == 1 && list.Items[0].Text == "Dentist"));
             var target = Directory.CreateDirectory(Path.Combine(_app.Root, "export")).FullName;
@@ -98,7 +89,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Media/Recordings/Recordings.db", "iOS9.Recording"))
                 db.Insert("ZRECORDING", "ZPATH", "/var/mobile/Media/Recordings/memo.m4a", "ZCUSTOMLABEL", "Memo", "ZDURATION", 3.0);
             File.WriteAllBytes(Path.Combine(_app.Root, "var/mobile/Media/Recordings/memo.m4a"), new byte[16]);
-            var recordings = Open<RecordingControl>("RecordingsRibbonButton_Click", "_recordingControl");
+            var recordings = _app.Open<RecordingControl>("RecordingsRibbonButton_Click", "_recordingControl");
             Assert.True(Lists(Field<VirtualObjectListView>(recordings, "FilesListView"), o => ((IRecording)o).Title == "Memo"));
         }
     
@@ -110,7 +101,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             using (new PhoneDatabase(_app.Root, "/var/mobile/Media/iTunes_Control/iTunes/MediaLibrary.sqlitedb", "iOS8.MediaData", "iOS8.MediaItem", "iOS8.MediaFile", "iOS8.Album", "iOS8.AlbumArtist", "iOS8.Artist", "iOS8.Composer", "iOS8.Genre"))
             {
             }
-            var ringtones = Open<RingtoneControl>("RingtoneButton_Click", "_ringtoneControl");
+            var ringtones = _app.Open<RingtoneControl>("RingtoneButton_Click", "_ringtoneControl");
             Assert.True(Lists(Field<VirtualObjectListView>(ringtones, "FilesListView"), o => ((IMediaData)o).Title.Contains("Marimba")));
         }
 
@@ -123,7 +114,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
                 db.Insert("item_extra", "item_pid", 7, "title", "Song", "location", "ABCD.mp3", "file_size", 1234, "media_kind", (int)MediaType.Song);
                 db.Insert("item", "item_pid", 7, "media_type", (int)MediaType.Song, "base_location_id", 5);
             }
-            var music = Open<Music2Control>("MusicButton_Click", "_musicControl");
+            var music = _app.Open<Music2Control>("MusicButton_Click", "_musicControl");
             Assert.True(Lists(Field<VirtualObjectListView>(music, "FilesListView"), o => ((IMediaData)o).Title == "Song"));
         }
 
@@ -135,7 +126,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             File.WriteAllText(Path.Combine(backup, "Info.plist"), "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<plist version=\"1.0\">\n<dict>\n" +
                 "\t<key>Device Name</key>\n\t<string>Old Phone</string>\n</dict>\n</plist>\n");
             Evrefen.IDeviceLib.DeviceBackup.BackupRootPath = Path.GetDirectoryName(backup);
-            var control = Open<BackupControl>("BackupRibbonButton_Click", "_backupControl");
+            var control = _app.Open<BackupControl>("BackupRibbonButton_Click", "_backupControl");
             var devices = Field<ComboBox>(control, "DeviceComboBox");
             Assert.True(_app.WaitFor(() => devices.Items.Count == 1 && devices.GetItemText(devices.Items[0]) == "Old Phone"));
         }
@@ -145,7 +136,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             Directory.CreateDirectory(Path.Combine(_app.Root, "var/mobile/Media/Downloads"));
             var file = Path.Combine(Directory.CreateDirectory(Path.Combine(_app.Root, "local")).FullName, "note.txt");
             File.WriteAllText(file, "note");
-            var storage = Open<StorageControl>("StorageRibbonButton_Click", "_storageControl");
+            var storage = _app.Open<StorageControl>("StorageRibbonButton_Click", "_storageControl");
             var tree = Field<TreeView>(storage, "DirectoryTreeView");
             Assert.True(_app.WaitFor(() => tree.SelectedNode != null));
             var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { file }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
@@ -157,7 +148,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         public void Photos_downloads_the_selected_photo_into_the_chosen_folder()
         {
             var target = Directory.CreateDirectory(Path.Combine(_app.Root, "photos")).FullName;
-            var photos = Open<PictureControl>("PictureButton_Click", "_pictureControl");
+            var photos = _app.Open<PictureControl>("PictureButton_Click", "_pictureControl");
             var list = Field<ListView>(photos, "PicturesListView");
             Assert.True(_app.WaitFor(() => list.Items.Count > 0));
             _app.OnUi(() =>
@@ -186,7 +177,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         {
             var file = Path.Combine(Directory.CreateDirectory(Path.Combine(_app.Root, "local")).FullName, "IMG_9000.JPG");
             File.WriteAllBytes(file, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
-            var photos = Open<PictureControl>("PictureButton_Click", "_pictureControl");
+            var photos = _app.Open<PictureControl>("PictureButton_Click", "_pictureControl");
             // What the Upload menu does with the files chosen in its dialog.
             _app.OnUi(() => { photos.UploadPictures(file); return true; });
             Assert.True(File.Exists(Path.Combine(_app.Root, "var/mobile/Media/DCIM/100APPLE/IMG_9000.JPG")));
@@ -200,7 +191,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
                 db.Insert("ZWACHATSESSION", "Z_PK", 1, "ZPARTNERNAME", "Anna", "ZMESSAGECOUNTER", 1, "ZCONTACTJID", "49123@s.whatsapp.net");
                 db.Insert("ZWAMESSAGE", "Z_PK", 10, "ZCHATSESSION", 1, "ZTEXT", "Hello", "ZISFROMME", 1, "ZMESSAGEDATE", 480000000.0);
             }
-            var whatsApp = Open<WhatsAppControl>("WhatsAppRibbonButton_Click", "_whatsAppControl");
+            var whatsApp = _app.Open<WhatsAppControl>("WhatsAppRibbonButton_Click", "_whatsAppControl");
             var tree = Field<TreeView>(whatsApp, "ChatTreeView");
             Assert.True(_app.WaitFor(() => tree.Nodes.Count == 1 && tree.Nodes[0].Nodes.Cast<TreeNode>().Any(n => (n.Tag as IWhatsAppChat)?.ChatName == "Anna")));
         }
@@ -210,7 +201,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         {
             Directory.CreateDirectory(Path.Combine(_app.Root, "var/mobile/Library/Mail/INBOX.mbox/Messages"));
             File.WriteAllText(Path.Combine(_app.Root, "var/mobile/Library/Mail/INBOX.mbox/Messages/12.emlx"), "20\nSubject: Hi\n\nHello\n");
-            var mail = Open<EmailControl>("MailRibbonButton_Click", "_emailControl");
+            var mail = _app.Open<EmailControl>("MailRibbonButton_Click", "_emailControl");
             var list = Field<ListView>(mail, "MessagesListView");
             Assert.True(_app.WaitFor(() => list.Items.Cast<ListViewItem>().Any(i => i.Text == "12.emlx")));
         }

@@ -70,6 +70,16 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             get { return (Frame)typeof(MainForm).GetProperty("Frame", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form); }
         }
 
+        /// <summary>Clicks a MainForm ribbon button (its handler) and returns the page it shows.</summary>
+        public T Open<T>(string button, string field)
+        {
+            return OnUi(() =>
+            {
+                Call(Form, button, Form, EventArgs.Empty);
+                return Field<T>(Form, field);
+            });
+        }
+
         public T OnUi<T>(Func<T> func)
         {
             return (T)Form.Invoke(func);

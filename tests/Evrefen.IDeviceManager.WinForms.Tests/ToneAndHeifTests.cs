@@ -24,15 +24,6 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             _app = app;
         }
 
-        private T Open<T>(string button, string field)
-        {
-            return _app.OnUi(() =>
-            {
-                Call(_app.Form, button, _app.Form, EventArgs.Empty);
-                return Field<T>(_app.Form, field);
-            });
-        }
-
         private string Local(string name)
         {
             return Path.Combine(Directory.CreateDirectory(Path.Combine(_app.Root, "local-" + Guid.NewGuid().ToString("N"))).FullName, name);
@@ -45,7 +36,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             Directory.CreateDirectory(Path.Combine(_app.Root, "var/mobile/Media/iTunes_Control/Ringtones"));
             string song = Local("Jingle.m4a");
             File.WriteAllBytes(song, new byte[64]);
-            var maker = Open<RingtoneMakerControl>("RingtoneEditorButton_Click", "_ringtoneMaker");
+            var maker = _app.Open<RingtoneMakerControl>("RingtoneEditorButton_Click", "_ringtoneMaker");
             _app.OnUi(() => { maker.AnalysisFile(song); return true; });
             Assert.Equal(Strings.RingtoneCreatingFinish, _app.Dialog(() => Call(maker, "CreateButton_Click", maker, EventArgs.Empty)));
             Assert.True(File.Exists(Path.Combine(_app.Root, "var/mobile/Media/iTunes_Control/Ringtones/Jingle.m4r")));
@@ -88,7 +79,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
                 // No HEVC encoder ships with Magick.NET: an AV1-coded HEIF (AVIF) stands for the phone photo.
                 image.Write(heic, MagickFormat.Avif);
             string jpg = Path.Combine(Path.GetDirectoryName(heic), "IMG_0003.jpg");
-            var converter = Open<HeifConverterControl>("HeifConverterButton_Click", "_heifConverterControl");
+            var converter = _app.Open<HeifConverterControl>("HeifConverterButton_Click", "_heifConverterControl");
             var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { heic }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
             _app.OnUi(() => Call(converter, "FilesListView_DragDrop", null, drop));
             _app.OnUi(() =>
