@@ -20,7 +20,10 @@ namespace Evrefen.Net
 
         public ulong Length { get; set; }
 
-        public Stream Content { get; set; }
+        /// <summary>
+        /// An empty stream at first: the photos page copies a file's content into it (PhotosViewModel.CopyToNetFileInfo).
+        /// </summary>
+        public Stream Content { get; set; } = new MemoryStream();
 
         public bool IsAudio { get; set; }
 
