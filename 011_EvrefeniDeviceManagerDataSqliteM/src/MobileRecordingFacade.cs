@@ -29,7 +29,8 @@ namespace Evrefen.iDeviceManager.Data.Sqlite.MobileDevice
             var result = await _recordings.Recordings
                 .Select(r => new Recording { Id = r.Id, Path = r.Path, Label = r.Label, Duration = r.Duration })
                 .ToListAsync(token).ConfigureAwait(false);
-            if (_cloudRecordings != null)
+            // The cloud database exists from iOS 12 on; an older device leaves nothing at its path.
+            if (_cloudRecordings != null && System.IO.File.Exists(_cloudRecordings.DatabaseFile.FilePath))
             {
                 result.AddRange(await _cloudRecordings.CloudRecordings
                     .Select(r => new Recording { Id = r.Id, Path = r.Path, Label = r.Label, Duration = r.Duration })

@@ -10,6 +10,7 @@ namespace Evrefen.MobileDevice
         Ringtones,
         ImageMetadata,
         Voicemail,
-        Hfv
+        Hfv,
+        CloudRecordings
     }
 }

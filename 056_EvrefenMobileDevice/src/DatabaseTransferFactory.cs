@@ -20,6 +20,8 @@ namespace Evrefen.MobileDevice
                     return new PhotosDatabaseTransferService(_fileSystem);
                 case DatabaseName.Recordings:
                     return new RecordingsDatabaseTransferService(_fileSystem);
+                case DatabaseName.CloudRecordings:
+                    return new CloudRecordingsDatabaseTransferService(_fileSystem);
                 case DatabaseName.Ringtones:
                     return new RingtonesDatabaseTransferService(_fileSystem);
                 default:

@@ -25,7 +25,7 @@ namespace Evrefen.iDeviceManager.Tests
         /// MainViewModel on Notification.DeviceSelected: the device is registered and the photo cache migrated before any
         /// page opens a database (Entity Framework keeps the first SQLite connection's provider settings for all).
         /// </summary>
-        private static async Task<IUnityContainer> SelectDeviceAsync()
+        internal static async Task<IUnityContainer> SelectDeviceAsync()
         {
             var container = Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
             container.RegisterInstance(new Connector().GetDevices(new ConnectivityOptions()).Single());
@@ -33,7 +33,7 @@ namespace Evrefen.iDeviceManager.Tests
             return container;
         }
 
-        private static void Sql(string file, string sql, params object[] values)
+        internal static void Sql(string file, string sql, params object[] values)
         {
             using (var connection = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = file }.ConnectionString))
             using (var command = new SQLiteCommand(sql, connection))
@@ -94,42 +94,6 @@ namespace Evrefen.iDeviceManager.Tests
                     Directory.Delete(root, true);
                     Directory.Delete(cacheFolder, true);
                 }
-            }
-        }
-
-        [Fact]
-        public async Task MobileRecordingFacade_ListsTheVoiceMemosOfBothDatabases()
-        {
-            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "idm-memos-" + Guid.NewGuid().ToString("N"))).FullName;
-            Directory.CreateDirectory(Path.Combine(folder, "var", "mobile", "Media"));
-            var previous = Environment.GetEnvironmentVariable("EVREFEN_PHONE_ROOT");
-            Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", folder);
-            var container = await SelectDeviceAsync();
-            try
-            {
-                var recordings = Path.Combine(folder, "Recordings.db");
-                var cloudRecordings = Path.Combine(folder, "CloudRecordings.db");
-                Sql(recordings, "CREATE TABLE ZRECORDING (Z_PK INTEGER PRIMARY KEY, ZPATH VARCHAR, ZCUSTOMLABEL VARCHAR, ZDURATION FLOAT);"
-                    + "INSERT INTO ZRECORDING VALUES (1, @p0, @p1, 12.5);", "/Recordings/20240501 101010.m4a", "Interview");
-                Sql(cloudRecordings, "CREATE TABLE ZCLOUDRECORDING (Z_PK INTEGER PRIMARY KEY, ZPATH VARCHAR, ZCUSTOMLABEL VARCHAR, ZDURATION FLOAT);"
-                    + "INSERT INTO ZCLOUDRECORDING VALUES (7, @p0, @p1, NULL);", "/Recordings/20240502 090000.m4a", "Shopping list");
-
-                // The two downloaded databases, registered under the names the facade's contexts are resolved with.
-                container.RegisterInstance(RegisteredNames.MobileRecordingsSqliteDatabaseFile, new DatabaseFile { DbType = MobileDeviceDatabaseName.Recordings, Path = folder, FilePath = recordings });
-                container.RegisterInstance(RegisteredNames.MobileCloudRecordingsSqliteDatabaseFile, new DatabaseFile { DbType = MobileDeviceDatabaseName.CloudRecordings, Path = folder, FilePath = cloudRecordings });
-
-                var memos = await container.Resolve<IMobileRecordingFacade>().LoadAsync(CancellationToken.None);
-
-                Assert.Equal(new[] { "Interview", "Shopping list" }, memos.Select(m => m.Label));
-                Assert.Equal(12.5, memos.First().Duration);
-                Assert.Equal("/Recordings/20240502 090000.m4a", (await container.Resolve<IMobileRecordingFacade>().LoadAsync(7, CancellationToken.None)).Path);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", previous);
-                SQLiteConnection.ClearAllPools();
-                Directory.Delete(folder, true);
-                Directory.Delete(container.Resolve<IDatabaseFactory>().DatabasePath(), true);
             }
         }
     }

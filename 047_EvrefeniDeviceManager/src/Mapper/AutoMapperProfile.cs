@@ -41,6 +41,18 @@ namespace Evrefen.iDeviceManager.Mapper
 
             CreateMap<DirectoryInfoModel, MobileDevice.DirectoryInfo>();
             CreateMap<MobileDevice.DirectoryInfo, DirectoryInfoModel>();
+            // A voice memo lies in the device's /Recordings folder under the last part of its stored path; the file
+            // name ("20150314 092653.m4a") tells when it was recorded.
+            CreateMap<Recording, RecordingModel>()
+                .ForMember(d => d.FileName, o => o.MapFrom(s => RecordingFileName(s)))
+                .ForMember(d => d.Path, o => o.MapFrom(s => "/Recordings"))
+                .ForMember(d => d.FilePath, o => o.MapFrom(s => "/Recordings/" + RecordingFileName(s)))
+                .ForMember(d => d.DisplayName, o => o.MapFrom(s => s.Label))
+                .ForMember(d => d.DurationTime, o => o.MapFrom(s => s.Duration ?? 0))
+                .ForMember(d => d.Duration, o => o.MapFrom(s => TimeSpan.FromSeconds(s.Duration ?? 0).ToString("g")))
+                .ForMember(d => d.CreateDateTime, o => o.MapFrom(s => RecordingDate(s)))
+                .ForMember(d => d.CreateDate, o => o.MapFrom(s => RecordingDate(s).ToString("g")))
+                .ForMember(d => d.IsPlaying, o => o.Ignore());
             CreateMap<RecordingModel, MobileDevice.FileInfo>()
                 .ForMember(d => d.Name, o => o.MapFrom(s => s.FileName));
 
@@ -56,6 +68,18 @@ namespace Evrefen.iDeviceManager.Mapper
             CreateMap<DirectoryInfoModel, DirectoryInfo>()
                 .ForMember(d => d.CreateDate, o => o.MapFrom(s => ToDateTimeOffset(s.CreateDate)))
                 .ForMember(d => d.ModifiedDate, o => o.MapFrom(s => ToDateTimeOffset(s.ModifiedDate)));
+        }
+
+        private static string RecordingFileName(Recording recording)
+        {
+            return recording.Path?.Substring(recording.Path.LastIndexOf('/') + 1);
+        }
+
+        private static DateTime RecordingDate(Recording recording)
+        {
+            DateTime.TryParseExact(System.IO.Path.GetFileNameWithoutExtension(RecordingFileName(recording)), "yyyyMMdd HHmmss",
+                System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var date);
+            return date;
         }
 
         private static DateTimeOffset? ToDateTimeOffset(string value)

@@ -71,6 +71,14 @@ namespace Evrefen.iDeviceManager.Sqlite
 					databaseTransfer = _databaseTransferFactory.Create(MobileDevice.DatabaseName.Photos);
 					break;
 
+				case MobileDeviceDatabaseName.Recordings:
+					databaseTransfer = _databaseTransferFactory.Create(MobileDevice.DatabaseName.Recordings);
+					break;
+
+				case MobileDeviceDatabaseName.CloudRecordings:
+					databaseTransfer = _databaseTransferFactory.Create(MobileDevice.DatabaseName.CloudRecordings);
+					break;
+
 				case MobileDeviceDatabaseName.ImageMetadata:
 					databaseTransfer = _databaseTransferFactory.Create(MobileDevice.DatabaseName.ImageMetadata);
 					break;

@@ -23,6 +23,8 @@ namespace Evrefen.iDeviceManager.MVVM
 
         public FileExplorerViewModel FileExplorer => UnityContainer.Resolve<FileExplorerViewModel>();
 
+        public RecordingsViewModel Recordings => UnityContainer.Resolve<RecordingsViewModel>();
+
         public OneDriveViewModel OneDrive => UnityContainer.Resolve<OneDriveViewModel>();
 
         public DropboxViewModel Dropbox => UnityContainer.Resolve<DropboxViewModel>();
@@ -54,6 +56,7 @@ namespace Evrefen.iDeviceManager.MVVM
                 new() { Source = typeof(ConnectivityViewModel), Target = typeof(ConnectivityViewModel), Singleton = true },
                 new() { Source = typeof(PhotosViewModel), Target = typeof(PhotosViewModel), Singleton = true },
                 new() { Source = typeof(FileExplorerViewModel), Target = typeof(FileExplorerViewModel), Singleton = true },
+                new() { Source = typeof(RecordingsViewModel), Target = typeof(RecordingsViewModel), Singleton = true },
                 new() { Source = typeof(OneDriveViewModel), Target = typeof(OneDriveViewModel), Singleton = true },
                 new() { Source = typeof(DropboxViewModel), Target = typeof(DropboxViewModel), Singleton = true },
                 new() { Source = typeof(SettingsViewModel), Target = typeof(SettingsViewModel), Singleton = true },
