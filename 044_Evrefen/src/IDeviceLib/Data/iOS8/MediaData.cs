@@ -1,6 +1,7 @@
 // The media row of the iOS 8 library database (item_extra), after the iOS 5 row. From iOS 7 on the
 // playback values (start/stop time, volume, equalizer, format, rate, duration) live in item_playback
 // and the other columns below that iOS 5 had are gone, so they are not mapped here.
+// The iOS 7 row derives from this one; its mapped columns are therefore not private.
 #region Using Directives
 
 using Evrefen.IDeviceLib.Data;
@@ -67,7 +68,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
 		[MappingField(
 			FieldName = "date_modified")]
-		private double DateModifiedInternal { get; set; }
+		protected double DateModifiedInternal { get; set; }
 
 		public DateTime DateModified
 		{
@@ -107,7 +108,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
 		[MappingField(
 			FieldName = "total_time_ms")]
-		private float TotalTime_MS { get; set; }
+		protected float TotalTime_MS { get; set; }
 
 		public TimeSpan? TotalTime_Milliseconds
 		{
@@ -358,6 +359,12 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
 		internal static MediaData[] Deserialize(IDataAccess manager, MediaSearchCriterias searchCriteria)
 		{
+			return Deserialize<MediaData>(manager, searchCriteria);
+		}
+
+		// Reads the rows as T, so that the iOS7 row, which derives from this one, gets its own type.
+		protected static T[] Deserialize<T>(IDataAccess manager, MediaSearchCriterias searchCriteria) where T : MediaData
+		{
 			if (manager == null)
 			{
 				throw new ArgumentNullException("manager", "The argument 'manager' can not be null.");
@@ -365,7 +372,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
 			if (searchCriteria == null)
 			{
-				return MediaData.Deserialize(manager);
+				return manager.Serializer.DeserializeArray<T>();
 			}
 
 			// The caller's filters are copied so that making parameter names unique does not
@@ -450,7 +457,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
 			sqlString.Append(sqlWhereClause);
 			DataSet dataSet = manager.Store.ExecuteSQL(sqlString.ToString(), deserializationFilters);
-			return manager.Serializer.DeserializeArray<MediaData>(dataSet);
+			return manager.Serializer.DeserializeArray<T>(dataSet);
 		}
 
 		internal static MediaData Deserialize(IDataAccess dataAccess, IMediaFile mediaFile)
