@@ -49,13 +49,9 @@ namespace Evrefen.App.Messaging
 
         public const string DeviceInfo = "DeviceInfo";
 
-        public const string DevicePaired = "DevicePaired";
-
         public const string DeviceSelected = "DeviceSelected";
 
         public const string DeviceTagsChanged = "DeviceTagsChanged";
-
-        public const string DeviceUnpaired = "DeviceUnpaired";
 
         public const string DevicesConnectionAborted = "DevicesConnectionAborted";
 

@@ -116,8 +116,8 @@ namespace Evrefen.iDeviceManager.ViewModels
             _toDoTextRotationTimer.Tick += ToDoTextRotationTimerOnTick;
             _toDoTextRotationTimer.Start();
 
-            // Starts subscribers from an unpaired state before any device event arrives.
-            messagingService.Send(new NotificationMessage(this, Notification.DeviceUnpaired));
+            // Starts subscribers from a disconnected state before any device event arrives.
+            messagingService.Send(new NotificationMessage(this, Notification.DeviceDisconnected));
 
             messagingService.Subscribe<DeviceInfo>
             (
@@ -294,7 +294,7 @@ namespace Evrefen.iDeviceManager.ViewModels
             // The timer is stopped first so each burst of connection changes sends a single
             // notification.
             _sendConnectivityNotificationTimer.Stop();
-            _messagingService.Send(new NotificationMessage(this, IsConnected ? Notification.DevicePaired : Notification.DeviceUnpaired));
+            _messagingService.Send(new NotificationMessage(this, IsConnected ? Notification.DeviceConnected : Notification.DeviceDisconnected));
         }
 
         /// <summary>

@@ -624,7 +624,7 @@ namespace Evrefen.iDeviceManager.ViewModels
             });
         }
 
-        private async void SetDevices()
+        private async Task SetDevices()
         {
             var window = Application.Current.Dispatcher;
 
@@ -668,7 +668,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 
         private async void Connected()
         {
-            SetDevices();
+            await SetDevices();
 
             List<DeviceInfoModel> devices = new List<DeviceInfoModel>(Devices.Where(c => c != null));
 
