@@ -267,6 +267,14 @@ namespace Evrefen.iDeviceManager.IoC
 
         private static void RegistryMobileRingtoneDatabase()
         {
+            // The local copy of the device's ringtone list: the tones page downloads it into this folder and sets
+            // its file path; the repository reads and rewrites that file.
+            _container.RegisterInstance(RegisteredNames.MobileRingtonesDatabaseFile, new DatabaseFile
+            {
+                DbType = Data.MobileDeviceDatabaseName.Ringtones,
+                Path = Path.Combine(_container.Resolve<SystemConfiguration>().TempFolder.Path, "Ringtones")
+            });
+
             var injectionMembers =
                 new InjectionMember[]
                 {

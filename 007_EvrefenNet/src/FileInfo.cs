@@ -14,6 +14,16 @@ namespace Evrefen.Net
 
         public string Path { get; set; }
 
+        /// <summary>
+        /// The full path of the file (in the storage, or on the PC for a file to upload).
+        /// </summary>
+        public string FilePath { get; set; }
+
+        /// <summary>
+        /// The tag an upload marks the file with (<see cref="NetFileInfoTag.AddTag"/>).
+        /// </summary>
+        public string Tag { get; set; }
+
         public DateTimeOffset? CreateDate { get; set; }
 
         public DateTimeOffset? ModifiedDate { get; set; }
@@ -30,5 +40,12 @@ namespace Evrefen.Net
         public bool IsImage { get; set; }
 
         public bool IsVideo { get; set; }
+
+        /// <summary>
+        /// The storage the file was uploaded to; <see cref="SetBasicPropertiesAsync"/> goes there.
+        /// </summary>
+        public IStorageClient Storage { get; set; }
+
+        public System.Threading.Tasks.Task SetBasicPropertiesAsync(BasicProperties properties) => Storage.SetBasicPropertiesAsync(this, properties);
     }
 }

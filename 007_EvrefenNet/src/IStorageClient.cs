@@ -33,5 +33,28 @@ namespace Evrefen.Net
         Task<FileInfo> UploadFileAsync(DirectoryInfo folder, FileInfo fileInfo, CancellationToken token = default);
 
         Task<IReadOnlyCollection<FileInfo>> UploadFilesAsync(DirectoryInfo folder, IEnumerable<FileInfo> fileInfos, Action<ProgressInfo> progress = null, CancellationToken token = default);
+
+        /// <summary>
+        /// Uploads the local file <paramref name="sourceFilePath"/> into <paramref name="folder"/> under the name of
+        /// <paramref name="fileInfo"/>. A file of that name already there is kept and the upload fails
+        /// (<paramref name="failIfExists"/>) or gets another name (<paramref name="renameIfExists"/>); otherwise it is
+        /// replaced. Null when the upload did not succeed.
+        /// </summary>
+        Task<FileInfo> UploadFileAsync(DirectoryInfo folder, string sourceFilePath, FileInfo fileInfo, IProgress<ProgressInfo> progress, CancellationToken token, bool failIfExists, bool renameIfExists);
+
+        /// <summary>
+        /// Sets the created and modified dates of an uploaded file.
+        /// </summary>
+        Task SetBasicPropertiesAsync(FileInfo file, BasicProperties properties, CancellationToken token = default);
+
+        /// <summary>
+        /// The file at the full path <paramref name="filePath"/> of the storage.
+        /// </summary>
+        Task<FileInfo> GetMetadataAsync(string filePath, CancellationToken token = default);
+
+        /// <summary>
+        /// Marks the file with the tag.
+        /// </summary>
+        Task AddTagAsync(FileInfo file, string tag, CancellationToken token = default);
     }
 }

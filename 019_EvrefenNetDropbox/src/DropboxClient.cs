@@ -108,6 +108,43 @@ namespace Evrefen.Net.Dropbox
         Task<IReadOnlyCollection<FileInfo>> IStorageClient.UploadFilesAsync(DirectoryInfo folder, IEnumerable<FileInfo> fileInfos, Action<ProgressInfo> progress, CancellationToken token)
             => UploadFilesAsync(folder, fileInfos, progress, token);
 
+        async Task<FileInfo> IStorageClient.UploadFileAsync(DirectoryInfo folder, string sourceFilePath, FileInfo fileInfo, IProgress<ProgressInfo> progress, CancellationToken token, bool failIfExists, bool renameIfExists)
+        {
+            progress?.Report(new ProgressInfo { Name = fileInfo.Name, Value = 1, Max = 1, Min = 0 });
+            using (var content = System.IO.File.OpenRead(sourceFilePath))
+            {
+                // Add keeps a file of the same name: the upload fails, or with autorename gets another name.
+                var metadata = await _client.Files.UploadAsync(
+                    Combine(folder.Path, fileInfo.Name),
+                    failIfExists || renameIfExists ? WriteMode.Add : WriteMode.Overwrite,
+                    renameIfExists,
+                    fileInfo.ModifiedDate?.UtcDateTime,
+                    content).ConfigureAwait(false);
+                var file = CreateFileInfo(metadata);
+                if (file != null)
+                {
+                    file.Storage = this;
+                }
+
+                return file;
+            }
+        }
+
+        /// <summary>
+        /// Dropbox takes a file's modified date only with its upload (<see cref="FileInfo.ModifiedDate"/>).
+        /// </summary>
+        Task IStorageClient.SetBasicPropertiesAsync(FileInfo file, BasicProperties properties, CancellationToken token)
+            => throw new NotSupportedException("Dropbox sets a file's dates only when the file is uploaded.");
+
+        async Task<FileInfo> IStorageClient.GetMetadataAsync(string filePath, CancellationToken token)
+        {
+            var metadata = await _client.Files.GetMetadataAsync(filePath).ConfigureAwait(false);
+            return CreateFileInfo(metadata?.AsFile);
+        }
+
+        Task IStorageClient.AddTagAsync(FileInfo file, string tag, CancellationToken token)
+            => _client.Files.TagsAddAsync(file.FilePath, tag);
+
         public void Dispose()
         {
             _client.Dispose();
@@ -184,6 +221,7 @@ namespace Evrefen.Net.Dropbox
                 Id = metadata.Id,
                 Name = metadata.Name,
                 Path = metadata.PathDisplay,
+                FilePath = metadata.PathDisplay,
                 Length = metadata.Size,
                 ModifiedDate = metadata.ClientModified
             };

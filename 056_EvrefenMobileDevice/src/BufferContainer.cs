@@ -8,6 +8,11 @@ namespace Evrefen.MobileDevice
     {
         public FileInfo File { get; set; }
 
+        /// <summary>
+        /// The file read, under the name the upload callbacks of the photos page use (the same as <see cref="File"/>).
+        /// </summary>
+        public FileInfo Source => File;
+
         public string Buffer { get; set; }
 
         public bool FileReadFinished { get; set; }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Evrefen.MobileDevice
 {
     /// <summary>
@@ -9,7 +11,12 @@ namespace Evrefen.MobileDevice
 
         public string Path { get; set; }
 
+        /// <summary>
+        /// True when <see cref="SubDirectories"/> were read with the folder and it has some.
+        /// </summary>
         public bool HasSubdirectories { get; set; }
+
+        public List<DirectoryInfo> SubDirectories { get; set; } = new List<DirectoryInfo>();
 
         public string GetAbsolutePath()
         {

@@ -25,6 +25,11 @@ namespace Evrefen.MobileDevice
 
         public DateTime ModifiedDate { get; set; }
 
+        /// <summary>
+        /// A folder, as <see cref="IFileSystem.FindItemOfTypeAsync"/> may find one at the path asked for.
+        /// </summary>
+        public bool IsDirectory { get; set; }
+
         public string Extension => System.IO.Path.GetExtension(Name);
 
         public string NameWithoutExtension => System.IO.Path.GetFileNameWithoutExtension(Name);
@@ -48,6 +53,17 @@ namespace Evrefen.MobileDevice
         public FileInfo Clone() => (FileInfo)MemberwiseClone();
 
         public string GetFileNameForDisplay() => Name;
+
+        /// <summary>
+        /// The name, shortened to <paramref name="maxLength"/> characters: its start, "..." and its last
+        /// <paramref name="endLength"/> characters.
+        /// </summary>
+        public string GetFileNameForDisplay(int maxLength, int endLength)
+        {
+            if (Name == null || Name.Length <= maxLength)
+                return Name;
+            return Name.Substring(0, maxLength - endLength - 3) + "..." + Name.Substring(Name.Length - endLength);
+        }
 
         /// <summary>
         /// The full path of the file on the device ("/DCIM/100APPLE/IMG_0001.JPG").

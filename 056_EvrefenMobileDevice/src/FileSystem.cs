@@ -21,7 +21,7 @@ namespace Evrefen.MobileDevice
 
         /// <summary>
         /// The subfolders of <paramref name="directory"/>; with a <paramref name="depth"/> above zero each one
-        /// also tells whether it has subfolders itself.
+        /// also carries its own subfolders, that many levels deep.
         /// </summary>
         public Task<IEnumerable<DirectoryInfo>> GetDirectoriesAsync(DeviceInfo device, DirectoryInfo directory, int depth, CancellationToken token)
         {
@@ -29,25 +29,31 @@ namespace Evrefen.MobileDevice
             {
                 using (var session = AfcSession.Open(device))
                 {
-                    var path = Normalize(directory?.GetAbsolutePath());
-                    var result = new List<DirectoryInfo>();
-                    foreach (var entry in ReadEntries(session, path))
-                    {
-                        token.ThrowIfCancellationRequested();
-                        var entryPath = Combine(path, entry);
-                        if (!IsDirectory(session, entryPath))
-                            continue;
-                        result.Add(new DirectoryInfo
-                        {
-                            Name = entry,
-                            Path = path,
-                            HasSubdirectories = depth > 0 && ReadEntries(session, entryPath).Any(e => IsDirectory(session, Combine(entryPath, e)))
-                        });
-                    }
-
-                    return (IEnumerable<DirectoryInfo>)result;
+                    return (IEnumerable<DirectoryInfo>)ReadDirectories(session, Normalize(directory?.GetAbsolutePath()), depth, token);
                 }
             }, token);
+        }
+
+        private static List<DirectoryInfo> ReadDirectories(AfcSession session, string path, int depth, CancellationToken token)
+        {
+            var result = new List<DirectoryInfo>();
+            foreach (var entry in ReadEntries(session, path))
+            {
+                token.ThrowIfCancellationRequested();
+                var entryPath = Combine(path, entry);
+                if (!IsDirectory(session, entryPath))
+                    continue;
+                var subDirectories = depth > 0 ? ReadDirectories(session, entryPath, depth - 1, token) : new List<DirectoryInfo>();
+                result.Add(new DirectoryInfo
+                {
+                    Name = entry,
+                    Path = path,
+                    SubDirectories = subDirectories,
+                    HasSubdirectories = subDirectories.Any()
+                });
+            }
+
+            return result;
         }
 
         public Task<IEnumerable<FileInfo>> GetFilesAsync(DeviceInfo device, DirectoryInfo directory, CancellationToken token)
@@ -113,7 +119,7 @@ namespace Evrefen.MobileDevice
         }
 
         /// <summary>
-        /// The file at <paramref name="path"/>, or null when there is none.
+        /// The file or folder (<see cref="FileInfo.IsDirectory"/>) at <paramref name="path"/>, or null when there is none.
         /// </summary>
         public Task<FileInfo> FindItemOfTypeAsync(DeviceInfo device, string path, Type type)
         {
@@ -121,7 +127,7 @@ namespace Evrefen.MobileDevice
             {
                 using (var session = AfcSession.Open(device))
                 {
-                    return ReadFileInfo(session, Normalize(path));
+                    return ReadFileInfo(session, Normalize(path), true);
                 }
             });
         }
@@ -261,12 +267,14 @@ namespace Evrefen.MobileDevice
         }
 
         /// <summary>
-        /// The file at <paramref name="path"/>, or null when it is missing or a folder.
+        /// The file at <paramref name="path"/>, or null when it is missing or a folder (unless
+        /// <paramref name="includeDirectory"/>).
         /// </summary>
-        private static FileInfo ReadFileInfo(AfcSession session, string path)
+        private static FileInfo ReadFileInfo(AfcSession session, string path, bool includeDirectory = false)
         {
             var info = ReadInfo(session, path);
-            if (info == null || (info.TryGetValue("st_ifmt", out var format) && format == "S_IFDIR"))
+            var isDirectory = info != null && info.TryGetValue("st_ifmt", out var format) && format == "S_IFDIR";
+            if (info == null || (isDirectory && !includeDirectory))
                 return null;
             info.TryGetValue("st_size", out var size);
             ulong.TryParse(size, out var length);
@@ -276,6 +284,7 @@ namespace Evrefen.MobileDevice
                 Name = path.Substring(index + 1),
                 Path = index <= 0 ? "/" : path.Substring(0, index),
                 Length = length,
+                IsDirectory = isDirectory,
                 CreateDate = ToDate(info, "st_birthtime"),
                 ModifiedDate = ToDate(info, "st_mtime")
             };

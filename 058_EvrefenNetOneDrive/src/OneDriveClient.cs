@@ -268,6 +268,83 @@ namespace Evrefen.Net.OneDrive
         async Task<IReadOnlyCollection<FileInfo>> IStorageClient.UploadFilesAsync(DirectoryInfo folder, IEnumerable<FileInfo> fileInfos, Action<ProgressInfo> progress, CancellationToken token)
             => await UploadFilesAsync(folder, fileInfos, progress, token);
 
+        /// <summary>
+        /// Adds the local file to the given folder under the name of the given file info.
+        /// </summary>
+        /// <param name="folder">The folder to add the file to.</param>
+        /// <param name="sourceFilePath">The local file to upload.</param>
+        /// <param name="fileInfo">The file info to add.</param>
+        /// <param name="progress">Gets the informations about the upload progress.</param>
+        /// <param name="token">A cancellation token to cancel the request if supported.</param>
+        /// <param name="failIfExists">An existing file of the same name fails the upload.</param>
+        /// <param name="renameIfExists">An existing file of the same name is kept and the new one renamed.</param>
+        /// <returns>A task with the added file, null when the upload failed after all retries.</returns>
+        async Task<FileInfo> IStorageClient.UploadFileAsync(DirectoryInfo folder, string sourceFilePath, FileInfo fileInfo, IProgress<ProgressInfo> progress, CancellationToken token, bool failIfExists, bool renameIfExists)
+        {
+            if (fileInfo == null)
+            {
+                throw new ArgumentNullException(nameof(fileInfo), $"The given {nameof(fileInfo)} object can not be null.");
+            }
+
+            using (var content = File.OpenRead(sourceFilePath))
+            {
+                var upload = new FileInfo { Name = fileInfo.Name, Content = content };
+                var conflictBehavior = failIfExists ? "fail" : renameIfExists ? "rename" : "replace";
+                var result = await ChunkedFileUploadAsync(folder, new[] { upload }, progress == null ? null : (Action<ProgressInfo>)progress.Report, token, conflictBehavior);
+                var file = result.FirstOrDefault();
+                if (file != null)
+                {
+                    file.Storage = this;
+                }
+
+                return file;
+            }
+        }
+
+        /// <summary>
+        /// Sets the created and modified dates of the given file.
+        /// </summary>
+        /// <param name="file">The uploaded file.</param>
+        /// <param name="properties">The dates to set.</param>
+        /// <param name="token">A cancellation token to cancel the request if supported.</param>
+        /// <returns>An awaitable task.</returns>
+        async Task IStorageClient.SetBasicPropertiesAsync(FileInfo file, BasicProperties properties, CancellationToken token)
+        {
+            var client = new OneDrive.OneDriveClient(BaseUrl, _authenticationProvider);
+
+            await client.Drive.Items[file.Id].Request()
+                .UpdateAsync(new OneDrive.Item
+                {
+                    FileSystemInfo = new OneDrive.FileSystemInfo
+                    {
+                        CreatedDateTime = properties.ItemDate,
+                        LastModifiedDateTime = properties.DateModified
+                    }
+                }, token)
+                .ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Gets the file at the given path of the drive.
+        /// </summary>
+        /// <param name="filePath">The path of the file from the root of the drive.</param>
+        /// <param name="token">A cancellation token to cancel the request if supported.</param>
+        /// <returns>A task with the file info.</returns>
+        async Task<FileInfo> IStorageClient.GetMetadataAsync(string filePath, CancellationToken token)
+        {
+            var client = new OneDrive.OneDriveClient(BaseUrl, _authenticationProvider);
+
+            return CreateFileInfo(await client.Drive.Items["root"].ItemWithPath(filePath).Request()
+                .GetAsync(token)
+                .ConfigureAwait(false));
+        }
+
+        /// <summary>
+        /// OneDrive files have no tags.
+        /// </summary>
+        Task IStorageClient.AddTagAsync(FileInfo file, string tag, CancellationToken token)
+            => throw new NotSupportedException("OneDrive files have no tags.");
+
         private static DirectoryInfo CreateDirectoryInfo(OneDrive.Item item)
         {
             if (item == null)
@@ -338,7 +415,7 @@ namespace Evrefen.Net.OneDrive
             return await ChunkedFileUploadAsync(folder, fileInfos, progress, token);
         }
 
-        private async Task<IReadOnlyCollection<FileInfo>> ChunkedFileUploadAsync(DirectoryInfo folder, IEnumerable<FileInfo> fileInfos, Action<ProgressInfo> progress, CancellationToken token)
+        private async Task<IReadOnlyCollection<FileInfo>> ChunkedFileUploadAsync(DirectoryInfo folder, IEnumerable<FileInfo> fileInfos, Action<ProgressInfo> progress, CancellationToken token, string conflictBehavior = null)
         {
             if (folder == null)
             {
@@ -374,7 +451,7 @@ namespace Evrefen.Net.OneDrive
                 // example from 1 of 3 to 3 of 3.
                 if (fileInfo == null) continue;
 
-                var item = await ChunkedFileUploadWithRetryAsync(folder, progress, token, fileInfo, i + 1, fileInfoCopy.Count, client);
+                var item = await ChunkedFileUploadWithRetryAsync(folder, progress, token, fileInfo, i + 1, fileInfoCopy.Count, client, conflictBehavior: conflictBehavior);
                 // A file whose upload never succeeded, or whose content is null, produces no
                 // entry. The result can therefore be shorter than the input and does not keep
                 // positions.
@@ -388,7 +465,7 @@ namespace Evrefen.Net.OneDrive
             return resultList;
         }
 
-        private static async Task<OneDrive.Item> ChunkedFileUploadWithRetryAsync(DirectoryInfo folder, Action<ProgressInfo> progress, CancellationToken token, FileInfo fileInfo, int progressValue, int progressMax, OneDrive.OneDriveClient client, uint retry = 1)
+        private static async Task<OneDrive.Item> ChunkedFileUploadWithRetryAsync(DirectoryInfo folder, Action<ProgressInfo> progress, CancellationToken token, FileInfo fileInfo, int progressValue, int progressMax, OneDrive.OneDriveClient client, uint retry = 1, string conflictBehavior = null)
         {
             // Progress is reported before each attempt, so a retried file reports the same Value
             // again. Value is the 1-based position of the file in the batch, for example 2 of 5,
@@ -414,7 +491,11 @@ namespace Evrefen.Net.OneDrive
             const int maxChunkSize = 5*1024*1024; // 5MB
 
             var uploadSessionRequest = await client.Drive.Items[folder.Id]
-                .ItemWithPath(fileInfo.Name).CreateSession()
+                .ItemWithPath(fileInfo.Name).CreateSession(conflictBehavior == null ? null : new OneDrive.ChunkedUploadSessionDescriptor
+                {
+                    Name = fileInfo.Name,
+                    AdditionalData = new Dictionary<string, object> { { "@name.conflictBehavior", conflictBehavior } }
+                })
                 .Request()
                 .PostAsync(token);
 
@@ -444,7 +525,7 @@ namespace Evrefen.Net.OneDrive
             // cancellation token first.
             if (item == null && retry < 4)
             {
-                item = await ChunkedFileUploadWithRetryAsync(folder, progress, token, fileInfo, progressValue, progressMax, client, retry + 1);
+                item = await ChunkedFileUploadWithRetryAsync(folder, progress, token, fileInfo, progressValue, progressMax, client, retry + 1, conflictBehavior);
             }
             return item;
         }

@@ -41,7 +41,7 @@ namespace Evrefen.OfficeCleanUP
         private UserSettings _userSettings;
         private LicenseChecker _licenseChecker;
         private AutoFinder _autoFinder;
-        private IWebservice _webservice;
+        private OverviewService _webservice;
 
         public AppSettings AppSettings
         {
@@ -153,9 +153,10 @@ namespace Evrefen.OfficeCleanUP
             get { return typeof(Frame).Assembly.GetName().Version; }
         }
 
-        private IWebservice Webservice
+        private OverviewService Webservice
         {
-            get { return _webservice ?? (_webservice = new OverviewService()); }
+            // The Timeout is in milliseconds: a web service call takes at most 10 seconds.
+            get { return _webservice ?? (_webservice = new OverviewService { Timeout = 10000 }); }
         }
 
         public Frame(Form form)
@@ -270,7 +271,7 @@ namespace Evrefen.OfficeCleanUP
             }
             try
             {
-                LicenseCheckResponse response = await Webservice.ValidateLicenseAsync(LicenseChecker.LicenseKey);
+                LicenseCheckResponse response = await Task.Run(() => Webservice.ValidateLicense(LicenseChecker.LicenseKey));
                 if (response == null)
                 {
                     return;
@@ -312,7 +313,7 @@ namespace Evrefen.OfficeCleanUP
         {
             try
             {
-                return await Webservice.CheckForUpdatesAsync(InternalProductName + "/" + InternalProductVersion);
+                return await Task.Run(() => Webservice.CheckForUpdate(InternalProductName, new VersionRequest(InternalProductVersion)));
             }
             catch (Exception exception)
             {

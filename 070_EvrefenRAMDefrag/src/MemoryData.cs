@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Management;
 
 using Trace = Evrefen.Common.Trace;
@@ -59,8 +58,7 @@ namespace Evrefen.RAMDefrag
         }
 
         /// <summary>
-        /// Reads the memory status from WMI (Win32_OperatingSystem). Where WMI gives nothing, as
-        /// under Mono, the figures come from /proc/meminfo.
+        /// Reads the memory status from WMI (Win32_OperatingSystem).
         /// </summary>
         /// <param name="inMegabyte">true: figures in megabyte, false: in kilobyte</param>
         public static MemoryData GetMemoryStatusByWMI(bool inMegabyte)
@@ -89,11 +87,6 @@ namespace Evrefen.RAMDefrag
                 Trace.WriteLine(null, TraceLevel.Verbose, ex);
             }
 
-            if (data.TotalPhysicalMem == 0)
-            {
-                data.ReadProcMeminfo();
-            }
-
             if (inMegabyte)
             {
                 data.TotalPhysicalMem /= KILOBYTE;
@@ -105,59 +98,6 @@ namespace Evrefen.RAMDefrag
             }
 
             return data;
-        }
-
-        /// <summary>
-        /// Figures in kilobyte from /proc/meminfo; swap stands for the page file, RAM plus swap for
-        /// virtual memory.
-        /// </summary>
-        private void ReadProcMeminfo()
-        {
-            const string meminfo = "/proc/meminfo";
-
-            try
-            {
-                if (!File.Exists(meminfo))
-                {
-                    return;
-                }
-
-                ulong memFree = 0, buffers = 0, cached = 0, memAvailable = 0;
-
-                foreach (string line in File.ReadAllLines(meminfo))
-                {
-                    string[] parts = line.Split(new[] { ':', ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                    if (parts.Length < 2)
-                    {
-                        continue;
-                    }
-
-                    ulong value;
-                    if (!UInt64.TryParse(parts[1], out value))
-                    {
-                        continue;
-                    }
-
-                    switch (parts[0])
-                    {
-                        case "MemTotal": TotalPhysicalMem = value; break;
-                        case "MemFree": memFree = value; break;
-                        case "MemAvailable": memAvailable = value; break;
-                        case "Buffers": buffers = value; break;
-                        case "Cached": cached = value; break;
-                        case "SwapTotal": TotalPageFile = value; break;
-                        case "SwapFree": AvailPageFile = value; break;
-                    }
-                }
-
-                AvailPhysicalMem = memAvailable > 0 ? memAvailable : memFree + buffers + cached;
-                TotalVirtualMem = TotalPhysicalMem + TotalPageFile;
-                AvailVirtualMem = AvailPhysicalMem + AvailPageFile;
-            }
-            catch (Exception ex)
-            {
-                Trace.WriteLine(null, TraceLevel.Error, ex);
-            }
         }
     }
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Evrefen.Registry
 {
-    /// <summary>Raised when registry defragmentation cannot be started.</summary>
+    /// <summary>A failure of registry defragmentation: thrown by Start during a run, or passed with the DefragException event.</summary>
     [Serializable]
     public class DefragException : Exception
     {

@@ -490,7 +490,6 @@ namespace Evrefen.SystemControl
                     UserSettings.Size = Form.Size;
                 }
                 UserSettings.Location = Form.Location;
-                UserSettings.Culture = Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName;
                 UserSettings.ColorScheme = ThemeManager.ColorScheme;
                 UserSettings.IsFirstStart = false;
 

@@ -257,6 +257,10 @@ namespace Evrefen.Update {
                     oFormMainThread.Priority = ThreadPriority.Normal;
                     oFormMainThread.SetApartmentState(ApartmentState.STA);
                     oFormMainThread.Start();
+                    // The connection reports to the window: its thread first creates it with its handlers (oFormMain).
+                    while (oFormMainThread.IsAlive && (_formmain == null || !_formmain.IsHandleCreated)) {
+                        Thread.Sleep(50);
+                    }
                 }
                 try {
 

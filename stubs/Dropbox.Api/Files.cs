@@ -1,4 +1,4 @@
-// Stand-in for Dropbox.Api.Files (the folder, move, delete and upload routes and their metadata).
+// Stand-in for Dropbox.Api.Files (the folder, move, delete, upload, metadata and tag routes and their metadata).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +17,10 @@ namespace Dropbox.Api.Files
         public Task<DeleteResult> DeleteV2Async(string path) => DropboxClient.Refuse<DeleteResult>();
 
         public Task<FileMetadata> UploadAsync(string path, WriteMode mode = null, bool autorename = false, DateTime? clientModified = null, Stream body = null) => DropboxClient.Refuse<FileMetadata>();
+
+        public Task<Metadata> GetMetadataAsync(string path) => DropboxClient.Refuse<Metadata>();
+
+        public Task TagsAddAsync(string path, string tagText) => DropboxClient.Refuse<object>();
     }
 
     public class WriteMode

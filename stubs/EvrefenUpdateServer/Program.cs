@@ -1,7 +1,8 @@
 // Stands in for the maker's update and registration web service (OverviewV1, SOAP) that
-// Evrefen.SystemControl asks. CheckForUpdate is answered from a file this server reads; every
-// RegisterLicense is refused with a SOAP fault. A GET for a file name is answered with that file
-// from the files folder, when one is given (the setups the updaters download).
+// Evrefen.SystemControl and Office CleanUP ask. CheckForUpdate is answered from a file this server reads;
+// every other call (RegisterLicense, ValidateLicense) is refused with a SOAP fault. A GET for a file
+// name is answered with that file from the files folder, when one is given (the setups the updaters
+// download).
 //
 // Usage: mono EvrefenUpdateServer.exe [prefix] [answer file] [files folder]
 //   prefix       default http://127.0.0.1:8731/

@@ -1,4 +1,4 @@
-// Stand-in for the Outlook interop ContactItem (_ContactItem) and Items with the members 037 reads.
+// Stand-in for the Outlook interop ContactItem (_ContactItem), its attachments with their indexer, and Items, with the members 037 reads.
 using System;
 using System.Collections;
 
@@ -8,10 +8,19 @@ namespace Microsoft.Office.Interop.Outlook
     {
     }
 
+    /// <summary>
+    /// A contact's attachments with Outlook's indexer (Item), which the local copy of Attachments
+    /// (OutlookClasses.cs) leaves out; its [DefaultMember("Item")] allows no indexer beside it in source.
+    /// </summary>
+    public interface ContactAttachments : Attachments
+    {
+        Attachment this[object Index] { get; }
+    }
+
     public interface _ContactItem
     {
         string EntryID { get; }
-        Attachments Attachments { get; }
+        ContactAttachments Attachments { get; }
         bool HasPicture { get; }
         string Body { get; set; }
         DateTime Birthday { get; set; }

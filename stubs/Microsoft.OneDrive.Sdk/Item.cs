@@ -1,4 +1,5 @@
-// Stand-in for the Microsoft.OneDrive.Sdk entities Item, Folder, File, Audio, Image, Video, Drive, Quota, UploadSession.
+// Stand-in for the Microsoft.OneDrive.Sdk entities Item, Folder, File, FileSystemInfo, Audio, Image, Video, Drive, Quota,
+// UploadSession, ChunkedUploadSessionDescriptor.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,6 +20,19 @@ namespace Microsoft.OneDrive.Sdk
         public Audio Audio { get; set; }
         public Image Image { get; set; }
         public Video Video { get; set; }
+        public FileSystemInfo FileSystemInfo { get; set; }
+    }
+
+    public class FileSystemInfo
+    {
+        public DateTimeOffset? CreatedDateTime { get; set; }
+        public DateTimeOffset? LastModifiedDateTime { get; set; }
+    }
+
+    public class ChunkedUploadSessionDescriptor
+    {
+        public string Name { get; set; }
+        public IDictionary<string, object> AdditionalData { get; set; }
     }
 
     public class Folder { public int? ChildCount { get; set; } }

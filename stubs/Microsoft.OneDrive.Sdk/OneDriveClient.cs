@@ -49,12 +49,14 @@ namespace Microsoft.OneDrive.Sdk
 
         public ItemRequest Request() => new ItemRequest();
 
-        public ItemCreateSessionRequestBuilder CreateSession() => new ItemCreateSessionRequestBuilder();
+        public ItemCreateSessionRequestBuilder CreateSession(ChunkedUploadSessionDescriptor item = null) => new ItemCreateSessionRequestBuilder();
     }
 
     public class ItemRequest
     {
         public Task<Item> CreateAsync(Item item, CancellationToken cancellationToken = default) => OneDriveClient.Refuse<Item>();
+
+        public Task<Item> GetAsync(CancellationToken cancellationToken = default) => OneDriveClient.Refuse<Item>();
 
         public Task<Item> UpdateAsync(Item item, CancellationToken cancellationToken = default) => OneDriveClient.Refuse<Item>();
 

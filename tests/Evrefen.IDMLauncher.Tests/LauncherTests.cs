@@ -54,7 +54,6 @@ namespace Evrefen.IDMLauncher.Tests
                 "\t<key>ProductVersion</key>\n\t<string>9.3.1</string>\n" +
                 "\t<key>DeviceName</key>\n\t<string>Test Phone</string>\n</dict>\n</plist>\n");
             Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", root);
-            ITunes.GetInstance().SetMobileDeviceComponent(Path.GetDirectoryName(typeof(LauncherTests).Assembly.Location));
 
             MainForm form = null;
             var ui = new Thread(() => { form = new MainForm(); Application.Run(form); });

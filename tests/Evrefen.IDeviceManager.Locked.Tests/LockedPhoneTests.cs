@@ -28,7 +28,6 @@ namespace Evrefen.IDeviceManager.Locked.Tests
             Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", root);
             Environment.SetEnvironmentVariable("EVREFEN_PHONE_LOCKED", "1");
             LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            Frame.ITunes.SetMobileDeviceComponent(Path.GetDirectoryName(typeof(LockedPhoneTests).Assembly.Location));
 
             MainForm form = null;
             var ui = new Thread(() =>

@@ -57,14 +57,23 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         }
 
         [Fact]
-        public void Contacts_lists_the_persons()
+        public void Contacts_lists_and_exports_the_persons()
         {
             using (var db = new PhoneDatabase(_app.Root, "/var/mobile/Library/AddressBook/AddressBook.sqlitedb",
                 "iOS4.Person", "iOS4.Contact", "iOS4.ContactLabel", "iOS4.AddressKey", "iOS4.Address+ABMultiValueEntry"))
+            {
                 db.Insert("abperson", "rowid", 1, "first", "Anna", "last", "Bell", "organization", "ACME");
+                db.Insert("abperson", "rowid", 2, "first", "Ben", "last", "Cole");
+                db.Insert("ABMultiValue", "uid", 7, "record_id", 1, "property", (int)PropertyType.PhoneFax, "label", 2, "value", "+49 170 1234");
+            }
             var contacts = _app.Open<ContactControl>("ContactRibbonButton_Click", "_contactControl");
             var list = Field<ListView>(contacts, "PersonListView");
-            Assert.True(_app.WaitFor(() => list.Items.Count == 1 && list.Items[0].SubItems[1].Text == "ACME"));
+            Assert.True(_app.WaitFor(() => list.Items.Count == 2));
+            Assert.Equal(new[] { "Anna Bell|ACME", "Ben Cole|" }, _app.OnUi(() => list.Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.SubItems[1].Text).ToArray()));
+            var target = Directory.CreateDirectory(Path.Combine(_app.Root, "contacts")).FullName;
+            _app.OnUi(() => { foreach (ListViewItem item in list.Items) item.Selected = true; contacts.ExportPersons(target); return true; });
+            Assert.Equal(new[] { "Anna Bell.vcf", "Ben Cole.vcf" }, Directory.GetFiles(target).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+            Assert.Contains("TEL:+49 170 1234", File.ReadAllText(Path.Combine(target, "Anna Bell.vcf")));
         }
 
         [Fact]

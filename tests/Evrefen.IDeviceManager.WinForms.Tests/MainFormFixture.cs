@@ -48,7 +48,6 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", Root);
 
             LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            Frame.ITunes.SetMobileDeviceComponent(Path.GetDirectoryName(typeof(MainFormFixture).Assembly.Location));
 
             var shown = new ManualResetEvent(false);
             _uiThread = new Thread(() =>

@@ -25,6 +25,7 @@ namespace Evrefen.IPhoneExplorer.Tests
         public string LocalPath { get; }
         public MainForm Form { get; private set; }
         public string UpdateServerPrefix { get; }
+        public string StartStatus { get; private set; }
 
         public MainFormFixture()
         {
@@ -55,7 +56,6 @@ namespace Evrefen.IPhoneExplorer.Tests
             settings["Evrefen_IPhoneExplorer_EvrefenWebservice_Overview"] = UpdateServerPrefix + "OverviewV1.asmx";
 
             LicenseManager.CurrentContext = new DesigntimeLicenseContext();
-            Frame.ITunes.SetMobileDeviceComponent(Path.GetDirectoryName(typeof(MainFormFixture).Assembly.Location));
 
             var shown = new ManualResetEvent(false);
             _uiThread = new Thread(() =>
@@ -68,7 +68,8 @@ namespace Evrefen.IPhoneExplorer.Tests
             _uiThread.IsBackground = true;
             _uiThread.Start();
             shown.WaitOne(TimeSpan.FromSeconds(60));
-            for (int i = 0; i < 100 && !OnUi(() => Form.Frame.IDevice != null && Form.Frame.IDevice.IsConnected); i++)
+            // The window's own status after the start (read without touching the device, which would connect it).
+            for (int i = 0; i < 100 && !(StartStatus = OnUi(() => string.Join("|", Form.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(item => item.Text)))).Contains("iOS"); i++)
                 Thread.Sleep(100);
         }
 

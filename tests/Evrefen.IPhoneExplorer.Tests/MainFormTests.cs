@@ -30,8 +30,7 @@ namespace Evrefen.IPhoneExplorer.Tests
         [Fact]
         public void Connects_and_shows_the_iOS_version()
         {
-            var status = _app.OnUi(() => string.Join("|", _app.Form.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(item => item.Text)));
-            Assert.Contains("iOS 5.1.1", status);
+            Assert.Contains("iOS 5.1.1", _app.StartStatus);
         }
 
         [Fact]

@@ -86,6 +86,7 @@ namespace Evrefen.IPhoneExplorer.Tests
             var videos = (Video2Control)_app.Press("MoviesButton");
             var list = Field<ListView>(videos, "FilesListView");
             Assert.True(_app.WaitFor(() => Names(list).Contains("Harbour Film")));
+            Assert.DoesNotContain("Blue Sky", _app.OnUi(() => Names(list)));
             _app.OnUi(() =>
             {
                 list.Items.Cast<ListViewItem>().Single(item => item.Text == "Harbour Film").Selected = true;
@@ -130,6 +131,8 @@ namespace Evrefen.IPhoneExplorer.Tests
             Assert.Equal(Resources.Strings.RingtoneCreatingFinish, message);
             var onPhone = Directory.GetFiles(Path.Combine(_app.Root, "var/mobile/Media/iTunes_Control/Ringtones"), "*.m4r")
                 .Single(file => !file.EndsWith("ABCD.m4r"));
+            // The tone is also kept in the iTunes media folder; only the converted file in the temp folder goes.
+            Assert.True(File.Exists(Path.Combine(iTunesMedia, Path.GetFileName(onPhone))));
 
             var downloaded = Directory.CreateDirectory(Path.Combine(_app.LocalPath, "tones")).FullName;
             void Select() => list.Items.Cast<ListViewItem>().Single(item => item.Text == "Evening").Selected = true;

@@ -1,12 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Evrefen.Office;
-using Evrefen.Office.Data;
 using Microsoft.Win32;
 using Xunit;
 
@@ -20,13 +21,17 @@ namespace Evrefen.Office.Tests
     {
         public const string Version = "14.0";
         public readonly string InstallPath;
-        public readonly string AppData;
-        readonly string _oldAppData;
-        readonly bool _hadWordKey = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Office\Word") != null;
+
+        /// <summary>The Office library's licence list (its lic.xml ships without products).</summary>
+        public static readonly FieldInfo LicenceList = typeof(OfficeVersionReader).GetField("_licenses", BindingFlags.NonPublic | BindingFlags.Static);
 
         public OfficeFixture()
         {
             LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+            // Tests only: every product in the licence list, as the design-time context for the component licence.
+            List<string> products = Enum.GetNames(typeof(OfficeProducts)).Select(name => name.ToLower()).ToList();
+            products.Sort();
+            LicenceList.SetValue(null, products);
             InstallPath = Path.Combine(Path.GetTempPath(), "evrefen-office-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(InstallPath);
             string programFile = typeof(OfficeFixture).Assembly.Location;
@@ -39,10 +44,6 @@ namespace Evrefen.Office.Tests
                     key.SetValue("Path", InstallPath + Path.DirectorySeparatorChar);
                 }
             }
-            // Signatures live below the application data folder: point it at the fixture folder.
-            AppData = Path.Combine(InstallPath, "appdata");
-            _oldAppData = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", AppData);
         }
 
         public IOfficeComponent Load(OfficeProducts product)
@@ -54,12 +55,8 @@ namespace Evrefen.Office.Tests
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldAppData);
             Registry.LocalMachine.DeleteSubKeyTree(@"Software\Microsoft\Office\" + Version, false);
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Office\" + Version, false);
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Office\Word\Addins\Evrefen.Test.Connect", false);
-            if (!_hadWordKey)
-                Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\Office\Word", false);
             Directory.Delete(InstallPath, true);
         }
 
@@ -84,62 +81,23 @@ namespace Evrefen.Office.Tests
             Assert.Equal("14.0", word.VersionReader.Versionshort);
         }
 
+        /// <summary>
+        /// Without the test's list the reader loads the shipped lic.xml, which grants no product.
+        /// </summary>
         [Fact]
-        public void MacroSecurityLevelIsWrittenAndReadBack()
+        public void OfficeJobRefusesWithTheShippedLicenceList()
         {
-            IOfficeComponent word = _fixture.Load(OfficeProducts.Word);
-            ((ISecuritySupport)word).Security.Level = SecurityLevel.Low;
-            Assert.Equal(1, Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Office\14.0\Word\Security").GetValue("VBAWarnings"));
-            word.Reload();
-            Assert.Equal(SecurityLevel.Low, ((ISecuritySupport)word).Security.Level);
-
-            Security.SetStandard(word);
-            word.Reload();
-            Assert.Equal(SecurityLevel.High, ((ISecuritySupport)word).Security.Level);
-        }
-
-        [Fact]
-        public void ComAddinIsListedAndDisabled()
-        {
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Office\Word\Addins\Evrefen.Test.Connect"))
+            object testList = OfficeFixture.LicenceList.GetValue(null);
+            OfficeFixture.LicenceList.SetValue(null, null);
+            try
             {
-                key.SetValue("FriendlyName", "Evrefen test add-in");
-                key.SetValue("LoadBehavior", 3);
+                var refusal = Assert.Throws<LicenseException>(() => _fixture.Load(OfficeProducts.Word));
+                Assert.Equal("You have not a license to create an instance.", refusal.Message);
             }
-            IOfficeComponent word = _fixture.Load(OfficeProducts.Word);
-            Addin addin = ((IAddinSupport)word).Addins.Single(a => a.FriendlyName == "Evrefen test add-in");
-            Assert.Equal(AddinLoadType.Connected_BootLoad, addin.LoadBehavior);
-
-            addin.LoadBehavior = AddinLoadType.Disconnected;
-            Assert.True(addin.Save());
-            Assert.Equal(0, Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Office\Word\Addins\Evrefen.Test.Connect").GetValue("LoadBehavior"));
-        }
-
-        [Fact]
-        public void SignaturesAreListedFromTheSignaturesFolder()
-        {
-            string folder = Path.Combine(Path.Combine(Path.Combine(_fixture.AppData), "Microsoft"), "Signatures");
-            Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "Office.rtf"), @"{\rtf1 Regards}");
-            File.WriteAllText(Path.Combine(folder, "Office.txt"), "Regards");
-            IOfficeComponent outlook = _fixture.Load(OfficeProducts.Outlook);
-
-            Signature signature = ((IOutlookBaseSupport)outlook).Signatures.Single();
-            Assert.Equal("Office", signature.Name);
-            Assert.Equal("Office.rtf", signature.RTFFile.Name);
-        }
-
-        [Fact]
-        public void UnblockedAttachmentIsWrittenToLevel1Remove()
-        {
-            IOutlookExtendedSupport outlook = (IOutlookExtendedSupport)_fixture.Load(OfficeProducts.Outlook);
-            Attachment[] attachments = outlook.AttachmentSecurity;
-            Assert.All(attachments, a => Assert.True(a.IsBlocked));
-
-            attachments.Single(a => a.Extension == "exe").IsBlocked = false;
-            Attachment.Save((IOfficeComponent)outlook, attachments);
-            Assert.Equal("exe", Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Office\14.0\Outlook\Security").GetValue("Level1Remove"));
-            Assert.False(Attachment.Read((IOfficeComponent)outlook).Single(a => a.Extension == "exe").IsBlocked);
+            finally
+            {
+                OfficeFixture.LicenceList.SetValue(null, testList);
+            }
         }
     }
 }

@@ -35,6 +35,10 @@ namespace Evrefen.OfficeCleanUP.Tests
         public FormMainFixture()
         {
             LicenseManager.CurrentContext = new DesigntimeLicenseContext();
+            // Tests only: every product in the Office library's licence list (its lic.xml ships without products).
+            List<string> products = Enum.GetNames(typeof(Evrefen.Office.OfficeProducts)).Select(name => name.ToLower()).ToList();
+            products.Sort();
+            typeof(Evrefen.Office.OfficeVersionReader).GetField("_licenses", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, products);
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
             Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
             InstallPath = Path.Combine(Path.GetTempPath(), "evrefen-ocu-" + Guid.NewGuid().ToString("N"));
@@ -257,6 +261,7 @@ namespace Evrefen.OfficeCleanUP.Tests
             }
             Controls.WordControl word = Page<Controls.WordControl>("Word", "tabAddins");
             ListView addins = Field<ListView>(word, "lvwAddins");
+            Assert.DoesNotContain(Field<ComboBox>(word, "cboLoadBehavior").Items.Cast<LoadBehavior>(), b => string.IsNullOrEmpty(b.Name));
             SelectRow(addins, "Evrefen test add-in");
             Field<ComboBox>(word, "cboLoadBehavior").SelectedItem = LoadBehavior.Find(Evrefen.Office.Data.AddinLoadType.Disconnected);
             UserClick(Field<Button>(word, "btnAddinChange"));
@@ -348,12 +353,36 @@ namespace Evrefen.OfficeCleanUP.Tests
 
         static void WaitFor(Func<bool> condition)
         {
-            for (int i = 0; i < 100 && !condition(); i++)
+            for (int i = 0; i < 400 && !condition(); i++)
             {
                 Thread.Sleep(50);
                 Application.DoEvents();
             }
             Assert.True(condition());
+        }
+
+        /// <summary>The update page asks the stand-in server (the setting points at 127.0.0.1:8731), which answers from a file.</summary>
+        [Fact]
+        public void UpdatePageShowsTheVersionOfTheServersAnswer()
+        {
+            string answer = Path.Combine(_fixture.InstallPath, "update.xml");
+            File.WriteAllText(answer, "<OnlineVersion><Major>99</Major><Minor>0</Minor><Revision>0</Revision><Build>0</Build></OnlineVersion><Name>OfficeCleanUP</Name><DownloadUrl>http://127.0.0.1:8731/setup.exe</DownloadUrl>");
+            string server = Path.Combine(Path.GetDirectoryName(typeof(FormMainFixture).Assembly.Location), "EvrefenUpdateServer.exe");
+            var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", string.Format("\"{0}\" http://127.0.0.1:8731/ \"{1}\"", server, answer)) { UseShellExecute = false, RedirectStandardOutput = true });
+            try
+            {
+                process.StandardOutput.ReadLine();
+                _fixture.Click("rbiUpdate_Click");
+                Controls.UpdateControl update = _fixture.Page<Controls.UpdateControl>("UpdateControl");
+                Label result = Field<Label>(update, "lblResult");
+                UserClick(Field<Control>(update, "btnLookForUpdates"));
+                WaitFor(() => result.Text != "");
+                Assert.Contains("99.0.0.0", result.Text);
+            }
+            finally
+            {
+                process.Kill();
+            }
         }
 
         [Fact]
@@ -383,6 +412,7 @@ namespace Evrefen.OfficeCleanUP.Tests
         {
             const string security = @"Software\Microsoft\Office\Common\Security";
             Controls.OfficeControl office = Page<Controls.OfficeControl>("Office", "tabActiveX");
+            Assert.DoesNotContain(Field<ComboBox>(office, "cboMenuAnimation").Items.Cast<NamedMenuAnimation>(), a => string.IsNullOrEmpty(a.Name));
             try
             {
                 UserClick(Field<RadioButton>(office, "rdoPromptBeforeActivateUFIControls"));

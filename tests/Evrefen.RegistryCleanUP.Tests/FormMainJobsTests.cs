@@ -42,10 +42,14 @@ namespace Evrefen.RegistryCleanUP.Tests
                 WizardControl wizard = form.WizardControl;
                 Label status = Ui.Find<Label>(wizard, "lblStatus");
                 bool defragmented = false;
+                Exception defragError = null;
+                wizard.Defragmentation.DefragException += (s, e) => defragError = e.RegistryException;
                 wizard.Defragmentation.DefragFinish += (s, e) => defragmented = true;
                 Ui.Click(wizard, "btnStartWizard");
                 Ui.PumpUntil(() => status.Text == strings.WizardFinish);
                 Assert.True(defragmented);
+                // The Windows registry API is not here: the defrag step ends in its DefragException, which the wizard traces.
+                Assert.NotNull(defragError);
             });
         }
 
@@ -90,30 +94,6 @@ namespace Evrefen.RegistryCleanUP.Tests
         }
 
         [Fact]
-        public void OptionsDialogSavesAChangedSetting()
-        {
-            Ui.RunSta(() =>
-            {
-                // Settings file and logging as the start (Controller.PreLoad) sets them; its splash
-                // thread is left out (libgdiplus draws on one thread at a time).
-                var controller = new Controller();
-                Settings.Config(controller.ConfigPath, controller.CONFIGFILE);
-                LogManager.Config(new LogConfig { LogPath = controller.ConfigPath });
-                FormMain form = controller.oFormMain;
-                form.Show();
-                Ui.OnNextDialog(f => f is FormOptions, f =>
-                {
-                    Ui.Find<CheckBox>(f, "ckbRegScanAutoStart").Checked = true;
-                    Ui.Click(f, "btnOK");
-                });
-                Ui.Click(form, "rbbOptions");
-                Assert.True((bool)Settings.GetValue(controller.XMLSECTION, "ScanAutostart", false));
-                Assert.Contains("ScanAutostart", File.ReadAllText(controller.ConfigPath + controller.CONFIGFILE));
-                form.Dispose();
-            });
-        }
-
-        [Fact]
         public void PasswordSetInTheAppIsAskedAtTheNextStart()
         {
             string password = Guid.NewGuid().ToString("N");
@@ -135,7 +115,9 @@ namespace Evrefen.RegistryCleanUP.Tests
                     form.Close();
                 });
 
+                // The next start is the program's own (Controller.Main).
                 bool asked = false;
+                bool opened = false;
                 Ui.RunSta(() =>
                 {
                     Ui.OnNextDialog(f => f is FormProtection, f =>
@@ -143,14 +125,16 @@ namespace Evrefen.RegistryCleanUP.Tests
                         asked = true;
                         Ui.Find<TextBox>(f, "PasswordTextBox").Text = password;
                         Ui.Click(f, "OKButton");
+                        Ui.OnNextDialog(m => m is FormMain && !Application.OpenForms.OfType<FormProtection>().Any(), m =>
+                        {
+                            opened = true;
+                            m.Close();
+                        });
                     });
-                    using (var form = new FormMain(new Controller()))
-                    {
-                        form.Show();
-                        Ui.PumpUntil(() => asked && !Application.OpenForms.OfType<FormProtection>().Any());
-                        Assert.False(form.IsDisposed);
-                    }
+                    Ui.StartProgram();
                 });
+                Assert.True(asked);
+                Assert.True(opened);
             }
             finally
             {

@@ -19,6 +19,12 @@ namespace Evrefen.RegistryCleanUP.Tests
             Exception failure = null;
             var thread = new Thread(() =>
             {
+                // Gives the thread its message queue first: Mono starts no timer on a thread without one.
+                Application.DoEvents();
+                // Mono keeps one WinForms synchronization context, bound to the first UI thread of the
+                // process; each test's thread gets its own, so work posted back comes to it.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(new ThreadContext());
                 try { body(); }
                 catch (Exception ex) { failure = ex; }
             });
@@ -27,6 +33,38 @@ namespace Evrefen.RegistryCleanUP.Tests
             Assert.True(thread.Join(TimeSpan.FromMinutes(5)), "UI thread did not end");
             if (failure != null)
                 throw new Exception("UI thread failed", failure);
+        }
+
+        /// <summary>Starts the program as its exe does (Controller.Main) on the calling thread; returns when it ends.</summary>
+        public static void StartProgram()
+        {
+            typeof(Controller).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+        }
+
+        /// <summary>Posts to the thread that made it, through a control of that thread.</summary>
+        private sealed class ThreadContext : SynchronizationContext
+        {
+            private readonly Control _control = new Control();
+
+            public ThreadContext()
+            {
+                _control.CreateControl();
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                _control.BeginInvoke(d, state);
+            }
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                _control.Invoke(d, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
         }
 
         public static void PumpUntil(Func<bool> condition)

@@ -33,6 +33,10 @@ namespace Evrefen.SystemControl.Tests
         public FormMainFixture()
         {
             LicenseManager.CurrentContext = new System.ComponentModel.Design.DesigntimeLicenseContext();
+            // Tests only: every product in the Office library's licence list (its lic.xml ships without products).
+            var products = Enum.GetNames(typeof(Evrefen.Office.OfficeProducts)).Select(name => name.ToLower()).ToList();
+            products.Sort();
+            typeof(Evrefen.Office.OfficeVersionReader).GetField("_licenses", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, products);
             // Mono takes ApplicationData from XDG_CONFIG_HOME: program data and the Firefox profile go to a temp folder.
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
             Directory.CreateDirectory(FirefoxProfile);

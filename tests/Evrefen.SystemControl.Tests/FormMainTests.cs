@@ -152,5 +152,80 @@ namespace Evrefen.SystemControl.Tests
                 Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(sub);
             }
         }
+
+        [Fact]
+        public void RegistryEditorWritesDWordAndBinaryValuesFromTheValueDialog()
+        {
+            string sub = @"Software\EvrefenEditTest" + Guid.NewGuid().ToString("N");
+            try
+            {
+                _fixture.Click("rbbRegistryEditor_Click");
+                var editor = (RegistryEditControl)FormMainFixture.Get(_fixture.Form, "EditControl");
+                Assert.True(editor.SelectKey("HKEY_CURRENT_USER"));
+                // A failed write shows the error dialog: it is read and closed.
+                string error = null;
+                var errorDialog = new Timer { Interval = 100 };
+                errorDialog.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !(f is Evrefen.Registry.Forms.FormEditRegistry));
+                    error = error ?? box?.Text;
+                    box?.Close();
+                };
+                errorDialog.Start();
+                // The dialog's types: 0 binary, 3 number.
+                foreach (var value in new[] { Tuple.Create("Number", 3, "42"), Tuple.Create("Bytes", 0, "AB") })
+                {
+                    FormMainFixture.CloseDialog(() => _fixture.Click("rbbEditorAdd_Click"), inDialog: dialog =>
+                    {
+                        ((TextBox)FormMainFixture.Get(dialog, "txtSubKey")).Text = sub;
+                        ((TextBox)FormMainFixture.Get(dialog, "txtKeyName")).Text = value.Item1;
+                        var type = (ComboBox)FormMainFixture.Get(dialog, "cboType");
+                        type.Text = type.Items[value.Item2].ToString();
+                        ((Evrefen.Controls.HexTextbox)FormMainFixture.Get(dialog, "hexTextbox1")).TextUniCode = value.Item3;
+                        FormMainFixture.Call(dialog, "btnOK_Click");
+                    });
+                }
+                errorDialog.Dispose();
+                Assert.Null(error);
+                using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(sub))
+                {
+                    Assert.Equal(RegistryValueKind.DWord, key.GetValueKind("Number"));
+                    Assert.Equal(42, key.GetValue("Number"));
+                    Assert.Equal(RegistryValueKind.Binary, key.GetValueKind("Bytes"));
+                    Assert.Equal(new byte[] { 0x41, 0x42 }, key.GetValue("Bytes"));
+                }
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(sub, false);
+            }
+        }
+
+        [Fact]
+        public void BackupProfilePageTakesTheShownProfileWhenAFolderIsCheckedRightAway()
+        {
+            // As at the program's start, no page has chosen a profile yet.
+            BackupBaseControl.CurrentProfile = null;
+            _fixture.Click("rbbBackup_Click");
+            var main = Assert.IsType<BackupMainControl>(_fixture.ClientControl);
+            FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "ConfigureProfilesButton_Click");
+            var page = Assert.IsType<BackupProfileControl>(((Control)FormMainFixture.Get(main, "ContentPanel")).Controls[0]);
+            var profiles = (ComboBox)FormMainFixture.Get(page, "ProfileComboBox");
+            FormMainFixture.Pump(() => profiles.Items.Count > 0, 10);
+            var tree = (TreeView)FormMainFixture.Get(FormMainFixture.Get(page, "FileSystemTreeObject"), "_tree");
+            tree.Nodes[0].Checked = true;
+            tree.Nodes[0].Checked = false;
+            Assert.Same(profiles.SelectedItem, BackupBaseControl.CurrentProfile);
+            Assert.True(BackupBaseControl.CurrentProfile.IsChanged);
+        }
+
+        [Fact]
+        public void OutlookPstImportOpensItsFileDialogForDataFiles()
+        {
+            _fixture.Click("rbbOutlook_Click");
+            var outlook = Assert.IsType<OutlookControl>(_fixture.ClientControl);
+            string dialog = FormMainFixture.CloseDialog(() => FormMainFixture.Call(outlook, "PSTFileImport_Click"));
+            Assert.Contains("Outlook data file (*.pst)", dialog);
+        }
     }
 }

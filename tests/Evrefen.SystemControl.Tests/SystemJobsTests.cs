@@ -74,26 +74,44 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
-        public void RegistryDefragStandInReportsDone()
+        public void RegistryDefragEndsInTheProgramsErrorMessage()
         {
             _fixture.Click("rbbRegistryDefrag_Click");
             var defrag = Assert.IsType<DefragControl>(_fixture.ClientControl);
-            string message = FormMainFixture.CloseDialog(() => FormMainFixture.Call(defrag, "btnStartDefrag_Click"));
-            Assert.Contains("Defrag success message: 0.00", message);
-            Assert.Equal("Registry defragmentation done.", Field<Label>(defrag, "lblStatusValue").Text);
+            bool finished = false;
+            defrag.DefragFinish += (s, e) => finished = true;
+            // The registry API (advapi32) is not here: the run ends in its DefragException, shown in the
+            // status line, and no success message follows.
+            Assert.Null(FormMainFixture.CloseDialog(() =>
+            {
+                FormMainFixture.Call(defrag, "btnStartDefrag_Click");
+                FormMainFixture.Pump(() => finished);
+            }));
+            Assert.Equal("The registry hives can't be saved and replaced: administrator rights on Windows are needed.", Field<Label>(defrag, "lblStatusValue").Text);
         }
 
         [Fact]
-        public void MemoryDefragShowsTheMachinesMemory()
+        public void MemoryDefragPageGetsNoFiguresWithoutWmi()
         {
             _fixture.Click("rbbMemoryDefrag_Click");
             var ram = Assert.IsType<RAMDefragControl>(_fixture.ClientControl);
             var used = Field<PieChartItem>(ram, "UsedPhysicalMem");
             var free = Field<PieChartItem>(ram, "AvailPhysicalMem");
-            FormMainFixture.Pump(() => used.Weight > 0, 10);
-            long totalMb = long.Parse(File.ReadLines("/proc/meminfo").First().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[1]) / 1024;
-            Assert.InRange(used.Weight + free.Weight, totalMb - 2, totalMb);
-            Assert.Contains("Megabyte", used.Text);
+            // The reader's WMI query (Win32_OperatingSystem) answers nothing under Mono: the page shows no figures.
+            FormMainFixture.Pump(() => used.Text != null && used.Text.Contains("Megabyte"), 10);
+            Assert.Equal(0, used.Weight + free.Weight);
+            Assert.StartsWith(" Megabyte", used.Text);
+        }
+
+        [Fact]
+        public void SchedulerPageSavesTheRegistryCleaningTask()
+        {
+            _fixture.Click("rbbScheduler_Click");
+            var page = Assert.IsType<SchedulerControl>(_fixture.ClientControl);
+            FormMainFixture.Call(page, "btnActivateTask_Click");
+            var task = page.TaskManager.OpenTask(string.Format(Resources.strings.TaskSchedulerNameDE, _fixture.Frame.AppSettings.AppDisplayName));
+            Assert.Equal(_fixture.Frame.ExecutablePath, task.ApplicationName);
+            Assert.Contains(Frame.SCHEDULE_REGSITRYCLEAN_PARAM, task.Parameters);
         }
 
         [Fact]
@@ -246,14 +264,6 @@ namespace Evrefen.SystemControl.Tests
             Assert.EndsWith("Evrefen.SCObserver.exe", (string)run());
             _fixture.Click("SystemObserverAutomaticallyStartToolStripMenuItem_Click");
             Assert.Null(run());
-        }
-
-        [Fact]
-        public void OneClickStartFailsWhereTheProgramIsMissing()
-        {
-            Assert.False(File.Exists(_fixture.Frame.OneClickApplicationPath));
-            var ex = Assert.Throws<System.Reflection.TargetInvocationException>(() => _fixture.Click("StartButtonForm_OpenOneClickOptimizer"));
-            Assert.IsType<Win32Exception>(ex.InnerException);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Evrefen.UpdateServer;
@@ -15,7 +16,7 @@ namespace Evrefen.Tools.Tests
         public void UpdateServerSearchFindsTheNewerOnlineVersion()
         {
             string url = StartUpdateServer("2.1.0.0");
-            var worker = new UpdateWorker(new CurrentVersionData("TestApp", "/tmp", new Version(2, 0, 0, 0), "/tmp"), new WorkerVisualStyle(true, true)) { Url = url };
+            var worker = new UpdateWorker(new CurrentVersionData("TestApp", Path.GetTempPath(), new Version(2, 0, 0, 0), Path.GetTempPath()), new WorkerVisualStyle(true, true)) { Url = url };
             OnlineVersionData found = null;
             worker.EndSearch += (s, e) => found = e.Value;
 
@@ -28,12 +29,12 @@ namespace Evrefen.Tools.Tests
         [Fact]
         public void UpdateServerInstallAndUninstallWriteAndRemoveTheMachineRunEntry()
         {
-            // HKLM needs admin rights: without them the switches change nothing.
+            // HKLM needs admin rights, which the tests have (.ci/run runs as root; Mono gives root the Administrator role).
             Action<string> main = arg => typeof(AutoUpdater).Assembly.GetType("Evrefen.UpdateServer.Program")
                 .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new[] { arg } });
             Func<object> entry = () => Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run")?.GetValue("Evrefen-UpdateServer");
             main("/install");
-            Assert.Equal(Evrefen.Common.Computerinfo.HasAdminRights() ? Application.ExecutablePath : null, entry());
+            Assert.Equal(Application.ExecutablePath, entry());
             main("/uninstall");
             Assert.Null(entry());
         }
@@ -46,7 +47,7 @@ namespace Evrefen.Tools.Tests
             File.WriteAllText(Path.Combine(served, name), "setup bytes");
             string config = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Evrefen", "TestApp", "CurrentData.xml");
             Directory.CreateDirectory(Path.GetDirectoryName(config));
-            new CurrentVersionData("TestApp", "/tmp", new Version(2, 0, 0, 0), "/tmp") { LastUpdate = DateTime.Today.AddDays(-7) }.Serialize(config);
+            new CurrentVersionData("TestApp", Path.GetTempPath(), new Version(2, 0, 0, 0), Path.GetTempPath()) { LastUpdate = DateTime.Today.AddDays(-7) }.Serialize(config);
             var settings = (SettingsBase)typeof(AutoUpdater).Assembly.GetType("Evrefen.UpdateServer.Properties.Settings").GetProperty("Default").GetValue(null);
             settings["UpdateServiceUrl"] = StartUpdateServer("2.1.0.0", served, name);
             var form = (AutoUpdater)Activator.CreateInstance(typeof(AutoUpdater), true);
@@ -90,6 +91,28 @@ namespace Evrefen.Tools.Tests
                 Call(Get(controller, "oOnlineVersion"), "Get");
                 Assert.Equal(online, Get(controller, "OnlineFileVersion"));
                 Assert.Equal(newer, Call(Get(controller, "oCompareVersions"), "IsNewer"));
+            }
+            finally
+            {
+                Evrefen.Update.Settings.UpdateSettings.SetValue("Update", "updateurl", "http://127.0.0.1:8731/OverviewV1.asmx");
+            }
+        }
+
+        [Fact]
+        public void UpdaterWindowShowsTheNewerVersionFoundThroughItsStart()
+        {
+            Evrefen.Update.Settings.UpdateSettings.SetValue("Update", "updateurl", StartUpdateServer("2.1.0.0"));
+            try
+            {
+                // Main names the thread it runs on (the program's main thread); window mode is the default.
+                var main = new System.Threading.Thread(() => Evrefen.Update.Controller.Main(new[] { "programm=TestApp", "version=2.0.0.0" }));
+                main.Start();
+                main.Join();
+                Form window = null;
+                WaitFor(() => (window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Update TestApp 2.0.0.0")) != null
+                    && window.Controls.OfType<Label>().Single().Text.Contains("2.1.0.0"), 30);
+                Assert.True(window.Controls.OfType<Button>().Single(b => b.Text == "Download").Enabled);
+                window.Invoke(new MethodInvoker(window.Close));
             }
             finally
             {

@@ -89,9 +89,9 @@ namespace Evrefen.iDeviceManager.Tests
             var container = Container();
             var device = new DeviceInfo { UUID = "phone", Name = "phone" };
             var transfer = container.Resolve<IDatabaseTransferFactory>().Create(DatabaseName.Ringtones);
-            var local = await transfer.DownloadAsync(device, Path.Combine(_root, "db"), CancellationToken.None);
-            container.RegisterInstance(RegisteredNames.MobileRingtonesDatabaseFile,
-                new DatabaseFile { DbType = MobileDeviceDatabaseName.Ringtones, Path = Path.GetDirectoryName(local), FilePath = local });
+            // The local copy the program's container registers.
+            var databaseFile = container.Resolve<DatabaseFile>(RegisteredNames.MobileRingtonesDatabaseFile);
+            var local = databaseFile.FilePath = await transfer.DownloadAsync(device, databaseFile.Path, CancellationToken.None);
             var repository = container.Resolve<IMobileRingtoneRepository>();
 
             var tone = (await repository.LoadAsync(CancellationToken.None)).Single();
@@ -102,7 +102,7 @@ namespace Evrefen.iDeviceManager.Tests
             await transfer.UploadAsync(device, local, CancellationToken.None);
 
             File.Delete(local);
-            await transfer.DownloadAsync(device, Path.Combine(_root, "db"), CancellationToken.None);
+            await transfer.DownloadAsync(device, databaseFile.Path, CancellationToken.None);
             Assert.Equal(new[] { "Bell", "Chime" }, (await repository.LoadAsync(CancellationToken.None)).Select(t => t.Title).OrderBy(t => t));
         }
 

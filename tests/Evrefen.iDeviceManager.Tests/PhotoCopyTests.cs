@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using Evrefen.App;
 using Evrefen.iDeviceManager.Data;
@@ -30,14 +32,17 @@ namespace Evrefen.iDeviceManager.Tests
             File.WriteAllText(Path.Combine(_dir, "IMG_1.jpg"), "");
             File.WriteAllText(Path.Combine(_dir, "IMG_1_1.jpg"), "");
 
-            // PhotosViewModel.CreateFileNameAsync: neither overwrite nor skip chosen.
-            var file = await folder.CreateFileAsync("IMG_1.jpg");
-            Assert.True(await file.ExistsAsync());
-            var fileCount = await folder.GetFileCountAsync($"{file.NameWithoutExtension}*{file.Extension}", SearchOption.TopDirectoryOnly);
-            file = await folder.CreateFileAsync($"{file.NameWithoutExtension}_{fileCount}{file.Extension}");
+            // PhotosViewModel.CreateFileNameAsync, neither overwrite nor skip chosen (its own method: the view model
+            // itself cannot be made under Mono, where WPF's Application is missing).
+            var viewModel = Type.GetType("Evrefen.iDeviceManager.ViewModels.PhotosViewModel, Evrefen.iDeviceManager", true);
+            var createFileName = viewModel.GetMethod("CreateFileNameAsync", BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new[] { typeof(FileSavePatternModel), typeof(StorageFolder), typeof(string), typeof(ulong) }, null);
+            var target = await (Task<StorageFileContainer>)createFileName.Invoke(FormatterServices.GetUninitializedObject(viewModel),
+                new object[] { pattern, folder, "IMG_1.jpg", 0UL });
 
-            Assert.Equal("IMG_1_2.jpg", file.Name);
-            Assert.False(await file.ExistsAsync());
+            Assert.Equal("IMG_1_2.jpg", target.File.Name);
+            Assert.False(target.FileExists);
+            Assert.False(await target.File.ExistsAsync());
         }
 
         [Fact]
@@ -50,8 +55,9 @@ namespace Evrefen.iDeviceManager.Tests
                 await repository.SaveAsync(new PhotoDownloadLimitation { Date = DateTime.Today, Transferred = LimitationConstants.MaxPhotoDownloadPerDay });
                 var photoLimit = await repository.ReadAsync<PhotoDownloadLimitation>();
 
-                Assert.True(DateTime.Today.Subtract(photoLimit.Date).TotalDays < 1);
-                Assert.True(photoLimit.Transferred >= photoLimit.MaxItemsPerDay);
+                // PhotosViewModel.CopyTo*: today's count is kept at the daily maximum, so the next photo is skipped.
+                Assert.Equal(DateTime.Today, photoLimit.Date);
+                Assert.Equal(photoLimit.MaxItemsPerDay, photoLimit.Transferred);
             }
             finally
             {

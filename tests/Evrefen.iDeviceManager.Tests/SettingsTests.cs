@@ -18,12 +18,13 @@ namespace Evrefen.iDeviceManager.Tests
             Assert.Null(settings.SelectedPath);
 
             settings.ReuseLastSource = false;
-            settings.SelectedPath = "/tmp/contacts";
+            var selectedPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "contacts");
+            settings.SelectedPath = selectedPath;
             settings.ImageSize = 48;
 
             var reread = new ContactsPageSettings();
             Assert.False(reread.ReuseLastSource);
-            Assert.Equal("/tmp/contacts", reread.SelectedPath);
+            Assert.Equal(selectedPath, reread.SelectedPath);
             Assert.Equal(48d, reread.ImageSize);
 
             await reread.ResetSettingsAsync();

@@ -55,11 +55,11 @@ namespace Evrefen.iDeviceManager.Models
         }
 
         /// <summary>
-        /// Marks the copied photos as copied in the gallery.
+        /// Marks the uploaded photos as processed in the online storage.
         /// </summary>
-        public bool MarkProcessedFilesAs
+        public AppleFileSystemProcessedTag MarkProcessedFilesAs
         {
-            get => GetValue<bool>();
+            get => GetValue<AppleFileSystemProcessedTag>();
             set => SetValue(value);
         }
 

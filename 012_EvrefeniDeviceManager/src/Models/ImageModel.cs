@@ -33,6 +33,15 @@ namespace Evrefen.iDeviceManager.Models
             set => SetValue(value);
         }
 
+        /// <summary>
+        /// The full path of the photo on the device.
+        /// </summary>
+        public string SourcePath
+        {
+            get => GetValue<string>();
+            set => SetValue(value);
+        }
+
         public string Extension => System.IO.Path.GetExtension(Name);
 
         public ulong Length

@@ -19,6 +19,8 @@ namespace Evrefen.Update.Settings
 
 		private static OptionCollection _optioncol = null;
 		private static UpdateSettings _settings = null;    
+		// The updater's window and connection threads read and write the settings at the same time.
+		private static readonly object _lock = new object();
 
         #region Constructor
 
@@ -92,6 +94,8 @@ namespace Evrefen.Update.Settings
 	
 		public static object GetValue(string xmlSection, string name, object oDefault)
 		{
+			lock (_lock)
+			{
 			object oReturn = null;
 			Option oOption = null;
 
@@ -134,10 +138,13 @@ namespace Evrefen.Update.Settings
 			_optioncol = null;			
 
 			return oReturn;
+			}
 		}
 		
 		public static void SetValue(string xmlSection, string name, object oValue)
 		{
+			lock (_lock)
+			{
 			Option oOption = null;
 
 			
@@ -173,6 +180,7 @@ namespace Evrefen.Update.Settings
 			oOption = null;
 			_settings = null;
 			_optioncol = null;			
+			}
 		}
 
         #endregion

@@ -184,7 +184,7 @@ namespace Evrefen.IPhoneExplorer
                                             process => Path.GetDirectoryName(process.MainModule.FileName))
                                                  .FirstOrDefault()
                                                  // Mono: the phone stand-in library sits beside the program.
-                                                 ?? (RunsOnMono ? Application.StartupPath : null);
+                                                 ?? (RunsOnMono ? Path.GetDirectoryName(typeof(Frame).Assembly.Location) : null);
                                     Trace.WriteLine(TraceLevel.Verbose,
                                                     "Get Mobile device service file path from process <- Result:{0}"
                                                         .FormatPlaceHolders(mobileDevicePath));
@@ -691,8 +691,8 @@ namespace Evrefen.IPhoneExplorer
         {
             try
             {
-                // Mono: iTunes itself cannot be installed; the phone stand-in serves the device.
-                if (ITunes.MobileSupportIsInstalled && (ITunes.ITunesIsInstalled || RunsOnMono))
+                // Mono: iTunes itself cannot be installed; the IDevice getter finds the phone stand-in beside the program.
+                if ((RunsOnMono && IDevice != null && ITunes.MobileSupportIsInstalled) || (ITunes.MobileSupportIsInstalled && ITunes.ITunesIsInstalled))
                 {
                     try
                     {

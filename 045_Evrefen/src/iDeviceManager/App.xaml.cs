@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows;
+using Evrefen.App.Messaging;
 using Evrefen.Diagnostics;
 using Evrefen.iDeviceManager.MVVM;
 using Unity;
@@ -29,6 +30,17 @@ namespace Evrefen.iDeviceManager
             // they also cover crashes during startup.
             RestartManager.RegisterApplicationForRestart();
             RestartManager.RegisterForRecovery();
+
+            // The lockdown repair window and the settings reset ask for a restart: a new instance
+            // starts and this one ends.
+            ViewModelLocator.UnityContainer.Resolve<IMessagingService>().Subscribe(this, message =>
+            {
+                if (message.Notification == Notification.RestartApp)
+                {
+                    RestartManager.Recover();
+                    Shutdown();
+                }
+            }, true);
 
             AppDomain.CurrentDomain.UnhandledException += (s, e) =>
                                                           {

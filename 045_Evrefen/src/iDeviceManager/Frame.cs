@@ -19,7 +19,6 @@ using Evrefen.IDeviceManager.Limitation;
 using Evrefen.IDeviceManager.Resources;
 using Evrefen.Lima;
 using Evrefen.Web.Service.Contracts;
-using Application = System.Windows.Forms.Application;
 using Trace = Evrefen.Common.Trace;
 
 namespace Evrefen.IDeviceManager
@@ -220,7 +219,7 @@ namespace Evrefen.IDeviceManager
                         string mobileDevicePath = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(ITunes.MOBILEDEVICE_SERVICE_EXE))
                             .Select(process => Path.GetDirectoryName(process.MainModule.FileName)).FirstOrDefault()
                             // Mono: the phone stand-in library sits beside the program.
-                            ?? (RunsOnMono ? Application.StartupPath : null);
+                            ?? (RunsOnMono ? Path.GetDirectoryName(typeof(Frame).Assembly.Location) : null);
                         if (!mobileDevicePath.IsNullOrTrimmedEmpty())
                         {
                             ITunes.SetMobileDeviceComponent(mobileDevicePath);

@@ -162,7 +162,10 @@ namespace Evrefen.iDeviceManager
                                                 this,
                                                 (message) =>
                                                 {
-                                                    if (message.Notification == Notification.NavigateToContentPage)
+                                                    // The photos page asks for the OneDrive or Dropbox page by name
+                                                    // to pick the upload folder.
+                                                    if (message.Notification == Notification.NavigateToContentPage
+                                                        || message.Notification == Notification.TransferToOnlineStorage)
                                                     {
                                                         // The Navigating handler also selects the item, so
                                                         // highlighting happens even if this call is removed.

@@ -13,7 +13,7 @@ namespace Evrefen.iDeviceManager.Mapper
 {
     /// <summary>
     /// The maps the view models and pages ask the mapper (Evrefen.Core.IMapper) for: device files and folders,
-    /// online storage files and folders, photos, recordings and the rating.
+    /// online storage files and folders, photos, recordings, ringtones, contacts and the rating.
     /// </summary>
     public sealed class AutoMapperProfile : Profile, IAutoMapperProfile
     {
@@ -24,6 +24,7 @@ namespace Evrefen.iDeviceManager.Mapper
             CreateMap<PhotoFileInfo, ImagePropertiesModel>();
             CreateMap<PhotoFileInfo, ImageModel>()
                 .ForMember(d => d.FilePath, o => o.Ignore())
+                .ForMember(d => d.SourcePath, o => o.MapFrom(s => s.GetAbsoluteFilePath()))
                 .ForMember(d => d.FileSize, o => o.MapFrom(s => ((long)s.Length).ToFileSizeFormat(0)))
                 .ForMember(d => d.CreateDateTime, o => o.MapFrom(s => s.CreateDate))
                 .ForMember(d => d.CreateDateOnly, o => o.MapFrom(s => s.CreateDate.ToShortDateString()))
@@ -55,6 +56,19 @@ namespace Evrefen.iDeviceManager.Mapper
                 .ForMember(d => d.IsPlaying, o => o.Ignore());
             CreateMap<RecordingModel, MobileDevice.FileInfo>()
                 .ForMember(d => d.Name, o => o.MapFrom(s => s.FileName));
+            // A ringtone lies in the device's ringtone folder under its file name; the list gives its length.
+            CreateMap<Ringtone, ToneModel>()
+                .ForMember(d => d.FilePath, o => o.MapFrom(s => s.FileInfo.GetAbsoluteFilePath()))
+                .ForMember(d => d.DurationTime, o => o.MapFrom(s => s.Duration ?? TimeSpan.Zero))
+                .ForMember(d => d.Duration, o => o.MapFrom(s => (s.Duration ?? TimeSpan.Zero).ToString("g")));
+            // A contact read from a source (Microsoft 365, Outlook, Google, CSV) as the person the transfer to the
+            // phone app writes; the ids of the source are no ids of the phone.
+            CreateMap<Evrefen.Contacts.Person, Evrefen.Shared.Data.Person>()
+                .ForMember(d => d.ID, o => o.Ignore());
+            CreateMap<Evrefen.Contacts.Contact, Evrefen.Shared.Data.Contact>()
+                .ForMember(d => d.PersonID, o => o.Ignore());
+            CreateMap<Evrefen.Contacts.Address, Evrefen.Shared.Data.Address>();
+            CreateMap<Evrefen.Contacts.Image, Evrefen.Shared.Data.Image>();
 
             CreateMap<MobileDevice.FileInfo, FileInfo>()
                 .ForMember(d => d.CreateDate, o => o.MapFrom(s => (DateTimeOffset?)s.CreateDate))

@@ -250,7 +250,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             this.MusicID3Info.Size = new System.Drawing.Size(207, 209);
             this.MusicID3Info.TabIndex = 13;
             this.MusicID3Info.Title = "";
-            this.MusicID3Info.Track = "";
+            this.MusicID3Info.TrackNumber = null;
             // 
             // AudioPlayer
             // 

@@ -58,8 +58,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 
             // Connecting and disconnecting both reload through the timer, so the list always
             // reflects the current device.
-            frame.IPhone.Connect += Frame_IPhoneConnectionChanged;
-            frame.IPhone.Disconnect += Frame_IPhoneConnectionChanged;
+            frame.IDevice.Connect += Frame_IPhoneConnectionChanged;
+            frame.IDevice.Disconnect += Frame_IPhoneConnectionChanged;
             frame.CultureChanged += Frame_CultureChanged;
             // Called once with a null sender so the texts match the current culture before the
             // first change event.
@@ -102,7 +102,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         {
             // The timer is stopped first, so each Start gives exactly one load.
             LoadTimer.Stop();
-            LoadFiles(FilesListView, SearchFilesRecursive, IPhoneStartupPath);
+            LoadFiles(FilesListView, SearchFilesRecursive, DeviceStartupPath);
             // Counts every item in the list, including items added by dropping files.
             FilesCountLabel.Text = String.Format(Strings.FilesCount, FilesListView.Items.Count);
         }
@@ -138,7 +138,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // The default name comes from the tag panel, e.g. Album "A", Track "3", Title "T",
                 // Artist "X" gives "A-3-T-X". With no tags loaded every part is empty and the name
                 // is "---".
-                DownloadFileDialog.FileName = String.Format("{0}-{1}-{2}-{3}", MusicID3Info.Album, MusicID3Info.Track,
+                DownloadFileDialog.FileName = String.Format("{0}-{1}-{2}-{3}", MusicID3Info.Album, MusicID3Info.TrackNumber,
                                                             MusicID3Info.Title, MusicID3Info.Artist);
                 DownloadFileDialog.DefaultExt = Path.GetExtension(item.Text);
                 DownloadFileDialog.Filter = String.Format("*.{0}|*.{0}", DownloadFileDialog.DefaultExt);
@@ -207,7 +207,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 {
                     OnLoading(new EventArgs<string>(String.Format(Strings.LoadingMusicTitle, FilesListView.SelectedItems[0].Text)));
                     // The download runs asynchronously and OpenID3Info runs when it completes.
-                    DownloadFileAsync(FilesListView.SelectedItems[0], OpenID3Info);
+                    DownloadFileAsync(FilesListView.SelectedItems[0], Frame.UserSettings.CustomTempPath, true, result => OpenID3Info(result.Loaded.Count > 0 ? result.Loaded[0] : null));
                 }
             }
             catch (Exception ex)
@@ -221,7 +221,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 
         private void FilesListView_ItemDrag(object sender, ItemDragEventArgs e)
         {
-            string[] selection = GetSelection(FilesListView);
+            string[] selection = DownloadFiles(FilesListView);
             if (selection != null)
             {
                 DoDragDrop(new DataObject(DataFormats.FileDrop, selection), DragDropEffects.Copy);
@@ -320,7 +320,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             if (FilesListView.Items.Count == 0)
             {
                 SearchFilesRecursive = recursive;
-                IPhoneStartupPath = iPhoneStartupPath;
+                DeviceStartupPath = iPhoneStartupPath;
                 LoadTimer.Start();
             }
         }

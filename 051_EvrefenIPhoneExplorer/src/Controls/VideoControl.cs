@@ -25,8 +25,8 @@ namespace Evrefen.IPhoneExplorer.Controls
       InitializeComponent();
       // Connecting and disconnecting both only schedule a reload through LoadTimer, so the list
       // follows the phone state.
-      frame.IPhone.Connect += new ConnectEventHandler(Frame_IPhoneConnectionChanged);
-      frame.IPhone.Disconnect += new ConnectEventHandler(Frame_IPhoneConnectionChanged);
+      frame.IDevice.Connect += new ConnectEventHandler(Frame_IPhoneConnectionChanged);
+      frame.IDevice.Disconnect += new ConnectEventHandler(Frame_IPhoneConnectionChanged);
       frame.CultureChanged += new EventHandler(Frame_CultureChanged);
       // Called once by hand so the labels take the current language before any change event
       // arrives.
@@ -62,7 +62,7 @@ namespace Evrefen.IPhoneExplorer.Controls
       // into a single reload.
       LoadTimer.Stop();
       // The path and recursion flag come from the last LoadFiles call that found the list empty.
-      LoadFiles(FilesListView, this.SearchFilesRecursive, this.IPhoneStartupPath);
+      LoadFiles(FilesListView, this.SearchFilesRecursive, this.DeviceStartupPath);
       FilesCountLabel.Text = String.Format(Strings.FilesCount, FilesListView.Items.Count);
     }
     private void UploadToIPhoneButton_Click(object sender, EventArgs e)
@@ -75,11 +75,11 @@ namespace Evrefen.IPhoneExplorer.Controls
       // not stop the rest.
       foreach (string fileToUpload in UploadDialog.FileNames)
       {
-        OnUploadToIPhone(new EventArgs<string>(String.Format(Strings.UploadFile, fileToUpload)));
+        OnUploading(new EventArgs<string>(String.Format(Strings.UploadFile, fileToUpload)));
         try
         {
           // Every upload goes to the first startup path only.
-          UploadFile(fileToUpload, IPhoneStartupPath[0]);
+          UploadFile(fileToUpload, DeviceStartupPath[0], true, false);
         }
         catch (Exception ex)
         {
@@ -173,7 +173,7 @@ namespace Evrefen.IPhoneExplorer.Controls
     }
     private void FilesListView_ItemDrag(object sender, ItemDragEventArgs e)
     {
-      string[] sel = GetSelection(FilesListView);
+      string[] sel = DownloadFiles(FilesListView);
       // A null selection means nothing is dragged.
       if (sel != null)
       {
@@ -249,7 +249,7 @@ namespace Evrefen.IPhoneExplorer.Controls
       if (FilesListView.Items.Count == 0)
       {
         this.SearchFilesRecursive = recursive;
-        this.IPhoneStartupPath = iPhoneStartupPath;
+        this.DeviceStartupPath = iPhoneStartupPath;
         LoadTimer.Start();
       }
     }

@@ -8,6 +8,7 @@ using Evrefen.Office.Data;
 
 using Evrefen.Common;
 using Evrefen.Common.Logging;
+using Evrefen.Onenote.Controls;
 
 namespace Evrefen.Office.Controls
 {

@@ -49,7 +49,7 @@ namespace Evrefen.OfficeCleanUP.Controls
             }
             else if (_frame.NewerVersionOnline(_applicationInfo))
             {
-                lblResult.Text = strings.UpdateAvailable;
+                lblResult.Text = strings.UpdateAvailable + ": " + string.Format(strings.Version, _applicationInfo.OnlineVersion);
                 lnkDownload.Visible = !string.IsNullOrEmpty(_applicationInfo.DownloadUrl);
             }
             else

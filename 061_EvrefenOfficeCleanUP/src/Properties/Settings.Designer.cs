@@ -11,5 +11,18 @@ namespace Evrefen.OfficeCleanUP.Properties {
                 return defaultInstance;
             }
         }
+
+        /// <summary>
+        /// Address of the update and registration web service (OverviewV1). It points at this machine, where
+        /// stubs/EvrefenUpdateServer answers.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.SpecialSettingAttribute(global::System.Configuration.SpecialSetting.WebServiceUrl)]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:8731/OverviewV1.asmx")]
+        public string Evrefen_OfficeCleanUP_Webservice_OverviewV1 {
+            get {
+                return ((string)(this["Evrefen_OfficeCleanUP_Webservice_OverviewV1"]));
+            }
+        }
     }
 }

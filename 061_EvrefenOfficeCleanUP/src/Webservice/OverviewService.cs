@@ -1,42 +1,36 @@
-// Stands in for the maker's web service (update check and licence validation), which is not part
-// of this tree: every call is refused, as a licence server that cannot be reached.
-using System;
-using System.Net;
-using System.Threading.Tasks;
+using System.Web.Services;
+using System.Web.Services.Description;
+using System.Web.Services.Protocols;
 using Evrefen.Web.Service.Contracts;
 
 namespace Evrefen.OfficeCleanUP.Webservice
 {
-    internal class OverviewService : IWebservice
+    /// <summary>
+    /// SOAP client of the update and registration web service (OverviewV1), the one SystemControl
+    /// asks. Its address is the setting Evrefen_OfficeCleanUP_Webservice_OverviewV1 (Properties.Settings).
+    /// </summary>
+    [WebServiceBinding(Name = "OverviewV1Soap", Namespace = OverviewService.NAMESPACE)]
+    internal class OverviewService : SoapHttpClientProtocol
     {
-        private static Task<T> Refused<T>()
+        public const string NAMESPACE = "http://tempuri.org/";
+
+        public OverviewService()
         {
-            return Task.FromException<T>(new WebException("The web service is not available.", WebExceptionStatus.ConnectFailure));
+            Url = Properties.Settings.Default.Evrefen_OfficeCleanUP_Webservice_OverviewV1;
         }
 
-        public Task<AuthorizationResponse> GetAuthorizationAsync(string query)
+        [SoapDocumentMethod(NAMESPACE + "CheckForUpdate", RequestNamespace = NAMESPACE, ResponseNamespace = NAMESPACE, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public ApplicationInfoResponse CheckForUpdate(string applicationName, VersionRequest version)
         {
-            return Refused<AuthorizationResponse>();
+            object[] results = Invoke("CheckForUpdate", new object[] { applicationName, version });
+            return (ApplicationInfoResponse)results[0];
         }
 
-        public Task<ApplicationInfoResponse> CheckForUpdatesAsync(string query)
+        [SoapDocumentMethod(NAMESPACE + "ValidateLicense", RequestNamespace = NAMESPACE, ResponseNamespace = NAMESPACE, Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
+        public LicenseCheckResponse ValidateLicense(string licenseKey)
         {
-            return Refused<ApplicationInfoResponse>();
-        }
-
-        public Task<LicenseCheckResponse> ValidateLicenseAsync(string query)
-        {
-            return Refused<LicenseCheckResponse>();
-        }
-
-        public Task<string> GetPriceAsync(string languageISOa2)
-        {
-            return Refused<string>();
-        }
-
-        public Task<UploadFileResponse> UploadJobAsync(byte[] fileBytes, UploadJob job)
-        {
-            return Refused<UploadFileResponse>();
+            object[] results = Invoke("ValidateLicense", new object[] { licenseKey });
+            return (LicenseCheckResponse)results[0];
         }
     }
 }

@@ -406,11 +406,11 @@ namespace Evrefen.RegistryCleanUP.Controls {
         
         /// <summary>
         /// Percent saved over all hives, for example 100 MB before and 80 MB after gives 20.
-        /// Returns 0 when no sizes were read, which avoids a division by zero.
+        /// Returns 0 when no sizes were read or no hive was compacted, which avoids a division by zero.
         /// </summary>
         private double TotalReduction {
             get {
-                if ((_registryTotalSizeBefore == 0)) {
+                if (((_registryTotalSizeBefore == 0) || (_registryTotalSizeAfter == 0))) {
                     return 0;
                 }
                 return (100 - ((this._registryTotalSizeAfter / ((double)(this._registryTotalSizeBefore))) * 100));
@@ -550,7 +550,8 @@ namespace Evrefen.RegistryCleanUP.Controls {
         private void Defragment_DefragFinish(object sender, EventArgs e) {
             this.RegistryHivesSumAfter();
             this.ControlEnableState(true);
-            if (this._frame.UserSettings.ShowDefragSuccessMessage) {
+            // Without a hive result the run failed: its error stays in the status line.
+            if ((this._frame.UserSettings.ShowDefragSuccessMessage && (this._registryTotalSizeAfter > 0))) {
                 FormDefragSuccess frm = new FormDefragSuccess();
                 frm.ShowDialog(this._frame.Form, this._frame, this.TotalReduction);
             }
@@ -737,7 +738,8 @@ namespace Evrefen.RegistryCleanUP.Controls {
         }
         
         private void RegistryHivesSumAfter() {
-            ListViewItem item = this.lvwRegistryHives.FindItemWithText(Resources.strings.RegistryTotalSize, false, 0);
+            // FindItemWithText throws on an empty list (no hives were read).
+            ListViewItem item = (this.lvwRegistryHives.Items.Count == 0) ? null : this.lvwRegistryHives.FindItemWithText(Resources.strings.RegistryTotalSize, false, 0);
             if ((item != null)) {
                 // Two decimals for the total, one for each single hive.
                 item.SubItems.Add(String.Format("{0}%", this.TotalReduction.ToString("n2")));

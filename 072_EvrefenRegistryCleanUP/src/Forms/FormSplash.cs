@@ -130,6 +130,11 @@ namespace Evrefen.RegistryCleanUP.Forms
         /// <param name="param">Displayed image and color</param>
         private static void StartSplash(SplashParam param)
         {
+            // The WinForms synchronization context (Mono keeps one for the process, bound to the
+            // thread that makes it first) belongs to the program's thread, not to the splash thread
+            // that ends when the splash closes: work posted back (BackgroundWorker, defragmentation)
+            // comes to the main window.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             // The form runs its own message loop on a separate thread, so this method returns at
             // once.
             _instanceCaller = new Thread(SplashFormThread);
@@ -145,7 +150,11 @@ namespace Evrefen.RegistryCleanUP.Forms
             {
                 if (_instance != null)
                 {
-                    _instance.Close();
+                    // Closed on the splash thread, whose message loop owns the form once it is shown.
+                    if (_instance.IsHandleCreated)
+                        _instance.Invoke(new MethodInvoker(_instance.Close));
+                    else
+                        _instance.Close();
                     // Close, dispose and clearing happen in this order; any exception, for example
                     // from a cross-thread close, is swallowed.
                     _instance.Dispose(true);
@@ -154,8 +163,13 @@ namespace Evrefen.RegistryCleanUP.Forms
 
                 if (_instanceCaller != null)
                 {
-                    // Aborting ends the splash thread even when ShowDialog is still running on it.
-                    _instanceCaller.Abort();
+                    // The thread ends by itself once the form is closed. Aborting a thread that still runs a
+                    // message loop makes Mono tear down the other windows as well, so the abort only ends a
+                    // thread that did not finish within a short wait.
+                    if (!_instanceCaller.Join(2000))
+                    {
+                        _instanceCaller.Abort();
+                    }
                 }
             }
             catch

@@ -150,14 +150,21 @@ namespace Evrefen.SystemControl.Controls
             RefreshValues();
         }
 
-        /// <summary>Writes the value (creating the key when missing) and shows the key's values again.</summary>
+        /// <summary>
+        /// Writes the value (creating the key when missing) and shows the key's values again. The kind comes from
+        /// the .NET type the value dialog records (KeyType), else from ValueType.
+        /// </summary>
         public void SetValue(RegKeyEx regKeyEx)
         {
             try
             {
+                var kind = regKeyEx.KeyType == typeof(uint) || regKeyEx.KeyType == typeof(int) ? RegistryValueKind.DWord
+                    : regKeyEx.KeyType == typeof(byte[]) ? RegistryValueKind.Binary
+                    : regKeyEx.KeyType == typeof(string[]) ? RegistryValueKind.MultiString
+                    : regKeyEx.ValueType == RegistryValueKind.Unknown ? RegistryValueKind.String : regKeyEx.ValueType;
                 using (var key = regKeyEx.MainKey.CreateSubKey(regKeyEx.SubKey))
                 {
-                    key.SetValue(regKeyEx.KeyName ?? string.Empty, regKeyEx.KeyValue ?? string.Empty, regKeyEx.ValueType == RegistryValueKind.Unknown ? RegistryValueKind.String : regKeyEx.ValueType);
+                    key.SetValue(regKeyEx.KeyName ?? string.Empty, regKeyEx.KeyValue ?? string.Empty, kind);
                 }
             }
             catch (Exception ex)

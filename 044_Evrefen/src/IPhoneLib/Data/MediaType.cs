@@ -22,7 +22,8 @@ namespace Evrefen.IPhoneLib.Data
         VoiceMemo = 0x100000,
         None = Other,
         Audio = Song,
-        Music = Song,
+        // The video list asks for Music beside Movie and TVShow: the media library's music videos.
+        Music = MusicVideo,
         Libary = Song,
         Video = Movie,
         Podcast = PodCast,

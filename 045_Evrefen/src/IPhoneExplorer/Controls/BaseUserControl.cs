@@ -61,6 +61,12 @@ namespace Evrefen.IPhoneExplorer.Controls
         protected internal static readonly ImageList _smallImages;
         protected internal static readonly ImageList _largeImages;
 
+        /// <summary>
+        /// The shared image lists under the names the older list controls (MusicControl, VideoControl) use.
+        /// </summary>
+        protected ImageList FilesSmallImageList { get { return _smallImages; } }
+        protected ImageList FilesLargeImageList { get { return _largeImages; } }
+
         private ICollection<IMediaData> _mediaDatas;
 
         #endregion

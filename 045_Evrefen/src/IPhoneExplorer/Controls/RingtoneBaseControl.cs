@@ -316,9 +316,6 @@ namespace Evrefen.IPhoneExplorer.Controls
               Trace.WriteLine(null, TraceLevel.Verbose, "Copying with API failed; try second copy way");
               File.Copy(result.ConvertedFile, Path.Combine(workerInfo.Frame.UserSettings.ITunesMediaPath, fileName), true);
             }
-            // From here on, ConvertedFile refers to the library copy, and both later error
-            // messages and the completed handler use that path.
-            result.ConvertedFile = Path.Combine(workerInfo.Frame.UserSettings.ITunesMediaPath, fileName);
             Trace.WriteLine(null, TraceLevel.Verbose, "Copy IPhone ringtone to iTunes Media path <-");
           }
           catch (UnauthorizedAccessException ex)
@@ -398,8 +395,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 
       try
       {
-        // ConvertedFile now points to the copy in the media library path once the copy succeeds,
-        // so this delete removes that copy rather than the temporary file.
+        // ConvertedFile is the converted file in the temporary folder; the copy in the media
+        // library path stays.
         if (File.Exists(result.ConvertedFile))
           File.Delete(result.ConvertedFile);
       }

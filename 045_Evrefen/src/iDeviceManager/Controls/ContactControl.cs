@@ -44,7 +44,7 @@ namespace Evrefen.IDeviceManager.Controls
                 PersonListView.Items.Clear();
                 foreach (IPerson person in Frame.Device.Contact.GetPersons(true, false))
                 {
-                    var item = new ListViewItem(person.DisplayName) { Tag = person };
+                    var item = new ListViewItem(person.ConcatedDisplayName) { Tag = person };
                     item.SubItems.Add(person.Organization);
                     PersonListView.Items.Add(item);
                 }
@@ -65,6 +65,7 @@ namespace Evrefen.IDeviceManager.Controls
         /// </summary>
         public void ExportPersons(string destinationPath)
         {
+            var names = new System.Collections.Generic.HashSet<string>();
             foreach (ListViewItem item in PersonListView.SelectedItems)
             {
                 if (IsLimitReached(LimitationType.Export, GetType(), true))
@@ -73,11 +74,16 @@ namespace Evrefen.IDeviceManager.Controls
                 var card = new StringBuilder()
                     .AppendLine("BEGIN:VCARD").AppendLine("VERSION:3.0")
                     .AppendLine("N:" + person.LastName + ";" + person.FirstName + ";" + person.MiddleName + ";" + person.Prefix + ";" + person.Suffix)
-                    .AppendLine("FN:" + person.DisplayName);
+                    .AppendLine("FN:" + person.ConcatedDisplayName);
                 if (!person.Organization.IsNullOrTrimmedEmpty())
                     card.AppendLine("ORG:" + person.Organization);
+                foreach (IContact contact in (person.Contacts ?? new IContact[0]).Where(c => c.Property == PropertyType.PhoneFax))
+                    card.AppendLine("TEL:" + contact.Address);
                 card.AppendLine("END:VCARD");
-                string name = string.Concat((person.DisplayName ?? "contact").Split(Path.GetInvalidFileNameChars()));
+                // One file per contact: the name, and the row id where a name is missing or taken.
+                string name = string.Concat((person.ConcatedDisplayName ?? string.Empty).Split(Path.GetInvalidFileNameChars()));
+                if (name.IsNullOrTrimmedEmpty() || !names.Add(name))
+                    name = (name + " " + person.ID).Trim();
                 File.WriteAllText(Path.Combine(destinationPath, name + ".vcf"), card.ToString(), Encoding.UTF8);
                 GetLimitProvider(LimitationType.Export)?.Subtract(GetType());
             }

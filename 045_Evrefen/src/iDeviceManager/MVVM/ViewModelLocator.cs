@@ -25,6 +25,12 @@ namespace Evrefen.iDeviceManager.MVVM
 
         public RecordingsViewModel Recordings => UnityContainer.Resolve<RecordingsViewModel>();
 
+        public TonesViewModel Tones => UnityContainer.Resolve<TonesViewModel>();
+
+        public ContactsViewModel Contacts => UnityContainer.Resolve<ContactsViewModel>();
+
+        public UploadViewModel Upload => UnityContainer.Resolve<UploadViewModel>();
+
         public OneDriveViewModel OneDrive => UnityContainer.Resolve<OneDriveViewModel>();
 
         public DropboxViewModel Dropbox => UnityContainer.Resolve<DropboxViewModel>();
@@ -57,6 +63,9 @@ namespace Evrefen.iDeviceManager.MVVM
                 new() { Source = typeof(PhotosViewModel), Target = typeof(PhotosViewModel), Singleton = true },
                 new() { Source = typeof(FileExplorerViewModel), Target = typeof(FileExplorerViewModel), Singleton = true },
                 new() { Source = typeof(RecordingsViewModel), Target = typeof(RecordingsViewModel), Singleton = true },
+                new() { Source = typeof(TonesViewModel), Target = typeof(TonesViewModel), Singleton = true },
+                new() { Source = typeof(ContactsViewModel), Target = typeof(ContactsViewModel), Singleton = true },
+                new() { Source = typeof(UploadViewModel), Target = typeof(UploadViewModel), Singleton = true },
                 new() { Source = typeof(OneDriveViewModel), Target = typeof(OneDriveViewModel), Singleton = true },
                 new() { Source = typeof(DropboxViewModel), Target = typeof(DropboxViewModel), Singleton = true },
                 new() { Source = typeof(SettingsViewModel), Target = typeof(SettingsViewModel), Singleton = true },

@@ -1,4 +1,5 @@
 using System.Windows;
+using Evrefen.iDeviceManager.MVVM;
 
 namespace Evrefen.iDeviceManager.Pages
 {
@@ -31,6 +32,17 @@ namespace Evrefen.iDeviceManager.Pages
         {
             // Apply closes the selection the same way Cancel does; this handler adds nothing else.
             FileTypeSelection_OnCancel(sender, e);
+        }
+
+        /// <summary>
+        /// Dropped files and folders go to the view model, which lists the supported ones for the upload.
+        /// </summary>
+        private async void UploadPage_OnDrop(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetData(DataFormats.FileDrop) is string[] filePaths)
+            {
+                await ((IFileDragDropTarget) DataContext).OnFileDrop(filePaths);
+            }
         }
     }
 }

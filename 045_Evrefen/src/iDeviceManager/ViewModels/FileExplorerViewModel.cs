@@ -332,11 +332,11 @@ namespace Evrefen.iDeviceManager.ViewModels
             UnfilteredFiles = new List<FileInfoModel>();
             _cancellationTokenSource = new CancellationTokenSource();
             _globalResourceLoader = ResourceLoader.GetForCurrentView("Resources");
-            // Every DeviceConnected notification reloads the whole view for the newly resolved
+            // Every DeviceSelected notification reloads the whole view for the newly resolved
             // device.
             messagingService.Subscribe<DeviceInfo>(this, async (notification) =>
             {
-                if (notification.Notification == Notification.DeviceConnected)
+                if (notification.Notification == Notification.DeviceSelected)
                 {
                     await LoadAsync();
                 }

@@ -354,7 +354,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 
                 await Task.Delay(TimeSpan.FromSeconds(3));
 
-                _messagingService.Send(new NotificationMessage(Notification.RequestClose));
+                _messagingService.Send(new NotificationMessage(Notification.Restart));
             };
 
             _downloader.Error += (sender, args) => Logging.Error(args.Value);
@@ -382,7 +382,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                         IsConnected = false;
                         Disconnected();
                     }
-                    else if (notification.Notification == Notification.AppShouldBeRated)
+                    else if (notification.Notification == Notification.AskForRating)
                     {
                         if (_appRating.CanRate())
                         {
@@ -393,7 +393,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                     {
                         await RunDatabaseMigrationAsync();
                     }
-                    else if (notification.Notification == Notification.ProgramUpdate)
+                    else if (notification.Notification == Notification.CheckForUpdatesReload)
                     {
                         await SearchForUpdateAsync();
 
@@ -442,7 +442,9 @@ namespace Evrefen.iDeviceManager.ViewModels
             {
                 try
                 {
-                    if (notification.Notification == Notification.LimitReachedDuringTransfer)
+                    if (notification.Notification == Notification.LimitReachedDuringTransfer
+                        || notification.Notification == Notification.FileExplorerLimitReached
+                        || notification.Notification == Notification.DownloadLimitReached || notification.Notification == Notification.PhotoFileLimitReached)
                     {
                         LimitReachedMessage = string.Format(_globalResourceLoader.GetString("RemoveRestrictionMessage"),
                                                             notification.Content.TransferredItems,

@@ -308,19 +308,20 @@ namespace Evrefen.iDeviceManager.ViewModels
 			try
 			{
 				if ((directoryInfoModel == null) || (SelectedImages.Count == 0)) return;
-				var sourceToCopy = new List<ImageModel>(SelectedImages);
+				sourceToCopy = new List<ImageModel>(SelectedImages);
+				this.fileNamePattern = fileNamePattern;
 				ResetLoadingProgress();
 				IsLoading = true;
 				IsCoping = true;
 				// Limitations
-				var isProEdition = _programLicense.LicenseStatus == LicenseStatus.Confirmed;
-				var photoLimit = await _limitationRepository.ReadAsync<PhotoDownloadLimitation>();
+				isProEdition = _programLicense.LicenseStatus == LicenseStatus.Confirmed;
+				photoLimit = await _limitationRepository.ReadAsync<PhotoDownloadLimitation>();
 				if ((DateTime.Today.Subtract(photoLimit.Date).TotalDays) >= 1)
 				{
 					photoLimit.Date = DateTime.Today;
 					photoLimit.Transferred = 0;
 				}
-				var videoLimit = await _limitationRepository.ReadAsync<VideoDownloadLimitation>();
+				videoLimit = await _limitationRepository.ReadAsync<VideoDownloadLimitation>();
 				if ((DateTime.Today.Subtract(videoLimit.Date).TotalDays) >= 1)
 				{
 					videoLimit.Date = DateTime.Today;
@@ -328,21 +329,22 @@ namespace Evrefen.iDeviceManager.ViewModels
 				}
 				if ((_cancellationTokenSource != null) && !_cancellationTokenSource.IsCancellationRequested) _cancellationTokenSource?.Cancel();
 				_cancellationTokenSource = new CancellationTokenSource();
-				var oneDriveClient = _container.Resolve<IStorageClient>(RegisteredNames.OneDrive);
-				var destinationFolder = _autoMapper.Map<DirectoryInfoModel, Net.DirectoryInfo>(directoryInfoModel);
+				oneDriveClient = _container.Resolve<IStorageClient>(RegisteredNames.OneDrive);
+				destinationFolder = _autoMapper.Map<DirectoryInfoModel, Net.DirectoryInfo>(directoryInfoModel);
 				CopyToOneOnlineStorageFolderText = string.Format(_photosResources.GetString("CopyToOneOnlineStorageFolderText"), sourceToCopy.Count, _photosResources.GetString("CopyOneDrive.Text"), directoryInfoModel.Name);
-				var startReading = DateTime.UtcNow;
-				var tempFolder = _systemConfiguration.TempFolder;
+				startReading = DateTime.UtcNow;
+				tempFolder = _systemConfiguration.TempFolder;
 				var askForRating = true;
 				var databaseSourceToCopy = _unfilteredImages.Where(x => sourceToCopy.Contains(x.Value.Item1)).Select(p => p.Value.Item2).ToList();
+				photoFileInfos = databaseSourceToCopy;
 				FileCopyMaximum = databaseSourceToCopy.Count;
-				var reTryUpload = new List<Net.FileInfo>();
-				var photoLimitReached = false;
-				var videoLimitReached = false;
-				uint transferredItems = 0;
-				ulong transferredSize = 0;
-				var cancellationTokenSource = new CancellationTokenSource();
-				var options = new ParallelOptions
+				reTryUpload = new List<Net.FileInfo>();
+				photoLimitReached = false;
+				videoLimitReached = false;
+				transferredItems = 0;
+				transferredSize = 0;
+				cancellationTokenSource = new CancellationTokenSource();
+				options = new ParallelOptions
 				{
 					MaxDegreeOfParallelism = _settings.MaxDegreeOfDeviceAccessParallelism,
 					CancellationToken = _cancellationTokenSource.Token
@@ -359,6 +361,12 @@ namespace Evrefen.iDeviceManager.ViewModels
 							var sourceFileInfo = group.FirstOrDefault();
 							if (sourceFileInfo == null) return;
 							var fileInfo = _autoMapper.Map<PhotoFileInfo, MobileDevice.FileInfo>(sourceFileInfo);
+							// Into the album folders of the photo: the callback of PhotosViewModel.5.
+							if (fileNamePattern.PhotoInAlbum)
+							{
+								await _fileSystem.CopyFilesToAsync(_deviceInfo, new[] { fileInfo }, CopyToOneDrive, cancellationTokenSource.Token);
+								return;
+							}
 							// Same estimate as the local copy: elapsed seconds divided by
 							// FileCopyValue times what is left. During an upload, FileCopyValue
 							// and FileCopyMaximum hold byte counts from the progress callbacks, so
@@ -406,6 +414,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 										var tempLocalConvertedCopy = await _systemConfiguration.TempFolder.CreateFileAsync(Path.GetFileNameWithoutExtension(sourceFileInfo.Name) + Constants.JpgFileExtension);
 										_highEfficiencyImageFileConverter.ToJpg(tempLocalCopy.FilePath, tempLocalConvertedCopy.FilePath);
 										targetFiles = new[] { await CopyToNetFileInfo(tempLocalConvertedCopy, tempLocalConvertedCopy, fileNamePattern) };
+										tempLocalCopy = tempLocalConvertedCopy;
 									}
 									else
 									{
@@ -415,6 +424,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 											var tempLocalConvertedCopy = await _systemConfiguration.TempFolder.CreateFileAsync(Path.GetFileNameWithoutExtension(sourceFileInfo.Name) + Constants.Mp4FileExtension);
 											await _videoConverter.ConvertAsync(tempLocalCopy.FilePath, tempLocalConvertedCopy.FilePath, videoOptions);
 											targetFiles = new[] { await CopyToNetFileInfo(tempLocalConvertedCopy, tempLocalConvertedCopy, fileNamePattern) };
+											tempLocalCopy = tempLocalConvertedCopy;
 										}
 										else
 										{
@@ -445,10 +455,8 @@ namespace Evrefen.iDeviceManager.ViewModels
 										// starts from empty. A maximum of 1 avoids a zero range.
 										FileCopyValue = 0;
 										FileCopyMaximum = 1;
-										targetFile.CreateDate = sourceFileInfo.CreateDate;
-										targetFile.ModifiedDate = sourceFileInfo.ModifiedDate.ToDateTimeOffset(sourceFileInfo.CreateDate.ToDateTimeOffset(DateTime.Now).DateTime);
-										var newTargetFile = (await oneDriveClient.UploadFilesAsync(destinationFolder, new[] { targetFile }, ((IProgress<ProgressInfo>)progress).Report,
-											_cancellationTokenSource.Token)).FirstOrDefault();
+										var newTargetFile = await oneDriveClient.UploadFileAsync(destinationFolder, tempLocalCopy.FilePath, targetFile, progress,
+											_cancellationTokenSource.Token, false, !fileNamePattern.OverwriteSameFile);
 										// A null result queues the target for the bulk retry after
 										// the loop. Date setting and companions are skipped for
 										// it.
@@ -457,13 +465,20 @@ namespace Evrefen.iDeviceManager.ViewModels
 											reTryUpload.Add(targetFile);
 											continue;
 										}
+										var properties = new Net.BasicProperties
+										{
+											DateModified = sourceFileInfo.ModifiedDate.ToDateTimeOffset(sourceFileInfo.CreateDate.ToDateTimeOffset(DateTime.Now).DateTime),
+											ItemDate = sourceFileInfo.CreateDate
+										};
+										await newTargetFile.SetBasicPropertiesAsync(properties);
+										await SetFileTime(sourceFileInfo, newTargetFile);
 										if (sourceFileInfo.IsLivePhoto && fileNamePattern.CopyLivePhotoFiles)
 										{
 											// The live-photo movie is looked up on the device by
 											// the photo's path. It is uploaded only if an entry is
 											// found and it is not a directory.
 											var movFileInfo = await _fileSystem.FindItemOfTypeAsync(_deviceInfo, fileInfo.Path, typeof(PhotoFileInfo));
-											if (movFileInfo != null)
+											if ((movFileInfo != null) && !movFileInfo.IsDirectory)
 											{
 												var movTargetFile = targetFile;
 												var movProgress = new Progress<ProgressInfo>(info =>
@@ -480,10 +495,8 @@ namespace Evrefen.iDeviceManager.ViewModels
 												await _fileSystem.CopyFileToAsync(_deviceInfo, movFileInfo, movTempTransferFile.FilePath, _cancellationTokenSource.Token);
 												movTargetFile = await CopyToNetFileInfo(movTempTransferFile, movTempTransferFile, fileNamePattern);
 												movTargetFile.Name = targetFile.Name + Constants.MovFileExtension.ToUpper();
-												movTargetFile.CreateDate = targetFile.CreateDate;
-												movTargetFile.ModifiedDate = targetFile.ModifiedDate;
-												var movFile = (await oneDriveClient.UploadFilesAsync(destinationFolder, new[] { movTargetFile },
-													((IProgress<ProgressInfo>)movProgress).Report, _cancellationTokenSource.Token)).FirstOrDefault();
+												var movFile = await oneDriveClient.UploadFileAsync(destinationFolder, movTempTransferFile.FilePath, movTargetFile,
+													movProgress, _cancellationTokenSource.Token, false, !fileNamePattern.OverwriteSameFile);
 												if (movFile is null)
 												{
 													reTryUpload.Add(movTargetFile);
@@ -492,12 +505,14 @@ namespace Evrefen.iDeviceManager.ViewModels
 													// it.
 													continue;
 												}
+												await movFile.SetBasicPropertiesAsync(properties);
+												await SetFileTime(movFileInfo, movFile);
 											}
 										}
 										if (sourceFileInfo.HasRawImage && fileNamePattern.CopyRawPhotoFiles)
 										{
 											var oldFileInfo = await _fileSystem.FindItemOfTypeAsync(_deviceInfo, sourceFileInfo.RawFilePath, typeof(PhotoFileInfo));
-											if (oldFileInfo != null)
+											if ((oldFileInfo != null) && !oldFileInfo.IsDirectory)
 											{
 												var oldTargetFile = targetFile;
 												var oldProgress = new Progress<ProgressInfo>(info =>
@@ -514,15 +529,15 @@ namespace Evrefen.iDeviceManager.ViewModels
 												await _fileSystem.CopyFileToAsync(_deviceInfo, oldFileInfo, oldTempTransferFile.FilePath, _cancellationTokenSource.Token);
 												oldTargetFile = await CopyToNetFileInfo(oldTempTransferFile, oldTempTransferFile, fileNamePattern);
 												oldTargetFile.Name = targetFile.Name + Path.GetExtension(sourceFileInfo.RawFilePath).ToUpper();
-												oldTargetFile.CreateDate = targetFile.CreateDate;
-												oldTargetFile.ModifiedDate = targetFile.ModifiedDate;
-												var newOldTargetFile = (await oneDriveClient.UploadFilesAsync(destinationFolder, new[] { oldTargetFile },
-													((IProgress<ProgressInfo>)oldProgress).Report, _cancellationTokenSource.Token)).FirstOrDefault();
+												var newOldTargetFile = await oneDriveClient.UploadFileAsync(destinationFolder, oldTempTransferFile.FilePath, oldTargetFile,
+													oldProgress, _cancellationTokenSource.Token, false, !fileNamePattern.OverwriteSameFile);
 												if (newOldTargetFile is null)
 												{
 													reTryUpload.Add(oldTargetFile);
 													continue;
 												}
+												await newOldTargetFile.SetBasicPropertiesAsync(properties);
+												await SetFileTime(sourceFileInfo, newOldTargetFile);
 											}
 										}
 										await SetImageAsCopiedAsync(sourceToCopy.FirstOrDefault(i => i.Id == sourceFileInfo.Id), sourceFileInfo, _cancellationTokenSource.Token);

@@ -27,6 +27,7 @@ using Unity;
 using File = System.IO.File;
 using FileInfo = Evrefen.MobileDevice.FileInfo;
 using DirectoryInfo = Evrefen.Net.DirectoryInfo;
+using BasicProperties = Evrefen.IO.BasicProperties;
 
 namespace Evrefen.iDeviceManager.ViewModels
 {
@@ -50,13 +51,14 @@ namespace Evrefen.iDeviceManager.ViewModels
 
                 // Snapshot of the selection, so changes the user makes to SelectedImages during
                 // the long copy do not change what is copied or counted.
-                var sourceToCopy = new List<ImageModel>(SelectedImages);
+                sourceToCopy = new List<ImageModel>(SelectedImages);
+                this.fileNamePattern = fileNamePattern;
 
                 ResetLoadingProgress();
                 IsLoading = true;
                 IsCoping = true;
-                var isProEdition = _programLicense.LicenseStatus == LicenseStatus.Licensed;
-                PhotoDownloadLimitation photoLimit = await _limitationRepository.ReadAsync<PhotoDownloadLimitation>();
+                isProEdition = _programLicense.LicenseStatus == LicenseStatus.Licensed;
+                photoLimit = await _limitationRepository.ReadAsync<PhotoDownloadLimitation>();
                 // The free edition's limits are per day. A stored date one or more days before
                 // today starts a new day with a zero transferred count. Example: a stored date of
                 // yesterday gives TotalDays 1, so the counter resets. A stored date of today gives
@@ -66,7 +68,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                     photoLimit.Date = DateTime.Today;
                     photoLimit.Transferred = 0;
                 }
-                VideoDownloadLimitation videoLimit = await _limitationRepository.ReadAsync<VideoDownloadLimitation>();
+                videoLimit = await _limitationRepository.ReadAsync<VideoDownloadLimitation>();
                 if (DateTime.Today.Subtract(videoLimit.Date).TotalDays >= 1)
                 {
                     videoLimit.Date = DateTime.Today;
@@ -80,11 +82,11 @@ namespace Evrefen.iDeviceManager.ViewModels
                 }
 
                 _cancellationTokenSource = new CancellationTokenSource();
-                var dropboxClient = _container.Resolve<IStorageClient>(RegisteredNames.Dropbox);
-                var destinationFolder = _autoMapper.Map<DirectoryInfoModel, DirectoryInfo>(directoryInfoModel);
+                dropboxClient = _container.Resolve<IStorageClient>(RegisteredNames.Dropbox);
+                destinationFolder = _autoMapper.Map<DirectoryInfoModel, DirectoryInfo>(directoryInfoModel);
                 CopyToOneOnlineStorageFolderText = string.Format(_photosResources.GetString("CopyToOneOnlineStorageFolderText"), sourceToCopy.Count, _photosResources.GetString("CopyDropbox.Text"), directoryInfoModel.Name);
-                var startReading = DateTime.UtcNow;
-                var tempFolder = _systemConfiguration.TempFolder;
+                startReading = DateTime.UtcNow;
+                tempFolder = _systemConfiguration.TempFolder;
                 var askForRating = true;
 
                 // Maps the selected view models to their database records. Selected images that
@@ -95,18 +97,19 @@ namespace Evrefen.iDeviceManager.ViewModels
                     return from p in images where sourceToCopy.Contains(p.Value.Item1) select p.Value.Item2;
                 }
                 var databaseSourceToCopy = GetDatabaseSources(_unfilteredImages, sourceToCopy).ToList();
+                photoFileInfos = databaseSourceToCopy;
                 FileCopyMaximum = databaseSourceToCopy.Count;
 
-                var reTryUpload = new List<Net.FileInfo>();
-                var photoLimitReached = false;
-                var videoLimitReached = false;
-                uint transferredItems = 0;
-                ulong transferredSize = 0;
+                reTryUpload = new List<Net.FileInfo>();
+                photoLimitReached = false;
+                videoLimitReached = false;
+                transferredItems = 0;
+                transferredSize = 0;
                 // This separate source is never cancelled here, so the device read below can only
                 // stop through the field token in the parallel options.
-                var cancellationTokenSource = new CancellationTokenSource();
+                cancellationTokenSource = new CancellationTokenSource();
 
-                var options = new ParallelOptions
+                options = new ParallelOptions
                 {
                     MaxDegreeOfParallelism = _settings.MaxDegreeOfDeviceAccessParallelism,
                     CancellationToken = _cancellationTokenSource.Token
@@ -125,8 +128,9 @@ namespace Evrefen.iDeviceManager.ViewModels
                     try
                     {
                         // Runs once per file read from the device. The temporary buffer is
-                        // uploaded from container.Buffer.
-                        await _fileSystem.CopyFilesToAsync(_deviceInfo, fileInfos, async container =>
+                        // uploaded from container.Buffer. Album folders and live-photo and RAW
+                        // companions are uploaded by the callback of PhotosViewModel.6.
+                        await _fileSystem.CopyFilesToAsync(_deviceInfo, fileInfos, fileNamePattern.PhotoInAlbum || fileNamePattern.CopyLivePhotoFiles || fileNamePattern.CopyRawPhotoFiles ? CopyToDropbox : async container =>
                         {
                             static void HandleLimitation(uint size, Tuple<ImageModel, PhotoFileInfo> item, MobileDevice.BufferContainer container, string destinationFolderNameOrPath, LimitationBase limitation)
                             {
@@ -310,6 +314,28 @@ namespace Evrefen.iDeviceManager.ViewModels
                 ItemDate = createDate
             };
             await targetFile.SetBasicPropertiesAsync(properties);
+        }
+
+        private async Task SetFileTime(FileInfo source, Net.FileInfo targetFile)
+        {
+            await SetFileTime(source.CreateDate, source.ModifiedDate, targetFile);
+        }
+
+        private async Task SetFileTime(Data.FileInfo source, Net.FileInfo targetFile)
+        {
+            await SetFileTime(source.CreateDate, source.ModifiedDate, targetFile);
+        }
+
+        /// <summary>
+        /// The same dates as for a local file, set on a file uploaded to an online storage.
+        /// </summary>
+        private async Task SetFileTime(DateTime createDate, DateTime modifiedDate, Net.FileInfo targetFile)
+        {
+            await targetFile.SetBasicPropertiesAsync(new Net.BasicProperties
+            {
+                DateModified = modifiedDate.ToDateTimeOffset(createDate.ToDateTimeOffset(DateTime.Now).DateTime),
+                ItemDate = createDate
+            });
         }
 
         private static global::Evrefen.Media.VideoOptions CreateVideoOptions()

@@ -12,34 +12,51 @@ using FontAwesome.WPF;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Evrefen.App.Extensions;
-using Evrefen.App.Messaging.Contracts;
 using Evrefen.Configuration;
-using Evrefen.Diagnostics.Contracts;
 using Evrefen.iDeviceManager.Data;
-using Evrefen.iDeviceManager.Logic;
 using Evrefen.iDeviceManager.Models;
 using Evrefen.IO;
 using Evrefen.Media;
 using Evrefen.MobileDevice;
 using Evrefen.Net;
-using Evrefen.Resources.Contracts;
-using Evrefen.Shared.Contracts;
 using Unity;
-using Evrefen.iDeviceManager.Messages;
-using Evrefen.iDeviceManager.Messages.Contracts;
 using Evrefen.iDeviceManager.Resources;
+using Evrefen.App;
 using CancellationTokenSource = System.Threading.CancellationTokenSource;
 
 namespace Evrefen.iDeviceManager.ViewModels
 {
     public sealed partial class PhotosViewModel : ViewModelBase
     {
+        // The state of an upload run, which CopyToOneDrive and CopyToDropbox (PhotosViewModel.3/.4) set up and their
+        // buffer callbacks here and in PhotosViewModel.6 read and count on.
+        private List<ImageModel> sourceToCopy;
+        private FileSavePatternModel fileNamePattern;
+        private List<PhotoFileInfo> photoFileInfos;
+        private StorageFolder tempFolder;
+        private DateTime startReading;
+        private bool isProEdition;
+        private PhotoDownloadLimitation photoLimit;
+        private VideoDownloadLimitation videoLimit;
+        private bool photoLimitReached;
+        private bool videoLimitReached;
+        private uint transferredItems;
+        private ulong transferredSize;
+        private IStorageClient oneDriveClient;
+        private Evrefen.Net.DirectoryInfo destinationFolder;
+        private List<Evrefen.Net.FileInfo> reTryUpload;
+        private System.Threading.Tasks.ParallelOptions options;
+        private CancellationTokenSource cancellationTokenSource;
+
         /// <summary>
         /// Called once per read buffer of a file; the chunks are appended to one temp file, and
         /// conversion and upload run only on the buffer marked FileReadFinished.
         /// </summary>
         private async Task CopyToOneDrive(BufferContainer container)
         {
+            // The device file system hands each file in one buffer, so the temp file and its stream are the call's own.
+            FileStream bufferStream = null;
+            StorageFile tempTransferFile = null;
             try
             {
                 // Die Daten werden in temporäre Dateien geschrieben.
@@ -54,7 +71,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 
                 // The whole buffer is appended; the chunks must arrive in read order or the temp
                 // file comes out scrambled.
-                bufferStream.Write(container.Buffer, 0, container.Buffer.Length);
+                using (var buffer = System.IO.File.OpenRead(container.Buffer)) buffer.CopyTo(bufferStream);
                 var dif = DateTime.UtcNow.Subtract(startReading).TotalSeconds;
                 // Remaining time is the elapsed time per copied unit times the units still to
                 // copy, e.g. 30 s for 10 of 40 units gives 30 / 10 * 30 = 90 s.
@@ -247,6 +264,17 @@ namespace Evrefen.iDeviceManager.ViewModels
                 // Errors are only logged, so a failure on one file does not stop the transfer of
                 // the rest.
                 Logging.Warning($"PhotosViewModel.CopyToOneDrive file {container?.Source?.GetAbsoluteFilePath()}", e);
+            }
+        }
+
+        /// <summary>
+        /// Reading the result rethrows a failed upload, so CopyToOneDrive queues the file for another try.
+        /// </summary>
+        private void OnFilesUploaded(Task<IReadOnlyCollection<Evrefen.Net.FileInfo>> task)
+        {
+            foreach (var file in task.Result)
+            {
+                Logging.Debug($"PhotosViewModel.CopyToOneDrive uploaded {file.Name}");
             }
         }
     }

@@ -6,26 +6,22 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
 using Evrefen.App;
-using Evrefen.App.Core.Contracts.Threading;
 using Evrefen.App.Extensions;
-using Evrefen.App.Messaging.Contracts;
-using Evrefen.AppCore;
-using Evrefen.Diagnostics.Contracts;
 using Evrefen.iDeviceManager.Data;
-using Evrefen.iDeviceManager.Messages;
-using Evrefen.iDeviceManager.Model.Entities;
 using Evrefen.iDeviceManager.Models;
-using Evrefen.iDeviceManager.ViewModels.Commands;
+using Evrefen.iDeviceManager.Resources;
 using Evrefen.IO;
 using Evrefen.Media;
 using Evrefen.MobileDevice;
 using Evrefen.Net;
-using Evrefen.Threading;
 
 namespace Evrefen.iDeviceManager.ViewModels
 {
     public sealed partial class PhotosViewModel : ViewModelBase
     {
+        // The Dropbox client of an upload run (see the run's state in PhotosViewModel.5).
+        private IStorageClient dropboxClient;
+
         /// <summary>
         /// Handles one buffer of a file read from the device. Buffers are appended to a single temp
         /// file, and the upload pipeline runs only when the container marks the read as finished.
@@ -33,6 +29,9 @@ namespace Evrefen.iDeviceManager.ViewModels
         /// </summary>
         private async Task CopyToDropbox(BufferContainer container)
         {
+            // The device file system hands each file in one buffer, so the temp file and its stream are the call's own.
+            FileStream bufferStream = null;
+            StorageFile tempTransferFile = null;
             try
             {
                 // The temp file and stream are created lazily on the first buffer of each file.
@@ -48,7 +47,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                     bufferStream.Seek(0L, SeekOrigin.Begin);
                 }
 
-                bufferStream.Write(container.Buffer, 0, container.Buffer.Length);
+                using (var buffer = System.IO.File.OpenRead(container.Buffer)) buffer.CopyTo(bufferStream);
 
                 // Estimates remaining time as elapsed seconds per completed file times the files
                 // left. For example, 120 s elapsed with 10 of 40 files done gives 120 / 10 * 30 =

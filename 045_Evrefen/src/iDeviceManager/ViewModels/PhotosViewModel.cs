@@ -327,6 +327,32 @@ namespace Evrefen.iDeviceManager.ViewModels
             }
         }
 
+        public string ProgressFileSummaryTime
+        {
+            get
+            {
+                return GetValue<string>();
+            }
+
+            set
+            {
+                SetValue(value);
+            }
+        }
+
+        public string ProgressFileStatus
+        {
+            get
+            {
+                return GetValue<string>();
+            }
+
+            set
+            {
+                SetValue(value);
+            }
+        }
+
         public PhotoFilterModel Filter
         {
             get
@@ -701,11 +727,11 @@ namespace Evrefen.iDeviceManager.ViewModels
                         {
                             await CopyToLocalAsync(SelectedImages, SavePattern);
                         }
-                        else if (_transferToOnlineStorageNotification.Notification == Notification.CopyToOneDrive)
+                        else if (_transferToOnlineStorageNotification.Notification == Notification.ApplyTargetDirectory)
                         {
                             await CopyToOneDrive(_transferToOnlineStorageNotification.Content, SavePattern);
                         }
-                        else if (_transferToOnlineStorageNotification.Notification == Notification.CopyToDropbox)
+                        else if (_transferToOnlineStorageNotification.Notification == Notification.SyncOnlineStorageLink)
                         {
                             await CopyToDropbox(_transferToOnlineStorageNotification.Content, SavePattern);
                         }
@@ -868,7 +894,8 @@ namespace Evrefen.iDeviceManager.ViewModels
                 },
                 true);
 
-            _messagingService.Subscribe<DeviceInfo>(this,
+            // The Wi-Fi handshake (MainViewModel) announces the device with the iManager app's info.
+            _messagingService.Subscribe<Evrefen.Shared.Data.DeviceInfo>(this,
                 message =>
                 {
                     try
