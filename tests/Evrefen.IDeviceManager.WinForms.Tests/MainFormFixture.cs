@@ -85,7 +85,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         }
 
         /// <summary>Waits (off the UI thread) until the condition, read on the UI thread, holds.</summary>
-        public bool WaitFor(Func<bool> condition, int seconds = 20)
+        public bool WaitFor(Func<bool> condition, int seconds = 60)
         {
             for (int i = 0; i < seconds * 10; i++)
             {

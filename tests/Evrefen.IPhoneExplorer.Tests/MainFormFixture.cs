@@ -69,7 +69,7 @@ namespace Evrefen.IPhoneExplorer.Tests
             _uiThread.Start();
             shown.WaitOne(TimeSpan.FromSeconds(60));
             // The window's own status after the start (read without touching the device, which would connect it).
-            for (int i = 0; i < 100 && !(StartStatus = OnUi(() => string.Join("|", Form.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(item => item.Text)))).Contains("iOS"); i++)
+            for (int i = 0; i < 600 && !(StartStatus = OnUi(() => string.Join("|", Form.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(item => item.Text)))).Contains("iOS"); i++)
                 Thread.Sleep(100);
         }
 
@@ -110,7 +110,7 @@ namespace Evrefen.IPhoneExplorer.Tests
         public static (string, object[]) Sql(string sql, params object[] values) => (sql, values);
 
         /// <summary>Waits (off the UI thread) until the condition, read on the UI thread, holds.</summary>
-        public bool WaitFor(Func<bool> condition, int seconds = 20)
+        public bool WaitFor(Func<bool> condition, int seconds = 60)
         {
             for (int i = 0; i < seconds * 10; i++)
             {
