@@ -7,7 +7,6 @@ using Evrefen.RegistryScan.Data;
 using Evrefen.RegistryScan.Forms;
 using Evrefen.Common;
 using Evrefen.Common.Logging;
-using Evrefen.Threading;
 
 
 namespace Evrefen.RegistryScan.Controls
