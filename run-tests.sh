@@ -16,11 +16,12 @@ for proj in $(dotnet sln Evrefen.sln list | grep "^tests/" | tr "\\" /); do
   rm -f "TestResults/$name.xml"
   for try in 1 2; do
     # each run gets a fresh home: its own Mono registry (~/.mono/registry) and settings folders;
-    # a run that ends without its result file (the runtime or the X server died) is run once more
+    # a run that ends without its result file (the runtime or the X server died), or whose X server could not be
+    # opened, is run once more
     rm -rf "${home:-}"; home=$(mktemp -d)
-    HOME="$home" TMPDIR="$home" timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml"
-    code=$?
-    [ -f "TestResults/$name.xml" ] && break
+    HOME="$home" TMPDIR="$home" timeout 900 xvfb-run -a mono "$runner" "$dll" -noshadow -noappdomain -xml "TestResults/$name.xml" 2>&1 | tee "TestResults/$name.log"
+    code=${PIPESTATUS[0]}
+    [ -f "TestResults/$name.xml" ] && ! grep -q "Could not open display" "TestResults/$name.log" && break
   done
   [ "$code" -eq 0 ] || rc=1
   read p f < <(python3 - "TestResults/$name.xml" <<'PY'
