@@ -1,8 +1,7 @@
-using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Evrefen.App;
 using Evrefen.App.Messaging;
 using Evrefen.Diagnostics;
 using Evrefen.iDeviceManager.Data;
@@ -20,77 +19,25 @@ namespace Evrefen.iDeviceManager.ViewModels
     /// downloaded from the device and registered under the names the recording facade's contexts
     /// are resolved with, as the photo provider does with the photo database.
     /// </summary>
-    public sealed class RecordingsViewModel : ViewModelBase
+    public sealed class RecordingsViewModel : DeviceListViewModel<RecordingModel>
     {
-        private readonly IUnityContainer _container;
-        private readonly IMapper _autoMapper;
-
         public RecordingsViewModel(IUnityContainer container, IMapper autoMapper, IMessagingService messagingService, ILogging logging)
-            : base(logging)
-        {
-            _container = container;
-            _autoMapper = autoMapper;
-            Recordings = new ObservableRangeCollection<RecordingModel>();
-            // A newly selected device replaces the list.
-            messagingService.Subscribe<DeviceInfo>(this, async notification =>
-            {
-                if (notification.Notification == Notification.DeviceSelected)
-                {
-                    await LoadAsync();
-                }
-            });
-        }
-
-        public ObservableRangeCollection<RecordingModel> Recordings { get; }
-
-        public bool IsLoading
-        {
-            get => GetValue<bool>();
-            set => SetValue(value);
-        }
-
-        protected override async void OnLoaded()
-        {
-            await LoadAsync();
-        }
-
-        protected override void OnUnloaded()
+            : base(container, autoMapper, messagingService, logging)
         {
         }
 
-        private async Task LoadAsync()
+        public Evrefen.App.ObservableRangeCollection<RecordingModel> Recordings => Items;
+
+        protected override async Task<List<RecordingModel>> ReadAsync(DeviceInfo device)
         {
-            var device = _container.IsRegistered<DeviceInfo>() ? _container.Resolve<DeviceInfo>() : null;
-            if (device == null || IsLoading)
-            {
-                return;
-            }
+            var databaseFactory = _container.Resolve<IMobileDeviceDatabaseFactory>();
+            _container.RegisterInstance(RegisteredNames.MobileRecordingsSqliteDatabaseFile,
+                await databaseFactory.CreateAsync(device, MobileDeviceDatabaseName.Recordings, CancellationToken.None));
+            _container.RegisterInstance(RegisteredNames.MobileCloudRecordingsSqliteDatabaseFile,
+                await databaseFactory.CreateAsync(device, MobileDeviceDatabaseName.CloudRecordings, CancellationToken.None));
 
-            IsLoading = true;
-            try
-            {
-                var databaseFactory = _container.Resolve<IMobileDeviceDatabaseFactory>();
-                _container.RegisterInstance(RegisteredNames.MobileRecordingsSqliteDatabaseFile,
-                    await databaseFactory.CreateAsync(device, MobileDeviceDatabaseName.Recordings, CancellationToken.None));
-                _container.RegisterInstance(RegisteredNames.MobileCloudRecordingsSqliteDatabaseFile,
-                    await databaseFactory.CreateAsync(device, MobileDeviceDatabaseName.CloudRecordings, CancellationToken.None));
-
-                var recordings = await _container.Resolve<IMobileRecordingFacade>().LoadAsync(CancellationToken.None);
-                var models = recordings.Select(r => _autoMapper.Map<Recording, RecordingModel>(r)).ToList();
-                UpdateUi(() =>
-                {
-                    Recordings.Clear();
-                    Recordings.AddRange(models);
-                });
-            }
-            catch (Exception ex)
-            {
-                Logging.Error(ex);
-            }
-            finally
-            {
-                IsLoading = false;
-            }
+            var recordings = await _container.Resolve<IMobileRecordingFacade>().LoadAsync(CancellationToken.None);
+            return recordings.Select(r => _autoMapper.Map<Recording, RecordingModel>(r)).ToList();
         }
     }
 }
