@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -68,9 +69,10 @@ namespace Evrefen.Net
 
         private string GetApiHost()
         {
-            return CurrentTwoLetterLanguage().Equals("de")
+            // The program's setting WebApiHost, where it has one; else the maker's host for the language.
+            return ConfigurationManager.AppSettings["WebApiHost"] ?? (CurrentTwoLetterLanguage().Equals("de")
                 ? "https://www.vendor-de.example"
-                : "https://www.vendor-intl.example";
+                : "https://www.vendor-intl.example");
         }
 
         private string CreateUrl(string pathAndQuery)

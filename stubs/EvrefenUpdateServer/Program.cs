@@ -2,7 +2,8 @@
 // Evrefen.SystemControl and Office CleanUP ask. CheckForUpdate is answered from a file this server reads;
 // every other call (RegisterLicense, ValidateLicense) is refused with a SOAP fault. A GET for a file
 // name is answered with that file from the files folder, when one is given (the setups the updaters
-// download).
+// download). The JSON web API of the WPF iDevice Manager (007 WebApiPaths) is answered too: the update
+// check from the same answer file, authorization and licence validation refused, a rating accepted.
 //
 // Usage: mono EvrefenUpdateServer.exe [prefix] [answer file] [files folder]
 //   prefix       default http://127.0.0.1:8731/
@@ -13,9 +14,12 @@
 namespace EvrefenUpdateServer
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Net;
     using System.Text;
+    using System.Web.Script.Serialization;
+    using System.Xml.Linq;
 
     internal static class Program
     {
@@ -36,7 +40,7 @@ namespace EvrefenUpdateServer
                 var context = listener.GetContext();
                 try
                 {
-                    if (!ServeFile(context, filesFolder))
+                    if (!ServeFile(context, filesFolder) && !AnswerApi(context, answerFile))
                         Answer(context, answerFile);
                 }
                 catch (Exception ex)
@@ -58,6 +62,61 @@ namespace EvrefenUpdateServer
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
             return true;
+        }
+
+        private static bool AnswerApi(HttpListenerContext context, string answerFile)
+        {
+            string path = context.Request.Url.AbsolutePath.Trim('/');
+            if (!path.StartsWith("api/"))
+                return false;
+            var query = context.Request.QueryString;
+            Dictionary<string, object> answer;
+            if (path == "api/product/checkforupdates" && File.Exists(answerFile))
+            {
+                answer = (Dictionary<string, object>)Json(XElement.Parse("<r>" + File.ReadAllText(answerFile) + "</r>"));
+                answer["UsersVersion"] = new Dictionary<string, object>
+                {
+                    { "Major", int.Parse(query["major"] ?? "0") }, { "Minor", int.Parse(query["minor"] ?? "0") },
+                    { "Build", int.Parse(query["build"] ?? "0") }, { "Revision", int.Parse(query["revision"] ?? "0") }
+                };
+            }
+            else if (path == "api/sendapprating")
+            {
+                using (var reader = new StreamReader(context.Request.InputStream))
+                {
+                    Console.WriteLine("rating {0}", reader.ReadToEnd());
+                }
+                answer = new Dictionary<string, object>();
+            }
+            else
+            {
+                // authorization/get, license/validate: refused as not valid (ErrorType.LicenseNotValid); anything else unknown
+                bool licence = path == "api/authorization/get" || path == "api/license/validate";
+                answer = new Dictionary<string, object>
+                {
+                    { "ErrorReason", licence ? "The licence is not valid." : "No update information" },
+                    { "ErrorType", licence ? 1 : 0 }
+                };
+            }
+            Console.WriteLine("{0} {1}", context.Request.HttpMethod, path);
+            byte[] bytes = Encoding.UTF8.GetBytes(new JavaScriptSerializer().Serialize(answer));
+            context.Response.ContentType = "application/json; charset=utf-8";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+            return true;
+        }
+
+        // An answer-file element as JSON: elements with children become objects, numbers stay numbers.
+        private static object Json(XElement element)
+        {
+            int number;
+            if (!element.HasElements)
+                return int.TryParse(element.Value, out number) ? (object)number : element.Value;
+            var members = new Dictionary<string, object>();
+            foreach (var child in element.Elements())
+                members[child.Name.LocalName] = Json(child);
+            return members;
         }
 
         private static void Answer(HttpListenerContext context, string answerFile)
