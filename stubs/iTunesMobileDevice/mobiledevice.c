@@ -6,7 +6,8 @@
  * system. The folder comes from EVREFEN_PHONE_ROOT. The device counts as jailbroken (com.apple.afc2
  * serves the whole folder) unless EVREFEN_PHONE_JAILBREAK=0; plain com.apple.afc serves
  * <root>/var/mobile/Media. The device's UniqueDeviceID is the plist's value or a fixed one. With
- * EVREFEN_PHONE_LOCKED=1 the device is locked with a passcode: validating the pairing fails.
+ * EVREFEN_PHONE_LOCKED=1 the device is locked with a passcode: validating the pairing fails. A call
+ * with any other handle than the announced device's (NULL included) fails as for a missing device.
  */
 #define _GNU_SOURCE
 #include <dirent.h>
@@ -27,6 +28,7 @@
 #define AFC_E_IO 9
 #define MAX_FILES 256
 #define AMD_PASSWORD_PROTECTED 0xe800001a
+#define AMD_NOT_CONNECTED 0xe800000b /* kAMDNotConnectedError: no device behind the handle */
 #define DEFAULT_UDID "0123456789abcdef0123456789abcdef01234567"
 
 /* CFString layout the managed code reads: a length byte at +8 and the text from +9. */
@@ -39,7 +41,7 @@ typedef struct { char **items; int count; int pos; } afc_dict; /* key, value, ke
 typedef struct __attribute__((packed)) { void *dev; int32_t message; } notification_info;
 typedef void (*notification_cb)(notification_info *info);
 
-static int the_device = 1;
+static int the_device = 1, the_subscription;
 static FILE *files[MAX_FILES];
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
@@ -118,24 +120,26 @@ static void *announce(void *arg)
 EXPORT unsigned AMDeviceNotificationSubscribe(notification_cb cb, unsigned u1, unsigned u2, unsigned u3, void **handle)
 {
     pthread_t t;
-    *handle = &the_device;
+    *handle = &the_subscription;
     if (pthread_create(&t, NULL, announce, (void *)cb) == 0)
         pthread_detach(t);
     return 0;
 }
 
 EXPORT unsigned AMDeviceNotificationUnsubscribe(void *handle) { return 0; }
-EXPORT unsigned AMDeviceConnect(void *dev) { return 0; }
-EXPORT unsigned AMDeviceDisconnect(void *dev) { return 0; }
-EXPORT unsigned AMDeviceIsPaired(void *dev) { return 1; }
-EXPORT unsigned AMDevicePair(void *dev) { return 0; }
+static unsigned missing(void *dev) { return dev == &the_device ? 0 : AMD_NOT_CONNECTED; }
+
+EXPORT unsigned AMDeviceConnect(void *dev) { return missing(dev); }
+EXPORT unsigned AMDeviceDisconnect(void *dev) { return missing(dev); }
+EXPORT unsigned AMDeviceIsPaired(void *dev) { return dev == &the_device; }
+EXPORT unsigned AMDevicePair(void *dev) { return missing(dev); }
 EXPORT unsigned AMDeviceValidatePairing(void *dev)
 {
     const char *l = getenv("EVREFEN_PHONE_LOCKED");
-    return l && strcmp(l, "1") == 0 ? AMD_PASSWORD_PROTECTED : 0;
+    return missing(dev) ? AMD_NOT_CONNECTED : l && strcmp(l, "1") == 0 ? AMD_PASSWORD_PROTECTED : 0;
 }
-EXPORT unsigned AMDeviceStartSession(void *dev) { return 0; }
-EXPORT unsigned AMDeviceStopSession(void *dev) { return 0; }
+EXPORT unsigned AMDeviceStartSession(void *dev) { return missing(dev); }
+EXPORT unsigned AMDeviceStopSession(void *dev) { return missing(dev); }
 EXPORT unsigned AMDeviceGetConnectionID(void *dev) { return 1; }
 EXPORT int AMDeviceLookupApplications(void *dev, void *options, void *apps) { return 1; }
 EXPORT unsigned AMRestoreModeDeviceCreate(unsigned u0, int id, unsigned u1) { return 0; }
@@ -151,7 +155,7 @@ EXPORT void *AMDeviceCopyValue(void *dev, unsigned domain, cfstring *key)
 {
     char *value, name[256];
     cfstring *result;
-    if (!key)
+    if (!key || missing(dev))
         return NULL;
     snprintf(name, sizeof name, "%.*s", key->len, key->text);
     if (!(value = device_value(name)) && strcmp(name, "UniqueDeviceID") == 0)
@@ -168,6 +172,8 @@ EXPORT int AMDeviceStartService(void *dev, cfstring *name, void **handle, void *
     afc_conn *conn;
     char service[256];
     snprintf(service, sizeof service, "%.*s", name ? name->len : 0, name ? name->text : "");
+    if (missing(dev))
+        return AMD_NOT_CONNECTED;
     if (strcmp(service, "com.apple.afc2") == 0 && !jailbroken())
         return 0xe8000022; /* service invalid */
     conn = calloc(1, sizeof *conn);
@@ -183,7 +189,10 @@ EXPORT int AMDeviceStartService(void *dev, cfstring *name, void **handle, void *
 EXPORT int AMDeviceStartHouseArrestService(void *dev, cfstring *bundle, void *options, void **handle, int what)
 {
     struct stat st;
-    afc_conn *conn = calloc(1, sizeof *conn);
+    afc_conn *conn;
+    if (missing(dev))
+        return AMD_NOT_CONNECTED;
+    conn = calloc(1, sizeof *conn);
     snprintf(conn->root, sizeof conn->root, "%s/var/mobile/Applications/%.*s", phone_root(),
              bundle ? bundle->len : 0, bundle ? bundle->text : "");
     if (stat(conn->root, &st) != 0) {

@@ -60,7 +60,8 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             _uiThread.IsBackground = true;
             _uiThread.Start();
             shown.WaitOne(TimeSpan.FromSeconds(60));
-            WaitFor(() => Frame.Device != null && Frame.Device.IsConnected);
+            // The connection as the program reports it in its status bar.
+            WaitFor(() => Field<ToolStripItem>(Form, "ConnectionStatusToolStrip").Text == "Connected");
         }
 
         /// <summary>The form's Frame (the program's device, settings and licence state).</summary>

@@ -14,8 +14,8 @@ using Evrefen.IPhoneExplorer.Forms;
 namespace Evrefen.IPhoneExplorer.Tests
 {
     /// <summary>
-    /// A phone folder served by the stand-in library and the program's MainForm, running on its
-    /// own UI thread and connected to that phone behind the component licence.
+    /// A phone folder served by the stand-in library and the program started by its Program.Main on
+    /// its own UI thread, connected to that phone behind the component licence.
     /// </summary>
     public class MainFormFixture : IDisposable
     {
@@ -57,19 +57,16 @@ namespace Evrefen.IPhoneExplorer.Tests
 
             LicenseManager.CurrentContext = new DesigntimeLicenseContext();
 
-            var shown = new ManualResetEvent(false);
-            _uiThread = new Thread(() =>
-            {
-                Form = new MainForm();
-                Form.Shown += (sender, args) => shown.Set();
-                Application.Run(Form);
-            });
+            // The program's own start (Program.Main) on its UI thread.
+            _uiThread = new Thread(() => typeof(Frame).Assembly.GetType("Evrefen.IPhoneExplorer.Program")
+                .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null));
             _uiThread.SetApartmentState(ApartmentState.STA);
             _uiThread.IsBackground = true;
             _uiThread.Start();
-            shown.WaitOne(TimeSpan.FromSeconds(60));
-            // The window's own status after the start (read without touching the device, which would connect it).
-            for (int i = 0; i < 600 && !(StartStatus = OnUi(() => string.Join("|", Form.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(item => item.Text)))).Contains("iOS"); i++)
+            for (int i = 0; i < 600 && !((Form = Application.OpenForms.OfType<MainForm>().FirstOrDefault())?.IsHandleCreated ?? false); i++)
+                Thread.Sleep(100);
+            // The window's status once the program reports the phone connected (the announced device).
+            for (int i = 0; i < 600 && !(StartStatus = OnUi(() => string.Join("|", Form.Controls.OfType<StatusStrip>().Single().Items.Cast<ToolStripItem>().Select(item => item.Text)))).StartsWith("Connected|iOS"); i++)
                 Thread.Sleep(100);
         }
 

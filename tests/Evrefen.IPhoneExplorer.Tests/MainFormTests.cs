@@ -30,7 +30,7 @@ namespace Evrefen.IPhoneExplorer.Tests
         [Fact]
         public void Connects_and_shows_the_iOS_version()
         {
-            Assert.Contains("iOS 5.1.1", _app.StartStatus);
+            Assert.Equal("Connected|iOS 5.1.1", _app.StartStatus);
         }
 
         [Fact]

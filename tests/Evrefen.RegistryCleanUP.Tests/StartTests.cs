@@ -23,6 +23,7 @@ namespace Evrefen.RegistryCleanUP.Tests
         public void MainOpensTheMainWindowWhoseOptionsDialogSavesAChangedSetting()
         {
             bool opened = false;
+            string texts = null;
             Ui.RunSta(() =>
             {
                 Ui.OnNextDialog(f => f is FormMain, form =>
@@ -32,6 +33,9 @@ namespace Evrefen.RegistryCleanUP.Tests
                     Assert.False(form.IsDisposed);
                     Ui.OnNextDialog(f => f is FormOptions, f =>
                     {
+                        // Its title and every text (tab pages too) come from 073's strings resource.
+                        static string Texts(Control c) => c.Text + "\n" + string.Concat(c.Controls.Cast<Control>().Select(Texts));
+                        texts = Texts(f);
                         Ui.Find<CheckBox>(f, "ckbRegScanAutoStart").Checked = true;
                         Ui.Click(f, "btnOK");
                     });
@@ -42,6 +46,7 @@ namespace Evrefen.RegistryCleanUP.Tests
                 Ui.StartProgram();
             });
             Assert.True(opened);
+            Assert.DoesNotContain("Text-ID", texts);
             // The settings file of the start (Controller.ConfigPath).
             string settingsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Evrefen", Application.ProductName, "settings.xml");
             Assert.Contains("ScanAutostart", File.ReadAllText(settingsFile));
