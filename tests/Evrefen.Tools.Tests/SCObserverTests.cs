@@ -68,7 +68,8 @@ namespace Evrefen.Tools.Tests
             {
                 object notifyIcon = Get(form, "notifyIcon1");
                 Call(form, "StartTimer_Tick", form, EventArgs.Empty);
-                WaitFor(() => (string)Get(notifyIcon, "Text") == "Analysis finished", 300);
+                // ScanIsDone (on the scan's thread) sets the icon's text first, then the balloon.
+                WaitFor(() => (string)Get(notifyIcon, "Text") == "Analysis finished" && !string.IsNullOrEmpty((string)Get(notifyIcon, "BalloonTipText")), 300);
 
                 int errors = (int)Get(form, "_errorsFound");
                 Assert.True(errors > 0);
