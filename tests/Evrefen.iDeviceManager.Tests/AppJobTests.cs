@@ -28,13 +28,10 @@ namespace Evrefen.iDeviceManager.Tests
 
         public void Dispose() => Directory.Delete(_folder, true);
 
-        private static IUnityContainer Container() =>
-            Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
-
         [Fact]
         public async Task UploadPage_ListsTheDroppedPhotosAndStopsWithoutAPairedApp()
         {
-            var container = Container();
+            var container = ContainerTests.Register();
             var photo = Path.Combine(_folder, "IMG_0001.JPG");
             var text = Path.Combine(_folder, "notes.txt");
             File.WriteAllText(photo, "jpeg");
@@ -46,10 +43,10 @@ namespace Evrefen.iDeviceManager.Tests
                 container.Resolve<UploadPageSettings>().IncludeSubDirectories).ToList();
             Assert.Equal(new[] { photo }, files);
 
-            // StartTransfer: no iManager app has shaken hands, so MainViewModel has registered none for the view model.
+            // StartTransfer: no iManager app has shaken hands, so the handshake has no app (and MainViewModel registered none).
             Assert.False(container.IsRegistered<Evrefen.Shared.Data.DeviceInfo>());
             await Assert.ThrowsAsync<ConnectionFailedException>(() => container.Resolve<FileTransfer>().SendFilesAsync(
-                null, container.Resolve<Version>(RegisteredNames.AppVersion), files, null));
+                container.Resolve<ShakeHandsEngine>().AppInfo, container.Resolve<Version>(RegisteredNames.AppVersion), files, null));
         }
 
         [Fact]
@@ -59,7 +56,7 @@ namespace Evrefen.iDeviceManager.Tests
             using (var image = new MagickImage(MagickColors.Red, 16, 8))
                 image.Write(Path.Combine(_folder, "IMG_0002.HEIC"), MagickFormat.Avif);
             File.WriteAllText(Path.Combine(_folder, "IMG_0003.PNG"), "png");
-            var converter = Container().Resolve<IHighEfficiencyImageFileConverter>();
+            var converter = ContainerTests.Register().Resolve<IHighEfficiencyImageFileConverter>();
 
             foreach (var file in FileProcessingSelector.GetSupportedFiles(new[] { _folder }, SupportedFiles.HighEfficiencyImageFormats))
                 converter.ToJpg(file, Path.ChangeExtension(file, FileExtensions.JpgFileExtension));
@@ -73,7 +70,7 @@ namespace Evrefen.iDeviceManager.Tests
         public void LicensePage_KeyCheckRefusesAMadeUpKey()
         {
             // LicenseKey hands a key of the right form to the program licence; only a valid one enables OnlineValidation.
-            var license = Container().Resolve<IProgramLicense>();
+            var license = ContainerTests.Register().Resolve<IProgramLicense>();
 
             Assert.False(license.Validate("ABCDE-12345-FGHIJ-67890-KLMNO"));
             Assert.NotEqual(LicenseStatus.Valid, license.LicenseStatus);
@@ -82,7 +79,7 @@ namespace Evrefen.iDeviceManager.Tests
         [Fact]
         public async Task SettingsPage_ClearPhotoStorageAndResetSettingsWorkOnTheStores()
         {
-            var container = Container();
+            var container = ContainerTests.Register();
             // ClearPhotoStorage: the thumbnail folders of every device go.
             var photos = container.Resolve<PhotosPageSettings>();
             var thumbnails = await photos.GetOrCreateThumbnailFolderAsync("app-job-tests");

@@ -46,7 +46,7 @@ namespace Evrefen.iDeviceManager.ViewModels
         }
 
         /// <summary>
-        /// Sends the listed files to the app that shook hands last (MainViewModel registers it); without a paired
+        /// Sends the listed files to the app that shook hands last (as the contacts page does); without a paired
         /// app FileTransfer refuses and the error is logged.
         /// </summary>
         public ICommand StartTransfer => _startTransfer ?? (_startTransfer = new RelayCommand(async () =>
@@ -54,8 +54,7 @@ namespace Evrefen.iDeviceManager.ViewModels
             try
             {
                 IsUploading = true;
-                var appInfo = _container.IsRegistered<Evrefen.Shared.Data.DeviceInfo>() ? _container.Resolve<Evrefen.Shared.Data.DeviceInfo>() : null;
-                await _fileTransfer.SendFilesAsync(appInfo, _container.Resolve<Version>(RegisteredNames.AppVersion), Files.Select(f => f.FilePath), null);
+                await _fileTransfer.SendFilesAsync(_container.Resolve<ShakeHandsEngine>().AppInfo, _container.Resolve<Version>(RegisteredNames.AppVersion), Files.Select(f => f.FilePath), null);
             }
             catch (Exception ex)
             {
