@@ -15,9 +15,6 @@ namespace Evrefen.iDeviceManager.Tests
     [Collection(PhoneCollection.Name)]
     public class CloudAndHeifTests
     {
-        private static IUnityContainer Container() =>
-            Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
-
         [Fact]
         public void CopyToPC_ConvertsTheHeicPhotoToJpg()
         {
@@ -33,7 +30,7 @@ namespace Evrefen.iDeviceManager.Tests
                 var target = Path.Combine(temp, "IMG_0001.jpg");
 
                 // PhotosViewModel.CopyToLocal with AutoHeifToJpg on.
-                Container().Resolve<IHighEfficiencyImageFileConverter>().ToJpg(source, target);
+                ContainerTests.Register().Resolve<IHighEfficiencyImageFileConverter>().ToJpg(source, target);
 
                 using (var written = new MagickImage(target))
                 {

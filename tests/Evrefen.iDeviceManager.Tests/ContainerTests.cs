@@ -28,10 +28,16 @@ namespace Evrefen.iDeviceManager.Tests
     [Collection(PhoneCollection.Name)]
     public class ContainerTests
     {
+        /// <summary>
+        /// The program's container, built by the same call as the ViewModelLocators make (a test program's name and version).
+        /// </summary>
+        internal static IUnityContainer Register() =>
+            Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
+
         [Fact]
         public void Register_ResolvesEveryLibraryTypeTheViewModelsAskFor()
         {
-            var container = Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
+            var container = Register();
             // The selected device, as MainViewModel registers it (the photo database lives in a folder per device).
             container.RegisterInstance(new DeviceInfo { UUID = "container-tests", Name = "iPhone" });
 

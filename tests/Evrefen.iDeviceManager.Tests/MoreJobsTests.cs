@@ -19,7 +19,7 @@ namespace Evrefen.iDeviceManager.Tests
 {
     /// <summary>
     /// Further jobs of the WPF manager through the library calls its view models make (ConnectivityViewModel,
-    /// the tones page's repository, BackupViewModel/RestoreViewModel, 021's repair wizard), on the stand-in phone.
+    /// BackupViewModel/RestoreViewModel, 021's repair wizard), on the stand-in phone.
     /// </summary>
     [Collection(PhoneCollection.Name)]
     public class MoreJobsTests : IDisposable
@@ -39,9 +39,6 @@ namespace Evrefen.iDeviceManager.Tests
             Directory.Delete(_root, true);
         }
 
-        private static IUnityContainer Container() =>
-            Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
-
         private string Media(string path) => Path.Combine(_root, "phone", "var", "mobile", "Media", path);
 
         [Fact]
@@ -52,7 +49,7 @@ namespace Evrefen.iDeviceManager.Tests
                 "<plist version=\"1.0\"><dict><key>DeviceClass</key><string>iPad</string>" +
                 "<key>ProductVersion</key><string>12.4</string></dict></plist>");
             var events = new BlockingCollection<ListenerResult>();
-            var observer = Container().Resolve<IConnectivityObserver>();
+            var observer = ContainerTests.Register().Resolve<IConnectivityObserver>();
             observer.Start(events.Add);
             try
             {
@@ -61,7 +58,7 @@ namespace Evrefen.iDeviceManager.Tests
                 Assert.Equal("phone", plugged.UUID);
 
                 // ConnectivityViewModel.LoadDevices, then the name it shows.
-                var device = Container().Resolve<IConnector>().GetDevices(new ConnectivityOptions()).Single(d => d.UUID == plugged.UUID);
+                var device = ContainerTests.Register().Resolve<IConnector>().GetDevices(new ConnectivityOptions()).Single(d => d.UUID == plugged.UUID);
                 Assert.Equal("phone", device.Name);
                 Assert.Equal(DeviceConnectionType.USB, device.ConnectionType);
                 // What ConnectivityViewModel.SetDeviceName shows ("iPad (iOS 12.4)") and MainViewModel's recordings item checks.
@@ -79,41 +76,13 @@ namespace Evrefen.iDeviceManager.Tests
         }
 
         [Fact]
-        public async Task RingtoneRepository_ListsTheTonesAndAddsOneToThePhonesList()
-        {
-            Directory.CreateDirectory(Media("iTunes_Control/iTunes"));
-            File.WriteAllText(Media("iTunes_Control/iTunes/Ringtones.plist"),
-                "<?xml version=\"1.0\" encoding=\"UTF-8\"?><plist version=\"1.0\"><dict><key>Ringtones</key><dict>" +
-                "<key>ABCD.m4r</key><dict><key>Name</key><string>Bell</string><key>GUID</key><string>0123456789ABCDEF</string>" +
-                "<key>Total Time</key><integer>30000</integer></dict></dict></dict></plist>");
-            var container = Container();
-            var device = new DeviceInfo { UUID = "phone", Name = "phone" };
-            var transfer = container.Resolve<IDatabaseTransferFactory>().Create(DatabaseName.Ringtones);
-            // The local copy the program's container registers.
-            var databaseFile = container.Resolve<DatabaseFile>(RegisteredNames.MobileRingtonesDatabaseFile);
-            var local = databaseFile.FilePath = await transfer.DownloadAsync(device, databaseFile.Path, CancellationToken.None);
-            var repository = container.Resolve<IMobileRingtoneRepository>();
-
-            var tone = (await repository.LoadAsync(CancellationToken.None)).Single();
-            Assert.Equal("Bell", tone.Title);
-            Assert.Equal(TimeSpan.FromSeconds(30), tone.Duration);
-
-            await repository.SaveAsync(new Ringtone { Title = "Chime", FileInfo = new Evrefen.iDeviceManager.Data.FileInfo { Name = "EFGH.m4r" } }, CancellationToken.None);
-            await transfer.UploadAsync(device, local, CancellationToken.None);
-
-            File.Delete(local);
-            await transfer.DownloadAsync(device, databaseFile.Path, CancellationToken.None);
-            Assert.Equal(new[] { "Bell", "Chime" }, (await repository.LoadAsync(CancellationToken.None)).Select(t => t.Title).OrderBy(t => t));
-        }
-
-        [Fact]
         public async Task BackupPage_ListsTheBackupAndTheBackupItselfStopsAtTheMissingTool()
         {
             var backups = Path.Combine(_root, "Backups");
             Directory.CreateDirectory(Path.Combine(backups, "phone"));
             File.WriteAllText(Path.Combine(backups, "phone", "Status.plist"), "status");
             var device = new DeviceInfo { UUID = "phone", Name = "phone" };
-            var infoService = Container().Resolve<IBackupInfoService>();
+            var infoService = ContainerTests.Register().Resolve<IBackupInfoService>();
             var found = new List<BackupInfo>();
             infoService.ReadBackupInfo += (sender, e) => found.Add(e.BackupInfo);
 
@@ -125,7 +94,7 @@ namespace Evrefen.iDeviceManager.Tests
             Assert.True(found.Single().TotalLength > 0);
             // idevicebackup2.exe (the phone's backup service) is looked for below the working folder.
             var error = await Assert.ThrowsAsync<MobileDeviceBackupException>(() =>
-                Container().Resolve<IBackupService>().StartAsync(device, new Evrefen.MobileDevice.Backup.BackupOptions { CustomBackupPath = backups, FullBackup = true }));
+                ContainerTests.Register().Resolve<IBackupService>().StartAsync(device, new Evrefen.MobileDevice.Backup.BackupOptions { CustomBackupPath = backups, FullBackup = true }));
             Assert.Equal(MobileDeviceBackupError.BackupCommandFailed, error.Error);
         }
 
@@ -134,7 +103,7 @@ namespace Evrefen.iDeviceManager.Tests
         {
             var backups = Directory.CreateDirectory(Path.Combine(_root, "Backups")).FullName;
             var device = new DeviceInfo { UUID = "phone", Name = "phone" };
-            var restore = Container().Resolve<IRestoreService>();
+            var restore = ContainerTests.Register().Resolve<IRestoreService>();
 
             var result = await restore.StartAsync(device, new RestoreOptions { CustomBackupPath = backups });
             Assert.Contains(ServiceErrors.BackupFilesMissing, result.Errors.Keys);
@@ -150,7 +119,7 @@ namespace Evrefen.iDeviceManager.Tests
         {
             // 021's MainViewModel: IsInstalled decides between repair and download/msiexec; the repair stops the
             // Apple Mobile Device Service. Windows services are a host: Mono's ServiceController lists none.
-            var container = Container();
+            var container = ContainerTests.Register();
             Assert.Throws<NotImplementedException>(() => container.Resolve<IAmdService>().IsInstalled());
             var error = Assert.Throws<AggregateException>(() => container.Resolve<IRepairService>().StartAsync(CancellationToken.None));
             Assert.IsType<NotImplementedException>(error.InnerException);

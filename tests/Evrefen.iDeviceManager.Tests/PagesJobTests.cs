@@ -29,7 +29,7 @@ namespace Evrefen.iDeviceManager.Tests
     {
         private readonly string _root = Path.Combine(Path.GetTempPath(), "idm-pages-" + Guid.NewGuid().ToString("N"));
         private readonly string _previousPhone = Environment.GetEnvironmentVariable("EVREFEN_PHONE_ROOT");
-        private readonly IUnityContainer _container = Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
+        private readonly IUnityContainer _container = ContainerTests.Register();
 
         public PagesJobTests()
         {
@@ -75,7 +75,7 @@ namespace Evrefen.iDeviceManager.Tests
         }
 
         [Fact]
-        public async Task TonesPage_ListsTheRingtonesOfThePhone()
+        public async Task TonesPage_ListsTheRingtonesOfThePhoneAndTheRepositoryAddsOneToThePhonesList()
         {
             Directory.CreateDirectory(Media("iTunes_Control/iTunes"));
             File.WriteAllText(Media("iTunes_Control/iTunes/Ringtones.plist"),
@@ -83,17 +83,29 @@ namespace Evrefen.iDeviceManager.Tests
                 "<key>ABCD.m4r</key><dict><key>Name</key><string>Bell</string><key>GUID</key><string>0123456789ABCDEF</string>" +
                 "<key>Total Time</key><integer>30000</integer></dict></dict></dict></plist>");
 
+            var device = Device();
+
             // The local copy the container registers, filled with the phone's list as the view model loads it.
             var databaseFile = _container.Resolve<DatabaseFile>(RegisteredNames.MobileRingtonesDatabaseFile);
-            databaseFile.FilePath = await _container.Resolve<IDatabaseTransferFactory>().Create(DatabaseName.Ringtones)
-                .DownloadAsync(Device(), databaseFile.Path, CancellationToken.None);
-            var tone = (await _container.Resolve<IMobileRingtoneRepository>().LoadAsync(CancellationToken.None))
-                .Select(r => _container.Resolve<IMapper>().Map<Ringtone, ToneModel>(r)).Single();
+            var transfer = _container.Resolve<IDatabaseTransferFactory>().Create(DatabaseName.Ringtones);
+            var local = databaseFile.FilePath = await transfer.DownloadAsync(device, databaseFile.Path, CancellationToken.None);
+            var repository = _container.Resolve<IMobileRingtoneRepository>();
+            var ringtone = (await repository.LoadAsync(CancellationToken.None)).Single();
+            var tone = _container.Resolve<IMapper>().Map<Ringtone, ToneModel>(ringtone);
 
             Assert.Equal("Bell", tone.Title);
+            Assert.Equal(TimeSpan.FromSeconds(30), ringtone.Duration);
             Assert.Equal("0:00:30", tone.Duration);
             Assert.Equal("ABCD.m4r", tone.FileName);
             Assert.Equal("/iTunes_Control/Ringtones/ABCD.m4r", tone.FilePath);
+
+            // A tone saved into the local copy goes back onto the phone with the list.
+            await repository.SaveAsync(new Ringtone { Title = "Chime", FileInfo = new Evrefen.iDeviceManager.Data.FileInfo { Name = "EFGH.m4r" } }, CancellationToken.None);
+            await transfer.UploadAsync(device, local, CancellationToken.None);
+
+            File.Delete(local);
+            await transfer.DownloadAsync(device, databaseFile.Path, CancellationToken.None);
+            Assert.Equal(new[] { "Bell", "Chime" }, (await repository.LoadAsync(CancellationToken.None)).Select(t => t.Title).OrderBy(t => t));
         }
 
         [Fact]

@@ -27,7 +27,7 @@ namespace Evrefen.iDeviceManager.Tests
         /// </summary>
         internal static async Task<IUnityContainer> SelectDeviceAsync()
         {
-            var container = Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
+            var container = ContainerTests.Register();
             container.RegisterInstance(new Connector().GetDevices(new ConnectivityOptions()).Single());
             await container.Resolve<IDatabaseMaintenance>().MigrateAsync(CancellationToken.None);
             return container;

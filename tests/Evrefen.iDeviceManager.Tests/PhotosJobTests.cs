@@ -33,7 +33,7 @@ namespace Evrefen.iDeviceManager.Tests
             Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", root);
             try
             {
-                var container = Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
+                var container = ContainerTests.Register();
                 var device = new Connector().GetDevices(new ConnectivityOptions()).Single();
                 var fileSystem = container.Resolve<IFileSystem>();
 

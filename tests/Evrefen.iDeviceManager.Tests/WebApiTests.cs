@@ -22,8 +22,7 @@ namespace Evrefen.iDeviceManager.Tests
     {
         private readonly string _answer = Path.Combine(Path.GetTempPath(), "idm-webapi-" + Guid.NewGuid().ToString("N") + ".xml");
         private readonly Process _server;
-        private readonly IUnityContainer _container =
-            Registry.Register(new AppSettings { AppName = "iDevice Manager Tests", AppVersion = new Version(1, 0, 0, 0) });
+        private readonly IUnityContainer _container = ContainerTests.Register();
 
         public WebApiTests()
         {
