@@ -38,10 +38,8 @@ namespace Evrefen.App
             }
             try
             {
-                UTF8Encoding im_tripleDES = new UTF8Encoding();
                 byte[] importKey = Convert.FromBase64String(encryptedText);
-                string result = im_tripleDES.GetString(_tripleDes.CreateDecryptor().TransformFinalBlock(importKey, 0, importKey.Length));
-                return im_tripleDES.GetBytes(result);
+                return _tripleDes.CreateDecryptor().TransformFinalBlock(importKey, 0, importKey.Length);
             }
             catch (Exception)
             {
