@@ -222,7 +222,7 @@ namespace Evrefen.App
                     {
                         var undrTyp = Nullable.GetUnderlyingType(sourceType);
 
-                        if (undrTyp != null)
+                        if (undrTyp != null && undrTyp.IsEnum)
                         {
                             returnValue = Enum.Parse(undrTyp, stringValue);
                         }
