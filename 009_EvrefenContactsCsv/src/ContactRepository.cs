@@ -55,10 +55,10 @@ namespace Evrefen.Contacts.Csv
                     return Task.FromResult(person);
             }
 
-            return null;
+            return Task.FromResult<Person>(null);
         }
 
-        Task<Stream> IContactReadRepository.GetContactPhotoAsync(string id, CancellationToken token) => null;
+        Task<Stream> IContactReadRepository.GetContactPhotoAsync(string id, CancellationToken token) => Task.FromResult<Stream>(null);
 
         private List<Person> ParsePerson()
         {

@@ -50,6 +50,15 @@ namespace Evrefen.iDeviceManager.Tests
         }
 
         [Fact]
+        public async Task CsvLookupOfAnUnknownIdGivesNoPersonAndNoPhoto()
+        {
+            var repository = CsvRepository("First Name,Last Name\r\nJane,Doe\r\n");
+
+            Assert.Null(await repository.GetAsync("99", CancellationToken.None));
+            Assert.Null(await repository.GetContactPhotoAsync("2", CancellationToken.None));
+        }
+
+        [Fact]
         public async Task CsvImportRefusesAFileWithoutNameColumns()
         {
             var repository = CsvRepository("Foo,Bar\r\n1,2\r\n");
