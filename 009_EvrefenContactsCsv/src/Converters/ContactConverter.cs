@@ -38,22 +38,28 @@ namespace Evrefen.Contacts.Csv.Converters
 
         string IConverter<CsvReader, string>.Convert(CsvReader source)
         {
-            // The ?? operator moves on only when GetField returns null, so an empty string from a
-            // present column ends the chain. This priority differs from the list above:
+            // Empty cells count as missing, so the chain moves on to the next column; only the
+            // last column is returned as read. This priority differs from the list above:
             // CompanyPhone comes before BusinessPhone, and MobilePhone2 and MainPhone2 are not
             // consulted.
-            return source.GetField(OlkCsvColumns.MobilePhone) ??
-                source.GetField(OlkCsvColumns.MainPhone) ??
-                source.GetField(OlkCsvColumns.PrivatePhone) ??
-                source.GetField(OlkCsvColumns.PrivatePhone2) ??
-                source.GetField(OlkCsvColumns.CompanyPhone) ??
-                source.GetField(OlkCsvColumns.BusinessPhone) ??
-                source.GetField(OlkCsvColumns.BusinessPhone2) ??
-                source.GetField(OlkCsvColumns.BusinessFax) ??
-                source.GetField(OlkCsvColumns.PhoneAssistent) ??
-                source.GetField(OlkCsvColumns.OtherPhone) ??
-                source.GetField(OlkCsvColumns.OtherFax) ??
+            return GetNonEmptyField(source, OlkCsvColumns.MobilePhone) ??
+                GetNonEmptyField(source, OlkCsvColumns.MainPhone) ??
+                GetNonEmptyField(source, OlkCsvColumns.PrivatePhone) ??
+                GetNonEmptyField(source, OlkCsvColumns.PrivatePhone2) ??
+                GetNonEmptyField(source, OlkCsvColumns.CompanyPhone) ??
+                GetNonEmptyField(source, OlkCsvColumns.BusinessPhone) ??
+                GetNonEmptyField(source, OlkCsvColumns.BusinessPhone2) ??
+                GetNonEmptyField(source, OlkCsvColumns.BusinessFax) ??
+                GetNonEmptyField(source, OlkCsvColumns.PhoneAssistent) ??
+                GetNonEmptyField(source, OlkCsvColumns.OtherPhone) ??
+                GetNonEmptyField(source, OlkCsvColumns.OtherFax) ??
                 source.GetField(OlkCsvColumns.Pager);
+        }
+
+        private static string GetNonEmptyField(CsvReader source, string column)
+        {
+            var value = source.GetField(column);
+            return string.IsNullOrEmpty(value) ? null : value;
         }
 
         private static void GetContact(CsvReader source, string column, PropertyType property, LabelType label, ref List<Contact> contacts)
