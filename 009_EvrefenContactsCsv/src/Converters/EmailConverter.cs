@@ -27,8 +27,13 @@ namespace Evrefen.Contacts.Csv.Converters
         string IConverter<CsvReader, string>.Convert(CsvReader source)
         {
             // Only the e-mail columns count for the preview, never the website. An empty field
-            // stops the fallback, since ?? only skips null.
-            return source.GetField(OlkCsvColumns.Email) ?? source.GetField(OlkCsvColumns.Email2) ?? source.GetField(OlkCsvColumns.Email3);
+            // falls through to the next column.
+            var email = source.GetField(OlkCsvColumns.Email);
+            if (string.IsNullOrEmpty(email))
+                email = source.GetField(OlkCsvColumns.Email2);
+            if (string.IsNullOrEmpty(email))
+                email = source.GetField(OlkCsvColumns.Email3);
+            return email;
         }
 
         private static void GetContact(CsvReader source, string column, PropertyType property, LabelType label, ref List<Contact> contacts)
