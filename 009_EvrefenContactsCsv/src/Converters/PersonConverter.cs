@@ -48,7 +48,7 @@ namespace Evrefen.Contacts.Csv.Converters
                 out var birthDate);
 
             // An empty first name gives DisplayName a leading space: "" and "Berg" give " Berg".
-            // Profession is used only when JobTitle comes back null. In Contacts, phones come
+            // Profession is used only when JobTitle comes back null or empty. In Contacts, phones come
             // first, then e-mail addresses, then the website.
             var person = new Person
             {
@@ -61,7 +61,7 @@ namespace Evrefen.Contacts.Csv.Converters
                 DisplayName = $"{source.GetField(OlkCsvColumns.Firstname)} {source.GetField(OlkCsvColumns.Lastname)}",
 
                 Department = source.GetField(OlkCsvColumns.Department),
-                JobTitle = source.GetField(OlkCsvColumns.JobTitle) ?? source.GetField(OlkCsvColumns.Profession),
+                JobTitle = string.IsNullOrEmpty(source.GetField(OlkCsvColumns.JobTitle)) ? source.GetField(OlkCsvColumns.Profession) : source.GetField(OlkCsvColumns.JobTitle),
 
                 Note = source.GetField(OlkCsvColumns.Notes),
                 Addresses = ConvertAddresses(source),
