@@ -86,12 +86,17 @@ namespace Evrefen.Net.IManager
                             // A fresh buffer is allocated for each chunk. Only bytesRead bytes of
                             // it are sent, so a short read does not send trailing zeros.
                             byte[] buffer = new byte[BodyBufferSize];
-                            int bytesRead = await stream.ReadAsync(
+                            int bytesRead = 0;
+                            int read;
+                            while (bytesRead < BodyBufferSize && (read = await stream.ReadAsync(
                                 buffer,
-                                0,
-                                BodyBufferSize,
+                                bytesRead,
+                                BodyBufferSize - bytesRead,
                                 cancellationToken
-                                );
+                                )) > 0)
+                            {
+                                bytesRead += read;
+                            }
 
                             await client.SendAsync(
                                 buffer,
