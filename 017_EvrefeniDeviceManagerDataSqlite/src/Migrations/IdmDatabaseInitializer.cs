@@ -1,4 +1,5 @@
 using System.Data.Entity;
+using System.Linq;
 
 using Evrefen.iDeviceManager.Data.Sqlite.Tables;
 
@@ -18,13 +19,13 @@ namespace Evrefen.iDeviceManager.Data.Sqlite.Migrations
         }
 
         /// <summary>
-        /// Because this is async void, its exceptions cannot be awaited or caught by the caller,
-        /// and initialization continues before the seeding finishes.
+        /// Runs synchronously, so its exceptions reach the caller,
+        /// and initialization continues only after the seeding finishes.
         /// </summary>
-        protected override async void Seed(DatabaseContext context)
+        protected override void Seed(DatabaseContext context)
         {
-            await context.LocalPhotos.AnyAsync();
-            await context.SaveChangesAsync();
+            context.LocalPhotos.Any();
+            context.SaveChanges();
         }
     }
 }
