@@ -110,7 +110,7 @@ namespace Evrefen.Update.Data
 					foreach(XmlNode childNode in node)
 					{
 						// Die bearbeitung beginnt hier mit den losen anwendungseinstelungen darunter
-						if (childNode.Attributes.Count > 0)
+						if (childNode.Attributes != null && childNode.Attributes["value"] != null)
 						{	
 							// die lesen eine Option
 							o = new Option();
@@ -164,7 +164,7 @@ namespace Evrefen.Update.Data
 				{
 					// Die bearbeitung beginnt hier mit den losen anwendungseinstelungen darunter
 				
-					if (childNode.Attributes.Count != 0)
+					if (childNode.Attributes != null && childNode.Attributes["value"] != null)
 					{
 						
 						// die lesen eine Option
@@ -195,6 +195,7 @@ namespace Evrefen.Update.Data
 			xmlDoc.XmlResolver = null;
 			XmlNode node = null;
             XmlNode child = null;
+			bool loaded = false;
 
 	
 			try
@@ -214,6 +215,7 @@ namespace Evrefen.Update.Data
 
 					// Lade das dokument
 					xmlDoc.Load(ConfigPath + ConfigFile);
+					loaded = true;
 					_logger.Debug("Die Datei " + ConfigFile + " wurde gefunden und geladen");
 	
 					// Gibt es einen Eintrag application settings
@@ -261,9 +263,12 @@ namespace Evrefen.Update.Data
 			{
                 lock (this)
 				{
-					// This runs in finally, so the document is written even when an earlier step
-					// threw.
-					xmlDoc.Save(ConfigPath + ConfigFile);	
+					// This runs in finally, so once the file has loaded the document is written
+					// even when a later step threw.
+					if (loaded)
+					{
+						xmlDoc.Save(ConfigPath + ConfigFile);
+					}
 				}
 			}
 			_logger.Info("SaveSettings fertig");
@@ -398,6 +403,7 @@ namespace Evrefen.Update.Data
 		public void SaveLogSetting(Level Value,string LogConfigFile)
 		{
             XmlDocument xmlDoc = new XmlDocument();
+			bool loaded = false;
 			xmlDoc.XmlResolver = null;
 			XmlNode node = null;
 
@@ -414,6 +420,7 @@ namespace Evrefen.Update.Data
 
 					// Lade das dokument
 					xmlDoc.Load(ConfigPath + LogConfigFile);
+					loaded = true;
 					_logger.Debug("Die Datei " + LogConfigFile + " wurde gefunden und geladen");
 	
                     if (xmlDoc != null)
@@ -441,7 +448,10 @@ namespace Evrefen.Update.Data
 			{
                 lock (this)
 				{
-					xmlDoc.Save(ConfigPath + LogConfigFile);	
+					if (loaded)
+					{
+						xmlDoc.Save(ConfigPath + LogConfigFile);
+					}
 				}
 			}
 			_logger.Info("SaveLogSetting: fertig");
