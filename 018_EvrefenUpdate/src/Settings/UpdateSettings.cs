@@ -167,8 +167,11 @@ namespace Evrefen.Update.Settings
 			oOption.Name = name;
 			// The value is stored through ToString, so Size and Point are written as "{Width=1,
 			// Height=2}" and "{X=1,Y=2}", which is the shape StringToSize and StringToPoint parse.
-			// A Color is written by name, while ConvertFromXmlToType expects an ARGB integer.
-			oOption.Value = oValue.ToString();
+			// A Color is written as its ARGB integer and a Font in the pipe format, as
+			// ConvertFromXmlToType expects.
+			oOption.Value = oValue is Color ? ((Color)oValue).ToArgb().ToString()
+				: oValue is System.Drawing.Font ? _settings.FontToString((System.Drawing.Font)oValue)
+				: oValue.ToString();
 			// Type holds the short type name such as "Int32", matching the case labels in
 			// ConvertFromXmlToType; any other name reads back as a string.
 			oOption.Type = oValue.GetType().Name;		
