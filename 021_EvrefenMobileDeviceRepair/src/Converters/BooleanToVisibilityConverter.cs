@@ -22,7 +22,7 @@ namespace Evrefen.MobileDevice.Repair.Converters
         }
 
 
-        public object? ConvertBack(object? value, Type targetType, object? invert, CultureInfo language) => (Visibility)Convert(value, targetType, invert, language) == Visibility.Visible ? Visibility.Collapsed : Visibility.Visible;
+        public object? ConvertBack(object? value, Type targetType, object? invert, CultureInfo language) => (value is Visibility visibility && visibility == Visibility.Visible) != (bool.TryParse(invert?.ToString() ?? "false", out bool inverted) && inverted);
 
     }
 }
