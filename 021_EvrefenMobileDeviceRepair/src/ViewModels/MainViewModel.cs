@@ -350,9 +350,9 @@ namespace Evrefen.MobileDevice.Repair.ViewModels
 
 		private async Task RepairLockdown()
 		{
-			if (!System.Windows.Threading.Dispatcher.CurrentDispatcher.CheckAccess())
+			if (!System.Windows.Application.Current.Dispatcher.CheckAccess())
 			{
-				await System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(() => RepairLockdown());
+				await System.Windows.Application.Current.Dispatcher.Invoke(() => RepairLockdown());
 				return;
 			}
 			try
@@ -374,9 +374,9 @@ namespace Evrefen.MobileDevice.Repair.ViewModels
 
 		private void RepairCompleted(DeviceInfo deviceInfo)
 		{
-			if (!System.Windows.Threading.Dispatcher.CurrentDispatcher.CheckAccess())
+			if (!System.Windows.Application.Current.Dispatcher.CheckAccess())
 			{
-				System.Windows.Threading.Dispatcher.CurrentDispatcher.Invoke(new Action<DeviceInfo>(RepairCompleted), deviceInfo);
+				System.Windows.Application.Current.Dispatcher.Invoke(new Action<DeviceInfo>(RepairCompleted), deviceInfo);
 				return;
 			}
 			_currentStep = Steps.Repaired;
