@@ -48,9 +48,9 @@ namespace Evrefen.MediaToolkit.Helpers
                 throw new ArgumentNullException(nameof(targetFilePath));
             }
 
-            // The paths are compared as exact strings, so two spellings of the same file both
-            // pass.
-            if (sourceFilePath == targetFilePath)
+            // The paths are compared as full paths, ignoring letter case, so two spellings of the
+            // same file are caught.
+            if (string.Equals(Path.GetFullPath(sourceFilePath), Path.GetFullPath(targetFilePath), StringComparison.OrdinalIgnoreCase))
             {
                 throw new ArgumentException("The argument targetFilePath can be equal with sourceFilePath.", nameof(targetFilePath));
             }
