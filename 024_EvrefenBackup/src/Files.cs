@@ -338,9 +338,9 @@ namespace Evrefen.Backup
                     {
                         s = FileArray.GetValue(x).ToString();
 
-                        if ((System.IO.File.GetAttributes(s) != System.IO.FileAttributes.Directory))
+                        if ((System.IO.File.GetAttributes(s) & System.IO.FileAttributes.Directory) != System.IO.FileAttributes.Directory)
                         {
-                            oControl.BeginInvoke(OpenFileEvent, new object[] { s });
+                            if (OpenFileEvent != null) oControl.BeginInvoke(OpenFileEvent, new object[] { s });
 
                             // The file name is the text after the last backslash. For
                             // "C:\a\x.reg", i = 4 and s1 = "x.reg".
@@ -550,7 +550,7 @@ namespace Evrefen.Backup
                     }
                     else
                     {
-                        format = System.Text.Encoding.ASCII;
+                        format = System.Text.Encoding.Default;
                     }
                     ds.Seek(0, System.IO.SeekOrigin.Begin);
                 }
@@ -565,7 +565,7 @@ namespace Evrefen.Backup
                 logger.Debug("Encodingtyp: " + format.EncodingName);                
 
                 // Files already in UTF-16 little endian are left untouched. Files without a
-                // recognized BOM are read as ASCII.
+                // recognized BOM are read with the system ANSI code page.
                 if ((format.CodePage != System.Text.Encoding.Unicode.CodePage))
                 {
                     sb = new System.Text.StringBuilder();
