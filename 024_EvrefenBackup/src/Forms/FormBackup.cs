@@ -85,6 +85,8 @@ namespace Evrefen.Backup.Forms
 		private bool _disposing = false;
 		private Int64 _filesizesum = 0;
 		private bool _islabeledit = false;
+		private bool _issearching = false;
+		private bool _searchagain = false;
 		private Plugin _plugin = null;
 
 		private Evrefen.Backup.Files oFiles
@@ -779,6 +781,14 @@ namespace Evrefen.Backup.Forms
 			int				iCount = 1;
 			SteepValley.Windows.Forms.XPListViewItem	item = null;
 			BlankHandler	oInvoke;
+			bool			bOwner = false;
+
+			// A listing asked for while one runs is done once that one has ended.
+			if (this._issearching == true)
+			{
+				this._searchagain = true;
+				return;
+			}
 
 			try
 			{
@@ -793,6 +803,8 @@ namespace Evrefen.Backup.Forms
 				else
 				{
 					this._logger.Info("SearchFiles ->");
+					bOwner = true;
+					this._issearching = true;
 
 					if ((this.xpLVWBackupFiles == null) || (this.Disposing == true) ||
 						(this.xpLVWBackupFiles.Items == null))
@@ -894,6 +906,15 @@ namespace Evrefen.Backup.Forms
 					catch{}
 				}
 				item = null;
+				if (bOwner == true)
+				{
+					this._issearching = false;
+					if (this._searchagain == true && this._disposing == false)
+					{
+						this._searchagain = false;
+						this.SearchFiles();
+					}
+				}
 			}
 			this._logger.Info("SearchFiles <-");
 		}
@@ -1410,6 +1431,7 @@ namespace Evrefen.Backup.Forms
 				// This reads the lazily created thread, so a drop always schedules a fresh listing
 				// once DragDropSupport has copied or moved the files.
 				this.oSearchThread.Start();
+				this.oSearchThread = null;
 
 				if (this.OnSetStatusText != null)
 				{
@@ -1485,7 +1507,7 @@ namespace Evrefen.Backup.Forms
 			// Remembers the current name for AfterLabelEdit. _islabeledit suppresses the delete
 			// and other shortcuts while the user types in the edit box, and AfterLabelEdit resets
 			// it in its finally block.
-			this._selectedfile = this.xpLVWBackupFiles.FocusedItem.Text;
+			this._selectedfile = this.xpLVWBackupFiles.Items[e.Item].Text;
 			this._islabeledit = true;
 		}
 
