@@ -117,7 +117,7 @@ namespace Evrefen.Backup
                         // This wraps the OnSetStatusText handlers subscribed at the moment the
                         // form is created. Handlers added to the plugin later do not reach this
                         // form.
-                        _formbackup.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
+                        if (OnSetStatusText != null) _formbackup.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
                         _formbackup.Closed += new EventHandler(ClosingForm);
                     }
                 }
