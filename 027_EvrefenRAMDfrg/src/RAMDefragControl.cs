@@ -417,11 +417,13 @@ namespace Evrefen.RAMDfrg
 
             if (rdoAtTime.Checked)
             {
-                // Hours and Minutes truncate toward zero, so this matches whenever the difference
-                // is under one minute either way. Days is not checked, so a whole-day offset still
+                // This matches only when the start time passed within the last poll interval, so
+                // one tick runs it. Days is not checked, so a whole-day offset still
                 // matches; only the time of day counts.
                 var time = AutoRAMDefrag.StartTime.Subtract(DateTime.Now);
-                if (time.Hours == 0 && time.Minutes == 0)
+                if (time.Hours == 0 && time.Minutes == 0
+                    && time.Seconds * 1000 + time.Milliseconds <= 0
+                    && time.Seconds * 1000 + time.Milliseconds > -DEFAULT_TIMER_INTERVAL)
                 {
                     OptimizeMemory();
                 }
