@@ -90,7 +90,8 @@ namespace Evrefen.Access
             _formaccess=new Evrefen.Access.Forms.FormAccess(this);
             // This wraps the handlers attached at this moment; handlers added to OnSetStatusText
             // later do not reach this form.
-            _formaccess.OnSetStatusText+=new StringReturnEventHandler(OnSetStatusText);
+            if (OnSetStatusText!=null)
+              _formaccess.OnSetStatusText+=new StringReturnEventHandler(OnSetStatusText);
             _formaccess.OnChangeMenuItem+=new Evrefen.OffCommon.ShowControlHandler(this.ChangeMenuItem);
             // The field is set before the menu hookup below, so the nested oFormAccess read
             // returns this instance instead of recursing. The lock on this is re-entrant, as is
@@ -211,6 +212,8 @@ namespace Evrefen.Access
     private void ClosingForm(object sender, System.EventArgs e)
     {
       // Clearing the field makes the next access build a fresh form.
+      if (_formaccess!=null)
+        oMenu.OnShowControl-=new Evrefen.OffCommon.ShowControlHandler(_formaccess.ShowControl);
       _formaccess = null;
     }
 
