@@ -70,8 +70,8 @@ namespace Evrefen.App.Messaging.WindowsNotifications
             var builder = new Toolkit.ToastContentBuilder()
               .SetToastScenario(Convert(content.AlertType))
               .AddArgument(ActionKey, ViewConversation)
-              .AddArgument(ConversationIdKey, _conversationId)
-              .AddToastActivationInfo("", Convert(content.ActivationType));
+              .AddArgument(ConversationIdKey, _conversationId);
+            builder.Content.ActivationType = Convert(content.ActivationType);
 
             if (content.Title != null)
                 builder.AddHeader(content.Title, content.Title, String.Empty);

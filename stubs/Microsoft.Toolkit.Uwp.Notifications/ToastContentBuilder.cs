@@ -13,6 +13,8 @@ namespace Microsoft.Toolkit.Uwp.Notifications
         private ToastScenario _scenario;
         private string _header;
 
+        public ToastContent Content { get; private set; } = new ToastContent();
+
         public ToastContentBuilder SetToastScenario(ToastScenario scenario)
         {
             _scenario = scenario;
