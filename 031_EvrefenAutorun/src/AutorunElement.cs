@@ -176,7 +176,7 @@ namespace Evrefen.Autorun
 		{
 			get
 			{  
-				if(_backuppath.LastIndexOf("\\") == -1)
+				if(!_backuppath.EndsWith("\\"))
 				{
 					_backuppath += "\\";
 				}
@@ -402,8 +402,11 @@ namespace Evrefen.Autorun
 					FilesToDelete[0] = autoset.LinkFilePath;
 				}
 				deleted = DelRegistry(oRegKeyCol);
-				deleted = oFileFunctions.Delete(FilesToDelete,
-					(bool)Evrefen.Common.Settings.Settings.GetValue(mainXmlSection, "DelToRecycleBin", true));
+				if(oRegKey == null)
+				{
+					deleted = oFileFunctions.Delete(FilesToDelete,
+						(bool)Evrefen.Common.Settings.Settings.GetValue(mainXmlSection, "DelToRecycleBin", true));
+				}
 			}
 			catch (Exception exp)
 			{
@@ -441,6 +444,7 @@ namespace Evrefen.Autorun
 			string[] FilesToDelete = null;
 			int i = 0;
 			bool delReg = false;
+			bool delFiles = false;
 
 			try
 			{
@@ -479,6 +483,7 @@ namespace Evrefen.Autorun
 					else 
 					{
 						FilesToDelete[i] = autoset.LinkFilePath;
+						delFiles = true;
 					}
 					i++;
 				}
@@ -487,11 +492,12 @@ namespace Evrefen.Autorun
 					deleted = DelRegistry(oRegKeyCol);
 					_logger.PermanentLog("Registryeinträge gelöscht="+deleted.ToString());
 				}
-				else 
+				if(delFiles || !delReg)
 				{
 					// Startup-folder shortcuts are always sent to the recycle bin here.
-					deleted = oFileFunctions.Delete(FilesToDelete, true);
-					_logger.PermanentLog("Starteinträge gelöscht="+deleted.ToString());
+					bool filesDeleted = oFileFunctions.Delete(FilesToDelete, true);
+					deleted = delReg ? (deleted && filesDeleted) : filesDeleted;
+					_logger.PermanentLog("Starteinträge gelöscht="+filesDeleted.ToString());
 				}
 			}
 			catch (Exception exp)

@@ -57,6 +57,33 @@ namespace Evrefen.Tools.Tests
             Assert.NotEmpty(Directory.GetFiles(_backupDir, "*.reg"));
         }
 
+        [Fact]
+        public void RegistryEntryAndStartMenuShortcutDeletedTogetherAreBothRemoved()
+        {
+            Directory.CreateDirectory(_backupDir);
+            LogManager.Config(new LogConfig { LogPath = _backupDir, LogFile = "protokoll.txt", ExceptionChecker = new LogManagerExceptionChecker() });
+            string shortcut = Path.Combine(_backupDir, _name + ".lnk");
+            File.WriteAllText(shortcut, "");
+            using (var element = new AutorunElement(_backupDir + Path.DirectorySeparatorChar))
+            {
+                var entry = new AutostartSettings
+                {
+                    Section = "Registry / Current user / Always",
+                    LinkName = _name,
+                    AppFileName = "/opt/evrefen/app.exe",
+                    StartParameter = "-min"
+                };
+                Assert.True(element.Add(entry));
+
+                var delete = new AutostartSettingsCollection();
+                delete.Add(entry);
+                delete.Add(new AutostartSettings { Section = "Start menu / Current user / ", LinkName = _name, LinkFilePath = shortcut });
+                Assert.True(element.Delete(delete));
+            }
+            Assert.Null(RunValue());
+            Assert.False(File.Exists(shortcut));
+        }
+
         public override void Dispose()
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RunKey, true))
