@@ -275,14 +275,6 @@ namespace Evrefen.Autorun.Forms
 		}
 
 		/// <summary>
-		/// The finalizer calls Dispose() and so runs the managed cleanup path.
-		/// </summary>
-		~FormAutorun()
-		{
-			Dispose();
-		}
-
-		/// <summary>
 		/// Setting the registry and file helpers to null disposes them through their property
 		/// setters. The flag stops later UI resets from running on disposed controls.
 		/// </summary>
@@ -291,15 +283,15 @@ namespace Evrefen.Autorun.Forms
 			try
 			{
 				_disposing = true;
-				if(openFileDialog1 != null)
-				{
-					openFileDialog1.Dispose();
-				}
-				oRegistryFunc = null;
-				oFileFunctions = null;
 
 				if( disposing )
 				{
+					if(openFileDialog1 != null)
+					{
+						openFileDialog1.Dispose();
+					}
+					oRegistryFunc = null;
+					oFileFunctions = null;
 					if(components != null) 
 					{
 						components.Dispose();
@@ -1331,6 +1323,7 @@ namespace Evrefen.Autorun.Forms
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
 			AutostartSettings ASS = null;
+			AutostartSettings ASSOld = null;
 			bool _fileok = false;
 			StringBuilder _section = null;
 			Regex rgx = null;
@@ -1454,7 +1447,8 @@ namespace Evrefen.Autorun.Forms
 					if(txtIndex.Text != null && txtIndex.Text != "")
 					{
 						// form is called by EditItem - delete old value from list
-						oAutorunElement.Delete(_autosetcol[Convert.ToInt32(txtIndex.Text)],
+						ASSOld = _autosetcol[Convert.ToInt32(txtIndex.Text)];
+						oAutorunElement.Delete(ASSOld,
 							_plugin.XmlMainSection);
 					}
 					if(oAutorunElement.Add(ASS))
@@ -1465,6 +1459,10 @@ namespace Evrefen.Autorun.Forms
 					}
 					else
 					{
+						if(ASSOld != null)
+						{
+							oAutorunElement.Add(ASSOld);
+						}
 						MessageBox.Show(Language.GetString(10051) + txtFile.Text + "\n" + Language.GetString(10053), Language.GetString(10041), 
 							MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					}
@@ -1975,6 +1973,7 @@ namespace Evrefen.Autorun.Forms
 			ListViewItem lvi = null;
 			int counter = 1;
 			int imageindex = -1;
+			bool invoked = false;
 			try
 			{
 				_logger.Info("FillListView ->");
@@ -1983,6 +1982,7 @@ namespace Evrefen.Autorun.Forms
 					// FillListView can be raised from a reader thread through OnReadingFinish, so
 					// a call off the UI thread is marshalled back with Invoke and the rest runs
 					// only on the UI thread.
+					invoked = true;
 					this.Invoke(new FormAutorun.FillListViewDelegate(FillListView), new object[]{ASCol});
 				}
 				else
@@ -2115,17 +2115,20 @@ namespace Evrefen.Autorun.Forms
 			}
 			finally
 			{
-				try
+				if(!invoked)
 				{
-					progressFileList.Visible = false;
-					lvwAutorun.EndUpdate();
+					try
+					{
+						progressFileList.Visible = false;
+						lvwAutorun.EndUpdate();
+					}
+					catch
+					{}
+					btnCancel_Click(null, EventArgs.Empty);
+					lvi = null;
+					this.Cursor = Cursors.Default;
+					_logger.Info("FillListView <-");
 				}
-				catch
-				{}
-				btnCancel_Click(null, EventArgs.Empty);
-				lvi = null;
-				this.Cursor = Cursors.Default;
-				_logger.Info("FillListView <-");
 			}
 		}
 
