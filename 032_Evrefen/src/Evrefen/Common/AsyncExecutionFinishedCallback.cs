@@ -105,7 +105,7 @@ namespace Evrefen.Common
     {
       // DoWork stores [container, result], so fewer than two entries means there is nothing to
       // report.
-      Object[] arrArguments = e.Result as Object[];
+      Object[] arrArguments = e.Error == null ? e.Result as Object[] : null;
 
       // With cancellation pending or no result, the callback is skipped and Cancel is not called.
       if (CancellationPending || arrArguments == null || arrArguments.Length < 2)
