@@ -21,5 +21,6 @@ namespace Evrefen.Common.FolderBrowse
         [MarshalAs(UnmanagedType.FunctionPtr)]
         public BrowseCallBackProc callback;
         public IntPtr lparam;
+        public int image;
     }
 }
