@@ -1,7 +1,9 @@
+using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Evrefen.Controls;
 using Evrefen.Controls.Forms;
@@ -26,6 +28,54 @@ namespace ControlsTests
 
     public class ControlsTests : IClassFixture<LicenseFixture>
     {
+        private static readonly Type XplatUI = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+        private static readonly Type Msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+
+        /// <summary>Posts a window message to the control as the windowing system posts it, then lets it run.</summary>
+        private static void Post(Control control, int message, int wParam, Point at)
+        {
+            var post = XplatUI.GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), Msg, typeof(IntPtr), typeof(IntPtr) }, null);
+            post.Invoke(null, new object[] { control.Handle, Enum.ToObject(Msg, message), (IntPtr)wParam, (IntPtr)((at.Y << 16) | at.X) });
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void GlassFormWithoutControlBoxStaysOpenWhenTheMouseIsReleasedAtItsTopRightCorner()
+        {
+            using (var form = new FormGlass { Size = new Size(500, 300), ControlBox = false })
+            {
+                form.Show();
+                Application.DoEvents();
+
+                var corner = new Point(form.Width - 30, 8);
+                Post(form, 0x201, 1, corner);
+                Post(form, 0x202, 0, corner);
+
+                Assert.False(form.IsDisposed);
+                Assert.True(form.Visible);
+            }
+        }
+
+        [Fact]
+        public void GlassFormKeepsADisabledControlDisabledWhenItIsActivatedAgain()
+        {
+            using (var form = new FormGlass { Size = new Size(500, 300) })
+            {
+                var off = new Button { Text = "Off", Location = new Point(10, 40), Enabled = false };
+                var on = new Button { Text = "On", Location = new Point(100, 40) };
+                form.Controls.Add(off);
+                form.Controls.Add(on);
+                form.Show();
+                Application.DoEvents();
+
+                Post(form, 0x0006, 0, Point.Empty);
+                Post(form, 0x0006, 1, Point.Empty);
+
+                Assert.False(off.Enabled);
+                Assert.True(on.Enabled);
+            }
+        }
+
         [Fact]
         public void GlassButtonInRibbonOfGlassFormRaisesClick()
         {

@@ -2,6 +2,7 @@ using Evrefen.Common.GetLicense;
 using Evrefen.Controls.Forms.Themes;
 using Evrefen.Controls.Properties;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -75,7 +76,11 @@ namespace Evrefen.Controls.Forms {
         /// <summary>
         /// Вирівнювання тексту в заголовку
         /// </summary>
-        private HorizontalAlignment _textAlign;
+        private HorizontalAlignment _textAlign = HorizontalAlignment.Center;
+        /// <summary>
+        /// Контроли, вимкнені при деактивації форми
+        /// </summary>
+        private readonly List<Control> _disabledControls = new List<Control>();
         internal new Padding Padding => base.Padding;
         /// <summary>
         /// Вирівнювання тексту в заголовку форми.
@@ -481,13 +486,13 @@ namespace Evrefen.Controls.Forms {
         protected override void OnMouseUp(MouseEventArgs e) {
             base.OnMouseUp(e);
             // A button acts when the mouse is released over it, whatever was pressed before. Close
-            // has no flag check, so it works even while ControlBox is off.
-            if (_minRegion.IsVisible(e.Location) && MinimizeBox) {
+            // does not act while ControlBox is off, and neither do the others.
+            if (_minRegion.IsVisible(e.Location) && MinimizeBox && ControlBox) {
                 WindowState = FormWindowState.Minimized;
             }
 
 
-            if (_maxRegion.IsVisible(e.Location) && MaximizeBox) {
+            if (_maxRegion.IsVisible(e.Location) && MaximizeBox && ControlBox) {
                 if (WindowState == FormWindowState.Normal) {
                     WindowState = FormWindowState.Maximized;
                 } else {
@@ -495,7 +500,7 @@ namespace Evrefen.Controls.Forms {
                 }
             }
 
-            if (_closeRegion.IsVisible(e.Location)) {
+            if (_closeRegion.IsVisible(e.Location) && ControlBox) {
                 Close();
             }
 
@@ -508,6 +513,9 @@ namespace Evrefen.Controls.Forms {
         }
         protected override void OnMouseDoubleClick(MouseEventArgs e) {
             base.OnMouseDoubleClick(e);
+            if (e.Y >= HEADER_HEIGHT || !MaximizeBox) {
+                return;
+            }
             if (WindowState != FormWindowState.Maximized) {
                 WindowState = FormWindowState.Maximized;
             } else {
@@ -535,9 +543,10 @@ namespace Evrefen.Controls.Forms {
             if (Controls == null) {
                 return;
             }
-            foreach (Control item in Controls) {
+            foreach (Control item in _disabledControls) {
                 item.Enabled = true;
             }
+            _disabledControls.Clear();
         }
 
         private void DisableAllControls() {
@@ -547,7 +556,10 @@ namespace Evrefen.Controls.Forms {
             // Only top-level controls are changed; nested children follow their container's
             // Enabled state.
             foreach (Control item in Controls) {
-                item.Enabled = false;
+                if (item.Enabled) {
+                    item.Enabled = false;
+                    _disabledControls.Add(item);
+                }
             }
         }
         #endregion
