@@ -35,9 +35,9 @@ namespace Evrefen.Common.Logging
 		{
 			get
 			{
-				// An unset path falls back to the user's documents folder. ReadConfig checks the
-				// raw field instead, so an explicit logpath entry in the file only applies while
-				// this getter has not yet been read.
+				// An unset path falls back to the user's documents folder. ReadConfig notes the
+				// raw field before it reads this getter, so an explicit logpath entry in the file
+				// applies while no path has been set or read before ReadConfig runs.
 				if (this._logpath == null)
 				{
 					this._logpath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -142,6 +142,7 @@ namespace Evrefen.Common.Logging
 		{
 			XmlDocument doc = null;
 			XmlNode node = null;
+			bool pathunset = this._logpath == null;
 					
 			try
 			{
@@ -252,7 +253,7 @@ namespace Evrefen.Common.Logging
 								this._logfilename = PROTOKOLLFILE;
 						}
 
-						if(this._logpath == null)
+						if(pathunset)
 						{
 							node = doc.SelectSingleNode("//configuration/logpath");
 							if (node != null)
