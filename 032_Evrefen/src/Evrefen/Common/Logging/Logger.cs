@@ -349,11 +349,13 @@ namespace Evrefen.Common.Logging {
             else
                 outLayout = outLayout.Replace("%n", string.Empty);
 
-            _queue.Enqueue(outLayout);
-            // Entries are written once 30 have gathered; fewer than that wait for the two-second
-            // timer or Dispose.
-            if (_queue.Count >= 30)
-                PrintValues();
+            lock (_queue.SyncRoot) {
+                _queue.Enqueue(outLayout);
+                // Entries are written once 30 have gathered; fewer than that wait for the two-second
+                // timer or Dispose.
+                if (_queue.Count >= 30)
+                    PrintValues();
+            }
         } //end of	WriteLog
 
         /// <summary>
@@ -385,7 +387,7 @@ namespace Evrefen.Common.Logging {
                 }
                 // The timer thread and WriteLog's threshold can both flush; this lock keeps them
                 // from writing the same entries at once.
-                lock (this) {
+                lock (_queue.SyncRoot) {
                     notenum = _queue.GetEnumerator();
                     // If a write throws, the catch below skips Clear, so the entries stay queued
                     // and those already written are written again on the next flush.
