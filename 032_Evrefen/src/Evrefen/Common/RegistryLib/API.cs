@@ -95,12 +95,19 @@ namespace Evrefen.Common.RegistryLib
 				// passed in as the available size.
 				result = new StringBuilder(4096);
 				intRegLength = result.Capacity;
-				API.RegOpenKeyEx(API.ConvertRegistryMainkey(mainKey), subKey, 0x0, API.KEY_QUERY_VALUE, out hKey);
+				if (API.RegOpenKeyEx(API.ConvertRegistryMainkey(mainKey), subKey, 0x0, API.KEY_QUERY_VALUE, out hKey) != 0)
+				{
+					return false;
+				}
 				int type = 0;
-				API.RegQueryValueEx(hKey, valueName, null, out type, result, ref intRegLength);
-				// False is returned only when the reported length is not zero, nothing was written
-				// to the buffer, and the length is exactly 0x64. Every other outcome returns true.
-				// This includes nonzero return codes, which are never checked.
+				int queryResult = API.RegQueryValueEx(hKey, valueName, null, out type, result, ref intRegLength);
+				if (queryResult != 0 && queryResult != 234)
+				{
+					return false;
+				}
+				// A failing return code other than 234 (more data) returns false. Otherwise false is
+				// returned only when the reported length is not zero, nothing was written to the
+				// buffer, and the length is exactly 0x64. Every other outcome returns true.
 				if ((intRegLength != pointer) && ((result.Length == 0) && (intRegLength == 0x64)))
 				{
 					return false;
@@ -192,7 +199,7 @@ namespace Evrefen.Common.RegistryLib
 							return System.Text.Encoding.Default.GetString(bufferStringAnsi, 0, bufferStringAnsi.Length - 1);
 						}
 						// 이 경우는.. C# 문자열로 변환합니다..
-						StringBuilder resultStringUnicode = new StringBuilder(intRegLength / 2);
+						StringBuilder resultStringUnicode = new StringBuilder(intRegLength);
 						API.RegQueryValueEx(hKey, valueName, null, out type, resultStringUnicode, ref intRegLength);
 						// ... Registry를 이용해 문자열이 UNICODE인지 ANSI인지 구분할 방법은 없다.. 보통은 UNICODE로 처리함
 						return resultStringUnicode.ToString();
@@ -209,10 +216,10 @@ namespace Evrefen.Common.RegistryLib
 							return Environment.ExpandEnvironmentVariables(expandString);
 						}
 						// 이 경우는.. C# 문자열로 변환합니다..
-						StringBuilder resultExpandString = new StringBuilder(intRegLength / 2);
+						StringBuilder resultExpandString = new StringBuilder(intRegLength);
 						API.RegQueryValueEx(hKey, valueName, null, out type, resultExpandString, ref intRegLength);
 						// ... Registry를 이용해 문자열이 UNICODE인지 ANSI인지 구분할 방법은 없다.. 보통은 UNICODE로 처리함
-						return resultExpandString.ToString();
+						return Environment.ExpandEnvironmentVariables(resultExpandString.ToString());
 					// (2.3) Registry Type : REG_BINARY | 바이너리 형식
 					// (2.4) 타입 값 5도 바이너리로 읽습니다
 					case (int)RegistryValueType.Binary:
