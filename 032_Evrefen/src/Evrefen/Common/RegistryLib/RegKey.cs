@@ -91,6 +91,7 @@ namespace Evrefen.Common.RegistryLib
             {
                 if (value is string[])
                 {
+                    _keyvalue = null;
                     foreach (var item in (string[])value)
                     {
                         _keyvalue += item;
