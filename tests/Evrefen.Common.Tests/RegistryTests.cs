@@ -65,5 +65,16 @@ namespace Evrefen.Common.Tests
             // every byte as two hex digits, 0x0A included
             Assert.Contains("\"Bytes\"=hex:0A,1F", text);
         }
+
+        [Fact]
+        public void RegKeyList_UpdateAddsAKeyNotYetListed()
+        {
+            using (RegKeyList list = new RegKeyList())
+            {
+                list.Update(new RegKey { MainKey = Registry.CurrentUser, SubKey = _subKey, KeyName = "Name" });
+
+                Assert.Single(list);
+            }
+        }
     }
 }

@@ -91,9 +91,13 @@ namespace Evrefen.Common.RegistryLib
             Sort(comp);
             idx = BinarySearch(value, comp);
 
-            if (idx != null)
+            if (idx >= 0)
             {
-                Insert(idx.Value, value.Clone() as RegKey);
+                this[idx.Value] = value.Clone() as RegKey;
+            }
+            else
+            {
+                Insert(~idx.Value, value.Clone() as RegKey);
             }
         }
 
