@@ -194,12 +194,15 @@ namespace Evrefen.Common.RegistryLib
                 // 0x1000 characters of capacity. lpcbData is given that count as the buffer size.
                 strBuilder = new StringBuilder(0x1000);
                 lpcbData = strBuilder.Capacity;
-                RegOpenKeyEx(ConvertRegistryMainkey(mainKey), subKey, ulOptions, KEY_QUERY_VALUE, out hKeyVal);
+                if (RegOpenKeyEx(ConvertRegistryMainkey(mainKey), subKey, ulOptions, KEY_QUERY_VALUE, out hKeyVal) != ERROR_SUCCESS)
+                {
+                    return false;
+                }
                 ret = RegQueryValueEx(hKeyVal, valueName, null, out lpType, strBuilder, ref lpcbData);
-                // The query's return code is not consulted. The result is false only when the
-                // buffer stays empty and the reported size is exactly 100, or when an exception is
-                // thrown.
-                if (lpcbData != ulOptions && strBuilder.Length == 0 && lpcbData == 100)
+                // The result is false when the query fails with anything other than
+                // ERROR_MORE_DATA, when the buffer stays empty and the reported size is exactly 100,
+                // or when an exception is thrown.
+                if ((ret != ERROR_SUCCESS && ret != ERROR_MORE_DATA) || (lpcbData != ulOptions && strBuilder.Length == 0 && lpcbData == 100))
                 {
                     return false;
                 }
@@ -398,9 +401,9 @@ namespace Evrefen.Common.RegistryLib
                     }
                     else
                     {
-                        // Capacity is in characters and length is in bytes. 4096 / 2 = 2048 UTF-16
-                        // characters fill exactly the 4096 bytes passed as lpcbData.
-                        StringBuilder strByteArray = new StringBuilder(length / 2);
+                        // Capacity is in characters and length is in bytes. This overload is
+                        // ANSI-marshalled, so length characters cover the bytes passed as lpcbData.
+                        StringBuilder strByteArray = new StringBuilder(length);
                         RegistryAPI.RegQueryValueEx(hKeyVal, valueName, null, out valueType, strByteArray, ref length);
                         return strByteArray.ToString();
                     }
@@ -416,13 +419,14 @@ namespace Evrefen.Common.RegistryLib
                     }
                     else
                     {
-                        StringBuilder strByteArray = new StringBuilder(length / 2);
+                        StringBuilder strByteArray = new StringBuilder(length);
                         RegistryAPI.RegQueryValueEx(hKeyVal, valueName, null, out valueType, strByteArray, ref length);
                         return strByteArray.ToString();
                     }
                 case REG_BINARY:
                     byte[] lpData = new byte[length];
-                    RegistryAPI.RegQueryValueEx(hKeyVal, valueName, null, out valueType, lpData, ref length);
+                    if (RegistryAPI.RegQueryValueEx(hKeyVal, valueName, null, out valueType, lpData, ref length) == ERROR_SUCCESS)
+                        Array.Resize(ref lpData, length);
                     return lpData;
                 case REG_DWORD:
                     int lpInt = 0;
@@ -473,10 +477,10 @@ namespace Evrefen.Common.RegistryLib
                         ret = RegistryAPI.RegQueryValueEx(hKeyVal, valueName, null, out valueType, szByteArray, ref length);
                         int index = 0;
                         // Splits the buffer at each NUL. A run of zero length adds an empty entry
-                        // unless it sits in the buffer's last slot. With a 5-char buffer
+                        // unless it sits in the last slot of the returned data. With 5 chars of data
                         // "a\0b\0\0", this gives "a" and "b"; the final NUL at index 4 adds
                         // nothing.
-                        int szBLength = szByteArray.Length;
+                        int szBLength = Math.Min(szByteArray.Length, length / 2);
                         while ((ret == 0) && (index < szBLength))
                         {
                             int strLen = index;
