@@ -76,5 +76,26 @@ namespace Evrefen.Common.Tests
                 Assert.Single(list);
             }
         }
+
+        [Fact]
+        public void RegistryFile_ExportsAQwordAndAnEmptyDefaultValue()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_subKey))
+            {
+                key.SetValue(string.Empty, string.Empty);
+                key.SetValue("Big", 5L, RegistryValueKind.QWord);
+                key.SetValue("Paths", new[] { "a", "b" }, RegistryValueKind.MultiString);
+            }
+
+            using (RegistryFunctions functions = new RegistryFunctions())
+            {
+                Assert.True(functions.Export(_dir + "\\", "export.reg", Registry.CurrentUser, _subKey));
+            }
+
+            string[] lines = File.ReadAllLines(Directory.GetFiles(_dir, "*.reg")[0]);
+            Assert.Contains("@=\"\"", lines);
+            Assert.Contains("\"Big\"=hex(b):05,00,00,00,00,00,00,00", lines);
+            Assert.Contains(lines, l => l.StartsWith("\"Paths\"=hex(7):61,00,62,00,00,00,00,00"));
+        }
     }
 }

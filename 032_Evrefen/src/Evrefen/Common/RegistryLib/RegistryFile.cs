@@ -357,7 +357,10 @@ namespace Evrefen.Common.RegistryLib
                                 // An empty value name stands for the default value, written as
                                 // "@".
                                 if (String.Equals(regKey.KeyValue.ToString(), string.Empty))
-                                    sw.Write(@"@=""""");
+                                {
+                                    sw.WriteLine(@"@=""""");
+                                    continue;
+                                }
                                 else
                                     sw.Write(@"@=");
                             }
@@ -446,17 +449,35 @@ namespace Evrefen.Common.RegistryLib
 								else // keine Daten in values
 									sw.WriteLine("dword:");
 							}
+							else if (regKey.KeyType == typeof(Int64) || regKey.KeyType == typeof(UInt64))
+							{   // 64-Bit Werte
+								if (regKey.KeyValue != null)
+								{
+									if (regKey.KeyType == typeof(Int64))
+										bytes = BitConverter.GetBytes(Convert.ToInt64(regKey.KeyValue));
+									else
+										bytes = BitConverter.GetBytes(Convert.ToUInt64(regKey.KeyValue));
+									sw.WriteLine("hex(b):" + BitConverter.ToString(bytes).Replace('-', ','));
+								}
+								else // keine Daten in values
+									sw.WriteLine("hex(b):");
+							}
 							else if (regKey.KeyType == typeof(string[]))
 							{   // mehrzeilig
 								if (regKey.KeyValue != null)
 								{
                                     int i = 0; // welches Byte bearbeitet wird
-									// The UTF-16 bytes of all strings are written one after
-									// another as hex(7).
+									// The UTF-16 bytes of all strings, each followed by a null
+									// character and closed by a further one, are written as hex(7).
+									// RegKey holds a value read from the registry as one joined
+									// string, which is written as a single string.
 									sw.Write("hex(7):");
-									foreach(string multiTxt in (string[])regKey.KeyValue)
+									StringBuilder multiSz = new StringBuilder();
+									foreach(string multiTxt in regKey.KeyValue as string[] ?? new[] { regKey.KeyValue.ToString() })
+										multiSz.Append(multiTxt).Append('\0');
+									multiSz.Append('\0');
 									{   // encode text in bytes
-										bytes = Encoding.Unicode.GetBytes(multiTxt);
+										bytes = Encoding.Unicode.GetBytes(multiSz.ToString());
 										foreach(byte b in bytes)
 										{   // in einem für MS lesbaren Format mit Hochkomma schreiben
 											i++;
@@ -625,8 +646,6 @@ namespace Evrefen.Common.RegistryLib
                 {
                     fileExist = false;
                 }
-                // wieder auf 64-Bit-System den Dateisystemumlegungsschutz aktivieren
-                WindowsAPI.Revert64BitFsRedirection();
                 Trace.WriteLine(null, TraceLevel.Verbose, string.Format("Datei {0} exist={1}", this.FileName, fileExist), "Export");
                 Trace.WriteLine(null, TraceLevel.Info, "Export <-");
 			}
@@ -637,6 +656,14 @@ namespace Evrefen.Common.RegistryLib
 			catch (Exception exc)
 			{
 				Trace.WriteLine(null, TraceLevel.Info, exc, "Export");
+			}
+			finally
+			{
+				// Stream schließen, auch im Fehlerfall
+				if (sw != null)
+					sw.Close();
+				// wieder auf 64-Bit-System den Dateisystemumlegungsschutz aktivieren
+				WindowsAPI.Revert64BitFsRedirection();
 			}
             return fileExist;
         }
