@@ -832,7 +832,7 @@ namespace Evrefen.Common.RegistryLib
                     // "Software", not "\Software".
                     if (subKey.Equals(string.Empty))
                     {
-                      GetSubKeyValues(mainKey, valueString, regKeyList, isWritable);
+                      GetSubKeyValues(mainKey, valueString, regKeyList, isWritable, startDepth, maxDepth);
                     }
                     else
                     {
@@ -1609,7 +1609,7 @@ namespace Evrefen.Common.RegistryLib
         else
         {
           // A start key that is missing or refused is only traced, and the list stays empty.
-          Trace.WriteLine(null, TraceLevel.Info, String.Format(@"Key not found: {0}\{1}", mainKey.Name, subKey));
+          Trace.WriteLine(null, TraceLevel.Info, String.Format(@"Key not found: {0}\{1}", mainKey == null ? "No mainkey" : mainKey.Name, subKey));
         }
       }
       catch (UnauthorizedAccessException ex)
@@ -1905,8 +1905,9 @@ namespace Evrefen.Common.RegistryLib
                 catch (System.Security.SecurityException ex)
                 {
                   Trace.WriteLine(null, TraceLevel.Info, ex, string.Format(@"{0}\{1} : Writable: {2}", mainKey.Name, subKey, isWritable));
+                  keyPoint = null;
                 }
-                if (keyPoint.SubKeyCount > 0)
+                if (keyPoint != null && keyPoint.SubKeyCount > 0)
                 {
                   foreach (String valueString1 in keyPoint.GetSubKeyNames())
                   {
@@ -2873,7 +2874,7 @@ namespace Evrefen.Common.RegistryLib
         if (valueString.Length != 0)
         {
           // Sorted because CheckEquals bisects the array. lastIdx below is inclusive.
-          Array.Sort(valueString);
+          Array.Sort(valueString, CompareSearchNames);
           if (_indexof)
           {
             CheckIndexOf(valueString, true);
@@ -2888,7 +2889,7 @@ namespace Evrefen.Common.RegistryLib
           string[] keyString = regKey.GetValueNames();
           if (keyString.Length != 0)
           {
-            Array.Sort(keyString);
+            Array.Sort(keyString, CompareSearchNames);
             if (_indexof)
             {
               CheckIndexOf(keyString, false);
@@ -2945,9 +2946,9 @@ namespace Evrefen.Common.RegistryLib
         }
         String searchstring1 = _searchword;
         Application.DoEvents();
-        // When _casesensitiv is set, both sides are lowered, so the match ignores case. Without it
+        // Unless _casesensitiv is set, both sides are lowered, so the match ignores case. With it
         // the ordinal match is exact, and "run" does not find "Run".
-        if (_casesensitiv)
+        if (!_casesensitiv)
         {
           searchstring1 = searchstring1.ToLower();
         }
@@ -2959,7 +2960,7 @@ namespace Evrefen.Common.RegistryLib
           }
           Application.DoEvents();
           string searchstring2 = keyNames[i];
-          if (_casesensitiv)
+          if (!_casesensitiv)
           {
             searchstring2 = searchstring2.ToLower();
           }
@@ -3037,7 +3038,7 @@ namespace Evrefen.Common.RegistryLib
         }
         string searchstring1 = _searchword;
         Application.DoEvents();
-        if (_casesensitiv)
+        if (!_casesensitiv)
         {
           searchstring1 = searchstring1.ToLower();
         }
@@ -3053,7 +3054,7 @@ namespace Evrefen.Common.RegistryLib
           {
             index = startIdx;
             searchstring2 = arrayTest[index];
-            if (_casesensitiv)
+            if (!_casesensitiv)
             {
               searchstring2 = searchstring2.ToLower();
             }
@@ -3133,7 +3134,7 @@ namespace Evrefen.Common.RegistryLib
             }
             Application.DoEvents();
             string searchstring2 = keyNames[i];
-            if (_casesensitiv)
+            if (!_casesensitiv)
             {
               searchstring2 = searchstring2.ToLower();
             }
@@ -3238,11 +3239,12 @@ namespace Evrefen.Common.RegistryLib
           }
 
           //Die Klammer ist Sehr wichtig wegen 255 Zeichen Fehler, das EINLESEN geht aber auch bei vielen Zeichen
+          value = null;
           if (RegistryAPI.CanReadRegistryValue(_mainkey, _subkey, valueString))
             value = regKey.GetValue(valueString);
           if (value == null)
           {
-            return;
+            continue;
           }
 
           string searchstring1 = _searchword;
@@ -3255,15 +3257,15 @@ namespace Evrefen.Common.RegistryLib
           else if (searchstring2.GetType() == typeof(byte[]))
           {
             //nicht überprüfen da Problem und auch nicht gefragt
-            return;
+            continue;
           }
           else if (searchstring2.GetType() == typeof(byte))
           {
             searchstring2 = ConvertHex2UniCode(ConvertByteArray2Hex(new[] { (byte)searchstring2 }));
           }
 
-          // Both sides are lowered here, as in CheckIndexOf, so the comparison ignores case.
-          if (_casesensitiv)
+          // Unless _casesensitiv is set, both sides are lowered, as in CheckIndexOf, so the comparison ignores case.
+          if (!_casesensitiv)
           {
             //Bytearrays nicht überprüft wegen kompliziert
             searchstring1 = searchstring1.ToLower();
@@ -3296,6 +3298,19 @@ namespace Evrefen.Common.RegistryLib
       // Only sets the flag. The running search notices it at its next check and returns early,
       // after which SearchKey still raises Finish.
       _searchstop = true;
+    }
+
+    /// <summary>
+    /// Orders names the same way CheckEquals compares them.
+    /// </summary>
+    private int CompareSearchNames(string x, string y)
+    {
+      if (!_casesensitiv)
+      {
+        x = x.ToLower();
+        y = y.ToLower();
+      }
+      return String.CompareOrdinal(x, y);
     }
 
     /// <summary>
