@@ -186,6 +186,13 @@ namespace Evrefen.Common.RegistryLib
             {
                 System.Diagnostics.Trace.WriteLine(string.Format("\tEnumRegKeys .NET:\n{0}", ex));
             }
+            finally
+            {
+                if (rk != null)
+                {
+                    rk.Close();
+                }
+            }
         }
 
         /// <summary>
