@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using Xunit;
 
@@ -33,6 +34,14 @@ namespace Evrefen.Common.Tests
             Assert.Equal(5, Settings.Settings.GetValue(_file, "window", "height", 5));
             // stored Int32, asked with an Int64 default: the default wins
             Assert.Equal(5L, Settings.Settings.GetValue(_file, "window", "width", 5L));
+        }
+
+        [Fact]
+        public void Settings_RoundTripsAColor()
+        {
+            Settings.Settings.SetValue(_file, "window", "back", Color.Red);
+
+            Assert.Equal(Color.Red.ToArgb(), ((Color)Settings.Settings.GetValue(_file, "window", "back", Color.Empty)).ToArgb());
         }
     }
 }

@@ -209,7 +209,7 @@ namespace Evrefen.Common.Settings
 			option = new Option {
 				Section = xmlSection,
 				Name = name,
-				Value = oValue.ToString(),
+				Value = _settings.ValueToXmlString(oValue),
 				Type = oValue.GetType().Name
 			};
 			// Only the file is written; _optioncol is left unchanged. The two-argument GetValue
@@ -243,7 +243,7 @@ namespace Evrefen.Common.Settings
 			option = new Option {
 				Section = xmlSection,
 				Name = name,
-				Value = oValue.ToString(),
+				Value = _settings.ValueToXmlString(oValue),
 				Type = oValue.GetType().Name
 			};
 			_settings.Save(settingsFilePath, option);
@@ -702,7 +702,7 @@ namespace Evrefen.Common.Settings
 					case Types.UINT64:
 						return Convert.ToUInt64(valueFromXML);
 					case Types.FONT:
-						return StringToFont(valueFromXML);
+						return StringToFont(valueFromXML) ?? (object)valueFromXML;
 					case Types.SIZE:
 						return StringToSize(valueFromXML);
 					case Types.POINT:
@@ -719,6 +719,14 @@ namespace Evrefen.Common.Settings
 			{
 				return valueFromXML;
 			}
+		}
+
+		private string ValueToXmlString(object oValue) {
+			if (oValue is Font)
+				return FontToString((Font)oValue);
+			if (oValue is Color)
+				return ((Color)oValue).ToArgb().ToString();
+			return oValue.ToString();
 		}
 
 		private string FontToString(Font f) {
