@@ -20,7 +20,7 @@ namespace Evrefen.Common.ShellLib
         [MethodImplAttribute(MethodImplOptions.PreserveSig)]
         int EnumObjects(IntPtr hwnd, int grfFlags, out IntPtr ppenumIDList);
         [MethodImplAttribute(MethodImplOptions.PreserveSig)]
-        int BindToObject(IntPtr pidl, IntPtr pbc, Guid riid, out IntPtr ppv);
+        int BindToObject(IntPtr pidl, IntPtr pbc, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IntPtr ppv);
         [MethodImplAttribute(MethodImplOptions.PreserveSig)]
         int BindToStorage(IntPtr pidl, IntPtr pbc, Guid riid, out IntPtr ppv);
         /// <summary>
