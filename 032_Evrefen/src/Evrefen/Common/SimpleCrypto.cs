@@ -57,10 +57,7 @@ namespace Evrefen.Common
             {
                 byte[] toDecryptArray = Convert.FromBase64String(text);
 
-                var utf = new UTF8Encoding();
-                string result = utf.GetString(_tdes.CreateDecryptor().TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length));
-
-                return utf.GetBytes(result);
+                return _tdes.CreateDecryptor().TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
             }
             catch (Exception)
             {
@@ -98,7 +95,7 @@ namespace Evrefen.Common
                 {
                     using (var streamWriter = new StreamWriter(cryptoStream))
                     {
-                        streamWriter.Write(Encoding.UTF8.GetString(data));
+                        streamWriter.BaseStream.Write(data, 0, data.Length);
                     }
                 }
 
