@@ -986,11 +986,12 @@ namespace Evrefen.Common.WMI {
         /// </summary>
         public virtual void CopyTo(System.Array array, int index) {
             // The inner collection first fills the array with raw ManagementObjects, then the loop
-            // replaces each slot with a wrapper. The array therefore has to accept both types, for
+            // replaces each copied slot with a wrapper. The array therefore has to accept both types, for
             // example an object[].
             _managementObjectCollection.CopyTo(array, index);
             int nCtr;
-            for (nCtr = 0; (nCtr < array.Length); nCtr = (nCtr + 1)) {
+            int nEnd = (index + _managementObjectCollection.Count);
+            for (nCtr = index; (nCtr < nEnd); nCtr = (nCtr + 1)) {
                 array.SetValue(new DefragAnalysis(((ManagementObject)(array.GetValue(nCtr)))), nCtr);
             }
         }
