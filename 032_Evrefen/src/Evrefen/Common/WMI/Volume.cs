@@ -639,6 +639,9 @@ namespace Evrefen.Common.WMI {
                 // Each element is converted through a byte, so a value above 255 would raise
                 // OverflowException rather than wrap around.
                 System.Array arrEnumVals = ((System.Array)(_curObj["PowerManagementCapabilities"]));
+                if ((arrEnumVals == null)) {
+                    return null;
+                }
                 PowerManagementCapabilitiesValues[] arrEnumPwd = new PowerManagementCapabilitiesValues[arrEnumVals.Length];
                 for (int i = 0; (i < arrEnumVals.Length); i = (i + 1)) {
                     arrEnumPwd[i] = ((PowerManagementCapabilitiesValues)(System.Convert.ToByte(arrEnumVals.GetValue(i))));
