@@ -22,6 +22,7 @@ namespace Evrefen.Common
         {
             internal short Year;
             internal short Month;
+            internal short DayOfWeek;
             internal short Day;
             internal short Hour;
             internal short Minute;
@@ -50,7 +51,7 @@ namespace Evrefen.Common
         private static extern bool SetProcessWorkingSetSize(IntPtr procHandle, int min, int max);
 
         [DllImport("kernel32.dll", EntryPoint = "IsWow64Process")]
-        private static extern bool IsWow64Process(int hProcess, [Out] out bool isWow64Process);
+        private static extern bool IsWow64Process(IntPtr hProcess, [Out] out bool isWow64Process);
 
         [DllImport("Kernel32.dll", EntryPoint = "FileTimeToSystemTime", CharSet = CharSet.Auto)]
         private static extern bool FileTimeToSystemTime(ref System.Runtime.InteropServices.ComTypes.FILETIME FileTime, ref SYSTEMTIME SystemTime);
@@ -62,15 +63,15 @@ namespace Evrefen.Common
         internal static extern int UrlCanonicalize(string pszUrl, System.Text.StringBuilder pszCanonicalized, ref int pcchCanonicalized, shlwapi_URL dwFlags);
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto, EntryPoint = "SHEmptyRecycleBinA")]
-        private static extern long SHEmptyRecycleBin(IntPtr hwnd, string pszRootPath, long dwFlags);
+        private static extern long SHEmptyRecycleBin(IntPtr hwnd, string pszRootPath, uint dwFlags);
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto, EntryPoint = "SHUpdateRecycleBinIcon")]
         private static extern long SHUpdateRecycleBinIcon();
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto, EntryPoint = "SHAddToRecentDocs")]
-        private static extern long SHAddToRecentDocs(long lFlags, long lPv);
+        private static extern long SHAddToRecentDocs(uint lFlags, IntPtr lPv);
 
-        [DllImport("kernel32.dll", CharSet = CharSet.Auto, EntryPoint = "DeleteFileA")]
+        [DllImport("kernel32.dll", CharSet = CharSet.Unicode, EntryPoint = "DeleteFileW")]
         private static extern long DeleteFile(string lpFileName);
 
         public static bool RunAs32BitIn64BitEnvironment(Process process)
@@ -80,7 +81,7 @@ namespace Evrefen.Common
             bool procIs64Bit = false;
             if (process != null && Windows.Is64Bit)
             {
-                IsWow64Process(process.Id, out procIs64Bit);
+                IsWow64Process(process.Handle, out procIs64Bit);
                 Trace.WriteLine(null, TraceLevel.Verbose, string.Format("process {0}: Wow64: {1}", process.ProcessName, procIs64Bit));
             }
             else
@@ -106,7 +107,7 @@ namespace Evrefen.Common
                 // When several processes share the name, only the first one found is checked.
                 if (procs.Length > 0)
                 {
-                    IsWow64Process(procs[0].Id, out procIs64Bit);
+                    IsWow64Process(procs[0].Handle, out procIs64Bit);
                     Trace.WriteLine(null, TraceLevel.Verbose, string.Format("process {0}: Wow64: {1}", procs[0].ProcessName, procIs64Bit));
                 }
                 else
@@ -142,7 +143,7 @@ namespace Evrefen.Common
                 // When several processes share the name, only the first one found is checked.
                 if (procs.Length > 0)
                 {
-                    IsWow64Process(procs[0].Id, out procIs64Bit);
+                    IsWow64Process(procs[0].Handle, out procIs64Bit);
                     Trace.WriteLine(null, TraceLevel.Verbose, string.Format("process {0}: Wow64: {1}", procs[0].ProcessName, procIs64Bit));
                 }
                 else
@@ -298,7 +299,7 @@ namespace Evrefen.Common
         internal static void ClearRecentDocs()
         {
             // A null pointer argument clears the list instead of adding an entry.
-            SHAddToRecentDocs(0L, 0L);
+            SHAddToRecentDocs(0, IntPtr.Zero);
         }
 
         /// <summary>
