@@ -170,11 +170,11 @@ namespace Evrefen.Common
 					{
 						return WinOSName.Windows95;
 					}
-					else if (WindowsVersionShort.Major == 4 && WindowsVersionShort.Minor == 10 && WindowsVersionShort.Build == 0)
+					else if (WindowsVersionShort.Major == 4 && WindowsVersionShort.Minor == 10 && WindowsVersionLong.Build == 1998)
 					{
 						return WinOSName.Windows98;
 					}
-					else if (WindowsVersionShort.Major == 4 && WindowsVersionShort.Minor == 10 && WindowsVersionShort.Build == 1998)
+					else if (WindowsVersionShort.Major == 4 && WindowsVersionShort.Minor == 10 && WindowsVersionLong.Build == 2222)
 					{
 						return WinOSName.Windows98SE;
 					}
