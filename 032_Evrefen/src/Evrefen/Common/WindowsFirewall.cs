@@ -70,15 +70,20 @@ namespace Evrefen.Common
         public static void RemoveAllProgramRoles(string applicationTitle)
         {
             INetFwMgr firewallManager = WinFirewallManager();
+            var toRemove = new ArrayList();
             IEnumerator iter = firewallManager.LocalPolicy.CurrentProfile.AuthorizedApplications.GetEnumerator();
             while (iter.MoveNext())
             {
                 var firewallItem = (INetFwAuthorizedApplication) iter.Current;
                 if (string.Equals(firewallItem.Name, applicationTitle, StringComparison.InvariantCultureIgnoreCase))
                 {
-                    firewallManager.LocalPolicy.CurrentProfile.AuthorizedApplications.Remove(firewallItem
-                        .ProcessImageFileName);
+                    toRemove.Add(firewallItem.ProcessImageFileName);
                 }
+            }
+
+            foreach (string imageFileName in toRemove)
+            {
+                firewallManager.LocalPolicy.CurrentProfile.AuthorizedApplications.Remove(imageFileName);
             }
         }
 
