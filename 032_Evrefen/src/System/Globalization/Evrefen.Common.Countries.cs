@@ -278,13 +278,14 @@ namespace System.Globalization
             if (_countries == null)
                 _countries = Countries.GetAll();
 
-            // Countries with no prefix are skipped. This is an EndsWith test, so "0041" also
-            // matches a country whose prefix is "1" or "41". The first such country in list order
+            // Countries with no prefix are skipped. A bare prefix must match exactly, while the
+            // "00" and "+" forms are matched with EndsWith. The first such country in list order
             // is returned.
             var intCode = (from code in _countries
                            where
                            !string.IsNullOrWhiteSpace(code.InternationalPhonePrefix) && (
-                           dailPrefix.EndsWith(code.InternationalPhonePrefixWithoutLeadingZeros, StringComparison.InvariantCultureIgnoreCase) ||
+                           string.Equals(dailPrefix, code.InternationalPhonePrefixWithoutLeadingZeros, StringComparison.InvariantCultureIgnoreCase) ||
+                           dailPrefix.EndsWith(code.InternationalPhonePrefix, StringComparison.InvariantCultureIgnoreCase) ||
                            dailPrefix.EndsWith(code.InternationalPhonePrefixPlusFormated, StringComparison.InvariantCultureIgnoreCase))
                            select code).FirstOrDefault();
 
