@@ -41,13 +41,20 @@ namespace System.Windows.Input
             var objOldCommand = objDependencyPropertyChangedEventArgs.OldValue as ICommand;
             var objNewCommand = objDependencyPropertyChangedEventArgs.NewValue as ICommand;
 
-            // Removes the handlers attached to this reference from the old command and adds them
-            // to the new one. The handlers taken are those attached when the command changes.
+            // Removes this reference's forwarding handler from the old command and adds it
+            // to the new one. Handlers attached to this reference at any time are notified.
             if (objOldCommand != null && objRef != null)
-                objOldCommand.CanExecuteChanged -= objRef.CanExecuteChanged;
+                objOldCommand.CanExecuteChanged -= objRef.OnTargetCanExecuteChanged;
 
             if (objNewCommand != null && objRef != null)
-                objNewCommand.CanExecuteChanged += objRef.CanExecuteChanged;
+                objNewCommand.CanExecuteChanged += objRef.OnTargetCanExecuteChanged;
+        }
+
+        private void OnTargetCanExecuteChanged(object sender, EventArgs e)
+        {
+            var handler = CanExecuteChanged;
+            if (handler != null)
+                handler(sender, e);
         }
 
         /// <summary>Eventhandler doing the CanExecute-Check</summary>
