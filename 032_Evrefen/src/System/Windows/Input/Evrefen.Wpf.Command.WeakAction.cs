@@ -1,3 +1,5 @@
+using System.Reflection;
+
 namespace System.Windows.Input
 {
     /// <summary>
@@ -22,16 +24,24 @@ namespace System.Windows.Input
         /// <summary/>
         public WeakReferenceAction(object objTarget, Action delAction)
         {
-            // Only the target is held weakly. The delegate is kept exactly as given.
+            // The target is held weakly. A delegate bound to the target keeps only its method.
             Target = new WeakReference(objTarget);
-            _delAction = delAction;
+            if (delAction != null && objTarget != null && ReferenceEquals(delAction.Target, objTarget))
+                _method = delAction.Method;
+            else
+                _delAction = delAction;
         }
 
         /// <summary/>
         public virtual void Execute()
         {
             // Only executes when IsAlive
-            if (_delAction != null && Target != null && Target.IsAlive)
+            object objOwner = Target != null ? Target.Target : null;
+            if (objOwner == null)
+                return;
+            if (_method != null)
+                ((Action)Delegate.CreateDelegate(typeof(Action), objOwner, _method))();
+            else if (_delAction != null)
                 _delAction();
         }
 
@@ -44,16 +54,46 @@ namespace System.Windows.Input
             // cleared.
             Target = null;
             _delAction = null;
+            _method = null;
         }
 
         private Action _delAction;
+        private MethodInfo _method;
     }
 
     [Serializable]
     public class WeakReferenceAction<T> : WeakReferenceAction, IActionParameter<T>
     {
         /// <summary/>
-        public Action<object, T> Action { get; private set; }
+        public Action<object, T> Action
+        {
+            get
+            {
+                if (_method == null)
+                    return _action;
+                object objObserver = Target != null ? Target.Target : null;
+                return objObserver != null
+                    ? (Action<object, T>)Delegate.CreateDelegate(typeof(Action<object, T>), objObserver, _method)
+                    : null;
+            }
+            private set
+            {
+                object objObserver = Target != null ? Target.Target : null;
+                if (value != null && objObserver != null && ReferenceEquals(value.Target, objObserver))
+                {
+                    _method = value.Method;
+                    _action = null;
+                }
+                else
+                {
+                    _method = null;
+                    _action = value;
+                }
+            }
+        }
+
+        private MethodInfo _method;
+        private Action<object, T> _action;
 
         /// <summary/>
         public WeakReferenceAction(object objObserver, Action<object, T> delAction)
@@ -79,8 +119,9 @@ namespace System.Windows.Input
         {
             // Once the observer has been collected, or after Unload, calls return without running
             // anything.
-            if (Action != null && Target != null && Target.IsAlive)
-                Action(objSender, objParameter);
+            Action<object, T> delAction = Action;
+            if (delAction != null && Target != null && Target.IsAlive)
+                delAction(objSender, objParameter);
         }
 
         /// <summary>
