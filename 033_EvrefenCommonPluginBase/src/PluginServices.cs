@@ -88,7 +88,11 @@ namespace Evrefen.Common.PluginBase {
                 // Only the extension is checked, so any file ending in .dll, in any letter case,
                 // is loaded.
                 if (file.Extension.Equals(".dll", StringComparison.InvariantCultureIgnoreCase)) {
-                    AddPlugin(fileName);
+                    try {
+                        AddPlugin(fileName);
+                    } catch (Exception) {
+                        // not a loadable plugin assembly; continue with the next file
+                    }
                 }
             }
 
