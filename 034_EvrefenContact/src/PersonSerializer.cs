@@ -113,8 +113,13 @@ namespace Evrefen.Contact
 
                     var filePath = Path.Combine(tempFolder.Path, fileName);
 
-                    // An existing file of the same name is replaced, so two persons with the same
-                    // display name leave only the later one on disk.
+                    for (var i = 1; files.Contains(filePath, StringComparer.OrdinalIgnoreCase); i++)
+                    {
+                        filePath = Path.Combine(tempFolder.Path, Path.GetFileNameWithoutExtension(fileName) + " (" + i + ")" + Path.GetExtension(fileName));
+                    }
+
+                    // An existing file of the same name is replaced; persons in this batch with the
+                    // same display name get a numbered suffix instead.
                     if (System.IO.File.Exists(filePath))
                     {
                         System.IO.File.Delete(filePath);
