@@ -169,19 +169,34 @@ namespace Evrefen.Contacts.Google
                 HttpClientInitializer = credentials
             });
 
-            // "people/me" lists the connections of the authenticated user. Only the first page the
-            // service returns is read; no page token is followed.
+            // "people/me" lists the connections of the authenticated user. Every page the service
+            // returns is read by following the page token.
             var request = service.People.Connections.List("people/me");
             // The field mask is a comma-separated list of "person." paths, e.g.
             // "person.names,person.phoneNumbers".
             request.RequestMaskIncludeField = string.Join(",", includeFields);
             request.SortOrder = global::Google.Apis.PeopleService.v1.PeopleResource.ConnectionsResource.ListRequest.SortOrderEnum.FIRSTNAMEASCENDING;
 
-            var response = await request.ExecuteAsync(token);
+            // A missing response or connection list adds nothing, so callers get at least an empty
+            // list and can enumerate without null checks.
+            var result = new List<global::Google.Apis.PeopleService.v1.Data.Person>();
+            string? pageToken = null;
 
-            // A missing response or connection list becomes an empty list so callers can enumerate
-            // without null checks.
-            return response?.Connections ?? new List<global::Google.Apis.PeopleService.v1.Data.Person>();
+            do
+            {
+                request.PageToken = pageToken;
+                var response = await request.ExecuteAsync(token);
+
+                if (response?.Connections is not null)
+                {
+                    result.AddRange(response.Connections);
+                }
+
+                pageToken = response?.NextPageToken;
+            }
+            while (!string.IsNullOrEmpty(pageToken));
+
+            return result;
         }
 
         private async Task<global::Google.Apis.PeopleService.v1.Data.Person> GetContactAsync(UserCredential credentials, string id, string[] includeFields, CancellationToken token)

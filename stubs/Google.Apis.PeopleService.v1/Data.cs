@@ -6,6 +6,7 @@ namespace Google.Apis.PeopleService.v1.Data
     public class ListConnectionsResponse
     {
         public virtual IList<Person> Connections { get; set; }
+        public virtual string NextPageToken { get; set; }
     }
 
     public class Person

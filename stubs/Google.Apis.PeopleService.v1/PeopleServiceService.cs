@@ -51,6 +51,8 @@ namespace Google.Apis.PeopleService.v1
 
                 public virtual SortOrderEnum? SortOrder { get; set; }
 
+                public virtual string PageToken { get; set; }
+
                 public Task<Data.ListConnectionsResponse> ExecuteAsync(CancellationToken cancellationToken = default) =>
                     PeopleServiceService.Refuse<Data.ListConnectionsResponse>();
 
