@@ -49,7 +49,7 @@ namespace Google.Apis.PeopleService.v1.Data
     {
         public virtual string Name { get; set; }
         public virtual string Department { get; set; }
-        public virtual string JobDescription { get; set; }
+        public virtual string Title { get; set; }
     }
 
     public class Address

@@ -57,6 +57,18 @@ namespace Evrefen.iDeviceManager.Tests
         }
 
         [Fact]
+        public void GoogleJobTitleIsTheOrganizationTitle()
+        {
+            IConverter<People.Person, Person> converter = new Evrefen.Contacts.Google.Converters.PersonConverter();
+            var person = converter.Convert(new People.Person
+            {
+                Organizations = new[] { new People.Organization { Name = "ACME", Title = "Engineer" } }
+            });
+
+            Assert.Equal("Engineer", person.JobTitle);
+        }
+
+        [Fact]
         public void OutlookContactBecomesAPerson()
         {
             var item = ContactItemProxy.Create(new Dictionary<string, object>

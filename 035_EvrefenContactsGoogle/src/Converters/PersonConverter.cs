@@ -83,9 +83,9 @@ namespace Evrefen.Contacts.Google.Converters
                 return null;
             }
 
-            foreach (var source in sources.Where(o => o.JobDescription is not null))
+            foreach (var source in sources.Where(o => o.Title is not null))
             {
-                return source.JobDescription;
+                return source.Title;
             }
 
             return null;
