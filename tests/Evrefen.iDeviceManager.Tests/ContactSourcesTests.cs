@@ -36,6 +36,15 @@ namespace Evrefen.iDeviceManager.Tests
         }
 
         [Fact]
+        public void Ms365ContactWithoutEmailAddressesBecomesAPerson()
+        {
+            IConverter<Graph.Contact, Person> converter = new Evrefen.Contacts.Ms365.Converter.PersonConverter();
+            var person = converter.Convert(new Graph.Contact { Id = "ms-2", GivenName = "John", MobilePhone = "+1 555 0100" });
+
+            Assert.Equal(new[] { "+1 555 0100" }, person.Contacts.Select(c => c.Address));
+        }
+
+        [Fact]
         public void GoogleContactBecomesAPerson()
         {
             IConverter<People.Person, Person> converter = new Evrefen.Contacts.Google.Converters.PersonConverter();

@@ -27,9 +27,8 @@ namespace Evrefen.Contacts.Ms365.Converter
                 label = LabelType.Home.ToString();
             }
 
-            // EmailAddresses is enumerated without a null check, so a contact whose EmailAddresses
-            // is null makes this throw.
-            foreach (var email in source.EmailAddresses)
+            // A contact whose EmailAddresses is null yields no contacts.
+            foreach (var email in source.EmailAddresses ?? Array.Empty<Microsoft.Graph.EmailAddress>())
             {
                 var contact = new Contact
                                     {
