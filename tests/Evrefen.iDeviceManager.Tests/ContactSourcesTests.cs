@@ -100,6 +100,21 @@ namespace Evrefen.iDeviceManager.Tests
             Assert.Equal("Springfield", person.Addresses.Single().City);
         }
 
+        [Fact]
+        public void OutlookFieldsLeftEmptyGiveNoPhoneEntries()
+        {
+            var item = ContactItemProxy.Create(new Dictionary<string, object>
+            {
+                ["EntryID"] = "olk-2", ["FirstName"] = "John", ["MobileTelephoneNumber"] = "+1 555 0100",
+                ["Home2TelephoneNumber"] = "", ["BusinessFaxNumber"] = "", ["PagerNumber"] = ""
+            });
+            IConverter<Outlook.ContactItem, Person> converter = new Evrefen.Contacts.Olk.Converter.PersonConverter();
+
+            var person = converter.Convert(item);
+
+            Assert.Equal(new[] { "+1 555 0100" }, person.Contacts.Where(c => c.Property == ContactProperty.PhoneNumber).Select(c => c.Address));
+        }
+
         /// <summary>
         /// A made-up Outlook contact: properties are read from the dictionary (unset ones are null/default).
         /// </summary>

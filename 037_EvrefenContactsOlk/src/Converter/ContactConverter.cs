@@ -40,12 +40,11 @@ namespace Evrefen.Contacts.Olk.Converter
         }
 
         /// <summary>
-        /// Only null is skipped, so an empty string still produces an entry, unlike the address and
-        /// email converters, which also skip whitespace.
+        /// Null, empty and whitespace numbers are skipped, as in the address and email converters.
         /// </summary>
         private static void ConvertPhone(string personId, LabelType label, string phoneNumber, ref List<Contact> contacts)
         {
-            if (phoneNumber != null)
+            if (!string.IsNullOrWhiteSpace(phoneNumber))
             {
                 // Falls back to the enum name when no translation resource exists for the label.
                 string labelTranslation = LabelTypeTranslations.ResourceManager.GetString(label.ToString());
