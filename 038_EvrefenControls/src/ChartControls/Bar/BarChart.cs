@@ -158,7 +158,10 @@ namespace Evrefen.Controls.ChartControls.Bar
             {                
                 Color borderColor = Color.FromArgb((int)Item.LineColor.Alpha, Item.LineColor.Color);
                 Color borderColor2 = Color.FromArgb((int)Item.LineColor.Alpha, Item.LineColor.Color);
-                borderPen = new Pen(new LinearGradientBrush(blockLocation, p3, borderColor, borderColor2), 0.5F);
+                using (LinearGradientBrush borderBrush = new LinearGradientBrush(blockLocation, p3, borderColor, borderColor2))
+                {
+                    borderPen = new Pen(borderBrush, 0.5F);
+                }
             }
 
             //Build and draw the regions         
@@ -176,6 +179,8 @@ namespace Evrefen.Controls.ChartControls.Bar
             e.Graphics.FillEllipse(gradientBrush, rectFrontCircle);
             e.Graphics.FillEllipse(gradientBrush, rectBackCircle);
             e.Graphics.DrawEllipse(borderPen, rectBackCircle);
+            gradientBrush.Dispose();
+            borderPen.Dispose();
 
             // Width - 1 and Height - 1 keep the frame inside the client area, since DrawRectangle
             // covers one pixel more than the given size.
@@ -218,11 +223,19 @@ namespace Evrefen.Controls.ChartControls.Bar
 
             if (drawInfoText)
             {                
-                g.DrawString(item.InfoText, item.FontInfoText, new SolidBrush(item.ForeColorInfoText), Width / 2, targetPoint.Y, stringFormat);
+                using (SolidBrush textBrush = new SolidBrush(item.ForeColorInfoText))
+                {
+                    g.DrawString(item.InfoText, item.FontInfoText, textBrush, Width / 2, targetPoint.Y, stringFormat);
+                }
+                stringFormat.Dispose();
             }
             else
             {               
-                g.DrawString(item.Text, item.FontText, new SolidBrush(item.ForeColorText), Width / 2, targetPoint.Y + item.Size.Height + 10, stringFormat);
+                using (SolidBrush textBrush = new SolidBrush(item.ForeColorText))
+                {
+                    g.DrawString(item.Text, item.FontText, textBrush, Width / 2, targetPoint.Y + item.Size.Height + 10, stringFormat);
+                }
+                stringFormat.Dispose();
             }                       
         }
         #region Constructor and Destructor
