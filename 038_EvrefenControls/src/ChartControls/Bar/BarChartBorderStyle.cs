@@ -31,7 +31,7 @@ namespace Evrefen.Controls.ChartControls.Bar
         public DashStyle Style
         {
             get { return _borderpen.DashStyle; }
-            set { _borderpen.DashStyle = value; }
+            set { _borderpen.DashStyle = value; OnBorderChanged(EventArgs.Empty); }
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Evrefen.Controls.ChartControls.Bar
         public Color Color
         {
             get { return _borderpen.Color; }
-            set { _borderpen.Color = value; }
+            set { _borderpen.Color = value; OnBorderChanged(EventArgs.Empty); }
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace Evrefen.Controls.ChartControls.Bar
         public float Width
         {
             get { return _borderpen.Width; }
-            set { _borderpen.Width = value; }
+            set { _borderpen.Width = value; OnBorderChanged(EventArgs.Empty); }
         }
 
         /// <summary>
