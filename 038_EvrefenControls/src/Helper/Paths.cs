@@ -263,7 +263,7 @@ namespace Evrefen.Controls.Helper
 			}
 
 			//Left border
-			roundRect.AddLine(new PointF(x + m, y + height - m - r), new PointF(x + m, y + m + r));
+			roundRect.AddLine(new PointF(x + m, y + height - m - r), new PointF(x + m, y + m + r + tH));
 
 			roundRect.CloseFigure();
 
