@@ -106,7 +106,7 @@ namespace Evrefen.Controls.Ribbon
         }
 
         [Browsable(true)]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Category("Appearance")]
         [DefaultValue(false)]
         [Description("Gibt zurück, ob der Eintrag geklickt ist oder nicht.")]
@@ -155,8 +155,8 @@ namespace Evrefen.Controls.Ribbon
         {
             // Throws if LicenseManager rejects the type, so no control is built without a license.
             _license = (EvrefenLicense)LicenseManager.Validate(this.GetType(), this);
-            // Static event: the subscription is never removed here, so the theme manager keeps
-            // every button alive and repaints it on each scheme change.
+            // Static event: the subscription is removed in Dispose; until then the theme manager
+            // repaints the button on each scheme change.
             ThemeManager.SchemeChanged += ThemeManager_SchemeChanged;
             // UserPaint with AllPaintingInWmPaint and DoubleBuffer lets OnPaint draw the whole
             // face without flicker; ResizeRedraw repaints on every size change.
@@ -341,6 +341,13 @@ namespace Evrefen.Controls.Ribbon
         protected virtual void ThemeManager_SchemeChanged(object sender, EventArgs e)
         {
             Invalidate();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                ThemeManager.SchemeChanged -= ThemeManager_SchemeChanged;
+            base.Dispose(disposing);
         }
 
         private void ContextMenuStrip_Closed(object sender, ToolStripDropDownClosedEventArgs e)
