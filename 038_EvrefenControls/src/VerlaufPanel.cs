@@ -153,10 +153,6 @@ namespace Evrefen.Controls
 			}
 			catch{}
 		}		
-		~VerlaufPanel()
-		{
-  			Dispose(true);
-		}
         protected override void Dispose(bool disposing)
         {
             try
@@ -191,6 +187,7 @@ namespace Evrefen.Controls
 				// The gradient is drawn from here as well, so it appears in the paint pass whether
 				// or not the background pass runs.
 				this.OnPaintBackground(e);
+				base.OnPaint(e);
 			}
 			catch{}
 		}
@@ -205,7 +202,7 @@ namespace Evrefen.Controls
                 // painting is skipped while the control is collapsed.
                 if ((this.Height > 0) && (this.Width > 0))
                 {                    
-                    base.OnPaint(e);
+                    base.OnPaintBackground(e);
 
                     // Any nonzero RotationRate takes precedence, so Vertical only has an effect
                     // when RotationRate is exactly 0. With the default of 250, toggling Vertical
@@ -245,6 +242,7 @@ namespace Evrefen.Controls
 		}
         protected override void OnResize(EventArgs e)
 		{
+			base.OnResize(e);
 			try
 			{
 				// Repaints at once on every resize, in addition to the invalidation that
