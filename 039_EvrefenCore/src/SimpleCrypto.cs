@@ -64,8 +64,7 @@ namespace Evrefen.Core
 
                 var cryptoTransform = _tdes.CreateDecryptor();
                 var resultArray = cryptoTransform.TransformFinalBlock(data, 0, data.Length);
-                var source = utfD8.GetString(resultArray);
-                return utfD8.GetBytes(source);
+                return resultArray;
             }
             catch (Exception)
             {
@@ -98,7 +97,7 @@ namespace Evrefen.Core
                 {
                     using (var streamWriter = new StreamWriter(cryptoStream))
                     {
-                        streamWriter.Write(Encoding.UTF8.GetString(data));
+                        cryptoStream.Write(data, 0, data.Length);
                     }
                 }
 
