@@ -198,6 +198,8 @@ namespace Evrefen.Excel
 		{
 			// The closed form is only dropped here. The next read of oFormExcel builds a fresh
 			// form.
+			if((_formexcel!=null) && (_menu!=null))
+				_menu.OnShowControl-=new ShowControlHandler(_formexcel.ShowControl);
 			_formexcel=null;
 		}
 		private void ChangeMenuItem(byte Value)
