@@ -44,13 +44,17 @@ namespace Evrefen.FileSystem
                                 if (FileSystemAccess.CheckDirectoryAccessForCurrentUser(folder, FileSystemRights.Delete))
                                 {
                                     // Deleting and recreating removes subfolders while keeping the
-                                    // top folder path present; only IOException is caught and
-                                    // traced here.
+                                    // top folder path present; IOException and
+                                    // UnauthorizedAccessException are caught and traced here.
                                     Directory.Delete(folder, recrusive);
                                     Directory.CreateDirectory(folder);
                                 }
                             }
                             catch (IOException ex)
+                            {
+                                Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, ex);
+                            }
+                            catch (UnauthorizedAccessException ex)
                             {
                                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, ex);
                             }
