@@ -31,6 +31,7 @@ namespace Evrefen.FileSystem
         /// </summary>
         public object StartCleaning(IWin32Window owner, string dataPath, params object[] additionalParams)
         {
+            _recommended = null;
             _emergencyTimer = new Timer();
             // 1800000 ms is 30 minutes. A tick forces false so the wait below cannot spin forever.
             _emergencyTimer.Interval = 1800000;//30 Minutes
@@ -48,8 +49,8 @@ namespace Evrefen.FileSystem
                         _worker.DoWork += new System.ComponentModel.DoWorkEventHandler(Worker_DoWork);
                         _worker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(Worker_RunWorkerCompleted);
                         _worker.RunWorkerAsync(volume);
-                        // The timer is never stopped or reset between volumes, so a tick during a
-                        // later volume cuts that wait short.
+                        // The timer is restarted for each volume, so every wait gets the full interval.
+                        _emergencyTimer.Stop();
                         _emergencyTimer.Start();
                         // Busy-waits while pumping messages, because the completed event is raised
                         // on this UI thread and sets _recommended.
@@ -67,6 +68,8 @@ namespace Evrefen.FileSystem
                 }
             }
 
+            _emergencyTimer.Stop();
+            _emergencyTimer.Dispose();
             return _recommended ?? false;
         }
 
@@ -150,8 +153,13 @@ namespace Evrefen.FileSystem
         #region Methods
         void Worker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
-            // If DoWork threw, reading e.Result throws here.
-            _recommended = System.Convert.ToBoolean(e.Result);
+            // A worker from an earlier, abandoned wait is ignored.
+            if (sender != _worker)
+            {
+                return;
+            }
+            // If DoWork threw, the volume counts as not advised.
+            _recommended = e.Error == null && System.Convert.ToBoolean(e.Result);
         }
 
         private void Worker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
