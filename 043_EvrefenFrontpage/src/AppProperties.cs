@@ -421,10 +421,10 @@ namespace Evrefen.Frontpage
 					}
 				}
 
-				retVal		=	(bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true);
-				// Deletion runs only after Export reports success, so a failed backup leaves the
-				// registry untouched.
-				if (retVal)									retVal	=	oRegFile.Export(regCol);
+				retVal		=	true;
+				// When a backup is requested, deletion runs only after Export reports success, so a
+				// failed backup leaves the registry untouched.
+				if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))	retVal	=	oRegFile.Export(regCol);
 
 				// A factory reset removes via DelRegistrySubKeys. A partial reset uses
 				// DelRegistryValue on the collected entries.
@@ -529,8 +529,9 @@ namespace Evrefen.Frontpage
 				{
 					subKey		=	@"Software\Microsoft\Office\Frontpage\Addins";
 					regKeyCol	=	oRegFunctions.GetRegistrySubKeyNames(Registry.CurrentUser, subKey, true);
-					regKeyCol.AddCollection(oRegFunctions.GetRegistrySubKeyNames(Registry.LocalMachine, subKey, true));
-					if (regKeyCol != null || regKeyCol.Count > 0)
+					if (regKeyCol == null)		regKeyCol	=	oRegFunctions.GetRegistrySubKeyNames(Registry.LocalMachine, subKey, true);
+					else						regKeyCol.AddCollection(oRegFunctions.GetRegistrySubKeyNames(Registry.LocalMachine, subKey, true));
+					if (regKeyCol != null && regKeyCol.Count > 0)
 					{
 						foreach(RegKey key in regKeyCol)
 						{
@@ -722,7 +723,7 @@ namespace Evrefen.Frontpage
 					// Registry-based add-ins are exported first when BackupBeforeDel is set, then
 					// their key is removed.
 					regKeyCol	=	oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true);
-					if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))			oRegFile.Export(regKeyCol);
+					if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) && !oRegFile.Export(regKeyCol))			return;
 					oRegFunctions.DelRegistrySubKeys(regKeyCol, true);
 				}
 			}
