@@ -92,7 +92,7 @@ namespace Evrefen.IDeviceLib.Backup
                     UInt64 totalLength;
                     UInt64? nullableTotalLength;
 
-                    if (_childrenAreLoaded)
+                    if (!_childrenAreLoaded)
                     {
                         nullableTotalLength = null;
                         return nullableTotalLength;
@@ -198,6 +198,7 @@ namespace Evrefen.IDeviceLib.Backup
         }
 
         readonly object _lockObject = new object();
+        bool _isRefreshingChildren;
 
         /// <summary>
         /// A service root ("/") can't be renamed, which matches the Delete menu rule.
@@ -342,8 +343,8 @@ namespace Evrefen.IDeviceLib.Backup
         {
             if (!string.IsNullOrEmpty(newName))
             {
-                RelativePath = newName;
                 MoveWithNewFullPath(ParentNode.FullPath + "/" + newName);
+                RelativePath = newName;
             }
         }
 
@@ -354,8 +355,9 @@ namespace Evrefen.IDeviceLib.Backup
         /// </summary>
         public virtual void RefreshChildren()
         {
-            if (_childrenAreLoaded) return;
+            if (_isRefreshingChildren) return;
 
+            _isRefreshingChildren = true;
             _childrenAreLoaded = true;
             try
             {
@@ -430,6 +432,10 @@ namespace Evrefen.IDeviceLib.Backup
                                     newChildren.Add(newChild);
                                 }
                             }
+                            foreach (FileSystemItem oldChild in matchedOrDummyChildren)
+                                _children.Remove(oldChild);
+                            foreach (DevicePath addedChild in newChildren)
+                                _children.Add(addedChild);
                         }
                     }
                     _childrenAreLoaded = true;
@@ -443,6 +449,10 @@ namespace Evrefen.IDeviceLib.Backup
             {
                 Console.WriteLine("Couldn't load GetChildren.  " + e);
                 _childrenAreLoaded = false;
+            }
+            finally
+            {
+                _isRefreshingChildren = false;
             }
             _lastRefreshChildrenDate = DateTime.Now;
         }
@@ -477,7 +487,7 @@ namespace Evrefen.IDeviceLib.Backup
         {
             if (IsDirectory)
             {
-                WriteStream(stream);
+                return;
             }
             else
             {
