@@ -62,10 +62,9 @@ namespace Evrefen.IDeviceLib.Backup
         }
 
         /// <summary>
-        /// device.DeviceName is read before the body runs, so a null device throws
-        /// NullReferenceException.
+        /// The display name is the device's name, or the drive's name when no device is given.
         /// </summary>
-        public DeviceRoot(FileSystemItem parentFSI, Device device, DriveInfo driveInfo) : base(parentFSI, ItemType.Device, null, device.DeviceName, true) {
+        public DeviceRoot(FileSystemItem parentFSI, Device device, DriveInfo driveInfo) : base(parentFSI, ItemType.Device, null, device != null ? device.DeviceName : (driveInfo != null ? driveInfo.Name : null), true) {
             this.Device = device;
             _driveInfo = driveInfo;
             _mountedChildren = new List<FileSystemItem>();
