@@ -95,6 +95,7 @@ namespace Evrefen.IDeviceLib.Backup {
                 if (BackupUtilities.RemoveInvalidFileSystemCharactersFromFileName(value) != value) {
                     return;
                 } 
+                _displayName = value;
             }
         }
 
@@ -473,7 +474,7 @@ namespace Evrefen.IDeviceLib.Backup {
                 _relativePath = relativePath;
             }
             _displayName = displayName;
-            _isFolder = IsDirectory;
+            _isFolder = isDirectory;
         }
 
         protected FileSystemItem(FileSystemItem parentFSI, ItemType fsiType) {
