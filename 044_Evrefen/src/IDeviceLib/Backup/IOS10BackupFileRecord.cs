@@ -40,7 +40,7 @@ namespace Evrefen.IDeviceLib.Backup
 			if(dataAccess is null)
 				throw new ArgumentNullException(nameof(dataAccess));
 
-			return dataAccess.Serializer.Deserialize<IOS10BackupFileRecord>(new Filter("fileID", key));
+			return AddAdditionalInfo(dataAccess.Serializer.Deserialize<IOS10BackupFileRecord>(new Filter("fileID", key)), backupPath);
 		}
 
 		public static IOS10BackupFileRecord[] Deserialize(IDataAccess dataAccess, string backupPath)
