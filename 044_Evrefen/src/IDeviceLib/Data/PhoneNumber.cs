@@ -111,8 +111,8 @@ namespace Evrefen.IDeviceLib.Data
                 Trace.WriteLine(null, TraceLevel.Verbose, "Number success: {0}".FormatPlaceHolders(m.Groups["Number"].Success));
                 Trace.WriteLine(null, TraceLevel.Verbose, "Detected code: {0}".FormatPlaceHolders(number));                
 
-                // The properties take the raw group values. The trimmed, space-free copies above
-                // are used only for tracing.
+                // The international code and prefix take the raw group values. The number takes
+                // its trimmed, space-free copy with dashes removed.
                 if (m.Groups["International"].Success)
                 {
                     wrappedNumber.InternationalCode = m.Groups["International"].Value;
@@ -125,7 +125,7 @@ namespace Evrefen.IDeviceLib.Data
 
                 if (m.Groups["Number"].Success)
                 {
-                    wrappedNumber.CallingCode = m.Groups["Number"].Value;
+                    wrappedNumber.CallingCode = number.Replace("-", string.Empty);
                 }
 
                 lock (_phoneNumberCacheLockObject)
