@@ -110,8 +110,8 @@ namespace Evrefen.IDeviceLib.Data
 		#region Methods
 
 		/// <summary>
-		/// Order matters: load photos, pick a name, create the record inside a transaction, commit,
-		/// upload the file, remove the device's journal files, then upload the database. Returns
+		/// Order matters: load photos, pick a name, create the record inside a transaction, upload
+		/// the file, commit, remove the device's journal files, then upload the database. Returns
 		/// true only when every step reports None.
 		/// </summary>
 		protected internal virtual bool UploadPhoto(string sourceFile)
@@ -179,12 +179,6 @@ namespace Evrefen.IDeviceLib.Data
 
 				if (assetCreationError == PhotoObjectCreationError.None)
 				{
-					Trace.WriteLine(TraceLevel.Verbose, "Commit =>");
-					// The commit happens before the file upload, so a failed file upload leaves
-					// the record in the local database with no rollback.
-					this.PhotoDBAccess.Store.Commit();
-					Trace.WriteLine(TraceLevel.Verbose, "Commit <=");
-
 					if (assetCreationError == PhotoObjectCreationError.None)
 					{
 						Trace.WriteLine(TraceLevel.Verbose, "Upload new file =>");
@@ -192,6 +186,24 @@ namespace Evrefen.IDeviceLib.Data
 						Trace.WriteLine(TraceLevel.Verbose, "Upload new file <=");
 					}
 					Trace.WriteLine(TraceLevel.Verbose, "Upload new file result: {0}".FormatPlaceHolders(assetCreationError));
+
+					if (assetCreationError == PhotoObjectCreationError.None)
+					{
+						Trace.WriteLine(TraceLevel.Verbose, "Commit =>");
+						// The commit follows the file upload, so a failed file upload is rolled
+						// back. The database upload needs the committed file.
+						this.PhotoDBAccess.Store.Commit();
+						Trace.WriteLine(TraceLevel.Verbose, "Commit <=");
+					}
+					else
+					{
+						Trace.WriteLine(TraceLevel.Verbose, "Rollback =>");
+						this.PhotoDBAccess.Store.Rollback();
+						Trace.WriteLine(TraceLevel.Verbose, "Rollback <=");
+						// The cached albums and counters still hold the rolled back increments,
+						// which the next upload would write again.
+						this.LoadPhotos(true);
+					}
 
 					if (assetCreationError == PhotoObjectCreationError.None)
 					{
@@ -240,6 +252,8 @@ namespace Evrefen.IDeviceLib.Data
 				Trace.WriteLine(TraceLevel.Verbose, "Rollback =>");
 				this.PhotoDBAccess.Store.Rollback();
 				Trace.WriteLine(TraceLevel.Verbose, "Rollback <=");
+				// As above, the cached albums and counters drop the rolled back increments.
+				this.LoadPhotos(true);
 			}
 
 			return ret;
