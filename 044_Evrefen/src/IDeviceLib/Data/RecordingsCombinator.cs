@@ -35,7 +35,7 @@ namespace Evrefen.IDeviceLib.Data
             {
                 // Linear scan for each local recording, so this is quadratic in the number of
                 // recordings.
-                if (result.Exists(r => String.Equals(r.FilePath, recording.FilePath)))
+                if (result.Exists(r => r != null && String.Equals(r.FilePath, recording.FilePath)))
                     continue;
                 result.Add(recording);
             }
