@@ -115,10 +115,10 @@ namespace Evrefen.IDeviceLib.Data.iOS10
             }
             set
             {
-                // The setter subtracts the base without converting to UTC, so it only inverts the
-                // getter when the value's kind and offset match what the getter produced.
+                // The setter converts the value to UTC before subtracting the base, so it inverts
+                // the getter.
                 var baseDate = new DateTime(2001, 1, 1, 0, 0, 0);
-                CaptureTimeInternal = value.Subtract(baseDate).TotalSeconds;
+                CaptureTimeInternal = value.ToUniversalTime().Subtract(baseDate).TotalSeconds;
             }
         }
 
@@ -201,9 +201,10 @@ namespace Evrefen.IDeviceLib.Data.iOS10
             get
             {
                 // Backslashes are used for Combine and then turned into forward slashes, since
-                // device paths use '/'. If FullPath is rooted, as with the jailbreak prefix,
-                // Combine discards the thumbnail prefix.
-                var path = System.IO.Path.Combine("\\PhotoData\\Thumbnails\\V2", FullPath);
+                // device paths use '/'. The thumbnail folder lies under the media root, so the
+                // part of FullPath below that root is combined with it.
+                var mediaDir = DeviceDirectories.GetMediaDir(Device);
+                var path = System.IO.Path.Combine(mediaDir + "\\PhotoData\\Thumbnails\\V2", FullPath.Substring(mediaDir.Length).TrimStart('/'));
 
                 if (FileName != null)
                 {
