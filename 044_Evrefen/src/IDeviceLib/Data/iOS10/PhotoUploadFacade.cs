@@ -292,15 +292,14 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 			List<IPhotoAlbumJoin> result;
 			if (_photoJoinDict.TryGetValue(photo.Id.GetValueOrDefault(), out result))
 			{
+				if (photo.IsDeleted)
+				{
+					result = result.Where(j => j.AlbumId == 0x270F).ToList();
+				}
+
 				foreach (var photoJoin in result)
 				{
-					// The filtered list is assigned to result, but the loop keeps going over the
-					// original list. The first join whose album is known is the one returned.
-					if (photo.IsDeleted)
-					{
-						result = result.Where(j => j.AlbumId == 0x270F).ToList();
-					}
-
+					// The first join whose album is known is the one returned.
 					IPhotoAlbum photoAlbum;
 					if (_photoAlbumDict.TryGetValue(photoJoin.AlbumId, out photoAlbum))
 					{
@@ -597,9 +596,10 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 
 					Trace.WriteLine("Album in photonumbers found: {0}".FormatPlaceHolders(albumRegister != null));
 
-					// The photo's AlbumNr is compared with album Ids here, even though on upload
-					// AlbumNr was set from ParentAlbumNr.
-					var album = Albums.FirstOrDefault(a => a.Id == photoToDelete.AlbumNr);
+					// The photo's AlbumNr is compared with the custom albums' ParentAlbumNr, as on
+					// upload AlbumNr was set from ParentAlbumNr.
+					var album = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom
+						&& (uint?)((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
 					Trace.WriteLine("Custom album in photoalbums found: {0}".FormatPlaceHolders(album != null));
 					Trace.WriteLine("Custom album title: {0}".FormatPlaceHolders(album != null ? album.Title : null));
 
