@@ -175,8 +175,10 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
             get
             {
                 // Path.Combine works with backslashes on Windows, so the result is converted to
-                // forward slashes for the device file system.
-                var result = System.IO.Path.Combine("\\PhotoData\\Thumbnails\\V2", FullPath);
+                // forward slashes for the device file system. The thumbnail folder lies under the
+                // media root, so the part of FullPath below that root is combined with it.
+                var mediaDir = DeviceDirectories.GetMediaDir(Device);
+                var result = System.IO.Path.Combine(mediaDir + "\\PhotoData\\Thumbnails\\V2", FullPath.Substring(mediaDir.Length).TrimStart('/'));
                 if(FileName != null)
                     result = System.IO.Path.Combine(result, FileName);
                 return result.Replace('\\', '/');
