@@ -420,6 +420,9 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
                     Trace.WriteLine(null, TraceLevel.Verbose, $"Used album number of photos before {usedAlbum.AssetKey}");
                     // AssetKey is used as the album's photo count and goes up by one per upload.
                     usedAlbum.AssetKey = usedAlbum.AssetKey + 1;
+                    usedAlbum.Z_Opt++;
+                    usedAlbum.CachedCount++;
+                    usedAlbum.CachedPhotoCount++;
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serializing =>");
                     usedAlbum.Serialize();
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serialized <=");
@@ -579,9 +582,9 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
                         albumId = photoToDelete.Album.Id;
                     }
                     // The join is looked up by the photo's album id if known. Otherwise the used
-                    // album's parent number is tried, then DEFAULT_ALBUM_NR. A missing join is
+                    // album's id is tried, then 1, as upload stores it. A missing join is
                     // skipped.
-                    var join = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), (uint?)albumId ?? (uint?)usedAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR);
+                    var join = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), (uint?)albumId ?? (uint?)usedAlbum?.Id ?? 1);
                     if (join != null)
                     {
                         Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");
