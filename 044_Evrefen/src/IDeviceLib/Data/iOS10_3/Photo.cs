@@ -134,11 +134,10 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
 
             set
             {
-                // The value is subtracted as given, with no conversion to UTC, so a local time
-                // from the getter is stored shifted by the UTC offset unless the caller converts
-                // it first.
+                // The value is converted to UTC before subtraction, so a local time from the
+                // getter is stored as the same instant.
                 DateTime start = new DateTime(2001, 1, 1, 0, 0, 0);
-                this.CaptureTimeInternal = value.Subtract(start).TotalSeconds;
+                this.CaptureTimeInternal = value.ToUniversalTime().Subtract(start).TotalSeconds;
             }
         }
 
@@ -233,9 +232,10 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
             get
             {
                 // Built with Path.Combine on Windows and then converted to forward slashes for the
-                // device path. If FullPath begins with a slash, as the jailbreak prefix does,
-                // Path.Combine returns FullPath alone and the thumbnail prefix is lost.
-                string fullPath = Path.Combine(@"\PhotoData\Thumbnails\V2", this.FullPath);
+                // device path. The thumbnail folder lies under the media root, so the part of
+                // FullPath below that root is combined with it.
+                string mediaDir = DeviceDirectories.GetMediaDir(this.Device);
+                string fullPath = Path.Combine(mediaDir + @"\PhotoData\Thumbnails\V2", this.FullPath.Substring(mediaDir.Length).TrimStart('/'));
                 if (this.FileName != null) fullPath = Path.Combine(fullPath, this.FileName);
                 return fullPath.Replace('\\', '/');
             }
