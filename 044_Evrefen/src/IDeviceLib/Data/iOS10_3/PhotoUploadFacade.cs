@@ -214,12 +214,12 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
                     List<IPhotoAlbumJoin> photoAlbumList;
                     if (_photoJoinDict.TryGetValue(photo.Id.GetValueOrDefault(), out photoAlbumList))
                     {
+                        if (photo.IsDeleted)
+                        {
+                            photoAlbumList = photoAlbumList.Where(j => j.AlbumId == deletedAlbum.Id.Value).ToList();
+                        }
                         foreach (var photoAlbumJoin in photoAlbumList)
                         {
-                            if (photo.IsDeleted)
-                            {
-                                photoAlbumList = photoAlbumList.Where(j => j.AlbumId == deletedAlbum.Id.Value).ToList();
-                            }
                             IPhotoAlbum photoAlbum;
                             if (_photoAlbumDict.TryGetValue(photoAlbumJoin.AlbumId, out photoAlbum))
                             {
@@ -292,12 +292,12 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
             // is null if the photo has no joins or none of its albums are known.
             if (_photoJoinDict.TryGetValue(photo.Id.GetValueOrDefault(), out photoAlbumList))
             {
+                if (photo.IsDeleted)
+                {
+                    photoAlbumList = photoAlbumList.Where(j => j.AlbumId == 9999u).ToList();
+                }
                 foreach (var photoAlbumJoin in photoAlbumList)
                 {
-                    if (photo.IsDeleted)
-                    {
-                        photoAlbumList = photoAlbumList.Where(j => j.AlbumId == 9999u).ToList();
-                    }
                     IPhotoAlbum photoAlbum;
                     if (_photoAlbumDict.TryGetValue(photoAlbumJoin.AlbumId, out photoAlbum))
                     {
