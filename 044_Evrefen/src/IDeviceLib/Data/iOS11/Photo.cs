@@ -128,12 +128,12 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                     return new DateTime(2001, 1, 1, 0, 0, 0);
                 }
             }
-            // The getter's conversion to local time is not undone here. value is subtracted as it
-            // is, against an unspecified-kind reference date.
+            // The getter's conversion to local time is undone here. value is converted to UTC and
+            // then subtracted against an unspecified-kind reference date.
             set
             {
                 var refDate = new DateTime(2001, 1, 1, 0, 0, 0);
-                CaptureTimeInternal = value.Subtract(refDate).TotalSeconds;
+                CaptureTimeInternal = value.ToUniversalTime().Subtract(refDate).TotalSeconds;
             }
         }
 
