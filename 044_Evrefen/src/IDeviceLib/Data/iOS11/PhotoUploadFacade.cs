@@ -296,12 +296,15 @@ namespace Evrefen.IDeviceLib.Data.iOS11
 
                 error = PhotoObjectCreationError.ErrorOnPhotoExtrasSerialize;
 
-                // AssetKey serves as the album's photo count and goes up by one for the new photo.
-                // Delete decrements the same field.
+                // AssetKey serves as the album's photo count and goes up by one for the new photo,
+                // along with Z_Opt and the cached counts. Delete decrements the same fields.
                 if (usedAlbum != null)
                 {
                     Trace.WriteLine(null, TraceLevel.Verbose, $"Used album number of photos before {usedAlbum.AssetKey}");
+                    usedAlbum.Z_Opt++;
                     usedAlbum.AssetKey++;
+                    usedAlbum.CachedCount++;
+                    usedAlbum.CachedPhotoCount++;
 
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serializing =>");
                     usedAlbum.Serialize();
