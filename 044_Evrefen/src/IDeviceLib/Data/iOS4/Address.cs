@@ -370,7 +370,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 
                     if (abMultiValueEntries.Length == 0)
                     {
-                        return addresses.ToArray();
+                        continue;
                     }
 
                     // Create the address object store label
@@ -588,7 +588,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 
                     if (StreetABMultiValueEntry != null)
                     {
-                        StreetABMultiValueEntry.Value = this.Street;
+                        StreetABMultiValueEntry.Value = string.Join("\n", new[] { this.Street }.Concat(this.AdditionalStreetNames));
                         StreetABMultiValueEntry.Serialize();
                     }
                 }
