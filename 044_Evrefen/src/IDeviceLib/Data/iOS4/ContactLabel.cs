@@ -221,7 +221,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
                 if (_labels == null) { _labels = new ContactLabel[0]; }
                 // Keeps the cache in sync with the new row and re-sorts it so custom labels stay
                 // at the end.
-                _labels = SortLabels(new List<ContactLabel>(_labels) { this });
+                _labels = SortLabels(_labels.Contains(this) ? _labels : new List<ContactLabel>(_labels) { this });
             }
         }
         public void Destroy()
