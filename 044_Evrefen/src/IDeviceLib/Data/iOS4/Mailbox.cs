@@ -104,9 +104,9 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         {
             get
             {
-                // Parses the raw encoded url, and needs a second '@' right after the domain to
+                // Parses the decoded url, and needs a second '@' right after the domain to
                 // match, so a single-address url gives null here.
-                Match match = DomainFinder.Match(UrlInternal);
+                Match match = DomainFinder.Match(Url);
                 return match.Success ? match.Groups["Domain"].Value : null;
             }
         }
@@ -118,7 +118,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         {
             get
             {
-                Match match = DomainFinder.Match(UrlInternal);
+                Match match = DomainFinder.Match(Url);
                 return match.Success ? match.Groups["Emailname"].Value : null;
             }
         }
