@@ -32,15 +32,15 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 		public uint RightOrder { get; set; }
 
 		/// <summary>
-		/// The filter is on primaryKey, so photoId is matched against the link row's own key, not
-		/// the "right" column.
+		/// The filter is on the "right" column, so photoId is matched against the linked photo, not
+		/// the link row's own key.
 		/// </summary>
 		public static PhotoAlbumToPhotoJoin Deserialize(IDataAccess dataAccess, uint photoId)
 		{
 			if(dataAccess == null)
 				throw new ArgumentNullException("dataAccess");
 
-			return dataAccess.Serializer.Deserialize<PhotoAlbumToPhotoJoin>(new Filter("primaryKey", photoId));
+			return dataAccess.Serializer.Deserialize<PhotoAlbumToPhotoJoin>(new Filter("right", photoId));
 		}
 
 		public void Serialize()
