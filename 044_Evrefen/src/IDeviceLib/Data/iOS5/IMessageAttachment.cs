@@ -97,8 +97,8 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 				if(_filePathInfo == null && Device.ShortMessage.IsBackupMode)
 				{
 					String path = GetRealFullFilePath(FilePath);
-					FileInfo fileInfo = new FileInfo(path);
-					if(fileInfo.Exists)
+					FileInfo fileInfo = path == null ? null : new FileInfo(path);
+					if(fileInfo != null && fileInfo.Exists)
 					{
 						// The null-coalescing keeps an earlier cached instance, so this object is
 						// created only once.
