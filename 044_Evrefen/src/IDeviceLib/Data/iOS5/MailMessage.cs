@@ -466,9 +466,8 @@ namespace Evrefen.IDeviceLib.Data.iOS5
           else
           {
             Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Deserialize MailMessageData ->");
-            // Here the raw text goes through ParseBody before the MIME parser sees it, so the
-            // parser gets content with the headers already stripped.
-            string body = this.ParseBody(this.ID != null ? Evrefen.IDeviceLib.Data.iOS4.MailMessageData.DeserializeBodyOnly(Manager, dataBaseVersionNr, (int)this.ID) : null);
+            // Here the raw text reaches the MIME parser as it is, with its headers.
+            string body = this.ID != null ? Evrefen.IDeviceLib.Data.iOS4.MailMessageData.DeserializeBodyOnly(Manager, dataBaseVersionNr, (int)this.ID) : null;
             try
             {
               // The parsed body is preferred when it is not empty; otherwise, or when parsing
