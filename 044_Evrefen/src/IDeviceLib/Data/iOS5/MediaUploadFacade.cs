@@ -285,9 +285,9 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 
             Trace.WriteLine(null, TraceLevel.Verbose, "Update database ->");
             
-            // This overwrites the base result, so the main library upload runs even when the base
-            // upload failed, and the return value reflects only this upload.
-            returnValue = Device.FileSystem.Upload(_deviceMedia.CopyOfDatabaseFile, _deviceMedia.DatabaseFilePathOnDevice, DateTime.Now);
+            // The main library upload runs only when the base upload succeeded, and the return
+            // value reflects both uploads.
+            returnValue = returnValue && Device.FileSystem.Upload(_deviceMedia.CopyOfDatabaseFile, _deviceMedia.DatabaseFilePathOnDevice, DateTime.Now);
 
             Trace.WriteLine(null, TraceLevel.Verbose, "Update library database finished => upload: '{0}'".FormatPlaceHolders(returnValue));
 
