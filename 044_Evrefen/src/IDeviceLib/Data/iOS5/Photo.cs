@@ -128,10 +128,10 @@ namespace Evrefen.IDeviceLib.Data.iOS5
         public string Title { get; set; }
 
         /// <summary>
-        /// The field name holds a SQL expression, so the column is read through datetime() and
-        /// comes back as an object whose form depends on that expression.
+        /// The column holds seconds after 2001-01-01 UTC and comes back as an object whose form
+        /// depends on the stored value.
         /// </summary>
-        [MappingField(FieldName = "datetime(ZDATECREATED) as ZDATECREATED")]
+        [MappingField(FieldName = "ZDATECREATED")]
         object CaptureTimeInternal { get; set; } 
 
         public DateTime CaptureTime
@@ -163,7 +163,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
             }
             set
             {
-                CaptureTimeInternal = value;
+                CaptureTimeInternal = (value.ToUniversalTime() - new DateTime(2001, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
             }
         }
 
