@@ -198,6 +198,8 @@ namespace Evrefen.IDeviceLib.Data.iOS6
         public void SetLocationKind(MediaFileKind mediaFileKind)
         {
             _locationKind = mediaFileKind;
+            if (mediaFileKind != null && mediaFileKind.ID != null)
+                LocationKindId = mediaFileKind.ID.Value;
         }
 
 
