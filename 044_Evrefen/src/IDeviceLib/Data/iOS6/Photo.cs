@@ -149,12 +149,13 @@ namespace Evrefen.IDeviceLib.Data.iOS6
                     return new DateTime(2001, 1, 1, 0, 0, 0);
                 }
             }
-            // The value's Kind is ignored, so a local time is saved without conversion, unlike the
-            // getter, which converts to local time.
+            // A local time is converted to UTC before saving, matching the getter; other values are
+            // saved without conversion.
             set
             {
                 DateTime dt = new DateTime(2001, 1, 1, 0, 0, 0);
-                CaptureTimeInternal = (value.Subtract(dt)).TotalSeconds;
+                DateTime utc = value.Kind == DateTimeKind.Local ? value.ToUniversalTime() : value;
+                CaptureTimeInternal = (utc.Subtract(dt)).TotalSeconds;
             }
         }
 
