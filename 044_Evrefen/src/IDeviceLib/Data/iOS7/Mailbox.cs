@@ -23,7 +23,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                                                               RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase);
 
         /// <summary>
-        /// Runs on the raw, undecoded url and needs a second '@' right after the domain, so it
+        /// Runs on the decoded url and needs a second '@' right after the domain, so it
         /// fails on urls without that form and Domain and EmailName then return null.
         /// </summary>
         private static readonly Regex DomainFinder = new Regex(@"(?<Emailname>[\w0-9.-]+)@(?<Domain>[A-Za-z0-9.-]+\.[A-Za-z]{2,10})@\.*",
@@ -102,7 +102,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
         {
             get
             {
-                Match urlMatch = DomainFinder.Match(UrlInternal);
+                Match urlMatch = DomainFinder.Match(Url);
                 if (!urlMatch.Success)
                 {
                     return null;
@@ -115,7 +115,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
         {
             get
             {
-                Match urlMatch = DomainFinder.Match(UrlInternal);
+                Match urlMatch = DomainFinder.Match(Url);
                 if (!urlMatch.Success)
                 {
                     return null;
