@@ -140,10 +140,11 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                 }
                 catch (Exception) { return new DateTime(2001, 1, 1, 0, 0, 0); }
             }
-            // The value's Kind is not checked, so a local time is stored as if it were UTC and
-            // will not survive a round trip unless given in UTC.
+            // A local time is converted to UTC before storing; any other Kind is taken as UTC.
             set
             {
+                if (value.Kind == DateTimeKind.Local)
+                    value = value.ToUniversalTime();
                 var originDate = new DateTime(2001, 1, 1, 0, 0, 0);
                 CaptureTimeInternal = value.Subtract(originDate).TotalSeconds;
             }
