@@ -422,7 +422,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             }
             // This makes sure the albums and counters are loaded before they are read inside the
             // transaction.
-            LoadPhotos(false);
+            LoadPhotos(Albums.Length == 0 || PhotoNumbers.Length == 0);
             Photo photoToDelete = (Photo)photo;
             // The counter updates, the row deletions and the file deletion all run in one database
             // transaction.
