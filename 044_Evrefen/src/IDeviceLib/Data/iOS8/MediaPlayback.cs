@@ -12,7 +12,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
     [Table(TableName = "item_playback")]
     class MediaPlayback : MediaCacheBase, IMediaPlayback, ICloneable, ISerialize
     {
-        [MappingField(IsPrimaryKey = true, FieldName = "item_pid", IsIdentity = true)]
+        [MappingField(IsPrimaryKey = true, FieldName = "item_pid")]
         public long? ID { get; set; }
 
         [MappingField(FieldName = "start_time_ms")]
