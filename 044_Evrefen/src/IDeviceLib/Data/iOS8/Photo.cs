@@ -194,10 +194,10 @@ namespace Evrefen.IDeviceLib.Data.iOS8
             }
             set
             {
-                // The value's Kind is not consulted, so the stored seconds are measured from its
-                // clock reading as given.
+                // The value is converted to UTC first, so the stored seconds are measured from
+                // 2001-01-01 00:00 UTC.
                 var days = new DateTime(2001, 1, 1, 0, 0, 0);
-                CaptureTimeInternal = value.Subtract(days).TotalSeconds;
+                CaptureTimeInternal = value.ToUniversalTime().Subtract(days).TotalSeconds;
             }
         }
 
