@@ -618,8 +618,8 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
 
             // This makes sure Albums and PhotoNumbers are loaded before the lookups inside the
-            // transaction. Without reload, cached data is reused.
-            LoadPhotos();
+            // transaction. Cached data is reused unless the albums or numbers were cleared.
+            LoadPhotos(Albums.Length == 0 || PhotoNumbers.Length == 0);
 
             var photoToDelete = (Photo)photo;
 
