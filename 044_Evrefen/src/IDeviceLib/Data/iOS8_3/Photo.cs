@@ -132,13 +132,12 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
                 return dt;
             }
 
-            // The getter converts to local time but the setter subtracts the epoch without
-            // converting back, so a value read and written again can shift by the local UTC
-            // offset.
+            // The getter converts to local time and the setter converts back to UTC before
+            // subtracting the epoch, so a value read and written again keeps its stored seconds.
             set
             {
                 var dt = new DateTime(2001, 1, 1, 0, 0, 0);
-                CaptureTimeInternal = value.Subtract(dt).TotalSeconds;
+                CaptureTimeInternal = value.ToUniversalTime().Subtract(dt).TotalSeconds;
             }
         }
         #endregion
