@@ -324,6 +324,9 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
                     // AssetKey serves as the album's photo count, as the trace messages around it
                     // show. Deleting a photo lowers it by one.
                     sourceAlbum.AssetKey = sourceAlbum.AssetKey + 1;
+                    sourceAlbum.Z_Opt++;
+                    sourceAlbum.CachedCount++;
+                    sourceAlbum.CachedPhotoCount++;
                     Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "Used album serializing =>");
                     sourceAlbum.Serialize();
                     Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "Used album serialized <=");
@@ -470,9 +473,9 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
                 }
                 var albumId = photoToDelete.Album == null ? (uint?)null : photoToDelete.Album.Id;
                 // When the photo has no album, the join is looked up by the source album's
-                // ParentAlbumNr, or by DEFAULT_ALBUM_NR when there is no source album. A missing
+                // Id, or by 1 when there is no source album, as upload stores it. A missing
                 // join is skipped and does not stop the deletion.
-                var albumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0, albumId ?? (uint)(sourceAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR));
+                var albumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0, albumId ?? (uint)(sourceAlbum?.Id ?? 1));
                 if(albumJoin != null)
                 {
                     Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");
