@@ -460,7 +460,7 @@ namespace Evrefen.IDeviceLib.Data.iOS9
 			}
 
 			// This makes sure Albums and PhotoNumbers are filled before the counters are adjusted.
-			LoadPhotos();
+			LoadPhotos(Albums.Length == 0 || PhotoNumbers.Length == 0);
 			var photoToDelete = (Photo)photo;
 
 			// The counters, the join row, the photo row and the device file are all handled inside
@@ -473,9 +473,9 @@ namespace Evrefen.IDeviceLib.Data.iOS9
 
 				Trace.WriteLine(null, TraceLevel.Verbose, "Album in photonumbers found: {0}".FormatPlaceHolders(albumPhotoNumber != null));
 
-				// The photo's AlbumNr is compared with album ids to find the album it was counted
-				// in.
-				var customAlbum = Albums.FirstOrDefault(a => a.Id == photoToDelete.AlbumNr);
+				// The photo's AlbumNr is compared with the custom albums' ParentAlbumNr to find the
+				// album it was counted in.
+				var customAlbum = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom && ((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
 
 				Trace.WriteLine(null, TraceLevel.Verbose, "Custom album in photoalbums found: {0}".FormatPlaceHolders(customAlbum != null));
 				Trace.WriteLine(null, TraceLevel.Verbose, "Custom album title: {0}".FormatPlaceHolders(customAlbum?.Title));
