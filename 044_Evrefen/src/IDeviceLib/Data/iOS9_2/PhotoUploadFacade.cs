@@ -313,6 +313,9 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                 {
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album number of photos before {0}".FormatPlaceHolders(useAlbum.AssetKey));
                     useAlbum.AssetKey += 1;
+                    useAlbum.Z_Opt++;
+                    useAlbum.CachedCount++;
+                    useAlbum.CachedPhotoCount++;
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serializing =>");
                     useAlbum.Serialize();
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serialized <=");
@@ -393,7 +396,7 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
 
             // Fills the album and photo-number caches that the transaction below reads. Without
             // this they could be the empty placeholders, and no counter would be adjusted.
-            LoadPhotos();
+            LoadPhotos(Albums.Length == 0 || PhotoNumbers.Length == 0);
             Photo photoToDelete = (Photo)photo;
 
             // Order inside the transaction: album counters, then the photo-number counters, then
@@ -457,9 +460,9 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                 if (photoToDelete.Album != null)
                     albumNumber = photoToDelete.Album.Id;
                 // The link is looked up by photo id and album id. The album id comes from the
-                // photo's own album, then the chosen album's parent number, then 15. A missing Id
+                // photo's own album, then the chosen album's Id, then 1. A missing Id
                 // is passed as 0.
-                PhotoAlbumJoin photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0, (uint)(albumNumber ?? (useAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR)));
+                PhotoAlbumJoin photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0, (uint)(albumNumber ?? (useAlbum?.Id ?? 1)));
                 // No link found means there is nothing to remove. The photo record and the file
                 // are still deleted.
                 if (photoAlbumJoin != null)
