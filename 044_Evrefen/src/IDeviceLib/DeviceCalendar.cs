@@ -59,28 +59,33 @@ namespace Evrefen.IDeviceLib
         {
             Trace.WriteLine(TraceLevel.Info, "GetCalendars =>");
             Trace.WriteLine(TraceLevel.Verbose, "Reload: {0}".Format(reload));
-            if (!reload && _cachedCalendars != null)
+            ICalendar[] cached = _cachedCalendars;
+            if (!reload && cached != null)
             {
                 // Return from Cache
                 Trace.WriteLine(TraceLevel.Verbose, "Get from cache");
-                // Null entries are filtered only on this cached path; a fresh load returns the
-                // shared array itself.
-                return _cachedCalendars.Where(c => c != null).ToArray();
+                // Null entries are filtered only on this cached path; a fresh load returns a
+                // copy of the shared array.
+                return cached.Where(c => c != null).ToArray();
             }
 
-            // The cache is cleared and the database reinitialized before the backup check, so a
-            // reload with no backup leaves the cache null.
-            ClearCache();
-            ReInitialize();
-
-            if (!IsBackupAccessible)
-            {
-                Trace.WriteLine(TraceLevel.Verbose, "No local copy of the calendar database exists.");
-                return new ICalendar[0];
-            }
-
+            ICalendar[] calendars;
             lock (_calendarCacheLock)
             {
+                // The cache is cleared and the database reinitialized before the backup check, so a
+                // reload with no backup leaves the cache null.
+                if (reload || _cachedCalendars == null)
+                {
+                    ClearCache();
+                    ReInitialize();
+                }
+
+                if (!IsBackupAccessible)
+                {
+                    Trace.WriteLine(TraceLevel.Verbose, "No local copy of the calendar database exists.");
+                    return new ICalendar[0];
+                }
+
                 // Re-checked under the lock, so a thread that waited here keeps the array another
                 // thread just filled instead of deserializing again. An empty array still triggers
                 // another load.
@@ -121,11 +126,12 @@ namespace Evrefen.IDeviceLib
                         _cachedCalendars = new ICalendar[0];
                     }
                 }
+                calendars = _cachedCalendars.ToArray();
             }
             Trace.WriteLine(TraceLevel.Info, "GetCalendars <=");
-            // This is the shared static array, not a copy. A caller that changes it changes the
-            // cache.
-            return _cachedCalendars;
+            // This is a copy of the shared static array, so a later clear or reload does not
+            // empty it for the caller.
+            return calendars;
         }
 
         public ICalendarItem[] GetAllCalendarItems(bool reload = false)
@@ -136,7 +142,7 @@ namespace Evrefen.IDeviceLib
             if (reload || _cachedCalendars == null || _cachedCalendars.Length == 0)
             {
                 ClearCalendarItemsCache();
-                GetCalendars(false);
+                GetCalendars(reload);
             }
 
             // An empty item list counts as not cached and is rebuilt on every call.
