@@ -46,6 +46,7 @@ namespace Evrefen.IDeviceLib
         private readonly DatabaseType _type;
         private bool _isBackupMode;
         private bool _isBackupAccessible;
+        private bool _isCopyFromBackup;
         private bool _isInitialized;
         private bool? _isAccessible;
         #endregion
@@ -119,7 +120,7 @@ namespace Evrefen.IDeviceLib
             {
                 // A database counts as writeable only when a local copy exists and did not come
                 // from the backup route.
-                return IsAccessible && !IsBackupAccessible;
+                return IsAccessible && !_isCopyFromBackup;
             }
         }
 
@@ -323,6 +324,7 @@ namespace Evrefen.IDeviceLib
                 if(reload || !databaseFileNameLocalInfo.Exists || databaseFileNameLocalInfo.Length <= 0)
                 {
                     var downloaded = false;
+                    _isCopyFromBackup = false;
                     if(this.Device.FileSystem.Exists(databaseOnDevice))
                     {
                         downloaded = this.Device.FileSystem.Download(databaseOnDevice, databaseFileNameLocal);
@@ -356,6 +358,7 @@ namespace Evrefen.IDeviceLib
                             if(File.Exists(backupNode.Path) && !isInUse)
                             {
                                 File.Copy(backupNode.Path, databaseFileNameLocal, true);
+                                _isCopyFromBackup = true;
                             }
                             Trace.WriteLine(null, TraceLevel.Verbose, "database backup file path: " + databaseFileNameLocal);
                         }
