@@ -533,9 +533,8 @@ namespace Evrefen.IDeviceLib
                                                  ? String.Compare(data1.Title, data2.Title, StringComparison.OrdinalIgnoreCase)
                                                  : 0);
             }
-            // Once the cache is filled, the cached array is returned instead of the list built in
-            // this call.
-            return _systemRingtoneCache ?? (_systemRingtoneCache = datas.ToArray());
+            // The list built in this call replaces the cache and is returned.
+            return _systemRingtoneCache = datas.ToArray();
         }
 
         /// <summary>
@@ -747,6 +746,7 @@ namespace Evrefen.IDeviceLib
                 {
                     int index = 1;
                     int count = filesToUpload.Count();
+                    bool allUploaded = true;
                     foreach (var fileInfo in filesToUpload)
                     {
                         string localFilePath = fileInfo.Key;
@@ -796,23 +796,24 @@ namespace Evrefen.IDeviceLib
                             }
                             else
                             {
+                                allUploaded = false;
                                 notUploadedFilesInternal.Add(localFilePath);
                             }
                             Trace.WriteLine(null, TraceLevel.Verbose, "Uploaded song file result = '{0}'".FormatPlaceHolders(success));
                         }
                     }
 
-                    // success holds only the result for the last file processed, so an earlier
-                    // failure does not by itself stop the database upload.
+                    // The database is uploaded only when the last file succeeded and no earlier
+                    // device upload failed.
                     if (success)
                     {
                         // Upload database since everything was successful
-                        success = dbUpload.UploadDatabase();
+                        success = allUploaded && dbUpload.UploadDatabase();
 
                         // rollback stage 2
                         if (!success)
                         {
-                            // If the database upload fails, every song file already copied in this
+                            // If a file or the database upload fails, every song file already copied in this
                             // batch is deleted from the device and listed as not uploaded, so
                             // files and database stay consistent.
                             foreach (var fileInfo in uploadedFilesInternal)
@@ -1123,7 +1124,7 @@ namespace Evrefen.IDeviceLib
                 }
             }
             DeviceDefaultTone defaultSound = new DeviceDefaultTone("ringtone", rpath + ringtone.File.Tag);
-            DeviceDefaultTone defaultTextTone = new DeviceDefaultTone("ringtone", spath + smsTone.File.Tag);
+            DeviceDefaultTone defaultTextTone = new DeviceDefaultTone("sms-sound-identifier", spath + smsTone.File.Tag);
             return SpringboardSetting.SetTones(defaultSound, defaultTextTone);
         }
 
@@ -1321,7 +1322,7 @@ namespace Evrefen.IDeviceLib
                 {
                     Trace.WriteLine(null, TraceLevel.Info, "PreInitialize <=");
                     // Set in finally so a failed or partial load is never retried; only ClearCache
-                    // resets the dictionary, and this flag stays true.
+                    // resets the dictionary and this flag.
                     _toneLibrariesLoaded = true;
                 }
             }
@@ -1353,6 +1354,7 @@ namespace Evrefen.IDeviceLib
                 _toneLibraries.Clear();
             }
             _toneLibraries = null;
+            _toneLibrariesLoaded = false;
 
             Trace.WriteLine(null, TraceLevel.Info, "DeviceMedia ClearCache <=");
         }
