@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Evrefen.IDeviceLib.Data;
 using LabelType = Evrefen.IDeviceLib.Data.iOS4.LabelType;
@@ -87,6 +88,30 @@ namespace Evrefen.Device.Tests
             var note = _phone.IDevice.Note.GetAllNoteItems(true).Single();
             Assert.Equal("Shopping", note.Title);
             Assert.Equal("Milk", note.Content);
+        }
+
+        [Fact]
+        public void Note_accounts_a_caller_holds_stay_whole_after_a_reload()
+        {
+            var file = Path.Combine(_phone.Root, "var/mobile/Library/Notes/notes.sqlite");
+            if (File.Exists(file))
+                File.Delete(file);
+            try
+            {
+                using (var db = new PhoneDatabase(_phone.Root, "/var/mobile/Library/Notes/notes.sqlite", "iOS7.NoteAccount"))
+                {
+                    db.Execute("ALTER TABLE ZACCOUNT ADD COLUMN ZDIDCHOOSETOMIGRATE");
+                    db.Insert("ZACCOUNT", "Z_PK", 1, "ZNAME", "On My iPhone", "ZDEFAULTSTORE", 2);
+                }
+
+                var accounts = _phone.IDevice.Note.GetNoteAccounts(true);
+                _phone.IDevice.Note.GetNoteAccounts(true);
+                Assert.Equal("On My iPhone", accounts.Single().Name);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         [Fact]

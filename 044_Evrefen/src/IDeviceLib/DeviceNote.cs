@@ -19,7 +19,8 @@ namespace Evrefen.IDeviceLib
 	{
 		static readonly object _notesCacheLock = new object();
 
-		static volatile INoteAccount[] _cachedAccounts;
+		[NonSerialized]
+		volatile INoteAccount[] _cachedAccounts;
 		private List<INote> _noteItems;
 		private readonly DeviceNote9 _deviceNote9;
 		private readonly DeviceNote11_1 _deviceNote11;
@@ -89,7 +90,7 @@ namespace Evrefen.IDeviceLib
 
 						if(this.Device.ProductVersion.Major == 9 || this.Device.ProductVersion.Major == 10 || (this.Device.ProductVersion.Major == 11 && this.Device.ProductVersion.Minor == 0))
 						{
-							// The helper keeps its own shared cache, so passing reload through
+							// The helper keeps its own cache, so passing reload through
 							// decides whether it reads its database again.
 							var noteAccounts = this._deviceNote9.GetNoteAccounts(reload);
 							accounts.AddRange(noteAccounts);
@@ -114,7 +115,7 @@ namespace Evrefen.IDeviceLib
 
 			Trace.WriteLine(TraceLevel.Info, "GetNoteAccounts <=");
 
-			return _cachedAccounts;
+			return _cachedAccounts.ToArray();
 		}
 
 		public INote[] GetAllNoteItems(bool reload = false)
