@@ -245,7 +245,9 @@ namespace Evrefen.IDeviceLib
                     Trace.WriteLine(null, TraceLevel.Error, ex);
                 }
 
-                Tuple<IPerson, IContact> _tmpPerson = _shortMessagePersonCache[message];
+                Tuple<IPerson, IContact> _tmpPerson;
+                if (!_shortMessagePersonCache.TryGetValue(message, out _tmpPerson))
+                    return null;
                 return (_tmpPerson.Item1 != null && _tmpPerson.Item2 != null ? _tmpPerson : null);
             }
             finally
