@@ -85,6 +85,11 @@ namespace Evrefen.IDeviceLib
         /// </summary>
         private static ITunes _iTunes = null;
 
+        /// <summary>
+        /// Set once the singleton reference is completely built
+        /// </summary>
+        private static volatile bool _isInitialized = false;
+
         #endregion Private Static Fields
 
         #region Public Properties
@@ -283,16 +288,20 @@ namespace Evrefen.IDeviceLib
         /// <returns></returns>
         public static ITunes GetInstance()
         {
-            // This check is outside the lock, so two first callers can both pass it. Each caller
-            // then builds a new instance inside the lock in turn, and the later one replaces
-            // _iTunes.
-            if (_iTunes != null)
+            // This check is outside the lock and passes only once the instance is fully built.
+            // The check inside the lock keeps later callers from building it again.
+            if (_isInitialized)
             {
                 return _iTunes;
             }
 
             lock (_lockObject)
             {
+                if (_isInitialized)
+                {
+                    return _iTunes;
+                }
+
                 if (_regFunc == null)
                 {
                     _regFunc = new RegistryFunctions();
@@ -570,6 +579,8 @@ namespace Evrefen.IDeviceLib
                     // whatever fields were set before the failure.
                     Trace.WriteLine(null, TraceLevel.Error, ex);
                 }
+
+                _isInitialized = true;
             }
 
             return _iTunes;
@@ -791,9 +802,9 @@ namespace Evrefen.IDeviceLib
             // QuickTime
             var quicktimePath = Environment.ExpandEnvironmentVariables(@"%CommonProgramFiles%\\QuickTime\QTSystem");            
 
-            // The process PATH is replaced, not appended to. The format string has only two
-            // placeholders, so it holds just the mobile and application support folders.
-            Environment.SetEnvironmentVariable("path", String.Format("{0};{1}", mobilePath, appleAppSupport, quicktimePath), EnvironmentVariableTarget.Process);
+            // The mobile, application support and QuickTime folders are put in front of the
+            // existing process PATH.
+            Environment.SetEnvironmentVariable("path", String.Format("{0};{1};{2};{3}", mobilePath, appleAppSupport, quicktimePath, Environment.GetEnvironmentVariable("path", EnvironmentVariableTarget.Process)), EnvironmentVariableTarget.Process);
             Trace.WriteLine(null, TraceLevel.Verbose, "SetEnvironmentVariableForiTunes <-");
         }
 
@@ -827,11 +838,10 @@ namespace Evrefen.IDeviceLib
                 Trace.WriteLine(null, TraceLevel.Verbose, "delete " + Environment.ExpandEnvironmentVariables(X86MobileDevicePath) + " from environment variables");
             }
 
-            // Every occurrence of the startup folder is removed, including inside longer entries.
-            // What remains can be a partial path.
+            // Entries equal to the startup folder are removed; longer entries are kept whole.
             if (environmentVariable.IndexOf(Application.StartupPath, StringComparison.InvariantCultureIgnoreCase) > -1)
             {
-                environmentVariable = environmentVariable.Replace(Application.StartupPath, null);
+                environmentVariable = String.Join(";", Array.FindAll(environmentVariable.Split(';'), entry => !entry.Trim().TrimEnd('\\').Equals(Application.StartupPath.TrimEnd('\\'), StringComparison.InvariantCultureIgnoreCase)));
                 Trace.WriteLine(null, TraceLevel.Verbose, "delete IDM mobile device dll from environment variables");
             }
 
