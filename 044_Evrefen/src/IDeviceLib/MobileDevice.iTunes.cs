@@ -62,6 +62,12 @@ namespace Evrefen.IDeviceLib
         [DllImport("kernel32.dll", SetLastError = true)]
         private static extern bool SetDllDirectory(string lpPathName);
 
+        private static void AddDllSearchPath(string path)
+        {
+            SetDllDirectory(path);
+            Environment.SetEnvironmentVariable("PATH", path + ";" + Environment.GetEnvironmentVariable("PATH"));
+        }
+
 
         /// <summary>
         /// Points the native loader at the Apple support folders before any of the
@@ -69,11 +75,11 @@ namespace Evrefen.IDeviceLib
         /// </summary>
         static MobileDevice()
         {
-            // Each SetDllDirectory call replaces the directory set by the one before, so the last
-            // call that succeeds decides where the native libraries are searched for.
+            // Each SetDllDirectory call replaces the directory set by the one before, so every
+            // path is also added to PATH and all of them are searched for the native libraries.
             try
             {
-                SetDllDirectory(ITunes.GetInstance().MobileSupportInstallPath);
+                AddDllSearchPath(ITunes.GetInstance().MobileSupportInstallPath);
             }
             catch (Exception ex)
             {
@@ -83,7 +89,7 @@ namespace Evrefen.IDeviceLib
             }
             try
             {
-                SetDllDirectory(ITunes.GetInstance().DefaultMobileDeviceSupportPath);
+                AddDllSearchPath(ITunes.GetInstance().DefaultMobileDeviceSupportPath);
             }
             catch (Exception ex)
             {
@@ -91,7 +97,7 @@ namespace Evrefen.IDeviceLib
             }
             try
             {
-                SetDllDirectory(ITunes.GetInstance().DefaultAppleApplicationSupportPath);
+                AddDllSearchPath(ITunes.GetInstance().DefaultAppleApplicationSupportPath);
             }
             catch (Exception ex)
             {
