@@ -32,16 +32,17 @@ namespace Evrefen.IPhoneLib.Data
 
         protected internal void InitOrUpdateMediaCache(bool update = false)
         {
-            // A refresh already running makes later callers return at once with the current cache
-            // rather than waiting for it.
-            if (_initCache) return;
+            // A refresh already running makes later callers wait for it on the lock; only a
+            // nested call on the refreshing thread returns at once.
             bool lockTaken = false;
+            bool refreshing = false;
             try
             {
                 Monitor.Enter(_cacheLock, ref lockTaken);
-                // The flag is raised inside the lock so other callers skip while this refresh
-                // runs; the finally block always lowers it again.
-                _initCache = true;
+                if (_initCache) return;
+                // The flag is raised inside the lock so nested calls skip while this refresh
+                // runs; the finally block of this call lowers it again.
+                _initCache = refreshing = true;
                 //when update==true then initialize the full cache
                 if (!update && _lastwriteCache.HasValue)  //when update==false then update the cache at most once every 2 minutes
                 {
@@ -83,19 +84,22 @@ namespace Evrefen.IPhoneLib.Data
                         MediaDataCache = iOS5.MediaData.Deserialize(DeviceManager.MediaLibDataAccess);
                     }
                 }
-                catch
+                catch (Exception ex)
                 {
-                    
+                    ClearCache();
+                    _lastwriteCache = null;
+                    Evrefen.Common.Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, ex);
+                    return;
                 }
 
-                // The time is stamped even after a failed load, so another attempt waits out the
-                // two minutes unless forced.
+                // The time is stamped only after a successful load, so a failed load is retried
+                // on the next call.
                 _lastwriteCache = DateTime.Now;
                 _initCache = false;
             }
             finally
             {
-                _initCache = false;
+                if (refreshing) _initCache = false;
                 if (lockTaken) Monitor.Exit(_cacheLock);
             }
         }
