@@ -621,7 +621,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
                         Evrefen.Common.Trace.WriteLine(null, TraceLevel.Verbose, "Deserialize MailMessageData ->");
                         // If no MessageData row exists, the body is read directly by message ID
                         // and version.
-                        var body = this.ParseBody(this.ID == null ? null : Evrefen.IPhoneLib.Data.iOS4.MailMessageData.DeserializeBodyOnly(this.Manager, dataBaseVersion, this.ID.Value));
+                        var body = this.ID == null ? null : Evrefen.IPhoneLib.Data.iOS4.MailMessageData.DeserializeBodyOnly(this.Manager, dataBaseVersion, this.ID.Value);
                         try
                         {
                             // The MIME parser is tried first. An empty parsed body or a parser
