@@ -388,7 +388,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
             if (mailboxBasePath == null)
                 throw new ArgumentNullException("mailboxBasePath", "The parameter 'mailboxBasePath' can not be null.");
 
-            string path = this.Protocol.ToUpper() + this.Url.Substring(this.Protocol.Length);
+            string path = this.Protocol == null ? this.Url : this.Protocol.ToUpper() + this.Url.Substring(this.Protocol.Length);
             
             return mailboxBasePath + path.Replace("://", "-");
         }
@@ -456,6 +456,9 @@ namespace Evrefen.IPhoneLib.Data.iOS4
         private static void SetMajorExchangeAccount(IEnumerable<Mailbox> mailBoxes)
         {
             Mailbox temp = null;
+
+            if (mailBoxes == null)
+                return;
 
             // Mark the exchange account with the lowest stream number as the active one.
             foreach (Mailbox mailBox in mailBoxes)
