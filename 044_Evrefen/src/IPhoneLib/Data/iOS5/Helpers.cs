@@ -8,12 +8,12 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         /// </summary>
         internal static double FixFromUnixDateTime(double source)
         {
-            return source + 978310800D;
+            return source + 978307200D;
         }
 
         internal static double FixToUnixDateTime(double source)
         {
-            return source - 978310800D;
+            return source - 978307200D;
         }
     }
 }
