@@ -635,8 +635,8 @@ namespace Evrefen.IPhoneLib.Data.iOS5
           {
             // Trace
             Trace.WriteLine(null, TraceLevel.Verbose, $"Deserialize {nameof(MailMessageData)} ->");
-            // Parse body
-            var bodyOnlyContent = ParseBody(ID != null ? MailMessageData.DeserializeBodyOnly(Manager, dataBaseVersionNr, ID.Value) : null);
+            // Get body
+            var bodyOnlyContent = ID != null ? MailMessageData.DeserializeBodyOnly(Manager, dataBaseVersionNr, ID.Value) : null;
             // The MIME parser is tried first. If it throws or yields an empty body, the raw
             // content is decoded instead.
             try
