@@ -39,7 +39,7 @@ namespace Evrefen.IPhoneLib
 
         public const string SETTINGS = "/Applications/Preferences.app";
 
-        public const string SMS = "/Applications/MobileSMS.apps";
+        public const string SMS = "/Applications/MobileSMS.app";
 
         public const string STOCKS = "/Applications/Stocks.app";
 
@@ -409,7 +409,7 @@ namespace Evrefen.IPhoneLib
 
             return iDeviceManager.IsJailbreak
                        ? "/var/mobile/Library/Mail"
-                       : "/Library/Mail";
+                       : "../Library/Mail";
         }
 
         public static string GetDownloadPath(DeviceManager iDeviceManager)
