@@ -41,5 +41,18 @@ namespace Evrefen.Device.Tests
             device.DeleteFile("/Uploads/new.txt");
             Assert.False(File.Exists(Path.Combine(_phone.Root, "Uploads/new.txt")));
         }
+
+        [Fact]
+        public void Copies_a_folder_with_its_subfolders()
+        {
+            Directory.CreateDirectory(Path.Combine(_phone.Root, "Books/Novels"));
+            File.WriteAllText(Path.Combine(_phone.Root, "Books/list.txt"), "list");
+            File.WriteAllText(Path.Combine(_phone.Root, "Books/Novels/a.txt"), "novel");
+            Directory.CreateDirectory(Path.Combine(_phone.Root, "Shelf"));
+
+            Assert.True(_phone.Device.CopyDirectory("/Books", "/Shelf"));
+            Assert.Equal("list", File.ReadAllText(Path.Combine(_phone.Root, "Shelf/Books/list.txt")));
+            Assert.Equal("novel", File.ReadAllText(Path.Combine(_phone.Root, "Shelf/Books/Novels/a.txt")));
+        }
     }
 }

@@ -681,15 +681,9 @@ namespace Evrefen.IPhoneLib
             var directories = GetDirectories(sourceDir);
             foreach (var directory in directories)
             {
-                var destinationDirName = FullPath(destinationDir, directory);
                 var sourceDirName2 = FullPath(sourceDir, directory);
-                Trace.WriteLine(null, TraceLevel.Verbose,
-                                "creating {0}".FormatPlaceHolders(destinationDirName));
-                CreateDirectoryInternal(destinationDirName);
-                Trace.WriteLine(null, TraceLevel.Verbose,
-                                "created {0}".FormatPlaceHolders(destinationDirName));
-                // The recursive call receives the parent destination, not destinationDirName,
-                // because it appends the subdirectory's own name again.
+                // The recursive call receives the parent destination, because it appends the
+                // subdirectory's own name again and creates that child itself.
                 var result = CopyMoveDirectoryInternal(sourceDirName2, destinationDir, move);
                 if (result && move)
                 {
@@ -2117,7 +2111,8 @@ namespace Evrefen.IPhoneLib
         /// Adds one local image to the device photo library. On iOS 4 and later it writes photo
         /// rows inside a transaction, uploads the file, then commits and uploads the database copy.
         /// Below iOS 4 it uploads the file plus .BTH/.THM thumbnails into .MISC instead. Any error
-        /// code other than None at exit rolls the transaction back in finally.
+        /// code other than None at exit, or an exception before the commit, rolls the transaction
+        /// back in finally.
         /// </summary>
         public void UploadPhoto(String sourceFile,
                                 UInt32 nextCustomFileNumber,
@@ -2128,6 +2123,7 @@ namespace Evrefen.IPhoneLib
         {
             var countUploadedFile = 0;
             var ipfc = CreatePhotoError.None;
+            var transactionStarted = false;
             try
             {
                 if (sourceFile.IsNullOrTrimmedEmpty())
@@ -2142,6 +2138,7 @@ namespace Evrefen.IPhoneLib
 
                 if (SystemVersion.ProductVersion.Major >= 4)
                     PhotoDataAccess.Store.StartTransaction();
+                transactionStarted = SystemVersion.ProductVersion.Major >= 4;
                 if (!TryCreateIPhonePhoto(sourceFile, ref fileName, out ipfc, orientation))
                 {
                     // Only these codes abort before upload. NotSupportedOSVersion and NoSequences
@@ -2161,7 +2158,7 @@ namespace Evrefen.IPhoneLib
                 var tempFile = Path.Combine(customTempPath ?? Path.GetTempPath(),
                                             fileName).ToUpper();
                 File.Copy(sourceFile, tempFile, true);
-                if (!Upload(tempFile, DeviceDirectories.GetPictureDir(this)[0], DateTime.Now))
+                if (!Upload(tempFile, FullPath(DeviceDirectories.GetPictureDir(this)[0], Path.GetFileName(tempFile)), DateTime.Now))
                 {
                     ipfc = CreatePhotoError.FileUploadError;
                     return;
@@ -2217,6 +2214,7 @@ namespace Evrefen.IPhoneLib
                     return;
                 if (SystemVersion.ProductVersion.Major >= 4)
                     PhotoDataAccess.Store.Commit();
+                transactionStarted = false;
                 if (!Upload(CopyOfPhotoDatabase, DeviceDirectories.GetPhotoDatabasePath(this), DateTime.Now))
                 {
                     ipfc = CreatePhotoError.ErrorOnUploadDatabase;
@@ -2233,7 +2231,7 @@ namespace Evrefen.IPhoneLib
             }
             finally
             {
-                if (SystemVersion.ProductVersion.Major >= 4 && ipfc != CreatePhotoError.None)
+                if (SystemVersion.ProductVersion.Major >= 4 && (ipfc != CreatePhotoError.None || transactionStarted))
                     PhotoDataAccess.Store.Rollback();
             }
         }
@@ -2494,9 +2492,9 @@ namespace Evrefen.IPhoneLib
 
         /// <summary>
         /// Returns a local copy of the media library database, fresh within two minutes. If the
-        /// stored path differs from the device path string, every database is reloaded first. From
-        /// iOS 5 the WAL and SHM side files are downloaded next to it, so SQLite sees all committed
-        /// data.
+        /// stored path differs from the local path for the device database, every database is
+        /// reloaded first. From iOS 5 the WAL and SHM side files are downloaded next to it, so
+        /// SQLite sees all committed data.
         /// </summary>
         private string CopyOfLibraryDatabase
         {
@@ -2505,7 +2503,7 @@ namespace Evrefen.IPhoneLib
                 try
                 {
                     if (_copyOfLibraryDatabase != null &&
-                        !string.Equals(_copyOfLibraryDatabase, DeviceDirectories.GetAudioLibraryDatabasePath(this)))
+                        !string.Equals(_copyOfLibraryDatabase, Path.Combine(Path.GetTempPath(), GetFileNameFromPathOnDevice(DeviceDirectories.GetAudioLibraryDatabasePath(this)))))
                     {
                         ReloadDatabases();
                     }
@@ -3018,6 +3016,7 @@ namespace Evrefen.IPhoneLib
                                 _mailDataAccess.Dispose();
                         }
                         catch { }
+                        _mailDataAccess = null;
                         _copyOfMailDatabase = null;
                         this.ReConnect();
                     }
