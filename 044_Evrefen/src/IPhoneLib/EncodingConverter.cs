@@ -87,7 +87,9 @@ namespace Evrefen.IPhoneLib
 
 			// This runs even when replaceInvalidChars is false. A literal "+" in the text
 			// therefore becomes a space, and "%xx" sequences are decoded.
-			output = HttpUtility.UrlDecode(output, Encoding.Default);
+			output = HttpUtility.UrlDecode(output, Encoding.GetEncoding(
+				encoding == ContentEncoding.UTF7 || encoding == ContentEncoding.UTF8 ||
+				encoding == ContentEncoding.QuotedPrintable ? (int)encoding : 1252));
 
             return output;
         }
