@@ -15,6 +15,10 @@ namespace Evrefen.IPhoneLib {
         /// Guards the one-time filling of the shared instance in CreateInstance.
         /// </summary>
         private static readonly object _lockObject = new object();
+        /// <summary>
+        /// Set once CreateInstance has finished filling the shared instance.
+        /// </summary>
+        private static volatile bool _isFilled;
         #endregion
         /// <summary>
         /// Name of Apple Mobile Device Support Service (AMDS)
@@ -112,14 +116,16 @@ namespace Evrefen.IPhoneLib {
         /// </summary>
         public static ITunes CreateInstance() {
             #region Precondition
-            // Once the instance exists it is returned as it is, and the registry and file probes
+            // Once the instance is filled it is returned as it is, and the registry and file probes
             // are not repeated.
-            if (_iTunes != null)
+            if (_isFilled)
                 return _iTunes;
             #endregion
             #region #  Lock  #
             lock (_lockObject) {
             #endregion
+                if (_isFilled)
+                    return _iTunes;
                 if (_regFunc == null)
                     _regFunc = new RegistryFunctions();
                 // This must be assigned before the searches start, because
@@ -316,6 +322,7 @@ namespace Evrefen.IPhoneLib {
                 } catch (Exception ex) {
                     Trace.WriteLine(null, TraceLevel.Error, ex);
                 }
+                _isFilled = true;
             #region #  Lock  #
             }
             #endregion
@@ -408,9 +415,9 @@ namespace Evrefen.IPhoneLib {
             string appleCommonAppDir = DefaultAppleApplicationSupportPath;
             Trace.WriteLine(null, TraceLevel.Verbose, "Directory '{0}' {1}found".FormatPlaceHolders(appleCommonAppDir, Directory.Exists(appleCommonAppDir) ? null : "not "));
 
-            // This one-argument overload reads the PATH of the current process. That text, plus
-            // any added folders, is what gets written as the machine PATH below.
-            string currentMachineValue = Environment.GetEnvironmentVariable("path");
+            // This reads the machine PATH. That text, plus any added folders, is what gets
+            // written as the machine PATH below.
+            string currentMachineValue = Environment.GetEnvironmentVariable("path", EnvironmentVariableTarget.Machine);
             bool envVarSet = false;
             // A folder counts as present when it is followed by ";" or "\;", or when it ends the
             // list with or without a trailing backslash. For example, "C:\A" is found in
@@ -446,11 +453,15 @@ namespace Evrefen.IPhoneLib {
             else
                 Trace.WriteLine(null, TraceLevel.Verbose, "appleAppSupport exists");
             // The machine PATH is written only when a folder was added. Changing the machine
-            // environment needs matching rights and throws otherwise; from CreateInstance such a
-            // failure is only traced.
+            // environment needs matching rights and throws otherwise; such a failure is only
+            // traced.
             if (envVarSet) {
-                Environment.SetEnvironmentVariable("path", currentMachineValue, EnvironmentVariableTarget.Machine);
-                Trace.WriteLine(null, TraceLevel.Verbose, "EnvironmentVariable set");
+                try {
+                    Environment.SetEnvironmentVariable("path", currentMachineValue, EnvironmentVariableTarget.Machine);
+                    Trace.WriteLine(null, TraceLevel.Verbose, "EnvironmentVariable set");
+                } catch (Exception ex) {
+                    Trace.WriteLine(null, TraceLevel.Error, ex);
+                }
             }
 
             string quickTimeDir = Environment.ExpandEnvironmentVariables(@"%CommonProgramFiles%\\QuickTime\QTSystem");
