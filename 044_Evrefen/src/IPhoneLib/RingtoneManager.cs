@@ -164,22 +164,22 @@ namespace Evrefen.IPhoneLib
             var saved = DeviceManager.Upload( localPListFilePath, DeviceDirectories.GetRingtoneListFilePath( DeviceManager ), DateTime.Now );
             
             // if everything went ok then save all ringsounds on the device.
-            try
+            // Ringtone files are copied only after the list uploads; a failure while copying
+            // is logged, the remaining copies still go on, and Save then returns false.
+            if( saved )
             {
-                // Ringtone files are copied only after the list uploads; a failure while copying
-                // is logged and stops the remaining copies, but Save still returns the list upload
-                // result.
-                if( saved )
+                foreach( IPhoneRingtone ringtone in Ringtones )
                 {
-                    foreach( IPhoneRingtone ringtone in Ringtones )
+                    try
                     {
                         ringtone.Save();
                     }
+                    catch( Exception ex )
+                    {
+                        Trace.WriteLine( null, TraceLevel.Verbose, ex, "RingtoneManager: Upload ringtone error" );
+                        saved = false;
+                    }
                 }
-            }
-            catch( Exception ex )
-            {
-                Trace.WriteLine( null, TraceLevel.Verbose, ex, "RingtoneManager: Upload ringtone error" );
             }
 
             //cleanup temp files
