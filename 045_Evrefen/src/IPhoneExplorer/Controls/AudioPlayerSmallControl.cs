@@ -266,11 +266,8 @@ namespace Evrefen.IPhoneExplorer.Controls
             // This can throw FileNotFoundException for a missing local file.
             SetFileToPlay(fileName);
 
-            // Play it, if there is a player.
-            if (_player != null)
-            {
-                Player.Play();
-            }
+            // Play it; a device file is downloaded first and played when the transfer completes.
+            PlayButton_Click(this, EventArgs.Empty);
         }
 
         /// <summary>
