@@ -91,6 +91,22 @@ namespace Evrefen.IPhoneExplorer.Tests
         }
 
         [Fact]
+        public void Renames_a_folder_whose_name_is_part_of_its_parent()
+        {
+            // "DC" also stands in "/DCIM": only the last segment of the path is renamed.
+            BrowseTo("/DCIM");
+            Assert.True(_app.WaitFor(() => Tree.SelectedNode != null && Tree.SelectedNode.Text == "DCIM"));
+            _app.AnswerNextDialog(dialog => Answer(dialog, DialogResult.OK, "DC"));
+            _app.OnUi(() => Call(_explorer, "NewFolderContextMenuItem_Click", null, EventArgs.Empty));
+            BrowseTo("/DCIM/DC");
+            Assert.True(_app.WaitFor(() => Tree.SelectedNode != null && Tree.SelectedNode.Text == "DC"));
+            _app.AnswerNextDialog(dialog => Answer(dialog, DialogResult.OK, "Scans"));
+            _app.OnUi(() => Call(_explorer, "RenameFolderContextMenuItem_Click", null, EventArgs.Empty));
+            Assert.True(Directory.Exists(Path.Combine(_app.Root, "DCIM/Scans")));
+            Assert.False(Directory.Exists(Path.Combine(_app.Root, "DCIM/DC")));
+        }
+
+        [Fact]
         public void Adds_a_favourite_and_opens_it_from_the_menu()
         {
             BrowseTo("/DCIM/100APPLE");

@@ -555,9 +555,8 @@ namespace Evrefen.IPhoneExplorer.Controls
                 case 5:
                     return media.Statistic == null ? 0 : media.Statistic.UserRating;
                 case 6:
-                    // This key reads media.File without a null check, so a track with no file
-                    // throws while sorting by the size column.
-                    return media.File.Size.GetValueOrDefault(0);
+                    // A track with no file sorts with size 0.
+                    return media.File == null ? 0 : media.File.Size.GetValueOrDefault(0);
             }
         }
 
@@ -1287,9 +1286,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                 filename = string.Format("{0} - {1}", filename, track.Album);
             }
 
-            // This line needs track.File to be non-null. The extension is appended even when no
-            // other part was found.
-            filename += track.File.Extension;
+            // The file extension is appended when the track has a file, even when no other part
+            // was found.
+            filename += track.File != null ? track.File.Extension : null;
 
             // replace invalid file name charactors
             return Path.GetInvalidFileNameChars().Aggregate(filename, (current, invalidChar) => current.Replace(invalidChar, '_'));
@@ -1515,11 +1514,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                     return;
                 }
                 string oldPath = GetIPhonePath(selectedNode);
-                string oldName = selectedNode.Text;
-                // The new path is made by replacing the old name everywhere in the path. For
-                // example renaming "a" in "/var/a" gives "/vnewr/newname" if the name also occurs
-                // in parent segments.
-                string newPath = oldPath.Replace(oldName, name);
+                // The new path keeps the parent path and replaces only the last segment. For
+                // example renaming "a" in "/var/a" to "newname" gives "/var/newname".
+                string newPath = oldPath.Substring(0, oldPath.LastIndexOf('/') + 1) + name;
                 Frame.IDevice.SetCurrentDirectory(oldPath);
                 Frame.IDevice.Rename(oldPath, newPath);
                 selectedNode.Text = name;
@@ -2010,6 +2007,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             if (InvokeRequired)
             {
                 Invoke(new Action<string, string, bool, bool, Action<TransferResult>>(UploadDirectoryAsync), iPhoneDestinationRootPath, sourceDirectory, uploadFiles, recursive, finishedCallback);
+                return;
             }
             if (sourceDirectory.IsNullOrTrimmedEmpty())
             {
@@ -2761,6 +2759,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             if (InvokeRequired)
             {
                 Invoke(new Action<string, string, bool, Action<TransferResult>>(DownloadDirectoryAsync), deviceDirPath, destinationPath, recursive, finishedCallback);
+                return;
             }
             try
             {
