@@ -53,6 +53,8 @@ namespace Evrefen.IPhoneExplorer.Tests
             _app.OnUi(() => tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0]);
             Assert.True(_app.WaitFor(() => list.Items.Count == 1));
             var item = _app.OnUi(() => list.Items.Cast<CollapsibleListItem>().First());
+            // A mail that is not deleted is still visible on the phone.
+            Assert.Contains("(" + Evrefen.IPhoneExplorer.Resources.Strings.VisibleOnIPhone + ")", item.Text);
             var body = _app.OnUi(() =>
             {
                 Call(email, "EmailListItem_ItemClicked", list, new CollapsibleListItemEventArgs(item));

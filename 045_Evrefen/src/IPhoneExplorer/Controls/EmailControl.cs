@@ -1288,7 +1288,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 					item.Text = string.Format("{0}: {1} - {2}: {3}  -  ({4}{5})\n\r{6}: {7}",
 						Strings.DateTime, message.ReceivedDate.ToString(Frame.CurrentUICultureInfo),
 						Strings.Sender, message.FromAddress.IsNullOrTrimmedEmpty() ? message.Sender : message.FromAddress,
-						message.Deleted ? null : "{0} ".FormatPlaceHolders(Strings.Not), Strings.VisibleOnIPhone, Strings.Subject,
+						message.Deleted ? "{0} ".FormatPlaceHolders(Strings.Not) : null, Strings.VisibleOnIPhone, Strings.Subject,
 						message.Subject.IsNullOrTrimmedEmpty() || message.Subject.Length < 50 ? message.Subject : string.Format("{0}...", message.Subject.Substring(0, 50)));
 
 					// This overrides the bold font set above. The final style is bold for unread
