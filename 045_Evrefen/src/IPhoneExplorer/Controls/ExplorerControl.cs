@@ -235,8 +235,9 @@ namespace Evrefen.IPhoneExplorer.Controls
             if (string.IsNullOrEmpty(iPhonePath))
                 return;
 
-            // This loop returns only after BindDirectories has run at least once, because
-            // _isFirstLoaded is set in its finally block. Application.DoEvents keeps pumping
+            // This loop returns only after BindDirectories has run at least once or the load timer
+            // found no phone, because _isFirstLoaded is set in BindDirectories' finally block and
+            // in the timer's branch for a missing connection. Application.DoEvents keeps pumping
             // messages so the LoadDirectoriesTimer tick that calls BindDirectories can still fire
             // while this method waits.
             while (!_isFirstLoaded)
@@ -355,7 +356,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             // both the old location and the dropped one.
             Favorite clonedDestinationFavorite = (Favorite) destinationFavorite.Clone();
 
-            if (destinationFavorite.Childrens.CheckBeforeAdd(clonedDestinationFavorite))
+            if (!destinationFavorite.HasChildrens && destinationFavorite.Childrens.CheckBeforeAdd(clonedDestinationFavorite))
             {
                 destinationNode.ImageIndex = 0;
                 destinationNode.SelectedImageIndex = 0;
@@ -576,6 +577,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             else
             {
                 Frame.ShowNoConnectionToiPhone();
+                _isFirstLoaded = true;
             }
 
             int nodesCount;
