@@ -16,9 +16,14 @@ namespace Evrefen.IPhoneExplorer.Controls
             Init();
         }
 
+        private float _baseFontSize;
+
         private void Init()
         {
             Dock = DockStyle.Fill;
+
+            _baseFontSize = Font.Size;
+            DocumentCompleted += (s, e) => ApplyZoom();
 
             ContextMenuStrip = new ContextMenuStrip();
 
@@ -58,6 +63,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // The Font property is set in one-point steps held at 100, the same as the
                 // rich-text view.
                 Font = new Font(Font.FontFamily, Font.Size < 100 ? Font.Size + 1 : 100);
+                ApplyZoom();
                 return;
             }
 
@@ -65,7 +71,16 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 // Size shrinks by one point and never goes below 1.
                 Font = new Font(Font.FontFamily, Font.Size > 1 ? Font.Size - 1 : 1);
+                ApplyZoom();
             }
+        }
+
+        private void ApplyZoom()
+        {
+            if (Document == null || _baseFontSize <= 0) return;
+            var roots = Document.GetElementsByTagName("html");
+            if (roots.Count == 0) return;
+            roots[0].Style = "zoom:" + (int)Math.Round(Font.Size * 100 / _baseFontSize) + "%";
         }
 
         #region ICollapsibleContainer Members
