@@ -53,7 +53,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // Getters return text that is trimmed and passed through
                 // ReplaceInvalidFileCharacters, so the value can differ from what the box shows.
                 if (AlbumTextBox.InvokeRequired)
-                    return ((Control)InvokeControl(AlbumTextBox)).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(AlbumTextBox).Trim().ReplaceInvalidFileCharacters();
 
                 return AlbumTextBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -75,7 +75,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             get
             {
                 if (ArtistTextBox.InvokeRequired)
-                    return ((Control)InvokeControl(ArtistTextBox)).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(ArtistTextBox).Trim().ReplaceInvalidFileCharacters();
                 
                 return ArtistTextBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -98,7 +98,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             get
             {
                 if (ArtistTextBox.InvokeRequired)
-                    return ((Control)InvokeControl(ArtistTextBox)).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(ArtistTextBox).Trim().ReplaceInvalidFileCharacters();
                 
                 return ArtistTextBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -121,7 +121,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             get
             {
                 if (TitleTextBox.InvokeRequired)
-                    return ((Control)InvokeControl(TitleTextBox)).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(TitleTextBox).Trim().ReplaceInvalidFileCharacters();
                 
                 return TitleTextBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -145,7 +145,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 // Text that is set in code or pasted can still be non-numeric. That, empty text,
                 // or anything over 255 gives null. Example: "07" gives 7.
-                string trackNumber = TrackTextBox.InvokeRequired ? ((Control)InvokeControl(TrackTextBox)).Text.Trim().ReplaceInvalidFileCharacters() : TrackTextBox.Text.Trim().ReplaceInvalidFileCharacters();
+                string trackNumber = TrackTextBox.InvokeRequired ? InvokeText(TrackTextBox).Trim().ReplaceInvalidFileCharacters() : TrackTextBox.Text.Trim().ReplaceInvalidFileCharacters();
                 byte track;
 
                 // Typed input stays within 0 to 99, since the box is limited to two characters and
@@ -169,7 +169,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             get
             {
                 if (GenreComboBox.InvokeRequired)
-                    return ((Control)InvokeControl(GenreComboBox)).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(GenreComboBox).Trim().ReplaceInvalidFileCharacters();
                 
                 return GenreComboBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -200,7 +200,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // ReplaceInvalidFileCharacters runs before the trim here, while the other getters
                 // trim first. There is no range check, so with the four-character limit "0" to
                 // "9999" all parse. Example: "1999" gives 1999, and "" gives null.
-                string year = YearTextBox.InvokeRequired ? ((Control)InvokeControl(YearTextBox)).Text.ReplaceInvalidFileCharacters() : YearTextBox.Text.ReplaceInvalidFileCharacters();
+                string year = YearTextBox.InvokeRequired ? InvokeText(YearTextBox).ReplaceInvalidFileCharacters() : YearTextBox.Text.ReplaceInvalidFileCharacters();
                 int y;
 
                 if (int.TryParse(year.Trim(), out y)) return y;
@@ -226,7 +226,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             get
             {
                 if (CommentTextBox.InvokeRequired)
-                    return ((Control)InvokeControl(CommentTextBox)).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(CommentTextBox).Trim().ReplaceInvalidFileCharacters();
 
                 return CommentTextBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -441,6 +441,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                 Id3Info = null;
             }
 
+            ResetControl();
+            TotalTime_Milliseconds = null;
+
             if (Id3Info != null)
             {
                 try
@@ -507,7 +510,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 {
                     // The tag object is only needed while fields are copied, so it is disposed
                     // once they are filled or cleared.
-                    Id3Info.Dispose();
+                    Id3Info = null;
                 }
             }
             else
@@ -656,6 +659,15 @@ namespace Evrefen.IPhoneExplorer.Controls
                 return (Control)control.Invoke(new Func<Control, Control>(InvokeControl), control);
             }
             return control;
+        }
+
+        private static string InvokeText(Control control)
+        {
+            if (control.InvokeRequired)
+            {
+                return (string)control.Invoke(new Func<Control, string>(InvokeText), control);
+            }
+            return control.Text;
         }
 
         #endregion
