@@ -25,14 +25,14 @@ namespace Evrefen.IPhoneExplorer.Controls
               {
                 return new IGenre[0];
               }
-              _genres = Frame.IDevice.GetGenres();
-              if (_genres != null)
+              var g = Frame.IDevice.GetGenres();
+              if (g != null)
               {
                 // Slot 0 holds a placeholder whose ID and Name are null, used as the "no genre"
                 // entry; five device genres give six entries.
-                var n = new IGenre[_genres.Length + 1];
+                var n = new IGenre[g.Length + 1];
                 n[0] = new GenreDummy();
-                Array.Copy(_genres, 0, n, 1, _genres.Length);
+                Array.Copy(g, 0, n, 1, g.Length);
                 _genres = n;
               }
             }
