@@ -269,14 +269,15 @@ namespace Evrefen.IPhoneExplorer.Controls
         {
             if (e.Button == MouseButtons.Right)
             {
-                // On a right click, the context menu actions are enabled only while at least one
-                // item is selected.
+                // On a right click, preview and download are enabled only while at least one item
+                // is selected; upload needs none. No transfer is offered while one is running.
                 bool enabled = FilesListView.SelectedItems.Count > 0;
+                bool idle = Cursor != Cursors.WaitCursor;
                 PreviewToolStripMenuItem.Enabled = enabled;
-                UploadToIPhoneButton.Enabled = enabled;
-                UploadToolStripMenuItem.Enabled = enabled;
-                DownloadFileFromIPhoneButton.Enabled = enabled;
-                DownloadToolStripMenuItem.Enabled = enabled;
+                UploadToIPhoneButton.Enabled = idle;
+                UploadToolStripMenuItem.Enabled = idle;
+                DownloadFileFromIPhoneButton.Enabled = enabled && idle;
+                DownloadToolStripMenuItem.Enabled = enabled && idle;
             }
         }
 
