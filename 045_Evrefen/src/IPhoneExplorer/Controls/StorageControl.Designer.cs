@@ -665,8 +665,8 @@ namespace Evrefen.IPhoneExplorer.Controls
             if (e.Button == MouseButtons.Right)
             {
                 var hasSelection = FilesListView.SelectedItems.Count > 0;
-                UploadToIPhoneButton.Enabled = hasSelection;
-                UploadToolStripMenuItem.Enabled = hasSelection;
+                UploadToIPhoneButton.Enabled = true;
+                UploadToolStripMenuItem.Enabled = true;
                 DownloadFileFromIPhoneButton.Enabled = hasSelection;
                 DownloadToolStripMenuItem.Enabled = hasSelection;
             }
@@ -1009,7 +1009,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 
         private void DownloadFolderToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (DirectoryTreeView.SelectedNode == null || DirectoryTreeView.SelectedNode.Nodes.Count == 0)
+            if (DirectoryTreeView.SelectedNode == null)
             {
                 return;
             }
