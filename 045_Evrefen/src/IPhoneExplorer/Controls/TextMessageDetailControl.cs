@@ -15,6 +15,7 @@ namespace Evrefen.IPhoneExplorer.Controls
     {
         public TextMessageDetailControl()
         {
+            InitializeComponent();
             Dock = DockStyle.Fill;
 
             ContextMenuStrip = new ContextMenuStrip();
