@@ -177,6 +177,8 @@ namespace Evrefen.IPhoneExplorer.Controls {
                 SetControlsStyle( ButtonStyle.Disabled );
                 return;
             }
+            if ( !string.Equals( fileName, FileName ) )
+                _currentPosition = 0;
             FileName = fileName;
             if ( !IsPlaying && !IsPause && AXWindowsMediaPlayer != null ) {
                 SetControlsStyle( ButtonStyle.Stop );
