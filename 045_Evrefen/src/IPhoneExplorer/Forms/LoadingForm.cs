@@ -22,8 +22,10 @@ namespace Evrefen.IPhoneExplorer.Forms {
             LoadingLabel.Text = text;
             // Centres over the main window, e.g. window X 100 and 800 wide, this form 344 wide:
             // Left = 100 + 400 - 172 = 328.
-            Left = _frame.Form.Location.X + _frame.Form.Size.Width / 2 - Width / 2;
-            Top = _frame.Form.Location.Y + _frame.Form.Size.Height / 2 - Height / 2;
+            if ( _frame != null ) {
+                Left = _frame.Form.Location.X + _frame.Form.Size.Width / 2 - Width / 2;
+                Top = _frame.Form.Location.Y + _frame.Form.Size.Height / 2 - Height / 2;
+            }
             Show();
         }
     }
