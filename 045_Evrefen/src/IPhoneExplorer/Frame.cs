@@ -669,7 +669,7 @@ namespace Evrefen.IPhoneExplorer
 
         private void Device_Disconnected(object sender, ConnectEventArgs args)
         {
-            if (_dataAccessDictionary == null)
+            if (_dataAccessDictionary != null)
                 DataAccessDictionary.Clear();
 
             OnIPhoneDisconnected(args);
