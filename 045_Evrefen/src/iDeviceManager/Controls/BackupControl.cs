@@ -105,9 +105,12 @@ namespace Evrefen.IDeviceManager.Controls
             OpenFileInWindowsExplorer.Text = Strings.OpenInWindowsExplorer;
             OpenBackupDirectoryInWindowsExplorer.Text = Strings.OpenInWindowsExplorer;
 
-            MoreButton.Text = @"» " + string.Format(Strings.DeviceErase, Frame.Device.ProductType) + @" »";
-            RestoreToolStripMenuItem.Text = string.Format(Strings.DeviceRestore, Frame.Device.ProductType);
-            EraseDeviceToolStripMenuItem.Text = string.Format(Strings.DeviceErase, Frame.Device.ProductType);
+            if (Frame != null)
+            {
+                MoreButton.Text = @"» " + string.Format(Strings.DeviceErase, Frame.Device.ProductType) + @" »";
+                RestoreToolStripMenuItem.Text = string.Format(Strings.DeviceRestore, Frame.Device.ProductType);
+                EraseDeviceToolStripMenuItem.Text = string.Format(Strings.DeviceErase, Frame.Device.ProductType);
+            }
             ChangePasswordToolStripMenuItem.Text = Strings.DeviceBackupChangePassword;
 
             SearchTaskbox.HeaderText = Strings.Search;
