@@ -99,6 +99,8 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
                 timer.Start();
                 return Call(converter, "ConvertButton_Click", null, EventArgs.Empty);
             });
+            // The conversion runs off the UI thread; the buttons come back when it has ended.
+            Assert.True(_app.WaitFor(() => Field<Control>(converter, "SelectFilesButton").Enabled));
             using (var written = new MagickImage(jpg))
                 Assert.Equal(MagickFormat.Jpeg, written.Format);
         }

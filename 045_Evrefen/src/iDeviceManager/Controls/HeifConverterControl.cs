@@ -94,7 +94,7 @@ namespace Evrefen.IDeviceManager.Controls
 			AppendFileListView(OpenFileDialog.FileNames);
 		}
 
-		private void ConvertButton_Click(object sender, EventArgs e)
+		private async void ConvertButton_Click(object sender, EventArgs e)
 		{
 			// Keys are full paths; FillView never lists the same FullName twice, so ToDictionary
 			// cannot meet a duplicate key here. The Convert button is enabled only when the list
@@ -134,13 +134,14 @@ namespace Evrefen.IDeviceManager.Controls
 					{
 						try
 						{
-							// Conversion errors are only logged. The task still completes
-							// normally, so a failed file leaves the list like a converted one.
+							// Conversion errors are logged and rethrown, so the task faults
+							// and the failure is reported to the user.
 							heifConverter.ToJpg(fileInfo.FullName, saveFileDialog1.FileName);
 						}
 						catch (Exception ex)
 						{
 							Trace.WriteLine(null, TraceLevel.Error, ex);
+							throw;
 						}
 					});
 					processTaskList.Add(task, fileInfo);
@@ -171,6 +172,7 @@ namespace Evrefen.IDeviceManager.Controls
 							catch (Exception ex)
 							{
 								Trace.WriteLine(null, TraceLevel.Error, ex);
+								throw;
 							}
 						});
 						processTaskList.Add(task, fi);
@@ -181,10 +183,15 @@ namespace Evrefen.IDeviceManager.Controls
 					var tasks = processTaskList.Keys.ToArray();
 					// Waits for whichever conversion ends first, so files leave the list in
 					// finishing order, not list order.
-					var index = Task.WaitAny(tasks);
+					var index = Array.IndexOf(tasks, await Task.WhenAny(tasks));
 					if (index > -1 && processTaskList.TryGetValue(tasks[index], out fileInfo))
 					{
 						processTaskList.Remove(tasks[index]);
+						if (tasks[index].IsFaulted)
+						{
+							MessageBox.Show(this, fileInfo.FullName + Environment.NewLine + tasks[index].Exception.GetBaseException().Message, ConverterTaskbox.HeaderText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+							continue;
+						}
 						// The Remove handler drops every selected row, so selecting only the
 						// finished file first makes it the only one removed.
 						FilesListView.SelectedObject = fileInfo;
@@ -203,8 +210,8 @@ namespace Evrefen.IDeviceManager.Controls
 				SelectFilesButton.Enabled = true;
 				ConvertButton.Enabled = true;
 				// Must run after the Enabled resets: FillView on an empty list sets ConvertButton
-				// back to disabled.
-				RemoveAllToolStripMenuItem_Click(sender, e);
+				// back to disabled. Files whose conversion failed stay in the list.
+				FillView(FilesListView.Objects.Cast<FileInfo>().ToList());
 			}
 		}
 
