@@ -51,7 +51,7 @@ namespace Evrefen.IDeviceManager.Controls
             get
             {
                 if (AlbumTextBox.InvokeRequired)
-                    return (InvokeControl(AlbumTextBox).Text).Trim().ReplaceInvalidFileCharacters();
+                    return (InvokeText(AlbumTextBox)).Trim().ReplaceInvalidFileCharacters();
 
                 // The returned text is trimmed and has invalid file-name characters replaced, so
                 // it can differ from what is shown in the box.
@@ -73,7 +73,7 @@ namespace Evrefen.IDeviceManager.Controls
             get
             {
                 if (ArtistTextBox.InvokeRequired)
-                    return (InvokeControl(ArtistTextBox).Text).Trim().ReplaceInvalidFileCharacters();
+                    return (InvokeText(ArtistTextBox)).Trim().ReplaceInvalidFileCharacters();
 
                 return ArtistTextBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -90,7 +90,7 @@ namespace Evrefen.IDeviceManager.Controls
             get
             {
                 if (ArtistTextBox.InvokeRequired)
-                    return (InvokeControl(ArtistTextBox).Text).Trim().ReplaceInvalidFileCharacters();
+                    return (InvokeText(ArtistTextBox)).Trim().ReplaceInvalidFileCharacters();
 
                 return ArtistTextBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -108,7 +108,7 @@ namespace Evrefen.IDeviceManager.Controls
             get
             {
                 if (TitleTextBox.InvokeRequired)
-                    return (InvokeControl(TitleTextBox).Text).Trim().ReplaceInvalidFileCharacters();
+                    return (InvokeText(TitleTextBox)).Trim().ReplaceInvalidFileCharacters();
 
                 return TitleTextBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -126,7 +126,7 @@ namespace Evrefen.IDeviceManager.Controls
         {
             get
             {
-                var text = (TrackTextBox.InvokeRequired ? InvokeControl(TrackTextBox).Text.Trim().ReplaceInvalidFileCharacters() : TrackTextBox.Text.Trim().ReplaceInvalidFileCharacters());
+                var text = (TrackTextBox.InvokeRequired ? InvokeText(TrackTextBox).Trim().ReplaceInvalidFileCharacters() : TrackTextBox.Text.Trim().ReplaceInvalidFileCharacters());
                 byte number;
                 // An empty or non-numeric field gives null instead of throwing.
                 if (!byte.TryParse(text, out number))
@@ -148,7 +148,7 @@ namespace Evrefen.IDeviceManager.Controls
             get
             {
                 if (GenreComboBox.InvokeRequired)
-                    return (InvokeControl(GenreComboBox).Text).Trim().ReplaceInvalidFileCharacters();
+                    return (InvokeText(GenreComboBox)).Trim().ReplaceInvalidFileCharacters();
 
                 return GenreComboBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -170,7 +170,7 @@ namespace Evrefen.IDeviceManager.Controls
                 int year;
                 // Unlike the other getters, this one strips invalid file characters before
                 // trimming. Text that does not parse, such as an empty field, gives null.
-                var text = (YearTextBox.InvokeRequired ? InvokeControl(YearTextBox).Text.ReplaceInvalidFileCharacters() : YearTextBox.Text.ReplaceInvalidFileCharacters()).Trim();
+                var text = (YearTextBox.InvokeRequired ? InvokeText(YearTextBox).ReplaceInvalidFileCharacters() : YearTextBox.Text.ReplaceInvalidFileCharacters()).Trim();
                 if (!int.TryParse(text, out year))
                     return null;
 
@@ -190,7 +190,7 @@ namespace Evrefen.IDeviceManager.Controls
             get
             {
                 if (CommentTextBox.InvokeRequired)
-                    return (InvokeControl(CommentTextBox).Text).Trim().ReplaceInvalidFileCharacters();
+                    return (InvokeText(CommentTextBox)).Trim().ReplaceInvalidFileCharacters();
 
                 return CommentTextBox.Text.Trim().ReplaceInvalidFileCharacters();
             }
@@ -534,6 +534,11 @@ namespace Evrefen.IDeviceManager.Controls
             if (control.InvokeRequired)
                 return (Control)control.Invoke(new Func<Control, Control>(InvokeControl), control);
             return control;
+        }
+
+        private static string InvokeText(Control control)
+        {
+            return (string)control.Invoke(new Func<string>(() => control.Text));
         }
 
         #endregion
