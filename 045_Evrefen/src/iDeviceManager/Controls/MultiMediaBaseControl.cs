@@ -36,13 +36,13 @@ namespace Evrefen.IDeviceManager.Controls
 						return new IGenre[0];
 					}
 
-					_genres = Frame.Device.MultiMedia.GetGenres();
-					if (_genres != null)
+					var genres = Frame.Device.MultiMedia.GetGenres();
+					if (genres != null)
 					{
 						// Index 0 holds the "no genre" entry, e.g. 5 device genres give 6 entries.
-						var array = new IGenre[_genres.Length + 1];
+						var array = new IGenre[genres.Length + 1];
 						array[0] = new GenreDummy();
-						Array.Copy(_genres, 0, array, 1, _genres.Length);
+						Array.Copy(genres, 0, array, 1, genres.Length);
 						_genres = array;
 					}
 				}
