@@ -722,7 +722,7 @@ namespace Evrefen.IDeviceManager.Controls
                     DownloadFileDialog.FileName = item.Title;
                     DownloadFileDialog.DefaultExt = NOTE_FILE_EXTENSION;
                     DownloadFileDialog.Filter = Resources.Strings.TxtFileFilter;
-                    DownloadFileDialog.OverwritePrompt = false;
+                    DownloadFileDialog.OverwritePrompt = true;
                     DownloadFileDialog.InitialDirectory = Path.GetDirectoryName(DownloadFileDialog.FileName);
 
                     if (DownloadFileDialog.ShowDialog(this) == DialogResult.Cancel)
