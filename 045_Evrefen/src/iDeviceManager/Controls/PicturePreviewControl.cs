@@ -194,7 +194,13 @@ namespace Evrefen.IDeviceManager.Controls
 			Cursor = Cursors.WaitCursor;
 			try
 			{
+				Image previousImage = PreviewPictureBox.Image;
 				PreviewPictureBox.Image = ResizeImage(_workingImage, Convert.ToUInt16(ZoomTrackBar.Value), _lastOffset);
+				if (previousImage != null && previousImage != PreviewPictureBox.Image &&
+					previousImage != _workingImage && previousImage != _originalImage)
+				{
+					previousImage.Dispose();
+				}
 			}
 			catch (Exception ex)
 			{
@@ -355,8 +361,11 @@ namespace Evrefen.IDeviceManager.Controls
 				ZoomTrackBar.Enabled = false;
 				if (imageStream != null)
 				{
-					_originalImage = Image.FromStream(imageStream);
-					_workingImage = Image.FromStream(imageStream);
+					using (Image streamImage = Image.FromStream(imageStream))
+					{
+						_originalImage = new Bitmap(streamImage);
+					}
+					_workingImage = new Bitmap(_originalImage);
 					PreviewPictureBox.Cursor = Cursors.NoMove2D;
 					// Restores the cap of 100, because ResetZoom may have raised it for the
 					// previous image. This must come before ResetZoom.
