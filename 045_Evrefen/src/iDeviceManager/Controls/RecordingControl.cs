@@ -120,6 +120,7 @@ namespace Evrefen.IDeviceManager.Controls
 
         private void Frame_IPhoneConnected(object sender, ConnectEventArgs e)
         {
+            Enabled = true;
             FillListViewAsync(true);
         }
 
