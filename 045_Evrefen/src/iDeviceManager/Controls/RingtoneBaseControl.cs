@@ -94,12 +94,9 @@ namespace Evrefen.IDeviceManager.Controls
             // tolerates. A later call replaces the array, so Dispose only cancels the workers from
             // the latest call.
             _workers = new BackgroundWorker[sourceFileList.Length];
+            var finishedCount = new int[1];
             for (int i = 0; i < sourceFileList.Length; i++)
             {
-                // The callback flag is used only when a file is skipped as not convertible. It
-                // makes sure the last file still reports to the finish method when it has no
-                // worker.
-                Boolean finishCallback = i == sourceFileList.Length - 1; // last file callback
                 String ctSourceFile = sourceFileList[i];
 
                 // An empty name or a missing file aborts the whole batch, but workers already
@@ -117,11 +114,12 @@ namespace Evrefen.IDeviceManager.Controls
                     return;
                 }
                 // A file that is not convertible is skipped with a message, and the remaining
-                // files continue.
+                // files continue. It counts as finished; when it is the last one to finish, it
+                // reports to the finish method because it has no worker.
                 if (!ConvertableToRingtone(ctSourceFile))
                 {
                     MessageBox.Show(this, Strings.NotConvertableToRingtone.FormatPlaceHolders(Path.GetFileName(ctSourceFile)), Strings.Info, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                    if (finishCallback && finishMethod != null) finishMethod(new EventArgs<Boolean, IMediaData>(false, null));
+                    if (Interlocked.Increment(ref finishedCount[0]) == sourceFileList.Length && finishMethod != null) finishMethod(new EventArgs<Boolean, IMediaData>(false, null));
                     continue;
                 }
                 _workers[i] = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
@@ -148,6 +146,7 @@ namespace Evrefen.IDeviceManager.Controls
                         CurrentWorkerNumber = i + 1,
                         TotalWorkerCount = _workers.Length,
                         ConvertWorker = _workers[i],
+                        FinishedCount = finishedCount,
                         ID3Object = in3,
                         Frame = Frame,
                         SourceFile = ctSourceFile,
@@ -188,11 +187,10 @@ namespace Evrefen.IDeviceManager.Controls
                 convertResult.ResultDelegate = workerInfo.ResultDelegate;
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "Renaming source file from {0}".FormatPlaceHolders(workerInfo.SourceFile));
-                // When media is not accessible, the result delegate is called directly from the
-                // worker thread. PercentFinished stays 0, so the completed handler calls it again.
+                // When media is not accessible, PercentFinished stays 0, so the completed handler
+                // calls the result delegate.
                 if (!workerInfo.Frame.Device.MultiMedia.IsAccessible)
                 {
-                    convertResult.ResultDelegate(new EventArgs<Boolean, IMediaData>(false, null));
                     return;
                 }
                 var destinationFileOnDevice = workerInfo.Frame.Device.MultiMedia.CreateNewMediaFilename(Path.GetExtension(workerInfo.SourceFile), true);
@@ -214,10 +212,10 @@ namespace Evrefen.IDeviceManager.Controls
                 // before the next starts.
                 lock (_convertLockObject)
                 {
-                    // Progress comes from the worker's position, not from time spent. For example,
-                    // worker 2 of 4 gives 200 / 4 = 50, and only the last worker reaches 100. A
-                    // zero total is replaced by 1 so the division cannot fail.
-                    convertResult.PercentFinished = (100 * (workerInfo.CurrentWorkerNumber)) / (workerInfo.TotalWorkerCount > 0 ? workerInfo.TotalWorkerCount : 1);
+                    // Progress comes from the number of files finished in this batch, not from time
+                    // spent. For example, the second of 4 gives 200 / 4 = 50, and only the last one
+                    // to finish reaches 100. A zero total is replaced by 1 so the division cannot fail.
+                    convertResult.PercentFinished = (100 * Interlocked.Increment(ref workerInfo.FinishedCount[0])) / (workerInfo.TotalWorkerCount > 0 ? workerInfo.TotalWorkerCount : 1);
 
                     Trace.WriteLine(null, TraceLevel.Verbose, "Percent finished {0}".FormatPlaceHolders(convertResult.PercentFinished));
 
@@ -360,6 +358,9 @@ namespace Evrefen.IDeviceManager.Controls
             }
             finally
             {
+                // A file that stopped before it was counted counts as finished too, so the last
+                // file to finish still reaches 100.
+                if (convertResult.PercentFinished == 0) Interlocked.Increment(ref ((WorkerInfo)e.Argument).FinishedCount[0]);
                 // The result is always assigned, even on early return or error, because the
                 // completed handler casts e.Result without a null check.
                 e.Result = convertResult;
@@ -444,6 +445,7 @@ namespace Evrefen.IDeviceManager.Controls
             public int CurrentWorkerNumber { get; set; }
             public int TotalWorkerCount { get; set; }
             public BackgroundWorker ConvertWorker { get; set; }
+            public int[] FinishedCount { get; set; }
             public IID3 ID3Object { get; set; }
             public Frame Frame { get; set; }
             public String SourceFile { get; set; }
