@@ -357,12 +357,13 @@ namespace Evrefen.IDeviceManager.Controls
     {
       if (e.Button == MouseButtons.Right)
       {
-        // Right-clicking with nothing selected also disables the upload and download buttons. They
-        // are enabled again by the next InAction(false) or Load.
+        // Right-clicking with nothing selected also disables the download button. It is enabled
+        // again by the next InAction(false) or Load.
         var selected = FilesListView.SelectedObjects.Count > 0;
         PreviewToolStripMenuItem.Enabled = selected;
-        UploadToIPhoneButton.Enabled = selected;
-        UploadToolStripMenuItem.Enabled = selected;
+        UploadToIPhoneButton.Enabled = Frame.Device.ProductType == ProductType.iPhone ||
+                                       Frame.Device.ProductVersion.Major >= 5;
+        UploadToolStripMenuItem.Enabled = true;
         DownloadFileFromIPhoneButton.Enabled = selected;
         DownloadToolStripMenuItem.Enabled = selected;
       }
