@@ -692,6 +692,7 @@ namespace Evrefen.IDeviceManager.Controls
                     return result;
                 }
 
+                result.Result = true;
                 Trace.WriteLine(null, TraceLevel.Info, "Export short messages ->");
                 // Read once, so every date in one export uses the same culture.
                 var exportCulture = this.Frame.UserSettings.CultureUIInfo;
@@ -733,6 +734,7 @@ namespace Evrefen.IDeviceManager.Controls
                             catch (Exception ex)
                             {
                                 Trace.WriteLine(null, TraceLevel.Error, ex, "Error in message '" + messageDetail?.Text?.Shorten(20) + "' of " + container.ShortMessage.Address);
+                                result.Result = false;
                             }
                         }
 
@@ -746,6 +748,7 @@ namespace Evrefen.IDeviceManager.Controls
                     catch (Exception ex)
                     {
                         Trace.WriteLine(null, TraceLevel.Error, ex, "Error on export " + messageType + " " + container.ShortMessage.Address);
+                        result.Result = false;
                     }
                 }
             }
@@ -759,14 +762,21 @@ namespace Evrefen.IDeviceManager.Controls
         }
 
         /// <summary>
-        /// Also reached directly when nothing was queued. The result may be null and is not read.
+        /// Also reached directly when nothing was queued. A null result is reported as a failure.
         /// </summary>
         private void ExportAsyncFinished(AsyncResult<IEnumerable<ExportTransferContainer>, bool> result)
         {
             this.OnDownloaded(new EventArgs<string>(null));
             this.InAction(false, false);
 
-            MessageBox.Show(this, Strings.DownloadSuccessed, Strings.Info, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            if (result != null && result.Success && result.Result)
+            {
+                MessageBox.Show(this, Strings.DownloadSuccessed, Strings.Info, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            }
+            else
+            {
+                MessageBox.Show(this, result?.Exception?.Message ?? Strings.Error, Strings.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>
@@ -924,9 +934,10 @@ namespace Evrefen.IDeviceManager.Controls
             }
             catch (IOException ioe)
             {
-                // Only IOException is handled here. Any other exception reaches the per-message
-                // handler in ExportAsync.
+                // An IOException is logged here and passed on. It and any other exception reach
+                // the per-message handler in ExportAsync.
                 Trace.WriteLine(this, TraceLevel.Error, ioe, Strings.FileCreateError.FormatPlaceHolders(Path.Combine(destinationPath, fileName), ioe.Message));
+                throw;
             }
         }
 
@@ -1289,15 +1300,16 @@ namespace Evrefen.IDeviceManager.Controls
                             // combo returns to "no filter".
                             if (personContactPair.Item2 != null && (argument.FilteredPersonName.IsNullOrTrimmedEmpty() || string.Equals(argument.FilteredPersonName, personContactPair.Item1.ConcatedDisplayName)))
                             {
-                                // A contact node is found again by the start of its text, which
-                                // begins with the display name. Several addresses of one contact
+                                // A contact node is found again by its Name, which holds the
+                                // display name. Several addresses of one contact
                                 // therefore collect under one node.
-                                var treeNode = personTreeNodes.Find(p => p.Text.StartsWith(personContactPair.Item1.ConcatedDisplayName));
+                                var treeNode = personTreeNodes.Find(p => string.Equals(p.Name, personContactPair.Item1.ConcatedDisplayName));
                                 var addNode = false;
                                 if (treeNode == null)
                                 {
                                     Trace.WriteLine(null, TraceLevel.Verbose, "New person".FormatPlaceHolders(personContactPair.Item1.ConcatedDisplayName));
                                     treeNode = new TreeNode();
+                                    treeNode.Name = personContactPair.Item1.ConcatedDisplayName;
                                     // The icon index comes from the contact's title, compared
                                     // case-insensitively with the localized "Mr", "Mrs" and
                                     // "Company" strings: 0, 1 and 3 in that order, otherwise 2.
@@ -1723,14 +1735,16 @@ namespace Evrefen.IDeviceManager.Controls
             // newest first.
             if (this._sortDirection == SortOrder.Ascending)
             {
-                this._messageDetailsOfSelectedShortMessage = this._messageDetailsOfSelectedShortMessage.OrderByDescending(m => m.Date).ToArray();
+                this._messageDetailsOfSelectedShortMessage = this._messageDetailsOfSelectedShortMessage.OrderByDescending(m => m?.Date ?? DateTime.MinValue).ToArray();
                 this._sortDirection = SortOrder.Descending;
             }
             else
             {
-                this._messageDetailsOfSelectedShortMessage = this._messageDetailsOfSelectedShortMessage.OrderBy(m => m.Date).ToArray();
+                this._messageDetailsOfSelectedShortMessage = this._messageDetailsOfSelectedShortMessage.OrderBy(m => m?.Date ?? DateTime.MinValue).ToArray();
                 this._sortDirection = SortOrder.Ascending;
             }
+
+            this.SpeechBubbleListControl.Redraw();
         }
 
         /// <summary>
