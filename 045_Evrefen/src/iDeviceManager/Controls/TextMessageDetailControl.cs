@@ -16,6 +16,7 @@ namespace Evrefen.IDeviceManager.Controls
 	{
 		public TextMessageDetailControl()
 		{
+			InitializeComponent();
 			Dock = DockStyle.Fill;
 
 			var contextMenu = new ContextMenuStrip();
