@@ -6,6 +6,7 @@ using Evrefen.Controls.ObjectListView;
 using Evrefen.Device.Tests;
 using Evrefen.IDeviceLib.Data;
 using Evrefen.IDeviceManager.Controls;
+using Evrefen.IDeviceManager.Resources;
 using Xunit;
 using static Evrefen.IDeviceManager.WinForms.Tests.MainFormFixture;
 
@@ -125,6 +126,18 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             }
             var music = _app.Open<Music2Control>("MusicButton_Click", "_musicControl");
             Assert.True(Lists(Field<VirtualObjectListView>(music, "FilesListView"), o => ((IMediaData)o).Title == "Song"));
+        }
+
+        [Fact]
+        public void Videos_can_be_downloaded_once_the_list_is_loaded()
+        {
+            using (new PhoneDatabase(_app.Root, "/var/mobile/Media/iTunes_Control/iTunes/MediaLibrary.sqlitedb", "iOS8.MediaData", "iOS8.MediaItem", "iOS8.MediaFile", "iOS8.Album", "iOS8.AlbumArtist", "iOS8.Artist", "iOS8.Composer", "iOS8.Genre", "iOS8.MediaStatistic"))
+            {
+            }
+            var videos = _app.Open<Video2Control>("VideoButton_Click", "_videoControl");
+            var list = Field<VirtualObjectListView>(videos, "FilesListView");
+            Assert.True(_app.WaitFor(() => list.Enabled && list.EmptyListMsg != Strings.LoadingVideos));
+            Assert.True(_app.OnUi(() => Field<Control>(videos, "DownloadFileFromIPhoneButton").Enabled));
         }
 
         [Fact]

@@ -958,7 +958,7 @@ namespace Evrefen.IDeviceManager.Controls
             SearchTaskbox.Enabled = !running;
             FilesContextMenuStrip.Enabled = !running;
             UploadToIPhoneButton.Enabled = !running;
-            DownloadFileFromIPhoneButton.Enabled = running;
+            DownloadFileFromIPhoneButton.Enabled = !running;
             Cursor = running ? Cursors.WaitCursor : Cursors.Default;
         }
 
