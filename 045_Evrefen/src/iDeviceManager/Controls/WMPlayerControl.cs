@@ -53,6 +53,7 @@ namespace Evrefen.IDeviceManager.Controls
             if (_stopTimer == null)
             {
                _stopTimer = new System.Timers.Timer(1000);
+               _stopTimer.SynchronizingObject = this;
                _stopTimer.Elapsed += StopTimer_Elapsed;
             }
             return _stopTimer;
@@ -180,7 +181,7 @@ namespace Evrefen.IDeviceManager.Controls
             wmPlayerNotInstalledPanel.Name = "wMPlayerNotInstalledPanel";
             wmPlayerNotInstalledPanel.Size = new System.Drawing.Size(197, 44);
             wmPlayerNotInstalledPanel.TabIndex = 37;
-            wmPlayerNotInstalledPanel.Visible = false;
+            wmPlayerNotInstalledPanel.Visible = true;
             wmPlayerNotInstalledLabel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             wmPlayerNotInstalledLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             wmPlayerNotInstalledLabel.Location = new System.Drawing.Point(1, 0);
@@ -307,9 +308,9 @@ namespace Evrefen.IDeviceManager.Controls
             {
                if (StopPlayingAllInstances != null)
                {
-                  // This instance's own handler runs Stop here, so _currentPosition is already 0
-                  // when it is applied on the next line.
-                  StopPlayingAllInstances(this, EventArgs.Empty);
+                  // Null args let this instance's own handler skip it, so _currentPosition is kept
+                  // for the next line.
+                  StopPlayingAllInstances(this, null);
                }
                AXWindowsMediaPlayer.Ctlcontrols.currentPosition = _currentPosition;
                AXWindowsMediaPlayer.Ctlcontrols.play();
@@ -628,9 +629,8 @@ namespace Evrefen.IDeviceManager.Controls
 
       private void WMPlayerSmallControl_StopPlayingAllInstances(object sender, EventArgs e)
       {
-         // Only the PlayStateChange path raises this event with null args, so only that path lets
-         // the raising instance skip itself. Play passes EventArgs.Empty, so the raising instance
-         // also stops, which resets _currentPosition to 0.
+         // Play and the PlayStateChange path raise this event with null args, so the raising
+         // instance skips itself and only the others stop.
          if ((sender == this) && (e == null))
          {
             return;
