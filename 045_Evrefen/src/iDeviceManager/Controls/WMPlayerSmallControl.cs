@@ -103,7 +103,10 @@ namespace Evrefen.IDeviceManager.Controls
 			}
 			catch (Exception exception)
 			{
-				Controls.Add(WMPlayerNotInstalledPanel);
+				Panel notInstalledPanel = WMPlayerNotInstalledPanel;
+				Controls.Add(notInstalledPanel);
+				notInstalledPanel.Visible = true;
+				notInstalledPanel.BringToFront();
 				Trace.WriteLine(null, TraceLevel.Error, exception);
 			}
 
