@@ -59,6 +59,19 @@ namespace Evrefen.iDeviceManager.Tests
         }
 
         [Fact]
+        public async Task CsvPreviewPassesOverEmptyPhoneAndEmailCells()
+        {
+            var repository = CsvRepository(
+                "First Name,Last Name,Mobile Phone,Business Phone,E-mail Address,E-mail 2 Address\r\n" +
+                "Jane,Doe,,+1 555 0199,,jane@example.org\r\n");
+
+            var preview = (await repository.GetPreviewAsync(CancellationToken.None)).Single();
+
+            Assert.Equal("+1 555 0199", preview.PrimaryPhone);
+            Assert.Equal("jane@example.org", preview.PrimaryEmail);
+        }
+
+        [Fact]
         public async Task CsvImportRefusesAFileWithoutNameColumns()
         {
             var repository = CsvRepository("Foo,Bar\r\n1,2\r\n");
