@@ -307,7 +307,7 @@ namespace Evrefen.Serialization.Util
                 }
                 else if (sourceType.IsGenericType)
                 {
-                    if (!(string.IsNullOrEmpty(tempValue)))
+                    if (!(string.IsNullOrEmpty(tempValue)) && Nullable.GetUnderlyingType(sourceType)?.IsEnum == true)
                     {
                         result = Enum.Parse(Nullable.GetUnderlyingType(sourceType), tempValue);
                     }
