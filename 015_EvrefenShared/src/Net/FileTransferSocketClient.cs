@@ -53,7 +53,10 @@ namespace Evrefen.Shared.Net {
 						await Task.Delay(10, cancellationToken);
 						for (int i = 0; i < bufferCount; i++) {
 							byte[] bytes = new byte[BodyBufferSize];
-							int readBytes = fs.Read(bytes, 0, BodyBufferSize);
+							int readBytes = 0, read;
+							while (readBytes < BodyBufferSize && (read = fs.Read(bytes, readBytes, BodyBufferSize - readBytes)) > 0) {
+								readBytes += read;
+							}
 							await socket.SendAsync(bytes, readBytes, SocketFlags.Partial);
 							await Task.Delay(1, cancellationToken);
 						}
