@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -32,7 +33,10 @@ namespace Evrefen.IDeviceManager.DataTransfer
                 var files = new List<string>();
                 foreach (IPerson person in persons.Where(p => p != null))
                 {
-                    string filePath = Path.Combine(_targetPath, CreateFileName(person));
+                    string fileName = CreateFileName(person);
+                    string filePath = Path.Combine(_targetPath, fileName);
+                    for (int i = 1; files.Contains(filePath, StringComparer.OrdinalIgnoreCase); i++)
+                        filePath = Path.Combine(_targetPath, Path.GetFileNameWithoutExtension(fileName) + " (" + i + ")" + Path.GetExtension(fileName));
                     using (FileStream stream = File.Create(filePath))
                         new BinaryFormatter().Serialize(stream, Converter.ToPerson(person));
                     files.Add(filePath);
