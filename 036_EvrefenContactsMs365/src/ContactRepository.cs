@@ -219,7 +219,7 @@ namespace Evrefen.Contacts.Ms365
                                 PrimaryPhone = primaryPhone,
                                 LastName     = contact.Surname,
                                 FirstName    = contact.GivenName,
-                                PrimaryEmail = contact.EmailAddresses.FirstOrDefault()?.Address,
+                                PrimaryEmail = contact.EmailAddresses?.FirstOrDefault()?.Address,
                                 Image        = new Image()
                             };
 
