@@ -287,7 +287,7 @@ namespace Evrefen.Update.Settings
             {
                 // Only elements carrying attributes become options; elements with children are
                 // treated as sections for their own child elements.
-                if (oSettingsNode.Attributes.Count != 0)
+                if (oSettingsNode.Attributes != null && oSettingsNode.Attributes.Count != 0)
                 {
                     oOption = new Option();
                     oOption.Name = oSettingsNode.Name;
@@ -318,7 +318,7 @@ namespace Evrefen.Update.Settings
             
             foreach (XmlNode oSettingsNode in oNodes)
             {
-                if (oSettingsNode.Attributes.Count != 0)
+                if (oSettingsNode.Attributes != null && oSettingsNode.Attributes.Count != 0)
                 {
                     oOption = new Option();
                     oOption.Name = oSettingsNode.Name;
