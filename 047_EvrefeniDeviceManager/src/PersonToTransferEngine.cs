@@ -44,8 +44,12 @@ namespace Evrefen.iDeviceManager
 					}
 					var fileName = CreateFileName(person);
 					var filePath = System.IO.Path.Combine(folder.Path, fileName);
-					// An existing file of the same name is replaced, so two persons that map to
-					// the same file name leave only the later one on disk.
+					for (var i = 1; files.Contains(filePath, StringComparer.OrdinalIgnoreCase); i++)
+					{
+						filePath = System.IO.Path.Combine(folder.Path, System.IO.Path.GetFileNameWithoutExtension(fileName) + " (" + i + ")" + System.IO.Path.GetExtension(fileName));
+					}
+					// An existing file of the same name is replaced; persons in this batch that map
+					// to the same file name get a numbered suffix instead.
 					if (System.IO.File.Exists(filePath))
 					{
 						System.IO.File.Delete(filePath);
