@@ -132,5 +132,21 @@ namespace Evrefen.iDeviceManager.Tests
                 _container.Resolve<ShakeHandsEngine>().AppInfo, new Version(1, 0, 0, 0), files, null));
             File.Delete(files.Single());
         }
+
+        [Fact]
+        public async Task ContactsPage_WritesOneFileForEachOfTwoContactsOfTheSameName()
+        {
+            var files = await _container.Resolve<PersonToTransferEngine>().ToBinaryFileAsync(new[]
+            {
+                new Evrefen.Shared.Data.Person { FirstName = "Jane", LastName = "Doe", Contacts = new[] { new Evrefen.Shared.Data.Contact { Address = "+1 555 0100" } } },
+                new Evrefen.Shared.Data.Person { FirstName = "Jane", LastName = "Doe", Contacts = new[] { new Evrefen.Shared.Data.Contact { Address = "+1 555 0200" } } }
+            });
+
+            Assert.Equal(2, files.Distinct().Count());
+            Assert.Contains("+1 555 0100", File.ReadAllText(files.First()));
+            Assert.Contains("+1 555 0200", File.ReadAllText(files.Last()));
+            foreach (var file in files)
+                File.Delete(file);
+        }
     }
 }
