@@ -45,8 +45,8 @@ namespace Evrefen.MediaToolkit.Helpers
                 throw new ArgumentNullException(nameof(sourceFilePath));
             if(targetFilePath == null)
                 throw new ArgumentNullException(nameof(targetFilePath));
-            // The paths are compared as plain strings.
-            if(sourceFilePath == targetFilePath)
+            // The paths are compared as full paths, ignoring letter case.
+            if(string.Equals(Path.GetFullPath(sourceFilePath), Path.GetFullPath(targetFilePath), StringComparison.OrdinalIgnoreCase))
                 throw new ArgumentException($"The argument {nameof(targetFilePath)} can be equal with {nameof(sourceFilePath)}.",nameof(targetFilePath));
             if(File.Exists(sourceFilePath) == false)
                 throw new FileNotFoundException($"File '{sourceFilePath}' does not exists.");
