@@ -112,9 +112,9 @@ namespace Evrefen.Office
 					{
 						_form = new FormOffice(this);
 						// Wraps the status-text handlers subscribed at this moment. Handlers added
-						// to OnSetStatusText later never reach the form, and with none subscribed
-						// this line throws.
-						_form.OnSetStatusText += new StringReturnEventHandler(_setstatustext);
+						// to OnSetStatusText later never reach the form.
+						if (_setstatustext != null)
+							_form.OnSetStatusText += new StringReturnEventHandler(_setstatustext);
 						_form.OnChangeMenuItem += new Evrefen.OffCommon.ShowControlHandler(ChangeMenuItem);
 						// Closing drops the reference, so the next access builds a fresh form.
 						_form.Closed += new EventHandler(ClosingForm);
@@ -297,6 +297,8 @@ namespace Evrefen.Office
 		/// <param name="e"></param>
 		private void ClosingForm(object sender, EventArgs e)
 		{
+			if (_form != null)
+				oMenu.OnShowControl -= new Evrefen.OffCommon.ShowControlHandler(_form.ShowControl);
 			_form = null;
 		}
 
