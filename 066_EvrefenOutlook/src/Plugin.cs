@@ -83,7 +83,8 @@ namespace Evrefen.Outlook
 						_formoutlook = new FormOutlook(this);
 						// This captures the subscribers of OnSetStatusText at this moment, so
 						// handlers added after the form is first built do not reach it.
-						_formoutlook.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
+						if (OnSetStatusText != null)
+							_formoutlook.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
 						_formoutlook.OnChangeMenuItem += new Evrefen.OffCommon.ShowControlHandler(ChangeMenuItem);
 						_formoutlook.Closed += new EventHandler(ClosingForm);
 						oMenu.OnShowControl += new ShowControlHandler(_formoutlook.ShowControl);
@@ -252,6 +253,8 @@ namespace Evrefen.Outlook
 		{
 			// The next access to oFormOutlook builds a fresh form and wires its events and the
 			// menu's OnShowControl again.
+			if (_formoutlook != null)
+				oMenu.OnShowControl -= new ShowControlHandler(_formoutlook.ShowControl);
 			_formoutlook = null;
 		}
 
