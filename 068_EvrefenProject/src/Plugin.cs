@@ -58,7 +58,8 @@ namespace Evrefen.Project
 						_form = new FormProject(this);
 						// This binds the subscribers of OnSetStatusText at form creation; handlers
 						// added to the plugin later do not reach this form.
-						_form.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
+						if (OnSetStatusText != null)
+							_form.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
 						_form.OnChangeMenuItem += new ShowControlHandler(ChangeMenuItem);
 						_form.Closed += new EventHandler(ClosingForm);
 						// The lock is re-entrant and _form is already assigned, so this nested
@@ -234,6 +235,8 @@ namespace Evrefen.Project
 		private void ClosingForm(object sender, EventArgs e)
 		{
 			// Dropping the closed form makes the next oForm access build and wire a fresh one.
+			if (_form != null)
+				oMenu.OnShowControl -= new ShowControlHandler(_form.ShowControl);
 			_form = null;
 		}
 		private void ChangeMenuItem(byte Value)
