@@ -81,7 +81,8 @@ namespace Evrefen.Publisher
                         _form = new FormPublisher(this);
                         // Wraps the handlers attached to OnSetStatusText at this moment. Handlers
                         // added after the form is created are not reached through the form.
-                        _form.OnSetStatusText += new StringReturnEventHandler(this.OnSetStatusText);
+                        if (this.OnSetStatusText != null)
+                            _form.OnSetStatusText += new StringReturnEventHandler(this.OnSetStatusText);
                         _form.OnChangeMenuItem += new ShowControlHandler(ChangeMenuItem);
                         _form.Closed += new EventHandler(this.ClosingForm);
                         // The form is already stored in _form, so re-entering oForm here returns
@@ -235,6 +236,8 @@ namespace Evrefen.Publisher
         // otherwise the object could use old references
         private void ClosingForm(object sender, EventArgs e)
         {
+            if (_form != null)
+                oMenu.OnShowControl -= new ShowControlHandler(_form.ShowControl);
             _form = null;
         }
 
