@@ -97,7 +97,8 @@ namespace Evrefen.RegistryScan
 						this._formscan = new FormRegScan(this);
 						// The delegate copies the subscribers OnSetStatusText has at this moment.
 						// Handlers added to the plugin afterwards are not forwarded to this form.
-						this._formscan.OnStatusText +=new StringReturnEventHandler(OnSetStatusText);
+						if (OnSetStatusText != null)
+							this._formscan.OnStatusText +=new StringReturnEventHandler(OnSetStatusText);
 						// Reading oMenuScan here creates the navigation menu if it does not exist
 						// yet. Menu and form are linked through these handlers.
 						this._formscan.OnClickNavigateButton += new NavigateEventHandler(this.oMenuScan.NavigateMenuRegScanForm);
