@@ -147,7 +147,7 @@ namespace Evrefen.Outlook.Forms
 					_cleaning.OnRegisterNew +=new RegisterNewHandler(RegisterNew);
 					_cleaning.OnEnabledChangedBlockedElementsButton +=new EnabledHandler(_cleaning_OnEnabledChangedBlockedElementsButton);
 					_cleaning.OnEnabledChangedRepairButton +=new EnabledHandler(_cleaning_OnEnabledChangedRepairButton);
-					_cleaning.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
+					if (OnSetStatusText != null) _cleaning.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
 					_cleaning.OnMinToTray +=new ExtentedSecurityHandler(oAppProperties.SetMinToTray);
 					// This subscription goes onto the shared AppProperties instance. Creating it
 					// runs the oAppProperties getter, which needs _appregsettingspath to be set
@@ -192,7 +192,7 @@ namespace Evrefen.Outlook.Forms
                     menuBar1.SetSandBarMenu(_attach.LockListView, ctxmnuUnlockLVW);
                     menuBar1.SetSandBarMenu(_attach.UnlockListView, ctxmnuLockLVW);
 					_attach.Dock = DockStyle.Fill;
-					_attach.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
+					if (OnSetStatusText != null) _attach.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
 					_attach.Load +=new EventHandler(ReadAttachments);
 					_attach.OnChangeAttach +=new AttachmentHandler(oAppProperties.SetAttachments);
 					_attach.OnSetExchangeSecurity +=new ExtentedSecurityHandler(oAppProperties.SetExchangeSecurity);
@@ -230,7 +230,7 @@ namespace Evrefen.Outlook.Forms
 					_addins.Load +=new EventHandler(ReadAddins);
 					_addins.OnRefresh +=new System.EventHandler(this.ReadAddins);
 					_addins.OnChangeAddin +=new AddinHandler(SetAddin);
-					_addins.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
+					if (OnSetStatusText != null) _addins.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
 					_addins.OnDelete +=new AddinHandler(oAppProperties.DeleteAddin);
 					oAppProperties.OnReadAddins +=new AddinsHandler (_addins.SetAddins);
 				}
@@ -271,7 +271,7 @@ namespace Evrefen.Outlook.Forms
 						1);
 
 					_mailbackup.Load +=new EventHandler(ReadEMailKonten);
-					_mailbackup.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
+					if (OnSetStatusText != null) _mailbackup.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
 					_mailbackup.OnExport+=new EMailProfileHandler(this.EMailExport);
 					_mailbackup.OnImport+=new EventHandler(this.EMailImport);
 					_mailbackup.OnSetStandardProfile +=new StringReturnEventHandler(oAppProperties.SetStandardProfile);
@@ -306,7 +306,7 @@ namespace Evrefen.Outlook.Forms
 						1);
 
 					_journals.Load +=new EventHandler(ReadJournals);
-					_journals.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
+					if (OnSetStatusText != null) _journals.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
 					_journals.OnChangeJournal +=new JournalHandler(oAppProperties.SetJournal);
 					oAppProperties.OnReadJournals +=new JournalHandler (_journals.SetJournals);
 				}
@@ -338,7 +338,7 @@ namespace Evrefen.Outlook.Forms
 					}
 					_signature.Dock = DockStyle.Fill;
 					_signature.Load +=new EventHandler(oAppProperties.GetSignatures);
-					_signature.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
+					if (OnSetStatusText != null) _signature.OnSetStatusText +=new StringReturnEventHandler(OnSetStatusText);
 					_signature.OnExport += new SignatureHandler(SignatureExport);
 					_signature.OnImport +=new EventHandler(SignatureImport);
 					_signature.OnDeleteSign +=new SignatureHandler(oAppProperties.DeleteSignature);
@@ -379,7 +379,7 @@ namespace Evrefen.Outlook.Forms
 						1);
 
                     _pstctl.Load += new EventHandler(oAppProperties.GetPSTFiles);
-                    _pstctl.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
+                    if (OnSetStatusText != null) _pstctl.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
                     _pstctl.OnExport += new PSTFileHandler(this.PSTFileExport);
                     _pstctl.OnImport += new PSTFileHandler(this.PSTFileImport);
                     _pstctl.OnStartPSTRepairTool += new EventHandler(oAppProperties.StartPSTRepairTool);
