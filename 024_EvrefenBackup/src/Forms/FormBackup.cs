@@ -205,14 +205,6 @@ namespace Evrefen.Backup.Forms
 			}
 		}
 
-		 /// <summary>
-		 /// The finalizer passes true, so components are disposed from the finalizer too.
-		 /// </summary>
-		 ~FormBackup()
-		{
-			Dispose(true);
-		}
-
 		protected override void Dispose( bool disposing )
 		{
 			try
@@ -221,17 +213,20 @@ namespace Evrefen.Backup.Forms
 				// next _disposing check.
 				this._disposing = true;
 
-                // Only an existing thread is aborted. Going through the property here would create
-                // a new one.
-                if (this._searchthread != null)
-                    this._searchthread.Abort();
+				if( disposing )
+				{
+					// Only an existing thread is aborted. Going through the property here would
+					// create a new one.
+					if (this._searchthread != null)
+						this._searchthread.Abort();
 
-				this.oSearchThread = null;
-				this.oFiles = null;
-				this.oFileOp = null;
+					this.oSearchThread = null;
+					this.oFiles = null;
+					this.oFileOp = null;
 
-				if( disposing && components != null )
-					components.Dispose();
+					if( components != null )
+						components.Dispose();
+				}
 				base.Dispose( disposing );
 			}
 			catch (ObjectDisposedException exc)
