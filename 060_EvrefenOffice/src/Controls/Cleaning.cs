@@ -138,13 +138,6 @@ namespace Evrefen.Office.Controls
 			InitializeComponent();
 			MyInitializeComponent(isInstalled);
 		}
-		/// <summary>
-		/// The finalizer calls Dispose(true), so managed cleanup runs from finalization too.
-		/// </summary>
-		~Cleaning()
-		{
-			this.Dispose(true);
-		}
 
 		protected override void Dispose( bool disposing )
 		{
