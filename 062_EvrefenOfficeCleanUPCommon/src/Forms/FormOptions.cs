@@ -91,10 +91,6 @@ namespace Evrefen.OfficeCleanUP.Common.Forms
 		}
 
         #region Disposer
-        ~FormOptions()
-        {
-            Dispose(true);
-        }
 
         /// <summary>
         /// When disposing is true, the components container is released along with what was
