@@ -68,11 +68,6 @@ namespace Evrefen.Onenote.Controls
 			InitializeComponent();
 		}
 
-		~CatDescription()
-		{
-			Dispose(true);
-		}
-
 		protected override void Dispose(bool disposing )
 		{
 			if(disposing)
