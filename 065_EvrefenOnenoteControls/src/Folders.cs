@@ -62,11 +62,6 @@ namespace Evrefen.Onenote.Controls
             MyInitializeComponent(isInstalled);
 		}
 
-		~Folders()
-		{
-			Dispose(true);
-		}
-
 		protected override void Dispose(bool disposing )
 		{
 			if (disposing && !_disposed)
