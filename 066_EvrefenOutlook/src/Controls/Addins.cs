@@ -125,12 +125,6 @@ namespace Evrefen.Outlook.Controls
 			MyInitializeComponent(isInstalled);
 		}
 
-    ~Addins()
-    {
-      // The finalizer calls Dispose(true), so the container's components are also disposed from
-      // the finalizer thread. Any exception in Dispose is swallowed.
-      Dispose(true);
-    }
     protected override void Dispose( bool disposing )
     {
       try
