@@ -37,13 +37,6 @@ namespace Evrefen.Outlook.Controls{
 			MyInitializeComponent(isInstalled);
 		}	//	ctor
 
-		/// <summary>
-		/// The finalizer passes true, so the managed cleanup also runs from the finalizer thread.
-		/// Exceptions there are swallowed by Dispose.
-		/// </summary>
-		~Signatures(){
-			Dispose(true);
-		}//	dtor
 		#endregion
 
 		#region Dispose-Pattern
