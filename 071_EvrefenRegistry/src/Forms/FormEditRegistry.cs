@@ -36,11 +36,6 @@ namespace Evrefen.Registry.Forms
             MyInitializeComponent();
         }
 
-        ~FormEditRegistry()
-        {
-            Dispose(true);
-        }
-
         protected override void Dispose(bool disposing)
         {
             try
