@@ -154,13 +154,6 @@ namespace Evrefen.RegistryScan.Controls
         }
 
 
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        ~ScanCategoryDetails()
-        {
-            Dispose(true);
-        }
         protected override void Dispose(bool disposing)
         {
             try
@@ -171,12 +164,12 @@ namespace Evrefen.RegistryScan.Controls
                     {
                         this.components.Dispose();
                     }
+                    // Each assignment of null goes through the property setters, which dispose or
+                    // clear the cached objects.
+                    this.oReadScanTarget = null;
+                    this.oCategoryCol = null;
+                    this.oRegKeyErrCol = null;
                 }
-                // Each assignment of null goes through the property setters, which dispose or
-                // clear the cached objects.
-                this.oReadScanTarget = null;
-                this.oCategoryCol = null;
-                this.oRegKeyErrCol = null;
                 base.Dispose(disposing);
             }
             catch
