@@ -153,19 +153,17 @@ namespace Evrefen.RegistryScan.Controls
         MyInitialize();
       } catch{};
     }
-    ~ScanSummery() {
-      Dispose(true);
-    }
     #endregion
 
     #region dispose
     protected override void Dispose( bool disposing )
     {
-      if(disposing && components != null) {
-        components.Dispose();
+      if(disposing) {
+        if(components != null)
+          components.Dispose();
+        // Setting null disposes the owned FormRegScan.
+        this.oFormRegScan = null;
       }
-      // Setting null disposes the owned FormRegScan.
-      this.oFormRegScan = null;
       
       base.Dispose(disposing);
     }   
