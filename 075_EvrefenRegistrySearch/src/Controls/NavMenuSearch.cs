@@ -106,11 +106,6 @@ namespace Evrefen.RegistrySearch.Controls
 
 		#endregion
 
-		~NavMenuSearch()
-		{
-			Dispose(true);
-		}
-
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
