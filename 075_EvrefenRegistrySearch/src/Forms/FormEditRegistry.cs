@@ -123,11 +123,6 @@ namespace Evrefen.RegistrySearch.Forms
 			MyInitializeComponent();
 		}
 
-		~FormEditRegistry()
-		{
-			Dispose(true);
-		}
-
 		protected override void Dispose(bool disposing)
 		{
 			try
