@@ -217,26 +217,18 @@ namespace Evrefen.RegistrySearch.Forms
             {}
         }
 
-        /// <summary>
-        /// The finalizer calls Dispose, which routes through Dispose(bool) below.
-        /// </summary>
-        ~FormSearch()
-        {
-            this.Dispose();
-        }
-
         protected override void Dispose(bool disposing)
         {
             try
             {
                 // The helper objects are released before base.Dispose tears down the controls. Any
                 // exception during disposal is only traced.
-                oFormEdit = null;
-                oRegEdit = null;
-                oSearcher = null;
-
                 if (disposing)
                 {
+                    oFormEdit = null;
+                    oRegEdit = null;
+                    oSearcher = null;
+
                     if (components != null)
                     {
                         components.Dispose();
