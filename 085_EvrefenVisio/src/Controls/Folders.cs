@@ -57,11 +57,6 @@ namespace Evrefen.Visio.Controls
 			MyInitializeComponent(isInstalled);
 		}
 
-        ~Folders()
-        {
-            Dispose(true);
-        }
-
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
