@@ -420,13 +420,13 @@ namespace Evrefen.SystemControl.Controls
 
             if (rdoAtTime.Checked)
             {
-                // Only the Hours and Minutes parts are tested, not Days or the sign. Start
-                // 14:30:00 and now 14:29:20 gives 40 s, which fires, and now 14:30:40 gives -40 s,
-                // which fires too. The window is about one minute on each side of StartTime, and
-                // every 5 s poll inside it qualifies.
+                // Days are not tested, only the time of day. The run fires only when StartTime
+                // passed within the last 5 s poll, so one tick runs it.
                 TimeSpan time = AutoRAMDefrag.StartTime.Subtract( DateTime.Now );
                 if (time.Hours == 0 &&
-                    time.Minutes == 0)
+                    time.Minutes == 0 &&
+                    time.Seconds * 1000 + time.Milliseconds <= 0 &&
+                    time.Seconds * 1000 + time.Milliseconds > -DEFAULT_TIMER_INTERVAL)
                 {
                     OptimizeMemory( false );
                 }
