@@ -880,12 +880,15 @@ namespace Evrefen.Backup.Forms
 			}
 			finally
 			{
-				try
+				if (bOwner == true)
 				{
-					this.progressFillList.Visible = false;
-					this.xpLVWBackupFiles.EndUpdate();
+					try
+					{
+						this.progressFillList.Visible = false;
+						this.xpLVWBackupFiles.EndUpdate();
+					}
+					catch{}
 				}
-				catch{}
 
 				// The array entries are cleared on every exit path, including the early returns
 				// inside the loop.
