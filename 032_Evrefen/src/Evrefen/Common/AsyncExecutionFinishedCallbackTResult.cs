@@ -24,7 +24,7 @@ namespace Evrefen.Common
 
     protected internal override void Worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
-      Object[] arrArguments = e.Result as Object[];
+      Object[] arrArguments = e.Error == null ? e.Result as Object[] : null;
       if (CancellationPending || arrArguments == null || arrArguments.Length < 2)
       {
         return;
