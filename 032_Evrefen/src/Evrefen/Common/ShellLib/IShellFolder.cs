@@ -22,7 +22,7 @@ namespace Evrefen.Common.ShellLib
         [MethodImplAttribute(MethodImplOptions.PreserveSig)]
         int BindToObject(IntPtr pidl, IntPtr pbc, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IntPtr ppv);
         [MethodImplAttribute(MethodImplOptions.PreserveSig)]
-        int BindToStorage(IntPtr pidl, IntPtr pbc, Guid riid, out IntPtr ppv);
+        int BindToStorage(IntPtr pidl, IntPtr pbc, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IntPtr ppv);
         /// <summary>
         /// The comparison result sits in the low 16 bits of the HRESULT: negative, zero or
         /// positive.
@@ -30,7 +30,7 @@ namespace Evrefen.Common.ShellLib
         [MethodImplAttribute(MethodImplOptions.PreserveSig)]
         int CompareIDs(int lParam, IntPtr pidl1, IntPtr pidl2);
         [MethodImplAttribute(MethodImplOptions.PreserveSig)]
-        int CreateViewObject(IntPtr hwndOwner, Guid riid, out IntPtr ppv);
+        int CreateViewObject(IntPtr hwndOwner, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out IntPtr ppv);
         /// <summary>
         /// SizeParamIndex 0 ties the length of apidl to cidl. rgfInOut goes in as the attributes
         /// asked for and comes back as those all items share.
@@ -41,7 +41,7 @@ namespace Evrefen.Common.ShellLib
             IntPtr[] apidl, ref uint rgfInOut);
         [MethodImplAttribute(MethodImplOptions.PreserveSig)]
         int GetUIObjectOf(IntPtr
-          hwndOwner, UInt32 cidl, IntPtr[] apidl, Guid riid, ref UInt32
+          hwndOwner, UInt32 cidl, IntPtr[] apidl, [MarshalAs(UnmanagedType.LPStruct)] Guid riid, ref UInt32
           rgfReserved, out IntPtr ppv);
 
         [MethodImplAttribute(MethodImplOptions.PreserveSig)]
