@@ -155,11 +155,6 @@ namespace Evrefen.Controls
             this.SetStyle(ControlStyles.ContainerControl, true);
         }
 
-        ~RotationLabel()
-        {
-            this.Dispose(true);
-        }
-
         /// <summary>
         /// The license is released whether or not disposing is true. Any exception from disposal is
         /// swallowed.
