@@ -78,7 +78,7 @@ namespace Evrefen.Controls.ChartControls.Bar
         [Category("Bar")]
         [Description("Legt fest, ob die Breite des Bars automatisch gezoomt wird oder gibt die Einstellung zurück.")]
         [DefaultValue(typeof(bool), "True")]
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         public bool AutoSize
         {
             get
