@@ -101,6 +101,10 @@ namespace Evrefen.FileSystem
                             {
                                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, ex);
                             }
+                            catch (UnauthorizedAccessException ex)
+                            {
+                                Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, ex);
+                            }
                         }
                     }
                 }
