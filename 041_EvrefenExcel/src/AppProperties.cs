@@ -805,14 +805,13 @@ namespace Evrefen.Excel
 					}
 				}
 
-				retVal = (bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true);
-				if (retVal)
+				retVal = true;
+				if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))
 				{ retVal = oRegFile.Export(regKeyCol); }
 
-				// A skipped or failed export leaves retVal false, so no registry entry is deleted.
-				// With BackupBeforeDel off, nothing in the registry is removed and only the
-				// toolbar files below are handled. Factory settings delete whole subkeys; the
-				// other modes delete single values.
+				// A failed export leaves retVal false, so no registry entry is deleted. With
+				// BackupBeforeDel off, the entries are deleted without a backup. Factory settings
+				// delete whole subkeys; the other modes delete single values.
 				if (retVal && factorySettings != false)
 				{ oRegFunctions.DelRegistrySubKeys(regKeyCol, true); }
 				else if (retVal)
@@ -1228,10 +1227,9 @@ namespace Evrefen.Excel
 				else
 				{
 					regKeyCol = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
-					// Unlike Repair, this deletes the subtree even when backups are off or the
-					// export fails.
-					if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))
-					{ oRegFile.Export(regKeyCol); }
+					// As in Repair, a failed export leaves the subtree in place.
+					if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) && !oRegFile.Export(regKeyCol))
+					{ return; }
 					oRegFunctions.DelRegistrySubKeys(regKeyCol, true);
 				}
 			}
