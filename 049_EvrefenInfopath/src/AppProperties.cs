@@ -262,15 +262,15 @@ namespace Evrefen.Infopath {
 				if (factorySettings)
 					c = this.oRegFunctions.GetRegistryValues(Registry.CurrentUser, this._appregdatapath, true);
 
-				// BackupBeforeDel defaults to true. When it is false, nothing is exported or
-				// deleted and Repair returns false.
-				r = (bool)Evrefen.Common.Settings.Settings.GetValue(this._plugin.XmlMainSection, "BackupBeforeDel", true);
+				// BackupBeforeDel defaults to true. When it is false, nothing is exported and the
+				// values are deleted without a backup.
+				r = true;
 
-				if (r)
+				if ((bool)Evrefen.Common.Settings.Settings.GetValue(this._plugin.XmlMainSection, "BackupBeforeDel", true))
 					r = this.oRegFile.Export(c);
 				this._logger.Debug("Export: " + r.ToString());
 
-				// Deletion happens only after a successful export.
+				// When a backup is requested, deletion happens only after a successful export.
 				if (r)
 					r = this.oRegFunctions.DelRegistrySubKeys(c, true);
 			} catch (Exception e) {
