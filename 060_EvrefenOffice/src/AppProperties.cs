@@ -459,8 +459,8 @@ namespace Evrefen.Office
 		/// <returns>True wenn ein Reparaturvorgang ausgelöst wurde</returns>
 		internal bool Repair(bool allSettings, bool commonSettings)
 		{
-			// Keys are deleted only after a successful export. The method returns true only if
-			// that export succeeded and the deletion did not throw.
+			// When a backup is requested, keys are deleted only after a successful export. The
+			// method returns true only if that export succeeded and the deletion did not throw.
 			bool repair = false;
 			RegKeyCollection oKeys = null;
 			string root = null;
@@ -484,6 +484,7 @@ namespace Evrefen.Office
 				}
 
 				// Backup der Registry, wenn der Benutze es will
+				repair = true;
 				if ((bool) Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))
 					repair = oRegFile.Export(oKeys);
 
