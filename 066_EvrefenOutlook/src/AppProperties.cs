@@ -781,8 +781,8 @@ namespace Evrefen.Outlook
 				}
 
 				// Löschen aus Registry
-				retValue = (bool)Settings.GetValue(this._plugin.XmlMainSection,"BackupBeforeDel",true);
-				if(retValue && oCol != null)
+				retValue = true;
+				if((bool)Settings.GetValue(this._plugin.XmlMainSection,"BackupBeforeDel",true) && oCol != null)
 					retValue = oRegFile.Export(oCol);
 				if(retValue && factorySettings != false)
 					oRegFunctions.DelRegistrySubKeys(oCol,true);
@@ -1312,8 +1312,8 @@ namespace Evrefen.Outlook
 					// Registry Schlüssel verarbeiten
 					oCol = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
 					// Ordner Backup
-					if((bool)Settings.GetValue(_plugin.XmlMainSection,"BackupBeforeDel",true))
-						oRegFile.Export(oCol);
+					if((bool)Settings.GetValue(_plugin.XmlMainSection,"BackupBeforeDel",true) && !oRegFile.Export(oCol))
+						return;
 					// löschen
 					oRegFunctions.DelRegistrySubKeys(oCol, true);
 				}
