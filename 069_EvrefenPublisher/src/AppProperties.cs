@@ -838,10 +838,10 @@ namespace Evrefen.Publisher
 					regkey = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + "\\Settings", true, false);
 				}
 
-				// The export has to succeed before anything is deleted. A false from Export leaves
-				// the registry untouched and the method returns false.
-				retVal = (bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true);
-				if (retVal && regkey != null)
+				// When a backup is requested, the export has to succeed before anything is deleted.
+				// A false from Export leaves the registry untouched and the method returns false.
+				retVal = true;
+				if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) && regkey != null)
 				{
 					retVal = oRegFile.Export(regkey);
 				}
@@ -1207,9 +1207,9 @@ namespace Evrefen.Publisher
 
 					addinElements = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
 
-					if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))
+					if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) && !oRegFile.Export(addinElements))
 					{
-						oRegFile.Export(addinElements);
+						return;
 					}
 
 					oRegFunctions.DelRegistrySubKeys(addinElements, true);
