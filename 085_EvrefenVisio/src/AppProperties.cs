@@ -1208,10 +1208,10 @@ namespace Evrefen.Visio
                     }
                 }
 
-                // success starts as the BackupBeforeDel setting (default true). It must still be
-                // true after the export for either deletion below to run.
-                success = (bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true);
-                if (success && col != null)
+                // When BackupBeforeDel is set (default true), the export must succeed for either
+                // deletion below to run.
+                success = true;
+                if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) && col != null)
                 {
                     success = oRegFile.Export(col);
                 }
@@ -1615,9 +1615,9 @@ namespace Evrefen.Visio
                     // exported and then deleted.
                     subKeyCol = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
 
-                    if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) == true)
+                    if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) == true && !oRegFile.Export(subKeyCol))
                     {
-                        oRegFile.Export(subKeyCol);
+                        return;
                     }
 
                     // Addin COM/DLL aus Registry löschen
