@@ -932,12 +932,12 @@ namespace Evrefen.Word
                         }
                     }
                 }
-                // success starts from the BackupBeforeDel setting, which defaults to true. When
-                // keys were collected, it becomes the result of the export. The registry deletion
-                // at the end runs only while success is still true, so a failed export leaves the
-                // keys in place.
-                success = (bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", (bool)true);
-                if (success == true && regKeys != null)
+                // success starts as true. With BackupBeforeDel set (the default) and keys
+                // collected, it becomes the result of the export. The registry deletion at the end
+                // runs only while success is still true, so a failed export leaves the keys in
+                // place.
+                success = true;
+                if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", (bool)true) == true && regKeys != null)
                 {
                     success = oRegFile.Export(regKeys);
                 }
@@ -1425,8 +1425,11 @@ namespace Evrefen.Word
                     if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", (bool)true))
                     {
                         // The export runs before the deletion, so the keys can be restored from
-                        // the .reg file.
-                        oRegFile.Export(regs);
+                        // the .reg file; a failed export leaves them in place.
+                        if (!oRegFile.Export(regs))
+                        {
+                            return;
+                        }
                     }
                     oRegFunctions.DelRegistrySubKeys(regs, true);
                 }
