@@ -329,10 +329,13 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                 result = PhotoObjectCreationError.ErrorOnPhotoExtrasSerialize;
                 if (usedAlbum != null)
                 {
-                    // AssetKey is raised by one for each added photo. Delete lowers it by one, so
-                    // the two must stay symmetric.
+                    // AssetKey, Z_Opt and the cached counts are raised by one for each added
+                    // photo. Delete lowers them by one, so the two must stay symmetric.
                     Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Used album number of photos before {0}", ((PhotoAlbum)usedAlbum).AssetKey));
                     ((PhotoAlbum)usedAlbum).AssetKey = ((PhotoAlbum)usedAlbum).AssetKey + 1;
+                    ((PhotoAlbum)usedAlbum).Z_Opt++;
+                    ((PhotoAlbum)usedAlbum).CachedCount++;
+                    ((PhotoAlbum)usedAlbum).CachedPhotoCount++;
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serializing =>");
                     ((PhotoAlbum)usedAlbum).Serialize();
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serialized <=");
@@ -430,8 +433,8 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                 IPhotoAlbum parentPhotoAlbum = Albums.FirstOrDefault(p => ((PhotoAlbum)p).AlbumType == PhotoAlbumType.CameraRoll);
                 PhotoNumber photoNumber = PhotoNumbers.FirstOrDefault(p => String.Equals(p.Name, "Album", StringComparison.InvariantCultureIgnoreCase));
                 Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Album in photonumbers found: {0}", photoNumber != null));
-                //Find album
-                IPhotoAlbum album = Albums.FirstOrDefault(a => a.Id == photoToDelete.AlbumNr);
+                //Find album: on upload AlbumNr was set from the custom album's ParentAlbumNr
+                IPhotoAlbum album = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom && ((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
                 Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Custom album in photoalbums found: {0}", album != null));
                 Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Custom album title: {0}", album != null ? album.Title : null));
                 IPhotoAlbum usedAlbum = album ?? parentPhotoAlbum;
@@ -477,13 +480,13 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                     Trace.WriteLine(null, TraceLevel.Verbose, String.Format("AdditionalAssetAttributes number after {0}", additinalAssetPhotoNumber.LastPhotoNumber));
                 }
                 // The join is searched under the photo's own album if it has one. Otherwise the
-                // same fallback album number as at upload is used.
+                // used album's Id, or 1 without one, as at upload.
                 var currentalbumId = (uint?)null;
                 if (photoToDelete.Album != null)
                 {
                     currentalbumId = photoToDelete.Album.Id;
                 }
-                var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0u, currentalbumId ?? (usedAlbum == null ? DEFAULT_ALBUM_NR : ((PhotoAlbum)usedAlbum).ParentAlbumNr ?? DEFAULT_ALBUM_NR));
+                var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0u, currentalbumId ?? (uint)(usedAlbum?.Id ?? 1));
                 // A missing join is not an error: the photo row and file are still removed.
                 if (photoAlbumJoin != null)
                 {
