@@ -506,9 +506,12 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                 {
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album number of photos before {0}".FormatPlaceHolders(photoAlbum.AssetKey));
 
-                    // AssetKey serves as the album's photo count here. Delete decreases it by the
-                    // same step.
+                    // AssetKey serves as the album's photo count here; it, Z_Opt and the cached
+                    // counts go up by one. Delete decreases them by the same step.
                     photoAlbum.AssetKey = photoAlbum.AssetKey + 1;
+                    photoAlbum.Z_Opt++;
+                    photoAlbum.CachedCount++;
+                    photoAlbum.CachedPhotoCount++;
 
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serializing =>");
 
@@ -635,8 +638,8 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                     var photoNumber = PhotoNumbers.FirstOrDefault(p => string.Equals(p.Name, "Album", StringComparison.InvariantCultureIgnoreCase));
                     Trace.WriteLine(null, TraceLevel.Verbose, "Album in photonumbers found: {0}".FormatPlaceHolders(photoNumber != null));
 
-                    //get the album the photo belongs to
-                    var customAlbum = Albums.FirstOrDefault(a => a.Id == photoToDelete.AlbumNr);
+                    //get the album the photo belongs to: on upload AlbumNr was set from the custom album's ParentAlbumNr
+                    var customAlbum = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom && ((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
 
                     Trace.WriteLine(null, TraceLevel.Verbose, "Custom album in photoalbums found: {0}".FormatPlaceHolders(customAlbum != null));
                     Trace.WriteLine(null, TraceLevel.Verbose, "Custom album title: {0}".FormatPlaceHolders(customAlbum != null ? customAlbum.Title : null));
@@ -716,7 +719,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                     }
 
                     //delete mapping
-                    var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), albumNr ?? (photoAlbum != null ? photoAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR : DEFAULT_ALBUM_NR));
+                    var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), albumNr ?? (uint)(photoAlbum?.Id ?? 1));
 
                     // If no join row matches, the photo row and file are still deleted.
                     if (photoAlbumJoin != null)
