@@ -410,7 +410,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
 
             // Loads the albums and PhotoNumbers caches that the lookups below depend on. It does
             // not reload them if they are already filled.
-            LoadPhotos();
+            LoadPhotos(Albums.Length == 0 || PhotoNumbers.Length == 0);
 
             var photoToDelete = (Photo)photo;
             // All database changes run in one transaction. The device file is deleted last, so it
@@ -420,10 +420,9 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
                 var cameraAlbum = Albums.FirstOrDefault(p => ((PhotoAlbum)p).AlbumType == PhotoAlbumType.CameraRoll);
                 var albumInPhotoNumbers = PhotoNumbers.FirstOrDefault(p => string.Equals(p.Name, "Album", StringComparison.InvariantCultureIgnoreCase));
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "Album in photonumbers found: {0}".FormatPlaceHolders(albumInPhotoNumbers != null));
-                // The album is matched by Id against the photo's AlbumNr. Upload instead picks it
-                // by album type, so the album found here can differ from the one used when the
-                // photo was added.
-                var customAlbum = Albums.FirstOrDefault(a => a.Id == photoToDelete.AlbumNr);
+                // The photo's AlbumNr is matched against the custom albums' ParentAlbumNr, as
+                // upload set AlbumNr from the custom album it picked.
+                var customAlbum = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom && ((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "Custom album in photoalbums found: {0}".FormatPlaceHolders(customAlbum != null));
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "Custom album title: {0}".FormatPlaceHolders(customAlbum?.Title));
                 var sourceAlbum = (PhotoAlbum)(customAlbum ?? cameraAlbum);
