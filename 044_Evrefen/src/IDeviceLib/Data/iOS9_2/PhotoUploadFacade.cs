@@ -406,9 +406,9 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                 IPhotoAlbum cameraAlbum = Albums.FirstOrDefault(p => ((PhotoAlbum)p).AlbumType == PhotoAlbumType.CameraRoll);
                 var photoNumberAlbum = PhotoNumbers.FirstOrDefault(p => string.Equals(p.Name, "Album", StringComparison.InvariantCultureIgnoreCase));
                 Trace.WriteLine(null, TraceLevel.Verbose, "Album in photonumbers found: {0}".FormatPlaceHolders(photoNumberAlbum != null));
-                // Here the album is matched by its Id against the photo's AlbumNr. Upload instead
-                // picks the first album of the Custom type.
-                IPhotoAlbum customAlbum = Albums.FirstOrDefault(a => a.Id == photoToDelete.AlbumNr);
+                // The photo's AlbumNr is matched against the custom albums' ParentAlbumNr, as
+                // upload set AlbumNr from the first album of the Custom type.
+                IPhotoAlbum customAlbum = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom && ((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
                 Trace.WriteLine(null, TraceLevel.Verbose, "Custom album in photoalbums found: {0}".FormatPlaceHolders(customAlbum != null));
                 Trace.WriteLine(null, TraceLevel.Verbose, "Custom album title: {0}".FormatPlaceHolders((customAlbum != null) ? customAlbum.Title : null));
                 PhotoAlbum useAlbum = (PhotoAlbum)(customAlbum ?? cameraAlbum);
