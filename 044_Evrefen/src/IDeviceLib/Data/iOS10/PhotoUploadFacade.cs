@@ -486,9 +486,12 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 				if (album != null)
 				{
 					Trace.WriteLine("Used album number of photos before {0}".FormatPlaceHolders(album.AssetKey));
-					// The album's AssetKey is increased by one for each uploaded photo, and the
-					// Delete method decreases it by one.
+					// The album's AssetKey, Z_Opt and cached counts are increased by one for each
+					// uploaded photo, and the Delete method decreases them by one.
 					album.AssetKey = album.AssetKey + 1;
+					album.Z_Opt++;
+					album.CachedCount++;
+					album.CachedPhotoCount++;
 					Trace.WriteLine("Used album serializing =>");
 					album.Serialize();
 					Trace.WriteLine("Used album serialized <=");
@@ -581,7 +584,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 
 			// This makes sure the album and counter caches are filled before they are read inside
 			// the transaction.
-			LoadPhotos();
+			LoadPhotos(Albums.Length == 0 || PhotoNumbers.Length == 0);
 			var photoToDelete = (Photo)photo;
 
 			PhotoDBAccess.ExecuteInTransaction(
@@ -668,9 +671,9 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 					}
 
 					// The join is looked up using the photo's own album if it has one. Otherwise
-					// the used album's ParentAlbumNr is used, falling back to DEFAULT_ALBUM_NR.
+					// the used album's Id is used, falling back to 1, as upload stores it.
 					var photoAlbumJoin = PhotoAlbumJoin.Deserialize(
-						PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), albumId ?? (uint)(albumInDb?.ParentAlbumNr ?? DEFAULT_ALBUM_NR));
+						PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), albumId ?? (uint)(albumInDb?.Id ?? 1));
 
 					if (photoAlbumJoin != null)
 					{
