@@ -368,8 +368,11 @@ namespace Evrefen.IDeviceLib.Data.iOS9
 				{
 					Trace.WriteLine(null, TraceLevel.Verbose, "Used album number of photos before {0}".FormatPlaceHolders(album.AssetKey));
 					// AssetKey is used here as the album's photo count and is increased by one for
-					// each added photo.
+					// each added photo, as are Z_Opt and the cached counts that Delete lowers.
 					album.AssetKey = album.AssetKey + 1;
+					album.Z_Opt++;
+					album.CachedCount++;
+					album.CachedPhotoCount++;
 					Trace.WriteLine(null, TraceLevel.Verbose, "Used album serializing =>");
 					album.Serialize();
 					Trace.WriteLine(null, TraceLevel.Verbose, "Used album serialized <=");
@@ -537,9 +540,9 @@ namespace Evrefen.IDeviceLib.Data.iOS9
 					albumId = photoToDelete.Album.Id;
 				}
 				// The join is looked up by photo id and album id. The photo's own Album is
-				// preferred, then the chosen album's ParentAlbumNr, then DEFAULT_ALBUM_NR.
+				// preferred, then the chosen album's Id, then 1, as upload stores it.
 				var albumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0,
-					albumId ?? (album?.ParentAlbumNr ?? DEFAULT_ALBUM_NR));
+					albumId ?? (album?.Id ?? 1));
 				// If no join row matches, the photo row and the file are still deleted.
 				if (albumJoin != null)
 				{
