@@ -516,7 +516,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
                 return false;
             // Fills Albums and PhotoNumbers if they are still empty, which the lookups below
             // depend on.
-            LoadPhotos();
+            LoadPhotos(Albums.Length == 0 || PhotoNumbers.Length == 0);
             var photoToDelete = (Photo)photo;
             PhotoDBAccess.ExecuteInTransaction(
                 () =>
@@ -524,9 +524,9 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
                     var cameraAlbum = Albums.FirstOrDefault(p => ((PhotoAlbum)p).AlbumType == PhotoAlbumType.CameraRoll);
                     var cameraAlbumPhotoNumber = PhotoNumbers.FirstOrDefault(p => string.Equals(p.Name, "Album", StringComparison.InvariantCultureIgnoreCase));
                     Trace.WriteLine(null, TraceLevel.Verbose, $"Album in photonumbers found: {cameraAlbumPhotoNumber != null}");
-                    // The photo's own album is found by matching its AlbumNr against album ids,
-                    // with the camera roll as the fallback.
-                    var userPhotoAlbum = Albums.FirstOrDefault(a => a.Id == photoToDelete.AlbumNr);
+                    // The photo's own album is found by matching its AlbumNr against the custom
+                    // albums' ParentAlbumNr, as upload set it, with the camera roll as the fallback.
+                    var userPhotoAlbum = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom && ((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
                     Trace.WriteLine(null, TraceLevel.Verbose, $"Custom album in photoalbums found: {userPhotoAlbum != null}");
                     Trace.WriteLine(null, TraceLevel.Verbose, $"Custom album title: {userPhotoAlbum?.Title}");
                     var usedAlbum = (PhotoAlbum)(userPhotoAlbum ?? cameraAlbum);
