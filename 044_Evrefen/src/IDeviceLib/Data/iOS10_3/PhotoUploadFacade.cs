@@ -467,11 +467,14 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serialized 2nd <=");
                 result = PhotoObjectCreationError.ErrorOnPhotoExtrasSerialize;
                 // The album's AssetKey is used here as its photo count and is raised by one for
-                // the new photo; Delete lowers it again.
+                // the new photo, as are Z_Opt and the cached counts; Delete lowers them again.
                 if (usedAlbum != null)
                 {
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album number of photos before {0}".FormatPlaceHolders(usedAlbum.AssetKey));
                     usedAlbum.AssetKey = usedAlbum.AssetKey + 1;
+                    usedAlbum.Z_Opt++;
+                    usedAlbum.CachedCount++;
+                    usedAlbum.CachedPhotoCount++;
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serializing =>");
                     usedAlbum.Serialize();
                     Trace.WriteLine(null, TraceLevel.Verbose, "Used album serialized <=");
@@ -576,7 +579,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
             // ReSharper disable once CanBeReplacedWithTryCastAndCheckForNull
             var photoToDelete = (Photo)photo;
             // Loads the album, counter and join caches, which are used inside the transaction.
-            LoadPhotos();
+            LoadPhotos(Albums.Length == 0 || PhotoNumbers.Length == 0);
             // The album counters, asset counters, join row and photo row are all changed in one
             // database transaction. Deleting the file on the device is not part of the database
             // transaction.
@@ -586,9 +589,9 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
                 
                 var albumNumber = PhotoNumbers.FirstOrDefault(p => string.Equals(p.Name, "Album", StringComparison.InvariantCultureIgnoreCase));
                 Trace.WriteLine(null, TraceLevel.Verbose, "Album in photonumbers found: {0}".FormatPlaceHolders(albumNumber != null));
-                // The photo's AlbumNr is compared to album Ids here. If nothing matches, the
-                // camera roll album is used.
-                var customAlbum = Albums.FirstOrDefault(a => a.Id == photoToDelete.AlbumNr);
+                // The photo's AlbumNr is compared to the custom albums' ParentAlbumNr, as upload
+                // set it. If nothing matches, the camera roll album is used.
+                var customAlbum = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom && ((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
                 Trace.WriteLine(null, TraceLevel.Verbose, "Custom album in photoalbums found: {0}".FormatPlaceHolders(customAlbum != null));
                 Trace.WriteLine(null, TraceLevel.Verbose, "Custom album title: {0}".FormatPlaceHolders(customAlbum != null ? customAlbum.Title : null));
                 var usedAlbum = (PhotoAlbum)(customAlbum ?? baseAlbum);
@@ -647,9 +650,9 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
                     albumId = photoToDelete.Album.Id;
                 }
                 // The join is looked up by the photo's own album Id when it has one; otherwise the
-                // used album's ParentAlbumNr or DEFAULT_ALBUM_NR is used. A join that is not found
+                // used album's Id or 1 is used, as upload stores it. A join that is not found
                 // is simply skipped.
-                var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), (uint)((albumId == null ? (usedAlbum != null ? usedAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR : DEFAULT_ALBUM_NR) : (uint?)albumId).GetValueOrDefault()));
+                var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), (uint)((albumId == null ? (usedAlbum != null ? usedAlbum.Id ?? 1 : 1) : (uint?)albumId).GetValueOrDefault()));
                 if (photoAlbumJoin != null)
                 {
                     Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");
