@@ -448,21 +448,21 @@ namespace Evrefen.IDeviceLib.Data.iOS11
             // or null, returns false without touching the device.
             if (photo == null || !(photo is Photo)) return false;
 
-            // Albums and counters must be loaded for the lookups below. Without a reload flag,
-            // this only reads the database when the caches are empty.
-            LoadPhotos(false);
+            // Albums and counters must be loaded for the lookups below. They are read from the
+            // database again when ClearCache emptied them.
+            LoadPhotos(Albums.Length == 0 || PhotoNumbers.Length == 0);
 
             var photoToDelete = (Photo)photo;
             void ActionDelete()
                 {
-                // Unlike creation, the album is picked by matching the photo's AlbumNr against
-                // album ids, and falls back to the camera roll.
+                // The album is picked by matching the photo's AlbumNr against the custom albums'
+                // ParentAlbumNr, as creation set it, and falls back to the camera roll.
                 var infoAlbum = Albums.FirstOrDefault(p => ((PhotoAlbum)p).AlbumType == PhotoAlbumType.CameraRoll);
 
                 var photoNumber = PhotoNumbers.FirstOrDefault(p => string.Equals(p.Name, "Album", StringComparison.InvariantCultureIgnoreCase));
                 Trace.WriteLine(null, TraceLevel.Verbose, $"Album in photonumbers found: {photoNumber != null}");
 
-                var customAlbum = Albums.FirstOrDefault(a => a.Id == photoToDelete.AlbumNr);
+                var customAlbum = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom && ((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
                 Trace.WriteLine(null, TraceLevel.Verbose, $"Custom album in photoalbums found: {customAlbum != null}");
                 Trace.WriteLine(null, TraceLevel.Verbose, $"Custom album title: {customAlbum?.Title}");
 
@@ -520,10 +520,10 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                     albumIdOfPhoto = photoToDelete.Album.Id;
 
                 // The join is looked up by the photo's loaded album first, then by the used
-                // album's parent number, then by DefaultAlbumNr. If no row matches, nothing is
+                // album's Id, then by 1, as creation stores it. If no row matches, nothing is
                 // destroyed.
                 var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0,
-                                                                (uint) (albumIdOfPhoto ?? usedAlbum?.ParentAlbumNr ?? DefaultAlbumNr));
+                                                                (uint) (albumIdOfPhoto ?? usedAlbum?.Id ?? 1));
                 if (photoAlbumJoin != null)
                 {
                     Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");
