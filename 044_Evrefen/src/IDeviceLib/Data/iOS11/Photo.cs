@@ -237,8 +237,10 @@ namespace Evrefen.IDeviceLib.Data.iOS11
             get
             {
                 // Path.Combine uses backslashes, which are then changed to forward slashes for the
-                // device path. If FullPath is rooted, Combine drops the thumbnail prefix.
-                var fullPath = Path.Combine(@"\PhotoData\Thumbnails\V2", FullPath);
+                // device path. The thumbnail folder lies under the media root, so the part of
+                // FullPath below that root is combined with it.
+                var mediaDir = DeviceDirectories.GetMediaDir(Device);
+                var fullPath = Path.Combine(mediaDir + @"\PhotoData\Thumbnails\V2", FullPath.Substring(mediaDir.Length).TrimStart('/'));
                 if (FileName != null)
                 {
                     fullPath = Path.Combine(fullPath, FileName);
