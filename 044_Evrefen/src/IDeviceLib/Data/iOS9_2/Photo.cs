@@ -110,9 +110,10 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2
             set
             {
                 DateTime date = new DateTime(2001, 1, 1, 0, 0, 0);
-                // The getter converts to local time but the setter subtracts the value as given,
-                // so a local time written here does not round-trip unless it is in UTC.
-                TimeSpan diff = value.Subtract(date);
+                // The getter converts to local time, so a local time written here is converted
+                // back to UTC before the epoch is subtracted.
+                DateTime utcValue = value.Kind == DateTimeKind.Local ? value.ToUniversalTime() : value;
+                TimeSpan diff = utcValue.Subtract(date);
 
                 CaptureTimeInternal = diff.TotalSeconds;
             }
