@@ -161,8 +161,8 @@ namespace Evrefen.IDeviceLib.Data.iOS4
                 return false;
             }
 
-            base.UploadDatabase();
-            return Device.FileSystem.Upload(_deviceMedia.CopyOfDatabaseFile, _deviceMedia.DatabaseFilePathOnDevice, DateTime.Now)
+            return base.UploadDatabase()
+                && Device.FileSystem.Upload(_deviceMedia.CopyOfDatabaseFile, _deviceMedia.DatabaseFilePathOnDevice, DateTime.Now)
                 && Device.FileSystem.Upload(_mediaLocation.CopyOfDatabaseFile, _mediaLocation.DatabaseFilePathOnDevice, DateTime.Now);
         }
 
