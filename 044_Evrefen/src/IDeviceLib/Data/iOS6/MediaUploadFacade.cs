@@ -289,9 +289,9 @@ namespace Evrefen.IDeviceLib.Data.iOS6
 			}
 
 			Trace.WriteLine(null, TraceLevel.Verbose, "Update database ->");
-			// This overwrites the base result, so the value returned reflects only the upload of
-			// the main library database. The base result matters only for deleting the lock file.
-			isSuccessfullyUploaded = this.Device.FileSystem.Upload(this._deviceMedia.CopyOfDatabaseFile, this._deviceMedia.DatabaseFilePathOnDevice, DateTime.Now);
+			// The main library upload runs only when the base upload succeeded, and the value
+			// returned reflects both uploads.
+			isSuccessfullyUploaded = isSuccessfullyUploaded && this.Device.FileSystem.Upload(this._deviceMedia.CopyOfDatabaseFile, this._deviceMedia.DatabaseFilePathOnDevice, DateTime.Now);
 			Trace.WriteLine(null, TraceLevel.Verbose, "Update library database finished => upload: '{0}'".FormatPlaceHolders(isSuccessfullyUploaded));
 
 			// Transfer db also for others tables, like Podcasts, Audiobooks, ...
