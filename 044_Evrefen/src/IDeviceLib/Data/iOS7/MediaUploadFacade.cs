@@ -217,9 +217,8 @@ namespace Evrefen.IDeviceLib.Data.iOS7
         }
 
         /// <summary>
-        /// The base upload result only decides whether the lock file is deleted. It is then
-        /// overwritten by the main database upload, so a failed base upload does not stop the
-        /// library database from being sent.
+        /// The base upload result decides whether the lock file is deleted and whether the main
+        /// database is sent; the result reflects both uploads.
         /// </summary>
         internal override bool UploadDatabase()
         {
@@ -247,7 +246,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             }
 
             Trace.WriteLine(null, TraceLevel.Verbose, $"Update database ->");
-            result = Device.FileSystem.Upload(_deviceMedia.CopyOfDatabaseFile, _deviceMedia.DatabaseFilePathOnDevice, DateTime.Now);
+            result = result && Device.FileSystem.Upload(_deviceMedia.CopyOfDatabaseFile, _deviceMedia.DatabaseFilePathOnDevice, DateTime.Now);
             Trace.WriteLine(null, TraceLevel.Verbose, $"Update library database finished => upload: '{result}'");
 
             // Companion databases are sent only when the main upload succeeded. Each one's result
