@@ -243,7 +243,8 @@ namespace Evrefen.IDeviceLib.Data.iOS8 {
 
       Trace.WriteLine(null, TraceLevel.Verbose, "Start database upload ->");
 
-      // The base upload result only decides whether the lock file is deleted.
+      // The base upload result decides whether the lock file is deleted and the main database
+      // is sent.
       var success = base.UploadDatabase();
 
       // After upload of database the audio library lock file must be deleted
@@ -255,9 +256,9 @@ namespace Evrefen.IDeviceLib.Data.iOS8 {
       }
 
       Trace.WriteLine(null, TraceLevel.Verbose, "Update database ->");
-      // Success is overwritten here, so the returned value reflects this upload and not the base
-      // upload.
-      success = Device.FileSystem.Upload(_deviceMedia.CopyOfDatabaseFile, _deviceMedia.DatabaseFilePathOnDevice, DateTime.Now);
+      // The main library upload runs only when the base upload succeeded, and the returned value
+      // reflects both uploads.
+      success = success && Device.FileSystem.Upload(_deviceMedia.CopyOfDatabaseFile, _deviceMedia.DatabaseFilePathOnDevice, DateTime.Now);
       Trace.WriteLine(null, TraceLevel.Verbose, "Update library database finished => upload: '{0}'".FormatPlaceHolders(success));
 
       foreach (var additionalDeviceDataAccess in _deviceMedia.AdditionalDeviceDataAccess)
