@@ -278,7 +278,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
                 throw new ArgumentNullException("mailboxBasePath", "The parameter 'mailboxBasePath' can not be null.");
 
             //Convert only the protocol to UpperCase.
-            string urlNoCase = Protocol.ToUpper() + Url.Substring(Protocol.Length);
+            string urlNoCase = Protocol == null ? Url : Protocol.ToUpper() + Url.Substring(Protocol.Length);
             return mailboxBasePath + urlNoCase.Replace("://", "-");
         }
 

@@ -299,7 +299,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                     "The parameter 'mailboxBasePath' can not be null.");
             }
 
-            var path = Protocol.ToUpper() + Url.Substring(Protocol.Length);
+            var path = Protocol == null ? Url : Protocol.ToUpper() + Url.Substring(Protocol.Length);
 
             return mailboxBasePath + path.Replace("://", "-");
         }
