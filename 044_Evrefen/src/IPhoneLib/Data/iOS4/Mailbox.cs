@@ -39,8 +39,8 @@ namespace Evrefen.IPhoneLib.Data.iOS4
             RegexOptions regOpt = RegexOptions.Compiled | RegexOptions.Singleline | RegexOptions.IgnoreCase;
 
             EmailFinder = new Regex("(?<Protocol>[A-Z]+)://(?<Email>[A-Za-z0-9._%+-]+@[A-Za-z0-9.-]+\\.[A-Za-z]{2,10})\\.*", regOpt);
-            // Unlike EmailFinder this pattern needs a second "@" right after the domain, and it is
-            // run on the still URL-encoded string, so an encoded "@" does not count for it.
+            // Unlike EmailFinder this pattern needs a second "@" right after the domain; it is run
+            // on the decoded url.
             DomainFinder = new Regex("(?<Emailname>[\\w0-9.-]+)@(?<Domain>[A-Za-z0-9.-]+\\.[A-Za-z]{2,10})@\\.*", regOpt);
         }
         private Mailbox(IDataAccess manager)
@@ -160,9 +160,8 @@ namespace Evrefen.IPhoneLib.Data.iOS4
         {
             get
             {
-                // Matched against UrlInternal, not the decoded Url, unlike EmailAddress and
-                // Protocol.
-                Match match = DomainFinder.Match(this.UrlInternal);
+                // Matched against the decoded Url, like EmailAddress and Protocol.
+                Match match = DomainFinder.Match(this.Url);
 
                 if (!match.Success)
                     return null;
@@ -178,7 +177,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
         {
             get
             {
-                Match match = DomainFinder.Match(this.UrlInternal);
+                Match match = DomainFinder.Match(this.Url);
 
                 if (!match.Success)
                     return null;
