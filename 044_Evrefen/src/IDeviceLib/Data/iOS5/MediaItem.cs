@@ -64,6 +64,8 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 		public void SetLocationKind(MediaFileKind mediaFileKind)
 		{
 			_locationKind = mediaFileKind;
+			if (mediaFileKind != null && mediaFileKind.ID != null)
+				LocationKindId = mediaFileKind.ID.Value;
 		}
 
 		public virtual void Serialize()

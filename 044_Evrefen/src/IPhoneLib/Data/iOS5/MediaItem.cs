@@ -169,11 +169,13 @@ namespace Evrefen.IPhoneLib.Data.iOS5
     }
 
     /// <summary>
-    /// Overrides the cached kind without changing LocationKindId.
+    /// Replaces the cached kind and points LocationKindId at it.
     /// </summary>
     public void SetLocationKind(MediaFileKind mediaFileKind)
     {
       _locationKind = mediaFileKind;
+      if (mediaFileKind != null && mediaFileKind.ID != null)
+        LocationKindId = mediaFileKind.ID.Value;
     }
 
     #region Overrides of DataBase
