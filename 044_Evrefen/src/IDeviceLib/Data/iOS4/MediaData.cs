@@ -671,7 +671,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 
 		internal static MediaData DeserializeFirstVoiceMemo(IDataAccess manager)
 		{
-			return MediaData.DeserializeFirst(manager, new Filter("Is_VoiceMemo", true));
+			return MediaData.DeserializeFirst(manager, new Filter("Is_Voice_Memo", true));
 		}
 
 		/// <summary>
