@@ -123,7 +123,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 		{
 			// One millisecond equals 10000 ticks, so 3000 ms gives a DateTime 3 seconds after
 			// DateTime.MinValue; the int cast limits this to about 24.8 days.
-			get { return new DateTime(10000 * (int) (this.TotalTime_Milliseconds ?? TimeSpan.FromMilliseconds(1)).TotalMilliseconds); }
+			get { return new DateTime(10000L * (int) (this.TotalTime_Milliseconds ?? TimeSpan.FromMilliseconds(1)).TotalMilliseconds); }
 		}
 
 		[MappingField(
@@ -263,7 +263,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 		public int DiscNumber
 		{
 			get => this.MediaItem.DiscNumber;
-			set => this.MediaItem.DiscNumber = value;
+			set { this.MediaItem.DiscNumber = value; this._mediaItemChanged = true; }
 		}
 
 		[MappingField(
@@ -506,7 +506,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 				this.DateCreated = DateTime.UtcNow;
 				this.SortTitle = this.Title;
 
-				if (this.DiscNumber == 0)
+				if (this.GetOrCreateMediaItem().DiscNumber == 0)
 				{
 					this.DiscNumber = 1;
 				}
@@ -552,9 +552,10 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 			{
 				this.GetOrCreateMediaItem().ID = this.ID ?? 0;
 				mode = Serializer.SerializationMode.Insert;
+				this._mediaItemChanged = true;
 			}
 
-			// The linked item is written only when a setter changed one of its link IDs and it is
+			// The linked item is written only when it is new or a setter changed it, and it is
 			// the concrete MediaItem type.
 			if (this._mediaItemChanged && _mediaItem is MediaItem)
 			{
@@ -569,9 +570,8 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 				throw new ArgumentNullException("artist", "The parameter 'artist' cannot be null.");
 			}
 
-			// Assigning the name goes through the property setter, which renames the currently
-			// linked artist before the link ID is switched.
-			this.Artist = artist.Name;
+			// The given artist is kept as the linked artist before the link ID is switched.
+			this._artist = artist;
 
 			if (artist.ID.HasValue)
 			{

@@ -551,9 +551,9 @@ namespace Evrefen.IPhoneLib.Data.iOS5
                 throw new ArgumentNullException("artist", "The parameter 'artist' cannot be null.");
             }
 
-            // Assigning Artist renames the currently linked artist record, then the link moves to
-            // the given artist when it has an ID.
-            Artist = artist.Name;
+            // The given artist is kept as the linked artist, then the link moves to it when it
+            // has an ID.
+            _artist = artist;
             if (artist.ID != null)
             {
                 MediaItem.ArtistID = artist.ID.Value;
