@@ -17,7 +17,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
         /// Shares the item's key, so it must be set to the owning item's ID for the row to line up
         /// with that item.
         /// </summary>
-        [MappingField(IsPrimaryKey = true, FieldName = "item_pid", IsIdentity = true)]
+        [MappingField(IsPrimaryKey = true, FieldName = "item_pid")]
         public long? ID
         {
             get;
