@@ -38,14 +38,16 @@ namespace Evrefen.IDeviceLib.Data
 
         protected internal void InitOrUpdateMediaCache(bool update = false)
         {
-            // A refresh already running makes later callers go on with the current cache.
-            if (_initCache)
-                return;
+            // A refresh already running makes later callers wait for it on the lock; only a
+            // nested call on the refreshing thread goes on with the current cache.
             bool lockTaken = false;
+            bool refreshing = false;
             try
             {
                 Monitor.Enter(_cacheLock, ref lockTaken);
-                _initCache = true;
+                if (_initCache)
+                    return;
+                _initCache = refreshing = true;
                 if (!update && _lastwriteCache.HasValue && DateTime.Now.Subtract(_lastwriteCache.Value).TotalMinutes < MAX_CACHE_LIFE_MINUTES)
                     return;
                 ClearCache();
@@ -70,15 +72,18 @@ namespace Evrefen.IDeviceLib.Data
                 }
                 catch (Exception ex)
                 {
+                    ClearCache();
                     Evrefen.Common.Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, ex);
+                    return;
                 }
-                // Stamped even after a failed load, so another attempt waits out the two minutes
-                // unless forced.
+                // Stamped only after a successful load, so a failed load is retried on the next
+                // call.
                 _lastwriteCache = DateTime.Now;
             }
             finally
             {
-                _initCache = false;
+                if (refreshing)
+                    _initCache = false;
                 if (lockTaken)
                     Monitor.Exit(_cacheLock);
             }
