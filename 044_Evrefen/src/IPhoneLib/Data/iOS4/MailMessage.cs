@@ -663,7 +663,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
                         Evrefen.Common.Trace.WriteLine(null, TraceLevel.Verbose, "Deserialize MailMessageData ->");
                         // The body is read through the Protected Index manager, using
                         // MessageData.ID rather than this.ID.
-                        var body = this.ParseBody(this.MessageData == null || !this.MessageData.ID.HasValue ? null : Evrefen.IPhoneLib.Data.iOS4.MailMessageData.DeserializeBodyOnly(this.ManagerForMailMessageV4, dataBaseVersion, this.MessageData.ID.Value));
+                        var body = this.MessageData == null || !this.MessageData.ID.HasValue ? null : Evrefen.IPhoneLib.Data.iOS4.MailMessageData.DeserializeBodyOnly(this.ManagerForMailMessageV4, dataBaseVersion, this.MessageData.ID.Value);
 
                         try
                         {
