@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Evrefen.IDeviceLib.Data;
@@ -42,13 +43,15 @@ namespace Evrefen.Device.Tests
             using (var db = new PhoneDatabase(_phone.Root, "/var/mobile/Media/iTunes_Control/iTunes/MediaLibrary.sqlitedb",
                 "iOS8.MediaData", "iOS8.MediaItem"))
             {
-                db.Insert("item_extra", "item_pid", 7, "title", "Song", "location", "ABCD.mp3", "file_size", 1234, "media_kind", (int)MediaType.Song);
+                db.Insert("item_extra", "item_pid", 7, "title", "Song", "location", "ABCD.mp3", "file_size", 1234, "media_kind", (int)MediaType.Song, "total_time_ms", 300000);
                 db.Insert("item", "item_pid", 7, "media_type", (int)MediaType.Song, "base_location_id", 5);
             }
 
             var song = _phone.IDevice.MultiMedia.GetAllMediaData(true).Single();
             Assert.Equal("Song", song.Title);
             Assert.Equal(MediaType.Song, song.MediaType);
+            // A five-minute song: 300000 ms, past what an int count of ticks holds.
+            Assert.Equal(TimeSpan.FromMinutes(5).Ticks, song.TotalTime.Ticks);
         }
 
         [Fact]
