@@ -2173,7 +2173,7 @@ namespace Evrefen.IPhoneLib
                         var thumbFile = tempFile.Replace(fInfo.Extension.ToUpper(), @".BTH");
                         using (Image thumb = img.GetThumbnailImage(75, 75, null, IntPtr.Zero))
                             thumb.Save(thumbFile);
-                        Upload(thumbFile, DeviceDirectories.GetPictureDir(this)[0] + @"/.MISC", DateTime.Now);
+                        Upload(thumbFile, FullPath(DeviceDirectories.GetPictureDir(this)[0] + @"/.MISC", Path.GetFileName(thumbFile)), DateTime.Now);
                         try
                         {
                             File.Delete(thumbFile);
@@ -2186,7 +2186,7 @@ namespace Evrefen.IPhoneLib
                         thumbFile = tempFile.Replace(fInfo.Extension.ToUpper(), @".THM");
                         using (Image thumb = img.GetThumbnailImage(75, 75, null, IntPtr.Zero))
                             thumb.Save(thumbFile);
-                        Upload(thumbFile, DeviceDirectories.GetPictureDir(this)[0] + @"/.MISC", DateTime.Now);
+                        Upload(thumbFile, FullPath(DeviceDirectories.GetPictureDir(this)[0] + @"/.MISC", Path.GetFileName(thumbFile)), DateTime.Now);
                         try
                         {
                             File.Delete(thumbFile);
