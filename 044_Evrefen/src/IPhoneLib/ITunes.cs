@@ -465,10 +465,9 @@ namespace Evrefen.IPhoneLib {
             }
 
             string quickTimeDir = Environment.ExpandEnvironmentVariables(@"%CommonProgramFiles%\\QuickTime\QTSystem");
-            // Replaces the process PATH with just these three folders, so the device libraries
-            // load in this process. A machine PATH change does not reach running processes, and
-            // any other folders on the process PATH are dropped here.
-            Environment.SetEnvironmentVariable("path", "{0};{1};{2}".FormatPlaceHolders(appleMobileDir, appleCommonAppDir, quickTimeDir), EnvironmentVariableTarget.Process);
+            // Puts these three folders in front of the process PATH, so the device libraries
+            // load in this process. A machine PATH change does not reach running processes.
+            Environment.SetEnvironmentVariable("path", "{0};{1};{2};{3}".FormatPlaceHolders(appleMobileDir, appleCommonAppDir, quickTimeDir, Environment.GetEnvironmentVariable("path", EnvironmentVariableTarget.Process)), EnvironmentVariableTarget.Process);
             Trace.WriteLine(null, TraceLevel.Verbose, "SetEnvironmentVariableForiTunes <-");
         }
     }
