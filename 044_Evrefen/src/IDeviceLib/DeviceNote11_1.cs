@@ -28,10 +28,10 @@ namespace Evrefen.IDeviceLib
 		static readonly object _notesCacheLock = new object();
 
 		/// <summary>
-		/// Static, so the cache is shared by every instance of this class, whatever device each was
-		/// built for; ClearCache on any instance empties it for all of them.
+		/// Held per instance, so each device keeps its own cache; ClearCache empties only the
+		/// cache of the instance it is called on.
 		/// </summary>
-		static volatile INoteAccount[] _cachedAccounts;
+		volatile INoteAccount[] _cachedAccounts;
 		List<INote> _noteItems;
 
 		internal DeviceNote11_1(Device device, string tempPath)
@@ -47,8 +47,8 @@ namespace Evrefen.IDeviceLib
 			if(!reload && _cachedAccounts != null)
 			{
 				Trace.WriteLine(TraceLevel.Verbose, "Get from cache");
-				// Null slots are filtered out because ClearCache zeroes the shared array in place
-				// before dropping it, so a caller holding the old array may see nulls.
+				// Null slots are filtered out; ClearCache zeroes the cached array in place before
+				// dropping it.
 				return _cachedAccounts.Where(c => c != null)
 					.ToArray();
 			}
@@ -253,7 +253,7 @@ namespace Evrefen.IDeviceLib
 
 			Trace.WriteLine(TraceLevel.Info, "GetNoteAccounts <=");
 
-			return _cachedAccounts;
+			return _cachedAccounts.ToArray();
 		}
 
 		/// <summary>
@@ -367,8 +367,8 @@ namespace Evrefen.IDeviceLib
 			base.ClearCache();
 			if(_cachedAccounts != null)
 			{
-				// The shared array is zeroed in place before the reference is dropped, so callers
-				// still holding it see only nulls.
+				// The cached array is zeroed in place before the reference is dropped; callers
+				// receive copies, so their arrays are not affected.
 				Array.Clear(_cachedAccounts, 0, _cachedAccounts.Length);
 			}
 			_cachedAccounts = null;
