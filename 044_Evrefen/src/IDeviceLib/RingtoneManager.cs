@@ -155,21 +155,22 @@ namespace Evrefen.IDeviceLib
             }
 
             var result = Device.FileSystem.Upload(ringtonesPlist, DeviceDirectories.GetCustomRingtoneListFilePath(Device), DateTime.Now);
-            try
+            // Ringtone files are copied only after the list uploaded; a failure while saving one
+            // is logged, the remaining ones are still saved, and the result turns false.
+            if (result)
             {
-                // Ringtone files are copied only after the list uploaded; a failure while saving
-                // them is logged and does not change the return value.
-                if (result)
+                foreach (var ringtone in Ringtones)
                 {
-                    foreach (var ringtone in Ringtones)
+                    try
                     {
                         ringtone.Save();
                     }
+                    catch (Exception ex)
+                    {
+                        Evrefen.Common.Trace.WriteLine(null, TraceLevel.Verbose, ex, "RingtoneManager: Upload ringtone error");
+                        result = false;
+                    }
                 }
-            }
-            catch (Exception ex)
-            {
-                Evrefen.Common.Trace.WriteLine(null, TraceLevel.Verbose, ex, "RingtoneManager: Upload ringtone error");
             }
 
 
