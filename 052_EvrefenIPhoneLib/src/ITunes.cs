@@ -38,6 +38,10 @@ namespace Evrefen.IPhoneLib
 
 		private static RegistryFunctions _regFunc;
 		private static ITunes _iTunes;
+		/// <summary>
+		/// Set once CreateInstance has finished filling the shared instance.
+		/// </summary>
+		private static volatile bool _isFilled;
 		#endregion Fields
 
 		#region Properties
@@ -120,12 +124,13 @@ namespace Evrefen.IPhoneLib
 		/// <returns>Exemplar / Instance</returns>
 		public static ITunes CreateInstance()
 		{
-			// Returns the cached instance without taking the lock; only the first call, or calls
-			// racing with it, run the registry and file search below.
-			if (ITunes._iTunes != null) { return ITunes._iTunes; }
+			// Returns the filled instance without taking the lock; only the first call runs the
+			// registry and file search below, later callers wait for it on the lock.
+			if (ITunes._isFilled) { return ITunes._iTunes; }
 
 			lock (ITunes._lockObject)
 			{
+				if (ITunes._isFilled) { return ITunes._iTunes; }
 				if (ITunes._regFunc == null) { ITunes._regFunc = new RegistryFunctions(); }
 				// The instance is published before the search runs, because the static
 				// RegistryKeyFound handler writes straight into ITunes._iTunes while API.Start is
@@ -346,6 +351,7 @@ namespace Evrefen.IPhoneLib
 					// and must check the Is-installed flags.
 					Trace.WriteLine(null, TraceLevel.Error, ex);
 				}
+				ITunes._isFilled = true;
 			}
 			return ITunes._iTunes;
 		}
@@ -458,7 +464,7 @@ namespace Evrefen.IPhoneLib
 
 			Trace.WriteLine(null, TraceLevel.Verbose, "Directory '{0}' {1}found".FormatPlaceHolders(apppleAppSupport, Directory.Exists(apppleAppSupport) ? null : "not "));
 
-			String path = Environment.GetEnvironmentVariable("path");
+			String path = Environment.GetEnvironmentVariable("path", EnvironmentVariableTarget.Machine);
 			Boolean change = false;
 
 			// An entry counts as present with or without a trailing backslash, either before a ";"
@@ -499,16 +505,23 @@ namespace Evrefen.IPhoneLib
 			if (change)
 			{
 				// The machine-level path is written only when an entry was missing; this needs the
-				// rights to change the machine environment.
-				Environment.SetEnvironmentVariable("path", path, EnvironmentVariableTarget.Machine);
-				Trace.WriteLine(null, TraceLevel.Verbose, "EnvironmentVariable set");
+				// rights to change the machine environment, and a refusal is only traced.
+				try
+				{
+					Environment.SetEnvironmentVariable("path", path, EnvironmentVariableTarget.Machine);
+					Trace.WriteLine(null, TraceLevel.Verbose, "EnvironmentVariable set");
+				}
+				catch (Exception ex)
+				{
+					Trace.WriteLine(null, TraceLevel.Error, ex);
+				}
 			}
 
 			String quickTimeSystem = Environment.ExpandEnvironmentVariables(@"%CommonProgramFiles%\\QuickTime\QTSystem");
 
-			// The process path is replaced, not extended, with exactly these three folders so that
-			// the native libraries load from them in this process.
-			Environment.SetEnvironmentVariable("path", "{0};{1};{2}".FormatPlaceHolders(iTunesMobileDevicePathPart1, apppleAppSupport, quickTimeSystem), EnvironmentVariableTarget.Process);
+			// These three folders are put in front of the process path so that the native
+			// libraries load from them in this process.
+			Environment.SetEnvironmentVariable("path", "{0};{1};{2};{3}".FormatPlaceHolders(iTunesMobileDevicePathPart1, apppleAppSupport, quickTimeSystem, Environment.GetEnvironmentVariable("path", EnvironmentVariableTarget.Process)), EnvironmentVariableTarget.Process);
 
 			Trace.WriteLine(null, TraceLevel.Verbose, "SetEnvironmentVariableForiTunes <-");
 		}
