@@ -86,7 +86,10 @@ namespace Evrefen.IPhoneExplorer.Controls {
                 SetControlsStyle( ButtonStyle.Disabled );
             }
             catch ( Exception ex ) {
-                this.Controls.Add( WMPlayerNotInstalledPanel );
+                Panel notInstalledPanel = WMPlayerNotInstalledPanel;
+                this.Controls.Add( notInstalledPanel );
+                notInstalledPanel.Visible = true;
+                notInstalledPanel.BringToFront();
                 Trace.WriteLine( null, System.Diagnostics.TraceLevel.Error, ex );
             }
             // Subscribes to this class's event and to WMPlayerControl's, so starting playback in
