@@ -215,6 +215,8 @@ namespace Evrefen.IDeviceManager.Controls
 				SetControlsStyle(ButtonStyle.Disabled);
 				return;
 			}
+			if (!string.Equals(fileName, FileName))
+				_currentPosition = 0;
 			FileName = fileName;
 			if (!IsPlaying && !IsPause && AXWindowsMediaPlayer != null)
 			{
