@@ -26,9 +26,15 @@ namespace Evrefen.IDeviceManager.Controls
 
         #endregion
 
+        private float _baseFontSize;
+
         private void Init()
         {
             this.Dock = DockStyle.Fill;
+
+            this._baseFontSize = this.Font.Size;
+            this.DocumentCompleted += (s, e) => this.ApplyZoom();
+
             this.ContextMenuStrip = new ContextMenuStrip();
 
             ToolStripMenuItem zoomIn = new ToolStripMenuItem
@@ -70,6 +76,7 @@ namespace Evrefen.IDeviceManager.Controls
                 // Steps up one point, and a size of 100 or more is set to 100. For example 8.25
                 // becomes 9.25.
                 this.Font = new Font(this.Font.FontFamily, this.Font.Size < 100 ? this.Font.Size + 1 : 100);
+                this.ApplyZoom();
                 return;
             }
 
@@ -78,8 +85,17 @@ namespace Evrefen.IDeviceManager.Controls
                 // Steps down one point, and a size of 1 or less becomes 1, so Font never receives
                 // zero or a negative size.
                 this.Font = new Font(this.Font.FontFamily, this.Font.Size > 1 ? this.Font.Size - 1 : 1);
+                this.ApplyZoom();
                 return;
             }
+        }
+
+        private void ApplyZoom()
+        {
+            if (this.Document == null || this._baseFontSize <= 0) return;
+            var roots = this.Document.GetElementsByTagName("html");
+            if (roots.Count == 0) return;
+            roots[0].Style = "zoom:" + (int)Math.Round(this.Font.Size * 100 / this._baseFontSize) + "%";
         }
 
         #region Implementation of ICollapsibleContainer
