@@ -305,9 +305,11 @@ namespace Evrefen.IDeviceManager.Controls
             // are applied again after the fields are filled.
             ReadOnly = readOnly;
             WarningIfNoneTagInfo = warningIfNoneTagInfo;
-            // Drop any previous reader first: the Id3Info getter builds a new one only while the
-            // field is null, so without this the new FilePath would never be loaded.
-            DisposeID3InfoObject();
+            // Drop any previous reader and the previous file's values first: the Id3Info getter
+            // builds a new one only while the field is null, so without this the new FilePath
+            // would never be loaded.
+            ResetControl();
+            TotalTime_Milliseconds = null;
 
             try
             {
@@ -383,7 +385,7 @@ namespace Evrefen.IDeviceManager.Controls
                     }
                     finally
                     {
-                        Id3Info.Dispose();
+                        DisposeID3InfoObject();
                     }
                 }
                 else
