@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using ID3Lib;
 using Evrefen.Common;
@@ -44,6 +45,7 @@ namespace Evrefen.IPhoneExplorer.Controls
       public int CurrentWorkerNumber;
       public int TotalWorkerCount;
       public BackgroundWorker ConvertWorker;
+      public int[] FinishedCount;
       public IID3 ID3Object;
       public Frame Frame;
       public string SourceFile;
@@ -112,11 +114,10 @@ namespace Evrefen.IPhoneExplorer.Controls
       // Slots for skipped files stay null. This array is replaced on every call, so a second call
       // while workers are still running drops the references Dispose would cancel.
       _workers = new BackgroundWorker[mediaList.Length];
+      var finishedCount = new int[1];
 
       for (int i = 0; i < mediaList.Length; i++)
       {
-        bool isLast = (i == mediaList.Length-1);
-
         string sourceFile = (string) mediaList[i];
 
         // An empty or missing entry stops the whole loop, but workers already started for earlier
@@ -155,9 +156,10 @@ namespace Evrefen.IPhoneExplorer.Controls
                           MessageBoxButtons.OK,
                           MessageBoxIcon.Asterisk);
 
-          // An unconvertable file is skipped rather than ending the batch. The finish callback is
-          // sent here only when it is the last file, because no worker will report for it.
-          if (isLast && finishMethod != null)
+          // An unconvertable file is skipped rather than ending the batch. It counts as finished;
+          // when it is the last one to finish, the finish callback is sent here, because no worker
+          // will report for it.
+          if (Interlocked.Increment(ref finishedCount[0]) == mediaList.Length && finishMethod != null)
             finishMethod(new EventArgs<bool>(false));
           continue;
         }
@@ -198,6 +200,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                                     CurrentWorkerNumber = i + 1,
                                     TotalWorkerCount = _workers.Length,
                                     ConvertWorker = _workers[i],
+                                    FinishedCount = finishedCount,
                                     ID3Object = id3,
                                     Frame = Frame,
                                     SourceFile = sourceFile,
@@ -243,10 +246,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 
         if (!Frame.IDevice.IsMediaDataServiceAccessible)
         {
-          // This runs on the worker thread, so the finish callback is invoked off the UI thread
-          // here. It is called directly without a null check, while the other paths check for null
-          // first.
-          result.ResultDelegate(new EventArgs<bool>(false));
+          // PercentFinished stays 0, so the completed handler calls the finish callback.
           return;
         }
         // The device creates a new media file name, and only its base name is kept, with the M4R
@@ -265,10 +265,10 @@ namespace Evrefen.IPhoneExplorer.Controls
         // of this control, even though every file gets its own worker.
         lock (_convertLockObject)
         {
-          // Progress is this worker's share of the batch by position, not by completed work: with
-          // 4 files, worker 3 reports (100*3)/4 = 75. Only the last worker reaches 100, and a zero
-          // total is treated as 1 to avoid dividing by zero.
-          result.PercentFinished = (100*workerInfo.CurrentWorkerNumber)/(workerInfo.TotalWorkerCount > 0 ? workerInfo.TotalWorkerCount : 1);
+          // Progress is the number of files finished in this batch, not the worker's position: with
+          // 4 files, the third to finish reports (100*3)/4 = 75. Only the last one to finish reaches
+          // 100, and a zero total is treated as 1 to avoid dividing by zero.
+          result.PercentFinished = (100*Interlocked.Increment(ref workerInfo.FinishedCount[0]))/(workerInfo.TotalWorkerCount > 0 ? workerInfo.TotalWorkerCount : 1);
 
           Trace.WriteLine(null, TraceLevel.Verbose, System.ExtensionMethods.FormatPlaceHolders("Percent finished {0}", result.PercentFinished));
 
@@ -375,6 +375,9 @@ namespace Evrefen.IPhoneExplorer.Controls
       }
       finally
       {
+        // A file that stopped before it was counted counts as finished too, so the last file to
+        // finish still reaches 100.
+        if (result.PercentFinished == 0) Interlocked.Increment(ref ((WorkerInfo)e.Argument).FinishedCount[0]);
         // The result is set in finally so that the completed handler always gets a ConvertResult
         // to unbox, even after an exception. Exceptions caught by the general handler leave
         // ConvertException null, so the message that follows depends only on the success flags.
@@ -448,9 +451,8 @@ namespace Evrefen.IPhoneExplorer.Controls
                     MessageBoxIcon.Warning);
       }
 
-      // The finish callback runs only for the last worker (100) or for a worker that ended before
-      // its percentage was set (0), so a batch normally reports its result once. Since the workers
-      // run in parallel, the last one to be started is not always the last to complete.
+      // The finish callback runs only for the last worker to finish (100) or for a worker that
+      // ended before its percentage was set (0), so a batch normally reports its result once.
       if (result.PercentFinished == 100 || result.PercentFinished == 0)
       {
         if (result.ResultDelegate != null)
