@@ -691,9 +691,18 @@ namespace Evrefen.IDeviceManager.Controls
 
             InAction(false, false);
 
-            MessageBox.Show(
-                this, Strings.DownloadSuccessed, Strings.Info,
-                MessageBoxButtons.OK, MessageBoxIcon.Information);
+            if (result != null && result.Success)
+            {
+                MessageBox.Show(
+                    this, Strings.DownloadSuccessed, Strings.Info,
+                    MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            else
+            {
+                MessageBox.Show(
+                    this, result?.Exception?.Message ?? Strings.Error, Strings.Error,
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>
@@ -818,6 +827,7 @@ namespace Evrefen.IDeviceManager.Controls
             catch (IOException ex)
             {
                 Trace.WriteLine(this, TraceLevel.Error, ex, Strings.FileCreateError.FormatPlaceHolders(Path.Combine(destinationPath, filename), ex.Message));
+                throw;
             }
         }
 
@@ -1423,14 +1433,16 @@ namespace Evrefen.IDeviceManager.Controls
             // Each click flips the order of the stored array by message date.
             if (this._sortDirection == SortOrder.Ascending)
             {
-                this._messagesOfSelectedChat = this._messagesOfSelectedChat.OrderByDescending(m => m.Date).ToArray();
+                this._messagesOfSelectedChat = this._messagesOfSelectedChat.OrderByDescending(m => m?.Date ?? DateTime.MinValue).ToArray();
                 this._sortDirection = SortOrder.Descending;
             }
             else
             {
-                this._messagesOfSelectedChat = this._messagesOfSelectedChat.OrderBy(m => m.Date).ToArray();
+                this._messagesOfSelectedChat = this._messagesOfSelectedChat.OrderBy(m => m?.Date ?? DateTime.MinValue).ToArray();
                 this._sortDirection = SortOrder.Ascending;
             }
+
+            this.SpeechBubbleListControl.Redraw();
         }
 
         #region InitializeComponent
