@@ -166,7 +166,8 @@ namespace Evrefen.IDeviceManager.Controls
 
         private void Frame_IPhoneConnected(object sender, ConnectEventArgs e)
         {
-            // Each connection forces a reload from the device.
+            // Each connection enables the screen again and forces a reload from the device.
+            Enabled = true;
             FillListViewAsync(true);
         }
 
