@@ -1281,7 +1281,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                         item.Text = string.Format("{0}: {1} {2} - {3}: {4}  -  ({5}{6})\n\r{7}: {8}",
                                                   Strings.DateTime, message.ReceivedDate.ToShortDateString(), message.ReceivedDate.ToShortTimeString(),
                                                   Strings.Sender, message.FromAddress.IsNullOrTrimmedEmpty() ? message.Sender : message.FromAddress,
-                                                  message.Deleted ? null : "{0} ".FormatPlaceHolders(Strings.Not),
+                                                  message.Deleted ? "{0} ".FormatPlaceHolders(Strings.Not) : null,
                                                   Strings.VisibleOnIPhone,
                                                   Strings.Subject, message.Subject.IsNullOrTrimmedEmpty() || message.Subject.Length < 50 ? message.Subject : string.Format("{0}...", message.Subject.Substring(0, 50)));
 
