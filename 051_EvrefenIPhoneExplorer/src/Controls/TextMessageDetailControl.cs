@@ -15,6 +15,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 		public TextMessageDetailControl()
 			: base()
 		{
+			InitializeComponent();
 			Dock = DockStyle.Fill;
 			// zoom in/out
 			ContextMenuStrip = new ContextMenuStrip();
