@@ -16,6 +16,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 			: base()
 		{
 			Dock = DockStyle.Fill;
+			_baseFontSize = Font.Size;
+			DocumentCompleted += (s, e) => ApplyZoom();
 			// zoom in/out
 			ContextMenuStrip = new ContextMenuStrip();
 			ToolStripMenuItem tsmi = new ToolStripMenuItem();
@@ -44,11 +46,24 @@ namespace Evrefen.IPhoneExplorer.Controls
 				return;
 
 			// Matches by item text against the resource strings; sizes step by one point within 1
-			// to 100. The change is applied to the Font property only.
+			// to 100, and the page is zoomed to match.
 			if (tsmi.Text.Equals(Strings.ZoomIn))
 				Font = new Font(Font.FontFamily, Font.Size < 100 ? Font.Size + 1 : 100);
 			else if (tsmi.Text.Equals(Strings.ZoomOut))
 				Font = new Font(Font.FontFamily, Font.Size > 1 ? Font.Size - 1 : 1);
+			ApplyZoom();
+		}
+
+		private float _baseFontSize;
+
+		private void ApplyZoom()
+		{
+			if (Document == null || _baseFontSize <= 0)
+				return;
+			var roots = Document.GetElementsByTagName("html");
+			if (roots.Count == 0)
+				return;
+			roots[0].Style = "zoom:" + (int)Math.Round(Font.Size * 100 / _baseFontSize) + "%";
 		}
 
 
