@@ -188,11 +188,14 @@ namespace Evrefen.IPhoneExplorer.Controls
                 return;
             }
             SetFileToPlay(fileName);
-            // For a device path no player may exist yet, so nothing plays until the download
-            // finishes.
-            if (_player != null)
+            // A device file is downloaded first and played when the transfer completes.
+            if (FileName.StartsWith("/"))
             {
-                Player.Play();
+                PlayButton_Click(this, EventArgs.Empty);
+            }
+            else
+            {
+                Player.Play(FileName);
             }
         }
 
