@@ -63,7 +63,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 if (this.AlbumTextBox.InvokeRequired)
                 {
-                    return InvokeControl(this.AlbumTextBox).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(this.AlbumTextBox).Trim().ReplaceInvalidFileCharacters();
                 }
 
                 return this.AlbumTextBox.Text.Trim().ReplaceInvalidFileCharacters();
@@ -86,7 +86,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 if (this.ArtistTextBox.InvokeRequired)
                 {
-                    return InvokeControl(this.ArtistTextBox).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(this.ArtistTextBox).Trim().ReplaceInvalidFileCharacters();
                 }
 
                 return this.ArtistTextBox.Text.Trim().ReplaceInvalidFileCharacters();
@@ -106,7 +106,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 if (this.ArtistTextBox.InvokeRequired)
                 {
-                    return InvokeControl(this.ArtistTextBox).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(this.ArtistTextBox).Trim().ReplaceInvalidFileCharacters();
                 }
 
                 return this.ArtistTextBox.Text.Trim().ReplaceInvalidFileCharacters();
@@ -126,7 +126,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 if (this.TitleTextBox.InvokeRequired)
                 {
-                    return InvokeControl(this.TitleTextBox).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(this.TitleTextBox).Trim().ReplaceInvalidFileCharacters();
                 }
 
                 return this.TitleTextBox.Text.Trim().ReplaceInvalidFileCharacters();
@@ -147,7 +147,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             get
             {
                 string text = this.TrackTextBox.InvokeRequired
-                    ? InvokeControl(this.TrackTextBox).Text.Trim().ReplaceInvalidFileCharacters()
+                    ? InvokeText(this.TrackTextBox).Trim().ReplaceInvalidFileCharacters()
                     : this.TrackTextBox.Text.Trim().ReplaceInvalidFileCharacters();
 
                 byte track;
@@ -173,7 +173,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 if (this.GenreComboBox.InvokeRequired)
                 {
-                    return InvokeControl(this.GenreComboBox).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(this.GenreComboBox).Trim().ReplaceInvalidFileCharacters();
                 }
 
                 return this.GenreComboBox.Text.Trim().ReplaceInvalidFileCharacters();
@@ -196,7 +196,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             get
             {
                 string text = this.YearTextBox.InvokeRequired
-                    ? InvokeControl(this.YearTextBox).Text.ReplaceInvalidFileCharacters()
+                    ? InvokeText(this.YearTextBox).ReplaceInvalidFileCharacters()
                     : this.YearTextBox.Text.ReplaceInvalidFileCharacters();
 
                 int year;
@@ -222,7 +222,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 if (this.CommentTextBox.InvokeRequired)
                 {
-                    return InvokeControl(this.CommentTextBox).Text.Trim().ReplaceInvalidFileCharacters();
+                    return InvokeText(this.CommentTextBox).Trim().ReplaceInvalidFileCharacters();
                 }
 
                 return this.CommentTextBox.Text.Trim().ReplaceInvalidFileCharacters();
@@ -404,6 +404,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                 this.Id3Info = null; 
             }
 
+            ResetControl();
+            this.TotalTime_Milliseconds = null;
+
             // With the field cleared, this getter call loads a fresh ID3Info from the new
             // FilePath. It stays null when the file is missing or loading fails, which leads to
             // ResetControl.
@@ -501,9 +504,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                 }
                 finally
                 {
-                    // The reader is disposed once the fields are filled, whether or not reading
-                    // succeeded.
-                    this.Id3Info.Dispose(); 
+                    // The reader is disposed and dropped once the fields are filled, whether or not
+                    // reading succeeded.
+                    this.Id3Info = null; 
                 }
             }
             else
@@ -645,6 +648,16 @@ namespace Evrefen.IPhoneExplorer.Controls
             }
 
             return control;
+        }
+
+        private static string InvokeText(Control control)
+        {
+            if (control.InvokeRequired)
+            {
+                return (string)control.Invoke(new Func<Control, string>(InvokeText), new object[] { control });
+            }
+
+            return control.Text;
         }
 
         #endregion
