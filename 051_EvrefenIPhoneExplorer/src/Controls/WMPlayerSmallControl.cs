@@ -45,7 +45,10 @@ namespace Evrefen.IPhoneExplorer.Controls
             }
             catch (Exception exc)
             {
-                Controls.Add(WMPlayerNotInstalledPanel);
+                Panel notInstalledPanel = WMPlayerNotInstalledPanel;
+                Controls.Add(notInstalledPanel);
+                notInstalledPanel.Visible = true;
+                notInstalledPanel.BringToFront();
                 Trace.WriteLine(null, TraceLevel.Error, exc);
             }
 
@@ -198,6 +201,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 
             // FileName is set before the existence check, so it keeps the name even when the check
             // below throws.
+            if (!string.Equals(fileName, FileName))
+                _currentPosition = 0;
             FileName = fileName;
 
             if (!IsPlaying && !IsPause && AXWindowsMediaPlayer != null)
