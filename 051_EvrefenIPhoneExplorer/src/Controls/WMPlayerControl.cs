@@ -60,6 +60,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 if (_stopTimer == null)
                 {
                     _stopTimer = new System.Timers.Timer(1000);
+                    _stopTimer.SynchronizingObject = this;
                     _stopTimer.Elapsed += StopTimer_Elapsed;
                 }
                 return _stopTimer;
@@ -192,7 +193,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 panel.Name = "wMPlayerNotInstalledPanel";
                 panel.Size = new Size(197, 044);
                 panel.TabIndex = 37;
-                panel.Visible = false;
+                panel.Visible = true;
 
                 // 
                 // wMPlayerNotInstalledLabel
@@ -320,8 +321,10 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 if (AXWindowsMediaPlayer != null)
                 {
+                    // Null args let this instance's own handler skip it, so the paused position is
+                    // kept.
                     if (StopPlayingAllInstances != null)
-                        StopPlayingAllInstances(this, EventArgs.Empty);
+                        StopPlayingAllInstances(this, null);
 
                     // Resumes from the position saved by Pause; Stop resets it to zero.
                     AXWindowsMediaPlayer.Ctlcontrols.currentPosition = _currentPosition;
@@ -598,9 +601,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 
         private void WMPlayerSmallControl_StopPlayingAllInstances(object sender, EventArgs e)
         {
-            // Play raises this event with EventArgs.Empty and the PlayStateChange handler raises
-            // it with null. Only the null form skips the sender itself; the Empty form also stops
-            // the instance that raised it.
+            // Play and the PlayStateChange handler raise this event with null args, so the
+            // raising instance skips itself and only the others stop.
             if (sender == this && e == null)
                 return;
 
