@@ -217,13 +217,14 @@ namespace Evrefen.IPhoneExplorer.Controls
             if (e.Button == MouseButtons.Right)
             {
                 // Recomputed on every right click so the menu and buttons match the selection;
-                // with nothing selected, Upload is disabled as well.
+                // upload needs no selection, and no transfer starts while one is running.
                 bool flag = this.FilesListView.SelectedItems.Count > 0;
+                bool idle = this.Cursor != Cursors.WaitCursor;
                 this.PreviewToolStripMenuItem.Enabled = flag;
-                this.UploadToIPhoneButton.Enabled = flag;
-                this.UploadToolStripMenuItem.Enabled = flag;
-                this.DownloadFileFromIPhoneButton.Enabled = flag;
-                this.DownloadToolStripMenuItem.Enabled = flag;
+                this.UploadToIPhoneButton.Enabled = idle;
+                this.UploadToolStripMenuItem.Enabled = idle;
+                this.DownloadFileFromIPhoneButton.Enabled = flag && idle;
+                this.DownloadToolStripMenuItem.Enabled = flag && idle;
             }
         }
 
