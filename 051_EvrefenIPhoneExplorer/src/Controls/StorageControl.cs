@@ -670,11 +670,11 @@ namespace Evrefen.IPhoneExplorer.Controls
     {
       if (e.Button == MouseButtons.Right)
       {
-        // The transfer buttons and menu entries follow whether any file is selected when the menu
-        // opens.
+        // The download buttons and menu entries follow whether any file is selected when the menu
+        // opens; upload needs no selection.
         bool b = FilesListView.SelectedItems.Count > 0;
-        UploadToIPhoneButton.Enabled = b;
-        UploadToolStripMenuItem.Enabled = b;
+        UploadToIPhoneButton.Enabled = true;
+        UploadToolStripMenuItem.Enabled = true;
         DownloadFileFromIPhoneButton.Enabled = b;
         DownloadToolStripMenuItem.Enabled = b;
       }
@@ -1033,9 +1033,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 
     private void DownloadFolderToolStripMenuItem_Click(object sender, EventArgs e)
     {
-      // Folder download does nothing when no folder is selected or the selected folder has no
-      // subfolders.
-      if (DirectoryTreeView.SelectedNode == null || DirectoryTreeView.SelectedNode.Nodes.Count == 0)
+      // Folder download does nothing when no folder is selected.
+      if (DirectoryTreeView.SelectedNode == null)
       {
         return;
       }
