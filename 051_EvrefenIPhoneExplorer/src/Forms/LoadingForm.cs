@@ -30,10 +30,13 @@ namespace Evrefen.IPhoneExplorer.Forms
         {
             LoadingLabel.Text = text;
             // Centres the popup on the owning frame's form with integer halves. A form at X=100
-            // and 800 wide, with a popup 344 wide, gives Left = 100 + 400 - 172 = 328. Show calls
-            // with a null frame reach here with _frame unset.
-            Left = _frame.Form.Location.X + _frame.Form.Size.Width/2 - Width/2;
-            Top = _frame.Form.Location.Y + _frame.Form.Size.Height/2 - Height/2;
+            // and 800 wide, with a popup 344 wide, gives Left = 100 + 400 - 172 = 328. Without a
+            // frame the popup keeps its own position.
+            if (_frame != null)
+            {
+                Left = _frame.Form.Location.X + _frame.Form.Size.Width/2 - Width/2;
+                Top = _frame.Form.Location.Y + _frame.Form.Size.Height/2 - Height/2;
+            }
             Show();
         }
     }
