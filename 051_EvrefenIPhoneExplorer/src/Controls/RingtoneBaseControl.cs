@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using ID3Lib;
 using Evrefen.Common;
@@ -40,6 +41,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 			public int CurrentWorkerNumber;
 			public int TotalWorkerCount;
 			public BackgroundWorker ConvertWorker;
+			public int[] FinishedCount;
 			public IID3 ID3Object;
 			public Frame Frame;
 			public string SourceFile;
@@ -182,10 +184,9 @@ namespace Evrefen.IPhoneExplorer.Controls
 			// One slot per input file. Slots for skipped files stay null, and Dispose tolerates
 			// that.
 			_workers = new BackgroundWorker[files.Length];
+			var finishedCount = new int[1];
 			for (int i = 0; i < files.Length; i++)
 			{
-				// Used so a skipped file still completes the batch when it is the last one.
-				bool isLast = i == files.Length - 1;
 				string sourceFile = files[i];
 
 				#region Tests
@@ -213,7 +214,9 @@ namespace Evrefen.IPhoneExplorer.Controls
 				if (!ConvertableToRingtone(sourceFile))
 				{
 					MessageBox.Show(this, Strings.NotConvertableToRingtone.FormatPlaceHolders(Path.GetFileName(sourceFile)), Strings.Info, MessageBoxButtons.OK, MessageBoxIcon.Information);
-					if (isLast && finishMethod != null)
+					// A skipped file counts as finished, so it completes the batch when it is the
+					// last one to finish.
+					if (Interlocked.Increment(ref finishedCount[0]) == files.Length && finishMethod != null)
 						finishMethod(new EventArgs<bool>(false));
 					continue;
 				}
@@ -255,6 +258,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 					CurrentWorkerNumber = i + 1,
 					TotalWorkerCount = _workers.Length,
 					ConvertWorker = _workers[i],
+					FinishedCount = finishedCount,
 					ID3Object = id3,
 					Frame = Frame,
 					SourceFile = sourceFile,
@@ -300,11 +304,11 @@ namespace Evrefen.IPhoneExplorer.Controls
 				FileInfo fi;
 				lock (_convertLockObject)
 				{
-				// Integer share of this worker's position in the batch. With 4 files, worker 2
-				// gives 100 * 2 / 4 = 50 and worker 4 gives 100. Only the last worker reaches 100,
-				// and the completion handler uses that to report the end of the whole batch. The
-				// guard avoids dividing by zero.
-				ret.PercentFinished = 100 * workArgs.CurrentWorkerNumber / (workArgs.TotalWorkerCount > 0 ? workArgs.TotalWorkerCount : 1);
+				// Integer share of the files finished in the batch. With 4 files, the second to
+				// finish gives 100 * 2 / 4 = 50 and the last gives 100. Only the last one to finish
+				// reaches 100, and the completion handler uses that to report the end of the whole
+				// batch. The guard avoids dividing by zero.
+				ret.PercentFinished = 100 * Interlocked.Increment(ref workArgs.FinishedCount[0]) / (workArgs.TotalWorkerCount > 0 ? workArgs.TotalWorkerCount : 1);
 					Trace.WriteLine(null, TraceLevel.Verbose, "Percent finished {0}".FormatPlaceHolders(ret.PercentFinished));
 				Trace.WriteLine(null, TraceLevel.Verbose, "Convert media ->");
 					ret.ConvertedFile = AudioConverter.Start(workArgs.SourceFile, destinationFileName, OutputFormat.M4R, workArgs.Frame.UserSettings.CustomTempPath, workArgs.ID3Object);
@@ -432,6 +436,9 @@ namespace Evrefen.IPhoneExplorer.Controls
 			catch (Exception ex) { Trace.WriteLine(null, TraceLevel.Error, ex, "ConvertWorker_DoWork"); }
 			finally
 			{
+				// A file that stopped before it was counted counts as finished too, so the last
+				// file to finish still reaches 100.
+				if (ret.PercentFinished == 0) Interlocked.Increment(ref ((WorkerInfo)e.Argument).FinishedCount[0]);
 				// Always sets a ConvertResult, even after an exception or an early return, because
 				// the completion handler casts e.Result to this struct.
 				e.Result = ret;
