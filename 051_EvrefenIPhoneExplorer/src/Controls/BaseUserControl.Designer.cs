@@ -1900,7 +1900,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 case 5:
                     return media.Statistic == null ? 0 : media.Statistic.UserRating;
                 case 6:
-                    return media.File.Size.GetValueOrDefault();
+                    return media.File == null ? 0 : media.File.Size.GetValueOrDefault();
                 default:
                     return media.Title;
             }
@@ -2386,7 +2386,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 tempFileName = track.Album;
             else if (!tempFileName.IsNullOrTrimmedEmpty() && !track.Album.IsNullOrTrimmedEmpty() && tempFileName.IndexOf(track.Album, StringComparison.OrdinalIgnoreCase) < 0)
                 tempFileName = string.Format("{0} - {1}", tempFileName, track.Album);
-            tempFileName += track.File.Extension;
+            tempFileName += track.File != null ? track.File.Extension : null;
             return Path.GetInvalidFileNameChars().Aggregate(tempFileName, (current, invalidChar) => current.Replace(invalidChar, '_'));
         }
 
@@ -2558,8 +2558,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 if (string.IsNullOrEmpty(newFolderName))
                     return;
                 string fullPath = this.GetIPhonePath(selectedNode);
-                string currentFolderName = selectedNode.Text;
-                string newFullPath = fullPath.Replace(currentFolderName, newFolderName);
+                string newFullPath = fullPath.Substring(0, fullPath.LastIndexOf('/') + 1) + newFolderName;
                 this.Frame.IPhone.SetCurrentDirectory(fullPath);
                 this.Frame.IPhone.Rename(fullPath, newFullPath);
                 selectedNode.Text = newFolderName;
