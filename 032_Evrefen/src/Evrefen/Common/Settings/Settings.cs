@@ -385,7 +385,7 @@ namespace Evrefen.Common.Settings
 				// Only elements that carry attributes become options, while elements without
 				// attributes are still searched for children. A missing type attribute leaves Type
 				// null, so the value is read back as a string.
-				if (node.Attributes.Count != 0)
+				if (node.Attributes != null && node.Attributes.Count != 0)
 				{
 					option = new Option
 					{
@@ -423,7 +423,7 @@ namespace Evrefen.Common.Settings
 			sSection = oNodes.Name;
 			foreach (XmlNode node in oNodes)
 			{
-				if (node.Attributes.Count != 0)
+				if (node.Attributes != null && node.Attributes.Count != 0)
                 {
                     option = new Option
                     {
