@@ -71,9 +71,8 @@ namespace Evrefen.Common.RegistryLib
             {
                 if (_backuppath != null) 
                 {
-                    // Only appends a backslash when the path contains no backslash at all; a path
-                    // with one inside is returned as it is.
-                    if (_backuppath.LastIndexOf("\\") == -1)
+                    // Appends a backslash when the path does not end with one.
+                    if (!_backuppath.EndsWith("\\"))
 						_backuppath += "\\";
                 }
 				else
