@@ -487,10 +487,6 @@ namespace Evrefen.Outlook.Forms
 			MyInitializeComponent();
 		}
 
-		~FormOutlook()
-		{
-			Dispose(true);
-		}
 		/// <summary>
 		/// Clean up any resources being used.
 		/// </summary>
@@ -503,16 +499,17 @@ namespace Evrefen.Outlook.Forms
 				tmrCheck4Run.Enabled = false;
 				tmrCheck4Run.Stop();
 				_disposed = true;
-				// Each property setter disposes its current instance when given null, so these
-				// assignments free the controls and the reader.
-				oCleaning = null;
-				oAttach = null;
-				oOffReader = null;
-				oAppProperties = null;
-
-				if(disposing && components != null )
+				if(disposing)
 				{
-					components.Dispose();
+					// Each property setter disposes its current instance when given null, so these
+					// assignments free the controls and the reader.
+					oCleaning = null;
+					oAttach = null;
+					oOffReader = null;
+					oAppProperties = null;
+
+					if(components != null)
+						components.Dispose();
 				}
 				base.Dispose(disposing);
 				GC.SuppressFinalize(this);
