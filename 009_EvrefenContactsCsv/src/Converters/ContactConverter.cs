@@ -56,7 +56,10 @@ namespace Evrefen.Contacts.Csv.Converters
                 source.GetField(OlkCsvColumns.Pager);
         }
 
-        private static string GetNonEmptyField(CsvReader source, string column)
+        /// <summary>
+        /// The cell of the column, or null when it is missing or empty.
+        /// </summary>
+        internal static string GetNonEmptyField(CsvReader source, string column)
         {
             var value = source.GetField(column);
             return string.IsNullOrEmpty(value) ? null : value;

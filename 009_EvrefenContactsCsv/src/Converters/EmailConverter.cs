@@ -28,12 +28,9 @@ namespace Evrefen.Contacts.Csv.Converters
         {
             // Only the e-mail columns count for the preview, never the website. An empty field
             // falls through to the next column.
-            var email = source.GetField(OlkCsvColumns.Email);
-            if (string.IsNullOrEmpty(email))
-                email = source.GetField(OlkCsvColumns.Email2);
-            if (string.IsNullOrEmpty(email))
-                email = source.GetField(OlkCsvColumns.Email3);
-            return email;
+            return ContactConverter.GetNonEmptyField(source, OlkCsvColumns.Email) ??
+                ContactConverter.GetNonEmptyField(source, OlkCsvColumns.Email2) ??
+                source.GetField(OlkCsvColumns.Email3);
         }
 
         private static void GetContact(CsvReader source, string column, PropertyType property, LabelType label, ref List<Contact> contacts)

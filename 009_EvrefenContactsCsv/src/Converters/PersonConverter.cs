@@ -61,7 +61,7 @@ namespace Evrefen.Contacts.Csv.Converters
                 DisplayName = $"{source.GetField(OlkCsvColumns.Firstname)} {source.GetField(OlkCsvColumns.Lastname)}",
 
                 Department = source.GetField(OlkCsvColumns.Department),
-                JobTitle = string.IsNullOrEmpty(source.GetField(OlkCsvColumns.JobTitle)) ? source.GetField(OlkCsvColumns.Profession) : source.GetField(OlkCsvColumns.JobTitle),
+                JobTitle = ContactConverter.GetNonEmptyField(source, OlkCsvColumns.JobTitle) ?? source.GetField(OlkCsvColumns.Profession),
 
                 Note = source.GetField(OlkCsvColumns.Notes),
                 Addresses = ConvertAddresses(source),
