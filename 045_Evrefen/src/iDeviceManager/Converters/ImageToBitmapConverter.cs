@@ -122,6 +122,7 @@ namespace Evrefen.iDeviceManager.Converters
                     if (bitmapImage == null)
                     {
                         bitmapImage = new BitmapImage(fallbackImageUri);
+                        bitmapImage.Freeze();
                         await _bitmapCache.PutAsync(cacheKey, bitmapImage);
                     }
 
@@ -145,6 +146,7 @@ namespace Evrefen.iDeviceManager.Converters
             }
 
             string imageFilePath = model.FilePath;
+            string convertedJpgPath = null;
 
             // Upper-cased because the lists are matched by exact equality.
             string extension = model.Extension.ToUpper();
@@ -158,7 +160,9 @@ namespace Evrefen.iDeviceManager.Converters
             {
                 // Path.GetTempFileName creates an empty temp file on disk. Only its base name is
                 // used here, with the JPG extension added.
-                string jpg = Path.GetFileNameWithoutExtension(Path.GetTempFileName()) + Constants.JpgFileExtension;
+                string tempFile = Path.GetTempFileName();
+                string jpg = Path.GetFileNameWithoutExtension(tempFile) + Constants.JpgFileExtension;
+                File.Delete(tempFile);
                 var imageFile = await _systemConfiguration.TempFolder.CreateFileAsync(jpg);
 
                 // Writes the JPEG into the new temp file, whose path is then loaded instead of the
@@ -166,12 +170,21 @@ namespace Evrefen.iDeviceManager.Converters
                 _highEfficiencyImageFileConverter.ToJpg(model.FilePath, imageFile.FilePath);
 
                 imageFilePath = imageFile.FilePath;
+                convertedJpgPath = imageFile.FilePath;
 
             }
 
             StorageImageFile image = await StorageImageFile.GetImageAsync(await StorageFile.GetFileFromPathAsync(imageFilePath), false);
 
-            return ConvertImage(image.Image);
+            BitmapImage bitmap = ConvertImage(image.Image);
+
+            if (convertedJpgPath != null)
+            {
+                image.Image.Dispose();
+                File.Delete(convertedJpgPath);
+            }
+
+            return bitmap;
         }
 
         private BitmapImage ConvertImage(Image image)
