@@ -64,6 +64,7 @@ namespace Evrefen.IDeviceManager.Forms
 			// Clears any entries from an earlier showing.
 			this.CurrentPasswordTextbox.Text = null;
 			this.NewPasswordTextbox.Text = null;
+			this._applyed = false;
 
 			base.ShowDialog(owner);
 
