@@ -273,22 +273,27 @@ namespace Evrefen.IDeviceManager.Media
 			startInfo.RedirectStandardError = true;
 			startInfo.UseShellExecute = false;
 
+			var succeeded = false;
 			var process = Processing.ProgramStart(startInfo);
 			if (process != null)
 			{
 				// Both streams are read to the end before WaitForExit; waiting first could block
-				// if the tool fills an output pipe. Standard error is only read once standard
-				// output has closed.
+				// if the tool fills an output pipe. Standard error is read on a separate thread
+				// while standard output is read here.
+				string standardError = null;
+				var errorReader = new Thread(() => standardError = process.StandardError.ReadToEnd());
+				errorReader.Start();
 				var standardOut = process.StandardOutput.ReadToEnd();
-				var standardError = process.StandardError.ReadToEnd();
+				errorReader.Join();
 
 				Trace.WriteLine(null, TraceLevel.Verbose, string.Format("Convert Error Output: {0}", standardError));
 				Trace.WriteLine(null, TraceLevel.Verbose, string.Format("Convert Standard Output: {0}", standardOut));
 
 				process.WaitForExit();
+				succeeded = process.ExitCode == 0;
 
-				// Any text on standard error is logged as an error, but the method neither throws
-				// nor returns a failure.
+				// Any text on standard error is logged as an error, but that text alone neither
+				// throws nor returns a failure.
 				if (!string.IsNullOrEmpty(standardError))
 				{
 					Trace.WriteLine(null, TraceLevel.Error, "Encoder output error: " + standardError);
@@ -324,6 +329,7 @@ namespace Evrefen.IDeviceManager.Media
 					Trace.WriteLine(null, TraceLevel.Info, ex);
 				}
 			}
+			if (!succeeded) throw new InvalidOperationException(string.Format("The encoder '{0}' failed.", Path.GetFileName(encoder)));
 		}
 	}
 }
