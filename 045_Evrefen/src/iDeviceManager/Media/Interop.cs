@@ -23,7 +23,7 @@ namespace Evrefen.IDeviceManager.Media
         [DllImport("winmm.dll", EntryPoint = "mciGetErrorString", CharSet=CharSet.Auto)]
         internal static extern int MCIGetErrorString
         (
-            long errorCode,
+            int errorCode,
             StringBuilder returnString,
             int returnLength
         );
@@ -125,6 +125,10 @@ namespace Evrefen.IDeviceManager.Media
             return PlaySound(byteStream, IntPtr.Zero, (uint)flags);
         }
 
+        private static readonly object asyncSoundLock = new object();
+
+        private static GCHandle asyncSoundHandle;
+
         /// <summary>
         /// The whole stream is copied into memory, so the stream must be seekable and no longer
         /// than int.MaxValue bytes.
@@ -138,13 +142,45 @@ namespace Evrefen.IDeviceManager.Media
 
             var byteStream = new byte[stream.Length];
 
-            // Read may return fewer bytes than asked and its result is not checked. Reading starts
-            // at the current Position, not at zero.
-            stream.Read(byteStream, 0, (int)stream.Length);
+            // Read may return fewer bytes than asked, so reading repeats until the buffer is full.
+            // Reading starts at zero.
+            stream.Position = 0;
+            int offset = 0;
+            while (offset < byteStream.Length)
+            {
+                int read = stream.Read(byteStream, offset, byteStream.Length - offset);
+                if (read <= 0)
+                {
+                    break;
+                }
 
-            // Passing a managed buffer with SND_ASYNC lets playback outlive the call while the
-            // array may be moved or collected.
-            return PlaySound(byteStream, IntPtr.Zero, (uint)flags);
+                offset += read;
+            }
+
+            // With SND_ASYNC the buffer stays pinned after the call, so playback can keep reading
+            // it until a later sound played here replaces it.
+            lock (asyncSoundLock)
+            {
+                GCHandle pinned = (flags & SoundFlags.SND_ASYNC) != 0
+                    ? GCHandle.Alloc(byteStream, GCHandleType.Pinned)
+                    : default(GCHandle);
+                int result = PlaySound(byteStream, IntPtr.Zero, (uint)flags);
+                if (result != 0)
+                {
+                    if (asyncSoundHandle.IsAllocated)
+                    {
+                        asyncSoundHandle.Free();
+                    }
+
+                    asyncSoundHandle = pinned;
+                }
+                else if (pinned.IsAllocated)
+                {
+                    pinned.Free();
+                }
+
+                return result;
+            }
         }
     }
 }

@@ -835,7 +835,7 @@ namespace Evrefen.IDeviceManager.Media {
 			StringBuilder strBuffer = new StringBuilder(255);
 
 			try {
-				Interop.MCIGetErrorString(errorCode, strBuffer, strBuffer.Capacity);
+				Interop.MCIGetErrorString((int)errorCode, strBuffer, strBuffer.Capacity);
 			} catch (Exception) {
 			}
 
