@@ -483,6 +483,7 @@ namespace Evrefen.IDeviceManager.Media {
 				}
 
 				_fileName = value;
+				_id3Info = null;
 				AudioLength = GetAudioLength();
 			}
 		}
@@ -555,7 +556,7 @@ namespace Evrefen.IDeviceManager.Media {
 		public void Seek(uint beginMilliSecs, uint? endMilliSecs) {
 			if (IsOpened) {
 				if (beginMilliSecs <= (AudioLength ?? new TimeSpan()).TotalMilliseconds) {
-					if (IsPlaying) {
+					if (!IsPlaying) {
 						_command = "seek {0} to {1}".FormatPlaceHolders(PLAYER_ALIAS, beginMilliSecs);
 
 						if ((_errorNumber = Interop.MCISendString(_command, null, 0, IntPtr.Zero)) != 0) {
@@ -599,15 +600,15 @@ namespace Evrefen.IDeviceManager.Media {
 
 				CurrentPosition = new TimeSpan();
 				_beginPosition = new TimeSpan();
-				// The end point becomes zero rather than null until Seek sets it again.
-				_endPosition = new TimeSpan();
+				// The end point becomes null, so playback runs to the end until Seek sets it again.
+				_endPosition = null;
 
 				OnCloseFile(EventArgs.Empty);
 			}
 		}
 
 		private void Open(string fileName) {
-			FileName = fileName;
+			_fileName = fileName;
 
 			if (!IsOpened) {
 				IsPlaying = false;
@@ -668,7 +669,7 @@ namespace Evrefen.IDeviceManager.Media {
 					OnPlayFile(EventArgs.Empty);
 				}
 				else {
-					IsPlaying = false;
+					IsPlaying = true;
 
 					_command = _endPosition == null
 						? "play {0} from {1}".FormatPlaceHolders(PLAYER_ALIAS, _currentPosition.TotalMilliseconds)
@@ -804,6 +805,8 @@ namespace Evrefen.IDeviceManager.Media {
 				Close();
 			}
 
+			_audioLength = null;
+
 			if (Id3Info.ID3v1Info.HaveTag) {
 				_audioLength = Id3Info.ID3v1Info.TotalTime_Milliseconds;
 			}
@@ -815,7 +818,7 @@ namespace Evrefen.IDeviceManager.Media {
 				return _audioLength;
 			}
 
-			if (!isAlreadyOpened) {
+			if (!IsOpened) {
 				Open(FileName);
 			}
 
