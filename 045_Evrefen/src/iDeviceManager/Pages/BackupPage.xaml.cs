@@ -136,7 +136,7 @@ namespace Evrefen.iDeviceManager.Pages
             strHeader = "2";
          }
 
-         _settings.IsDescendingSorting = direction == ListSortDirection.Descending;
+         _settings.IsDescendingSorting = direction == ListSortDirection.Ascending;
          _settings.SortingValue = strHeader;
       }
 
