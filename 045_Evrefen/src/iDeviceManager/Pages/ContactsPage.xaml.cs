@@ -47,10 +47,14 @@ namespace Evrefen.iDeviceManager.Pages
          if (folderBrowseDialog.ShowDialog(Application.Current.MainWindow, false)) {
             try {
                // The resource name follows the current UI language, so a language with no embedded
-               // template gives a null stream and the seek below throws.
+               // template gives a null stream and nothing is written.
                var fileName = "csv-template-" + System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName.ToLower() + ".csv";
                using (var resourceStream =
                   Assembly.GetAssembly(GetType()).GetManifestResourceStream("Evrefen.iDeviceManager.Resources." + fileName)) {
+                  if (resourceStream == null) {
+                     return;
+                  }
+
                   // Rewind the resource stream before copying so the whole template is written.
                   resourceStream.Seek(0, SeekOrigin.Begin);
 
