@@ -122,8 +122,8 @@ namespace Evrefen.iDeviceManager.Pages
             var direction = e.Column.SortDirection;
             var header = e.Column.Header?.ToString() ?? string.Empty;
 
-            // A null direction (an unsorted column) is stored as ascending.
-            _settings.IsDescendingSorting = direction.GetValueOrDefault() == System.ComponentModel.ListSortDirection.Descending;
+            // The stored direction is the one the click applies; a null direction (an unsorted column) becomes ascending.
+            _settings.IsDescendingSorting = direction == System.ComponentModel.ListSortDirection.Ascending;
             _settings.SortingValue = header;
         }
 
