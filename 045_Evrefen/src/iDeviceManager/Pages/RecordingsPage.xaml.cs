@@ -157,7 +157,9 @@ namespace Evrefen.iDeviceManager.Pages
                 header = "3";
             }
 
-            _settings.IsDescendingSorting = direction == ListSortDirection.Descending;
+            // Sorting fires before the grid toggles the direction, so a column that is ascending
+            // now becomes descending.
+            _settings.IsDescendingSorting = direction == ListSortDirection.Ascending;
             _settings.SortingValue = header;
         }
 
