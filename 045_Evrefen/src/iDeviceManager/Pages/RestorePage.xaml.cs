@@ -229,8 +229,8 @@ namespace Evrefen.iDeviceManager.Pages
                 {
                     // Creating and deleting a file checks that the chosen folder is writable. The
                     // path goes into the text box only when both steps succeed.
-                    var testPath = Path.Combine(folderBrowseDialog.SelectedPath, "test.plist");
-                    using (File.Create(testPath))
+                    var testPath = Path.Combine(folderBrowseDialog.SelectedPath, Path.GetRandomFileName());
+                    using (new FileStream(testPath, FileMode.CreateNew))
                     {
                     }
                     File.Delete(testPath);
