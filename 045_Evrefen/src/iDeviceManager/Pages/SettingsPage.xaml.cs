@@ -84,11 +84,11 @@ namespace Evrefen.iDeviceManager.Pages
                 {
                     // A temporary file is created and deleted to test write access now, not when
                     // the backup is later written.
-                    const string testPath = "test.plist";
+                    var testPath = Path.GetRandomFileName();
                     var savePath = Path.Combine(folderBrowser.SelectedPath, testPath);
                     // must raise the exception here due checking the directory has the write permission
                     // without this would be the exception raised later when the user modify the collection
-                    using (File.Create(savePath))
+                    using (new FileStream(savePath, FileMode.CreateNew, FileAccess.Write))
                     {
                         // Do nothing
                     }
