@@ -46,6 +46,11 @@ namespace Evrefen.iDeviceManager
         /// </summary>
         private delegate int RecoveryDelegate(IntPtr parameter);
 
+        /// <summary>
+        /// Holds the registered recovery callback so it stays reachable while Windows may call it.
+        /// </summary>
+        private static RecoveryDelegate recoveryHandler;
+
         [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
         private static extern uint RegisterApplicationRestart(string pwsCommandLine, RestartFlags dwFlags);
 
@@ -85,7 +90,8 @@ namespace Evrefen.iDeviceManager
             var pingInterval = 100U; // Expressed in milliseconds.
             var flags = 0U;
 
-            RegisterApplicationRecoveryCallback(recovery, IntPtr.Zero, pingInterval, flags);
+            recoveryHandler = recovery;
+            RegisterApplicationRecoveryCallback(recoveryHandler, IntPtr.Zero, pingInterval, flags);
         }
 
         /// <summary>
