@@ -98,10 +98,18 @@ namespace Evrefen.iDeviceManager.Selectors
             {
                 if (!imageSource.IsFrozen)
                 {
-                    imageSource.EndInit();
-                    // Freezing lets the image be used from threads other than the one that created
-                    // it.
-                    imageSource.Freeze();
+                    try
+                    {
+                        imageSource.EndInit();
+                        // Freezing lets the image be used from threads other than the one that created
+                        // it.
+                        imageSource.Freeze();
+                    }
+                    catch (Exception e)
+                    {
+                        _logging.Error($"CreateBitmapImage: could not decode file {filePath}", e);
+                        imageSource = LoadFallbackImage(filePath);
+                    }
                 }
             }
 
@@ -118,6 +126,8 @@ namespace Evrefen.iDeviceManager.Selectors
             var imageSource = new BitmapImage();
             try
             {
+                imageSource.BeginInit();
+                imageSource.CacheOption = BitmapCacheOption.OnLoad;
                 var path = "pack://application:,,,/Assets/file.png";
                 // Null, empty or whitespace paths always get the generic file icon.
                 if (!string.IsNullOrWhiteSpace(filePath))
@@ -133,14 +143,13 @@ namespace Evrefen.iDeviceManager.Selectors
                     else if (SupportedFiles.ContactsFormats.Any(i => string.Equals(i, extension))) path = "pack://application:,,,/Assets/vcard.png";
                 }
 
-                imageSource.BeginInit();
-                imageSource.CacheOption = BitmapCacheOption.OnLoad;
                 imageSource.UriSource = new Uri(path);
             }
             catch (Exception e)
             {
                 // This is fallback image shown in the grid view. No need to show messagebox
                 _logging.Error(e);
+                imageSource.UriSource = new Uri("pack://application:,,,/Assets/file.png");
             }
             finally
             {
