@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
@@ -52,6 +53,8 @@ namespace Evrefen.iDeviceManager.UserControls
             set => SetValue(TextAlignmentProperty, value);
         }
 
+        private EventHandler _fadeOutCompleted;
+
         public AnimatedTextBlock()
         {
             InitializeComponent();
@@ -72,7 +75,8 @@ namespace Evrefen.iDeviceManager.UserControls
                     Storyboard fadeOut = source.FindResource("FadeOutStoryboard") as Storyboard;
                     // The Completed handler is attached to the Storyboard found in this control's
                     // resources, on each change.
-                    fadeOut.Completed += (sender, args) =>
+                    if (source._fadeOutCompleted != null) fadeOut.Completed -= source._fadeOutCompleted;
+                    source._fadeOutCompleted = (sender, args) =>
                     {
                         // ReSharper disable once PossibleNullReferenceException
                         source.InnerTextBlock.Text = newText;
@@ -81,6 +85,7 @@ namespace Evrefen.iDeviceManager.UserControls
                         Storyboard fadeIn = source.FindResource("FadeInStoryboard") as Storyboard;
                         fadeIn?.Begin();
                     };
+                    fadeOut.Completed += source._fadeOutCompleted;
                     fadeOut.Begin();
                 }
                 else
