@@ -48,6 +48,8 @@ namespace Evrefen.iDeviceManager.UserControls
 
         private string _playingFile;
 
+        private static AudioPlayer _engineOwner;
+
         private readonly ILogging _logger;
 
         /// <summary>
@@ -131,6 +133,7 @@ namespace Evrefen.iDeviceManager.UserControls
             {
                 SetValue(IsMutedProperty, value);
                 MuteButton.IsChecked = value;
+                NAudioEngine.Instance.IsMute = value;
             }
         }
 
@@ -360,7 +363,8 @@ namespace Evrefen.iDeviceManager.UserControls
         }
 
         /// <summary>
-        /// The engine reopens the track only when the path differs from the last loaded one. Files
+        /// The engine reopens the track only when the path differs from the last loaded one or
+        /// another player has loaded the engine since. Files
         /// other than MP3 are first converted to a temp MP3 named after a GetTempFileName base.
         /// </summary>
         private async Task LoadToneAsync(string filePath = null)
@@ -368,7 +372,7 @@ namespace Evrefen.iDeviceManager.UserControls
             try
             {
                 filePath ??= Source;
-                if (_playingFile != filePath)
+                if (_playingFile != filePath || _engineOwner != this)
                 {
                     if (string.Equals(Path.GetExtension(filePath), Constants.Mp3FileExtension,
                         StringComparison.OrdinalIgnoreCase))
@@ -390,6 +394,8 @@ namespace Evrefen.iDeviceManager.UserControls
                     NAudioEngine.Instance.SelectionBegin = TimeSpan.Zero;
                     var start = NAudioEngine.Instance.SelectionBegin;
                     var end = NAudioEngine.Instance.SelectionEnd;
+                    // The slider range becomes 0 to the selection end, in seconds.
+                    PositionSlider.Maximum = end.TotalSeconds;
                     SetCutStart(start);
                     SetCutEnd(end);
                     // The handlers are detached so that positioning the slider does not call
@@ -400,13 +406,12 @@ namespace Evrefen.iDeviceManager.UserControls
                     PositionSlider.HigherValueChanged -= PositionSlider_OnHigherValueChanged;
                     PositionSlider.HigherValue = end.TotalSeconds;
                     PositionSlider.HigherValueChanged += PositionSlider_OnHigherValueChanged;
-                    // The slider range becomes 0 to the selection end, in seconds.
-                    PositionSlider.Maximum = end.TotalSeconds;
                 }
 
                 // An exception skips this line, so a failed load is retried on the next visibility
                 // change.
                 _playingFile = filePath;
+                _engineOwner = this;
             }
             catch (Exception ex)
             {
