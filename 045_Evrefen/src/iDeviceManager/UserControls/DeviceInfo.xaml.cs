@@ -71,10 +71,10 @@ namespace Evrefen.iDeviceManager.UserControls
                     value = this.FreeSpace;
                 }
 
-                // Dividing a long by a double gives a double with no integer truncation. For
-                // example, TotalSpace 1,400,000 with FreeSpace 700,000 gives widths 2000 and 1000.
-                this.TotalSpaceWidth = value / this.BarMaxWidth;
-                this.FreeSpaceWidth = this.FreeSpace / this.BarMaxWidth;
+                // Multiplying a long by a double gives a double with no integer truncation. For
+                // example, TotalSpace 1,400,000 with FreeSpace 700,000 gives widths 700 and 350.
+                this.TotalSpaceWidth = value > 0 ? this.BarMaxWidth : 0.0d;
+                this.FreeSpaceWidth = value > 0 ? this.FreeSpace * this.BarMaxWidth / value : 0.0d;
             }
         }
 
@@ -92,8 +92,8 @@ namespace Evrefen.iDeviceManager.UserControls
                     total = value;
                 }
 
-                this.TotalSpaceWidth = total / this.BarMaxWidth;
-                this.FreeSpaceWidth = value / this.BarMaxWidth;
+                this.TotalSpaceWidth = total > 0 ? this.BarMaxWidth : 0.0d;
+                this.FreeSpaceWidth = total > 0 ? value * this.BarMaxWidth / total : 0.0d;
             }
         }
 
