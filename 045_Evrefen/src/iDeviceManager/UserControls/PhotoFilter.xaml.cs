@@ -260,7 +260,7 @@ namespace Evrefen.iDeviceManager.UserControls
         private void Calendar_OnSelectedDatesChanged(object sender, SelectionChangedEventArgs e)
         {
             var selectedDates = SelectedDates;
-            var datesList = new List<DateTime>();
+            var datesList = new List<DateTime>(selectedDates);
             foreach (var date in e.AddedItems)
             {
                 datesList.Add((DateTime)date);
@@ -268,9 +268,9 @@ namespace Evrefen.iDeviceManager.UserControls
 
             foreach (var date in e.RemovedItems)
             {
-                if (!selectedDates.Contains((DateTime)date))
+                if (datesList.Contains((DateTime)date))
                 {
-                    datesList.Add((DateTime)date);
+                    datesList.Remove((DateTime)date);
                 }
             }
 
@@ -386,7 +386,7 @@ namespace Evrefen.iDeviceManager.UserControls
 
         private void Albums_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var selectedAlbums = SelectedAlbums;
+            var selectedAlbums = new ObservableCollection<string>(SelectedAlbums);
             foreach (var album in e.AddedItems)
             {
                 selectedAlbums.Add((string)album);
@@ -544,7 +544,7 @@ namespace Evrefen.iDeviceManager.UserControls
 
         private void ImportedBy_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var selectedImportedBy = SelectedImportedBy;
+            var selectedImportedBy = new ObservableCollection<string>(SelectedImportedBy);
             foreach (var importedBy in e.AddedItems)
             {
                 selectedImportedBy.Add((string)importedBy);
