@@ -184,11 +184,11 @@ namespace Evrefen.iDeviceManager.UserControls
         #endregion Dependency properties
 
         /// <summary>
-        /// Static, so one flag is shared by every ProgressRings instance. It is set when
+        /// Per instance, so each ProgressRings has its own flag. It is set when
         /// InfinityProgress turns off and cleared by ValueChangedCallback once the auto-progress
         /// storyboard has been stopped.
         /// </summary>
-        private static bool _autoProgressStopRequested;
+        private bool _autoProgressStopRequested;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="T:ProgressRings"/> class.
@@ -216,11 +216,11 @@ namespace Evrefen.iDeviceManager.UserControls
 
             try
             {
-                if (_autoProgressStopRequested)
+                if (((ProgressRings) d)._autoProgressStopRequested)
                 {
                     // Cleared before Value is written below, because that write re-enters this
                     // callback. With the flag already false, the nested call does nothing.
-                    _autoProgressStopRequested = false;
+                    ((ProgressRings) d)._autoProgressStopRequested = false;
 
                     var storyboard = GetResource<Storyboard>(d, "AutoProgressStoryboard");
 
@@ -288,9 +288,9 @@ namespace Evrefen.iDeviceManager.UserControls
                     return;
                 }
 
-                _autoProgressStopRequested = !(bool) e.NewValue;
+                ((ProgressRings) d)._autoProgressStopRequested = !(bool) e.NewValue;
 
-                if (!_autoProgressStopRequested)
+                if (!((ProgressRings) d)._autoProgressStopRequested)
                 {
                     // Reset before Begin so a restart after an earlier run begins from empty.
                     d.SetValue(ValueProperty, (double) 0);
