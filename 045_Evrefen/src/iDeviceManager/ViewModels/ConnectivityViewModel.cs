@@ -392,7 +392,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                 _messagingService.Send(new NotificationMessage<string>(this, $"{ex.ErrorCode} - {ex.Message}", Notification.UnrecoverableError));
 
                 DeviceLockedMessage = ex.Message;
-                // A lockdown error leaves IsDeviceLocked false, so the method returns false and
+                // A lockdown error leaves IsDeviceLocked false and the method returns false, so
                 // the hints keep rotating while the repair window is requested.
                 IsDeviceLocked = false;
             }
@@ -401,7 +401,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                 Logging.Error(error);
             }
 
-            return IsDeviceLocked;
+            return false;
         }
 
         private void OpenRepairWindow()
