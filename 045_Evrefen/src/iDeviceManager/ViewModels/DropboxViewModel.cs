@@ -138,7 +138,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                             }
                         }
 
-                        await ReadFoldersAsync(e);
+                        await ReadFoldersAsync(e?.Id == Root ? null : e);
                     }
                     catch (Exception ex)
                     {
@@ -248,7 +248,14 @@ namespace Evrefen.iDeviceManager.ViewModels
                 {
                     if (notification.Notification == Notification.OnlineStorageConnected)
                     {
-                        await ReadFoldersAsync();
+                        try
+                        {
+                            await ReadFoldersAsync();
+                        }
+                        catch (Exception ex)
+                        {
+                            Logging.Error(ex);
+                        }
                     }
                     else if (notification.Notification == Notification.OnlineStorageConnectFailed)
                     {
@@ -402,7 +409,10 @@ namespace Evrefen.iDeviceManager.ViewModels
                 IsLoading = true;
 
                 DirectoryInfoModel parent = BreadcrumbItems.LastOrDefault();
-                model.Rename = CreateUniqueFolderName(model.Rename);
+                if (!string.Equals(model.Name, model.Rename, StringComparison.OrdinalIgnoreCase))
+                {
+                    model.Rename = CreateUniqueFolderName(model.Rename);
+                }
 
                 // The root breadcrumb carries the empty Root Id, so it is never set as a parent
                 // and a folder at the top level renames with no leading parent path.
@@ -422,7 +432,8 @@ namespace Evrefen.iDeviceManager.ViewModels
                 // the list; the list is not re-sorted after a rename.
                 int index = Folders.IndexOf(model);
                 Folders.Remove(model);
-                DirectoryInfoModel folderInfoModel = ConvertToDirectoryInfoModel(directoryInfo, parent);
+                DirectoryInfoModel folderInfoModel = ConvertToDirectoryInfoModel(directoryInfo,
+                    parent != null && parent.Id != Root ? parent : null);
 
                 Folders.Insert(index, folderInfoModel);
             }
