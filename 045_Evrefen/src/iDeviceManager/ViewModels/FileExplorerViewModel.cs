@@ -33,6 +33,7 @@ namespace Evrefen.iDeviceManager.ViewModels
     public sealed class FileExplorerViewModel : ViewModelBase
     {
         private CancellationTokenSource _cancellationTokenSource;
+        private CancellationTokenSource _filesCancellationTokenSource;
         private readonly IFileSystem _fileSystem;
         private DeviceInfo _deviceInfo;
         private readonly IUnityContainer _container;
@@ -387,7 +388,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                 _selectedDirectory = null;
                 IsFoldersLoading = true;
                 Cursor = Cursors.Wait;
-                await Task.Factory.StartNew(async () =>
+                await Task.Run(async () =>
                 {
                     var dirs = await LoadDirectoriesAsync();
                     UpdateUi(() =>
@@ -422,7 +423,7 @@ namespace Evrefen.iDeviceManager.ViewModels
             return _autoMapper.Map<IEnumerable<DirectoryInfo>, List<DirectoryInfoModel>>(sortedDirs);
         }
 
-        private async Task<List<FileInfoModel>> LoadFilesAsync(DirectoryInfoModel source)
+        private async Task<List<FileInfoModel>> LoadFilesAsync(DirectoryInfoModel source, CancellationToken? token = null)
         {
             var fileList = new List<FileInfoModel>();
 
@@ -432,7 +433,7 @@ namespace Evrefen.iDeviceManager.ViewModels
             }
 
             var dirInfo = _autoMapper.Map<DirectoryInfoModel, DirectoryInfo>(source);
-            var files = await _fileSystem.GetFilesAsync(_deviceInfo, dirInfo, _cancellationTokenSource.Token);
+            var files = await _fileSystem.GetFilesAsync(_deviceInfo, dirInfo, token ?? _cancellationTokenSource.Token);
             var sortedFiles = files.OrderBy(d => d.Name, StringComparer.OrdinalIgnoreCase);
             foreach (var fileInfo in sortedFiles)
             {
@@ -708,13 +709,17 @@ namespace Evrefen.iDeviceManager.ViewModels
         {
             try
             {
-                if (_cancellationTokenSource != null && _cancellationTokenSource.IsCancellationRequested)
+                // Only the previous file list load is cancelled; a running copy keeps its token.
+                if (_filesCancellationTokenSource != null && !_filesCancellationTokenSource.IsCancellationRequested)
                 {
-                    _cancellationTokenSource.Cancel(false);
+                    _filesCancellationTokenSource.Cancel(false);
                 }
 
-                // Each file load gets a new token source. The load and copy calls after it use
-                // this source's token.
+                _filesCancellationTokenSource = new CancellationTokenSource();
+                var filesToken = _filesCancellationTokenSource.Token;
+
+                // Each file load gets a new token source. The copy calls after it use this
+                // source's token.
                 _cancellationTokenSource = new CancellationTokenSource();
                 // Collections bound to the view are replaced on the UI thread, because this method
                 // can run from a background task started by LoadAsync.
@@ -726,7 +731,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                 });
                 try
                 {
-                    var fileInfos = await LoadFilesAsync(source);
+                    var fileInfos = await LoadFilesAsync(source, filesToken);
                     UpdateUi(() =>
                     {
                         Files = new ObservableRangeCollection<FileInfoModel>(fileInfos);
