@@ -57,13 +57,18 @@ namespace Evrefen.iDeviceManager.ViewModels
         {
             this._deviceInfo = this._container.Resolve<DeviceInfo>();
 
-            // Cancels a load that is still running before a new token source replaces it.
+            // Cancels a copy or load that is still running before new token sources replace them.
             if (this._cancellationTokenSource != null && !this._cancellationTokenSource.IsCancellationRequested)
             {
                 this._cancellationTokenSource?.Cancel(false);
             }
 
             this._cancellationTokenSource = new CancellationTokenSource();
+            // The load has its own token source, so a later copy that replaces the shared source
+            // does not stop the thumbnail loader.
+            this._loadCancellationTokenSource?.Cancel(false);
+            this._loadCancellationTokenSource = new CancellationTokenSource();
+            var loadToken = this._loadCancellationTokenSource.Token;
 
             this._devicePhotoProvider = this._container.Resolve<DevicePhotoProvider>();
             this.RegisterImageModelProviderLoadEvents();
@@ -185,11 +190,11 @@ namespace Evrefen.iDeviceManager.ViewModels
                 await Task.Run(
                     async () =>
                     {
-                        await this._devicePhotoProvider.LoadAsync(CancellationToken.None);
+                        await this._devicePhotoProvider.LoadAsync(loadToken);
                         Logging.Debug(
                             $"PhotosViewModel.LoadPhotosWithProgress: {this._unfilteredImages.Count} unfiltered images found");
                     },
-                    CancellationToken.None);
+                    loadToken);
             }
             catch (Exception ex)
             {
@@ -383,8 +388,16 @@ namespace Evrefen.iDeviceManager.ViewModels
                 // exist, the count is 2 and the new name is "IMG_1_2.jpg". The renamed file is a
                 // new target, so it is reported as not existing.
                 var fileCount = await destinationFolder.GetFileCountAsync($"{file.NameWithoutExtension}*{file.Extension}", SearchOption.TopDirectoryOnly);
-                fileName = $"{file.NameWithoutExtension}_{fileCount}{file.Extension}";
-                file = await destinationFolder.CreateFileAsync(fileName);
+                var baseName = file.NameWithoutExtension;
+                var extension = file.Extension;
+                do
+                {
+                    fileName = $"{baseName}_{fileCount}{extension}";
+                    file = await destinationFolder.CreateFileAsync(fileName);
+                    fileCount++;
+                }
+                while (await file.ExistsAsync());
+
                 fileExists = false;
             }
 
@@ -405,11 +418,16 @@ namespace Evrefen.iDeviceManager.ViewModels
                 foreach (var albumName in albumNames)
                 {
                     var validAlbumName = albumName;
-                    // Characters that are invalid in a path become spaces, so an album name cannot
+                    // Characters that are invalid in a file name become spaces, so an album name cannot
                     // break Path.Combine.
-                    foreach (var c in Path.GetInvalidPathChars())
+                    foreach (var c in Path.GetInvalidFileNameChars())
                     {
                         validAlbumName = validAlbumName.Replace(c, ' ');
+                    }
+
+                    if (validAlbumName.Length > 0 && validAlbumName.Trim().Trim('.').Length == 0)
+                    {
+                        validAlbumName = validAlbumName.Replace('.', '_');
                     }
 
                     var destinationFolderPath = Path.Combine(fileNamePattern.SelectedPath, validAlbumName);

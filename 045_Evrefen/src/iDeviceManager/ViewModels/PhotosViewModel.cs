@@ -36,6 +36,7 @@ namespace Evrefen.iDeviceManager.ViewModels
         #region Fields
 
         private CancellationTokenSource _cancellationTokenSource;
+        private CancellationTokenSource _loadCancellationTokenSource;
 
         private readonly IFileSystem _fileSystem;
 
