@@ -51,8 +51,8 @@ namespace Evrefen.iDeviceManager.ViewModels
 
                 // Estimates remaining time as elapsed seconds per completed file times the files
                 // left. For example, 120 s elapsed with 10 of 40 files done gives 120 / 10 * 30 =
-                // 360 s. If FileCopyValue is zero, the double division gives infinity or NaN.
-                var finishInSeconds =
+                // 360 s. If FileCopyValue is zero, no estimate is made and zero is shown.
+                var finishInSeconds = FileCopyValue <= 0 ? 0d :
                     DateTime.UtcNow.Subtract(startReading).TotalSeconds /
                     FileCopyValue * (FileCopyMaximum - FileCopyValue);
                 UpdateUi(() =>
@@ -244,6 +244,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                                     await dropboxClient.UploadFilesAsync(newDestinationFolder, netFileInfos, null, _cancellationTokenSource.Token).ContinueWith(
                                         task =>
                                         {
+                                            task.Wait();
                                             if (fileNamePattern != null && (fileNamePattern.MarkProcessedFilesAs == AppleFileSystemProcessedTag.Tag ||
                                                                            fileNamePattern.MarkProcessedFilesAs == AppleFileSystemProcessedTag.TagAndColor))
                                             {
