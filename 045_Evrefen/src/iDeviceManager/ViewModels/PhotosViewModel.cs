@@ -627,11 +627,10 @@ namespace Evrefen.iDeviceManager.ViewModels
                         Cursor = Cursors.Wait;
                         IsLoading = true;
 
-                        // StartNew with an async lambda returns a Task of Task. This await
-                        // finishes once the inner task has started, not when the copy marks are
-                        // written, so ResetLoadingProgress can run before SetImagesAsCopiedAsync
-                        // completes.
-                        await Task.Factory.StartNew(async () =>
+                        // Task.Run with an async lambda returns the inner task. This await
+                        // finishes when the copy marks are written, so ResetLoadingProgress runs
+                        // after SetImagesAsCopiedAsync completes.
+                        await Task.Run(async () =>
                         {
                             var photoRepository = _container.Resolve<IPhotoRepository>();
                             await SetImagesAsCopiedAsync(SelectedImages, photoRepository, CancellationToken.None);
