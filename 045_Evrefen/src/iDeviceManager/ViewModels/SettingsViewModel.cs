@@ -1189,7 +1189,17 @@ namespace Evrefen.iDeviceManager.ViewModels
                 // The handler captures the folder from the first load. Later loads reuse this
                 // watcher and never re-point it, so if the thumbnail main folder path ever
                 // changed, the watcher would keep observing the old one.
-                _watcher.Changed += async (sender, args) => { await ReadFilesInfoRecursiveAsync(currentFolder); };
+                _watcher.Changed += async (sender, args) =>
+                {
+                    try
+                    {
+                        await ReadFilesInfoRecursiveAsync(currentFolder);
+                    }
+                    catch (Exception e)
+                    {
+                        Logging.Error(e);
+                    }
+                };
             }
 
             await ReadFilesInfoRecursiveAsync(currentFolder);
