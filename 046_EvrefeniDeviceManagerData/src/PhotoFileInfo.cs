@@ -149,7 +149,7 @@ namespace Evrefen.iDeviceManager.Data
         /// <value>
         /// <c>true</c> if this is a 4K video; otherwise, <c>false</c>.
         /// </value>
-        public bool Is4KVideo => Width > 1080 && (MediaFormat == MediaFormat.Mp4 || MediaFormat == MediaFormat.QuickTime || MediaFormat == MediaFormat.Avi || MediaFormat == MediaFormat.Hevc);
+        public bool Is4KVideo => Math.Max(Width, Height) >= 3840 && (MediaFormat == MediaFormat.Mp4 || MediaFormat == MediaFormat.QuickTime || MediaFormat == MediaFormat.Avi || MediaFormat == MediaFormat.Hevc);
 
         /// <summary>
         /// Gets or sets if this <see cref="PhotoFileInfo" /> uses live photo feature.
