@@ -35,6 +35,7 @@ namespace Evrefen.iDeviceManager
         private readonly ConcurrentDictionary<Guid, PhotoFileInfo> _photoFileInfos = new ConcurrentDictionary<Guid, PhotoFileInfo>();
         private readonly SemaphoreSlim _thumbnailPriorityLoadLock = new SemaphoreSlim(1, 1);
         private CancellationToken _cancellationToken;
+        private Task _thumbnailLoaderTask;
         private DeviceInfo _deviceInfo;
         private PhotosPageSettings _photosPageSettings;
         private ICache _painCache;
@@ -61,12 +62,17 @@ namespace Evrefen.iDeviceManager
             _imageCrop = container.Resolve<IImageCrop>();
 
             // start in background
-            Task.Run(ThumbnailLoaderAsync);
+            _thumbnailLoaderTask = Task.Run(ThumbnailLoaderAsync);
         }
 
         public async Task LoadAsync(CancellationToken token)
         {
             _cancellationToken = token;
+            if (_thumbnailLoaderTask.IsCompleted)
+            {
+                _thumbnailLoaderTask = Task.Run(ThumbnailLoaderAsync);
+            }
+
             await LoadImagesAsync();
         }
 
@@ -223,8 +229,8 @@ namespace Evrefen.iDeviceManager
                         _logging.Debug($"DevicePhotoProvider.LoadImagesAsync thumbnail:{photoFileInfo.Thumbnail}; local exists:{localExists}; local path:{localThumbnailFile.FilePath}");
 
                         // A repeated id replaces the earlier entry. A file whose processing throws
-                        // is never added, so the database sync later treats it as gone from the
-                        // device.
+                        // is still added in the catch below, so the database sync keeps its
+                        // entry.
                         _photoFileInfos.AddOrUpdate(id, photoFileInfo, (guid, info) => photoFileInfo);
                         var progress = new Progress2EventArgs<PhotoFileInfo>(fileIndex, fileCount, 0) { Data = photoFileInfo };
                         OnFileImportProgress(progress);
@@ -232,6 +238,7 @@ namespace Evrefen.iDeviceManager
                     catch (Exception e)
                     {
                         _logging.Error(e);
+                        _photoFileInfos.AddOrUpdate(id, photoFileInfo, (guid, info) => photoFileInfo);
                     }
                 }
             }
@@ -378,9 +385,9 @@ namespace Evrefen.iDeviceManager
             // cancelled.
             while (!_cancellationToken.IsCancellationRequested)
             {
+                var processingQueue = new Queue<PhotoFileInfo>();
                 try
                 {
-                    var processingQueue = new Queue<PhotoFileInfo>();
                     if (_thumbnailsPriorityLoad.Any())
                     {
                         foreach (var photo in _thumbnailsPriorityLoad.Values)
@@ -409,6 +416,13 @@ namespace Evrefen.iDeviceManager
                 catch (Exception e)
                 {
                     _logging.Error(e);
+                    if (!_cancellationToken.IsCancellationRequested)
+                    {
+                        foreach (var photo in processingQueue)
+                        {
+                            _thumbnailsPriorityLoad.Remove(photo.Thumbnail.Path);
+                        }
+                    }
                 }
             }
         }
