@@ -41,11 +41,9 @@ namespace Evrefen.IO
 
             try
             {
-                var encoding = new UTF8Encoding();
                 var base64Text = Convert.FromBase64String(encryptedText);
-                return encoding.GetBytes(
-                    encoding.GetString(_tripleDes.CreateDecryptor().TransformFinalBlock(base64Text, 0,
-                        base64Text.Length)));
+                return _tripleDes.CreateDecryptor().TransformFinalBlock(base64Text, 0,
+                    base64Text.Length);
             }
             catch (Exception)
             {
