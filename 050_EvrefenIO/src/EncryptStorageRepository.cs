@@ -25,27 +25,32 @@ namespace Evrefen.IO
 
             var serializer = new XmlSerializer(typeof(T));
             var tempFile = Path.GetTempFileName();
-            using (XmlWriter writer = new XmlTextWriter(tempFile, Encoding.UTF8))
-            {
-                serializer.Serialize(writer, source);
-            }
-
-            string result;
-            using (var fileStream = File.OpenText(tempFile))
-            {
-                result = await fileStream.ReadToEndAsync();
-            }
-
-            var textToEncrypt = CryptoService.EncryptNative(result);
-            await _repository.SaveAsync(textToEncrypt, fileName);
-
             try
             {
-                File.Delete(tempFile);
+                using (XmlWriter writer = new XmlTextWriter(tempFile, Encoding.UTF8))
+                {
+                    serializer.Serialize(writer, source);
+                }
+
+                string result;
+                using (var fileStream = File.OpenText(tempFile))
+                {
+                    result = await fileStream.ReadToEndAsync();
+                }
+
+                var textToEncrypt = CryptoService.EncryptNative(result);
+                await _repository.SaveAsync(textToEncrypt, fileName);
             }
-            catch (Exception ex)
+            finally
             {
-                Console.WriteLine(ex);
+                try
+                {
+                    File.Delete(tempFile);
+                }
+                catch (Exception ex)
+                {
+                    Console.WriteLine(ex);
+                }
             }
         }
 
