@@ -88,7 +88,7 @@ namespace Evrefen.IO
 
         public async Task<FileStream> OpenReadAsync()
         {
-            return await Task.FromResult(File.Open(FilePath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite)).ConfigureAwait(false);
+            return await Task.FromResult(File.Open(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)).ConfigureAwait(false);
         }
 
         public async Task<FileStream> OpenWriteAsync(FileMode fileMode = FileMode.Truncate)
