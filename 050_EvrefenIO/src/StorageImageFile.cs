@@ -96,7 +96,8 @@ namespace Evrefen.IO
                 // These are read after rotation, so Rotate90 and Rotate270 report swapped sides.
                 Height = (uint)originalImage.Height;
                 Width = (uint)originalImage.Width;
-                Image = originalImage;
+                Image = new Bitmap(originalImage);
+                originalImage.Dispose();
             }
         }
 
@@ -132,6 +133,7 @@ namespace Evrefen.IO
                     Image = originalImage.GetThumbnailImage((int)Width, (int)Height, null, System.IntPtr.Zero);
                 else
                     Image = new Bitmap(originalImage, (int)Width, (int)Height);
+                originalImage.Dispose();
             }
         }
 
