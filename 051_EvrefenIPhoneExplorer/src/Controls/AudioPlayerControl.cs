@@ -262,7 +262,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // The range bar is measured in whole seconds from 0 to the audio length, and the
                 // selected range starts out as the full track.
                 this.CuttingRangeBar.Minimum = 0;
-                this.CuttingRangeBar.Maximum = AudioLength.HasValue ? AudioLength.Value.TotalSeconds : 0;
+                this.CuttingRangeBar.Maximum = this.Player.AudioLength.HasValue ? this.Player.AudioLength.Value.TotalSeconds : 0;
                 this.CuttingRangeBar.RangeMinimum = this.CuttingRangeBar.Minimum;
                 this.CuttingRangeBar.RangeMaximum = this.CuttingRangeBar.Maximum;
 
@@ -272,7 +272,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // puts the end back to the full length. The result is a range from 0 to the full
                 // length.
                 this.CutFromTextBox.Text = ConvertTimeSpanToString(TimeSpan.FromSeconds(this.CuttingRangeBar.RangeMinimum));
-                this.CutToTextBox.Text = ConvertTimeSpanToString(TimeSpan.FromSeconds(this.CuttingRangeBar.RangeMaximum));
+                this.CutToTextBox.Text = ConvertTimeSpanToString(TimeSpan.FromSeconds(this.CuttingRangeBar.Maximum));
                 _initialize = false;
             }
             catch (Exception ex)
@@ -296,11 +296,13 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 //Close opened media file if any exists
                 if (this.Player.FileName.IsNullOrTrimmedEmpty() || !this.Player.FileName.Equals(FileName, StringComparison.InvariantCultureIgnoreCase))
+                {
                     this.Player.Close();
 
-                // This re-runs the format and existence checks and resets the cut range before
-                // playback starts.
-                SetFileToPlay(fileName);
+                    // For a different file, this re-runs the format and existence checks and
+                    // resets the cut range before playback starts.
+                    SetFileToPlay(fileName);
+                }
 
                 this.Player.Play(FileName);
 
