@@ -126,9 +126,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                 {
                     string tempFile = DownloadFile(item, Path.GetTempPath());
                     // Each file is saved under its list name in the chosen folder, after going
-                    // through the temp folder.
+                    // through the temp folder; a file of that name there is overwritten.
                     string fileName = String.Format("{0}\\{1}", DownloadBrowserDialog.SelectedPath, item.Text);
-                    File.Copy(tempFile, fileName);
+                    File.Copy(tempFile, fileName, true);
                     OnDownloadFromIPhone(new EventArgs<string>(String.Format(Strings.DownloadFile, item.Text)));
                 }
             }
@@ -265,7 +265,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         {
             // Acts only on a single selection and passes the device path from Tag, not a
             // downloaded copy.
-            if (FilesListView.SelectedItems.Count == 1)
+            if (FilesListView.SelectedItems.Count == 1 && FilesListView.SelectedItems[0].Tag != null)
             {
                 OnConvertToRingtone(new EventArgs<string>(FilesListView.SelectedItems[0].Tag.ToString()));
             }
