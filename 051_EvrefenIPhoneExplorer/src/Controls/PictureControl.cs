@@ -148,7 +148,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         {
             // The upload always ends in the outer finally, which raises OnLoaded and restores the
             // cursor, even when a step returns early.
-            if (ManagerForPhotoDB == null || UploadDialog.ShowDialog(this) == DialogResult.Cancel)
+            if ((Frame.IPhone.SystemVersion.ProductVersion.Major >= 4 && ManagerForPhotoDB == null) || UploadDialog.ShowDialog(this) == DialogResult.Cancel)
                 return;
             try
             {
@@ -321,10 +321,12 @@ namespace Evrefen.IPhoneExplorer.Controls
                         catch (NotSupportedException ex)
                         {
                             Trace.WriteLine(this, System.Diagnostics.TraceLevel.Error, ex);
+                            error = CreatePhotoError.UnknownException;
                         }
                         catch (Exception ex)
                         {
                             Trace.WriteLine(this, System.Diagnostics.TraceLevel.Error, ex, Strings.IPhoneOccursUploadError);
+                            error = CreatePhotoError.UnknownException;
                         }
                         finally
                         {
@@ -412,12 +414,12 @@ namespace Evrefen.IPhoneExplorer.Controls
             // then attached again.
             if (e.KeyCode == Keys.A && e.Control)
             {
-                FilesListView.ItemSelectionChanged -= FilesListView_SelectedIndexChanged;
+                FilesListView.SelectedIndexChanged -= FilesListView_SelectedIndexChanged;
                 foreach (ListViewItem item in FilesListView.Items)
                 {
                     item.Selected = true;
                 }
-                FilesListView.ItemSelectionChanged += FilesListView_SelectedIndexChanged;
+                FilesListView.SelectedIndexChanged += FilesListView_SelectedIndexChanged;
 
             }
         }
@@ -753,16 +755,16 @@ namespace Evrefen.IPhoneExplorer.Controls
                     }
                     string counter;
                     // The next number is padded to four digits. A count of 4 gives "0005", 42
-                    // gives "0043", and 9 gives "0010". From 9999 onwards no padding is added.
-                    if (seq.Count < 10)
+                    // gives "0043", and 9 gives "0010". From 999 onwards (number 1000) no padding is added.
+                    if (seq.Count + 1 < 10)
                     {
                         counter = "000{0}".Format(seq.Count + 1);
                     }
-                    else if (seq.Count < 100)
+                    else if (seq.Count + 1 < 100)
                     {
                         counter = "00{0}".Format(seq.Count + 1);
                     }
-                    else if (seq.Count < 1000)
+                    else if (seq.Count + 1 < 1000)
                     {
                         counter = "0{0}".Format(seq.Count + 1);
                     }
@@ -797,7 +799,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                         Title = filePart,
                         Height = imageHeight,
                         Width = imageWidth,
-                        Orientation = Height > Width ? PhotoMediaOrientation.Left : PhotoMediaOrientation.Up,
+                        Orientation = imageHeight > imageWidth ? PhotoMediaOrientation.Left : PhotoMediaOrientation.Up,
                         Type = PhotoMediaType.Image,
                         CaptureTime = DateTime.UtcNow,
                         ThumbnailIndex = 1
