@@ -490,12 +490,11 @@ namespace Evrefen.IPhoneExplorer.Controls
                         Trace.WriteLine(null, TraceLevel.Verbose, "Convert cutted file");
                         Trace.WriteLine(null, TraceLevel.Verbose,
                             "Start: {0}; End: {1}".FormatPlaceHolders(wmPlayerControl1.CutStart, wmPlayerControl1.CutEnd));
-                        using (var playerInfo = wmPlayerControl1.ID3Info)
+                        var playerInfo = wmPlayerControl1.ID3Info;
                         {
                             // Writes only the CutStart to CutEnd range into the temporary file;
-                            // the using block disposes the player's ID3Info after saving, so it
-                            // must not be reused from the player afterwards without being set
-                            // again.
+                            // the player's ID3Info stays owned by the player and is not
+                            // disposed here, so later conversions can reuse it.
                             playerInfo.SaveAs(
                                 3, sFile,
                                 wmPlayerControl1.CutStart, wmPlayerControl1.CutEnd);
