@@ -693,13 +693,14 @@ namespace Evrefen.IPhoneExplorer.Controls
 
     private void FilesListView_DragOver(object sender, DragEventArgs e)
     {
-      Point pt = FilesListView.PointToScreen(FilesListView.Location);
-      if (FilesListView.SelectedItems.Count > 0)
+      Point pt = FilesListView.PointToScreen(Point.Empty);
+      if (FilesListView.SelectedItems.Count > 0
+          && e.Data.GetDataPresent("System.Windows.Forms.ListView.SelectedListViewItemCollection", true))
       {
-        // Once the cursor comes within 34 px of the right or bottom edge, or goes above the top, a
-        // second drag is started. It carries a FileDrop of the selected files so they can be
-        // dropped outside the program. DownloadFiles runs synchronously here, inside the drag
-        // event.
+        // While this list's own items are dragged, once the cursor comes within 34 px of the
+        // right or bottom edge, or goes above the top, a second drag is started. It carries a
+        // FileDrop of the selected files so they can be dropped outside the program.
+        // DownloadFiles runs synchronously here, inside the drag event.
         if (e.X > (pt.X + FilesListView.Width - 34) || e.Y < pt.Y || e.Y > (pt.Y + FilesListView.Height - 34))
         {
           DoDragDrop(new DataObject(DataFormats.FileDrop, DownloadFiles(FilesListView)), DragDropEffects.Copy);
