@@ -24,7 +24,7 @@ namespace Evrefen.IPhoneExplorer.Controls {
         private void VersionHistory_Load(object sender, EventArgs e) {
             // The history file is read from beside the program on each load. If it is absent, the
             // box shows the not-found text with the full path.
-            var path = Path.Combine(_frame.StartupPath, @"versionshistory.rtf");
+            var path = Path.Combine(_frame != null ? _frame.StartupPath : Application.StartupPath, @"versionshistory.rtf");
             if (File.Exists(path))
                 using (TextReader tr = new StreamReader(path))
                     WhatsNewTextBox.Rtf = tr.ReadToEnd();
