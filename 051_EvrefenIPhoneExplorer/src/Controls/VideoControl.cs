@@ -111,10 +111,9 @@ namespace Evrefen.IPhoneExplorer.Controls
         {
           // Each file is first fetched into the temp folder, then copied to the target.
           downloadedFile = DownloadFile(listItem, Path.GetTempPath());
-          // File.Copy without the overwrite flag throws if a file with that name already exists in
-          // the chosen folder.
+          // File.Copy overwrites a file with that name that already exists in the chosen folder.
           targetFile = string.Format(@"{0}\{1}", DownloadBrowserDialog.SelectedPath, listItem.Text); ;
-          File.Copy(downloadedFile, targetFile);
+          File.Copy(downloadedFile, targetFile, true);
           OnDownloadFromIPhone(new EventArgs<string>(String.Format(Strings.DownloadFile, listItem.Text)));
         }
       }
@@ -165,8 +164,8 @@ namespace Evrefen.IPhoneExplorer.Controls
         // menu opens.
         bool hasSelection = FilesListView.SelectedItems.Count > 0;
         PreviewToolStripMenuItem.Enabled = hasSelection;
-        UploadToIPhoneButton.Enabled = hasSelection;
-        UploadToolStripMenuItem.Enabled = hasSelection;
+        UploadToIPhoneButton.Enabled = true;
+        UploadToolStripMenuItem.Enabled = true;
         DownloadFileFromIPhoneButton.Enabled = hasSelection;
         DownloadToolStripMenuItem.Enabled = hasSelection;
       }
