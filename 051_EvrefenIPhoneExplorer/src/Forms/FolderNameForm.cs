@@ -16,6 +16,7 @@ namespace Evrefen.IPhoneExplorer.Forms
         private Label NewFolderLabel;
 		private TextBox NewFolderNameTextBox;
 		private GlassButton OKButton;
+		private bool cancelled;
 
 		public FolderNameForm()
 			: base()
@@ -34,9 +35,10 @@ namespace Evrefen.IPhoneExplorer.Forms
 		public string ShowDialog(IWin32Window owner, string textValue)
 		{
 			this.NewFolderNameTextBox.Text = textValue;
+			this.cancelled = false;
 			base.ShowDialog(owner);
 
-			return this.NewFolderNameTextBox.Text;
+			return this.cancelled ? null : this.NewFolderNameTextBox.Text;
 		}
 
 		private void OKButton_Click(object sender, EventArgs e)
@@ -47,8 +49,9 @@ namespace Evrefen.IPhoneExplorer.Forms
 
 		private void CancelButton_Click(object sender, EventArgs e)
 		{
-			// Cleared so that ShowDialog returns null and the caller can tell the dialog was
-			// cancelled.
+			// Marked as cancelled so that ShowDialog returns null and the caller can tell the
+			// dialog was cancelled.
+			this.cancelled = true;
 			this.NewFolderNameTextBox.Text = null;
 			this.Close();
         }
