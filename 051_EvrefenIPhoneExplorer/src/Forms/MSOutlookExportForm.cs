@@ -170,7 +170,7 @@ namespace Evrefen.IPhoneExplorer.Forms {
             FoldersComboBox.Location = new Point(10, 25);
             FoldersComboBox.Name = "FoldersComboBox";
             FoldersComboBox.Size = new Size(175, 21);
-            FoldersComboBox.Sorted = true;
+            FoldersComboBox.Sorted = false;
             FoldersComboBox.TabIndex = 2;
             // 
             // FolderLabel
