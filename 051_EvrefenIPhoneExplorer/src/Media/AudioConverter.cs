@@ -127,11 +127,13 @@ namespace Evrefen.IPhoneExplorer.Media
             Process process = Processing.ProgramStart(processStartInfo);
             if (process != null)
             {
-                // Stdout is read to the end before stderr. An encoder that fills the stderr pipe
-                // first could therefore block both processes.
+                // Stderr is read on a separate thread while stdout is read to the end, so neither
+                // pipe can fill up and block both processes.
+                string error = null;
+                System.Threading.Thread errorReader = new System.Threading.Thread(() => error = process.StandardError.ReadToEnd());
+                errorReader.Start();
                 string output = process.StandardOutput.ReadToEnd();
-                string error;
-                error = process.StandardError.ReadToEnd();
+                errorReader.Join();
 
                 Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Convert Error Output: {0}", error));
                 Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Convert Standard Output: {0}", output));
