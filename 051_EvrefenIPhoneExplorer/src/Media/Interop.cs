@@ -12,7 +12,16 @@ namespace Evrefen.IPhoneExplorer.Media
         internal static extern int MCISendString(string command, StringBuilder returnString, int returnLength, IntPtr callback);
 
         [DllImport(@"winmm.dll", EntryPoint = "mciGetErrorString", CharSet = CharSet.Auto)]
-        internal static extern int MCIGetErrorString(long errorCode, StringBuilder returnString, int returnLength);
+        private static extern int MCIGetErrorStringNative(uint errorCode, StringBuilder returnString, int returnLength);
+
+        internal static int MCIGetErrorString(long errorCode, StringBuilder returnString, int returnLength)
+        {
+            return MCIGetErrorStringNative(unchecked((uint)errorCode), returnString, returnLength);
+        }
+
+        // Keeps the buffer of the sound currently playing asynchronously pinned in place.
+        private static GCHandle playingSound;
+        private static readonly object playingSoundLock = new object();
 
         /// <summary>
         /// Takes a file name, alias or resource name, depending on the flags passed.
@@ -54,7 +63,23 @@ namespace Evrefen.IPhoneExplorer.Media
 
             // With SND_MEMORY set, winmm reads the array as an in-memory WAV image; without it the
             // bytes are taken as a name.
-            return PlaySound(byteStream, IntPtr.Zero, (uint)flags);
+            lock (playingSoundLock)
+            {
+                GCHandle handle = GCHandle.Alloc(byteStream, GCHandleType.Pinned);
+                int result = PlaySound(byteStream, IntPtr.Zero, (uint)flags);
+                if (result != 0)
+                {
+                    if (playingSound.IsAllocated)
+                        playingSound.Free();
+                    if ((flags & SoundFlags.SND_ASYNC) != 0)
+                    {
+                        playingSound = handle;
+                        return result;
+                    }
+                }
+                handle.Free();
+                return result;
+            }
         }
 
         /// <summary>
@@ -75,7 +100,7 @@ namespace Evrefen.IPhoneExplorer.Media
             // The count from a single Read call is not checked, so a stream that returns fewer
             // bytes leaves the tail of the buffer as zeros.
             stream.Read(soundData, 0, (int)stream.Length);
-            return PlaySound(soundData, IntPtr.Zero, (uint)flags);
+            return PlaySound(soundData, flags);
         }
 
         [Flags]
