@@ -213,8 +213,8 @@ namespace Evrefen.IPhoneExplorer.Media
         TimeSpan _currentPosition;
         TimeSpan _beginPosition;
         /// <summary>
-        /// A null value means there is no end bound. The stop timer then stops itself without
-        /// stopping playback.
+        /// A null value means there is no end bound. The stop timer then checks only the track
+        /// length.
         /// </summary>
         TimeSpan? _endPosition;
         /// <summary>
@@ -591,6 +591,7 @@ namespace Evrefen.IPhoneExplorer.Media
                     throw new FileNotFoundException("File '{0} not found.".FormatPlaceHolders(value), value);
 
                 _fileName = value;
+                _id3Info = null;
 
                 // Setting the name recomputes the track length. If the device is open, this closes
                 // it.
@@ -660,8 +661,8 @@ namespace Evrefen.IPhoneExplorer.Media
 
         public void Seek(uint beginMilliSecs, uint? endMilliSecs)
         {
-            // When a file is open, AudioLength must have a value, because .Value is read here.
-            if (IsOpened && beginMilliSecs <= AudioLength.Value.TotalMilliseconds)
+            // When AudioLength has no value, the begin position is not checked against it.
+            if (IsOpened && (AudioLength == null || beginMilliSecs <= AudioLength.Value.TotalMilliseconds))
             {
                 // While playing, only the position moves. When not playing, the seek is followed
                 // by a play command, so playback starts from the target.
@@ -684,6 +685,9 @@ namespace Evrefen.IPhoneExplorer.Media
 
                     if ((_errorNumber = Interop.MCISendString(_command, null, 0, IntPtr.Zero)) != 0)
                         OnError(new MCIErrorEventArgs(_errorNumber, GetMCIErrorString(_errorNumber)));
+
+                    IsPlaying = true;
+                    _stopTimer.Start();
                 }
             }
             // These fields are updated even when no command was sent, so the next Play starts from
@@ -708,17 +712,18 @@ namespace Evrefen.IPhoneExplorer.Media
                 IsPlaying = false;
                 CurrentPosition = new TimeSpan();
                 _beginPosition = new TimeSpan();
-                // The end bound becomes zero rather than null.
-                _endPosition = new TimeSpan();
+                // The end bound is cleared, so the next Play has no end bound.
+                _endPosition = null;
                 OnCloseFile(EventArgs.Empty);
             }
         }
 
         private void Open(string fileName)
         {
-            // Setting the name first validates the file and loads its length before the device is
-            // opened.
-            FileName = fileName;
+            // A new name is set first, which validates the file and loads its length before the
+            // device is opened.
+            if (fileName != _fileName)
+                FileName = fileName;
             if (!IsOpened)
             {
                 IsPlaying = false;
@@ -778,8 +783,8 @@ namespace Evrefen.IPhoneExplorer.Media
                 }
                 else
                 {
-                    // When already playing, the flag is cleared and the same range is sent again.
-                    IsPlaying = false;
+                    // When already playing, the flag stays set and the same range is sent again.
+                    IsPlaying = true;
 
                     if (_endPosition != null)
                         _command = "play {0} from {1} to {2}".FormatPlaceHolders(PLAYER_ALIAS, _currentPosition.TotalMilliseconds, _endPosition.Value.TotalMilliseconds);
@@ -799,7 +804,8 @@ namespace Evrefen.IPhoneExplorer.Media
 
         public void Play(string fileName)
         {
-            FileName = fileName;
+            if (fileName != _fileName)
+                FileName = fileName;
             Play();
         }
 
@@ -828,9 +834,9 @@ namespace Evrefen.IPhoneExplorer.Media
         public void PlaySound(Stream stream)
         {
 
-            // A stream-based sound needs no open device. It only checks and sets the shared
-            // playing flag.
-            if (!IsPlaying)
+            // A stream-based sound needs no open device. It only checks the shared playing flag
+            // while a device is open, and sets it.
+            if (!IsPlaying || !IsOpened)
             {
                 if ((_errorNumber = Interop.PlaySound(stream, Interop.SoundFlags.SND_MEMORY)) != 0)
                     OnError(new MCIErrorEventArgs(_errorNumber, GetMCIErrorString(_errorNumber)));
@@ -910,6 +916,7 @@ namespace Evrefen.IPhoneExplorer.Media
 
             // The ID3v1 tag is checked first and the ID3v2 tag second. A length from either avoids
             // opening the device.
+            _audioLength = null;
             if (Id3Info.ID3v1Info.HaveTag)
                 _audioLength = Id3Info.ID3v1Info.TotalTime_Milliseconds;
             else if (Id3Info.ID3v2Info.HaveTag)
@@ -920,7 +927,7 @@ namespace Evrefen.IPhoneExplorer.Media
 
             // Without a tag, the device is opened only to ask MCI for the length, and it is closed
             // again afterwards.
-            if (!toOpen)
+            if (!IsOpened)
             {
                 Open(FileName);
                 toOpen = true;
@@ -962,9 +969,9 @@ namespace Evrefen.IPhoneExplorer.Media
 
         void StopTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            // Without an end bound, or once playback has paused or stopped, the timer stops
-            // itself. Play or Pause restarts it.
-            if (_endPosition == null || !IsPlaying)
+            // Without an end bound or track length, or once playback has paused or stopped, the
+            // timer stops itself. Play or Pause restarts it.
+            if ((_endPosition == null && AudioLength == null) || !IsPlaying)
             {
                 _stopTimer.Stop();
                 return;
