@@ -50,9 +50,9 @@ namespace Evrefen.IPhoneExplorer
 
         static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            // Only an object whose exact type is Exception is passed on; derived exception types
-            // and non-exception objects are traced as null.
-            Common.Trace.WriteLine(new Form(), TraceLevel.Error, e.ExceptionObject != null && e.ExceptionObject.GetType() == typeof(Exception) ? e.ExceptionObject as Exception : null, Strings.ApplicationException);
+            // Any Exception, including derived exception types, is passed on; non-exception
+            // objects are traced as null.
+            Common.Trace.WriteLine(new Form(), TraceLevel.Error, e.ExceptionObject as Exception, Strings.ApplicationException);
         }
         
         static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
