@@ -153,9 +153,9 @@ namespace Evrefen.Lima.Attributs
 
         internal static String GetVersionAttribut()
         {
-            AssemblyVersionAttribute attr = (AssemblyVersionAttribute)Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyVersionAttribute));
-            if (attr != null)
-                return (attr.Version);
+            Version version = Assembly.GetExecutingAssembly().GetName().Version;
+            if (version != null)
+                return (version.ToString());
             return (String.Empty);
         }
 
