@@ -44,9 +44,9 @@ namespace Evrefen.Caching
             // 10:00 UTC expires at 11:00 UTC whether or not it is read.
             if (expiration == null) expiration = DateTimeOffset.UtcNow.AddHours(CacheLifetimeHours);
 
-            // Add leaves an existing entry under the same key in place, keeping its value and
+            // Set replaces an existing entry under the same key, taking the new value and
             // expiry.
-            _cache.Add(cacheKey, source, (DateTimeOffset) expiration);
+            _cache.Set(cacheKey, source, (DateTimeOffset) expiration);
         }
 
         private void Remove(string cacheKey)
