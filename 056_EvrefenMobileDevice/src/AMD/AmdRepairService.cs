@@ -111,9 +111,10 @@ namespace Evrefen.MobileDevice.AMD
             ServiceController service = this.GetService(serviceName);
             if (service != null && service.CanStop)
             {
-                // Stop only sends the request and does not wait for the service to reach Stopped
+                // Stop sends the request, then this waits for the service to reach Stopped
                 // before the folder move.
                 service.Stop();
+                service.WaitForStatus(ServiceControllerStatus.Stopped);
             }
         }
 
