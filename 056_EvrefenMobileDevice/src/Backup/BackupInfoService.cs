@@ -86,6 +86,11 @@ namespace Evrefen.MobileDevice.Backup
                     }
                 }
             }
+            catch (Exception ex)
+            {
+                result.AddError(ServiceErrors.ExceptionOccured, ex.Message);
+                throw;
+            }
             finally
             {
                 // Runs even when an exception escapes, so listeners always get a closing status.
