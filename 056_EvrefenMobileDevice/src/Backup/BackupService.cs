@@ -76,9 +76,9 @@ namespace Evrefen.MobileDevice.Backup
                 var cloudBackupResult = await _cloudBackupService.SetCloudBackupAsync(device, cloudBackupOptions);
                 if (!cloudBackupResult.Success)
                 {
-                    // A result never has both keys at once, so this condition is true for any
-                    // failure and every cloud failure aborts the backup.
-                    if (!cloudBackupResult.Errors.ContainsKey(ServiceErrors.BackupNotFound) || !cloudBackupResult.Errors.ContainsKey(ServiceErrors.DeviceNotConnected))
+                    // A missing cloud backup or a not connected device is tolerated; any other
+                    // cloud failure aborts the backup.
+                    if (!cloudBackupResult.Errors.ContainsKey(ServiceErrors.BackupNotFound) && !cloudBackupResult.Errors.ContainsKey(ServiceErrors.DeviceNotConnected))
                     {
                         _logging.Error($"{nameof(BackupService)}: Could not disable cloud backup: " + string.Join("; ", cloudBackupResult.Errors));
                         result.AddErrors(cloudBackupResult.Errors);
@@ -141,6 +141,11 @@ namespace Evrefen.MobileDevice.Backup
                         result.AddErrors(encResult.Errors);                        
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                result.AddError(ServiceErrors.ExceptionOccured, ex.Message);
+                throw;
             }
             finally
             {
