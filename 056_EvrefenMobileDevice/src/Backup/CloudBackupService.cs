@@ -62,6 +62,11 @@ namespace Evrefen.MobileDevice.Backup
                     result.AddError(ServiceErrors.ExceptionOccured, "No create command for SetCloudBackup.");
                 }
             }
+            catch (Exception ex)
+            {
+                result.AddError(ServiceErrors.ExceptionOccured, ex.Message);
+                throw;
+            }
             finally
             {
                 OnStatus(new StatusEventArgs(result.Success ? BackupStatus.Success : BackupStatus.Error));
