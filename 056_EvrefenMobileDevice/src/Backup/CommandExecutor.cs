@@ -27,13 +27,16 @@ namespace Evrefen.MobileDevice.Backup
         
         internal async Task<FinishResult> StartAsync(Command command, Func<string, FinishResult> messageDelegate)
         { 
+            bool lockTaken = false;
             try
             {
-                // The wait result is ignored: after the timeout the command runs anyway, and the
-                // finally block releases a slot that was never taken, which lets the count exceed
-                // its maximum.
-                await CommandExecutionLock.WaitAsync(command.ExecutionTimeout);
-                var outputCloseEvent = new TaskCompletionSource<bool>();
+                // If the lock is not taken within the timeout, the command fails without running,
+                // and the finally block releases nothing.
+                lockTaken = await CommandExecutionLock.WaitAsync(command.ExecutionTimeout);
+                if (!lockTaken)
+                {
+                    return new FinishResult { Status = ParseResult.Failed };
+                }
                 string exePath;
                 if (command.Service == CommandService.Restore)
                 {
@@ -81,25 +84,16 @@ namespace Evrefen.MobileDevice.Backup
                     // Replaces the whole status with each parsed line, so only the last parsed
                     // result survives.
                     status = messageDelegate.Invoke(args.Data);
-                    if (status.Completed)
-                    {
-                        outputCloseEvent.TrySetResult(true);
-                    }
                 };
                 process.Start();
                 process.BeginErrorReadLine();
                 process.BeginOutputReadLine();
                 
                 Task<Tuple<bool, int>> waitForExitTask = WaitForExitAsync(process, command.ExecutionTimeout.TotalMilliseconds);
-                Task processTask = Task.WhenAll(waitForExitTask, outputCloseEvent.Task);
-
-                // Blocks until the process exits or its timeout elapses, before the timeout race
-                // below begins.
-                Tuple<bool, int> waitForExitResult = waitForExitTask.GetAwaiter().GetResult();
-                Task finishedTask = await Task.WhenAny(Task.Delay(command.ExecutionTimeout), processTask);
-                // Item1 is always true, so this depends only on the output completion event
-                // finishing within the timeout.
-                if (finishedTask == processTask && waitForExitResult.Item1)
+                // Waits until the process exits and its output is handled, or its timeout elapses.
+                Tuple<bool, int> waitForExitResult = await waitForExitTask;
+                // Item1 is false when the process was still running after the timeout.
+                if (waitForExitResult.Item1)
                 {
                     status.Completed = true;
                     // Exit code 0 or a listed code keeps the parsed status; any other code marks
@@ -109,11 +103,18 @@ namespace Evrefen.MobileDevice.Backup
                         status.Status = ParseResult.UnexpectedProcessExit;
                     }
                 }
+                else if (!status.Completed)
+                {
+                    status.Status = ParseResult.Failed;
+                }
                 return status;
             }
             finally
             {
-                CommandExecutionLock.Release();
+                if (lockTaken)
+                {
+                    CommandExecutionLock.Release();
+                }
             }
         }
 
@@ -130,8 +131,13 @@ namespace Evrefen.MobileDevice.Backup
         {
             return Task.Run(() =>
             {
-                process.WaitForExit((int) timeoutMilliseconds);
-                // After a timed wait the process may still run, and reading ExitCode then throws.
+                // A process still running after the timed wait is killed.
+                if (!process.WaitForExit((int) timeoutMilliseconds))
+                {
+                    process.Kill();
+                    return new Tuple<bool, int>(false, -1);
+                }
+                process.WaitForExit();
                 return new Tuple<bool, int>(true, process.ExitCode);
             });
         }
