@@ -9,7 +9,7 @@ namespace Evrefen.MobileDevice.Backup.Parser
     // ***end engine check for latest firmware***
     internal sealed class DownloadIPSWFileParser
     {
-        private static readonly Regex PercentageRegex = new Regex(@"\((?<File>.*)\)", RegexOptions.Compiled | RegexOptions.Singleline);
+        private static readonly Regex PercentageRegex = new Regex(@"\(+(?<File>.*)\)", RegexOptions.Compiled | RegexOptions.Singleline);
 
         private const string File = "File";
 
