@@ -13,7 +13,7 @@ namespace Evrefen.MobileDevice.Backup.Parser
         /// characters, so "Bytes" totals fail to match and the line returns null.
         /// </summary>
         private static readonly Regex FilePercentageRegex = new Regex(
-            @"^[\[=\]\s]+(?<Percentage>\d{1,3})% \(((?<SizeTransferredValue>\d{1,3}.\d{1,3})|(?<SizeTransferredValue>\d{{1,3}}))\s*(?<SizeTransferredUnit>[Bytes|GB|MB|KB]{2,5})/((?<SizeValue>\d{1,3}.\d{1,3})||(?<SizeValue>\d{1,3}))\s*(?<SizeUnit>[Bytes|GB|MB|KB]{2})",
+            @"^[\[=\]\s]+(?<Percentage>\d{1,3})% \(((?<SizeTransferredValue>\d{1,3}.\d{1,3})|(?<SizeTransferredValue>\d{1,3}))\s*(?<SizeTransferredUnit>[Bytes|GB|MB|KB]{2,5})/((?<SizeValue>\d{1,3}.\d{1,3})||(?<SizeValue>\d{1,3}))\s*(?<SizeUnit>[Bytes|GB|MB|KB]{2})",
             RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
 
         /// <summary>
