@@ -18,7 +18,7 @@ namespace Evrefen.MobileDevice.Backup.Parser
         /// matches any character.
         /// </summary>
         private static readonly Regex TotalPercentageRegex = new Regex(
-            @"^[=\[\]\s]+(?<Percentage>\d{1,3})% Finished/*((?<SizeTransferredValue>\d{1,3}.\d{1,3})|(?<SizeTransferredValue>\d{1,3}))*\s*(?<SizeTransferredUnit>[Bytes|GB|MB|KB]{2,5})*",
+            @"^[=\[\]\s]+(?<Percentage>\d{1,3})% Finished[/\s]*((?<SizeTransferredValue>\d{1,3}.\d{1,3})|(?<SizeTransferredValue>\d{1,3}))*\s*(?<SizeTransferredUnit>[Bytes|GB|MB|KB]{2,5})*",
             RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
 
         /// <summary>
