@@ -139,6 +139,10 @@ namespace Evrefen.MobileDevice.Backup
                         {
                             result.AddError(ServiceErrors.BackupDeviceFail, myCommandResult.Errors.First().Value);
                         }
+                        else
+                        {
+                            result.AddError(ServiceErrors.RestoreFail, "Restore failed with status " + myCommandResult.Status);
+                        }
                     }
                 }
                 else
