@@ -49,7 +49,7 @@ namespace Evrefen.MobileDevice.Backup
 
         protected string BackupPathCommandOption(string customBackupPath)
         {
-            string param = "\"" + BackupPath(customBackupPath) + "\"";
+            string param = QuoteArgument(BackupPath(customBackupPath));
             return param;
         }
 
