@@ -44,13 +44,13 @@ namespace Evrefen.MobileDevice
 						throw new MobileDeviceException(deviceError: MobileDeviceError.InvalidArgument);
 					}
 
-					// Return codes from these lockdown and AFC calls are not checked. A failure
-					// only shows up later, as null or invalid handles.
-					handle.Api.Lockdown.lockdownd_client_new_with_handshake(device: handle, client: out lockdownHandle, label: device.Name);
-					handle.Api.Lockdown.lockdownd_client_set_label(client: lockdownHandle, label: device.Name);
-					handle.Api.Lockdown.lockdownd_start_service(lockdownHandle, "com.apple.afc", out lockDownServiceDescriptorHandle);
-					handle.Api.Afc.afc_client_new(device: handle, service: lockDownServiceDescriptorHandle, client: out afcHandle);
-					handle.Api.Afc.afc_get_device_info(afcHandle, out ReadOnlyCollection<string> infos);
+					// Return codes from these lockdown and AFC calls are checked, and a failure
+					// throws right away.
+					handle.Api.Lockdown.lockdownd_client_new_with_handshake(device: handle, client: out lockdownHandle, label: device.Name).ThrowOnError();
+					handle.Api.Lockdown.lockdownd_client_set_label(client: lockdownHandle, label: device.Name).ThrowOnError();
+					handle.Api.Lockdown.lockdownd_start_service(lockdownHandle, "com.apple.afc", out lockDownServiceDescriptorHandle).ThrowOnError();
+					handle.Api.Afc.afc_client_new(device: handle, service: lockDownServiceDescriptorHandle, client: out afcHandle).ThrowOnError();
+					handle.Api.Afc.afc_get_device_info(afcHandle, out ReadOnlyCollection<string> infos).ThrowOnError();
 
 					details = new DeviceDetails();
 					// The device info comes as a flat list of alternating key and value entries.

@@ -17,6 +17,27 @@ namespace iMobileDevice.Afc
         IoError = 10
     }
 
+    public static class AfcErrorExtensions
+    {
+        public static bool IsError(this AfcError value) => value != AfcError.Success;
+
+        public static void ThrowOnError(this AfcError value)
+        {
+            if (value.IsError())
+                throw new AfcException(value);
+        }
+    }
+
+    public class AfcException : Exception
+    {
+        public AfcError ErrorCode { get; }
+
+        public AfcException(AfcError error) : base($"An Afc error occurred. The error code was {error}")
+        {
+            ErrorCode = error;
+        }
+    }
+
     public class AfcClientHandle : SafeHandle
     {
         internal string Root { get; set; }
