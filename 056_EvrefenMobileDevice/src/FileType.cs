@@ -44,6 +44,6 @@ namespace Evrefen.MobileDevice
         /// <summary>
         /// Regular.
         /// </summary>
-        public const string File = "S_ISREG";
+        public const string File = "S_IFREG";
     }
 }
