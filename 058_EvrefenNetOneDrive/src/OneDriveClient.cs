@@ -79,7 +79,7 @@ namespace Evrefen.Net.OneDrive
             var folders = new List<DirectoryInfo>();
             if (result == null) return folders;
 
-            var folderItems = result.Where(i => i.Folder != null);
+            var folderItems = (await GetAllChildrenAsync(result, token).ConfigureAwait(false)).Where(i => i.Folder != null);
             foreach (var item in folderItems)
             {
                 // Cancellation during the enumeration returns a partial list rather than throwing.
@@ -122,7 +122,7 @@ namespace Evrefen.Net.OneDrive
 
             var files = new List<FileInfo>();
             if (result == null) return files;
-            var fileItems = result.Where(i => i.File != null);
+            var fileItems = (await GetAllChildrenAsync(result, token).ConfigureAwait(false)).Where(i => i.File != null);
 
             foreach (var item in fileItems)
             {
@@ -379,6 +379,19 @@ namespace Evrefen.Net.OneDrive
                 IsImage = item.Image != null,
                 IsVideo = item.Video != null
             };
+        }
+
+        private static async Task<List<OneDrive.Item>> GetAllChildrenAsync(OneDrive.IItemChildrenCollectionPage page, CancellationToken token)
+        {
+            var items = new List<OneDrive.Item>();
+            while (page != null)
+            {
+                items.AddRange(page);
+                page = page.NextPageRequest == null
+                    ? null
+                    : await page.NextPageRequest.GetAsync(token).ConfigureAwait(false);
+            }
+            return items;
         }
 
         private async Task<OneDrive.Item> RenameAsync(string itemId, string newName, CancellationToken token)

@@ -64,5 +64,6 @@ namespace Microsoft.OneDrive.Sdk
 
     public interface IItemChildrenCollectionPage : IList<Item>
     {
+        ItemChildrenCollectionRequest NextPageRequest { get; }
     }
 }
