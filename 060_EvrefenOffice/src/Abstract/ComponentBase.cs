@@ -358,11 +358,13 @@ namespace Evrefen.Office.Abstract
 					{
 						try
 						{
-							// CloseMainWindow only asks the window to close; WaitForExit has no
-							// timeout, so a process that ignores the request or shows a prompt
-							// blocks this call.
-							proc.CloseMainWindow();
-							proc.WaitForExit();
+							// CloseMainWindow only asks the window to close; a process without a
+							// main window, or one still running after 30 seconds (a prompt), is
+							// reported as not closed.
+							if (!proc.CloseMainWindow() || !proc.WaitForExit(30000))
+							{
+								success = false;
+							}
 						}
 						catch(Exception ex)
 						{
