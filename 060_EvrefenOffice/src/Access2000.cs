@@ -236,8 +236,6 @@ namespace Evrefen.Office
 		/// <param name="e">Arguments.</param>
 		protected internal void Addin_Changed(object sender, EventArgs e)
 		{
-			if (_addins != null)
-				Array.Clear(_addins, 0, _addins.Length);
 			_addins = null;
 		}
 
