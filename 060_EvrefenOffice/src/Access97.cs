@@ -320,7 +320,6 @@ namespace Evrefen.Office
 		{
 			// Any change to an add-in drops the cache, so the next read of Addins rescans the
 			// folders.
-			if (_addins != null) { Array.Clear(_addins, 0, _addins.Length); }
 			_addins = null;
 		}
 
