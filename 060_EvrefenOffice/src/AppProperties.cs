@@ -64,6 +64,8 @@ namespace Evrefen.Office
 		private bool _disposed;
 
 		private Processing _process;
+		/// <summary>Sperrobjekt für die Lese-Threads</summary>
+		private readonly object _readlock = new object();
 		#endregion
 
 		#region Events
@@ -270,6 +272,7 @@ namespace Evrefen.Office
 			FolderCollection oFolderCol = null;
 			Folder oFolder = null;
 			object oValue = null;
+			Monitor.Enter(_readlock);
 			try
 			{
 				oFolderCol = new FolderCollection();
@@ -417,6 +420,7 @@ namespace Evrefen.Office
 			finally
 			{
 				oRegFunctions = null;
+				Monitor.Exit(_readlock);
 
 				// Interner delegaieren zum übergeordenten Object
 				if (_readfolders != null) _readfolders(oFolderCol);
@@ -534,6 +538,7 @@ namespace Evrefen.Office
 		{
 			OffSettings oSettings = null;
 			object oValue = null;
+			Monitor.Enter(_readlock);
 			try
 			{
 				// Every early return still runs finally. Here the handlers receive null. After the
@@ -716,6 +721,7 @@ namespace Evrefen.Office
 				oRegFunctions = null;
 				oProcess = null;
 				oValue = null;
+				Monitor.Exit(_readlock);
 
 				// Garbage-Collector ausführen
 				GC.Collect();
