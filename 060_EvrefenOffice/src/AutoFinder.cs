@@ -79,6 +79,7 @@ namespace Evrefen.Office
         // CreateInstance throws OfficeNotFoundException when the product is absent. That case is
         // handled below and results in ComponentNotInstalled.
         var _versionReader = OfficeVersionReader.CreateInstance(product);
+        _officeComponent = null;
 
         #region ***   create office object   ***
         // The switch uses the product reported by the reader, which may differ from the product
@@ -86,7 +87,7 @@ namespace Evrefen.Office
         switch (_versionReader.Product)
         {
           // Major 13 is never matched in any product branch. For that version, and for any other
-          // unmatched version, _officeComponent is left unchanged.
+          // unmatched version, _officeComponent stays null.
           case OfficeProducts.Access:
             // ReSharper disable once MergeSequentialSwitchSections
             if (_versionReader.Versionlong.Major == 8)
@@ -287,8 +288,8 @@ namespace Evrefen.Office
       }
 
       // Any case that did not assign a component ends up as ComponentNotInstalled, so callers
-      // always get a non-null result. The fallback only replaces a null field, so an object left
-      // over from an earlier call is returned unchanged.
+      // always get a non-null result. The field is cleared before the switch, so no object left
+      // over from an earlier call is returned.
       return _officeComponent ?? (_officeComponent = new ComponentNotInstalled(product));
     }
   }
