@@ -186,17 +186,18 @@ namespace Evrefen.Office.Data {
             if(ReferenceEquals(obj, null) || obj.GetType() != typeof(Evrefen.Office.Data.Addin)) {
                 return false;
             }
-            // Identity rests on FileName alone, so two registry add-ins that both have a null
-            // FileName compare equal.
-            return FileName == ((Evrefen.Office.Data.Addin)obj).FileName;
+            // Identity rests on FileName, type and SubKey, so registry add-ins without a
+            // FileName are told apart by their registry entry.
+            Evrefen.Office.Data.Addin other = (Evrefen.Office.Data.Addin)obj;
+            return FileName == other.FileName && Addintype == other.Addintype && SubKey == other.SubKey;
         }
 
         /// <summary>
         /// Ruft den Hashcode für diese Instanz ab.
         /// </summary>
         public override int GetHashCode() {
-            // Must match Equals: a null FileName hashes to 0, consistent with null names comparing
-            // equal.
+            // Must match Equals: a null FileName hashes to 0, and add-ins that compare equal share
+            // their FileName.
             return ReferenceEquals(FileName, null) ? 0 : FileName.GetHashCode();
         }
 
