@@ -274,9 +274,9 @@ namespace Evrefen.Office.Data
             // into one list. When the current-user lookup returns null, the machine list is used
             // alone.
             if (regkeylist != null)
-                regkeylist.AddRange(RegFunctions.GetRegistryValues(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\Current Version\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\DisabledItems", false, true));
+                regkeylist.AddRange(RegFunctions.GetRegistryValues(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\DisabledItems", false, true));
             else
-                regkeylist = RegFunctions.GetRegistryValues(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\Current Version\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\DisabledItems", false, true);
+                regkeylist = RegFunctions.GetRegistryValues(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\DisabledItems", false, true);
 
             if (regkeylist != null)
                 foreach (Evrefen.Common.RegistryLib.RegKey regKey in regkeylist)
