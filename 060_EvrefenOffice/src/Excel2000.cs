@@ -261,6 +261,7 @@ namespace Evrefen.Office
 		private bool RepairSimple(RepairOptions options, IWin32Window owner)
 		{
 			bool success = false;
+			bool filesDeleted = true;
 			RegKeyList regKeys = null;
 			string folderPath = null;
 			string fileName = null;
@@ -300,18 +301,18 @@ namespace Evrefen.Office
 						folderPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + 
 							@"\Microsoft\Excel\";
 					else
-						folderPath = Computerinfo.WindowsPath + @"\Vorlagen";
+						folderPath = Computerinfo.WindowsPath + @"\Vorlagen\";
 					fileName = "Excel" + Version.Major.ToString() + ".xlb"; 
 					if (!File.Exists(folderPath + fileName))
 						fileName = "Excel" + Version.Major.ToString() + ".xls";
 
 					if (File.Exists(folderPath + fileName))
-						success = FileFunctions.Delete(folderPath, fileName, true, owner);
+						filesDeleted = FileFunctions.Delete(folderPath, fileName, true, owner);
 				}
 
-				// The result of deleting the registry keys is what gets returned, so success from
-				// the file delete is lost whenever this line is reached.
-				return RegFunctions.DelRegistrySubKeys(regKeys, true);
+				// The registry keys are deleted whatever became of the toolbar file; both results
+				// count, and without a registry option no keys were collected.
+				return (regKeys == null || RegFunctions.DelRegistrySubKeys(regKeys, true)) && filesDeleted;
 			}
 			catch (Exception ex) 
 			{  
