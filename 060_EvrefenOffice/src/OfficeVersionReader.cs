@@ -1059,6 +1059,7 @@ namespace Evrefen.Office
                     return;
                 }
 
+                _installpath = CorrectPath(_installpath);
                 //existiert das file schon -> fertig
                 if (File.Exists(Path.Combine(_installpath, "winproj.exe")))
                 {
@@ -1237,6 +1238,10 @@ namespace Evrefen.Office
                         }
 
                         productKeys = registryFunctions.GetRegistrySubKeyNamesList(regkey.MainKey, sk, false, false);
+                        if (productKeys == null)
+                        {
+                            continue;
+                        }
 
                         foreach (RegKey regkey2 in productKeys)
                         {
@@ -1298,7 +1303,10 @@ namespace Evrefen.Office
                     RegKeyList regKeys2 = registryFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine,
                                                                                        @"Software\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall", false,
                                                                                        false);
-                    regKeys.AddRange(regKeys2);
+                    if (regKeys2 != null)
+                    {
+                        regKeys.AddRange(regKeys2);
+                    }
 
                     string strVal;
                     foreach (RegKey regkey in regKeys)
@@ -1479,6 +1487,10 @@ namespace Evrefen.Office
                         }
 
                         subRegKeys = RegFunc.GetRegistrySubKeyNamesList(regkey.MainKey, regPath, false, false);
+                        if (subRegKeys == null)
+                        {
+                            continue;
+                        }
 
                         foreach (RegKey regkey2 in subRegKeys)
                         {
