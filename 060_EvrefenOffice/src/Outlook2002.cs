@@ -184,7 +184,7 @@ namespace Evrefen.Office
         /// <returns>Retruns true if it was a success.</returns>
         public override bool Repair(RepairOptions options)
         {
-            bool retValue = false;
+            bool retValue = true;
             RegKeyList list = null;
 
             try
@@ -196,12 +196,12 @@ namespace Evrefen.Office
                     // deletes all four kinds of cache file.
                     list = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath, true, true);
 
-                    // Each delete overwrites retValue. The result returned at the end comes only
-                    // from the registry deletion below.
-                    retValue = this.DeleteFAVFile();
-                    retValue = this.DeleteOUTCMDFile();
-                    retValue = this.DeleteNK2File();
-                    retValue = DeleteSRSFile();
+                    // Each delete is combined into retValue together with the registry deletion
+                    // below.
+                    retValue &= this.DeleteFAVFile();
+                    retValue &= this.DeleteOUTCMDFile();
+                    retValue &= this.DeleteNK2File();
+                    retValue &= DeleteSRSFile();
                 }
                 else
                 {
@@ -213,24 +213,25 @@ namespace Evrefen.Office
                     }
                     if (options.Toolbars)
                     {
-                        retValue = this.DeleteOUTCMDFile();
+                        retValue &= this.DeleteOUTCMDFile();
                     }
                     if (options.OutlookAddressBar)
                     {
-                        retValue = this.DeleteNK2File();
+                        retValue &= this.DeleteNK2File();
                     }
                     if (options.OutlookBar)
                     {
-                        retValue = this.DeleteFAVFile();
+                        retValue &= this.DeleteFAVFile();
                     }
                     if (options.OutlookSendReceiveSettings)
                     {
-                        retValue = this.DeleteSRSFile();
+                        retValue &= this.DeleteSRSFile();
                     }
                 }
                 // Deletes whatever keys were collected above. When no registry option was chosen,
                 // list is still null at this point.
-                retValue = RegFunctions.DelRegistrySubKeys(list, true);
+                if (null != list)
+                    retValue &= RegFunctions.DelRegistrySubKeys(list, true);
                 return retValue;
             }
             catch(Exception ee)
