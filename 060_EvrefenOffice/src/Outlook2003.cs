@@ -57,17 +57,31 @@ namespace Evrefen.Office
 		/// </summary>
 		public override void StartPSTRepairTool()
 		{
-			// The repair tool is started from the 1031 subfolder under
+			// The repair tool is started from the language subfolder under
 			// CommonProgramFiles\System\MSMAPI.
-			StartPSTOSTRepairTool(PSTREPAIRTOOL, System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles) + "\\System\\MSMAPI\\1031");
+			StartPSTOSTRepairTool(PSTREPAIRTOOL, GetMapiToolFolder(PSTREPAIRTOOL));
 		}
 		/// <summary>
 		/// Starts Microsoft Outlook 2003 OST repair tool.
 		/// </summary>
 		public override void StartOSTRepairTool()
 		{
-			// The OST tool uses the same fixed folder as the PST tool.
-			StartPSTOSTRepairTool(OSTREPAIRTOOL, System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles) + "\\System\\MSMAPI\\1031");
+			// The OST tool is looked up the same way as the PST tool.
+			StartPSTOSTRepairTool(OSTREPAIRTOOL, GetMapiToolFolder(OSTREPAIRTOOL));
+		}
+		/// <summary>
+		/// Returns the MSMAPI language subfolder that contains the given tool.
+		/// </summary>
+		private static string GetMapiToolFolder(string tool)
+		{
+			string root = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles) + "\\System\\MSMAPI";
+			string folder = root + "\\" + System.Globalization.CultureInfo.InstalledUICulture.LCID;
+			if (System.IO.File.Exists(System.IO.Path.Combine(folder, tool)) || !System.IO.Directory.Exists(root))
+				return folder;
+			foreach (string dir in System.IO.Directory.GetDirectories(root))
+				if (System.IO.File.Exists(System.IO.Path.Combine(dir, tool)))
+					return dir;
+			return folder;
 		}
 		/// <summary>
 		/// Reload information about Microsoft Outlook and its settings
