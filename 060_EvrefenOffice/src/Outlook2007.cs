@@ -24,12 +24,12 @@ namespace Evrefen.Office
             get
             {
                 var val = RegFunctions.GetRegistryValue(Microsoft.Win32.Registry.CurrentUser, @"Software\Microsoft\Office\12.0\Outlook\Search", "DisableSearchDownloadPrompt");
-                return (val != null) && ((int)val == 0);
+                return (val != null) && ((int)val != 0);
             }
             set
             {
-                // Writes 0 for true and 1 for false.
-                RegFunctions.SetRegistryValue(Microsoft.Win32.Registry.CurrentUser, @"Software\Microsoft\Office\12.0\Outlook\Search", "DisableSearchDownloadPrompt", value ? 0 : 1);
+                // Writes 1 for true and 0 for false.
+                RegFunctions.SetRegistryValue(Microsoft.Win32.Registry.CurrentUser, @"Software\Microsoft\Office\12.0\Outlook\Search", "DisableSearchDownloadPrompt", value ? 1 : 0);
             }
 
         }
