@@ -186,9 +186,11 @@ namespace Evrefen.Office
 
 				if (val == null)
 				{
-					// A missing user templates value falls back to a fixed "\\Microsoft\\Vorlagen"
-					// folder under ApplicationData.
-					val = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\Microsoft\\Vorlagen";
+					// A missing user templates value falls back to the "\\Microsoft\\Templates" folder
+					// under ApplicationData if it exists, otherwise to the localized "Vorlagen" folder.
+					val = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\Microsoft\\Templates";
+					if (!System.IO.Directory.Exists(val.ToString()))
+						val = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + "\\Microsoft\\Vorlagen";
 				}
 				f.FolderPath = val.ToString();
 
@@ -299,8 +301,12 @@ namespace Evrefen.Office
 
 			// The Security getter loads the settings lazily, so this line can read the registry
 			// during construction.
-			this.Security.VeryHighSupport = true;
-            this.Security.AccessVBOMSupport = false;
+			Evrefen.Office.Data.Security sec = this.Security;
+			if (sec != null)
+			{
+				sec.VeryHighSupport = true;
+				sec.AccessVBOMSupport = false;
+			}
 		}
 		/// <summary>Repairs option settings. </summary>
 		/// <param name="options">The options to repair. </param>
@@ -337,8 +343,8 @@ namespace Evrefen.Office
 						keys = RegFunctions.GetRegistryValues(Registry.CurrentUser, this.RegistrySettingsPath + "\\Data", true, true, null);
 					
 					// Toolbars builds a list holding the single "Settings" value. When Options is
-					// also set, this replaces the list Options produced.
-					if (options.Toolbars)
+					// also set, the Data subtree removal already covers it.
+					if (options.Toolbars && !options.Options)
 					{
 						bool exist = true;
 						val = RegFunctions.GetRegistryValue(Registry.CurrentUser, this.RegistrySettingsPath + "\\Data", "Settings", out exist);
