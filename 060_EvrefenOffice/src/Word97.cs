@@ -597,9 +597,18 @@ namespace Evrefen.Office
         if (Directory.Exists(_path))
         {
           // "~$" is the owner-file prefix. The "*.do*" pattern matches .doc, .dot, .docx, .dotm
-          // and so on. Subfolders are searched as well, so the whole tree is affected.
-          _searchList.AddRange(Directory.GetFiles(_path, @"~$*.do*", SearchOption.AllDirectories));
-          _searchList.AddRange(Directory.GetFiles(_path, @"~$*.tmp", SearchOption.AllDirectories));
+          // and so on. Subfolders are searched as well, except in the temp folder, where only
+          // its top level is searched.
+          var _option = _path == Computerinfo.TempPath ? SearchOption.TopDirectoryOnly : SearchOption.AllDirectories;
+          try
+          {
+            _searchList.AddRange(Directory.GetFiles(_path, @"~$*.do*", _option));
+            _searchList.AddRange(Directory.GetFiles(_path, @"~$*.tmp", _option));
+          }
+          catch (UnauthorizedAccessException _ex)
+          {
+            Trace.WriteLine(owner, TraceLevel.Error, _ex);
+          }
         }
       }
       Trace.WriteLine(owner, TraceLevel.Verbose, string.Format("temp file for deleting: {0}", _searchList.Count));
@@ -609,18 +618,10 @@ namespace Evrefen.Office
 
     private void Addin_Changed(object sender, EventArgs e)
     {
-      if (_addins != null)
-      {
-        Array.Clear(_addins, 0, _addins.Length);
-      }
       _addins = null;
     }
     private void Folder_Changed(object sender, EventArgs e)
     {
-      if (_folders != null)
-      {
-        Array.Clear(_folders, 0, _folders.Length);
-      }
       _folders = null;
     }
     #endregion
