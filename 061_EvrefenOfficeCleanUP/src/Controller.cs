@@ -708,7 +708,7 @@ namespace Evrefen.OfficeCleanUP
     /// </summary>
     private void ChangeLoggingOption(object sender, EventArgs e)
     {
-      if(false == _logger.IsDebugEnabled)
+      if(true == _logger.IsDebugEnabled)
       {
         _config.SetLogLevel(Level.Warn);
         MessageBox.Show(Language.GetString(10005),Language.GetString(10007), MessageBoxButtons.OK, MessageBoxIcon.Information);
