@@ -374,7 +374,7 @@ namespace Evrefen.OfficeCleanUP.Controls
 
         private void TrustAddins_Click(object sender, EventArgs e)
         {
-            (OfficeComponent as ISecuritySupport).Security.DontTrustInstalledFiles = !ckbTrustAddins.Checked;
+            (OfficeComponent as ISecuritySupport).Security.DontTrustInstalledFiles = ckbTrustAddins.Checked;
         }
 
         private void TrustVBProjects_Click(object sender, EventArgs e)
