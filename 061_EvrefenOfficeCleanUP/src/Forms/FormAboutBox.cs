@@ -122,6 +122,7 @@ namespace Evrefen.OfficeCleanUP.Forms
                 lnkPartnerLink.Text = _frame.AppSettings.CompanyWebUrlEnglish;
 
             // den Publisher als LinkLabel initialisieren
+            lnkPartnerSpecial.Links.Clear();
             if (!String.IsNullOrEmpty(_frame.AppSettings.MainPublisherCompanyName) && !String.IsNullOrEmpty(_frame.AppSettings.MainPublisherCompanyLink))
             {
                 // The link area runs from 0 to the name's length, so the whole name is clickable.
