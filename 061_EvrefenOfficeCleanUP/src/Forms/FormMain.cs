@@ -1049,9 +1049,9 @@ namespace Evrefen.OfficeCleanUP.Forms
 				return;
 			}
 
-			// The StartButtonForm property creates the menu form when none exists, so this check
-			// is never false on null. A menu that is open gets closed here.
-			if (StartButtonForm != null && StartButtonForm.Visible)
+			// The field is read directly, since the StartButtonForm property would create the menu
+			// form when none exists. A menu that is open gets closed here.
+			if (_startButtonForm != null && _startButtonForm.Visible)
 			{
 				btnStart_Click(null, EventArgs.Empty);
 			}
