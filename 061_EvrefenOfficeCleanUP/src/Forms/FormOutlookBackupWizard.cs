@@ -147,8 +147,8 @@ namespace Evrefen.OfficeCleanUP.Forms
 
         Trace.WriteLine(this, TraceLevel.Verbose, string.Format("pst backup {0}", result));
 
-        // A failure is thrown so the catch below traces it; the wizard then stays open and the
-        // cursor is reset.
+        // A failure is thrown so the catch below traces and shows it; the wizard then stays open
+        // and the cursor is reset.
         if (!result)
         {
           throw new Exception(strings.OutlookExportError);
@@ -165,6 +165,7 @@ namespace Evrefen.OfficeCleanUP.Forms
       } catch (Exception ex)
       {
         Trace.WriteLine(this, TraceLevel.Error, ex);
+        MessageBox.Show(this, ex.Message, strings.Information, MessageBoxButtons.OK, MessageBoxIcon.Error);
       } finally
       {
         Cursor = Cursors.Default;
@@ -175,12 +176,14 @@ namespace Evrefen.OfficeCleanUP.Forms
     {
       // Close is deferred until the slide-out animation ends, so the form stays visible while it
       // slides.
+      _frame.FormSlider.SliderEnd -= FormSlider_SliderEnd;
       _frame.FormSlider.SliderEnd += FormSlider_SliderEnd;
       _frame.FormSlider.StartFormSlider(this, false);
     }
 
     private void FormSlider_SliderEnd(object sender, EventArgs e)
     {
+      _frame.FormSlider.SliderEnd -= FormSlider_SliderEnd;
       Close();
     }
     #endregion event handler
