@@ -105,14 +105,14 @@ namespace Evrefen.OfficeCleanUP.Forms
                 var success = true;
                 try
                 {
-                    // An exception from the account import is logged and swallowed; success then
-                    // stays true and the data file import still runs. Only an explicit false
-                    // result stops the restore.
+                    // An exception from the account import is logged and sets success to false,
+                    // which stops the restore just like an explicit false result.
                     success = EMail.Import(bkpZipFile, default(BackupTypes));
                 }
                 catch (Exception ex)
                 {
                     Trace.WriteLine(null, TraceLevel.Error, ex);
+                    success = false;
                 }
                 if (!success)
                 {
