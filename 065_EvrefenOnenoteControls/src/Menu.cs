@@ -155,7 +155,7 @@ namespace Evrefen.Onenote.Controls
 		{
 			this.Focus();
 
-			if(this.tvwAreas.VisibleCount > 0)
+			if(this.tvwAreas.VisibleCount > 0 && tvwAreas.SelectedNode != null && tvwAreas.SelectedNode.PrevNode != null)
 			{
 				// This moves the selection, which raises AfterSelect and so also OnShowControl.
 				tvwAreas.SelectedNode = tvwAreas.Nodes[tvwAreas.SelectedNode.Index].PrevNode;
@@ -166,7 +166,7 @@ namespace Evrefen.Onenote.Controls
 		{
 			this.Focus();
 
-			if(this.tvwAreas.VisibleCount > 0)
+			if(this.tvwAreas.VisibleCount > 0 && tvwAreas.SelectedNode != null && tvwAreas.SelectedNode.NextNode != null)
 			{
 				tvwAreas.SelectedNode = tvwAreas.Nodes[tvwAreas.SelectedNode.Index].NextNode;
 			}
