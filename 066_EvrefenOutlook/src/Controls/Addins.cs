@@ -805,6 +805,10 @@ namespace Evrefen.Outlook.Controls
         {
           addin.LoadBehavior = Addin.LoadType.FirstUse;
         }
+        else if(cboLoadType.Text.Equals(Language.GetString(40017)))
+        {
+          addin.LoadBehavior = Addin.LoadType.NoLoad;
+        }
         else if(cboLoadType.Text.Equals(Language.GetString(40010)))
         {
           addin.LoadBehavior = Addin.LoadType.OnDemand;
