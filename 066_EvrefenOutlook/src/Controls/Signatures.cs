@@ -324,9 +324,9 @@ namespace Evrefen.Outlook.Controls{
 					foreach(Signature sig in _signCol){
 						this.lstSignatures.Items.Add(sig.Name);
 					}
-					// Selecting the first entry fires SelectedIndexChanged, so the preview pane is
+					// Selecting the "all signatures" entry fires SelectedIndexChanged, so the preview pane is
 					// filled as soon as the list is loaded.
-					this.lstSignatures.SelectedItem	= this.lstSignatures.Items[0];	
+					this.lstSignatures.SelectedItem	= Language.GetString(50016);	
 					this.Cursor		= Cursors.Default;
 				}
 			}catch(Exception exc){
