@@ -254,7 +254,7 @@ namespace Evrefen.Outlook.Forms
 				{
 					// Version "8.0" creates the backup view as not installed, whatever
 					// _isinstalled is.
-					if (oOffReader != null && oOffReader.Versionshort.Equals("8.0"))
+					if (oOffReader != null && oOffReader.Versionshort != null && oOffReader.Versionshort.Equals("8.0"))
 					{
 						_mailbackup = new EMailBackup(false, oOffReader);
 					}
@@ -328,7 +328,7 @@ namespace Evrefen.Outlook.Forms
 			{
 				if(_signature == null)
 				{
-					if (oOffReader != null && oOffReader.Versionshort.Equals("8.0"))
+					if (oOffReader != null && oOffReader.Versionshort != null && oOffReader.Versionshort.Equals("8.0"))
 					{
 						_signature = new Signatures(false, this.Text);
 					}
@@ -362,7 +362,7 @@ namespace Evrefen.Outlook.Forms
             {
                 if (_pstctl == null)
                 {
-                    if (oOffReader != null && oOffReader.Versionshort.Equals("8.0"))
+                    if (oOffReader != null && oOffReader.Versionshort != null && oOffReader.Versionshort.Equals("8.0"))
                     {
                         _pstctl = new PSTFileCtl(false, oOffReader);
                     }
