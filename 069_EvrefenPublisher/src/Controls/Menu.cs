@@ -172,10 +172,9 @@ namespace Evrefen.Publisher.Controls
 		internal void NavigateUp()
 		{
 			this.Focus();
-			if(tvwAreas.VisibleCount > 0)
+			if(tvwAreas.VisibleCount > 0 && tvwAreas.SelectedNode != null && tvwAreas.SelectedNode.PrevNode != null)
 			{
-				// At the first entry PrevNode is null, which clears the selection instead of
-				// wrapping.
+				// At the first entry the selection stays where it is; it does not wrap.
 				tvwAreas.SelectedNode = tvwAreas.Nodes[tvwAreas.SelectedNode.Index].PrevNode;
 			}
 		}
@@ -183,7 +182,7 @@ namespace Evrefen.Publisher.Controls
 		internal void NavigateDown()
 		{
 			this.Focus();
-			if(tvwAreas.VisibleCount > 0)
+			if(tvwAreas.VisibleCount > 0 && tvwAreas.SelectedNode != null && tvwAreas.SelectedNode.NextNode != null)
 			{
 				tvwAreas.SelectedNode = tvwAreas.Nodes[tvwAreas.SelectedNode.Index].NextNode;
 			}
