@@ -238,7 +238,11 @@ namespace Evrefen.RAMDefrag
 
                 // The blocks are dropped and collected before the working set is trimmed.
                 // IsCanceled returns to true, the idle state the constructor also sets.
-                System.Array.Clear(this._buffer, 0, availPhysMem);
+                if (this._buffer != null)
+                {
+
+                    System.Array.Clear(this._buffer, 0, this._buffer.Length);
+                }
 
                 this._buffer = null;
 
@@ -313,7 +317,7 @@ namespace Evrefen.RAMDefrag
 
                 // This is the change in available physical memory between the readings taken
                 // before and after the fill.
-                totalAvailableMem = memoryData2.AvailPhysicalMem - memoryData.AvailPhysicalMem;
+                totalAvailableMem = memoryData2.AvailPhysicalMem > memoryData.AvailPhysicalMem ? memoryData2.AvailPhysicalMem - memoryData.AvailPhysicalMem : 0UL;
                 memoryFreed = ((double)totalAvailableMem / (double)memoryData2.TotalPhysicalMem) * 100;
             }
             catch (Exception ex)
