@@ -137,12 +137,11 @@ namespace Evrefen.Registry.Check
                                 if (regValue != null)
 								{
 									// Drops the last path segment of the start key, so a start of
-									// "Software\Classes\CLSID" gives "Software\Classes". AppId
+									// "Software\Classes\CLSID" gives "Software\Classes\". AppId
 									// keys are looked up beside the scanned key, not under it. A
-									// start key without a backslash makes LastIndexOf return -1,
-									// Substring throws ArgumentOutOfRangeException, and the whole
-									// scan ends in the outer handler.
-									string searchKey = ScanPath.StartSubKey.Substring(0, ScanPath.StartSubKey.LastIndexOf("\\"));
+									// start key without a backslash gives an empty prefix, so the
+									// lookups go to the root of the hive.
+									string searchKey = ScanPath.StartSubKey.Substring(0, ScanPath.StartSubKey.LastIndexOf("\\") + 1);
 									if (searchKey.IndexOf("\\Wow6432Node", StringComparison.InvariantCultureIgnoreCase) > -1)
 										searchKey = searchKey.Replace("\\Wow6432Node", string.Empty);
 
@@ -150,7 +149,7 @@ namespace Evrefen.Registry.Check
                                     // all six lookups fail: with and without braces, in the plain
                                     // and the Wow6432Node AppId of the scanned hive, and in the
                                     // plain AppId of CurrentUser.
-                                    if (RegFunc.ExistRegistryKeyName(regKey.MainKey, string.Format("{0}\\AppId\\{1}", searchKey, regValue), false) == false)
+                                    if (RegFunc.ExistRegistryKeyName(regKey.MainKey, string.Format("{0}AppId\\{1}", searchKey, regValue), false) == false)
 									{
 										string my = regValue.ToString();
 										// Strips the first and last character, so "{e0b5...}"
@@ -158,15 +157,15 @@ namespace Evrefen.Registry.Check
 										// without braces. The value must be at least two
 										// characters long, otherwise Substring throws.
 										my = my.Substring(1, my.Length - 2);
-										if (RegFunc.ExistRegistryKeyName(regKey.MainKey, string.Format("{0}\\AppId\\{1}", searchKey, my), false) == false)
+										if (RegFunc.ExistRegistryKeyName(regKey.MainKey, string.Format("{0}AppId\\{1}", searchKey, my), false) == false)
 										{
-                                            if (RegFunc.ExistRegistryKeyName(regKey.MainKey, string.Format("{0}\\Wow6432Node\\AppId\\{1}", searchKey, regValue), false) == false)
+                                            if (RegFunc.ExistRegistryKeyName(regKey.MainKey, string.Format("{0}Wow6432Node\\AppId\\{1}", searchKey, regValue), false) == false)
 											{
-												if (RegFunc.ExistRegistryKeyName(regKey.MainKey, string.Format("{0}\\Wow6432Node\\AppId\\{1}", searchKey, my), false) == false)
+												if (RegFunc.ExistRegistryKeyName(regKey.MainKey, string.Format("{0}Wow6432Node\\AppId\\{1}", searchKey, my), false) == false)
 												{
-													if (RegFunc.ExistRegistryKeyName(Microsoft.Win32.Registry.CurrentUser, string.Format("{0}\\AppId\\{1}", searchKey, regValue), false) == false)
+													if (RegFunc.ExistRegistryKeyName(Microsoft.Win32.Registry.CurrentUser, string.Format("{0}AppId\\{1}", searchKey, regValue), false) == false)
 													{
-                                                        if (RegFunc.ExistRegistryKeyName(Microsoft.Win32.Registry.CurrentUser, string.Format("{0}\\AppId\\{1}", searchKey, my), false) == false)
+                                                        if (RegFunc.ExistRegistryKeyName(Microsoft.Win32.Registry.CurrentUser, string.Format("{0}AppId\\{1}", searchKey, my), false) == false)
 														{
 															RegKeyErrorType = RegKeyErrorType.CrossReferenceNotFound;
 															AddToRegKeySingle(regKey.MainKey, regKey.SubKey, "AppID", regValue);
