@@ -131,7 +131,7 @@ namespace Evrefen.Registry.Check
                                         // both spellings match.
                                         var gm = Regex.Match(regKeyValue, @"\\(?<Driveletter>[a-z])\\(?<End>.*)", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.Singleline);
 
-                                        if (gm.Success)
+                                        if (gm.Success && regKeyValue.IndexOf(':') == -1 && !regKeyValue.StartsWith(@"\\", StringComparison.Ordinal))
                                         {
                                             regKeyValue = gm.Result($@"{gm.Groups["Driveletter"].Value}:\{gm.Groups["End"].Value}");
                                         }
@@ -444,9 +444,9 @@ namespace Evrefen.Registry.Check
 
                 if (regKeys == null)
                 {
-                    // A missing value list ends the whole firewall check, including the control
-                    // sets not yet visited.
-                    return;
+                    // A control set without a value list is skipped; the remaining control
+                    // sets are still visited.
+                    continue;
                 }
 
                 int cnt = 0;
@@ -486,7 +486,7 @@ namespace Evrefen.Registry.Check
                         var settings = regKey.KeyValue.ToString().Split('|');
 
                         // Extract application name
-                        applicationName = Array.Find(settings, nameInt => nameInt.StartsWith("App", StringComparison.InvariantCultureIgnoreCase));
+                        applicationName = Array.Find(settings, nameInt => nameInt.StartsWith("App=", StringComparison.InvariantCultureIgnoreCase));
 
                         // A rule without an App field names no program and is left alone.
                         if (string.IsNullOrEmpty(applicationName))
@@ -523,6 +523,10 @@ namespace Evrefen.Registry.Check
         {
             // Only the direct children of the start key are considered as candidates.
             string[] fileTypes = RegFunc.GetRegistrySubKeyNames(scanPath.RegistryMainKey, scanPath.StartSubKey);
+            if (fileTypes == null)
+            {
+                return;
+            }
 
             for (int i = 0; i < fileTypes.Length; i++)
             {
