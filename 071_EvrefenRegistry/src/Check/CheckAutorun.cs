@@ -135,7 +135,7 @@ namespace Evrefen.Registry.Check
                     if (pathTest.IndexOf("\"") != -1)
                     {
                         // Keeps the text that follows the first quote.
-                        pathTest = pathTest.Substring(pathTest.IndexOf("\"") + 1, pathTest.LastIndexOf("\"") - 1);
+                        pathTest = pathTest.Substring(pathTest.IndexOf("\"") + 1, pathTest.LastIndexOf("\"") - pathTest.IndexOf("\"") - 1);
                     }
 
                     pathTest = pathTest.Replace("\"", string.Empty);
