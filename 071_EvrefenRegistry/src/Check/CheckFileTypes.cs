@@ -121,8 +121,8 @@ namespace Evrefen.Registry.Check
                                             filePath = filePath.Substring(0, filePath.IndexOf(','));
                                         if (!FileFunc.FileExists(filePath))
                                         {
-                                            if (FileFunc.FileExists(ComputerInfo.GetSystemPath() + filePath)) continue;
-                                            if (!FileFunc.FileExists(ComputerInfo.GetWindowsPath() + filePath)) continue;
+                                            if (!FileFunc.FileExists(ComputerInfo.GetSystemPath() + filePath) &&
+                                                !FileFunc.FileExists(ComputerInfo.GetWindowsPath() + filePath)) continue;
                                             blnCrossReferenceOk = true;
                                             break;
                                         }
@@ -139,7 +139,7 @@ namespace Evrefen.Registry.Check
                                         StringComparison.CurrentCultureIgnoreCase) != -1)
                                     {
                                         if (regKeyValue.KeyValue == null ||
-                                            ExistFile(regKeyValue.KeyValue.ToString())) continue;
+                                            !ExistFile(regKeyValue.KeyValue.ToString())) continue;
                                         blnCrossReferenceOk = true;
                                         break;
                                     }
@@ -568,8 +568,8 @@ namespace Evrefen.Registry.Check
                         if (internalKey == null || internalKey.SubKey == null || subKey == null)
                             return true;
                         var len = subKey.Length;
-                        var ex = internalKey.SubKey.Substring(len,
-                            internalKey.SubKey.Replace("\\command", "").Length - len);
+                        var ex = commandKey.SubKey.Substring(len,
+                            commandKey.SubKey.Replace("\\command", "").Length - len);
                         return internalKey.SubKey.IndexOf(ex, StringComparison.InvariantCultureIgnoreCase) > -1;
                     });
                     copyRegKeyValues.AddRange(fileExit);
