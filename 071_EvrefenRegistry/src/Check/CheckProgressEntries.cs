@@ -88,7 +88,7 @@ namespace Evrefen.Registry.Check
                             continue;
                         }
 
-                        if (keyvalue.KeyValue != null && !keyvalue.KeyName.Equals("mrulist", StringComparison.InvariantCultureIgnoreCase))
+                        if (keyvalue.KeyValue != null && keyvalue.KeyName != null && !keyvalue.KeyName.Equals("mrulist", StringComparison.InvariantCultureIgnoreCase))
                             flag = ExistFile(keyvalue.KeyValue.ToString());
                     }
                     else if (ScanPath.StartSubKey.IndexOf("app paths", StringComparison.InvariantCultureIgnoreCase) != -1)
@@ -196,7 +196,7 @@ namespace Evrefen.Registry.Check
                 if (filePath.LastIndexOf('.') < filePath.LastIndexOf(' '))
                 {
 
-                    filePath = filePath.Substring(0, filePath.Length - filePath.LastIndexOf(' '));
+                    filePath = filePath.Substring(0, filePath.LastIndexOf(' '));
                 }
                 if (flag)
                 {
