@@ -228,7 +228,7 @@ namespace Evrefen.Registry.Check
                 }
                 if (filePath.IndexOf('"') != -1)
                 {
-                    filePath = filePath.Substring(filePath.IndexOf("\"") + 1, filePath.LastIndexOf("\"") - 1);
+                    filePath = filePath.Substring(filePath.IndexOf("\"") + 1, filePath.LastIndexOf("\"") - filePath.IndexOf("\"") - 1);
                 }
                 if (filePath.IndexOf('\\', 3) != -1)
                 {
