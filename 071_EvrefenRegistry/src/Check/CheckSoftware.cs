@@ -73,7 +73,7 @@ namespace Evrefen.Registry.Check
                                 if (sUninstallString.IndexOf(@"msilauncher ", StringComparison.OrdinalIgnoreCase) != -1)
                                     sFile = sUninstallString.Substring(0, sUninstallString.IndexOf(@"msilauncher ", StringComparison.OrdinalIgnoreCase) + 11) + ".exe";
                                 else if (sUninstallString.IndexOf(@"msilauncher.exe", StringComparison.OrdinalIgnoreCase) != -1)
-                                    sFile = sUninstallString.Substring(0, sUninstallString.IndexOf(@"msilauncher.exe", StringComparison.OrdinalIgnoreCase) + 14);
+                                    sFile = sUninstallString.Substring(0, sUninstallString.IndexOf(@"msilauncher.exe", StringComparison.OrdinalIgnoreCase) + 15);
                                 else
                                 {
                                     // When neither form matches, the entry counts as valid and the
@@ -108,10 +108,9 @@ namespace Evrefen.Registry.Check
 
                                     bool bCheckInstaller = false;
 
-                                    if (valSubKeys == null)
-                                    {
-                                        valSubKeys = RegFunc.GetRegistryValues(RKUserName.MainKey, RKUserName.SubKey, true, true);
-                                    }
+                                    if (valSubKeys != null)
+                                        valSubKeys.Dispose();
+                                    valSubKeys = RegFunc.GetRegistryValues(RKUserName.MainKey, RKUserName.SubKey, true, true);
 
                                     foreach (RegKey RKVal in valSubKeys)
                                     {
@@ -120,7 +119,7 @@ namespace Evrefen.Registry.Check
 
                                         OnCurrentScannedKey(new StringReturnEventArgs($@"{dispName} : {ReduceSubKeyOnlyLast(RKVal.SubKey)}"));
 
-                                        if ((dispName != null) && RKVal.KeyValue.ToString().IndexOf(dispName.ToString().Substring(dispName.ToString().Length), StringComparison.InvariantCultureIgnoreCase) != -1)
+                                        if ((dispName != null) && RKVal.KeyValue.ToString().IndexOf(dispName.ToString(), StringComparison.InvariantCultureIgnoreCase) != -1)
                                         {
                                             bCheck = true;
                                             bCheckInstaller = true;
