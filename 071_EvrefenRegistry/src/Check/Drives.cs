@@ -5,7 +5,7 @@ namespace Evrefen.Registry.Check
     internal class Drives
     {
         [DllImport("kernel32.dll")]
-        static extern long GetDriveType(string driveLetter);
+        static extern uint GetDriveType(string driveLetter);
 
         internal enum DriveType : byte
         {
