@@ -350,6 +350,7 @@ namespace Evrefen.Registry.Forms
                                     
                     // Returning without Close keeps the dialog open so the user can correct the
                     // main key.
+                    _regKeyEx = null;
                     return;
                 }
 
@@ -372,9 +373,9 @@ namespace Evrefen.Registry.Forms
                 else if (cboType.Text.Equals(strings.T10017, StringComparison.InvariantCultureIgnoreCase))
                 {
                     _regKeyEx.KeyType = typeof(string[]);
-                    // Only one element is produced. Line breaks become spaces and carriage returns
-                    // are dropped, so "a\r\nb" is stored as "a b".
-                    _regKeyEx.KeyValue = new string[] { hexTextbox1.TextUniCode.Replace('\n', ' ').Replace("\r", "") };
+                    // Each line becomes one element. Carriage returns are dropped, so "a\r\nb" is
+                    // stored as "a" and "b".
+                    _regKeyEx.KeyValue = hexTextbox1.TextUniCode.Replace("\r", "").Split('\n');
                 }
                 else if (cboType.Text.Equals(strings.T10019, StringComparison.InvariantCultureIgnoreCase))
                 {
@@ -388,6 +389,7 @@ namespace Evrefen.Registry.Forms
                         uValue = Convert.ToUInt32(hexTextbox1.TextUniCode);
                         if (uValue > UInt32.MaxValue || uValue < 0)
                         {
+                            _regKeyEx = null;
                             MessageBox.Show(strings.T10106, // warning:  error of valid number of DWORD or QWORD
                                             strings.T10104, // warning: error message 
                                             MessageBoxButtons.OK,
@@ -398,6 +400,7 @@ namespace Evrefen.Registry.Forms
                     }
                     catch
                     {
+                        _regKeyEx = null;
                         MessageBox.Show(strings.T10106, // warning:  error of valid number of DWORD or QWORD
                                         strings.T10104, // warning: error message 
                                         MessageBoxButtons.OK,
@@ -653,9 +656,8 @@ namespace Evrefen.Registry.Forms
                 else if (regKeyEx.KeyValue.GetType() == typeof(string[]))
                 {
                     StringBuilder sb = new StringBuilder();
-                    // The elements are appended one after another into one text.
-                    foreach (string value in (string[])regKeyEx.KeyValue)
-                        sb.Append(value);
+                    // The elements are appended into one text, one element per line.
+                    sb.Append(string.Join(Environment.NewLine, (string[])regKeyEx.KeyValue));
                     hexTextbox1.TextUniCode = sb.ToString();
                 }
                 else
@@ -664,6 +666,7 @@ namespace Evrefen.Registry.Forms
                     hexTextbox1.TextUniCode = regKeyEx.KeyValue.ToString();
                 }
             }
+            _regKeyEx = null;
             base.ShowDialog(owner);
             // Callers read the entry from this field, not from the DialogResult. The OK button
             // sets no DialogResult, and Cancel clears the field to null.
