@@ -806,7 +806,7 @@ namespace Evrefen.RegistryCleanUP
 
         private void ChangeLoggingOption(object sender, EventArgs e)
         {
-            if (!this._logger.IsDebugEnabled)
+            if (this._logger.IsDebugEnabled)
             {
                 this._config.SetLogLevel(Level.OFF);
                 //Message : Logging/Debugging wurde deaktiviert
