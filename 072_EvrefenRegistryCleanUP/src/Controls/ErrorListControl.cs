@@ -638,8 +638,8 @@ namespace Evrefen.RegistryCleanUP.Controls
 
 							// hier die state der kompletten listbox setzen
 							CollapsibleListItem collapsibleListItem = new CollapsibleListItem();
-							int deletableItemsCount = regKeyExRange.FindAll(deletableItems => deletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && deletableItems.Delete).Count;
-							int nonDeletableItemsCount = regKeyExRange.FindAll(nonDeletableItems => nonDeletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && !nonDeletableItems.Delete).Count;
+							int deletableItemsCount = _regKeyExList.FindAll(deletableItems => deletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && deletableItems.Delete).Count;
+							int nonDeletableItemsCount = _regKeyExList.FindAll(nonDeletableItems => nonDeletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && !nonDeletableItems.Delete).Count;
 
 							// Every entry ticked gives Checked, none ticked gives Unchecked, and a
 							// mix gives Indeterminate.
@@ -674,8 +674,7 @@ namespace Evrefen.RegistryCleanUP.Controls
 				}
 
 				// Hides the list when the category filter lets no header through.
-				if (clvErrorList.Items.Count == 0)
-					clvErrorList.Visible = false;
+				clvErrorList.Visible = clvErrorList.Items.Count > 0;
 
 				// Fortschritts-Balken unsichtbar machen
 				clvErrorList.LoadingProgress.Visible = false;
