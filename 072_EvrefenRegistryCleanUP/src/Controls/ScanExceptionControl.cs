@@ -179,7 +179,8 @@ namespace Evrefen.RegistryCleanUP.Controls
                 Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "frame variable is null", this.GetType().Name);
             this._frame = frame;
             // Texts are reset whenever the frame's culture changes.
-            this._frame.CultureChanged += this.SetDefaultTexts;         
+            if (this._frame != null)
+                this._frame.CultureChanged += this.SetDefaultTexts;
             // The control and its two panels take the client back color of the active scheme.
             ThemeManager.SchemeChanged += this.ThemeManager_SchemeChanged;
             this.InitializeComponent();
