@@ -27,7 +27,10 @@ namespace Evrefen.RegistryCleanUP.Controls
       }
 
       Frame = frame;
-      Frame.CultureChanged += SetDefaultTexts;
+      if (Frame != null)
+      {
+        Frame.CultureChanged += SetDefaultTexts;
+      }
 
       ThemeManager.SchemeChanged += ThemeManager_SchemeChanged;
 
