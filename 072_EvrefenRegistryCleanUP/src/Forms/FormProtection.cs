@@ -136,10 +136,13 @@ namespace Evrefen.RegistryCleanUP.Forms
 		private void RepeatPasswordTextBox_KeyUp(object sender, KeyEventArgs e)
 		{
 
-			// The button is enabled only while both boxes match, and its caption follows: OK when
-			// they match, Close when they do not.
-			OKButton.Enabled = PasswordTextBox.Text.Equals(RepeatPasswordTextBox.Text);
-			OKButton.Text = OKButton.Enabled ? strings.OK : strings.Close;
+			// In change mode the button is enabled only while both boxes match, and its caption
+			// follows: OK when they match, Close when they do not.
+			if (_changePassword)
+			{
+				OKButton.Enabled = PasswordTextBox.Text.Equals(RepeatPasswordTextBox.Text);
+				OKButton.Text = OKButton.Enabled ? strings.OK : strings.Close;
+			}
 
 			if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Return)
 				OKButton_Click(sender, e);
