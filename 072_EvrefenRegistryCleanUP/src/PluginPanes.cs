@@ -120,12 +120,12 @@ namespace Evrefen.RegistryCleanUP
 			string sAssemblyName = null;
 			try
 			{
-				// The file name without ".dll" is used both as the assembly name passed to Load
-				// and as the namespace of the expected "Plugin" type.
+				// The file name without ".dll" is used as the namespace of the expected
+				// "Plugin" type.
 				sAssemblyName = fileName.Substring(fileName.LastIndexOf("\\") + 1, fileName.IndexOf(".dll") - fileName.LastIndexOf("\\") - 1);
 			
 				// Load the dll into an Assembly object.
-				System.Reflection.Assembly oAssembly = System.Reflection.Assembly.Load(sAssemblyName);
+				System.Reflection.Assembly oAssembly = System.Reflection.Assembly.LoadFrom(fileName);
 
 				if (oAssembly != null)
 				{
