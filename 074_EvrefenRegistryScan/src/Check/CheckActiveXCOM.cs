@@ -205,6 +205,8 @@ namespace Evrefen.RegistryScan.Check
         ~CheckActiveXCOM()
         {
             StopSearch = true;
+            // The collection returned by Check may still be in use by the caller.
+            _regkeyerrcol = null;
             Dispose();
         }
 
@@ -600,24 +602,24 @@ namespace Evrefen.RegistryScan.Check
                 if (FilePath.ToLower().IndexOf(".exe") != -1
                         && FilePath.ToLower().IndexOf(".exe") < FilePath.LastIndexOf(","))
                 {
-                    FilePath = FilePath.Substring(0, FilePath.ToLower().LastIndexOf(".exe"));
+                    FilePath = FilePath.Substring(0, FilePath.ToLower().LastIndexOf(".exe") + 4);
                     _logger.Debug("ExistFile exe ,:" + FilePath);
                 }
                 if (FilePath.ToLower().IndexOf(".dll") != -1
                         && FilePath.ToLower().IndexOf(".dll") < FilePath.LastIndexOf(","))
                 {
-                    FilePath = FilePath.Substring(0, FilePath.ToLower().LastIndexOf(".dll"));
+                    FilePath = FilePath.Substring(0, FilePath.ToLower().LastIndexOf(".dll") + 4);
                     _logger.Debug("ExistFile dll ,:" + FilePath);
                 }
                 if (FilePath.ToLower().IndexOf(".ocx") != -1
                         && FilePath.ToLower().IndexOf(".ocx") < FilePath.LastIndexOf(","))
                 {
-                    FilePath = FilePath.Substring(0, FilePath.ToLower().LastIndexOf(".ocx"));
+                    FilePath = FilePath.Substring(0, FilePath.ToLower().LastIndexOf(".ocx") + 4);
                     _logger.Debug("ExistFile ocx ,:" + FilePath);
                 }
 
                 // This cuts a trailing " 0" argument from the path.
-                if (FilePath.ToLower().IndexOf(" 0") != -1)
+                if (FilePath.TrimEnd(' ').EndsWith(" 0"))
                 {
                     FilePath = FilePath.Substring(0, FilePath.LastIndexOf(" 0"));
                     _logger.Debug("ExistFile 0:" + FilePath);
