@@ -161,15 +161,10 @@ namespace Evrefen.RegistryScan.Check
 				this._logger = LogManager.GetLogger(typeof(CheckAppSettings));
 			}
 
-			~CheckAppSettings()
-			{
-				this.Dispose();
-			}
-
 			public void Dispose()
 			{
 				this.oRegFunc = null;
-				// The returned error collection is disposed here and by the finalizer. Callers
+				// The returned error collection is disposed here. Callers
 				// must finish with Check's result before disposing this object.
 				this.oRegKeyErrCol = null;
 				this.oScanPath = null;
@@ -207,6 +202,8 @@ namespace Evrefen.RegistryScan.Check
 					{
 						l++;
 						this.OnNextKey(l);
+						// This lets pending UI messages be handled, including a change to StopSearch.
+						Application.DoEvents();
 						if (this.StopSearch)
 						{
 							this._logger.Debug("User stop");
@@ -405,8 +402,6 @@ namespace Evrefen.RegistryScan.Check
 						blOK = true;
 					}
 
-					// This lets pending UI messages be handled, including a change to StopSearch.
-					Application.DoEvents();
 				}
 				catch (ObjectDisposedException)
 				{}
@@ -520,26 +515,29 @@ namespace Evrefen.RegistryScan.Check
 					//exe, dll, sys
 					if (Value.IndexOf(".exe") != -1)
 					{
-						path = Value.Substring(Value.IndexOf(@":\"));
+						path = Value.Substring(Value.IndexOf(@":\") - 1);
 						// The value is cut right after the first known extension. For example,
-						// "\"c:\prog\app.exe\" /s" becomes "\"c:\prog\app.exe", and the quote is
-						// removed below.
-						path = Value.Substring(0, Value.IndexOf(".exe")+4);
+						// "\"c:\prog\app.exe\" /s" becomes "c:\prog\app.exe".
+						if (path.IndexOf(".exe") != -1)
+							path = path.Substring(0, path.IndexOf(".exe")+4);
 					}
 					else if (Value.IndexOf(".dll") != -1)
 					{
-						path = Value.Substring(Value.IndexOf(@":\"));
-						path = Value.Substring(0, Value.IndexOf(".dll")+4);
+						path = Value.Substring(Value.IndexOf(@":\") - 1);
+						if (path.IndexOf(".dll") != -1)
+							path = path.Substring(0, path.IndexOf(".dll")+4);
 					}
 					else if (Value.IndexOf(".sys") != -1)
 					{
-						path = Value.Substring(Value.IndexOf(@":\"));
-						path = Value.Substring(0, Value.IndexOf(".sys")+4);
+						path = Value.Substring(Value.IndexOf(@":\") - 1);
+						if (path.IndexOf(".sys") != -1)
+							path = path.Substring(0, path.IndexOf(".sys")+4);
 					}
 					else if(Value.IndexOf(".ini") != -1)
 					{
-						path = Value.Substring(Value.IndexOf(@":\"));
-						path = Value.Substring(0, Value.IndexOf(".ini")+4);
+						path = Value.Substring(Value.IndexOf(@":\") - 1);
+						if (path.IndexOf(".ini") != -1)
+							path = path.Substring(0, path.IndexOf(".ini")+4);
 					}
 					else if (Value.IndexOf(@":\") != -1)
 					{
