@@ -108,17 +108,26 @@ namespace Evrefen.RegistryScan.Check
 		}
 		~CheckAutorun()
 		{
-			Dispose();
+			Dispose(false);
 		}
 		/// <summary>
 		/// Setting the helper properties to null disposes them through their setters. The error
-		/// collection is disposed too, and it is the same instance Check returns.
+		/// collection is only released, not disposed, since it is the same instance Check returns.
 		/// </summary>
 		public void Dispose()
 		{
+			Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+		private void Dispose(bool disposing)
+		{
+			if (!disposing)
+			{
+				return;
+			}
 			oFileFunc = null; 
 			oRegFunc = null;
-			oRegKeyErrCol = null;
+			_regkeyerrcol = null;
 			oScanPath = null;
 			oComputerInfo = null;
 			_logger = null;
@@ -400,9 +409,9 @@ namespace Evrefen.RegistryScan.Check
 				
 				if ( FilePath.IndexOf("\"") !=-1) 
 				{
-					// The length assumes the first quote is at index 0. For "\"C:\a.exe\" /x",
+					// The length is the span between the first and last quote. For "\"C:\a.exe\" /x",
 					// quotes at 0 and 9 give Substring(1, 8) = "C:\a.exe".
-					FilePath = FilePath.Substring(FilePath.IndexOf("\"")+1, FilePath.LastIndexOf("\"")-1);
+					FilePath = FilePath.Substring(FilePath.IndexOf("\"")+1, FilePath.LastIndexOf("\"")-FilePath.IndexOf("\"")-1);
 				}
 				//Anführungszeichen löschen :
 				FilePath = FilePath.Replace("\"","" );
@@ -433,22 +442,21 @@ namespace Evrefen.RegistryScan.Check
 				{
 					FilePath = FilePath.Substring(0,FilePath.LastIndexOf("-"));
 				}
-				// This cut removes the extension: "C:\a.exe,1" becomes "C:\a", and ".exe" is
-				// appended again below.
+				// This cut keeps the extension: "C:\a.exe,1" becomes "C:\a.exe".
 				if ((FilePath.ToLower().IndexOf(".exe")!=-1) && (FilePath.ToLower().IndexOf(".exe") < FilePath.LastIndexOf(","))) 
 				{
-					FilePath = FilePath.Substring(0,FilePath.ToLower().LastIndexOf(".exe"));
+					FilePath = FilePath.Substring(0,FilePath.ToLower().LastIndexOf(".exe")+4);
 					_logger.Debug("ExistFile exe ,:" + FilePath );
 				}
 
 				if ((FilePath.ToLower().IndexOf(".dll")!=-1) && (FilePath.ToLower().IndexOf(".dll") < FilePath.LastIndexOf(","))) 
 				{
-					FilePath = FilePath.Substring(0,FilePath.ToLower().LastIndexOf(".dll"));
+					FilePath = FilePath.Substring(0,FilePath.ToLower().LastIndexOf(".dll")+4);
 					_logger.Debug("ExistFile dll ,:" + FilePath );
 				}
 				if ((FilePath.ToLower().IndexOf(".ocx")!=-1) && (FilePath.ToLower().IndexOf(".ocx") < FilePath.LastIndexOf(","))) 
 				{
-					FilePath = FilePath.Substring(0,FilePath.ToLower().LastIndexOf(".ocx"));
+					FilePath = FilePath.Substring(0,FilePath.ToLower().LastIndexOf(".ocx")+4);
 					_logger.Debug("ExistFile ocx ,:" + FilePath );
 				}
 
