@@ -192,6 +192,7 @@ namespace Evrefen.RegistryScan.Check
 
 		~CheckFileTypes()
 		{
+			_regkeyerrcol = null;
 			this.Dispose();
 		}
 
@@ -379,7 +380,8 @@ namespace Evrefen.RegistryScan.Check
                                             {
                                                 if(oFileFunc.FileExists(oComputerInfo.GetSystemPath() + filePath))
                                                 {
-                                                    continue;
+                                                    hasNext = true;
+                                                    break;
                                                 }
                                                 if(!oFileFunc.FileExists(oComputerInfo.GetWindowsPath() + filePath))
                                                 {
@@ -399,7 +401,7 @@ namespace Evrefen.RegistryScan.Check
                                         }
                                         if(oRK.SubKey.ToLower().IndexOf("\\command") != -1)
                                         {
-                                            if(oRK.KeyValue != null && !this.ExistFile(oRK.KeyValue.ToString()))
+                                            if(oRK.KeyValue != null && this.ExistFile(oRK.KeyValue.ToString()))
                                             {
                                                 hasNext = true;
                                                 break;
