@@ -174,7 +174,7 @@ namespace Evrefen.RegistryScan.Check
         /// <returns></returns>
         ~CheckHardware()
         {
-            this.Dispose();
+            this.Dispose(false);
         }
 
         /// <summary>
@@ -182,6 +182,17 @@ namespace Evrefen.RegistryScan.Check
         /// </summary>
         public void Dispose()
         {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        private void Dispose(bool disposing)
+        {
+            if (!disposing)
+            {
+                return;
+            }
+
             this.oFileFunc = null;
             this.oRegFunc = null;
             this.oRegKeyErrCol = null;
@@ -279,7 +290,7 @@ namespace Evrefen.RegistryScan.Check
                                     // Values that start with a double backslash, and binary
                                     // values, are not tested and never reported.
                                     if (oRegKeyTemp.KeyValue != null &&
-                                        oRegKeyTemp.KeyValue.ToString().IndexOf(@"\\", 0, 2) == -1 &&
+                                        !oRegKeyTemp.KeyValue.ToString().StartsWith(@"\\") &&
                                         oRegKeyTemp.KeyType != typeof(byte[])
                                         )
                                     {
@@ -288,7 +299,7 @@ namespace Evrefen.RegistryScan.Check
                                         // Doubled backslashes are collapsed only when a backslash
                                         // appears at index 3 or later. `C:\\Win\\a.dll` becomes
                                         // `C:\Win\a.dll`.
-                                        if (lastmessage.IndexOf('\\', 3) != -1)
+                                        if (lastmessage.Length >= 3 && lastmessage.IndexOf('\\', 3) != -1)
                                         {
                                             lastmessage = lastmessage.Replace(@"\\", @"\");
                                         }
@@ -315,7 +326,7 @@ namespace Evrefen.RegistryScan.Check
 
                                         // Drops the text before a later drive path. `foo C:\a.dll`
                                         // has ":\" at 5, giving `C:\a.dll`.
-                                        if (lastmessage.IndexOf(@":\", 3) != -1)
+                                        if (lastmessage.Length >= 3 && lastmessage.IndexOf(@":\", 3) != -1)
                                         {
                                             lastmessage = lastmessage.Substring(lastmessage.IndexOf(@":\", 3) - 1);
                                         }
