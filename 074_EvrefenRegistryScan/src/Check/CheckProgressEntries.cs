@@ -189,7 +189,7 @@ namespace Evrefen.RegistryScan.Check
         /// <returns></returns>
         ~CheckProgressEntries()
         {
-            this.Dispose();
+            // Managed members release themselves; the result collection may still be in use.
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace Evrefen.RegistryScan.Check
                                     // example, `...\fileexts\.txt\openwithprogids` becomes
                                     // `...\fileexts\.txt`. These entries are added directly, and
                                     // bExist stays as it was.
-                                    this.AddToRegKeyCol(oRegKey.MainKey, oRegKey.SubKey.Substring(0, oRegKey.SubKey.IndexOf("\\openwithprogids")), true);
+                                    this.AddToRegKeyCol(oRegKey.MainKey, oRegKey.SubKey.Substring(0, oRegKey.SubKey.ToLower().IndexOf("\\openwithprogids")), true);
                                 }
                             }
                         }
