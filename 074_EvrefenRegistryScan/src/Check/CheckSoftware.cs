@@ -228,8 +228,9 @@ namespace Evrefen.RegistryScan.Check
 		/// </summary>
 		~CheckSoftware()
 		{
-            // The finalizer runs the same Dispose. That Dispose releases the helper objects and
-            // the error collection.
+            // The finalizer runs the same Dispose. That Dispose releases the helper objects; the
+            // error collection is detached first because the caller may still hold it.
+            this._regkeyerrcol = null;
             this.Dispose();
 		}
 
@@ -365,7 +366,7 @@ namespace Evrefen.RegistryScan.Check
                                         // A product counts as installed if any value contains the
                                         // last ten characters of its DisplayName, lowercased. For
                                         // "Sample Viewer 2.1" that is "viewer 2.1".
-                                        string FriendlyName1 = FriendlyName == null ? null : (FriendlyName.ToString().Length > 10 ? FriendlyName.ToString().Substring(FriendlyName.ToString().Length - 10).ToLower() : FriendlyName.ToString().Substring(FriendlyName.ToString().Length).ToLower());
+                                        string FriendlyName1 = FriendlyName == null ? null : (FriendlyName.ToString().Length > 10 ? FriendlyName.ToString().Substring(FriendlyName.ToString().Length - 10).ToLower() : FriendlyName.ToString().ToLower());
                                         if (FriendlyName != null && TempRegKey.KeyValue.ToString().ToLower().IndexOf(FriendlyName1) != -1)
                                         {
                                             is_exist = true;
