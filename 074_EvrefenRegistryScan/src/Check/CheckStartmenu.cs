@@ -155,7 +155,7 @@ namespace Evrefen.RegistryScan.Check
 
 		~CheckStartmenu()
 		{
-			this.Dispose();
+			// Managed members, including the returned collection, are released only through Dispose.
 		}
 		public void Dispose()
 		{
@@ -164,6 +164,7 @@ namespace Evrefen.RegistryScan.Check
 			this.oScanPath=null;
 			this.oComputerInfo=null;
 			this._logger=null;
+			GC.SuppressFinalize(this);
 		}
 
 		#region Check Function
