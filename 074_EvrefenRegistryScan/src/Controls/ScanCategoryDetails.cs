@@ -590,13 +590,19 @@ namespace Evrefen.RegistryScan.Controls
             string _GermanText = null;
             string _GermanTextCheckType = null;
 
+            // Calls from a worker thread are forwarded to the list's UI thread before the lock is
+            // taken, which runs this same method with the same arguments.
+            if (this.xpLVWErrors.InvokeRequired)
+            {
+                this.xpLVWErrors.Invoke(new RegistryErrorHandlerEx(FillErrorListView), new object[] { oRegKeyErrCol, CategoryID });
+                return;
+            }
+
             lock (this)
             {
                 try
                 {
 
-                    // Calls from a worker thread are forwarded to the list's UI thread, which runs
-                    // this same method with the same arguments.
                     if (this.xpLVWErrors.InvokeRequired)
                     {
                         RegistryErrorHandlerEx MyInvokeHandleCheckUncheckRow;
