@@ -53,13 +53,14 @@ namespace Evrefen.RegistryScan.Data {
 
 		internal void Insert(Category oCategory) {
 			int i = 0;
-			foreach (string s in this) {
-				if (s.CompareTo(oCategory) == 0) {
-					this.List.Insert(i, oCategory);
-					i++;
+			foreach (Category s in this) {
+				if (s.Name.CompareTo(oCategory.Name) > 0) {
+					break;
 				
 				}
+				i++;
 			}
+			this.List.Insert(i, oCategory);
 		}
 
 		internal void Remove(Category oCategory) {
