@@ -498,9 +498,9 @@ namespace Evrefen.RegistrySearch.Controls
 
 				oSearchParams.SearchWord = this.txtSearchText.Text;
 				oSearchParams.OnlyKeys = this.ckbOnlyKeys.Checked;
-				// The flag handed on is the inverse of the check box: checking case sensitivity
-				// sets SearchParams.CaseSensitiv to false.
-				oSearchParams.CaseSensitiv = !this.ckbCaseSensitiv.Checked;
+				// The flag handed on matches the check box: checking case sensitivity
+				// sets SearchParams.CaseSensitiv to true.
+				oSearchParams.CaseSensitiv = this.ckbCaseSensitiv.Checked;
 				oSearchParams.Phrase = this.ckbPhrase.Checked;
 				// Five slots, one per root. Slots 0 to 2 belong to the first group and 3 to 4 to
 				// the second; any slot whose group is not selected stays null.
