@@ -563,9 +563,9 @@ namespace Evrefen.RegistrySearch.Forms
 				else if (this.cboType.Text.Equals(Language.GetString(10061)))
 				{
 					rKey.KeyType = typeof(string[]);
-					// The multi-string value is stored as a single element: line feeds become
-					// spaces and carriage returns are dropped, so "a\r\nb" is stored as { "a b" }.
-					rKey.KeyValue = new string[] { this.hexTextbox1.TextUniCode.Replace('\n',' ').Replace("\r","") };
+					// The multi-string value is stored one element per line: carriage returns are
+					// dropped and line feeds split the entries, so "a\r\nb" is stored as { "a", "b" }.
+					rKey.KeyValue = this.hexTextbox1.TextUniCode.Replace("\r","").Split('\n');
 				}
 				else if (this.cboType.Text.Equals(Language.GetString(10062)))
 				{
@@ -731,7 +731,7 @@ namespace Evrefen.RegistrySearch.Forms
 				return;
 				
 			// The editor view follows the runtime type of the value: a byte array fills the hex
-			// side, a string array is joined with no separator, and anything else is shown through
+			// side, a string array is shown one entry per line, and anything else is shown through
 			// ToString.
 			if(this.KeyValue.GetType() == typeof(byte[]))
 			{
@@ -739,10 +739,7 @@ namespace Evrefen.RegistrySearch.Forms
 			}
 			else if(this.KeyValue.GetType() == typeof(string[]))
 			{
-				foreach(string s in (string[])this.KeyValue)
-				{
-					this.hexTextbox1.TextUniCode += s;
-				}
+				this.hexTextbox1.TextUniCode = string.Join("\r\n", (string[])this.KeyValue);
 			}
 			else
 			{
