@@ -1476,6 +1476,11 @@ namespace Evrefen.RegistrySearch.Forms
 
         private void _searcher_OnSearchFinish(object sender, System.EventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new EventHandler(this._searcher_OnSearchFinish), new object[] { sender, e });
+                return;
+            }
             this.Cursor = Cursors.Default;
             this.lvwEntries.Cursor = this.Cursor;
             this.mnuViewShowProgressPanel_Activate(sender, System.EventArgs.Empty);
@@ -1528,10 +1533,20 @@ namespace Evrefen.RegistrySearch.Forms
         }
         private void _searcher_ScanedKeyCount(object sender, SearchKeyCountEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new SearchKeyCountEventHandler(this._searcher_ScanedKeyCount), new object[] { sender, e });
+                return;
+            }
             this.lblScanedKeyCount.Text = e.Value.ToString() + " " + Language.GetString(10118);
         }
         private void _searcher_CurrentScanedKey(object sender, SearchWordFoundEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new SearchWordFoundEventHandler(this._searcher_CurrentScanedKey), new object[] { sender, e });
+                return;
+            }
             lblCurrentWork.Text = e.ToString();
         }
 
@@ -1661,7 +1676,7 @@ namespace Evrefen.RegistrySearch.Forms
             string typ = string.Empty;
             string group = string.Empty;
             ListViewItem item = null;
-            int iFor = 1;
+            int iFor = 0;
             string hexString = null; 
             try
             {
@@ -1822,7 +1837,7 @@ namespace Evrefen.RegistrySearch.Forms
                             if(_isWinXP){
                                 item.Group = this.GetListViewGroupIndex(group);
                             }
-                            // iFor starts at 1 and grows only for values that are added, so
+                            // iFor starts at 0 and grows only for values that are added, so
                             // skipped null names do not take up a number.
                             item.Tag = iFor;
                             _logger.Debug("LVWItem in LVW");
