@@ -36,6 +36,7 @@ namespace Evrefen.Serialization.Analyzer
         /// <param name="excludeTag">Der Name des Tag wo aus der SQL-Befehl zum einfügen ausgeschlossen werden sollen.</param>
 		public override string CreateInsert(Type type, IEnumerable<Property> properties, string excludeTag)
         {
+            _excludeTag = excludeTag;
             var statement = new StringBuilder("INSERT INTO ");
             statement.Append(AnalyseTableAttribute(type));
             statement.Append(" ( ");
@@ -158,7 +159,8 @@ namespace Evrefen.Serialization.Analyzer
             var statement = new StringBuilder("UPDATE ");
             statement.Append(AnalyseTableAttribute(type));
 
-            // Unlike CreateSelect, this uses _excludeTag and ignores the excludeTag argument.
+            // Unlike CreateSelect, this stores the excludeTag argument in _excludeTag and excludes through it.
+            _excludeTag = excludeTag;
             foreach (var property in properties)
             {
                 // Aggregation objects, primary keys and read-only (OnlyDeserialize) properties are
