@@ -20,17 +20,27 @@ namespace Evrefen.Serialization.Connection
 
                 // The workstation id takes the server name, and the data source names the server
                 // to connect to.
-                sb.AppendFormat("workstation id={0}", SQLServerName);
+                sb.AppendFormat("workstation id={0}", QuoteValue(SQLServerName));
                 sb.AppendFormat(";packet size={0}", PacketSize);
-                sb.AppendFormat(";user id={0}", UserName);
-                sb.AppendFormat(";data source={0}", DataSource);
+                sb.AppendFormat(";user id={0}", QuoteValue(UserName));
+                sb.AppendFormat(";data source={0}", QuoteValue(DataSource));
                 sb.AppendFormat(";persist security info={0}", PersistSecurityInfo);
-                sb.AppendFormat(";initial catalog={0}", DatabaseName);
-                sb.AppendFormat(";password={0}", Password);
+                sb.AppendFormat(";initial catalog={0}", QuoteValue(DatabaseName));
+                sb.AppendFormat(";password={0}", QuoteValue(Password));
                 sb.AppendFormat(";pooling={0}", Pooling ? bool.TrueString : bool.FalseString);
 
                 return sb.ToString();
             }
+        }
+
+        private static string QuoteValue(object value)
+        {
+            var text = Convert.ToString(value);
+            if (text.IndexOfAny(new[] { ';', '\'', '"', '=' }) < 0 && text.Trim() == text)
+            {
+                return text;
+            }
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
         }
 
         public MSSQLConnectionParam()
