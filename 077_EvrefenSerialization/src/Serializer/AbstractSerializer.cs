@@ -308,7 +308,7 @@ namespace Evrefen.Serialization.Serializer
                 // attributes.
                 if (!dataRow.Table.Columns.Contains(paramName))
                 {
-                    throw new DBException("The serializer will be create the object '{0}' with values of the data table '{1}', but the mapping field '{2}' were not found in the data row. IDataAccess info: ConnectionString: {3}; Transaction open: {4}; DataRowHasErrors: {5}; DataRowError: {6}; DataTableHasErrors: {7}".FormatPlaceHolders(objectType, dataRow.Table.TableName, paramName, DataAccess.Store.ConnectionString, DataAccess.Store.IsTransactionStarted, dataRow.HasErrors, dataRow.RowError, dataRow.Table.HasErrors));
+                    throw new DBException("The serializer will be create the object '{0}' with values of the data table '{1}', but the mapping field '{2}' were not found in the data row. IDataAccess info: Transaction open: {3}; DataRowHasErrors: {4}; DataRowError: {5}; DataTableHasErrors: {6}".FormatPlaceHolders(objectType, dataRow.Table.TableName, paramName, DataAccess.Store.IsTransactionStarted, dataRow.HasErrors, dataRow.RowError, dataRow.Table.HasErrors));
                 }
 
                 object value = dataRow[paramName];
@@ -382,6 +382,7 @@ namespace Evrefen.Serialization.Serializer
                 // The exclude tag has to stay set until deserialization, because ExcludesTag reads
                 // it when the procedure tag is empty.
                 _excludeTag = tag;
+                _storedProcedureTag = null;
                 ICollection<Property> properties = DataAccess.Analyzer.AnalyseProperties(targetType);
                 string sqlStatement = DataAccess.Analyzer.CreateSelect(targetType, tag, properties, filters);
 
