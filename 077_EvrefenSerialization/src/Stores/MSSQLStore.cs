@@ -26,8 +26,8 @@ namespace Evrefen.Serialization.Stores
         #region Private Properties
 
         /// <summary>
-        /// Outside a transaction every read builds and opens a new SqlConnection and replaces the
-        /// field, so two reads while building one command give two connections. Inside a
+        /// Outside a transaction every read disposes the previous SqlConnection, then builds and
+        /// opens a new one and replaces the field. Inside a
         /// transaction the existing connection is kept so commands stay on the one holding the
         /// transaction.
         /// </summary>
@@ -37,6 +37,10 @@ namespace Evrefen.Serialization.Stores
             {
                 if (!IsTransactionStarted)
                 {
+                    if (_connection != null)
+                    {
+                        _connection.Dispose();
+                    }
                     _connection = new SqlConnection(ConnectionString);
                     // A newly built SqlConnection starts closed, so this branch does not close
                     // anything here.
@@ -341,10 +345,17 @@ namespace Evrefen.Serialization.Stores
                     this.PrepareParams(command, this.Parameters, false, false);
 
                     // Execute sql
+                    SqlParameter identityParameter = new SqlParameter("@scope_identity", SqlDbType.Decimal);
+                    identityParameter.Precision = 38;
+                    identityParameter.Scale = 0;
+                    identityParameter.Direction = ParameterDirection.Output;
+                    command.Parameters.Add(identityParameter);
+                    command.CommandText = queryString + "\r\nSET @scope_identity = SCOPE_IDENTITY()";
                     result = command.ExecuteNonQuery();
 
                     // Does the server generate a key?
-                    command.CommandText = "SELECT @@IDENTITY";
+                    identityParameter.Direction = ParameterDirection.Input;
+                    command.CommandText = "SELECT @scope_identity";
                     SqlDataAdapter dataAdapter = new SqlDataAdapter(command);
                     DataSet dataSet = new DataSet();
                     dataSet.Clear();
@@ -353,7 +364,7 @@ namespace Evrefen.Serialization.Stores
 
                     if (dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows != null && dataSet.Tables[0].Rows.Count > 0)
                     {
-                        // A NULL from @@IDENTITY, as after an insert into a table with no identity
+                        // A NULL from SCOPE_IDENTITY(), as after an insert into a table with no identity
                         // column, is passed to ChangeType as DBNull.
                         primaryKey = dataSet.Tables[0].Rows[0][0].ChangeType<T>();
                     }
