@@ -64,19 +64,14 @@ namespace Evrefen.Serialization.Util
             lock (_constructorCacheLock)
             {
                 ConstructorInfo constructorInfo;
-                // The cache key is the class type only. The constructor found on the first call is
-                // reused on later calls even when the argument types differ, and then Invoke fails
-                // on a mismatch.
-                if (_constructorCache.ContainsKey(classType))
-                {
-                    constructorInfo = _constructorCache[classType];
-                }
-                else
+                // The cache key is the class type only. The cached constructor is reused only when
+                // its parameter types equal the argument types; otherwise it is looked up again.
+                if (!(_constructorCache.TryGetValue(classType, out constructorInfo) && constructorInfo != null
+                    && constructorInfo.GetParameters().Select(p => p.ParameterType).SequenceEqual(controllerParameters)))
                 {
                     constructorInfo = classType.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, controllerParameters, null);
-                    // A missing constructor is also cached as null, so later calls fail at once
-                    // without another lookup.
-                    _constructorCache.Add(classType, constructorInfo);
+                    // A missing constructor is also cached, as null.
+                    _constructorCache[classType] = constructorInfo;
                 }
 
                 if (constructorInfo == null)
