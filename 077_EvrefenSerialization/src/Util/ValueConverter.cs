@@ -59,7 +59,7 @@ namespace Evrefen.Serialization.Util
                 {
                     // Unlike the other non-nullable branches, DateTime and TimeSpan use Parse and
                     // throw on bad text instead of falling back to a default.
-                    result = DateTime.Parse(tempValue);
+                    result = value is DateTime ? value : DateTime.Parse(tempValue);
                 }
                 else if (sourceType == typeof(DateTime?))
                 {
@@ -305,7 +305,7 @@ namespace Evrefen.Serialization.Util
                     // Enum.Parse.
                     result = Enum.Parse(sourceType, string.IsNullOrEmpty(tempValue) ? "0" : tempValue);
                 }
-                else if (sourceType.IsGenericType)
+                else if (Nullable.GetUnderlyingType(sourceType)?.IsEnum == true)
                 {
                     if (!(string.IsNullOrEmpty(tempValue)) && Nullable.GetUnderlyingType(sourceType)?.IsEnum == true)
                     {
@@ -334,9 +334,9 @@ namespace Evrefen.Serialization.Util
                 }
                 else
                 {
-                    // Any other target type gets the trimmed string, so leading and trailing
-                    // whitespace is lost.
-                    result = tempValue;
+                    // Any other target type gets the value itself when it already has that type;
+                    // otherwise it gets the trimmed string, so leading and trailing whitespace is lost.
+                    result = sourceType != typeof(string) && sourceType.IsInstanceOfType(value) ? value : tempValue;
                 }
 
                 #endregion Other
