@@ -418,7 +418,9 @@ namespace Evrefen.SysBackup.Data
             {
                 // Shallow copy. The new list object holds the same BackupFile references, so
                 // changing an item is visible through both lists.
-                return (BackupFileList)this.MemberwiseClone();
+                BackupFileList copy = new BackupFileList();
+                ((List<BackupFile>)copy).AddRange(this);
+                return copy;
             }
         }
 
