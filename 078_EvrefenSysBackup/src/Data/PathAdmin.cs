@@ -103,21 +103,15 @@ namespace Evrefen.SysBackup.Data
 		}
 
 		/// <summary>
-		/// Only a difference in exactly one field gives a nonzero result, and the order is
-		/// reversed. With equal keys, "C:\x" sorts before "C:\a". When both fields differ, the
-		/// result is 0.
+		/// The key is compared first, then the original path, and the order is
+		/// reversed. With equal keys, "C:\x" sorts before "C:\a".
 		/// </summary>
 		public int CompareTo(PathAdmin other)
 		{
-			if (other.TmpPath.Equals(this.TmpPath) && other.OriginalPath.CompareTo(this.OriginalPath) == -1)
-				return -1;
-			if (other.TmpPath.CompareTo(this.TmpPath) == -1 && other.OriginalPath.Equals(this.OriginalPath))
-				return -1;
-			if (other.TmpPath.Equals(this.TmpPath) && other.OriginalPath.CompareTo(this.OriginalPath) == 1)
-				return 1;
-			if (other.TmpPath.CompareTo(this.TmpPath) == 1 && other.OriginalPath.Equals(this.OriginalPath))
-				return 1;
-			return 0;
+			int result = other.TmpPath.CompareTo(this.TmpPath);
+			if (result != 0)
+				return result;
+			return other.OriginalPath.CompareTo(this.OriginalPath);
 		}
 	}
 }
