@@ -104,11 +104,6 @@ namespace Evrefen.SysBackup.Data
                 {
                     _name = strings.NewProfile;
                 }
-                else
-                    if (_name.IndexOf('(') != -1)
-                    {
-                        _name = _name.Substring(0, _name.LastIndexOf('(') - 1);
-                    }
 
                 // The getter writes the trimmed name back into the field, so reading the name
                 // changes the stored value without setting IsChanged.
@@ -795,7 +790,8 @@ namespace Evrefen.SysBackup.Data
             }
 
             // A path with no extension and no trailing backslash is treated as a folder when
-            // opening it as a file throws an IOException; the added backslash makes
+            // opening it as a file throws an IOException, or access is denied on an existing
+            // directory; the added backslash makes
             // GetDirectoryName keep the whole folder path.
             if (string.IsNullOrEmpty(Path.GetExtension(filePath)) && (! filePath.EndsWith(@"\")))
             {
@@ -807,6 +803,13 @@ namespace Evrefen.SysBackup.Data
                 catch (IOException)
                 {
                     filePath += '\\';
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    if (Directory.Exists(filePath))
+                    {
+                        filePath += '\\';
+                    }
                 }
             }
 
@@ -825,10 +828,17 @@ namespace Evrefen.SysBackup.Data
             {
                 // Temporary folder names count up from 1000000, so the first is "1000000\" and the
                 // next "1000001\". The counter is not serialized and starts at 0 on each instance,
-                // so on a loaded profile with existing entries new names can repeat existing ones.
-                pathName = string.Format(@"{0}\", 1000000 + _pathAdminCounter);
+                // so names already present in the list are skipped.
+                do
+                {
+                    pathName = string.Format(@"{0}\", 1000000 + _pathAdminCounter);
+                    ++_pathAdminCounter;
+                }
+                while (PathAdminList.Exists(delegate(PathAdmin pathAdmin)
+                                            {
+                                                return pathName.Equals(pathAdmin.TmpPath);
+                                            }));
                 PathAdminList.Add(new PathAdmin(pathName, filePath));
-                ++_pathAdminCounter;
             }
             else
             {   
