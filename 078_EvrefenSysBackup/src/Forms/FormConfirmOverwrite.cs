@@ -46,6 +46,7 @@ namespace Evrefen.SysBackup.Forms
         public FormConfirmOverwrite()
         {
             this.InitializeComponent();
+            this.SetCultureText(this, EventArgs.Empty);
         }
 
         public FormConfirmOverwrite(IFrameBase frame)
@@ -119,7 +120,6 @@ namespace Evrefen.SysBackup.Forms
             // Subscribing covers only later scheme changes, so the handler is called once here to
             // apply the current colours.
             this.ThemeManager_SchemeChanged(sender, e);
-            this.SetCultureText(sender, e);
         }
 
         /// <summary>
