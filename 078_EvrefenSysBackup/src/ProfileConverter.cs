@@ -111,7 +111,8 @@ namespace Evrefen.SysBackup
 						// The value is copied as stored, still encrypted.
 						p.EncryptedPassword = xmlreader.GetAttribute("value");
 					}
-					else if (xmlreader.Name.Equals("file", StringComparison.InvariantCultureIgnoreCase))
+					else if (xmlreader.NodeType == XmlNodeType.Element &&
+						xmlreader.Name.Equals("file", StringComparison.InvariantCultureIgnoreCase))
 					{
 						// Any type other than "file" is treated as a folder.
 						BackupElementType type =
