@@ -109,6 +109,7 @@ namespace Evrefen.SysBackup
 
                     for (int i = 0; i < CDBurner.NumberOfDrives; i++)
                     {
+                        CDBurner.BurnerDrive = (string)CDBurner.RecorderDrives[i];
                         burnerDrive = CDBurner.DriveLetter;
 
                         Trace.WriteLine(null, TraceLevel.Verbose, String.Format("BurnerDrive: {0}", burnerDrive));
