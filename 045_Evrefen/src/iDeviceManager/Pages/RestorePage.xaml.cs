@@ -135,9 +135,9 @@ namespace Evrefen.iDeviceManager.Pages
                 header = "2";
             }
 
-            // Sorting counts as descending only when the direction is Descending; a null direction
-            // is stored as ascending.
-            _settings.IsDescendingSorting = listSortDirection == ListSortDirection.Descending;
+            // Sorting fires before the grid toggles the direction, so a column that is ascending
+            // now becomes descending; any other column becomes ascending.
+            _settings.IsDescendingSorting = listSortDirection == ListSortDirection.Ascending;
             _settings.SortingValue = header;
         }
 
