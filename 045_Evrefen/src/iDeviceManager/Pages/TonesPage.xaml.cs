@@ -109,9 +109,9 @@ namespace Evrefen.iDeviceManager.Pages
             else if (string.Equals(columnName, _tonesResources.GetString("SortByFileName.Text")))
                 columnName = "4";
 
-            // SortDirection is read as it is before the grid applies the new sort, so this records
-            // the direction the column had before the click.
-            _settings.IsDescendingSorting = sd == ListSortDirection.Descending;
+            // SortDirection is read as it is before the grid applies the new sort, so a column that
+            // is ascending now becomes descending; any other column becomes ascending.
+            _settings.IsDescendingSorting = sd == ListSortDirection.Ascending;
             _settings.SortingValue = columnName;
         }
 
