@@ -204,12 +204,12 @@ namespace Evrefen.iDeviceManager.Pages
             try
             {
                // Creating and deleting a probe file proves the folder is writable before it is
-               // accepted. An existing test.plist there is truncated and then removed.
-               string testPath = Path.Combine(dlg.SelectedPath, "test.plist");
+               // accepted.
+               string testPath = Path.Combine(dlg.SelectedPath, Path.GetRandomFileName());
 
                // The stream must be disposed before the delete, or the open handle would make
                // File.Delete fail with an IOException.
-               using (File.Create(testPath)) { }
+               using (new FileStream(testPath, FileMode.CreateNew)) { }
 
                File.Delete(testPath);
 
