@@ -148,9 +148,9 @@ namespace Evrefen.iDeviceManager.UserControls
                 // than the two caught below propagate.
                 try
                 {
-                    // For example, picking D:\Backups probes D:\Backups\test.plist.
-                    var path = System.IO.Path.Combine(dialog.SelectedPath, "test.plist");
-                    using (var stream = File.Create(path))
+                    // The probe takes a new random name, so no existing file is overwritten.
+                    var path = System.IO.Path.Combine(dialog.SelectedPath, System.IO.Path.GetRandomFileName());
+                    using (var stream = new FileStream(path, FileMode.CreateNew))
                     {
                         // NOP
                     }
