@@ -203,7 +203,16 @@ namespace Evrefen.iDeviceManager.ViewModels
                     // The first listing only runs after sign-in succeeds. On failure the progress
                     // ring is hidden and the error flag is set for the view.
                     if (notification.Notification == Notification.CloudStorageSignInSucceeded)
-                        await ReadFolders();
+                    {
+                        try
+                        {
+                            await ReadFolders();
+                        }
+                        catch (Exception ex)
+                        {
+                            Logging.Error(ex);
+                        }
+                    }
                     else if (notification.Notification == Notification.CloudStorageSignInFailed)
                     {
                         _messagingService.Send(new NotificationMessage(this, Notification.HideProgressRing));
