@@ -46,6 +46,25 @@ namespace Evrefen.iDeviceManager.Tests
         }
 
         [Fact]
+        public async Task FileNamePattern_ASuffixLeftByADeletedCopyIsNotReusedOverAnExistingFile()
+        {
+            var pattern = new FileSavePatternModel { SaveType = FileSaveType.SourceFileName, SelectedPath = _dir };
+            var folder = await StorageFolder.GetFolderFromPathAsync(pattern.SelectedPath);
+            File.WriteAllText(Path.Combine(_dir, "IMG_1.jpg"), "");
+            // IMG_1_1.jpg was deleted, IMG_1_2.jpg is still there: two files match, so the count names IMG_1_2.jpg.
+            File.WriteAllText(Path.Combine(_dir, "IMG_1_2.jpg"), "kept");
+
+            var viewModel = Type.GetType("Evrefen.iDeviceManager.ViewModels.PhotosViewModel, Evrefen.iDeviceManager", true);
+            var createFileName = viewModel.GetMethod("CreateFileNameAsync", BindingFlags.NonPublic | BindingFlags.Instance, null,
+                new[] { typeof(FileSavePatternModel), typeof(StorageFolder), typeof(string), typeof(ulong) }, null);
+            var target = await (Task<StorageFileContainer>)createFileName.Invoke(FormatterServices.GetUninitializedObject(viewModel),
+                new object[] { pattern, folder, "IMG_1.jpg", 0UL });
+
+            Assert.Equal("IMG_1_3.jpg", target.File.Name);
+            Assert.False(await target.File.ExistsAsync());
+        }
+
+        [Fact]
         public async Task PhotoDownloadLimit_TodaysCountIsKeptAndStopsAtTheDailyMaximum()
         {
             // As IoC.Registry wires it: the limitation repository over the isolated storage repository.
