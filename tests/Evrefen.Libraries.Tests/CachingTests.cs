@@ -8,14 +8,14 @@ namespace Evrefen.Libraries.Tests
     public class CachingTests
     {
         [Fact]
-        public async System.Threading.Tasks.Task MemoryCache_KeepsFirstValueUntilItExpires()
+        public async System.Threading.Tasks.Task MemoryCache_KeepsLatestValueUntilItExpires()
         {
             ICache cache = new MemoryCache();
             var key = Guid.NewGuid().ToString();
 
-            await cache.PutAsync(key, "first", DateTimeOffset.UtcNow.AddMilliseconds(500));
-            cache.Put(key, "second");
-            Assert.Equal("first", await cache.GetAsync<string>(key));
+            cache.Put(key, "first");
+            await cache.PutAsync(key, "second", DateTimeOffset.UtcNow.AddMilliseconds(500));
+            Assert.Equal("second", await cache.GetAsync<string>(key));
 
             Thread.Sleep(1000);
             Assert.Null(cache.Get<string>(key));
