@@ -64,7 +64,11 @@ namespace Evrefen.Serialization.Util
                 else if (sourceType == typeof(DateTime?))
                 {
                     DateTime tempResult;
-                    if (DateTime.TryParse(tempValue, out tempResult))
+                    if (value is DateTime)
+                    {
+                        result = value;
+                    }
+                    else if (DateTime.TryParse(tempValue, out tempResult))
                     {
                         result = tempResult;
                     }
