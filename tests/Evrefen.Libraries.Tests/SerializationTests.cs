@@ -30,6 +30,27 @@ namespace Evrefen.Libraries.Tests
             public int Rating { get; set; }
         }
 
+        [Table(TableName = "Play")]
+        public class Play
+        {
+            public Play()
+            {
+            }
+
+            public Play(IDataAccess dataAccess)
+            {
+            }
+
+            [MappingField(FieldName = "Id", IsPrimaryKey = true, IsIdentity = true)]
+            public long Id { get; set; }
+
+            [MappingField(FieldName = "Started")]
+            public DateTime Started { get; set; }
+
+            [MappingField(FieldName = "Ended")]
+            public DateTime? Ended { get; set; }
+        }
+
         [Fact]
         public void SQLiteManager_InsertsUpdatesAndReadsObjects()
         {
@@ -52,6 +73,35 @@ namespace Evrefen.Libraries.Tests
                     Assert.Equal(1, song.Id);
                     Assert.Equal(5, read.Rating);
                     Assert.Equal(2, all.Count);
+                }
+            }
+            finally
+            {
+                System.Data.SQLite.SQLiteConnection.ClearAllPools();
+                foreach (var file in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(dbPath) + "*"))
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        [Fact]
+        public void SQLiteManager_ReadsDatesWithTheirMilliseconds()
+        {
+            var dbPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+            try
+            {
+                using (var manager = Manager.ConfigureForSQLite(dbPath))
+                {
+                    manager.ExecuteSQL("CREATE TABLE Play (Id INTEGER PRIMARY KEY AUTOINCREMENT, Started DATETIME, Ended DATETIME)");
+
+                    var play = new Play { Started = new DateTime(2024, 5, 1, 10, 0, 0, 250), Ended = new DateTime(2024, 5, 1, 10, 3, 20, 750) };
+                    manager.Serializer.Serialize(play);
+
+                    var read = manager.Serializer.Deserialize<Play>(new Filter("Id", play.Id));
+
+                    Assert.Equal(play.Started, read.Started);
+                    Assert.Equal(play.Ended, read.Ended);
                 }
             }
             finally
