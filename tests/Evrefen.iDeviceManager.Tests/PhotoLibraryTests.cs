@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Evrefen.App;
+using Evrefen.Configuration;
 using Evrefen.iDeviceManager.Data;
 using Evrefen.iDeviceManager.Data.Access;
 using Evrefen.iDeviceManager.IoC;
@@ -93,6 +94,47 @@ namespace Evrefen.iDeviceManager.Tests
                     SQLiteConnection.ClearAllPools();
                     Directory.Delete(root, true);
                     Directory.Delete(cacheFolder, true);
+                }
+            }
+        }
+
+        [Fact]
+        public async Task DevicePhotoProvider_KeepsTheCachedPhotoWhoseThumbnailFolderCannotBeMade()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "idm-photos-" + Guid.NewGuid().ToString("N"));
+            var media = Path.Combine(root, "var", "mobile", "Media");
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(media, "DCIM", "100APPLE")).FullName, "IMG_0001.JPG"), "jpeg");
+            var previous = Environment.GetEnvironmentVariable("EVREFEN_PHONE_ROOT");
+            Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", root);
+            var container = await SelectDeviceAsync();
+            var cacheFolder = container.Resolve<IDatabaseFactory>().DatabasePath();
+            // A file where the photo's thumbnail folder path begins, so the folder cannot be created.
+            var thumbnails = await container.Resolve<PhotosPageSettings>().GetOrCreateThumbnailFolderAsync(container.Resolve<DeviceInfo>().UUID);
+            File.WriteAllText(Path.Combine(thumbnails.Path, "PhotoData"), "");
+            using (var cancellation = new CancellationTokenSource())
+            {
+                try
+                {
+                    var copied = new DateTime(2024, 5, 1, 0, 0, 0, DateTimeKind.Utc);
+                    await container.Resolve<IPhotoRepository>().SaveAsync(new[]
+                    {
+                        new PhotoFileInfo { Id = "/DCIM/100APPLE/IMG_0001.JPG".ToGuid(), Name = "IMG_0001.JPG", Path = "/DCIM/100APPLE", CreateDate = copied, ModifiedDate = copied, CopiedDate = copied, Thumbnail = new Data.FileInfo { Path = "/PhotoData/Thumbnails/V2/DCIM/100APPLE/IMG_0001.JPG", Name = "5005.JPG" } }
+                    });
+
+                    await container.Resolve<DevicePhotoProvider>().LoadAsync(cancellation.Token);
+
+                    var cached = (await container.Resolve<IPhotoRepository>().LoadAsync()).Single();
+                    Assert.Equal("IMG_0001.JPG", cached.Name);
+                    Assert.Equal(copied, cached.CopiedDate.Value.ToUniversalTime());
+                }
+                finally
+                {
+                    cancellation.Cancel();
+                    Environment.SetEnvironmentVariable("EVREFEN_PHONE_ROOT", previous);
+                    SQLiteConnection.ClearAllPools();
+                    Directory.Delete(root, true);
+                    Directory.Delete(cacheFolder, true);
+                    Directory.Delete(thumbnails.Path, true);
                 }
             }
         }
