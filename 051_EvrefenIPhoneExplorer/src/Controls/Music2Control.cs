@@ -314,12 +314,12 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // The selection handler is detached while every item is selected. Otherwise each
                 // item would fire it, sending the file to the player or, in ringtone mode,
                 // converting it.
-                FilesListView.ItemSelectionChanged -= FilesListView_SelectedIndexChanged;
+                FilesListView.SelectedIndexChanged -= FilesListView_SelectedIndexChanged;
                 foreach (ListViewItem item in FilesListView.Items)
                 {
                     item.Selected = true;
                 }
-                FilesListView.ItemSelectionChanged += FilesListView_SelectedIndexChanged;
+                FilesListView.SelectedIndexChanged += FilesListView_SelectedIndexChanged;
             }
         }
 
