@@ -682,8 +682,9 @@ namespace Evrefen.IPhoneExplorer.Controls
 
         void FilesListView_DragOver(object sender, DragEventArgs e)
         {
-            var p = FilesListView.PointToScreen(FilesListView.Location);
-            if (FilesListView.SelectedItems.Count > 0)
+            var p = FilesListView.PointToScreen(Point.Empty);
+            if (FilesListView.SelectedItems.Count > 0
+                && e.Data.GetDataPresent("System.Windows.Forms.ListView.SelectedListViewItemCollection", true))
             {
                 if (e.X > p.X + FilesListView.Width - 34 || e.Y < p.Y || e.Y > p.Y + FilesListView.Height - 34)
                 {
