@@ -262,10 +262,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                     Player.FileName = FileName;
 
                     CuttingRangeBar.Minimum = 0.0d;
-                    // The range bar is scaled in seconds. Here AudioLength is read after the file
-                    // is assigned, so the bar covers the cut span or the full length as it stands
-                    // at this point.
-                    CuttingRangeBar.Maximum = AudioLength == null ? 0.0d : AudioLength.Value.TotalSeconds;
+                    // The range bar is scaled in seconds and covers the full length of the new
+                    // file.
+                    CuttingRangeBar.Maximum = Player.AudioLength == null ? 0.0d : Player.AudioLength.Value.TotalSeconds;
                     CuttingRangeBar.RangeMinimum = CuttingRangeBar.Minimum;
                     CuttingRangeBar.RangeMaximum = CuttingRangeBar.Maximum;
 
@@ -274,7 +273,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                     _initialize = true;
 
                     CutFromTextBox.Text = ConvertTimeSpanToString(TimeSpan.FromSeconds((double)CuttingRangeBar.RangeMinimum));
-                    CutToTextBox.Text = ConvertTimeSpanToString(TimeSpan.FromSeconds((double)CuttingRangeBar.RangeMaximum));
+                    CutToTextBox.Text = ConvertTimeSpanToString(TimeSpan.FromSeconds((double)CuttingRangeBar.Maximum));
 
                     _initialize = false;
                 }
@@ -304,11 +303,12 @@ namespace Evrefen.IPhoneExplorer.Controls
                 if (Player.FileName.IsNullOrTrimmedEmpty() || !Player.FileName.Equals(FileName, StringComparison.InvariantCultureIgnoreCase))
                 {
                     Player.Close();
+
+                    // For a different file, SetFileToPlay repeats the format check and resets the
+                    // cut range and boxes.
+                    SetFileToPlay(fileName);
                 }
 
-                // SetFileToPlay repeats the format check and resets the cut range and boxes on
-                // every Play call.
-                SetFileToPlay(fileName);
                 Player.Play(FileName);
                 // The track bars are read back from the player so they match its current levels.
                 // Convert.ToInt32 throws on values above int.MaxValue, and that exception is only
@@ -478,8 +478,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             Player.Seek(SoundCutStart, SoundCutEnd);
 
             // While _initialize is set, the end box is always rewritten to start + 30 s, whatever
-            // the checkbox says. During SetFileToPlay the start is "00:00", so the end box becomes
-            // "00:30" rather than the full length that was just written to it.
+            // the checkbox says. SetFileToPlay then writes the full length back to it.
             if(_initialize || (OnlyMaxCheckBox.Checked && ((SoundCutEnd - SoundCutStart) > _maxCuttingSize)))
             {
                 CutToTextBox.Text = ConvertTimeSpanToString(SoundCutStart.Add(_maxCuttingSize));
