@@ -429,12 +429,12 @@ namespace Evrefen.IPhoneExplorer.Controls
             if (e.Button == MouseButtons.Right)
             {
                 // A right click enables or disables the item actions depending on whether anything
-                // is selected.
+                // is selected. Upload needs no selection and stays enabled.
                 bool enable = FilesListView.SelectedItems.Count > 0;
 
                 PreviewToolStripMenuItem.Enabled = enable;
-                UploadToIPhoneButton.Enabled = enable;
-                UploadToolStripMenuItem.Enabled = enable;
+                UploadToIPhoneButton.Enabled = true;
+                UploadToolStripMenuItem.Enabled = true;
                 DownloadFileFromIPhoneButton.Enabled = enable;
                 DownloadToolStripMenuItem.Enabled = enable;
             }
