@@ -316,10 +316,9 @@ namespace Evrefen.IPhoneExplorer.Controls {
                 // selection when the context menu was last opened.
                 Boolean enabled = this.FilesListView.SelectedItems.Count > 0;
                 this.PreviewToolStripMenuItem.Enabled = enabled;
-                // The upload controls are disabled with an empty selection too, although upload
-                // does not use the selection.
-                this.UploadToIPhoneButton.Enabled = enabled;
-                this.UploadToolStripMenuItem.Enabled = enabled;
+                // The upload controls stay enabled, since upload does not use the selection.
+                this.UploadToIPhoneButton.Enabled = true;
+                this.UploadToolStripMenuItem.Enabled = true;
                 this.DownloadFileFromIPhoneButton.Enabled = enabled;
                 this.DownloadToolStripMenuItem.Enabled = enabled;
             }
