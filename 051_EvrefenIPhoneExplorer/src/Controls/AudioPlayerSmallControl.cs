@@ -241,6 +241,10 @@ namespace Evrefen.IPhoneExplorer.Controls
                 Cursor = Cursors.WaitCursor;
                 DownloadFileAsync(FileName, Frame.UserSettings.CustomTempPath, true, DownloadFinished);
             }
+            else
+            {
+                Player.Play(FileName);
+            }
         }
 
         #endregion
