@@ -764,7 +764,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 return;
             try
             {
-                TransferContainer container = new TransferContainer(this.Frame.IPhone, new[] { this.GetSourceFile(item) }, destinationPath, overwrite, finishedCallback) { DestinationIsFile = System.IO.Path.HasExtension(destinationPath) };
+                TransferContainer container = new TransferContainer(this.Frame.IPhone, new[] { this.GetSourceFile(item) }, destinationPath, finishedCallback) { Overwrite = overwrite, DestinationIsFile = System.IO.Path.HasExtension(destinationPath) };
                 this.DownloadFilesAsync(container);
             }
             catch (Exception ex)
@@ -1854,11 +1854,11 @@ namespace Evrefen.IPhoneExplorer.Controls
                         return;
                     IEnumerable<MediaData> filteredMedias = this._mediaDatas;
                     if (!searchCriterias.Album.IsNullOrTrimmedEmpty())
-                        filteredMedias = filteredMedias.Where(media => media.Album.IndexOf(searchCriterias.Album, StringComparison.OrdinalIgnoreCase) > -1);
+                        filteredMedias = filteredMedias.Where(media => media.Album != null && media.Album.IndexOf(searchCriterias.Album, StringComparison.OrdinalIgnoreCase) > -1);
                     if (!searchCriterias.Artist.IsNullOrTrimmedEmpty())
-                        filteredMedias = filteredMedias.Where(media => media.Artist.IndexOf(searchCriterias.Artist, StringComparison.OrdinalIgnoreCase) > -1);
+                        filteredMedias = filteredMedias.Where(media => media.Artist != null && media.Artist.IndexOf(searchCriterias.Artist, StringComparison.OrdinalIgnoreCase) > -1);
                     if (!searchCriterias.Title.IsNullOrTrimmedEmpty())
-                        filteredMedias = filteredMedias.Where(media => media.Title.IndexOf(searchCriterias.Title, StringComparison.OrdinalIgnoreCase) > -1);
+                        filteredMedias = filteredMedias.Where(media => media.Title != null && media.Title.IndexOf(searchCriterias.Title, StringComparison.OrdinalIgnoreCase) > -1);
                     if (searchCriterias.Year != null)
                         filteredMedias = filteredMedias.Where(media => searchCriterias.Year == media.Year);
                     if (searchCriterias.GenreID != null)
@@ -2356,7 +2356,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             toolTipText.AppendLine();
             toolTipText.AppendFormat("{0}:\t\t{1}", Strings.Composer, track.ComposerName);
             toolTipText.AppendLine();
-            toolTipText.AppendFormat("{0}:\t\t{1}", Strings.Creator, track.File.CreatorNr);
+            toolTipText.AppendFormat("{0}:\t\t{1}", Strings.Creator, track.File == null ? null : (object)track.File.CreatorNr);
             this.ListViewItemToolTip.Show(toolTipText.ToString(), e.Item.ListView, this._mousePosition, 5000);
         }
 
