@@ -2338,8 +2338,9 @@ namespace Evrefen.IPhoneExplorer.Controls
 
             try
             {
-                DownloadFilesAsync(new TransferContainer(Frame.IDevice, new[] { GetSourceFile(item) }, destinationPath, overwrite, finishedCallback)
+                DownloadFilesAsync(new TransferContainer(Frame.IDevice, new[] { GetSourceFile(item) }, destinationPath, finishedCallback)
                                                 {
+                                                    Overwrite = overwrite,
                                                     // A destination with an extension is treated as a
                                                     // file name, not a folder.
                                                     DestinationIsFile = Path.HasExtension(destinationPath)
