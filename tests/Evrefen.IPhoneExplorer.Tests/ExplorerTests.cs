@@ -55,6 +55,21 @@ namespace Evrefen.IPhoneExplorer.Tests
         }
 
         [Fact]
+        public void Downloads_a_file_over_the_one_the_save_dialog_chose()
+        {
+            BrowseTo("/DCIM/100APPLE");
+            Assert.True(_app.WaitFor(() => Listed("IMG_0001.JPG")));
+            var target = Path.Combine(_app.LocalPath, "chosen.jpg");
+            File.WriteAllText(target, "older picture");
+            var finished = false;
+            // The save dialog has asked about replacing the target, so the download overwrites it.
+            _app.OnUi(() => Call(_explorer, "DownloadFileAsync", Files.Items.Cast<ListViewItem>().First(item => item.Text == "IMG_0001.JPG"),
+                target, true, new Action<Evrefen.IPhoneLib.TransferResult>(result => finished = true)));
+            Assert.True(_app.WaitFor(() => finished));
+            Assert.Equal(File.ReadAllBytes(Path.Combine(_app.Root, "DCIM/100APPLE/IMG_0001.JPG")), File.ReadAllBytes(target));
+        }
+
+        [Fact]
         public void Uploads_a_dropped_file_and_deletes_it()
         {
             BrowseTo("/DCIM/100APPLE");
