@@ -1348,7 +1348,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 return;
             }
 
-            var selectedMailbox = node.Tag as Mailbox;
+            var selectedMailbox = node.Tag as Mailbox ?? (node.Tag is ExchangeHelper ? ((ExchangeHelper)node.Tag).MailBox : null);
             Mailbox[] mailboxes = selectedMailbox == null ? Mailboxes : Array.FindAll(Mailboxes,
                                                                                       mailboxInt =>
                                                                                       mailboxInt.Url.StartsWith(
