@@ -1373,8 +1373,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 			if (node == null)
 				return;
 
-			var selectedMailbox = node.Tag as IMailbox;
-			// An untagged node, such as the root or an Exchange helper, exports every mailbox.
+			var selectedMailbox = node.Tag as IMailbox ?? (node.Tag is ExchangeHelper ? ((ExchangeHelper)node.Tag).MailBox : null);
+			// An untagged node, such as the root, exports every mailbox; an Exchange helper exports its own.
 			var nodeTagMailboxes = selectedMailbox == null ? Mailboxes : Array.FindAll(Mailboxes, mailboxInt => mailboxInt.Url.StartsWith(selectedMailbox.Url));
 
 			string destination;
