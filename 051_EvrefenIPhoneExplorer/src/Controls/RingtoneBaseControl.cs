@@ -56,6 +56,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 
 		private AudioConverter _audioConverter;
 		private BackgroundWorker[] _workers = null;
+		private int _completedWorkers;
 
 		/// <summary>
 		/// Gets an instance of audio converter.
@@ -184,6 +185,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 			// One slot per input file. Slots for skipped files stay null, and Dispose tolerates
 			// that.
 			_workers = new BackgroundWorker[files.Length];
+			_completedWorkers = 0;
 			var finishedCount = new int[1];
 			for (int i = 0; i < files.Length; i++)
 			{
@@ -216,7 +218,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 					MessageBox.Show(this, Strings.NotConvertableToRingtone.FormatPlaceHolders(Path.GetFileName(sourceFile)), Strings.Info, MessageBoxButtons.OK, MessageBoxIcon.Information);
 					// A skipped file counts as finished, so it completes the batch when it is the
 					// last one to finish.
-					if (Interlocked.Increment(ref finishedCount[0]) == files.Length && finishMethod != null)
+					Interlocked.Increment(ref finishedCount[0]);
+					if (++_completedWorkers == files.Length && finishMethod != null)
 						finishMethod(new EventArgs<bool>(false));
 					continue;
 				}
@@ -305,9 +308,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 				lock (_convertLockObject)
 				{
 				// Integer share of the files finished in the batch. With 4 files, the second to
-				// finish gives 100 * 2 / 4 = 50 and the last gives 100. Only the last one to finish
-				// reaches 100, and the completion handler uses that to report the end of the whole
-				// batch. The guard avoids dividing by zero.
+				// finish gives 100 * 2 / 4 = 50 and the last gives 100. The value is used for
+				// progress reports. The guard avoids dividing by zero.
 				ret.PercentFinished = 100 * Interlocked.Increment(ref workArgs.FinishedCount[0]) / (workArgs.TotalWorkerCount > 0 ? workArgs.TotalWorkerCount : 1);
 					Trace.WriteLine(null, TraceLevel.Verbose, "Percent finished {0}".FormatPlaceHolders(ret.PercentFinished));
 				Trace.WriteLine(null, TraceLevel.Verbose, "Convert media ->");
@@ -380,7 +382,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 
 						iPhoneMediaDatabase = new IPhoneMediaDatabase(CopyOfLibraryDatabase, CopyOfLocationDatabase);
 						Trace.WriteLine(null, TraceLevel.Verbose, "IPhoneMediaDatabase initialized");
-						fi = new FileInfo(workArgs.SourceFile);
+						fi = new FileInfo(ret.ConvertedFile);
 						Trace.WriteLine(null, TraceLevel.Verbose, "Add IPhone ringtone to database ->");
 						workArgs.ConvertWorker.ReportProgress(ret.PercentFinished,
 						                                      new ProgressInfo
@@ -464,6 +466,9 @@ namespace Evrefen.IPhoneExplorer.Controls
 			// Runs on the thread that started the worker, so showing message boxes and calling the
 			// result delegate here is done on that thread.
 			var result = (ConvertResult) e.Result;
+			// Completions are counted here, on the starting thread, so the batch ends with the
+			// last worker to complete, however its conversion went.
+			bool batchFinished = Array.IndexOf(_workers, sender) >= 0 && ++_completedWorkers == _workers.Length;
 			try
 			{
 				// File.Exists returns false for null, so a result whose conversion never produced
@@ -472,10 +477,10 @@ namespace Evrefen.IPhoneExplorer.Controls
 					File.Delete(result.ConvertedFile);
 			}
 			catch (IOException exc) { Trace.WriteLine(null, TraceLevel.Error, exc, "ConvertWorker_ProgressChanged"); }
-			// Checked in this order: full success on the last worker first, then a captured
-			// exception, then a failed upload, then a failed database update. A failure on a
-			// worker other than the last still shows its own message.
-			if (result.PercentFinished == 100 && result.SuccessFileUpload && result.SuccessDBUpdate)
+			// Checked in this order: full success when the batch is finished first, then a
+			// captured exception, then a failed upload, then a failed database update. A failure
+			// on a worker other than the last still shows its own message.
+			if (batchFinished && result.SuccessFileUpload && result.SuccessDBUpdate)
 			{
 				MessageBox.Show(this, Strings.RingtoneCreatingFinish, Strings.Info, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
@@ -491,9 +496,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 			{
 				MessageBox.Show(this, Strings.RingtoneCreatingErrorDB, Strings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			}
-			// Only the last worker of the batch calls the finish delegate, and only if it ran far
-			// enough to set PercentFinished.
-			if (result.PercentFinished == 100 && result.ResultDelegate != null)
+			// Only the worker that completes the batch calls the finish delegate.
+			if (batchFinished && result.ResultDelegate != null)
 				result.ResultDelegate(new EventArgs<bool>(result.SuccessFileUpload && result.SuccessDBUpdate));
 		}
 
