@@ -54,6 +54,7 @@ namespace Evrefen.IPhoneExplorer.Controls
     }
 
     private BackgroundWorker[] _workers;
+    private int _completedWorkers;
 
     #region Constructor
 
@@ -114,6 +115,7 @@ namespace Evrefen.IPhoneExplorer.Controls
       // Slots for skipped files stay null. This array is replaced on every call, so a second call
       // while workers are still running drops the references Dispose would cancel.
       _workers = new BackgroundWorker[mediaList.Length];
+      _completedWorkers = 0;
       var finishedCount = new int[1];
 
       for (int i = 0; i < mediaList.Length; i++)
@@ -159,7 +161,8 @@ namespace Evrefen.IPhoneExplorer.Controls
           // An unconvertable file is skipped rather than ending the batch. It counts as finished;
           // when it is the last one to finish, the finish callback is sent here, because no worker
           // will report for it.
-          if (Interlocked.Increment(ref finishedCount[0]) == mediaList.Length && finishMethod != null)
+          Interlocked.Increment(ref finishedCount[0]);
+          if (++_completedWorkers == mediaList.Length && finishMethod != null)
             finishMethod(new EventArgs<bool>(false));
           continue;
         }
@@ -246,7 +249,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 
         if (!Frame.IDevice.IsMediaDataServiceAccessible)
         {
-          // PercentFinished stays 0, so the completed handler calls the finish callback.
+          // PercentFinished stays 0; the completed handler counts this worker as done.
           return;
         }
         // The device creates a new media file name, and only its base name is kept, with the M4R
@@ -266,8 +269,8 @@ namespace Evrefen.IPhoneExplorer.Controls
         lock (_convertLockObject)
         {
           // Progress is the number of files finished in this batch, not the worker's position: with
-          // 4 files, the third to finish reports (100*3)/4 = 75. Only the last one to finish reaches
-          // 100, and a zero total is treated as 1 to avoid dividing by zero.
+          // 4 files, the third to finish reports (100*3)/4 = 75. A zero total is treated as 1 to
+          // avoid dividing by zero.
           result.PercentFinished = (100*Interlocked.Increment(ref workerInfo.FinishedCount[0]))/(workerInfo.TotalWorkerCount > 0 ? workerInfo.TotalWorkerCount : 1);
 
           Trace.WriteLine(null, TraceLevel.Verbose, System.ExtensionMethods.FormatPlaceHolders("Percent finished {0}", result.PercentFinished));
@@ -395,6 +398,9 @@ namespace Evrefen.IPhoneExplorer.Controls
     private void ConvertWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
       ConvertResult result = (ConvertResult)e.Result;
+      // Completions are counted here, on the starting thread, so the batch ends with the last
+      // worker to complete, however its conversion went.
+      bool batchFinished = Array.IndexOf(_workers, sender) >= 0 && ++_completedWorkers == _workers.Length;
 
       try
       {
@@ -408,9 +414,9 @@ namespace Evrefen.IPhoneExplorer.Controls
         Trace.WriteLine(null, TraceLevel.Error, ex, "ConvertWorker_ProgressChanged");
       }
 
-      // The success message needs both the last worker (100) and a positive upload result, so
+      // The success message needs both the end of the batch and a positive upload result, so
       // earlier files in a batch never show it, even when they succeed.
-      if (result.PercentFinished == 100 && result.SuccessFileUpload && result.SuccessDBUpdate)
+      if (batchFinished && result.SuccessFileUpload && result.SuccessDBUpdate)
       {
         MessageBox.Show(this,
                       Strings.RingtoneCreatingFinish,
@@ -451,9 +457,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                     MessageBoxIcon.Warning);
       }
 
-      // The finish callback runs only for the last worker to finish (100) or for a worker that
-      // ended before its percentage was set (0), so a batch normally reports its result once.
-      if (result.PercentFinished == 100 || result.PercentFinished == 0)
+      // The finish callback runs only for the worker that completes the batch, so a batch
+      // reports its result once.
+      if (batchFinished)
       {
         if (result.ResultDelegate != null)
           result.ResultDelegate(new EventArgs<bool>(result.SuccessFileUpload && result.SuccessDBUpdate));
