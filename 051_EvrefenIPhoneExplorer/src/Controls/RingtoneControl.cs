@@ -149,15 +149,16 @@ namespace Evrefen.IPhoneExplorer.Controls
         {
             try
             {
-                // The buttons are disabled before the checks, so the early returns below on no
-                // selection or a cancelled dialog leave them disabled until some other handler
-                // re-enables them.
+                // The buttons are disabled before the checks; the early returns below on no
+                // selection or a cancelled dialog enable them again before leaving.
                 this.UploadToIPhoneButton.Enabled = false;
                 this.DownloadFileFromIPhoneButton.Enabled = false;
 
                 if (this.FilesListView.SelectedItems.Count == 0)
                 {
                     MessageBox.Show(this, Resources.Strings.NonFilesSelected, Resources.Strings.Warning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    this.UploadToIPhoneButton.Enabled = true;
+                    this.DownloadFileFromIPhoneButton.Enabled = true;
                     return;
                 }
 
@@ -165,7 +166,12 @@ namespace Evrefen.IPhoneExplorer.Controls
                 // the user can pick the exact name.
                 if (this.FilesListView.SelectedItems.Count > 1)
                 {
-                    if (this.DownloadBrowserDialog.ShowDialog(this) == DialogResult.Cancel) return;
+                    if (this.DownloadBrowserDialog.ShowDialog(this) == DialogResult.Cancel)
+                    {
+                        this.UploadToIPhoneButton.Enabled = true;
+                        this.DownloadFileFromIPhoneButton.Enabled = true;
+                        return;
+                    }
 
                     this.Cursor = Cursors.WaitCursor;
                     DownloadFilesAsync(this.FilesListView.SelectedItems, DownloadBrowserDialog.SelectedPath, true,
@@ -184,7 +190,12 @@ namespace Evrefen.IPhoneExplorer.Controls
                     DownloadFileDialog.Filter = string.Format("{0}|*.{1}", GetFileTypeName(DownloadFileDialog.DefaultExt) ??
                                                                             DownloadFileDialog.DefaultExt, DownloadFileDialog.DefaultExt);
                     DownloadFileDialog.OverwritePrompt = false;
-                    if (this.DownloadFileDialog.ShowDialog(this) == DialogResult.Cancel) return;
+                    if (this.DownloadFileDialog.ShowDialog(this) == DialogResult.Cancel)
+                    {
+                        this.UploadToIPhoneButton.Enabled = true;
+                        this.DownloadFileFromIPhoneButton.Enabled = true;
+                        return;
+                    }
 
                     DownloadFileAsync(item, this.DownloadFileDialog.FileName, true, DownloadFinished);
                 }
@@ -192,6 +203,8 @@ namespace Evrefen.IPhoneExplorer.Controls
             catch (Exception ex)
             {
                 Trace.WriteLine(null, TraceLevel.Error, ex);
+                this.UploadToIPhoneButton.Enabled = true;
+                this.DownloadFileFromIPhoneButton.Enabled = true;
                 this.Cursor = Cursors.Default;
             }
         }
