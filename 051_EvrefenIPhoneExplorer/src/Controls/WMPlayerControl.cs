@@ -319,7 +319,8 @@ namespace Evrefen.IPhoneExplorer.Controls
 
             try
             {
-                if (AXWindowsMediaPlayer != null)
+                // A missing file is only logged by SetFileToPlay, so nothing is played for it.
+                if (AXWindowsMediaPlayer != null && File.Exists(FileName))
                 {
                     // Null args let this instance's own handler skip it, so the paused position is
                     // kept.
