@@ -304,7 +304,8 @@ namespace Evrefen.IDeviceManager.Controls
          SetFileToPlay(fileName, null);
          try
          {
-            if (AXWindowsMediaPlayer != null)
+            // A missing file is only logged by SetFileToPlay, so nothing is played for it.
+            if (AXWindowsMediaPlayer != null && File.Exists(FileName))
             {
                if (StopPlayingAllInstances != null)
                {
