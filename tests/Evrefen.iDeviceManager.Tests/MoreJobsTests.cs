@@ -99,6 +99,43 @@ namespace Evrefen.iDeviceManager.Tests
         }
 
         [Fact]
+        public async Task BackupPage_ShowsTheFileAndTotalProgressThatTheBackupToolPrints()
+        {
+            var backups = Directory.CreateDirectory(Path.Combine(_root, "Backups")).FullName;
+            // idevicebackup2.exe is looked for below the working folder, in a path naming x64: here a script
+            // that answers the cloud switch and then prints the tool's progress lines.
+            var tool = Path.Combine(Directory.CreateDirectory(Path.Combine(_root, "tool", "x64")).FullName, "idevicebackup2.exe");
+            File.WriteAllText(tool, "#!/bin/sh\n" +
+                "case \"$*\" in *cloud*) echo 'Cloud backup has been disabled successfully.'; exit 0;; esac\n" +
+                "echo '[=====               ]  25% (0 Bytes/3.2 GB)'\n" +
+                "echo '[=====               ]  25% Finished 1.5 GB'\n" +
+                "echo 'Backup Successful.'\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + tool + "\"").WaitForExit();
+            var device = new DeviceInfo { UUID = "phone", Name = "phone" };
+            var service = ContainerTests.Register().Resolve<IBackupService>();
+            var files = new List<FileProgressEventArgs>();
+            var totals = new List<TotalProgressEventArgs>();
+            service.FileProgress += (sender, e) => files.Add(e);
+            service.TotalProgress += (sender, e) => totals.Add(e);
+            string previousDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.Combine(_root, "tool");
+            try
+            {
+                var result = await service.StartAsync(device, new Evrefen.MobileDevice.Backup.BackupOptions { CustomBackupPath = backups });
+
+                Assert.True(result.Success);
+                Assert.Equal("0 Bytes", files.Single().Transferred);
+                Assert.Equal("3.2 GB", files.Single().ToTransfer);
+                Assert.Equal(25, totals.Single().Percentage);
+                Assert.Equal("1.5 GB", totals.Single().Transferred);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = previousDirectory;
+            }
+        }
+
+        [Fact]
         public async Task RestorePage_SaysWhenThePhoneHasNoBackupAndOtherwiseStopsAtTheMissingTool()
         {
             var backups = Directory.CreateDirectory(Path.Combine(_root, "Backups")).FullName;
