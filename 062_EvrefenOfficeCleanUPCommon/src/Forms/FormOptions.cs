@@ -603,9 +603,12 @@ namespace Evrefen.OfficeCleanUP.Common.Forms
 
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			// The options are saved first and the dialog closes afterwards.
+			// The options are saved first and the dialog closes afterwards, unless the day count
+			// was empty.
+			bool dayMissing = cboDeleteRegFileAfterDays.Enabled && cboDeleteRegFileAfterDays.Text.Equals(string.Empty);
 			btnSaveOptions_Click(sender, e);
-			btnClose_Click(sender,e);
+			if (!dayMissing)
+				btnClose_Click(sender,e);
 		}
 
 		private void btnSaveOptions_Click(object sender, System.EventArgs e)
