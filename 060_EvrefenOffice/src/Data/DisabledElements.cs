@@ -325,9 +325,9 @@ namespace Evrefen.Office.Data
             //Load the document recovery items
             regkeylist = RegFunctions.GetRegistrySubKeyNamesList(Registry.CurrentUser, _componentbase.RegistrySettingsPath + @"\Resiliency\DocumentRecovery", false, true);
             if (regkeylist != null)
-                regkeylist.AddRange(RegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\Current Version\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\DocumentRecovery", false, true));
+                regkeylist.AddRange(RegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\DocumentRecovery", false, true));
             else
-                regkeylist = RegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\Current Version\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\DocumentRecovery", false, true);
+                regkeylist = RegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\DocumentRecovery", false, true);
 
 
             if (regkeylist != null)
@@ -381,9 +381,9 @@ namespace Evrefen.Office.Data
             //Load the startup items
             regkeylist = RegFunctions.GetRegistrySubKeyNamesList(Registry.CurrentUser, _componentbase.RegistrySettingsPath + @"\Resiliency\StartupItems", false, true);
             if (regkeylist != null)
-                regkeylist.AddRange(RegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\Current Version\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\StartupItems", false, true));
+                regkeylist.AddRange(RegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\StartupItems", false, true));
             else
-                regkeylist = RegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\Current Version\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\StartupItems", false, true);
+                regkeylist = RegFunctions.GetRegistrySubKeyNamesList(Registry.LocalMachine, @"SOFTWARE\Microsoft\Windows NT\CurrentVersion\Terminal Server\Install\" + _componentbase.RegistrySettingsPath + @"\Resiliency\StartupItems", false, true);
 
 
             if (regkeylist != null)
