@@ -16,15 +16,14 @@ namespace Evrefen.Office
 			get
 			{
 				object val = RegFunctions.GetRegistryValue(Registry.CurrentUser, @"Software\Microsoft\Office\14.0\Outlook\Search", "DisableSearchDownloadPrompt");
-				// Returns true only when the value is 0 and false when it is missing or nonzero. A
+				// Returns true only when the value is nonzero and false when it is missing or 0. A
 				// value that is not an int throws InvalidCastException.
-				return val == null ? false : (int)val == 0 ? true : false;
+				return val == null ? false : (int)val != 0 ? true : false;
 			}
 			set
 			{
-				// Writes the inverse of the flag: true stores 0 and false stores 1, which matches
-				// the getter.
-				RegFunctions.SetRegistryValue(Registry.CurrentUser, @"Software\Microsoft\Office\14.0\Outlook\Search", "DisableSearchDownloadPrompt", value ? 0 : 1);
+				// True stores 1 and false stores 0, which matches the getter.
+				RegFunctions.SetRegistryValue(Registry.CurrentUser, @"Software\Microsoft\Office\14.0\Outlook\Search", "DisableSearchDownloadPrompt", value ? 1 : 0);
 			}
 		}
 
