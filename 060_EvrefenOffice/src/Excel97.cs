@@ -372,13 +372,11 @@ namespace Evrefen.Office
 
 		protected virtual void Addin_Changed(object sender, System.EventArgs e)
 		{
-			if (_addins != null) { Array.Clear(_addins, 0, _addins.Length); }
 			_addins = null;
 		}
 
 		protected virtual void Folder_Changed(object sender, System.EventArgs e)
 		{
-			if (_folders != null) { Array.Clear(_folders, 0, _folders.Length); }
 			_folders = null;
 		}
 
