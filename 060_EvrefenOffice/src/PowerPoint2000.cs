@@ -331,8 +331,6 @@ namespace Evrefen.Office
 		#region Addin
 		protected internal void Addin_Changed(object sender, EventArgs e)
         {
-			if (_addins != null)
-				Array.Clear(_addins, 0, _addins.Length);
 			_addins = null;
 		}
 		#endregion
@@ -340,8 +338,6 @@ namespace Evrefen.Office
 		#region Folders
 		protected internal void Folder_Changed(object sender, EventArgs e)
         {
-			if (_folders != null)
-				Array.Clear(_folders, 0, _folders.Length);
 			_folders = null;
 		}
 		#endregion
