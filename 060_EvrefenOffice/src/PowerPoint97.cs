@@ -424,16 +424,11 @@ namespace Evrefen.Office
 		/// </summary>
 		private void addi_Changed(object sender, EventArgs e)
 		{
-			// Clearing empties the array for callers holding it; the next Addins access rereads
-			// the registry.
-			if(this._addins != null)
-				Array.Clear(this._addins, 0, this._addins.Length);
+			// Dropping the cache makes the next Addins access reread the registry.
 			this._addins = null;
 		}
 		private void fol_Changed(object sender, EventArgs e)
 		{
-			if(this._folders != null)
-				Array.Clear(this._folders, 0, this._folders.Length);
 			this._folders = null;
 		}
 		#endregion
