@@ -363,15 +363,11 @@ namespace Evrefen.Office
         /// </summary>
         protected internal void Addin_Changed(object sender, EventArgs e)
         {
-            if (this._addins != null)
-                Array.Clear(this._addins, 0, this._addins.Length);
             this._addins = null;
         }
 
         protected internal void Folder_Changed(object sender, EventArgs e)
         {
-            if (this._folders != null)
-                Array.Clear(this._folders, 0, this._folders.Length);
             this._folders = null;
         }
 
