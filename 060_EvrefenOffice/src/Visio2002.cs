@@ -619,18 +619,14 @@ namespace Evrefen.Office
 
         private void addi_Changed(object sender, EventArgs e)
         {
-            // Any add-in change clears and drops the whole add-in list, so it is read fresh on the
-            // next access.
-            if (_addins != null)
-                Array.Clear(_addins, 0, _addins.Length);
+            // Any add-in change drops the whole add-in list, so it is read fresh on the next
+            // access.
             _addins = null;
         }
         private void fol_Changed(object sender, EventArgs e)
         {
-            // Any folder change clears and drops all eight folders, so they are read fresh on the
-            // next access.
-            if (_folders != null)
-                Array.Clear(_folders, 0, _folders.Length);
+            // Any folder change drops all eight folders, so they are read fresh on the next
+            // access.
             _folders = null;
         }
         private void _security_Changed(object sender, EventArgs e)
