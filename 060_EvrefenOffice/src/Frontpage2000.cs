@@ -429,8 +429,6 @@ namespace Evrefen.Office
 		/// <param name="e">Arguments.</param>
 		protected internal void Addin_Changed(object sender, EventArgs e)
 		{
-			if (_addins != null)
-				Array.Clear(_addins, 0, _addins.Length);
 			_addins = null;
 		}
 		
@@ -441,8 +439,6 @@ namespace Evrefen.Office
 		/// <param name="e">Arguments.</param>
 		protected internal void Folder_Changed(object sender, EventArgs e)
 		{
-			if (_folders != null)
-				Array.Clear(_folders, 0, _folders.Length);
 			_folders = null;
 		}
 
