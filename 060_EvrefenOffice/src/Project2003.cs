@@ -412,15 +412,11 @@ namespace Evrefen.Office
 		private void addi_Changed(object sender, EventArgs e)
 		{
 			/* Refresh addins */
-			if (this._addins != null)
-				Array.Clear(this._addins, 0, this._addins.Length);
 			this._addins = null;
 		}
 		private void fol_Changed(object sender, EventArgs e)
 		{
 			/* Refresh folders */
-			if (this._folders != null)
-				Array.Clear(this._folders, 0, this._folders.Length);
 			this._folders = null;
 		}
         /// <summary>
