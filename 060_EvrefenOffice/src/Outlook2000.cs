@@ -552,8 +552,6 @@ namespace Evrefen.Office
 		#region Addin
 		protected internal void Addin_Changed(object sender, EventArgs e)
         {
-			if (_addins != null)
-				Array.Clear(_addins, 0, _addins.Length);
 			_addins = null;
 		}
 		#endregion
