@@ -314,8 +314,6 @@ namespace Evrefen.Office
 		#region Events implementation
 		protected internal void Folder_Changed(object sender, EventArgs e)
 		{
-			if(this._folders != null)
-				Array.Clear(this._folders, 0, this._folders.Length);
 			this._folders = null;
 		}
 		protected internal void Officecommon_Changed(object sender, EventArgs e)
