@@ -117,8 +117,6 @@ namespace Evrefen.Office
 
         private void fol_Changed(object sender, EventArgs e)
         {
-            if (this._folders != null)
-                Array.Clear(this._folders, 0, this._folders.Length);
             this._folders = null;
         }
         #endregion
