@@ -305,8 +305,6 @@ namespace Evrefen.Office
 		/// </summary>
 		protected internal void Folder_Changed(object sender, EventArgs e)
 		{
-			if (this._folders != null)
-				Array.Clear(this._folders, 0, this._folders.Length);
 			this._folders = null;
 		}
 		#endregion
