@@ -330,7 +330,6 @@ namespace Evrefen.Office
 		/// <param name="e">Parameter</param>
 		private void fol_Changed(object sender, EventArgs e)
 		{
-			if (_folders != null) { Array.Clear(_folders, 0, _folders.Length); }
 			_folders = null;
 		}
 
