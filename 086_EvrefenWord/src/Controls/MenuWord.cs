@@ -158,9 +158,7 @@ namespace Evrefen.Word.Controls
 		{
 			this.Focus();
 
-			// VisibleCount only guards an empty-looking list; SelectedNode is still read, and
-			// PrevNode or NextNode is null at either end, which clears the selection.
-			if (tvwAreas.VisibleCount > 0)
+			if (tvwAreas.VisibleCount > 0 && tvwAreas.SelectedNode != null && tvwAreas.SelectedNode.PrevNode != null)
 				tvwAreas.SelectedNode = tvwAreas.Nodes[tvwAreas.SelectedNode.Index].PrevNode;
 		}
 
@@ -168,7 +166,7 @@ namespace Evrefen.Word.Controls
 		{
 			this.Focus();
 
-			if (tvwAreas.VisibleCount > 0)
+			if (tvwAreas.VisibleCount > 0 && tvwAreas.SelectedNode != null && tvwAreas.SelectedNode.NextNode != null)
 				tvwAreas.SelectedNode = tvwAreas.Nodes[tvwAreas.SelectedNode.Index].NextNode;
 		}
 
