@@ -176,14 +176,14 @@ namespace Evrefen.Visio.Controls
 		internal void NavigateUp() 
 		{
 			this.Focus();
-			if( this.tvwAreas.VisibleCount > 0 && this.tvwAreas.SelectedNode != null)
+			if( this.tvwAreas.VisibleCount > 0 && this.tvwAreas.SelectedNode != null && this.tvwAreas.SelectedNode.PrevNode != null)
 			this.tvwAreas.SelectedNode = this.tvwAreas.Nodes[this.tvwAreas.SelectedNode.Index].PrevNode;
 		}
 
 		internal void NavigateDown() 
 		{
 			this.Focus();
-			if( this.tvwAreas.VisibleCount > 0 && this.tvwAreas.SelectedNode != null)
+			if( this.tvwAreas.VisibleCount > 0 && this.tvwAreas.SelectedNode != null && this.tvwAreas.SelectedNode.NextNode != null)
 			this.tvwAreas.SelectedNode = this.tvwAreas.Nodes[this.tvwAreas.SelectedNode.Index].NextNode;
 		}
 
