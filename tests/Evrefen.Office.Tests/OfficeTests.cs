@@ -82,6 +82,45 @@ namespace Evrefen.Office.Tests
         }
 
         /// <summary>
+        /// FrontPage at 14.0 has no component; after Word was loaded the same finder must not hand
+        /// Word back for it.
+        /// </summary>
+        [Fact]
+        public void ProductWithoutComponentIsNotInstalledAfterAnEarlierLoad()
+        {
+            string frontpage = Path.Combine(_fixture.InstallPath, "FRONTPG.EXE");
+            File.Copy(typeof(OfficeFixture).Assembly.Location, frontpage);
+            try
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Office\" + OfficeFixture.Version + @"\FrontPage\InstallRoot"))
+                {
+                    key.SetValue("Path", _fixture.InstallPath + Path.DirectorySeparatorChar);
+                }
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                AutoFinder finder = new AutoFinder();
+                Assert.IsType<Word2010>(finder.LoadObject(OfficeProducts.Word));
+                Assert.IsType<ComponentNotInstalled>(finder.LoadObject(OfficeProducts.Frontpage));
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(@"Software\Microsoft\Office\" + OfficeFixture.Version + @"\FrontPage", false);
+                File.Delete(frontpage);
+            }
+        }
+
+        [Fact]
+        public void DisablingTheSearchDownloadPromptStoresOne()
+        {
+            IOfficeComponent outlook = _fixture.Load(OfficeProducts.Outlook);
+            ((IOutlookExtended2007Support)outlook).IsSearchDownloadPromptDisabled = true;
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Office\" + OfficeFixture.Version + @"\Outlook\Search"))
+            {
+                Assert.Equal(1, key.GetValue("DisableSearchDownloadPrompt"));
+            }
+            Assert.True(((IOutlookExtended2007Support)outlook).IsSearchDownloadPromptDisabled);
+        }
+
+        /// <summary>
         /// Without the test's list the reader loads the shipped lic.xml, which grants no product.
         /// </summary>
         [Fact]
