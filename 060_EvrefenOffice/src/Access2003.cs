@@ -84,7 +84,8 @@ namespace Evrefen.Office
 
 			// This is set after base.SetSupportedProperties, so the 2003 value replaces whatever
 			// the base assigned.
-			this.Security.VeryHighSupport = true;
+			if (this.Security != null)
+				this.Security.VeryHighSupport = true;
 		}
 		#endregion
 	}
