@@ -56,7 +56,8 @@ namespace Evrefen.Office
             // Replaces the base feature set completely. Only the very-high security flag is then
             // added.
             this.SetProperties(new SupportedFeatures(true, true, true, true, true, true, true));
-            this.Security.VeryHighSupport = true;
+            if (this.Security != null)
+                this.Security.VeryHighSupport = true;
         }
         #endregion
     }
