@@ -45,9 +45,12 @@ namespace Evrefen.Office
         protected internal override void SetSupportedProperties()
         {
             base.SetSupportedProperties();
-            this.Security.AccessVBOMSupport = false;
-            this.Security.DontTrustInstalledFilesSupport = false;
-            this.Security.ExtendedSecuritySupport = true;
+            if (this.Security != null)
+            {
+                this.Security.AccessVBOMSupport = false;
+                this.Security.DontTrustInstalledFilesSupport = false;
+                this.Security.ExtendedSecuritySupport = true;
+            }
         }
         #endregion
     }
