@@ -81,7 +81,8 @@ namespace Evrefen.Office
 
 			// This is set after the base call, so the very high security level is reported even if
 			// the 2002 base disabled it.
-			this.Security.VeryHighSupport = true;
+			if (this.Security != null)
+				this.Security.VeryHighSupport = true;
 		}
 		#endregion
     }
