@@ -102,8 +102,11 @@ namespace Evrefen.Office
 			base.SetSupportedProperties();
 
 			// Both flags are set after the base call so they override the 2002 defaults.
-			this.Security.VeryHighSupport = true;
-			this.Security.DontTrustInstalledFilesSupport = true;
+			if (this.Security != null)
+			{
+				this.Security.VeryHighSupport = true;
+				this.Security.DontTrustInstalledFilesSupport = true;
+			}
 		}
 
 		/// <summary>Repairs option settings. </summary>
