@@ -77,7 +77,8 @@ namespace Evrefen.Office
 			base.SetSupportedProperties();
 			
 			// This is set after the base call, so very high security is reported for 2003.
-			this.Security.VeryHighSupport = true;
+			if (this.Security != null)
+				this.Security.VeryHighSupport = true;
 		}
 		#endregion
     }
