@@ -282,7 +282,8 @@ namespace Evrefen.Office
         protected internal override void SetSupportedProperties()
         {
             this.SetProperties(new SupportedFeatures(true, false, true, true, true, true, true));
-            this.Security.VeryHighSupport = true;
+            if (this.Security != null)
+                this.Security.VeryHighSupport = true;
         }
         #endregion
 
