@@ -20,8 +20,11 @@ namespace Evrefen.Office
             }
             // This runs after the base constructor has set these flags to true. A Reload runs the
             // base SetSupportedProperties again but leaves these two as they are.
-            this.Security.AccessVBOMSupport = false;
-            this.Security.DontTrustInstalledFilesSupport = false;
+            if (this.Security != null)
+            {
+                this.Security.AccessVBOMSupport = false;
+                this.Security.DontTrustInstalledFilesSupport = false;
+            }
         }
 
         public Publisher2007(OfficeVersionReader versionReader) : base(versionReader)
@@ -31,8 +34,11 @@ namespace Evrefen.Office
                 throw new NotSupportedException(string.Format(strings.T90018, this.GetType().Name,
                     Enum.GetName(typeof(OfficeProducts), OfficeProducts.Publisher), 12));
             }
-            this.Security.AccessVBOMSupport = false;
-            this.Security.DontTrustInstalledFilesSupport = false;
+            if (this.Security != null)
+            {
+                this.Security.AccessVBOMSupport = false;
+                this.Security.DontTrustInstalledFilesSupport = false;
+            }
         }
 
         ~Publisher2007()
