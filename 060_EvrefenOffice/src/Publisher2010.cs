@@ -38,7 +38,8 @@ namespace Evrefen.Office
 			// The base sets the feature set first, so this flag must be set afterwards, or the
 			// base call would overwrite it.
 			base.SetSupportedProperties();
-			Security.ExtendedSecuritySupport = true;
+			if (Security != null)
+				Security.ExtendedSecuritySupport = true;
 		}
 	}
 }
