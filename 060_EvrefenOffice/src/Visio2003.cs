@@ -71,9 +71,12 @@ namespace Evrefen.Office
         protected internal override void SetSupportedProperties()
         {
             base.SetSupportedProperties();
-            this.Security.VeryHighSupport = true;
-            this.Security.DontTrustInstalledFilesSupport = true;
-            this.Security.AccessVBOMSupport = true;
+            if (this.Security != null)
+            {
+                this.Security.VeryHighSupport = true;
+                this.Security.DontTrustInstalledFilesSupport = true;
+                this.Security.AccessVBOMSupport = true;
+            }
         }
         #endregion
 
