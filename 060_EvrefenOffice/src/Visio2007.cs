@@ -54,7 +54,8 @@ namespace Evrefen.Office
         protected internal override void SetSupportedProperties()
         {
             base.SetSupportedProperties();
-            this.Security.DontTrustInstalledFilesSupport = false;
+            if (this.Security != null)
+                this.Security.DontTrustInstalledFilesSupport = false;
         }
         #endregion
     }
