@@ -107,7 +107,8 @@ namespace Evrefen.Office
             this.SetProperties(new SupportedFeatures(true, true, true, true, true, true, true));
             // Set after SetProperties because the 2002 level adds the VBA object model access
             // option.
-            this.Security.AccessVBOMSupport = true;
+            if (this.Security != null)
+                this.Security.AccessVBOMSupport = true;
         }
 
 
