@@ -57,7 +57,8 @@ namespace Evrefen.Office
         {
             base.SetSupportedProperties();
 
-            this.Security.VeryHighSupport = true;
+            if (this.Security != null)
+                this.Security.VeryHighSupport = true;
         }
         #endregion
     }
