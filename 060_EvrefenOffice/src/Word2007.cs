@@ -52,8 +52,11 @@ namespace Evrefen.Office
         protected internal override void SetSupportedProperties()
         {
             base.SetSupportedProperties();
-            this.Security.ExtendedSecuritySupport = true;
-            this.Security.DontTrustInstalledFilesSupport = false;
+            if (this.Security != null)
+            {
+                this.Security.ExtendedSecuritySupport = true;
+                this.Security.DontTrustInstalledFilesSupport = false;
+            }
         }
         #endregion
     }
