@@ -307,12 +307,12 @@ namespace Evrefen.Office
 		#region IRepairSupport Member
 
 		/// <summary>
-		/// Returns the result of the final registry deletion. Earlier file deletion results are
-		/// overwritten, and any exception gives false.
+		/// Returns true only when every file deletion and the registry deletion succeeded; any
+		/// exception gives false.
 		/// </summary>
 		public override bool Repair(RepairOptions options)
         {
-			bool ret = false;
+			bool ret = true;
 			RegKeyList keys = null;
 			try
 			{
@@ -321,26 +321,26 @@ namespace Evrefen.Office
 					// Factory settings delete every value under the settings path and all three
 					// per-user files, whatever the other options say.
 					keys = RegFunctions.GetRegistryValues(Registry.CurrentUser, RegistrySettingsPath, true, true);
-					ret = DeleteOUTCMDFile();
-					ret = DeleteFAVFile();
-					ret = DeleteNickFile();
+					ret &= DeleteOUTCMDFile();
+					ret &= DeleteFAVFile();
+					ret &= DeleteNickFile();
 				}
 				else
 				{
 					if (options.Options)
 						keys = RegFunctions.GetRegistryValues(Registry.CurrentUser, RegistrySettingsPath + @"\Options", true, true);
 					if (options.Toolbars)
-						ret = DeleteOUTCMDFile();
+						ret &= DeleteOUTCMDFile();
 
 					if (options.OutlookAddressBar)
-						DeleteNickFile();
+						ret &= DeleteNickFile();
 
 					if (options.OutlookBar)
-						ret = DeleteFAVFile();
+						ret &= DeleteFAVFile();
 				}
-				// This runs even when keys is null, so the method's result depends on how
-				// DelRegistrySubKeys treats a null list.
-				ret = RegFunctions.DelRegistrySubKeys(keys, true);
+				// Without a registry option no keys were collected, and only the files count.
+				if (keys != null)
+					ret &= RegFunctions.DelRegistrySubKeys(keys, true);
 			}
 			catch (Exception ex)
 			{
