@@ -120,6 +120,13 @@ namespace Evrefen.Office.Tests
             Assert.True(((IOutlookExtended2007Support)outlook).IsSearchDownloadPromptDisabled);
         }
 
+        [Fact]
+        public void OutlookToolbarRepairReportsSuccess()
+        {
+            IOfficeComponent outlook = _fixture.Load(OfficeProducts.Outlook);
+            Assert.True(((IRepairSupport)outlook).Repair(new RepairOptions { Toolbars = true }));
+        }
+
         /// <summary>
         /// Without the test's list the reader loads the shipped lic.xml, which grants no product.
         /// </summary>
