@@ -182,9 +182,10 @@ namespace Evrefen.OfficeCleanUP.Forms
             }
             catch (Exception ex)
             {
-                // All failures end here and are only traced; the wizard stays open so the user can
+                // All failures end here and are reported; the wizard stays open so the user can
                 // retry.
                 Trace.WriteLine(this, TraceLevel.Error, ex);
+                MessageBox.Show(this, ex.Message, strings.Information, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -194,8 +195,9 @@ namespace Evrefen.OfficeCleanUP.Forms
 
         private void btnClose_Click(object sender, EventArgs e)
         {
-            // The handler is added on every close request; the form only closes once the slide-out
+            // The handler is added once and removes itself; the form only closes once the slide-out
             // animation ends.
+            _frame.FormSlider.SliderEnd -= FormSlider_SliderEnd;
             _frame.FormSlider.SliderEnd += FormSlider_SliderEnd;
             _frame.FormSlider.StartFormSlider(this, false);
         }
@@ -268,6 +270,7 @@ namespace Evrefen.OfficeCleanUP.Forms
 
         private void FormSlider_SliderEnd(object sender, EventArgs e)
         {
+            _frame.FormSlider.SliderEnd -= FormSlider_SliderEnd;
             Close();
         }
 
