@@ -32,12 +32,14 @@ namespace Evrefen.OfficeCleanUP.Forms
         {
             // Closing waits for the slide-out animation, so _frame must have been set by
             // ShowDialog first.
+            _frame.FormSlider.SliderEnd -= this.FormSlider_SliderEnd;
             _frame.FormSlider.SliderEnd += this.FormSlider_SliderEnd;
             _frame.FormSlider.StartFormSlider(this, false);
         }
 
         private void FormSlider_SliderEnd(object sender, EventArgs e)
         {
+            _frame.FormSlider.SliderEnd -= this.FormSlider_SliderEnd;
             Close();
         }
 
