@@ -121,7 +121,7 @@ namespace Evrefen.Registry.Check
                 }
                 if (filePath.IndexOf("\"") != -1)
                 {
-                    filePath = filePath.Substring(filePath.IndexOf("\"") + 1, filePath.LastIndexOf("\"") - 1);
+                    filePath = filePath.Substring(filePath.IndexOf("\"") + 1, filePath.LastIndexOf("\"") - filePath.IndexOf("\"") - 1);
                 }
                 // The search starts at index 3 so that a leading UNC "\\" is left alone, while
                 // doubled separators later in the path are collapsed.
