@@ -31,12 +31,14 @@ namespace Evrefen.SystemControl.Forms
         private void CloseButton_Click(object sender, EventArgs e)
         {
             CheckCheckboxSetting();
+            _frame.FormSlider.SliderEnd -= new EventHandler(FormSlider_SliderEnd);
             _frame.FormSlider.SliderEnd += new EventHandler(FormSlider_SliderEnd);
             _frame.FormSlider.StartFormSlider(this, false);
         }
 
         private void FormSlider_SliderEnd(object sender, EventArgs e)
         {
+            _frame.FormSlider.SliderEnd -= new EventHandler(FormSlider_SliderEnd);
             Close();
         }
 
