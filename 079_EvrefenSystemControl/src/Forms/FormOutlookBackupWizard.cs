@@ -362,12 +362,14 @@ namespace Evrefen.SystemControl.Forms
         {
             // Closing waits for the slide-out animation; the form closes only when SliderEnd
             // fires.
+            this._frame.FormSlider.SliderEnd -= new EventHandler(FormSlider_SliderEnd);
             this._frame.FormSlider.SliderEnd += new EventHandler(FormSlider_SliderEnd);
             this._frame.FormSlider.StartFormSlider(this, false);
         }
 
         private void FormSlider_SliderEnd(object sender, EventArgs e)
         {
+            this._frame.FormSlider.SliderEnd -= new EventHandler(FormSlider_SliderEnd);
             this.Close();
         }
 
