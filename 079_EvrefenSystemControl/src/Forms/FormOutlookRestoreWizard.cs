@@ -194,8 +194,9 @@ namespace Evrefen.SystemControl.Forms
 
         private void btnClose_Click(object sender, EventArgs e)
         {
-            // A handler is added on every call; the form is closed by FormSlider_SliderEnd once
-            // the slide-out ends.
+            // The handler is added once and removes itself; the form is closed by
+            // FormSlider_SliderEnd once the slide-out ends.
+            _frame.FormSlider.SliderEnd -= new EventHandler(FormSlider_SliderEnd);
             _frame.FormSlider.SliderEnd += new EventHandler(FormSlider_SliderEnd); 
             _frame.FormSlider.StartFormSlider(this, false);
         }
@@ -319,6 +320,7 @@ namespace Evrefen.SystemControl.Forms
 
         private void FormSlider_SliderEnd(object sender, EventArgs e)
         {
+            _frame.FormSlider.SliderEnd -= new EventHandler(FormSlider_SliderEnd);
             this.Close();
         }
 
