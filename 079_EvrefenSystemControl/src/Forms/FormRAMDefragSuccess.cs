@@ -129,12 +129,14 @@ namespace Evrefen.SystemControl.Forms
 
             // The handler closes the form once the fade-out finishes, so closing waits for the
             // slider instead of happening at once.
+            _frame.FormSlider.SliderEnd -= FormSlider_SliderEnd;
             _frame.FormSlider.SliderEnd += FormSlider_SliderEnd;
             _frame.FormSlider.StartFormSlider(this, false);
         }
 
         void FormSlider_SliderEnd(object sender, EventArgs e)
         {
+            _frame.FormSlider.SliderEnd -= FormSlider_SliderEnd;
             Close();
         }
 
