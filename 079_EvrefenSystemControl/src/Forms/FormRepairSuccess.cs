@@ -34,12 +34,14 @@ namespace Evrefen.SystemControl.Forms
     private void CloseButton_Click(object sender, EventArgs e)
     {
       // Closing waits for the slider to end, and FormSlider_SliderEnd then calls Close.
+      _frame.FormSlider.SliderEnd -= new EventHandler(FormSlider_SliderEnd);
       _frame.FormSlider.SliderEnd += new EventHandler(FormSlider_SliderEnd);
       _frame.FormSlider.StartFormSlider(this, false);
     }
 
     void FormSlider_SliderEnd(object sender, EventArgs e)
     {
+      _frame.FormSlider.SliderEnd -= new EventHandler(FormSlider_SliderEnd);
       Close();
     }
 
