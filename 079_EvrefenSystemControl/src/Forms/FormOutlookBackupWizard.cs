@@ -299,7 +299,7 @@ namespace Evrefen.SystemControl.Forms
             {
                 this.Cursor = Cursors.WaitCursor;
                 // A missing destination folder is created first; any failure ends in the catch,
-                // which only traces the error and keeps the wizard open.
+                // which traces and shows the error and keeps the wizard open.
                 if (!Directory.Exists(this.cboDestinationPathList.Text))
                 {
                     DirectoryInfo directoryInfo = Directory.CreateDirectory(this.cboDestinationPathList.Text);
@@ -351,6 +351,7 @@ namespace Evrefen.SystemControl.Forms
             catch (Exception ex)
             {
                 Evrefen.Common.Trace.WriteLine(this, TraceLevel.Error, ex);
+                MessageBox.Show(this, ex.Message, strings.Information, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
