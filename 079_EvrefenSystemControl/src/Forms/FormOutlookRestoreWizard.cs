@@ -103,8 +103,8 @@ namespace Evrefen.SystemControl.Forms
                 if (!fileInfo.Exists)
                     throw new FileNotFoundException(string.Format(Evrefen.SystemControl.Resources.strings.SelectedFileNotFound, fileInfo.FullName));
 
-                // Starts as true so that an exception thrown inside the import is logged but does
-                // not by itself stop the mailbox files from being imported below.
+                // An exception thrown inside the import is logged and stops the restore like a
+                // false result.
                 bool exitWithSuccess = true;
                 try
                 {
@@ -113,10 +113,11 @@ namespace Evrefen.SystemControl.Forms
                 catch (Exception ex_)
                 {
                     Evrefen.Common.Trace.WriteLine(null, TraceLevel.Error, ex_);
+                    exitWithSuccess = false;
                 }
 
                 // A false result from the account import stops here, before any data file is
-                // touched, and ends up in the outer catch as a logged error.
+                // touched, and ends up in the outer catch as a logged and shown error.
                 if (!exitWithSuccess)
                     throw new Exception(Evrefen.SystemControl.Resources.strings.ErrorAtAccountImport);
 
@@ -185,6 +186,7 @@ namespace Evrefen.SystemControl.Forms
             catch (Exception ex)
             {
                 Evrefen.Common.Trace.WriteLine(this, TraceLevel.Error, ex);
+                MessageBox.Show(this, ex.Message, Evrefen.SystemControl.Resources.strings.Information, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
