@@ -476,6 +476,17 @@ namespace Evrefen.OfficeCleanUP.Tests
         }
 
         [Fact]
+        public void OutlookTrustBoxUntickedStopsTrustingInstalledAddins()
+        {
+            string security = FormMainFixture.Office + @"\Outlook\Security";
+            Controls.OutlookControl outlook = Page<Controls.OutlookControl>("Outlook", "tabSecurity");
+            Field<CheckBox>(outlook, "ckbTrustAddins").Checked = true;
+            UserClick(Field<CheckBox>(outlook, "ckbTrustAddins"));
+
+            Assert.Equal(1, Value(security, "DontTrustInstalledFiles"));
+        }
+
+        [Fact]
         public void JournalEntryIsSwitchedOn()
         {
             Controls.OutlookControl outlook = Page<Controls.OutlookControl>("Outlook", "tabJournal");
