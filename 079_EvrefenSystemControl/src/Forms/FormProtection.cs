@@ -235,8 +235,7 @@ namespace Evrefen.SystemControl.Forms
             this.RepeatPasswordTextBox.Visible = this._changePassword;
             this.PlaintextCheckbox.Visible = this._changePassword;
             
-            // The repeat box always holds the stored password. When only checking, it is hidden
-            // and serves as the reference that the KeyUp handler compares the typed password with.
+            // The repeat box always holds the stored password. When only checking, it is hidden.
             this.PasswordTextBox.Text = (this._changePassword ? this.AppProtection.Password : null);
             this.RepeatPasswordTextBox.Text = this.AppProtection.Password;
             
@@ -247,8 +246,8 @@ namespace Evrefen.SystemControl.Forms
                 RepeatPasswordTextBox.Text = null;
             }
 
-            // Typing in the password box runs the same check as the repeat box, so OK is enabled
-            // only while both boxes match.
+            // Typing in the password box runs the same check as the repeat box, so when setting a
+            // password OK is enabled only while both boxes match.
             this.PasswordTextBox.KeyUp += RepeatPasswordTextBox_KeyUp;
             // Runs last, so the dialog opens with the Close caption whatever was prefilled.
             this.SetCultureTexts(sender, e);
@@ -305,8 +304,11 @@ namespace Evrefen.SystemControl.Forms
         {
             // For typed keys KeyUp follows TextChanged, so this caption wins over the one
             // PasswordTextBox_TextChanged set.
-            this.OKButton.Enabled = this.PasswordTextBox.Text.Equals(this.RepeatPasswordTextBox.Text);
-            this.OKButton.Text = this.OKButton.Enabled ? Resources.strings.OK : Resources.strings.Close;
+            if (this._changePassword)
+            {
+                this.OKButton.Enabled = this.PasswordTextBox.Text.Equals(this.RepeatPasswordTextBox.Text);
+                this.OKButton.Text = this.OKButton.Enabled ? Resources.strings.OK : Resources.strings.Close;
+            }
             
             // Enter acts like a click, which also closes the dialog while the caption reads Close.
             if (e.KeyCode == Keys.Enter || e.KeyData == Keys.Return)
