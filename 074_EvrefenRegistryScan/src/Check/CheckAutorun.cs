@@ -471,7 +471,7 @@ namespace Evrefen.RegistryScan.Check
 					FilePath = FilePath.Substring(0,FilePath.LastIndexOf(",") );
 				}
 				// nach , " 0" abschneiden
-				if (FilePath.ToLower().IndexOf(" 0")!=-1) 
+				if (FilePath.TrimEnd(' ').EndsWith(" 0")) 
 				{
 					FilePath = FilePath.Substring(0,FilePath.LastIndexOf(" 0"));
 				}
