@@ -890,24 +890,23 @@ namespace Evrefen.RegistryScan.Check
 					filePath = filePath.Substring(filePath.IndexOf(":\\",3) - 1);
 					_logger.Debug("ExistFile :\\" + filePath);
 				}
-				// This cut drops the .exe too: C:\a.exe,0 becomes C:\a, and the later step for
-				// names without a dot restores C:\a.exe.
+				// This cut keeps the extension: C:\a.exe,0 becomes C:\a.exe.
 				if(filePath.ToLower().IndexOf(".exe")!=-1 &&
                     filePath.ToLower().IndexOf(".exe") < filePath.LastIndexOf(","))
 				{
-					filePath = filePath.Substring(0, filePath.ToLower().LastIndexOf(".exe"));
+					filePath = filePath.Substring(0, filePath.ToLower().LastIndexOf(".exe") + 4);
 					_logger.Debug("ExistFile exe ,:" + filePath);
 				}
 				if(filePath.ToLower().IndexOf(".dll") != -1 && 
                     filePath.ToLower().IndexOf(".dll") < filePath.LastIndexOf(","))
 				{
-					filePath = filePath.Substring(0, filePath.ToLower().LastIndexOf(".dll"));
+					filePath = filePath.Substring(0, filePath.ToLower().LastIndexOf(".dll") + 4);
 					_logger.Debug("ExistFile dll ,:" + filePath);
 				}
 				if(filePath.ToLower().IndexOf(".ocx") != -1 &&
                     filePath.ToLower().IndexOf(".ocx") < filePath.LastIndexOf(","))
 				{
-					filePath = filePath.Substring(0, filePath.ToLower().LastIndexOf(".ocx"));
+					filePath = filePath.Substring(0, filePath.ToLower().LastIndexOf(".ocx") + 4);
 					_logger.Debug("ExistFile ocx ,:" + filePath);
 				}
 				//HL932S.exe 0
