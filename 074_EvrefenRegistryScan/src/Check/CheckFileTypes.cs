@@ -910,7 +910,7 @@ namespace Evrefen.RegistryScan.Check
 					_logger.Debug("ExistFile ocx ,:" + filePath);
 				}
 				//HL932S.exe 0
-				if(filePath.ToLower().IndexOf(" 0")!=-1)
+				if(filePath.TrimEnd(' ').EndsWith(" 0"))
 				{
 					filePath = filePath.Substring(0, filePath.LastIndexOf(" 0"));
 					_logger.Debug("ExistFile 0:" + filePath);
