@@ -38,7 +38,8 @@ namespace Evrefen.SystemControl.Controls
                 Trace.WriteLine(null, TraceLevel.Info, "frame variable is null", this.GetType().Name);
             _frame = frame;
             // The page is relabeled in place whenever the frame changes culture.
-            _frame.CultureChanged += new EventHandler(SetDefaultTexts);
+            if (_frame != null)
+                _frame.CultureChanged += new EventHandler(SetDefaultTexts);
             BackColor = ThemeManager.ColorSettings.ClientBackColor;
 
             InitializeComponent();
