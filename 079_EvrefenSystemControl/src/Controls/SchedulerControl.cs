@@ -28,7 +28,10 @@ namespace Evrefen.SystemControl.Controls
         Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "frame variable is null", GetType().Name);
       }
 
-      Frame.CultureChanged += SetDefaultTexts;
+      if (Frame != null)
+      {
+        Frame.CultureChanged += SetDefaultTexts;
+      }
 
       ThemeManager.SchemeChanged += ThemeManager_SchemeChanged;
 
