@@ -659,19 +659,18 @@ namespace Evrefen.SystemControl.Controls
                                 _regKeyExList.FindAll(delegate(RegKeyEx regKeyExItem) { return regKeyExItem.PackageGuid.Equals(regKeyEx.PackageGuid); }).
                                     Count;
 
-                            // regKeyExCount above counts over the whole entry list, while the
-                            // checkbox counts below run over list, the current page range. No
-                            // unmarked entry gives Checked, no marked entry gives Unchecked, and a
-                            // mix gives Indeterminate: with 2 of 3 marked the group shows
-                            // Indeterminate.
+                            // regKeyExCount above and the checkbox counts below run over the
+                            // whole entry list. No unmarked entry gives Checked, no marked entry
+                            // gives Unchecked, and a mix gives Indeterminate: with 2 of 3 marked the
+                            // group shows Indeterminate.
                             CollapsibleListItem colListItem = new CollapsibleListItem();
 
                             // Anzahl der angekreuzte Eintraege zaehlen
-                            deletableItemsCount = list.FindAll(
+                            deletableItemsCount = _regKeyExList.FindAll(
                                                                 delegate(RegKeyEx deletableItems) {return deletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && deletableItems.Delete;}
                                                               ).Count;
                             // Anzahl der nicht angekreuzte Eintraege zaehlen
-                            nonDeletableItemsCount = list.FindAll(
+                            nonDeletableItemsCount = _regKeyExList.FindAll(
                                                                     delegate(RegKeyEx nonDeletableItems){ return nonDeletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && !nonDeletableItems.Delete;}
                                                                  ).Count;
                             // Entsprechende anhaekeln bestimmen
