@@ -725,11 +725,8 @@ namespace Evrefen.SystemControl.Controls
 
             #region set visible
             // The list is hidden when no group was created, for example when category mode
-            // filtered out every entry.
-            if (clvErrorList.Items.Count == 0)
-            {
-                clvErrorList.Visible = false;
-            }
+            // filtered out every entry, and shown again when a later fill creates one.
+            clvErrorList.Visible = clvErrorList.Items.Count > 0;
             #endregion
 
             clvErrorList.LoadingProgress.Visible = false;
