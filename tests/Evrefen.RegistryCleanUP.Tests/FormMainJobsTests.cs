@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Evrefen.Common.Logging;
 using Evrefen.Common.Settings;
@@ -145,6 +146,69 @@ namespace Evrefen.RegistryCleanUP.Tests
                 else
                     File.WriteAllText(protectionFile, protectionBefore);
             }
+        }
+
+        [Fact]
+        public void WrongPasswordConfirmedWithEnterAtStartIsReportedAndTheDialogStaysOpen()
+        {
+            string password = Guid.NewGuid().ToString("N");
+            string protectionFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Evrefen", "protection.config");
+            string protectionBefore = File.Exists(protectionFile) ? File.ReadAllText(protectionFile) : null;
+            string userSettings = null;
+            try
+            {
+                WithMainForm(form =>
+                {
+                    userSettings = form.Frame.DataPath + UserSettings.FILENAME;
+                    Ui.OnNextDialog(f => f is FormProtection, f =>
+                    {
+                        Ui.Find<TextBox>(f, "PasswordTextBox").Text = password;
+                        Ui.Find<TextBox>(f, "RepeatPasswordTextBox").Text = password;
+                        Ui.Click(f, "OKButton");
+                    });
+                    Ui.Click(form, "rbbAppProtection");
+                    form.Close();
+                });
+
+                string reported = null;
+                bool opened = false;
+                Ui.RunSta(() =>
+                {
+                    Ui.OnNextDialog(f => f is FormProtection, f =>
+                    {
+                        TextBox box = Ui.Find<TextBox>(f, "PasswordTextBox");
+                        var errors = (ErrorProvider)typeof(FormProtection).GetField("errorProvider1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+                        box.Text = "x" + password;
+                        PressEnter(box);
+                        reported = errors.GetError(box);
+                        Ui.OnNextDialog(m => m is FormMain && !Application.OpenForms.OfType<FormProtection>().Any(), m =>
+                        {
+                            opened = true;
+                            m.Close();
+                        });
+                        box.Text = password;
+                        PressEnter(box);
+                    });
+                    Ui.StartProgram();
+                });
+                Assert.Equal(strings.InvalidPassword, reported);
+                Assert.True(opened);
+            }
+            finally
+            {
+                if (userSettings != null)
+                    File.Delete(userSettings);
+                if (protectionBefore == null)
+                    File.Delete(protectionFile);
+                else
+                    File.WriteAllText(protectionFile, protectionBefore);
+            }
+        }
+
+        private static void PressEnter(TextBox box)
+        {
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
+            Application.DoEvents();
         }
     }
 }
