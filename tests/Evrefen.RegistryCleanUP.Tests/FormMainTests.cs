@@ -4,6 +4,8 @@ using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Evrefen.Common.RegistryLib;
+using Evrefen.Controls;
 using Evrefen.Registry.Data;
 using Evrefen.RegistryCleanUP;
 using Evrefen.RegistryCleanUP.Controls;
@@ -137,6 +139,36 @@ namespace Evrefen.RegistryCleanUP.Tests
                     }
                 }
             });
+        }
+
+        [Fact]
+        public void PackageWithMarkedAndUnmarkedEntriesShowsMixedOnAPagedList()
+        {
+            Ui.RunSta(() =>
+            {
+                using (var form = new FormMain(new Controller()))
+                {
+                    form.Show();
+                    // More than 100 packages page the list; the first package holds one marked and one unmarked entry.
+                    Guid mixed = Guid.NewGuid();
+                    var entries = new RegKeyExList { ErrorEntry(mixed, true), ErrorEntry(mixed, false) };
+                    for (int i = 0; i < 100; i++)
+                        entries.Add(ErrorEntry(Guid.NewGuid(), true));
+                    ErrorListControl list = Ui.Find<ErrorListControl>(form.AnalyseControl, "ctlErrorList");
+                    list.Add(entries);
+
+                    CollapsibleListView view = Ui.Find<CollapsibleListView>(list, "clvErrorList");
+                    CollapsibleListItem header = view.Items.Single(item => ((RegKeyEx)item.Tag).PackageGuid == mixed);
+                    Assert.Equal(CheckState.Indeterminate, header.CheckboxCheckState);
+                    form.Close();
+                }
+            });
+        }
+
+        private RegKeyEx ErrorEntry(Guid package, bool delete)
+        {
+            var regKey = new RegKey { MainKey = Microsoft.Win32.Registry.CurrentUser, SubKey = _fixtureKey, KeyName = "UninstallString" };
+            return new RegKeyEx(regKey, null, delete, RegKeyErrorType.Undefined, package);
         }
     }
 }
