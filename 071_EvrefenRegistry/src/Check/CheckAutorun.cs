@@ -212,8 +212,8 @@ namespace Evrefen.Registry.Check
                         pathTest = pathTest.Substring(0, pathTest.LastIndexOf(","));
                     }
 
-                    // Cuts the text at the last " 0".
-                    if (pathTest.IndexOf(" 0") != -1)
+                    // Cuts a trailing " 0" argument.
+                    if (pathTest.TrimEnd(' ').EndsWith(" 0"))
                     {
                         pathTest = pathTest.Substring(0, pathTest.LastIndexOf(" 0"));
                     }

@@ -258,8 +258,8 @@ namespace Evrefen.Registry.Check
                 {
                     filePath = filePath.Substring(0, filePath.LastIndexOf("-"));
                 }
-                // A trailing " 0"-style argument is cut at its last occurrence.
-                if (filePath.IndexOf(" 0") != -1)
+                // A trailing " 0" argument is cut.
+                if (filePath.TrimEnd(' ').EndsWith(" 0"))
                 {
                     filePath = filePath.Substring(0, filePath.LastIndexOf(" 0"));
                 }
