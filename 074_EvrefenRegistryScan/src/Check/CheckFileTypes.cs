@@ -839,7 +839,7 @@ namespace Evrefen.RegistryScan.Check
 					// With the opening quote at index 0, the input "C:\a.exe" %1 has its quotes at
 					// 0 and 9, so Substring(1, 8) yields C:\a.exe.
 					filePath = filePath.Substring(filePath.IndexOf("\"") + 1,
-						filePath.LastIndexOf("\"") - 1);
+						filePath.LastIndexOf("\"") - filePath.IndexOf("\"") - 1);
 				}
 				//netbench5 u2004x2.exe
 				if(filePath.IndexOf("\\\\",3) != -1)
