@@ -81,6 +81,7 @@ namespace Evrefen.IPhoneExplorer.Forms {
         /// </summary>
         private void FormSlider_SliderEnd(object sender, EventArgs<bool> e) {
             if (!e.Value) {
+                _frame.FormSlider.SliderEnd -= FormSlider_SliderEnd;
                 Close();
             }
         }
