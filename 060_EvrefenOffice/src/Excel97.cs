@@ -286,13 +286,13 @@ namespace Evrefen.Office
 		}
 
 		/// <summary>
-		/// Registry keys and the toolbar file are gathered and removed separately. The file
-		/// deletion result is overwritten by the registry result, so only the registry deletion
-		/// decides the return value.
+		/// Registry keys and the toolbar file are gathered and removed separately. Both the file
+		/// deletion and the registry deletion must succeed for a true result.
 		/// </summary>
 		private bool RepairSimple(RepairOptions options, IWin32Window owner)
 		{
 			bool erg = false;
+			bool filesDeleted = true;
 			RegKey key = null;
 			RegKeyList coll = null;
 			string path = null;
@@ -342,7 +342,7 @@ namespace Evrefen.Office
 					// On NT systems the toolbar file is taken from the roaming profile, otherwise
 					// from the Vorlagen folder under the Windows directory.
 					if (WinVer.IsNT) { path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Microsoft\Excel\"; }
-					else { path = Computerinfo.WindowsPath + @"\Vorlagen"; }
+					else { path = Computerinfo.WindowsPath + @"\Vorlagen\"; }
 					// The file name carries the major version, for example major 9 gives
 					// Excel9.xlb, with Excel9.xls tried when the .xlb file does not exist.
 					file = "Excel" + Version.Major + ".xlb";
@@ -352,10 +352,11 @@ namespace Evrefen.Office
 					}
 					if (File.Exists(path + file))
 					{
-						erg = FileFunctions.Delete(path, file, true, owner);
+						filesDeleted = FileFunctions.Delete(path, file, true, owner);
 					}
 				}
-				erg = RegFunctions.DelRegistrySubKeys(coll, true);
+				// Without a CmdBarData value or a registry option no keys were collected.
+				erg = (coll == null || RegFunctions.DelRegistrySubKeys(coll, true)) && filesDeleted;
 			}
 			catch (Exception ex)
 			{
