@@ -60,11 +60,12 @@ namespace Evrefen.Office
         /// <summary>
         /// Factory settings delete the whole Excel key. Otherwise the Options flag deletes only the
         /// Options subkey. The toolbar files are deleted before the registry keys. The result is
-        /// whatever the registry delete returns, even when a file delete returned something else.
+        /// true only when every file delete and the registry delete succeeded.
         /// </summary>
         private bool RepairSimple(RepairOptions options, IWin32Window owner)
         {
             var actresult = false;
+            var filesDeleted = true;
             RegKeyList rkl = null;
             string path = null;
             string filename = null;
@@ -111,16 +112,17 @@ namespace Evrefen.Office
                     }
                     if (File.Exists(path + filename))
                     {
-                        actresult = FileFunctions.Delete(path, filename, true, owner);
+                        filesDeleted = FileFunctions.Delete(path, filename, true, owner);
                     }
                     // The quick access toolbar file is deleted without an owner window.
                     filename = "Excel" + Version.Major + ".qat";
                     if (File.Exists(path + filename))
                     {
-                        actresult = FileFunctions.Delete(path, filename, true);
+                        filesDeleted &= FileFunctions.Delete(path, filename, true);
                     }
                 }
-                actresult = RegFunctions.DelRegistrySubKeys(rkl, true);
+                // Without a registry option no keys were collected.
+                actresult = (rkl == null || RegFunctions.DelRegistrySubKeys(rkl, true)) && filesDeleted;
             }
             catch (Exception ex)
             {
