@@ -824,7 +824,7 @@ namespace Evrefen.Excel
 						if (WinVer.IsNT)
 						{ path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData) + @"\Microsoft\Excel\"; }
 						else
-						{ path = oComputerInfo.GetWindowsPath() + @"\Vorlagen"; }
+						{ path = oComputerInfo.GetWindowsPath() + @"\Vorlagen\"; }
 						// The major version is the text before the first dot, so "8.0" gives
 						// Excel8.xls and "12.0" gives Excel12.xlb. Version 9.0 uses the unnumbered
 						// Excel.xlb.
