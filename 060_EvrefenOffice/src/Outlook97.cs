@@ -104,7 +104,7 @@ namespace Evrefen.Office
 		#region Overidable methods
 		public virtual bool Repair(RepairOptions options)
 		{
-			bool success = false;
+			bool success = true;
 			// Options are additive: each selected part adds its keys to one list, which is deleted
 			// in a single pass.
 			RegKeyList keylist = new RegKeyList();
@@ -124,7 +124,7 @@ namespace Evrefen.Office
 					                                                       RegistrySettingsPath, 
 					                                                       true, true));
 					// Delete *.fav file
-					success = this.DeleteFAVFile();
+					success &= this.DeleteFAVFile();
 				}
 				else
 				{
@@ -149,17 +149,18 @@ namespace Evrefen.Office
 					// Outlookleiste
 					if(options.OutlookBar)
 					{
-						success = this.DeleteFAVFile();
+						success &= this.DeleteFAVFile();
 					}
 				}
 		
-				// This result overwrites the one from the file deletion, so the returned value
-				// reflects only the registry deletion.
-				success = RegFunctions.DelRegistrySubKeys(keylist, true);
+				// Without a registry option no keys were collected, and only the file counts.
+				if(keylist.Count > 0)
+					success &= RegFunctions.DelRegistrySubKeys(keylist, true);
 			}
 			catch (Exception exc)
 			{
 				Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, exc);
+				success = false;
 			}
 			finally
 			{
