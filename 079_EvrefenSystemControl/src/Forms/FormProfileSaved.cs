@@ -31,7 +31,11 @@ namespace Evrefen.SystemControl.Forms
 		
 		private void FormSlider_SliderEnd (object sender, EventArgs e)
 		{
-			if(Opacity == 0) Close();
+			if(Opacity == 0)
+			{
+				_frame.FormSlider.SliderEnd -= new EventHandler(FormSlider_SliderEnd);
+				Close();
+			}
 		}
 		
 		private void EditProfile_Click(object sender, EventArgs e)
