@@ -97,59 +97,60 @@ namespace Evrefen.RegistryCleanUP.Tests
         [Fact]
         public void PasswordSetInTheAppIsAskedAtTheNextStart()
         {
-            string password = Guid.NewGuid().ToString("N");
-            string protectionFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Evrefen", "protection.config");
-            string protectionBefore = File.Exists(protectionFile) ? File.ReadAllText(protectionFile) : null;
-            string userSettings = null;
-            try
+            bool asked = false;
+            bool opened = false;
+            WithPasswordSetInTheApp(password => Ui.RunSta(() =>
             {
-                WithMainForm(form =>
+                Ui.OnNextDialog(f => f is FormProtection, f =>
                 {
-                    userSettings = form.Frame.DataPath + UserSettings.FILENAME;
-                    Ui.OnNextDialog(f => f is FormProtection, f =>
+                    asked = true;
+                    Ui.Find<TextBox>(f, "PasswordTextBox").Text = password;
+                    Ui.Click(f, "OKButton");
+                    Ui.OnNextDialog(m => m is FormMain && !Application.OpenForms.OfType<FormProtection>().Any(), m =>
                     {
-                        Ui.Find<TextBox>(f, "PasswordTextBox").Text = password;
-                        Ui.Find<TextBox>(f, "RepeatPasswordTextBox").Text = password;
-                        Ui.Click(f, "OKButton");
+                        opened = true;
+                        m.Close();
                     });
-                    Ui.Click(form, "rbbAppProtection");
-                    form.Close();
                 });
-
-                // The next start is the program's own (Controller.Main).
-                bool asked = false;
-                bool opened = false;
-                Ui.RunSta(() =>
-                {
-                    Ui.OnNextDialog(f => f is FormProtection, f =>
-                    {
-                        asked = true;
-                        Ui.Find<TextBox>(f, "PasswordTextBox").Text = password;
-                        Ui.Click(f, "OKButton");
-                        Ui.OnNextDialog(m => m is FormMain && !Application.OpenForms.OfType<FormProtection>().Any(), m =>
-                        {
-                            opened = true;
-                            m.Close();
-                        });
-                    });
-                    Ui.StartProgram();
-                });
-                Assert.True(asked);
-                Assert.True(opened);
-            }
-            finally
-            {
-                if (userSettings != null)
-                    File.Delete(userSettings);
-                if (protectionBefore == null)
-                    File.Delete(protectionFile);
-                else
-                    File.WriteAllText(protectionFile, protectionBefore);
-            }
+                Ui.StartProgram();
+            }));
+            Assert.True(asked);
+            Assert.True(opened);
         }
 
         [Fact]
         public void WrongPasswordConfirmedWithEnterAtStartIsReportedAndTheDialogStaysOpen()
+        {
+            string reported = null;
+            bool opened = false;
+            WithPasswordSetInTheApp(password => Ui.RunSta(() =>
+            {
+                Ui.OnNextDialog(f => f is FormProtection, f =>
+                {
+                    TextBox box = Ui.Find<TextBox>(f, "PasswordTextBox");
+                    var errors = (ErrorProvider)typeof(FormProtection).GetField("errorProvider1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+                    box.Text = "x" + password;
+                    PressEnter(box);
+                    reported = errors.GetError(box);
+                    Ui.OnNextDialog(m => m is FormMain && !Application.OpenForms.OfType<FormProtection>().Any(), m =>
+                    {
+                        opened = true;
+                        m.Close();
+                    });
+                    box.Text = password;
+                    PressEnter(box);
+                });
+                Ui.StartProgram();
+            }));
+            Assert.Equal(strings.InvalidPassword, reported);
+            Assert.True(opened);
+        }
+
+        /// <summary>
+        /// Sets a new password through the app's protection button, hands it to the next start (the program's own,
+        /// Controller.Main), then puts back the settings and protection files that it wrote.
+        /// </summary>
+        private static void WithPasswordSetInTheApp(Action<string> nextStart)
         {
             string password = Guid.NewGuid().ToString("N");
             string protectionFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Evrefen", "protection.config");
@@ -169,30 +170,7 @@ namespace Evrefen.RegistryCleanUP.Tests
                     Ui.Click(form, "rbbAppProtection");
                     form.Close();
                 });
-
-                string reported = null;
-                bool opened = false;
-                Ui.RunSta(() =>
-                {
-                    Ui.OnNextDialog(f => f is FormProtection, f =>
-                    {
-                        TextBox box = Ui.Find<TextBox>(f, "PasswordTextBox");
-                        var errors = (ErrorProvider)typeof(FormProtection).GetField("errorProvider1", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                        box.Text = "x" + password;
-                        PressEnter(box);
-                        reported = errors.GetError(box);
-                        Ui.OnNextDialog(m => m is FormMain && !Application.OpenForms.OfType<FormProtection>().Any(), m =>
-                        {
-                            opened = true;
-                            m.Close();
-                        });
-                        box.Text = password;
-                        PressEnter(box);
-                    });
-                    Ui.StartProgram();
-                });
-                Assert.Equal(strings.InvalidPassword, reported);
-                Assert.True(opened);
+                nextStart(password);
             }
             finally
             {
