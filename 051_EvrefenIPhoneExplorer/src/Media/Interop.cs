@@ -12,12 +12,7 @@ namespace Evrefen.IPhoneExplorer.Media
         internal static extern int MCISendString(string command, StringBuilder returnString, int returnLength, IntPtr callback);
 
         [DllImport(@"winmm.dll", EntryPoint = "mciGetErrorString", CharSet = CharSet.Auto)]
-        private static extern int MCIGetErrorStringNative(uint errorCode, StringBuilder returnString, int returnLength);
-
-        internal static int MCIGetErrorString(long errorCode, StringBuilder returnString, int returnLength)
-        {
-            return MCIGetErrorStringNative(unchecked((uint)errorCode), returnString, returnLength);
-        }
+        internal static extern int MCIGetErrorString(int errorCode, StringBuilder returnString, int returnLength);
 
         // Keeps the buffer of the sound currently playing asynchronously pinned in place.
         private static GCHandle playingSound;

@@ -955,7 +955,7 @@ namespace Evrefen.IPhoneExplorer.Media
             // is then whatever the buffer holds.
             try
             {
-                Interop.MCIGetErrorString(errorCode, sb, sb.Capacity);
+                Interop.MCIGetErrorString((int)errorCode, sb, sb.Capacity);
             }
             catch
             {
