@@ -784,8 +784,6 @@ namespace Evrefen.IPhoneExplorer.Media
                 else
                 {
                     // When already playing, the flag stays set and the same range is sent again.
-                    IsPlaying = true;
-
                     if (_endPosition != null)
                         _command = "play {0} from {1} to {2}".FormatPlaceHolders(PLAYER_ALIAS, _currentPosition.TotalMilliseconds, _endPosition.Value.TotalMilliseconds);
                     else
