@@ -605,9 +605,9 @@ namespace Evrefen.OfficeCleanUP.Common.Forms
 		{
 			// The options are saved first and the dialog closes afterwards, unless the day count
 			// was empty.
-			bool dayMissing = cboDeleteRegFileAfterDays.Enabled && cboDeleteRegFileAfterDays.Text.Equals(string.Empty);
-			btnSaveOptions_Click(sender, e);
-			if (!dayMissing)
+			bool saved = SaveOptions();
+			btnSaveOptions.Enabled=false;
+			if (saved)
 				btnClose_Click(sender,e);
 		}
 
@@ -694,7 +694,7 @@ namespace Evrefen.OfficeCleanUP.Common.Forms
 			_logger.Info("ReadOptions <-");
 		}
 
-		private void SaveOptions()
+		private bool SaveOptions()
 		{
             // This is the fallback when the text is not an Int32. "7" saves 7, while "x" or an
             // empty box saves 30.
@@ -712,7 +712,7 @@ namespace Evrefen.OfficeCleanUP.Common.Forms
 					MessageBox.Show(Language.GetString(10031), Language.GetString(10032), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					cboDeleteRegFileAfterDays.Text="30";
 					_logger.Debug("DeleteRegFileAfterDays falscher Wert");
-					return;
+					return false;
 				}
 
                 try
@@ -768,6 +768,7 @@ namespace Evrefen.OfficeCleanUP.Common.Forms
 				Cursor=Cursors.Default;
 				_logger.Info("SaveOptions <-");
 			}
+			return true;
 		}
         #endregion
 
