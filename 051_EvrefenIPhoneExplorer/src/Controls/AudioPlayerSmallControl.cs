@@ -189,14 +189,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             }
             SetFileToPlay(fileName);
             // A device file is downloaded first and played when the transfer completes.
-            if (FileName.StartsWith("/"))
-            {
-                PlayButton_Click(this, EventArgs.Empty);
-            }
-            else
-            {
-                Player.Play(FileName);
-            }
+            PlayButton_Click(this, EventArgs.Empty);
         }
 
         public void Stop()
