@@ -158,11 +158,8 @@ namespace Evrefen.iDeviceManager.Converters
             }
             else if (SupportedFiles.HighEfficiencyImageFormats.Any(e => e.Equals(extension)))
             {
-                // Path.GetTempFileName creates an empty temp file on disk. Only its base name is
-                // used here, with the JPG extension added.
-                string tempFile = Path.GetTempFileName();
-                string jpg = Path.GetFileNameWithoutExtension(tempFile) + Constants.JpgFileExtension;
-                File.Delete(tempFile);
+                // A random base name, with the JPG extension added.
+                string jpg = Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + Constants.JpgFileExtension;
                 var imageFile = await _systemConfiguration.TempFolder.CreateFileAsync(jpg);
 
                 // Writes the JPEG into the new temp file, whose path is then loaded instead of the
