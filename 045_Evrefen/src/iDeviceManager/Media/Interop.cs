@@ -115,6 +115,10 @@ namespace Evrefen.IDeviceManager.Media
             return PlaySound(name, IntPtr.Zero, (uint)flags);
         }
 
+        private static readonly object asyncSoundLock = new object();
+
+        private static GCHandle asyncSoundHandle;
+
         internal static int PlaySound(byte[] byteStream, SoundFlags flags)
         {
             if (byteStream == null)
@@ -122,12 +126,31 @@ namespace Evrefen.IDeviceManager.Media
                 throw new ArgumentNullException("byteStream", "The argument 'byteStream' can not be null.");
             }
 
-            return PlaySound(byteStream, IntPtr.Zero, (uint)flags);
+            // With SND_ASYNC the buffer stays pinned after the call, so playback can keep reading
+            // it until a later sound played here replaces it.
+            lock (asyncSoundLock)
+            {
+                GCHandle pinned = (flags & SoundFlags.SND_ASYNC) != 0
+                    ? GCHandle.Alloc(byteStream, GCHandleType.Pinned)
+                    : default(GCHandle);
+                int result = PlaySound(byteStream, IntPtr.Zero, (uint)flags);
+                if (result != 0)
+                {
+                    if (asyncSoundHandle.IsAllocated)
+                    {
+                        asyncSoundHandle.Free();
+                    }
+
+                    asyncSoundHandle = pinned;
+                }
+                else if (pinned.IsAllocated)
+                {
+                    pinned.Free();
+                }
+
+                return result;
+            }
         }
-
-        private static readonly object asyncSoundLock = new object();
-
-        private static GCHandle asyncSoundHandle;
 
         /// <summary>
         /// The whole stream is copied into memory, so the stream must be seekable and no longer
@@ -157,30 +180,7 @@ namespace Evrefen.IDeviceManager.Media
                 offset += read;
             }
 
-            // With SND_ASYNC the buffer stays pinned after the call, so playback can keep reading
-            // it until a later sound played here replaces it.
-            lock (asyncSoundLock)
-            {
-                GCHandle pinned = (flags & SoundFlags.SND_ASYNC) != 0
-                    ? GCHandle.Alloc(byteStream, GCHandleType.Pinned)
-                    : default(GCHandle);
-                int result = PlaySound(byteStream, IntPtr.Zero, (uint)flags);
-                if (result != 0)
-                {
-                    if (asyncSoundHandle.IsAllocated)
-                    {
-                        asyncSoundHandle.Free();
-                    }
-
-                    asyncSoundHandle = pinned;
-                }
-                else if (pinned.IsAllocated)
-                {
-                    pinned.Free();
-                }
-
-                return result;
-            }
+            return PlaySound(byteStream, flags);
         }
     }
 }
