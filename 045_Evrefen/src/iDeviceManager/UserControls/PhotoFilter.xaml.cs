@@ -268,10 +268,7 @@ namespace Evrefen.iDeviceManager.UserControls
 
             foreach (var date in e.RemovedItems)
             {
-                if (datesList.Contains((DateTime)date))
-                {
-                    datesList.Remove((DateTime)date);
-                }
+                datesList.Remove((DateTime)date);
             }
 
             // Assigning a new collection raises a change of the SelectedDates property itself,
@@ -401,7 +398,7 @@ namespace Evrefen.iDeviceManager.UserControls
             }
             // A new collection is assigned so that the SelectedAlbums property itself reports a
             // change.
-            SelectedAlbums = new ObservableCollection<string>(selectedAlbums);
+            SelectedAlbums = selectedAlbums;
             SetHasFilter();
         }
 
@@ -557,7 +554,7 @@ namespace Evrefen.iDeviceManager.UserControls
                     selectedImportedBy.Remove((string)importedBy);
                 }
             }
-            SelectedImportedBy = new ObservableCollection<string>(selectedImportedBy);
+            SelectedImportedBy = selectedImportedBy;
             SetHasFilter();
         }
 
