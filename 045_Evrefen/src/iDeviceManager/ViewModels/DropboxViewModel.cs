@@ -408,15 +408,21 @@ namespace Evrefen.iDeviceManager.ViewModels
             {
                 IsLoading = true;
 
+                // The root breadcrumb carries the empty Root Id and stands for no parent, so it is
+                // never set as a parent and a folder at the top level renames with no leading
+                // parent path.
                 DirectoryInfoModel parent = BreadcrumbItems.LastOrDefault();
+                if (parent?.Id == Root)
+                {
+                    parent = null;
+                }
+
                 if (!string.Equals(model.Name, model.Rename, StringComparison.OrdinalIgnoreCase))
                 {
                     model.Rename = CreateUniqueFolderName(model.Rename);
                 }
 
-                // The root breadcrumb carries the empty Root Id, so it is never set as a parent
-                // and a folder at the top level renames with no leading parent path.
-                if (parent != null && parent.Id != string.Empty)
+                if (parent != null)
                 {
                     model.Parent = parent;
                 }
@@ -432,8 +438,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                 // the list; the list is not re-sorted after a rename.
                 int index = Folders.IndexOf(model);
                 Folders.Remove(model);
-                DirectoryInfoModel folderInfoModel = ConvertToDirectoryInfoModel(directoryInfo,
-                    parent != null && parent.Id != Root ? parent : null);
+                DirectoryInfoModel folderInfoModel = ConvertToDirectoryInfoModel(directoryInfo, parent);
 
                 Folders.Insert(index, folderInfoModel);
             }
