@@ -403,26 +403,22 @@ namespace Evrefen.iDeviceManager
                     }
 
                     await LoadThumbnailsAsync(processingQueue);
-
-                    // Only the items taken in this pass are removed, by thumbnail path. Requests
-                    // queued while the batch was loading remain for the next pass.
-                    foreach (var photo in processingQueue)
-                    {
-                        _thumbnailsPriorityLoad.Remove(photo.Thumbnail.Path);
-                    }
-
-                    processingQueue.Clear();
                 }
                 catch (Exception e)
                 {
                     _logging.Error(e);
-                    if (!_cancellationToken.IsCancellationRequested)
+                    if (_cancellationToken.IsCancellationRequested)
                     {
-                        foreach (var photo in processingQueue)
-                        {
-                            _thumbnailsPriorityLoad.Remove(photo.Thumbnail.Path);
-                        }
+                        continue;
                     }
+                }
+
+                // Only the items taken in this pass are removed, by thumbnail path, also when the
+                // pass failed, unless loading was cancelled. Requests queued while the batch was
+                // loading remain for the next pass.
+                foreach (var photo in processingQueue)
+                {
+                    _thumbnailsPriorityLoad.Remove(photo.Thumbnail.Path);
                 }
             }
         }
