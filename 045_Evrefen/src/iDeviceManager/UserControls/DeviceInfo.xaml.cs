@@ -63,18 +63,7 @@ namespace Evrefen.iDeviceManager.UserControls
             set
             {
                 this.SetValue(TotalSpaceProperty, value);
-
-                // Only the width calculation is clamped and the stored TotalSpace keeps the value
-                // as given. The clamp keeps the total bar from being shorter than the free bar.
-                if (value < this.FreeSpace)
-                {
-                    value = this.FreeSpace;
-                }
-
-                // Multiplying a long by a double gives a double with no integer truncation. For
-                // example, TotalSpace 1,400,000 with FreeSpace 700,000 gives widths 700 and 350.
-                this.TotalSpaceWidth = value > 0 ? this.BarMaxWidth : 0.0d;
-                this.FreeSpaceWidth = value > 0 ? this.FreeSpace * this.BarMaxWidth / value : 0.0d;
+                this.UpdateBarWidths();
             }
         }
 
@@ -84,17 +73,27 @@ namespace Evrefen.iDeviceManager.UserControls
             set
             {
                 this.SetValue(FreeSpaceProperty, value);
-                long total = this.TotalSpace;
-                // Same clamp as in TotalSpace, applied to a local copy so the stored TotalSpace is
-                // left unchanged.
-                if (total < value)
-                {
-                    total = value;
-                }
-
-                this.TotalSpaceWidth = total > 0 ? this.BarMaxWidth : 0.0d;
-                this.FreeSpaceWidth = total > 0 ? value * this.BarMaxWidth / total : 0.0d;
+                this.UpdateBarWidths();
             }
+        }
+
+        private void UpdateBarWidths()
+        {
+            long total = this.TotalSpace;
+            long free = this.FreeSpace;
+
+            // Only the width calculation is clamped, on a local copy, so the stored TotalSpace
+            // keeps the value as given. The clamp keeps the total bar from being shorter than the
+            // free bar.
+            if (total < free)
+            {
+                total = free;
+            }
+
+            // Multiplying a long by a double gives a double with no integer truncation. For
+            // example, TotalSpace 1,400,000 with FreeSpace 700,000 gives widths 700 and 350.
+            this.TotalSpaceWidth = total > 0 ? this.BarMaxWidth : 0.0d;
+            this.FreeSpaceWidth = total > 0 ? free * this.BarMaxWidth / total : 0.0d;
         }
 
         public double TotalSpaceWidth
