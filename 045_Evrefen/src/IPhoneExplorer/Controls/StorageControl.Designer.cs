@@ -683,18 +683,17 @@ namespace Evrefen.IPhoneExplorer.Controls
         void FilesListView_DragOver(object sender, DragEventArgs e)
         {
             var p = FilesListView.PointToScreen(Point.Empty);
-            if (FilesListView.SelectedItems.Count > 0
-                && e.Data.GetDataPresent("System.Windows.Forms.ListView.SelectedListViewItemCollection", true))
-            {
-                if (e.X > p.X + FilesListView.Width - 34 || e.Y < p.Y || e.Y > p.Y + FilesListView.Height - 34)
-                {
-                    var files = DownloadFiles(FilesListView);
-                    DoDragDrop(new DataObject(DataFormats.FileDrop, files), DragDropEffects.Copy);
-                }
-            }
-
             if (e.Data.GetDataPresent("System.Windows.Forms.ListView.SelectedListViewItemCollection", true))
             {
+                if (FilesListView.SelectedItems.Count > 0)
+                {
+                    if (e.X > p.X + FilesListView.Width - 34 || e.Y < p.Y || e.Y > p.Y + FilesListView.Height - 34)
+                    {
+                        var files = DownloadFiles(FilesListView);
+                        DoDragDrop(new DataObject(DataFormats.FileDrop, files), DragDropEffects.Copy);
+                    }
+                }
+
                 e.Effect = DragDropEffects.Copy;
                 return;
             }
