@@ -34,7 +34,10 @@ namespace Evrefen.Registry.Check
         /// </summary>
         public override RegKeyExList Check(ScanPath scanPath)
         {
-            RegKeyList subKeys = null, valSubKeys = null;
+            RegKeyList subKeys = null;
+            // The values below each Installer\UserData product key, read the first time an msiexec
+            // entry needs them and reused for every later entry of this scan.
+            System.Collections.Generic.Dictionary<string, RegKeyList> productValues = new System.Collections.Generic.Dictionary<string, RegKeyList>();
             bool bCheck = true;
 
             try
@@ -108,9 +111,12 @@ namespace Evrefen.Registry.Check
 
                                     bool bCheckInstaller = false;
 
-                                    if (valSubKeys != null)
-                                        valSubKeys.Dispose();
-                                    valSubKeys = RegFunc.GetRegistryValues(RKUserName.MainKey, RKUserName.SubKey, true, true);
+                                    string productPath = $@"{RKUserName.MainKey}\{RKUserName.SubKey}";
+                                    if (!productValues.TryGetValue(productPath, out RegKeyList valSubKeys))
+                                    {
+                                        valSubKeys = RegFunc.GetRegistryValues(RKUserName.MainKey, RKUserName.SubKey, true, true);
+                                        productValues.Add(productPath, valSubKeys);
+                                    }
 
                                     foreach (RegKey RKVal in valSubKeys)
                                     {
@@ -453,6 +459,14 @@ namespace Evrefen.Registry.Check
                 // Unexpected exceptions are logged and rethrown. Only cancels, disposed objects
                 // and range errors end the scan quietly.
                 throw;
+            }
+            finally
+            {
+                foreach (RegKeyList values in productValues.Values)
+                {
+                    if (values != null)
+                        values.Dispose();
+                }
             }
 
             // The list collected so far is returned even after a cancel or a caught registry or
