@@ -311,7 +311,7 @@ namespace Evrefen.Serialization.Util
                 }
                 else if (Nullable.GetUnderlyingType(sourceType)?.IsEnum == true)
                 {
-                    if (!(string.IsNullOrEmpty(tempValue)) && Nullable.GetUnderlyingType(sourceType)?.IsEnum == true)
+                    if (!(string.IsNullOrEmpty(tempValue)))
                     {
                         result = Enum.Parse(Nullable.GetUnderlyingType(sourceType), tempValue);
                     }
