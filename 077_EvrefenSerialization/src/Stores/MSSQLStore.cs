@@ -353,21 +353,10 @@ namespace Evrefen.Serialization.Stores
                     command.CommandText = queryString + "\r\nSET @scope_identity = SCOPE_IDENTITY()";
                     result = command.ExecuteNonQuery();
 
-                    // Does the server generate a key?
-                    identityParameter.Direction = ParameterDirection.Input;
-                    command.CommandText = "SELECT @scope_identity";
-                    SqlDataAdapter dataAdapter = new SqlDataAdapter(command);
-                    DataSet dataSet = new DataSet();
-                    dataSet.Clear();
-                    dataAdapter.Fill(dataSet);
-                    dataAdapter.Dispose();
-
-                    if (dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows != null && dataSet.Tables[0].Rows.Count > 0)
-                    {
-                        // A NULL from SCOPE_IDENTITY(), as after an insert into a table with no identity
-                        // column, is passed to ChangeType as DBNull.
-                        primaryKey = dataSet.Tables[0].Rows[0][0].ChangeType<T>();
-                    }
+                    // Does the server generate a key? The output parameter holds SCOPE_IDENTITY();
+                    // a NULL from it, as after an insert into a table with no identity column, is
+                    // passed to ChangeType as DBNull.
+                    primaryKey = identityParameter.Value.ChangeType<T>();
 
                     command.Parameters.Clear();
                 }
