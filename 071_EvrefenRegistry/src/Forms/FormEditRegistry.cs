@@ -389,7 +389,6 @@ namespace Evrefen.Registry.Forms
                         uValue = Convert.ToUInt32(hexTextbox1.TextUniCode);
                         if (uValue > UInt32.MaxValue || uValue < 0)
                         {
-                            _regKeyEx = null;
                             MessageBox.Show(strings.T10106, // warning:  error of valid number of DWORD or QWORD
                                             strings.T10104, // warning: error message 
                                             MessageBoxButtons.OK,
@@ -655,10 +654,8 @@ namespace Evrefen.Registry.Forms
                 }
                 else if (regKeyEx.KeyValue.GetType() == typeof(string[]))
                 {
-                    StringBuilder sb = new StringBuilder();
-                    // The elements are appended into one text, one element per line.
-                    sb.Append(string.Join(Environment.NewLine, (string[])regKeyEx.KeyValue));
-                    hexTextbox1.TextUniCode = sb.ToString();
+                    // The elements are joined into one text, one element per line.
+                    hexTextbox1.TextUniCode = string.Join(Environment.NewLine, (string[])regKeyEx.KeyValue);
                 }
                 else
                 {
