@@ -106,25 +106,12 @@ namespace Evrefen.RegistryScan.Check
 		{
 			_logger    = LogManager.GetLogger(typeof(CheckAutorun));
 		}
-		~CheckAutorun()
-		{
-			Dispose(false);
-		}
 		/// <summary>
 		/// Setting the helper properties to null disposes them through their setters. The error
 		/// collection is only released, not disposed, since it is the same instance Check returns.
 		/// </summary>
 		public void Dispose()
 		{
-			Dispose(true);
-			GC.SuppressFinalize(this);
-		}
-		private void Dispose(bool disposing)
-		{
-			if (!disposing)
-			{
-				return;
-			}
 			oFileFunc = null; 
 			oRegFunc = null;
 			_regkeyerrcol = null;

@@ -169,30 +169,10 @@ namespace Evrefen.RegistryScan.Check
         }
 
         /// <summary>
-        /// Class Destructor
-        /// </summary>
-        /// <returns></returns>
-        ~CheckHardware()
-        {
-            this.Dispose(false);
-        }
-
-        /// <summary>
         /// Releases all resources used by this instance
         /// </summary>
         public void Dispose()
         {
-            this.Dispose(true);
-            GC.SuppressFinalize(this);
-        }
-
-        private void Dispose(bool disposing)
-        {
-            if (!disposing)
-            {
-                return;
-            }
-
             this.oFileFunc = null;
             this.oRegFunc = null;
             this.oRegKeyErrCol = null;

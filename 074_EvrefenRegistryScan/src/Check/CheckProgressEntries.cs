@@ -184,15 +184,6 @@ namespace Evrefen.RegistryScan.Check
         }
 
         /// <summary>
-        /// Class Destructor
-        /// </summary>
-        /// <returns></returns>
-        ~CheckProgressEntries()
-        {
-            // Managed members release themselves; the result collection may still be in use.
-        }
-
-        /// <summary>
         /// Releases all resources used by this instance
         /// </summary>
         public void Dispose()

@@ -153,10 +153,6 @@ namespace Evrefen.RegistryScan.Check
 			this._logger = LogManager.GetLogger(typeof(CheckStartmenu));
 		}
 
-		~CheckStartmenu()
-		{
-			// Managed members, including the returned collection, are released only through Dispose.
-		}
 		public void Dispose()
 		{
 			this.oRegFunc=null;
@@ -164,7 +160,6 @@ namespace Evrefen.RegistryScan.Check
 			this.oScanPath=null;
 			this.oComputerInfo=null;
 			this._logger=null;
-			GC.SuppressFinalize(this);
 		}
 
 		#region Check Function
