@@ -563,13 +563,15 @@ namespace Evrefen.Registry.Check
                     if (commandKey.KeyValue == null) continue;
                     if (ExistFile(commandKey.KeyValue.ToString()))
                         continue;
+                    // The part of the command key below subKey is cut once; the test below only
+                    // looks for it in each key.
+                    var len = subKey.Length;
+                    var ex = commandKey.SubKey.Substring(len,
+                        commandKey.SubKey.Replace("\\command", "").Length - len);
                     var fileExit = regKeyValues.FindAll(internalKey =>
                     {
                         if (internalKey == null || internalKey.SubKey == null || subKey == null)
                             return true;
-                        var len = subKey.Length;
-                        var ex = commandKey.SubKey.Substring(len,
-                            commandKey.SubKey.Replace("\\command", "").Length - len);
                         return internalKey.SubKey.IndexOf(ex, StringComparison.InvariantCultureIgnoreCase) > -1;
                     });
                     copyRegKeyValues.AddRange(fileExit);
