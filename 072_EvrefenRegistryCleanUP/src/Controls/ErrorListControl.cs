@@ -639,7 +639,8 @@ namespace Evrefen.RegistryCleanUP.Controls
 							// hier die state der kompletten listbox setzen
 							CollapsibleListItem collapsibleListItem = new CollapsibleListItem();
 							int deletableItemsCount = _regKeyExList.FindAll(deletableItems => deletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && deletableItems.Delete).Count;
-							int nonDeletableItemsCount = _regKeyExList.FindAll(nonDeletableItems => nonDeletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && !nonDeletableItems.Delete).Count;
+							// Every entry of the package that is not ticked for deletion is unticked.
+							int nonDeletableItemsCount = countOfPackageEntries - deletableItemsCount;
 
 							// Every entry ticked gives Checked, none ticked gives Unchecked, and a
 							// mix gives Indeterminate.

@@ -669,10 +669,9 @@ namespace Evrefen.SystemControl.Controls
                             deletableItemsCount = _regKeyExList.FindAll(
                                                                 delegate(RegKeyEx deletableItems) {return deletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && deletableItems.Delete;}
                                                               ).Count;
-                            // Anzahl der nicht angekreuzte Eintraege zaehlen
-                            nonDeletableItemsCount = _regKeyExList.FindAll(
-                                                                    delegate(RegKeyEx nonDeletableItems){ return nonDeletableItems.PackageGuid.Equals(regKeyEx.PackageGuid) && !nonDeletableItems.Delete;}
-                                                                 ).Count;
+                            // Anzahl der nicht angekreuzte Eintraege: the package's entries that
+                            // are not ticked.
+                            nonDeletableItemsCount = regKeyExCount - deletableItemsCount;
                             // Entsprechende anhaekeln bestimmen
                             colListItem.CheckboxCheckState = nonDeletableItemsCount == 0 ? CheckState.Checked :
                                                              deletableItemsCount == 0 ? CheckState.Unchecked :
