@@ -70,7 +70,8 @@ namespace Evrefen.Serialization.Util
                     && constructorInfo.GetParameters().Select(p => p.ParameterType).SequenceEqual(controllerParameters)))
                 {
                     constructorInfo = classType.GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public, null, controllerParameters, null);
-                    // A missing constructor is also cached, as null.
+                    // The constructor found last is kept for the next call; a missing one is kept as
+                    // null, which the test above never reuses, so it is looked up again.
                     _constructorCache[classType] = constructorInfo;
                 }
 
