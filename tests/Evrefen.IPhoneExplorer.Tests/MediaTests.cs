@@ -29,12 +29,11 @@ namespace Evrefen.IPhoneExplorer.Tests
             var list = Field<ListView>(pictures, "FilesListView");
             Assert.True(_app.WaitFor(() => Names(list).Contains("IMG_0002.JPG")));
 
-            _app.OnUi(() =>
-            {
-                list.Items.Cast<ListViewItem>().Single(item => item.Text == "IMG_0002.JPG").Selected = true;
-                // The download button asks for a folder, then downloads the selection there.
-                Call(pictures, "DownloadFilesAsync", list.SelectedItems, _app.LocalPath, false, null);
-            });
+            _app.OnUi(() => list.Items.Cast<ListViewItem>().Single(item => item.Text == "IMG_0002.JPG").Selected = true);
+            // Selecting a picture downloads it to the temp folder for its preview.
+            Assert.True(_app.WaitFor(() => _app.OnUi(() => _app.Form.Frame.DownloadCache.Any(file => Path.GetFileName(file) == "IMG_0002.JPG"))));
+            // The download button asks for a folder, then downloads the selection there.
+            _app.OnUi(() => Call(pictures, "DownloadFilesAsync", list.SelectedItems, _app.LocalPath, false, null));
             Assert.True(_app.WaitFor(() => File.Exists(Path.Combine(_app.LocalPath, "IMG_0002.JPG"))));
         }
 

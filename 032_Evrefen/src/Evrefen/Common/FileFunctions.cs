@@ -191,6 +191,9 @@ namespace Evrefen.Common
 				{
 					if (keepExisting)
 						return false;
+					// A file moved or copied onto itself is already in place; deleting the destination would delete it.
+					if (string.Equals(Path.GetFullPath(source), Path.GetFullPath(destination), StringComparison.OrdinalIgnoreCase))
+						return true;
 					File.Delete(destination);
 				}
 				string directory = Path.GetDirectoryName(destination);
