@@ -500,6 +500,7 @@ namespace Evrefen.SysBackup.Worker
     public virtual long AvailableFreeDiskSpace(Profile profile)
     {
       _profile = profile;
+      _availableDisksize = 0;
       _isBackupsizeSearched = false;
       _isDiskspaceSearched = false;
       return AvailableFreeDiskSpace();
@@ -903,7 +904,13 @@ namespace Evrefen.SysBackup.Worker
       }) )
         return;
 
-      FileInfo[] files = directory.GetFiles();
+      FileInfo[] files;
+      try {
+        files = directory.GetFiles();
+      } catch( UnauthorizedAccessException ex ) {
+        Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, ex);
+        return;
+      }
       BackupFile existingBakcFile;
       foreach( FileInfo file in files ) {
         if( WorkerProfile.ExceptionList.Exists(delegate(BackupFile filePath)
