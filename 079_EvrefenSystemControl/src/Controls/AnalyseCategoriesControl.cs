@@ -327,6 +327,10 @@ namespace Evrefen.SystemControl.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                Evrefen.Controls.Forms.Themes.ThemeManager.SchemeChanged -=
+                    new EventHandler(ThemeManager_SchemeChanged);
+
             if (disposing && components != null)
                 components.Dispose();
 
