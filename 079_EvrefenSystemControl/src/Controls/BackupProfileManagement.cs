@@ -162,13 +162,13 @@ namespace Evrefen.SystemControl.Controls
                             // now names the target inside it.
                             profile.ProfilePath = Frame.DataPath;
                             var profileFullFilePath = Frame.DataPath + profile.ProfileFileName;
-                            // The copy is skipped when the target path already equals the
+                            // The copy is skipped when the chosen file already is the
                             // data-folder path, ignoring case.
-                            if (!profile.ProfileFullFilePath.Equals(profileFullFilePath, StringComparison.InvariantCultureIgnoreCase))
+                            if (!fileName.Equals(profileFullFilePath, StringComparison.InvariantCultureIgnoreCase))
                             {
                                 if (CheckForExistsProfile(profile.ProfileFullFilePath, profile.Name) == DialogResult.Yes)
                                 {
-                                    Frame.FileFunction.Copy(profile.ProfileFullFilePath, Frame.DataPath + profile.ProfileFileName);
+                                    Frame.FileFunction.Copy(fileName, Frame.DataPath + profile.ProfileFileName);
                                 }
                             }
                         }
