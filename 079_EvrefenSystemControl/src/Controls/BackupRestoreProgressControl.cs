@@ -39,6 +39,8 @@ namespace Evrefen.SystemControl.Controls
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				ThemeManager.SchemeChanged -= new EventHandler(this.ThemeManager_SchemeChanged);
 			if (disposing && components != null)
 				components.Dispose();
 
@@ -376,8 +378,7 @@ namespace Evrefen.SystemControl.Controls
 			// Throws NullReferenceException on a null frame, though the designer constructor
 			// passes null to the base.
 			frame.CultureChanged += new EventHandler(SetDefaultTexts);
-			// The handler goes on the static ThemeManager event and is never removed in Dispose,
-			// so the manager keeps this control reachable after it is closed.
+			// The handler goes on the static ThemeManager event and is removed again in Dispose.
 			ThemeManager.SchemeChanged += new EventHandler(this.ThemeManager_SchemeChanged);
 			InitializeComponent();
 		}
