@@ -1171,9 +1171,9 @@ namespace Evrefen.SystemControl.Controls
 
         private void ListView_ItemCheck(object sender, ItemCheckEventArgs e)
         {
-            // The select-all box is taken from the selected tab, which is the tab of the list that
-            // raised the event. Each list tab holds exactly one CheckBox.
-            foreach (Control ctrl in tabControl1.SelectedTab.Controls)
+            // The select-all box is taken from the tab that holds the list that raised the event.
+            // Each list tab holds exactly one CheckBox.
+            foreach (Control ctrl in ((Control)sender).Parent.Controls)
             {
                 if ((ctrl is CheckBox) && (sender is ListView))
                 {
@@ -1807,6 +1807,10 @@ namespace Evrefen.SystemControl.Controls
         {
             try
             {
+                // The ItemCheck handler is detached while items are rebuilt and attached again in
+                // finally. This keeps the fill from touching Changes or the select-all box even if
+                // an exception cuts the loop short.
+                lvwControlPanel.ItemCheck -= ListView_ItemCheck;
                 if (updateList == false && lvwControlPanel.Items.Count > 0)
                 {
                     return;
@@ -1819,10 +1823,6 @@ namespace Evrefen.SystemControl.Controls
                 Trace.WriteLine(null, TraceLevel.Verbose, "BeginUpdate - clear list");
                 lvwControlPanel.SuspendLayout();
                 lvwControlPanel.Items.Clear();
-                // The ItemCheck handler is detached while items are rebuilt and attached again in
-                // finally. This keeps the fill from touching Changes or the select-all box even if
-                // an exception cuts the loop short.
-                lvwControlPanel.ItemCheck -= ListView_ItemCheck;
                 Trace.WriteLine(null, TraceLevel.Verbose, "WinConfig analysis");
                 WinConfig[] winConfigCollection = WinConfig.GetTweakOptions(Frame, WinTweakType.ControlPanel);
                 foreach (WinConfig winConfig in winConfigCollection)
@@ -1843,7 +1843,7 @@ namespace Evrefen.SystemControl.Controls
                     item.Text = winConfig.Text;
                     // In this list an item is checked when the stored value differs from the
                     // default.
-                    item.Checked = !(winConfig.KeyValue == winConfig.Default);
+                    item.Checked = !object.Equals(winConfig.KeyValue, winConfig.Default);
                     item.Tag = winConfig;
                     Trace.WriteLine(null, TraceLevel.Verbose, string.Format("create {0} ListViewItem", winConfig.Text));
                     if (winConfig.SmallImage != null)
