@@ -228,7 +228,7 @@ namespace Evrefen.SystemControl.Controls
     private void HDDAutoClearingControl_Load(object sender, EventArgs e)
     {
       // Dropping both lists forces a fresh deserialisation from Frame.DataPath on the next access,
-      // so "Update" (F5) and the reload after removing a task discard unsaved in-memory edits.
+      // so "Update" (F5) discards unsaved in-memory edits.
       _directoryClear = null; 
       _filesToDelete = null;
       // The list and task control are filled from a short one-shot timer instead of directly in
@@ -526,8 +526,8 @@ namespace Evrefen.SystemControl.Controls
           _lastStatus = LastStatus.Removed;
 
           // Reloading rebuilds the task control, which now creates a new, not yet saved task; it
-          // also re-reads both lists from disk.
-          HDDAutoClearingControl_Load(sender, e);
+          // keeps both in-memory lists.
+          tmrLoad.Start();
         }
 
       }
