@@ -649,8 +649,11 @@ namespace Evrefen.SystemControl.Controls
             // liste der animationen
             //
             NamedMenuAnimation.CultureChanged();
+            bool wasLoading = _isLoading;
+            _isLoading = true;
             this.cboMenuAnimation.DataSource = NamedMenuAnimation.MenuAnimationList;
             this.cboMenuAnimation.DisplayMember = "Name";
+            _isLoading = wasLoading;
             //
             Officecomponent_RunningChanged(sender, e);
             //
@@ -792,7 +795,6 @@ namespace Evrefen.SystemControl.Controls
                 OfficeCommon settings = (OfficeComponent as IOfficeCommon).CommonSettings;
                 if (settings != null)
                 {
-                    rdoDisableAllControlsWithoutNotice.Checked = settings.DisableAllControlsWithoutNotice;
                     ckbSecuredMode.Checked = settings.SecuredMode;
                     switch (settings.ActiveXControl)
                     {
@@ -811,6 +813,7 @@ namespace Evrefen.SystemControl.Controls
                             rdoPromptBeforeActivateControls.Checked = true;
                             break;
                     }
+                    rdoDisableAllControlsWithoutNotice.Checked = settings.DisableAllControlsWithoutNotice;
                 }
             }
         }
