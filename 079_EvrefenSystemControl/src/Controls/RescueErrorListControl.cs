@@ -221,7 +221,7 @@ namespace Evrefen.SystemControl.Controls {
     }
 
     public bool RestoreErrorList(RegKeyExList regKeyExList) {
-      bool ret = true;
+      bool ret = false;
       Cursor = Cursors.WaitCursor;
 
       try {
