@@ -507,16 +507,16 @@ namespace Evrefen.SystemControl.Forms
 
 				Screen screen = Screen.FromControl(this);
 				Rectangle rectDisp = screen.Bounds;
-				int displayWidth = rectDisp.Width;
+				int displayWidth = rectDisp.Right;
 
 				Point location;
-				// If that edge passes the display width, the offset is moved left. For example,
+				// If that edge passes the display's right edge, the offset is moved left. For example,
 				// with a 1280 display and an edge at 1500, the offset is 1280 − 1500 − 20, which
 				// is −240. Otherwise the popup lines up with the button's left edge. The Y offset
 				// is 62 in both cases.
 				if (displayWidth < locationRescueForm)
 				{
-					location = new Point(screen.Bounds.Width - locationRescueForm - 20, 62);
+					location = new Point(rectDisp.Right - locationRescueForm - 20, 62);
 				}
 				else
 				{
