@@ -65,6 +65,8 @@ namespace Evrefen.SystemControl.Forms
 			if (frame == null)
 				return;
 
+			if (_frame != null)
+				_frame.CultureChanged -= new EventHandler(Frame_CultureChanged);
 			_frame = frame;
 
 			_frame.CultureChanged += new EventHandler(Frame_CultureChanged);
@@ -155,6 +157,8 @@ namespace Evrefen.SystemControl.Forms
 		{
 			if (disposing)
 			{
+				if (_frame != null)
+					_frame.CultureChanged -= new EventHandler(Frame_CultureChanged);
 				if (components != null)
 				{
 					components.Dispose();
