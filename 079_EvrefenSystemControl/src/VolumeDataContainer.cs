@@ -199,9 +199,8 @@ namespace Evrefen.SystemControl
                     _defragWorker.CancelAsync();
                 }
             }
-            // Dropping the reference right after CancelAsync means a cancelled worker can still
-            // finish and raise Defragmented with this container, which by then holds the new item
-            // and disk.
+            // Dropping the reference right after CancelAsync is safe: a cancelled or replaced
+            // worker discards its results and raises no event for the new item and disk.
             _defragWorker = null;
 
             if (_analysisWorker != null)
@@ -239,15 +238,23 @@ namespace Evrefen.SystemControl
                 // exception is only traced, so the event still fires with Analysis unchanged.
                 dataContainer.Volume.DefragAnalysis(out analysis, out recommended);
 
+                if (((BackgroundWorker)sender).CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+
                 dataContainer.Analysis = analysis;
                 dataContainer.DefragRecommended = recommended;
             }
             catch (Exception exc)
             {
                 // Failures are traced and swallowed so the completed handler always runs and the
-                // list is always told the volume finished.
+                // list is told the volume finished unless the run was cancelled.
                 Trace.WriteLine(Owner, TraceLevel.Error, exc, Resources.strings.ErrorOnWMIDefragAnalysis);
             }
+
+            e.Cancel = ((BackgroundWorker)sender).CancellationPending;
 
             // The result is the container itself, whether or not WMI succeeded; listeners read
             // Analysis and DefragRecommended to tell the outcome.
@@ -256,6 +263,11 @@ namespace Evrefen.SystemControl
 
         private void AnalysisBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Cancelled || sender != _analysisWorker)
+            {
+                return;
+            }
+
             WorkingTimer.Stop();
 
             // Runs on the thread that started the worker, so handlers may touch the ListViewItem
@@ -274,6 +286,12 @@ namespace Evrefen.SystemControl
                 // only on success.
                 dataContainer.Volume.Defrag(true, out analysis);
 
+                if (((BackgroundWorker)sender).CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+
                 dataContainer.Defrag = analysis;
             }
             catch (Exception exc)
@@ -281,11 +299,17 @@ namespace Evrefen.SystemControl
                 Trace.WriteLine(Owner, TraceLevel.Error, exc, Resources.strings.ErrorOnWMIDefragAnalysis);
             }
 
+            e.Cancel = ((BackgroundWorker)sender).CancellationPending;
+
             e.Result = dataContainer;
         }
 
         private void DefragBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Cancelled || sender != _defragWorker)
+            {
+                return;
+            }
             // Shared by both workers, so one finishing stops progress ticks while the other may
             // still run.
             WorkingTimer.Stop();
