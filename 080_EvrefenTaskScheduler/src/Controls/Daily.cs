@@ -46,8 +46,13 @@ namespace Evrefen.TaskScheduler.Controls
 			get
 			{
 				// Every read builds a fresh DailyTrigger from the stored start hour and minute,
-				// replacing whatever the setter stored.
+				// keeping the interval chosen in the picker, or the stored one before loading.
+				DailyTrigger stored = this._trigger;
 				this._trigger = new DailyTrigger((ushort)this._starttime.Hour, (ushort)this._starttime.Minute);
+				if (this._loaded)
+					this._trigger.DaysInterval = (ushort)this.dtpInterval.Value.Day;
+				else if (stored != null)
+					this._trigger.DaysInterval = stored.DaysInterval;
 				return this._trigger;
 			}
 			set { this._trigger = (DailyTrigger)value; }
@@ -156,6 +161,7 @@ namespace Evrefen.TaskScheduler.Controls
 
 		private DateTime _starttime;
 		private DailyTrigger _trigger;
+		private bool _loaded;
 
 		private void Daily_Load(object sender, System.EventArgs e)
 		{
@@ -165,6 +171,7 @@ namespace Evrefen.TaskScheduler.Controls
 			// The interval is shown as a January 2006 day with format "dd", so it must be 1 to 31.
 			// An interval of 3 gives 3 Jan 2006, shown as "03".
 			dtpInterval.Value = new DateTime(2006, 1, (int)((DailyTrigger)TaskTrigger).DaysInterval);
+			this._loaded = true;
 			this.dtpInterval.ValueChanged += PropertiesChanged;
 		}
 	}
