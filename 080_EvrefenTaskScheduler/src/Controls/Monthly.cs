@@ -243,6 +243,7 @@ namespace Evrefen.TaskScheduler.Controls
 		{
 			// Detached during load so the programmatic selections raise no PropertiesChanged.
 			this.cboWhichWeeks.SelectedIndexChanged -= PropertiesChanged;
+			this.cboDaysOfWeek.SelectedIndexChanged -= PropertiesChanged;
 			this.rdoDayOfMonth.Click -= PropertiesChanged;
 			this.rdoDayOfMonth2.Click -= PropertiesChanged;
 			this.dtpDays.ValueChanged -= PropertiesChanged;
@@ -272,6 +273,7 @@ namespace Evrefen.TaskScheduler.Controls
 			this.rdoDayOfMonth2.Click += PropertiesChanged;
 			this.rdoDayOfMonth.Click += PropertiesChanged;
 			this.cboWhichWeeks.SelectedIndexChanged += PropertiesChanged;
+			this.cboDaysOfWeek.SelectedIndexChanged += PropertiesChanged;
 		}
 
 		private void btnMonths_Click(object sender, System.EventArgs e)
