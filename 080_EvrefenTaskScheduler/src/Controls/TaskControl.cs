@@ -430,6 +430,8 @@ namespace Evrefen.TaskScheduler.Controls
 			{
 				this.dtpStartTime.Value = task2Open.NextRunTime;
 			}
+			if (!isNewTask)
+				this.ckbRunOnlyIfLoggedOn.Checked = false;
 			this.CheckTaskFlags(task2Open.Flags);
 			this.LoadIconFile(task2Open.ApplicationName);
 
@@ -443,9 +445,9 @@ namespace Evrefen.TaskScheduler.Controls
 		private void CheckPropPages(PropPages flags)
 		{
 			// Decodes the PropPages value bit by bit from the highest bit down: bValue 3, 2, 1
-			// test the weights 4, 2 and 1. Weight 4 shows the properties tab, weight 1 the
-			// application tab, and weight 2 is consumed without effect. For example, 5 subtracts 4
-			// (properties), skips 2 because 1 - 2 is negative, then subtracts 1 (application).
+			// test the weights 4, 2 and 1. The properties tab (the schedule) is shown for every
+			// value, as each caller needs it; weight 1 adds the application tab. For example, 5
+			// subtracts 4, skips 2 because 1 - 2 is negative, then subtracts 1 (application).
 			byte bValue = 3;
 			byte bBitMask = 0;
 			byte bDivValue = 0;
@@ -501,6 +503,7 @@ namespace Evrefen.TaskScheduler.Controls
 
 			while (sBitMask > 0)
 			{
+				lctrlCheck = null;
 				switch (sValue)
 				{
 					case 1: sDivValue = 1; break;
@@ -521,7 +524,8 @@ namespace Evrefen.TaskScheduler.Controls
 				if ((sBitMask - sDivValue) > -1)
 				{
 					sBitMask -= sDivValue;
-					lctrlCheck.Checked = true;
+					if (lctrlCheck != null)
+						lctrlCheck.Checked = true;
 				}
 
 				sValue--;
