@@ -146,7 +146,7 @@ namespace Evrefen.TaskScheduler
             // A parameter that does not start with a quote is wrapped as one quoted argument: -x 5
             // becomes "-x 5", and string.Empty becomes "". Strings already built as "a" "b" are
             // kept as they are.
-            if(parameter.StartsWith("\""))
+            if(parameter != null && parameter.StartsWith("\""))
                 newTask.Parameters = parameter;
             else
                 newTask.Parameters = "\"" + parameter + "\"";
@@ -349,7 +349,7 @@ namespace Evrefen.TaskScheduler
             if (newTask == null)
                 throw new TaskNotFoundException(strings.T90001, taskName);
 
-            if(parameter.StartsWith("\""))
+            if(parameter != null && parameter.StartsWith("\""))
                 newTask.Parameters = parameter;
             else
                 newTask.Parameters = "\"" + parameter + "\"";
