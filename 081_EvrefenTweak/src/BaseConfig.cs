@@ -187,9 +187,9 @@ namespace Evrefen.Tweak
             }
 
             // When no provider's URLSpecial matches the machine-wide CustomizeSearch value, the
-            // first provider in the XML list is marked current; with a match it is forced to
-            // false. Throws if the XML yields no search nodes, because the list is then empty.
-            modelist[0].CurrentSetting = !found;
+            // first provider in the XML list is marked current; with a match it is left as set
+            // above. Throws if the XML yields no search nodes, because the list is then empty.
+            if (!found) modelist[0].CurrentSetting = true;
             Trace.WriteLine(null, System.Diagnostics.TraceLevel.Info, "GetTweakOptions <-");
             return modelist.ToArray();
         }
