@@ -65,11 +65,11 @@ namespace Evrefen.Tweak
         /// </summary>
         public override void Change(bool newValue)
         {
-            if (newValue && (int)this.Default == 0)
+            if (newValue && this.Default is int && (int)this.Default == 0)
             {
                 this.KeyValue = 1;
             }
-            else if (newValue && (int)this.Default == 1)
+            else if (newValue && this.Default is int && (int)this.Default == 1)
             {
                 this.KeyValue = 0;
             }
