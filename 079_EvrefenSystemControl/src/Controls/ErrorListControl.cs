@@ -280,16 +280,17 @@ namespace Evrefen.SystemControl.Controls
         {
             if (e != null && e.GroupListItem != null && _regKeyExList != null)
             {
-                // Collapsing clears the current detail rows. Every expansion builds a new
-                // container and attaches it to the clicked group, and _colListViewContainer then
+                // Collapsing clears the detail rows of the clicked group. Every expansion builds a
+                // new container and attaches it to the clicked group, and _colListViewContainer then
                 // refers to that latest container.
-                if (!e.GroupListItem.IsExpanded && _colListViewContainer != null && _colListViewContainer.ListItems != null)
+                if (!e.GroupListItem.IsExpanded && e.GroupListItem.DetailsContainer is CollapsibleListViewContainer && ((CollapsibleListViewContainer)e.GroupListItem.DetailsContainer).ListItems != null)
                 {
-                    _colListViewContainer.ListItems.Clear();
+                    ((CollapsibleListViewContainer)e.GroupListItem.DetailsContainer).ListItems.Clear();
                 }
                 else
                 {
-                    _colListViewContainer = new CollapsibleListViewContainer();
+                    CollapsibleListViewContainer container = new CollapsibleListViewContainer();
+                    _colListViewContainer = container;
                     _colListViewContainer.Dock = DockStyle.Fill;
                     _colListViewContainer.ItemMouseHover += new EventHandler<ListViewItemMouseHoverEventArgs>(ColListViewContainer_MouseHover);
                     _colListViewContainer.MouseHover += new EventHandler(ColListViewContainer_MouseHover);
@@ -348,7 +349,7 @@ namespace Evrefen.SystemControl.Controls
                                 }
                                 else
                                 {
-                                    listViewItem.SubItems.Add(regKey.KeyValue.ToString());
+                                    listViewItem.SubItems.Add(regKey.KeyValue != null ? regKey.KeyValue.ToString() : String.Empty);
                                 }
                             }
                             else if (regKey.KeyType == typeof(int) || regKey.KeyType == typeof(uint))
@@ -359,7 +360,7 @@ namespace Evrefen.SystemControl.Controls
                                 if (regKey.KeyValue != null)
                                 {
                                     // sieht man am sinnvollsten in Registrierungs-Editor - Taskmanager ist auch ein Haufen Dreck im Bezug auf die Darstellung
-                                    if(Convert.ToInt32(regKey.KeyValue) < 0) regKey.KeyValue = 4294967295L + Convert.ToInt32(regKey.KeyValue) + 1L;
+                                    if(Convert.ToInt64(regKey.KeyValue) < 0) regKey.KeyValue = 4294967295L + Convert.ToInt64(regKey.KeyValue) + 1L;
                                     // A negative int has just been moved into the unsigned range
                                     // and written back into KeyValue as a long, so -1 becomes
                                     // 4294967295 and is shown as 0xFFFFFFFF (4294967295). The hex
@@ -423,8 +424,10 @@ namespace Evrefen.SystemControl.Controls
 
                         // Pending window messages run between rows, so the window keeps repainting
                         // while large packages load. Other handlers of this control can run in
-                        // between.
+                        // between; a click on another group replaces _colListViewContainer, so it
+                        // is set back to this group's container before the row is added.
                         Application.DoEvents();
+                        _colListViewContainer = container;
                         _colListViewContainer.ListItems.Add(listViewItem);
                     }
 
