@@ -297,15 +297,16 @@ namespace Evrefen.RegistryCleanUP.Controls
 			if (e == null || e.GroupListItem == null || _regKeyExList == null)
 				return;
 
-			// Collapsing only empties the detail rows. Expanding always builds a new container, so
-			// details never carry over between groups.
-			if (!e.GroupListItem.IsExpanded && _colListViewContainer != null && _colListViewContainer.ListItems != null)
+			// Collapsing only empties the detail rows of the clicked group. Expanding always builds a
+			// new container, so details never carry over between groups.
+			if (!e.GroupListItem.IsExpanded && e.GroupListItem.DetailsContainer is CollapsibleListViewContainer collapsedContainer && collapsedContainer.ListItems != null)
 			{
-				_colListViewContainer.ListItems.Clear();
+				collapsedContainer.ListItems.Clear();
 				return;
 			}
 
-			_colListViewContainer = new CollapsibleListViewContainer();
+			CollapsibleListViewContainer container = new CollapsibleListViewContainer();
+			_colListViewContainer = container;
 			_colListViewContainer.Dock = DockStyle.Fill;
 			_colListViewContainer.ItemMouseHover += this.ColListViewContainer_MouseHover;
 			_colListViewContainer.MouseHover += this.ColListViewContainer_MouseHover;
@@ -362,7 +363,7 @@ namespace Evrefen.RegistryCleanUP.Controls
 						if (regKeyEx.KeyValue is string[])
 							listViewItem.SubItems.Add(RegistryFunctions.ConvertStringArray2String(regKeyEx.KeyValue as string[]));
 						else
-							listViewItem.SubItems.Add(regKeyEx.KeyValue.ToString());
+							listViewItem.SubItems.Add(regKeyEx.KeyValue != null ? regKeyEx.KeyValue.ToString() : string.Empty);
 					}
 					else if (regKeyEx.KeyType == typeof(int) || regKeyEx.KeyType == typeof(UInt32))
 					{
@@ -372,8 +373,8 @@ namespace Evrefen.RegistryCleanUP.Controls
 
 						if (regKeyEx.KeyValue != null)
 						{
-							if (Convert.ToInt32(regKeyEx.KeyValue) < 0)
-								regKeyEx.KeyValue = System.UInt32.MaxValue + Convert.ToInt32(regKeyEx.KeyValue) + 1;
+							if (Convert.ToInt64(regKeyEx.KeyValue) < 0)
+								regKeyEx.KeyValue = System.UInt32.MaxValue + Convert.ToInt64(regKeyEx.KeyValue) + 1;
 
 							string hexValue = Convert.ToUInt32(regKeyEx.KeyValue).ToString("X");
 
@@ -420,8 +421,10 @@ namespace Evrefen.RegistryCleanUP.Controls
 				}
 
 				// Lets the window repaint and handle input while a large package fills. Other
-				// handlers can run in between these steps.
+				// handlers can run in between these steps; a click on another group replaces
+				// _colListViewContainer, so it is set back to this group's container first.
 				Application.DoEvents();
+				_colListViewContainer = container;
 				_colListViewContainer.ListItems.Add(listViewItem);
 
 			}
