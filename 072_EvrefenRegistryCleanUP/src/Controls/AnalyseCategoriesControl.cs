@@ -508,6 +508,8 @@ namespace Evrefen.RegistryCleanUP.Controls
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				ThemeManager.SchemeChanged -= new EventHandler(ThemeManager_SchemeChanged);
 			if (disposing && (components != null))
 			{
 				components.Dispose();
