@@ -6,6 +6,8 @@ namespace Evrefen.OfficeCleanUP.Forms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _frame != null)
+                _frame.CultureChanged -= Frame_CultureChanged;
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -72,6 +72,8 @@ namespace Evrefen.OfficeCleanUP.Forms
             if (frame == null)
                 return;
 
+            if (_frame != null)
+                _frame.CultureChanged -= Frame_CultureChanged;
             _frame = frame;
             _frame.CultureChanged += Frame_CultureChanged;
 
