@@ -146,6 +146,35 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void ResetChangesOnTheRegistrationTabUndoesAPendingTweak()
+        {
+            _fixture.Click("rbbControlPanel_Click");
+            var panel = Assert.IsType<ControlPanelControl>(_fixture.ClientControl);
+            var list = Field<ListView>(panel, "lvwDesktop");
+            var tabs = Field<TabControl>(panel, "tabControl1");
+            tabs.SelectedIndex = 0;
+            FormMainFixture.Pump(() => list.Items.Count > 0, 10);
+            var item = list.Items[0];
+            bool stored = item.Checked;
+            item.Checked = !stored;
+            // The Registration tab has no select-all box.
+            tabs.SelectedIndex = 8;
+            int toggles = 0;
+            ItemCheckEventHandler count = (s, e) => { if (++toggles > 10) throw new InvalidOperationException("Reset keeps toggling the item"); };
+            list.ItemCheck += count;
+            try
+            {
+                FormMainFixture.Call(panel, "ResetChanges_Click");
+            }
+            finally
+            {
+                list.ItemCheck -= count;
+                tabs.SelectedIndex = 0;
+            }
+            Assert.Equal(stored, item.Checked);
+        }
+
+        [Fact]
         public void InternetExplorerTweakIsWrittenToTheRegistryAndRemovedAgain()
         {
             const string policies = @"Software\Policies\Microsoft\Internet Explorer\Control Panel";
