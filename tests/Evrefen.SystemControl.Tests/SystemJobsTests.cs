@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Evrefen.Controls;
 using Evrefen.Controls.ChartControls.Pie;
 using Evrefen.Controls.Forms.Themes;
+using Evrefen.Registry.Data;
 using Evrefen.SysBackup.Data;
 using Evrefen.SystemControl.Controls;
 using Evrefen.SystemControl.Forms;
@@ -184,6 +186,23 @@ namespace Evrefen.SystemControl.Tests
             Assert.Equal(1, Microsoft.Win32.Registry.CurrentUser.OpenSubKey(policies).GetValue("HomePage"));
             CheckAndApply(ie, "lvwGeneral", "HomePage", "ApplySettings_Click", false);
             Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(policies).GetValue("HomePage"));
+        }
+
+        [Fact]
+        public void RescuedGroupWithAnEmptyMultiStringAndANegativeDwordOpensAgain()
+        {
+            var rescue = (RescueErrorListControl)FormMainFixture.Get(_fixture.Form, "RescueControl");
+            Guid package = Guid.NewGuid();
+            var multi = new RegKeyEx { MainKey = Microsoft.Win32.Registry.CurrentUser, SubKey = @"Software\EvrefenTest", KeyName = "Empty", ValueType = RegistryValueKind.MultiString, KeyType = typeof(string[]), KeyValue = new string[0], PackageGuid = package };
+            var dword = new RegKeyEx { MainKey = Microsoft.Win32.Registry.CurrentUser, SubKey = @"Software\EvrefenTest", KeyName = "Minus", ValueType = RegistryValueKind.DWord, KeyType = typeof(int), KeyValue = -1, PackageGuid = package };
+            rescue.AddErrorList(new RegKeyExList { multi, dword }, true);
+            var group = Field<CollapsibleListView>(Field<ErrorListControl>(rescue, "errorListControl1"), "clvErrorList").Items.Single();
+            // Open, close and open again: the detail rows are built twice.
+            group.PerformClick();
+            group.PerformClick();
+            group.PerformClick();
+            Assert.Equal(2, ((CollapsibleListViewContainer)group.DetailsContainer).ListItems.Count);
+            Assert.Equal(4294967295L, dword.KeyValue);
         }
 
         [Fact]
