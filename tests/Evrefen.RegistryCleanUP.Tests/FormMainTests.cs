@@ -165,6 +165,31 @@ namespace Evrefen.RegistryCleanUP.Tests
             });
         }
 
+        [Fact]
+        public void GroupWithAnEmptyMultiStringAndANegativeDwordOpensAgain()
+        {
+            Ui.RunSta(() =>
+            {
+                using (var form = new FormMain(new Controller()))
+                {
+                    form.Show();
+                    Guid package = Guid.NewGuid();
+                    var multi = new RegKeyEx { MainKey = Microsoft.Win32.Registry.CurrentUser, SubKey = _fixtureKey, KeyName = "Empty", ValueType = RegistryValueKind.MultiString, KeyType = typeof(string[]), KeyValue = new string[0], PackageGuid = package };
+                    var dword = new RegKeyEx { MainKey = Microsoft.Win32.Registry.CurrentUser, SubKey = _fixtureKey, KeyName = "Minus", ValueType = RegistryValueKind.DWord, KeyType = typeof(int), KeyValue = -1, PackageGuid = package };
+                    ErrorListControl list = Ui.Find<ErrorListControl>(form.AnalyseControl, "ctlErrorList");
+                    list.Add(new RegKeyExList { multi, dword });
+
+                    CollapsibleListItem header = Ui.Find<CollapsibleListView>(list, "clvErrorList").Items.Single();
+                    // Open, close and open again: the detail rows are built twice.
+                    header.PerformClick();
+                    header.PerformClick();
+                    header.PerformClick();
+                    Assert.Equal(4294967295L, dword.KeyValue);
+                    form.Close();
+                }
+            });
+        }
+
         private RegKeyEx ErrorEntry(Guid package, bool delete)
         {
             var regKey = new RegKey { MainKey = Microsoft.Win32.Registry.CurrentUser, SubKey = _fixtureKey, KeyName = "UninstallString" };
