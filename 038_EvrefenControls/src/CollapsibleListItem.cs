@@ -7,9 +7,9 @@ namespace Evrefen.Controls
 {
     /// <summary>
     /// One entry of a CollapsibleListView: a header row with a check box and the Text (several
-    /// lines allowed). Clicking the header raises ItemClicked (the handler may set
-    /// DetailsContainer) and then expands or collapses the item; expanded, the DetailsContainer is
-    /// shown below the header. Right click raises ItemRightClicked, hovering ItemHover, the check
+    /// lines allowed). Clicking the header expands or collapses the item and then raises ItemClicked,
+    /// where IsExpanded is the new state (the handler may set DetailsContainer); expanded, the
+    /// DetailsContainer is shown below the header. Right click raises ItemRightClicked, hovering ItemHover, the check
     /// box CheckStateChanged.
     /// </summary>
     [ToolboxItem(false)]
@@ -175,11 +175,11 @@ namespace Evrefen.Controls
             }
             if (e.Button != MouseButtons.Left)
                 return;
-            ItemClicked?.Invoke(this, new CollapsibleListItemEventArgs(this, e.Button));
             if (_isExpanded)
                 Collapse();
             else
                 Expand();
+            ItemClicked?.Invoke(this, new CollapsibleListItemEventArgs(this, e.Button));
         }
 
         protected virtual void OnItemHover(CollapsibleListItemEventArgs e)
