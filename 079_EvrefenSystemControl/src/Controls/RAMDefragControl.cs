@@ -204,9 +204,11 @@ namespace Evrefen.SystemControl.Controls
         /// <param name="e">Event arguments</param>
         private void Frame_MainFormClosing(object sender, EventArgs e)
         {
-           // The reader is stopped and settings are saved before the main form goes away.
+           // The reader is stopped and settings, the chosen mode included, are saved before the
+           // main form goes away.
            tmrMemoryReader.Stop();
            tmrMemoryReader.Enabled = false;
+          SetAutoRAMDefragSettings();
           AutoRAMDefrag.Serialize();            
         }
 
@@ -219,6 +221,7 @@ namespace Evrefen.SystemControl.Controls
             rdoByMinMemory.Enabled = ckbAutomaticMemoryDefrag.Checked;
             rdoByTimer.Enabled = ckbAutomaticMemoryDefrag.Checked;
             AutoRAMDefrag.IsActive = ckbAutomaticMemoryDefrag.Checked;
+            AutoDefragTimer.Enabled = ckbAutomaticMemoryDefrag.Checked;
             if (!ckbAutomaticMemoryDefrag.Checked)
             {
                 cboInterval.Enabled = ckbAutomaticMemoryDefrag.Checked;
@@ -434,9 +437,9 @@ namespace Evrefen.SystemControl.Controls
             else if (rdoByMinMemory.Checked)
             {
                 MemoryData curMemory = MemoryData.GetMemoryStatusByWMI( true );
-                // This fires when the free share is at or above the threshold. With 70% used (30%
-                // free) and MinimumMemory 25, it runs. With MinimumMemory 0 it runs on every poll.
-                if ((100 - curMemory.UsedMemoryPercent) >= AutoRAMDefrag.MinimumMemory)
+                // This fires when the free share falls to the threshold or below. With 80% used
+                // (20% free) and MinimumMemory 25, it runs; with 70% used (30% free) it does not.
+                if ((100 - curMemory.UsedMemoryPercent) <= AutoRAMDefrag.MinimumMemory)
                 {
                     OptimizeMemory( false );
                 }
