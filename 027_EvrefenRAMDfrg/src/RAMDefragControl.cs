@@ -204,6 +204,7 @@ namespace Evrefen.RAMDfrg
         /// </summary>
         private void Form_FormClosing(object sender, FormClosingEventArgs e)
         {
+            SetAutoRAMDefragSettings();
             try
             {
                 this.AutoRAMDefrag.Serialize();
