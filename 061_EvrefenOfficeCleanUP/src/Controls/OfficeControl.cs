@@ -93,8 +93,11 @@ namespace Evrefen.OfficeCleanUP.Controls
             NamedMenuAnimation.CultureChanged();
             // The list is rebound after CultureChanged so the display names come from the new
             // culture.
+            bool wasLoading = _isLoading;
+            _isLoading = true;
             cboMenuAnimation.DataSource = NamedMenuAnimation.MenuAnimationList;
             cboMenuAnimation.DisplayMember = "Name";
+            _isLoading = wasLoading;
             // Refreshes the state that depends on whether the office application is running, using
             // the same sender and arguments.
             Officecomponent_RunningChanged(sender, e);
@@ -278,7 +281,6 @@ namespace Evrefen.OfficeCleanUP.Controls
             OfficeCommon config = ((IOfficeCommon)OfficeComponent).CommonSettings;
             if (null != config)
             {
-                rdoDisableAllControlsWithoutNotice.Checked = config.DisableAllControlsWithoutNotice;
                 ckbSecuredMode.Checked = config.SecuredMode;
                 // Any value not listed here shows as the safe-for-initialisation prompt option.
                 switch (config.ActiveXControl)
@@ -296,6 +298,7 @@ namespace Evrefen.OfficeCleanUP.Controls
                         rdoPromptBeforeActivateControls.Checked = true;
                         break;
                 }
+                rdoDisableAllControlsWithoutNotice.Checked = config.DisableAllControlsWithoutNotice;
             }
         }
 
