@@ -382,10 +382,18 @@ namespace Evrefen.SystemControl.Forms
         private void CheckForRaiseEvent(object sender, EventArgs e)
         {
             // Finish needs a non-empty path whose drive root exists and at least one listed
-            // account; the folder itself may be missing because it is created on export.
-            this.btnFinish.Enabled = (!string.IsNullOrEmpty(this.cboDestinationPathList.Text) &&
-                                      Directory.Exists(Path.GetPathRoot(this.cboDestinationPathList.Text))) &&
-                                      this.lvwEMails.Items.Count > 0;
+            // account; the folder itself may be missing because it is created on export. A path
+            // that cannot be read (invalid characters, only spaces) keeps Finish disabled.
+            try
+            {
+                this.btnFinish.Enabled = (!string.IsNullOrEmpty(this.cboDestinationPathList.Text) &&
+                                          Directory.Exists(Path.GetPathRoot(this.cboDestinationPathList.Text))) &&
+                                          this.lvwEMails.Items.Count > 0;
+            }
+            catch (ArgumentException)
+            {
+                this.btnFinish.Enabled = false;
+            }
         }
 
         private void btnDestinationPath_Click(object sender, EventArgs e)
