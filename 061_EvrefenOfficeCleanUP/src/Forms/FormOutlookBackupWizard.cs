@@ -198,10 +198,17 @@ namespace Evrefen.OfficeCleanUP.Forms
     private void CheckForRaiseEvent(object sender, EventArgs e)
     {
       // Only the path root must exist, because Finish creates any missing folders. For example,
-      // "D:\Backup\New" enables Finish whenever "D:\" exists. An empty list keeps Finish disabled.
-      btnFinish.Enabled = !string.IsNullOrEmpty(cboDestinationPathList.Text)
-        && Directory.Exists(Path.GetPathRoot(cboDestinationPathList.Text))
-        && lvwEMails.Items.Count > 0;
+      // "D:\Backup\New" enables Finish whenever "D:\" exists. An empty list, or a path that cannot
+      // be read (invalid characters, only spaces), keeps Finish disabled.
+      try
+      {
+        btnFinish.Enabled = !string.IsNullOrEmpty(cboDestinationPathList.Text)
+          && Directory.Exists(Path.GetPathRoot(cboDestinationPathList.Text))
+          && lvwEMails.Items.Count > 0;
+      } catch (ArgumentException)
+      {
+        btnFinish.Enabled = false;
+      }
     }
 
     private void btnDestinationPath_Click(object sender, EventArgs e)
