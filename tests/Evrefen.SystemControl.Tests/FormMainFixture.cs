@@ -52,6 +52,9 @@ namespace Evrefen.SystemControl.Tests
                 using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(OfficeKey + @"\" + app + @"\InstallRoot"))
                     key.SetValue("Path", office + Path.DirectorySeparatorChar);
             }
+            // The Office page works on the common Office settings, installed in the same folder.
+            using (var key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(OfficeKey + @"\Common\InstallRoot"))
+                key.SetValue("Path", office + Path.DirectorySeparatorChar);
             // The hive list names one hive (a file of this run) for the registry defrag page.
             using (var hiveList = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(HiveListKey))
                 hiveList.SetValue(@"\REGISTRY\MACHINE\EVREFENTEST", typeof(FormMainFixture).Assembly.Location);

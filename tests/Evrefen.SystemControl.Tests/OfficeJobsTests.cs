@@ -68,6 +68,30 @@ namespace Evrefen.SystemControl.Tests
             Assert.Null(Microsoft.Win32.Registry.CurrentUser.OpenSubKey(Word + @"\Data"));
         }
 
+        [Fact]
+        public void LanguageChangeKeepsTheChosenMenuAnimation()
+        {
+            _fixture.Click("rbbOffice_Click");
+            var office = Assert.IsType<OfficeControl>(_fixture.ClientControl);
+            SelectTab(office, "tabRepair");
+            var animations = Field<ComboBox>(office, "cboMenuAnimation");
+            animations.SelectedItem = NamedMenuAnimation.Find(Evrefen.Office.Data.MenuAnimation.Slide);
+            var component = Field<Evrefen.Office.IOfficeComponent>(office, "OfficeComponent");
+            Func<Evrefen.Office.Data.MenuAnimation> stored = () => Evrefen.Office.Data.OfficeCommonBase.Read(component).MenuAnimation;
+            Assert.Equal(Evrefen.Office.Data.MenuAnimation.Slide, stored());
+            SelectTab(office, "tabFolder");
+            FormMainFixture.Call(_fixture.Form, "cmsOptions_Opening", null, new System.ComponentModel.CancelEventArgs());
+            try
+            {
+                FormMainFixture.Call(_fixture.Form, "Language_Changed", FormMainFixture.Get(_fixture.Form, "mnuLanguagesGerman"));
+                Assert.Equal(Evrefen.Office.Data.MenuAnimation.Slide, stored());
+            }
+            finally
+            {
+                FormMainFixture.Call(_fixture.Form, "Language_Changed", FormMainFixture.Get(_fixture.Form, "mnuLanguagesEnglish"));
+            }
+        }
+
         private static readonly string Profiles = Evrefen.Common.Windows.IsNTOS
             ? @"Software\Microsoft\Windows NT\CurrentVersion\Windows Messaging Subsystem\Profiles"
             : @"Software\Microsoft\Windows Messaging Subsystem\Profiles";
