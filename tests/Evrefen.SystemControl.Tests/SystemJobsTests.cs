@@ -106,6 +106,24 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void MemoryDefragModeIsSavedWhenTheProgramCloses()
+        {
+            _fixture.Click("rbbMemoryDefrag_Click");
+            var ram = Assert.IsType<RAMDefragControl>(_fixture.ClientControl);
+            Field<RadioButton>(ram, "rdoAtTime").Checked = true;
+            try
+            {
+                FormMainFixture.Call(ram, "Frame_MainFormClosing");
+                Assert.Equal(Evrefen.RAMDefrag.AutoRAMDefragModel.AtTime, Evrefen.RAMDefrag.AutoRAMDefrag.Deserialize().Model);
+            }
+            finally
+            {
+                Field<RadioButton>(ram, "rdoByTimer").Checked = true;
+                Field<System.Windows.Forms.Timer>(ram, "tmrMemoryReader").Start();
+            }
+        }
+
+        [Fact]
         public void SchedulerPageSavesTheRegistryCleaningTask()
         {
             _fixture.Click("rbbScheduler_Click");
