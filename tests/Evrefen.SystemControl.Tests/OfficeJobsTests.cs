@@ -145,6 +145,28 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void OutlookBackupWizardTakesADestinationOfSpaces()
+        {
+            Exception error = null;
+            bool finish = true;
+            FormMainFixture.CloseDialog(() => _fixture.Click("StartButtonForm_OpenOutlookExport"), DialogResult.None, wizard =>
+            {
+                try
+                {
+                    Field<ComboBox>(wizard, "cboDestinationPathList").Text = " ";
+                    finish = Field<Button>(wizard, "btnFinish").Enabled;
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                wizard.Close();
+            });
+            Assert.Null(error);
+            Assert.False(finish);
+        }
+
+        [Fact]
         public void OutlookListsDataFilesAndSignaturesAndSavesAttachmentsAndJournal()
         {
             SeedOutlookProfile();
