@@ -430,6 +430,27 @@ namespace Evrefen.OfficeCleanUP.Tests
         }
 
         [Fact]
+        public void LanguageChangeKeepsTheChosenMenuAnimation()
+        {
+            Controls.OfficeControl office = Page<Controls.OfficeControl>("Office", "tabRepair");
+            Field<ComboBox>(office, "cboMenuAnimation").SelectedItem = NamedMenuAnimation.Find(Evrefen.Office.Data.MenuAnimation.Slide);
+            Assert.Equal(3, Value(FormMainFixture.Office + @"\Common\Toolbars", "Animation"));
+            Select(Field<TabControl>(office, "tabControl1"), Field<TabPage>(office, "tabFolder"));
+            string language = _fixture.Form.Frame.UserSettings.Culture;
+            try
+            {
+                _fixture.Form.Frame.SetCulture("de");
+                Assert.Equal(3, Value(FormMainFixture.Office + @"\Common\Toolbars", "Animation"));
+            }
+            finally
+            {
+                _fixture.Form.Frame.SetCulture("en");
+                _fixture.Form.Frame.UserSettings.Culture = language;
+                Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-US");
+            }
+        }
+
+        [Fact]
         public void DataFileIsListedExportedImportedAndDeleted()
         {
             Controls.OutlookControl outlook = Page<Controls.OutlookControl>("Outlook", "tabPSTFiles");
