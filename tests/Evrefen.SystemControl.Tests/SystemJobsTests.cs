@@ -135,6 +135,22 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void SchedulerPageSavesTheDailyIntervalChosenInThePicker()
+        {
+            _fixture.Click("rbbScheduler_Click");
+            var page = Assert.IsType<SchedulerControl>(_fixture.ClientControl);
+            var taskControl = Field<Control>(page, "TaskControl");
+            Field<TabControl>(taskControl, "tabControl1").SelectedTab = Field<TabPage>(taskControl, "tabProperties");
+            Field<ComboBox>(taskControl, "cboStarttype").SelectedIndex = 0;
+            Application.DoEvents();
+            var daily = Field<Panel>(taskControl, "pnlStarttype").Controls[0];
+            Field<DateTimePicker>(daily, "dtpInterval").Value = new DateTime(2006, 1, 3);
+            FormMainFixture.Call(page, "btnActivateTask_Click");
+            var task = page.TaskManager.OpenTask(string.Format(Resources.strings.TaskSchedulerNameDE, _fixture.Frame.AppSettings.AppDisplayName));
+            Assert.Equal(3, ((Evrefen.TaskScheduler.DailyTrigger)task.Triggers[0]).DaysInterval);
+        }
+
+        [Fact]
         public void WindowsToolsReportTheyAreNotAvailable()
         {
             _fixture.Click("rbbWindowsTools_Click");
