@@ -151,6 +151,26 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void SchedulerTaskSavedWithoutTheLoggedOnFlagKeepsItOffWhenSavedAgain()
+        {
+            _fixture.Click("rbbScheduler_Click");
+            var page = Assert.IsType<SchedulerControl>(_fixture.ClientControl);
+            Field<CheckBox>(Field<Control>(page, "TaskControl"), "ckbRunOnlyIfLoggedOn").Checked = false;
+            FormMainFixture.Call(page, "btnActivateTask_Click");
+            // The page of a next start opens the saved task and saves it again.
+            using (var form = new Form())
+            {
+                var next = new SchedulerControl(_fixture.Frame);
+                form.Controls.Add(next);
+                form.Show();
+                Application.DoEvents();
+                FormMainFixture.Call(next, "btnActivateTask_Click");
+            }
+            var task = page.TaskManager.OpenTask(string.Format(Resources.strings.TaskSchedulerNameDE, _fixture.Frame.AppSettings.AppDisplayName));
+            Assert.Equal((Evrefen.TaskScheduler.TaskFlags)0, task.Flags & Evrefen.TaskScheduler.TaskFlags.RunOnlyIfLoggedOn);
+        }
+
+        [Fact]
         public void WindowsToolsReportTheyAreNotAvailable()
         {
             _fixture.Click("rbbWindowsTools_Click");
