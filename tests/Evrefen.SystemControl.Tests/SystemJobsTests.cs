@@ -171,6 +171,36 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void BackupProfileFileChosenForImportIsCopiedIntoTheDataFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "EvrefenImport" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var profile = new Profile { Name = "EvrefenImport" + Guid.NewGuid().ToString("N"), BackupPath = folder };
+            Profile.Save(profile, folder);
+            string imported = _fixture.Frame.DataPath + profile.ProfileFileName;
+            try
+            {
+                _fixture.Click("rbbBackup_Click");
+                var main = Assert.IsType<BackupMainControl>(_fixture.ClientControl);
+                FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "ImportExportButton_Click");
+                var page = Assert.IsType<BackupProfileManagement>(((Control)FormMainFixture.Get(main, "ContentPanel")).Controls[0]);
+                var dialog = Field<OpenFileDialog>(page, "FileOpen");
+                FormMainFixture.CloseDialog(() => FormMainFixture.Call(page, "ImportButton_Click"), inDialog: f =>
+                {
+                    const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+                    ((Control)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = Path.Combine(folder, profile.ProfileFileName);
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+                });
+                Assert.True(File.Exists(imported));
+            }
+            finally
+            {
+                File.Delete(imported);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void WindowsToolsReportTheyAreNotAvailable()
         {
             _fixture.Click("rbbWindowsTools_Click");
