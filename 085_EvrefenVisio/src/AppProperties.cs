@@ -45,7 +45,8 @@ namespace Evrefen.Visio
 
 		#region Variables
 		private Log _logger;
-		private RegistryFunctions _regfunc;
+		[ThreadStatic]
+		private static RegistryFunctions _regfunc;
 		private RegistryFile _regfile;
 		private Evrefen.OfficeReader.OfficeReader _offreader;
         private FileFunctions _filefunctions;
@@ -63,9 +64,9 @@ namespace Evrefen.Visio
 		#region Properties
 
         /// <summary>
-        /// Created on first use. Assigning null disposes the current instance, and the next read
-        /// creates a fresh one. Every operation below ends by assigning null, so no helper outlives
-        /// the call.
+        /// Created on first use, one per thread, so a reader thread's null does not dispose the helper
+        /// of another. Assigning null disposes the current instance, and the next read creates a
+        /// fresh one. Every operation below ends by assigning null, so no helper outlives the call.
         /// </summary>
         private RegistryFunctions oRegFunctions
 		{
