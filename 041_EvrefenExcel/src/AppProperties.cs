@@ -29,7 +29,8 @@ namespace Evrefen.Excel
 
 		private Log _logger = null;
 
-		private RegistryFunctions _regfunc = null;
+		[ThreadStatic]
+		private static RegistryFunctions _regfunc;
 
 		private RegistryFile _regfile = null;
 
@@ -81,8 +82,9 @@ namespace Evrefen.Excel
 		#endregion
 		#region Properties
 		/// <summary>
-		/// Every operation sets this to null in its finally, which disposes the helper. The getter
-		/// then builds a new one on next use, so each call works with a fresh helper.
+		/// One helper per thread, as the reads run on their own threads. Every operation sets this to
+		/// null in its finally, which disposes its thread's helper. The getter then builds a new one
+		/// on next use, so each call works with a fresh helper.
 		/// </summary>
 		private RegistryFunctions oRegFunctions
 		{
