@@ -27,7 +27,8 @@ namespace Evrefen.Word
         internal event AddinsHandler OnReadAddins;
         internal event SecurityDataHandler OnReadSecurity;
 
-        private RegistryFunctions _regfunc;
+        [ThreadStatic]
+        private static RegistryFunctions _regfunc;
         private Evrefen.Common.RegistryLib.RegistryFunctions oRegFunctions
         {
             get
@@ -38,9 +39,9 @@ namespace Evrefen.Word
                 }
                 return _regfunc;
             }
-            // Assigning null disposes the current helper, and the getter creates a new one on the
-            // next use. Every operation assigns null in its finally, so the next call starts with
-            // a fresh instance.
+            // Assigning null disposes the current thread's helper (one per thread, as the reads run
+            // on their own threads), and the getter creates a new one on the next use. Every
+            // operation assigns null in its finally, so the next call starts with a fresh instance.
             set
             {
                 if (value == null && _regfunc != null)
