@@ -46,7 +46,8 @@ namespace Evrefen.Outlook
 		#region Member
 
 		private Evrefen.Common.Logging.Log _logger;
-		private RegistryFunctions _regfunc;
+		[ThreadStatic]
+		private static RegistryFunctions _regfunc;
 		private RegistryFile _regfile;
 		private Evrefen.OfficeReader.OfficeReader _offreader;
 		private Evrefen.Common.FileFunctions _filefunctions;
