@@ -141,8 +141,8 @@ namespace Evrefen.iDeviceManager.Tests
     }
 
     /// <summary>
-    /// Tests that set the phone folder (EVREFEN_PHONE_ROOT) or the selected device of the shared container run one
-    /// after another.
+    /// Tests that set the phone folder (EVREFEN_PHONE_ROOT) or use the shared container (whose first Register builds
+    /// it without a lock) run one after another.
     /// </summary>
     [CollectionDefinition(Name)]
     public class PhoneCollection

@@ -18,6 +18,7 @@ namespace Evrefen.iDeviceManager.Tests
     /// The update check, licence validation and rating of MainViewModel and LicenseViewModel, through the program's
     /// container, against stubs/EvrefenUpdateServer on a free port that the setting WebApiHost names.
     /// </summary>
+    [Collection(PhoneCollection.Name)]
     public class WebApiTests : IDisposable
     {
         private readonly string _answer = Path.Combine(Path.GetTempPath(), "idm-webapi-" + Guid.NewGuid().ToString("N") + ".xml");
