@@ -516,7 +516,7 @@ namespace Evrefen.SystemControl.Forms
 				// is 62 in both cases.
 				if (displayWidth < locationRescueForm)
 				{
-					location = new Point(rectDisp.Right - locationRescueForm - 20, 62);
+					location = new Point(displayWidth - locationRescueForm - 20, 62);
 				}
 				else
 				{
