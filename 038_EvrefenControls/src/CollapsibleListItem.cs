@@ -7,10 +7,10 @@ namespace Evrefen.Controls
 {
     /// <summary>
     /// One entry of a CollapsibleListView: a header row with a check box and the Text (several
-    /// lines allowed). Clicking the header expands or collapses the item and then raises ItemClicked,
-    /// where IsExpanded is the new state (the handler may set DetailsContainer); expanded, the
-    /// DetailsContainer is shown below the header. Right click raises ItemRightClicked, hovering ItemHover, the check
-    /// box CheckStateChanged.
+    /// lines allowed). Clicking the header expands or collapses the item and then raises
+    /// ItemClicked, where IsExpanded is the new state (the handler may set DetailsContainer);
+    /// expanded, the DetailsContainer is shown below the header. Right click raises
+    /// ItemRightClicked, hovering ItemHover, the check box CheckStateChanged.
     /// </summary>
     [ToolboxItem(false)]
     public class CollapsibleListItem : UserControl
