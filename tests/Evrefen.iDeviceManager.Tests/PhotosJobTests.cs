@@ -14,8 +14,8 @@ using Xunit;
 namespace Evrefen.iDeviceManager.Tests
 {
     /// <summary>
-    /// The photos page's uploads to OneDrive and Dropbox on the device side, as PhotosViewModel.3 and the buffer
-    /// callbacks of PhotosViewModel.5/.6 call the program's file system (the view model itself cannot be made under
+    /// The photos page's uploads to OneDrive and Dropbox on the device side, as PhotosViewModel.CopyToLocalAndOneDrive and the buffer
+    /// callbacks of PhotosViewModel.BufferedOneDriveUpload/.BufferedDropboxUpload call the program's file system (the view model itself cannot be made under
     /// Mono, where WPF's Application is missing).
     /// </summary>
     [Collection(PhoneCollection.Name)]

@@ -19,7 +19,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 {
     public sealed partial class PhotosViewModel : ViewModelBase
     {
-        // The Dropbox client of an upload run (see the run's state in PhotosViewModel.5).
+        // The Dropbox client of an upload run (see the run's state in PhotosViewModel.BufferedOneDriveUpload).
         private IStorageClient dropboxClient;
 
         /// <summary>

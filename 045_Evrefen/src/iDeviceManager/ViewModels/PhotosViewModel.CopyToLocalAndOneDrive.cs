@@ -361,7 +361,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 							var sourceFileInfo = group.FirstOrDefault();
 							if (sourceFileInfo == null) return;
 							var fileInfo = _autoMapper.Map<PhotoFileInfo, MobileDevice.FileInfo>(sourceFileInfo);
-							// Into the album folders of the photo: the callback of PhotosViewModel.5.
+							// Into the album folders of the photo: the callback of PhotosViewModel.BufferedOneDriveUpload.
 							if (fileNamePattern.PhotoInAlbum)
 							{
 								await _fileSystem.CopyFilesToAsync(_deviceInfo, new[] { fileInfo }, CopyToOneDrive, cancellationTokenSource.Token);

@@ -28,8 +28,8 @@ namespace Evrefen.iDeviceManager.ViewModels
 {
     public sealed partial class PhotosViewModel : ViewModelBase
     {
-        // The state of an upload run, which CopyToOneDrive and CopyToDropbox (PhotosViewModel.3/.4) set up and their
-        // buffer callbacks here and in PhotosViewModel.6 read and count on.
+        // The state of an upload run, which CopyToOneDrive and CopyToDropbox (PhotosViewModel.CopyToLocalAndOneDrive/.CopyToDropbox) set up and their
+        // buffer callbacks here and in PhotosViewModel.BufferedDropboxUpload read and count on.
         private List<ImageModel> sourceToCopy;
         private FileSavePatternModel fileNamePattern;
         private List<PhotoFileInfo> photoFileInfos;

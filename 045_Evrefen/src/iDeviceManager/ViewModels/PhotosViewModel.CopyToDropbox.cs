@@ -129,7 +129,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                     {
                         // Runs once per file read from the device. The temporary buffer is
                         // uploaded from container.Buffer. Album folders and live-photo and RAW
-                        // companions are uploaded by the callback of PhotosViewModel.6.
+                        // companions are uploaded by the callback of PhotosViewModel.BufferedDropboxUpload.
                         await _fileSystem.CopyFilesToAsync(_deviceInfo, fileInfos, fileNamePattern.PhotoInAlbum || fileNamePattern.CopyLivePhotoFiles || fileNamePattern.CopyRawPhotoFiles ? CopyToDropbox : async container =>
                         {
                             static void HandleLimitation(uint size, Tuple<ImageModel, PhotoFileInfo> item, MobileDevice.BufferContainer container, string destinationFolderNameOrPath, LimitationBase limitation)
