@@ -139,7 +139,7 @@ namespace Evrefen.RegistryCleanUP
         {
             get
             {
-                if ((object)this._formoptions == null)
+                if (this._formoptions == null)
                 {
                     this._formoptions = new FormOptions(XMLSECTION);
                     // Attaching this handler reads oFormMain, which creates the main form if it
@@ -151,7 +151,7 @@ namespace Evrefen.RegistryCleanUP
 
             set
             {
-                if ((object)value == null && (object)this._formoptions != null)
+                if (value == null && this._formoptions != null)
                 {
                     this._formoptions.Close();
                     this._formoptions.Dispose();
@@ -281,7 +281,7 @@ namespace Evrefen.RegistryCleanUP
         {
             get
             {
-                if ((object)this._getwinversion == null)
+                if (this._getwinversion == null)
                 {
                     this._getwinversion = new GetWindowsVersion();
                 }
@@ -300,7 +300,7 @@ namespace Evrefen.RegistryCleanUP
 
             get
             {
-                if ((object)this._computerinfo == null)
+                if (this._computerinfo == null)
                 {
                     this._computerinfo = new Computerinfo();
                 }
@@ -331,7 +331,7 @@ namespace Evrefen.RegistryCleanUP
         {
             get
             {
-                if ((object)this._processing == null)
+                if (this._processing == null)
                 {
                     this._processing = new Processing();
                 }
@@ -395,7 +395,7 @@ namespace Evrefen.RegistryCleanUP
         {
             get
             {
-                if ((object)this._registryfunc == null)
+                if (this._registryfunc == null)
                 {
                     this._registryfunc = new RegistryFunctions();
                 }
@@ -405,7 +405,7 @@ namespace Evrefen.RegistryCleanUP
 
             set
             {
-                if ((object)value == null && (object)this._registryfunc != null)
+                if (value == null && this._registryfunc != null)
                 {
                     this._registryfunc.Dispose();
                 }
@@ -493,7 +493,7 @@ namespace Evrefen.RegistryCleanUP
             {
                 // The logger is only set once PreLoad has configured logging, so an early failure
                 // reaches only the message box.
-                if (_controller != null && (object)_controller._logger != null)
+                if (_controller != null && _controller._logger != null)
                 {
                     _controller._logger.Debug("Main", ex);
                 }

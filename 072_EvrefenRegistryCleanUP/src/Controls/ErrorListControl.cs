@@ -818,11 +818,11 @@ namespace Evrefen.RegistryCleanUP.Controls
 			}
 			catch (ObjectDisposedException ode)
 			{
-				Evrefen.Common.Trace.WriteLine(null, TraceLevel.Error, (Exception)ode);
+				Evrefen.Common.Trace.WriteLine(null, TraceLevel.Error, ode);
 			}
 			catch (Exception ex)
 			{
-				Evrefen.Common.Trace.WriteLine(null, TraceLevel.Error, (Exception)ex);
+				Evrefen.Common.Trace.WriteLine(null, TraceLevel.Error, ex);
 			}
 
 			// Returns null after an exception, and the row is then added without a group.
