@@ -464,21 +464,21 @@ namespace Evrefen.Excel
 						if (regKeyCol != null && regKeyCol.Count > 2)
 						{ d.DisabledItems = (byte)(regKeyCol.Count - 2); }
 						else
-						{ d.DisabledItems = (byte)0; }
+						{ d.DisabledItems = 0; }
 						_logger.Debug(d.DisabledItems + " deaktivierte Elemente");
 
 						regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\DocumentRecovery", true, false);
 						if (regKeyCol != null && regKeyCol.Count > 2)
 						{ d.DocumentRecovery = (byte)(regKeyCol.Count - 2); }
 						else
-						{ d.DocumentRecovery = (byte)0; }
+						{ d.DocumentRecovery = 0; }
 						_logger.Debug(d.DocumentRecovery + " DocumentRecovery");
 
 						regKeyCol = oRegFunctions.GetRegistryValues(Registry.CurrentUser, _appregdatapath + @"\Resiliency\StartupItems", true, false);
 						if (regKeyCol != null && regKeyCol.Count > 2)
 						{ d.StartupItems = (byte)(regKeyCol.Count - 2); }
 						else
-						{ d.StartupItems = (byte)0; }
+						{ d.StartupItems = 0; }
 					}
 					// Only versions 9.0 to 11.0 offer DontTrustInstalledFiles.
 					if (oOffReader.Versionshort == "9.0" ||
