@@ -211,7 +211,7 @@ namespace Evrefen.Frontpage
 					}
 					else
 					{
-						secDats.DisabledItems	=	(byte)0;
+						secDats.DisabledItems	=	0;
 					}
 					_logger.Debug(secDats.DisabledItems + " deaktivierte Elemente");
 					#endregion
@@ -224,7 +224,7 @@ namespace Evrefen.Frontpage
 					}
 					else
 					{
-						secDats.DocumentRecovery		=	(byte)0;
+						secDats.DocumentRecovery		=	0;
 					}
 					_logger.Debug(secDats.DocumentRecovery + " DocumentRecovery");
 
@@ -237,7 +237,7 @@ namespace Evrefen.Frontpage
 					}
 					else
 					{
-						secDats.StartupItems	=	(byte)0;
+						secDats.StartupItems	=	0;
 					}
 					#endregion
 				}
