@@ -94,8 +94,8 @@ namespace Evrefen.OfficeCleanUP.Controls
             mnuRefreshDisabledItems.Text = Evrefen.OfficeCleanUP.Resources.strings.Refresh;
             mnuRefreshFolders.Text = Evrefen.OfficeCleanUP.Resources.strings.Refresh;
             mnuFolderRemove.Text = Evrefen.OfficeCleanUP.Resources.strings.Remove;
-            if (string.IsNullOrEmpty(lblFolderTitle.Text)) lblFolderTitle.Text = (string)null;
-            if (string.IsNullOrEmpty(lblAddinTitleName.Text)) lblAddinTitleName.Text = (string)null;
+            if (string.IsNullOrEmpty(lblFolderTitle.Text)) lblFolderTitle.Text = null;
+            if (string.IsNullOrEmpty(lblAddinTitleName.Text)) lblAddinTitleName.Text = null;
             cboLoadBehavior.DataSource = Frame.LoadBehaviorList;
             cboLoadBehavior.DisplayMember = "Name";
 
@@ -724,8 +724,8 @@ namespace Evrefen.OfficeCleanUP.Controls
             {
                 // Clearing the texts stops a previous selection from being applied to a row that
                 // is no longer selected.
-                txtFolderPath.Text = (string)null;
-                lblFolderTitle.Text = (string)null;
+                txtFolderPath.Text = null;
+                lblFolderTitle.Text = null;
             }
             txtFolderPath.Enabled = enable;
             btnFolderChange.Enabled = enable;
@@ -804,10 +804,10 @@ namespace Evrefen.OfficeCleanUP.Controls
         {
             if (!enable)
             {
-                lblAddinTitleName.Text = (string)null;
+                lblAddinTitleName.Text = null;
                 // The combo box text is cleared as well, so no behaviour from the last selection
                 // stays visible.
-                cboLoadBehavior.Text = (string)null;
+                cboLoadBehavior.Text = null;
             }
             cboLoadBehavior.Enabled = enable;
             btnAddinChange.Enabled = enable;
