@@ -938,7 +938,7 @@ namespace Evrefen.Word
                 // runs only while success is still true, so a failed export leaves the keys in
                 // place.
                 success = true;
-                if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", (bool)true) == true && regKeys != null)
+                if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) == true && regKeys != null)
                 {
                     success = oRegFile.Export(regKeys);
                 }
@@ -993,7 +993,7 @@ namespace Evrefen.Word
                         fileName = "normal.dotm";
                     }
                     //Backup erstellen
-                    if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", (bool)true) == true
+                    if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) == true
                         && System.IO.File.Exists(oFolder + "\\" + fileName) == true)
                     {
                         // File.Copy without overwrite throws if a backup of the same name already
@@ -1001,7 +1001,7 @@ namespace Evrefen.Word
                         // Repair returns false.
                         System.IO.File.Copy(oFolder + "\\" + fileName, _backuppath + fileName, false);
                     }
-                    oFileFunc.Delete(oFolder, "\\" + fileName, (bool)Evrefen.Common.Settings.Settings.GetValue(this._plugin.XmlMainSection, "DelToRecycleBin", (bool)true));
+                    oFileFunc.Delete(oFolder, "\\" + fileName, (bool)Evrefen.Common.Settings.Settings.GetValue(this._plugin.XmlMainSection, "DelToRecycleBin", true));
                 }
                 // With factorySettings, the collected keys are deleted together with their
                 // subkeys. The options and toolbars modes delete only the collected values.
@@ -1409,21 +1409,21 @@ namespace Evrefen.Word
                     {
                         fileName = addi.FileName;
                     }
-                    if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", (bool)true))
+                    if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))
                     {
                         // File.Copy without overwrite throws if the backup folder already holds a
                         // file of this name, and the add-in is then not deleted. _backuppath is
                         // joined without a separator, so it has to end with one.
                         System.IO.File.Copy(addi.FileName, _backuppath + fileName, false);
                     }
-                    oFileFunc.Delete(new string[] { addi.FileName }, (bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "DelToRecycleBin", (bool)true));
+                    oFileFunc.Delete(new string[] { addi.FileName }, (bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "DelToRecycleBin", true));
                 }
                 else
                 {
                     // COM add-ins are removed from the registry only, and their DLL stays on disk.
                     regs = oRegFunctions.GetRegistryValues(addi.MainKey, addi.SubKey, true, false);
 
-                    if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", (bool)true))
+                    if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))
                     {
                         // The export runs before the deletion, so the keys can be restored from
                         // the .reg file; a failed export leaves them in place.
