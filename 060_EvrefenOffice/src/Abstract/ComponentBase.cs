@@ -163,7 +163,7 @@ namespace Evrefen.Office.Abstract
 				if (((value == null) 
 							&& (this._winver != null)))
 				{
-					((Computerinfo)this._winver).Dispose();
+					this._winver.Dispose();
 				}
 				this._winver = value;
 			}

@@ -229,7 +229,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"NoVBA",
-						(Char)'0');
+						'0');
 				}
 				else
 				{
@@ -237,7 +237,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"NoVBA",
-						(Char)'1');
+						'1');
 				}
 			}
 			catch (Exception exc)
@@ -262,7 +262,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"LoadVBAProjectsFromText",
-						(Char)'1');
+						'1');
 				}
 				else
 				{
@@ -270,7 +270,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"LoadVBAProjectsFromText",
-						(Char)'0');
+						'0');
 				}
 			}
 			catch (Exception exc)
@@ -294,7 +294,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"EventsEnabled",
-						(Char)'1');
+						'1');
 				}
 				else
 				{
@@ -302,7 +302,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"EventsEnabled",
-						(Char)'0');
+						'0');
 				}
 			}
 			catch (Exception exc)
@@ -326,7 +326,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"EnableCOMAddIns",
-						(Char)'1');
+						'1');
 				}
 				else
 				{
@@ -334,7 +334,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"EnableCOMAddIns",
-						(Char)'0');
+						'0');
 				}
 			}
 			catch (Exception exc)
@@ -358,7 +358,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"CreateVBAProjects",
-						(Char)'1');
+						'1');
 				}
 				else
 				{
@@ -366,7 +366,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"CreateVBAProjects",
-						(Char)'0');
+						'0');
 				}
 			}
 			catch (Exception exc)
@@ -390,7 +390,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"Developer",
-						(Char)'1');
+						'1');
 				}
 				else
 				{
@@ -398,7 +398,7 @@ namespace Evrefen.Office.Data
 						Registry.CurrentUser,
 						component.RegistrySettingsPath + "\\Application",
 						"Developer",
-						(Char)'0');
+						'0');
 				}
 			}
 			catch (Exception exc)
