@@ -1001,7 +1001,7 @@ namespace Evrefen.OfficeCleanUP.Forms
 			}
 			catch (Exception ex)
 			{
-				Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+				Trace.WriteLine(null, TraceLevel.Error, ex);
 			}
 		}
 		private void mnuRepairSuccess_Click(Object sender, EventArgs e)
@@ -1186,7 +1186,7 @@ namespace Evrefen.OfficeCleanUP.Forms
 			}
 			catch (Exception ex)
 			{
-				Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+				Trace.WriteLine(null, TraceLevel.Error, ex);
 			}
 		}
 
