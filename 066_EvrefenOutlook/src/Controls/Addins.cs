@@ -712,7 +712,7 @@ namespace Evrefen.Outlook.Controls
       {
         // Add-ins are looked up by their displayed title, so two add-ins with the same title
         // resolve to the same entry.
-        addin = (Addin)_addincol[item.Text];
+        addin = _addincol[item.Text];
         try
         {
           // Removing a machine-wide COM add-in needs administrator rights. Without them, the
@@ -770,14 +770,14 @@ namespace Evrefen.Outlook.Controls
         // the last entry checked. A null entry stops the search.
         for(short i=0;i<_addincol.Count;i++)
         {
-          addin = (Addin)_addincol[i];
+          addin = _addincol[i];
           if(addin == null)
           {
             break;
           }
           if(txtTitle.Text.Equals(addin.FriendlyName) )
           {
-            addin = (Addin)_addincol[i];
+            addin = _addincol[i];
             break;
           }
         }
