@@ -48,7 +48,7 @@ namespace Evrefen.Registry
             }
             catch (Exception ex)
             {
-                Trace.WriteLine((IWin32Window)null, System.Diagnostics.TraceLevel.Info, ex);
+                Trace.WriteLine(null, System.Diagnostics.TraceLevel.Info, ex);
             }
             return new ScanExceptionList();
         }

@@ -146,7 +146,7 @@ namespace Evrefen.Registry
                         {
                             if (_stop)
                                 break;
-                            Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                            Trace.WriteLine(null, TraceLevel.Error, ex);
                             OnRegistryAnalyseException(new RegistryExceptionEventArgs(ex, scanPath.RegistryMainKey, scanPath.StartSubKey));
                         }
                     }
@@ -260,7 +260,7 @@ namespace Evrefen.Registry
             }
             catch (Exception ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                Trace.WriteLine(null, TraceLevel.Error, ex);
                 OnRegistryAnalyseException(new RegistryExceptionEventArgs(ex));
                 return false;
             }
@@ -298,7 +298,7 @@ namespace Evrefen.Registry
                     }
                     catch (Exception ex)
                     {
-                        Trace.WriteLine((IWin32Window)null, TraceLevel.Info, ex);
+                        Trace.WriteLine(null, TraceLevel.Info, ex);
                     }
                 }
             }
@@ -339,7 +339,7 @@ namespace Evrefen.Registry
                     }
                     catch (Exception ex)
                     {
-                        Trace.WriteLine((IWin32Window)null, TraceLevel.Info, ex);
+                        Trace.WriteLine(null, TraceLevel.Info, ex);
                     }
                     if (!done)
                         errorRegKeys.Add(regKeyEx);

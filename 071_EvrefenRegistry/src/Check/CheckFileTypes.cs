@@ -43,11 +43,11 @@ namespace Evrefen.Registry.Check
             }
             catch (ArgumentOutOfRangeException ex1)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex1, GetType().Name);
+                Trace.WriteLine(null, TraceLevel.Error, ex1, GetType().Name);
             }
             catch (Exception ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                Trace.WriteLine(null, TraceLevel.Error, ex);
                 throw;
             }
             return RegKeyExList;
@@ -322,11 +322,11 @@ namespace Evrefen.Registry.Check
             }
             catch (NullReferenceException ex1)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex1);
+                Trace.WriteLine(null, TraceLevel.Error, ex1);
             }
             catch (Exception ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                Trace.WriteLine(null, TraceLevel.Error, ex);
                 throw;
             }
             finally
@@ -401,11 +401,11 @@ namespace Evrefen.Registry.Check
             }
             catch (NullReferenceException ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                Trace.WriteLine(null, TraceLevel.Error, ex);
             }
             catch (Exception ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                Trace.WriteLine(null, TraceLevel.Error, ex);
                 throw;
             }
             finally
@@ -447,11 +447,11 @@ namespace Evrefen.Registry.Check
             }
             catch (NullReferenceException ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                Trace.WriteLine(null, TraceLevel.Error, ex);
             }
             catch (Exception ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                Trace.WriteLine(null, TraceLevel.Error, ex);
                 throw;
             }
             finally
@@ -483,11 +483,11 @@ namespace Evrefen.Registry.Check
             }
             catch (ObjectDisposedException ex1)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex1, GetType().Name);
+                Trace.WriteLine(null, TraceLevel.Error, ex1, GetType().Name);
             }
             catch (Exception ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                Trace.WriteLine(null, TraceLevel.Error, ex);
                 throw;
             }
             if (!existRegistry)

@@ -436,7 +436,7 @@ namespace Evrefen.Registry.Check
                                 rkExTmp.RegKeyErrorType = RegKeyErrorType.DirectoryNotFound;
 
                                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, $"Remove {RK.MainKey}/{RK.SubKey} [{RK.KeyName}={RK.KeyValue}] [{rkExTmp.RegKeyErrorType}]");
-                                AddToRegKeyExList((RegKey)rkExTmp);
+                                AddToRegKeyExList(rkExTmp);
                             }
                         }
                     }
