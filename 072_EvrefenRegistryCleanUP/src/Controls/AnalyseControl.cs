@@ -51,7 +51,7 @@ namespace Evrefen.RegistryCleanUP.Controls
         {
             if (frame == null)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "frame variable is null", GetType().Name);
+                Trace.WriteLine(null, TraceLevel.Info, "frame variable is null", GetType().Name);
                 return;
             }
             Frame = frame;
@@ -337,7 +337,7 @@ namespace Evrefen.RegistryCleanUP.Controls
 
         private void RegScan_RegistryAnalyseException(object sender, RegistryExceptionEventArgs e)
         {
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Info, e.RegistryException);
+            Trace.WriteLine(null, TraceLevel.Info, e.RegistryException);
         }
 
         protected override void Dispose(bool disposing)

@@ -176,7 +176,7 @@ namespace Evrefen.RegistryCleanUP.Controls
         public ScanExceptionControl(IFrame frame)
         {
             if (frame == null)
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "frame variable is null", this.GetType().Name);
+                Trace.WriteLine(null, TraceLevel.Info, "frame variable is null", this.GetType().Name);
             this._frame = frame;
             // Texts are reset whenever the frame's culture changes.
             if (this._frame != null)

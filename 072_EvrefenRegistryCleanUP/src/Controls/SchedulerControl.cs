@@ -23,7 +23,7 @@ namespace Evrefen.RegistryCleanUP.Controls
     {
       if (frame == null)
       {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "frame variable is null", GetType().Name);
+        Trace.WriteLine(null, TraceLevel.Info, "frame variable is null", GetType().Name);
       }
 
       Frame = frame;
@@ -185,7 +185,7 @@ namespace Evrefen.RegistryCleanUP.Controls
           }
           catch (TaskNotFoundException ex)
           {
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, ex);
+            Trace.WriteLine(null, TraceLevel.Warning, ex);
             CreateNewTask(taskName);
           }
         }

@@ -89,7 +89,7 @@ namespace Evrefen.RegistryCleanUP.Controls
             // then fails.
             if (frame == null)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "frame variable is null", GetType().Name);
+                Trace.WriteLine(null, TraceLevel.Info, "frame variable is null", GetType().Name);
             }
 
             _frame = frame;
