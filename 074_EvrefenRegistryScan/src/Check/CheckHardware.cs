@@ -150,8 +150,7 @@ namespace Evrefen.RegistryScan.Check
         {
             get
             {
-                StringCollection strCol = ScanExceptions.GetList(Application.StartupPath);
-                return strCol;
+                return ScanExceptions.GetList(Application.StartupPath);
             }
         }
 
