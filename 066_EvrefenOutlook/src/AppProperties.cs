@@ -2278,8 +2278,7 @@ namespace Evrefen.Outlook
 										_logger.Debug("Filepath: "+oEval.FilePath);
 
 										// Dateiname
-										string fileName = oEval.FilePath.Substring(oEval.FilePath.LastIndexOf('\\')+1);
-										oEval.FileName = fileName;
+										oEval.FileName = oEval.FilePath.Substring(oEval.FilePath.LastIndexOf('\\')+1);
 										// Dateigröße
 										oEval.FileSize = this.oFileFunc.FileLength(oEval.FilePath);
 										// Dateigröße fromatiert
