@@ -208,8 +208,7 @@ namespace Evrefen.RegistryCleanUP.Controls
 
             pgbProgress.Visible = true;
 
-            var font = new Font(lblStatus.Font, FontStyle.Regular);
-            lblStatus.Font = font;
+            lblStatus.Font = new Font(lblStatus.Font, FontStyle.Regular);
             lblStatus.ForeColor = SystemColors.ControlText;
 
             // The nested calls run inside the outer call, so code after a step method in a case
@@ -372,8 +371,7 @@ namespace Evrefen.RegistryCleanUP.Controls
             _wizardProcess = WizardProgress.NotSet;
 
             lblStatus.ForeColor = Color.Green;
-            var font = new Font(lblStatus.Font, FontStyle.Bold);
-            lblStatus.Font = font;
+            lblStatus.Font = new Font(lblStatus.Font, FontStyle.Bold);
             lblStatus.Text = strings.WizardFinish;
         }
 
