@@ -29,8 +29,8 @@ namespace Evrefen.Onenote.Controls
 		private SteepValley.Windows.Forms.XPDivider xpDivider1;
 		private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog1;
 		private System.ComponentModel.IContainer components = null;
-		private FoldersHandler d = null;
-		private StringReturnEventHandler f = null;
+		private FoldersHandler _onChangeFolders = null;
+		private StringReturnEventHandler _onSetStatusText = null;
 
 		private Log _logger;
 	    private FolderCollection _foldercol;
@@ -40,14 +40,14 @@ namespace Evrefen.Onenote.Controls
 
 		internal event FoldersHandler OnChangeFolders
 		{
-			add{ d += value; }
-			remove{ d -= value; }	
+			add{ _onChangeFolders += value; }
+			remove{ _onChangeFolders -= value; }	
 		}
 
 		internal event StringReturnEventHandler OnSetStatusText
 		{
-			add{ f += value; }
-			remove{ f -= value; }	
+			add{ _onSetStatusText += value; }
+			remove{ _onSetStatusText -= value; }	
 		}
 
 		internal SteepValley.Windows.Forms.XPListView XPListView
@@ -238,17 +238,17 @@ namespace Evrefen.Onenote.Controls
 		/// </summary>
 		private void Mouse_Hover(object sender, System.EventArgs e)
 		{
-			if(f != null)
+			if(_onSetStatusText != null)
 			{
-				f(sender, new StringReturnEventArgs(this.toolTip1.GetToolTip((Control)sender)));
+				_onSetStatusText(sender, new StringReturnEventArgs(this.toolTip1.GetToolTip((Control)sender)));
 			}
 		}
 
 		private void Mouse_Leave(object sender, System.EventArgs e)
 		{
-			if(f != null)
+			if(_onSetStatusText != null)
 			{
-				f(sender, new StringReturnEventArgs(string.Empty));
+				_onSetStatusText(sender, new StringReturnEventArgs(string.Empty));
 			}
 		}
 
@@ -338,9 +338,9 @@ namespace Evrefen.Onenote.Controls
 				}
 
 				// Listeners are told once, after the loop. Cancelling the dialog raises nothing.
-				if(d != null)
+				if(_onChangeFolders != null)
 				{
-					d(this._foldercol);
+					_onChangeFolders(this._foldercol);
 				}
 			}
 		}

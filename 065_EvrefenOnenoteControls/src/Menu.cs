@@ -16,12 +16,12 @@ namespace Evrefen.Onenote.Controls
 		private System.ComponentModel.IContainer components;
 		private TD.Eyefinder.HeaderControl headerMenu;
 		private System.Windows.Forms.TreeView tvwAreas;
-		private ShowControlHandler c = null;
+		private ShowControlHandler _onShowControl = null;
 
 		internal event ShowControlHandler OnShowControl
 		{
-			add{ c += value; }
-			remove{ c -= value; }
+			add{ _onShowControl += value; }
+			remove{ _onShowControl -= value; }
 		}
 
 		internal byte SelectTreeItem
@@ -140,12 +140,12 @@ namespace Evrefen.Onenote.Controls
 
 		private void tvwAreas_AfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
-			if(c != null)
+			if(_onShowControl != null)
 			{
 				// The page number is the node's image index plus one: image 0 gives page 1, and
 				// image 1 gives page 2. Changing a node's image changes which page listeners are
 				// asked to show.
-				c((byte)(e.Node.ImageIndex+1));
+				_onShowControl((byte)(e.Node.ImageIndex+1));
 			}
 		}
 		#endregion
