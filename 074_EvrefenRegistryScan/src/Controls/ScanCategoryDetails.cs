@@ -15,13 +15,13 @@ namespace Evrefen.RegistryScan.Controls
 {
     internal class ScanCategoryDetails : System.Windows.Forms.UserControl
     {
-        private Evrefen.Common.StringReturnEventHandler h;
+        private Evrefen.Common.StringReturnEventHandler _onStatusText;
         internal event Evrefen.Common.StringReturnEventHandler OnStatusText
         {
             // Subscribing and unsubscribing take the control's lock, so concurrent changes to the
             // handler list do not overwrite each other.
-            add { lock(this) h += value; }
-            remove { lock(this) h -= value; }
+            add { lock(this) _onStatusText += value; }
+            remove { lock(this) _onStatusText -= value; }
         }
 
         private Evrefen.Common.Logging.Log _logger;
@@ -932,17 +932,17 @@ namespace Evrefen.RegistryScan.Controls
         private void OnMouseHover(object sender, EventArgs e)
         {
             this.xpLVWErrors.Focus();
-            if (this.h != null)
+            if (this._onStatusText != null)
             {
-                this.h(sender, new Evrefen.Common.StringReturnEventArgs(this.toolTip1.GetToolTip(sender as Control)));
+                this._onStatusText(sender, new Evrefen.Common.StringReturnEventArgs(this.toolTip1.GetToolTip(sender as Control)));
             }
         }
 
         private void OnMouserLeave(object sender, EventArgs e)
         {
-            if (this.h != null)
+            if (this._onStatusText != null)
             {
-                this.h(sender, new Evrefen.Common.StringReturnEventArgs(""));
+                this._onStatusText(sender, new Evrefen.Common.StringReturnEventArgs(""));
             }
         }
 
