@@ -101,7 +101,7 @@ namespace Evrefen.Office.Data {
         /// <returns>Zeigt an ob erfolgreich ausgeführt wurde.</returns>
         public bool Save() {
             RegistryFunctions regfuncs = null;
-            bool flag = false;
+            bool success = false;
             // A missing registry base key is a usage error and throws, unlike the registry
             // failures inside the try, which only return false.
             if(ReferenceEquals(MainKey, null)) {
@@ -111,8 +111,8 @@ namespace Evrefen.Office.Data {
                 regfuncs = new RegistryFunctions();
                 // The enum value is written as an integer LoadBehavior value under SubKey of
                 // MainKey.
-                flag = regfuncs.SetRegistryValue(MainKey, SubKey, "LoadBehavior", (int)LoadBehavior);
-                if(flag) {
+                success = regfuncs.SetRegistryValue(MainKey, SubKey, "LoadBehavior", (int)LoadBehavior);
+                if(success) {
                     // Changed fires only after a successful write, so listeners never see an
                     // unsaved state.
                     OnChanged(EventArgs.Empty);
@@ -126,7 +126,7 @@ namespace Evrefen.Office.Data {
                     regfuncs.Dispose();
                 }
             }
-            return flag;
+            return success;
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace Evrefen.Office.Data {
             RegKeyList list = null;
             RegistryFunctions regfuncs = null;
             Evrefen.Common.FileFunctions filefuncs = null;
-            bool flag = false;
+            bool success = false;
             if(ReferenceEquals(MainKey, null)) {
                 throw new AddinException(this, strings.T90001);
             }
@@ -147,16 +147,16 @@ namespace Evrefen.Office.Data {
                 if(Addintype == AddinTypes.Addin) {
                     /*Löschen der ausgewählten Datei*/
                     filefuncs = new Evrefen.Common.FileFunctions();
-                    flag = filefuncs.Delete(FileName, true);
+                    success = filefuncs.Delete(FileName, true);
                 }
                 else {
                     regfuncs = new RegistryFunctions();
                     // All values and subkeys below SubKey are collected first and then deleted
                     // together; the list holds registry handles and is disposed in finally.
                     list = regfuncs.GetRegistryValues(MainKey, SubKey, true, true, null);
-                    flag = regfuncs.DelRegistrySubKeys(list, true);
+                    success = regfuncs.DelRegistrySubKeys(list, true);
                 }
-                if(flag) {
+                if(success) {
                     OnChanged(EventArgs.Empty);
                 }
             }
@@ -174,7 +174,7 @@ namespace Evrefen.Office.Data {
                     filefuncs.Dispose();
                 }
             }
-            return flag;
+            return success;
         }
 
         /// <summary>

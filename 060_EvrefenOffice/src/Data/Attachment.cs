@@ -89,7 +89,7 @@ namespace Evrefen.Office.Data {
             object obj = null;
             Attachment att = null;
             Stream stream = null;
-            bool flag = false;
+            bool isBlocked = false;
             if(component == null) {
                 throw new System.NullReferenceException(strings.T90005);
             }
@@ -117,19 +117,19 @@ namespace Evrefen.Office.Data {
                             // This is a substring match, not a token match: with "exe;bat"
                             // present, an extension "ex" would also count as unblocked.
                             if(obj.ToString().IndexOf(node.Attributes["extension"].Value, StringComparison.InvariantCultureIgnoreCase) != -1) {
-                                flag = false;
+                                isBlocked = false;
                             }
                             else {
-                                flag = true;
+                                isBlocked = true;
                             }
                         }
                         else {
-                            flag = true;
+                            isBlocked = true;
                         }
                         att = new Attachment();
                         att._extension = node.Attributes["extension"].Value;
                         att._description = node.Attributes["description"].Value;
-                        att._isblocked = flag;
+                        att._isblocked = isBlocked;
                         attList.Add(att);
                     }
                     stream.Close();

@@ -86,7 +86,7 @@ namespace Evrefen.Office.Helper {
         /// <param name="parameters">Parameter die übergeben werden.</param>
         /// <returns>Zeigt, ob ausgeführt wurde.</returns>
         private static bool ExecuteInstaller(string executable, params string[] parameters) {
-            bool flag = false;
+            bool waited = false;
             // The process count must exceed one to count as "already running", so a single
             // existing MsiExec instance does not block the start.
             Process[] p = Processing.GetProcesses(executable);
@@ -102,9 +102,9 @@ namespace Evrefen.Office.Helper {
             Process process = Processing.ProgramStart(executable, parameters as object[]);
             if(!ReferenceEquals(process, null) && !process.HasExited) {
                 process.WaitForExit();
-                flag = true;
+                waited = true;
             }
-            return flag;
+            return waited;
         }
     }
 }
