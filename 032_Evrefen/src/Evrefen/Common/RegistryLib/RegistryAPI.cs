@@ -345,7 +345,7 @@ namespace Evrefen.Common.RegistryLib
                             case REG_MULTI_SZ:
                                 regKey.ValueType = RegistryValueKind.MultiString;
                                 break;
-                            case (int)REG_QWORD:
+                            case REG_QWORD:
                                 regKey.ValueType = RegistryValueKind.QWord;
                                 break;
                             case REG_NONE:
@@ -511,7 +511,7 @@ namespace Evrefen.Common.RegistryLib
                     }
                     break;
 
-                case (int)REG_QWORD:
+                case REG_QWORD:
                     Int64 lpInt64 = 0;
                     RegistryAPI.RegQueryValueEx(hKeyVal, valueName, null, out valueType, ref lpInt64, ref length);
                     return lpInt64;
