@@ -95,13 +95,13 @@ namespace Evrefen.Common.RegistryLib
 				// passed in as the available size.
 				result = new StringBuilder(4096);
 				intRegLength = result.Capacity;
-				if (API.RegOpenKeyEx(API.ConvertRegistryMainkey(mainKey), subKey, 0x0, API.KEY_QUERY_VALUE, out hKey) != 0)
+				if (API.RegOpenKeyEx(API.ConvertRegistryMainkey(mainKey), subKey, 0x0, API.KEY_QUERY_VALUE, out hKey) != RegistryAPI.ERROR_SUCCESS)
 				{
 					return false;
 				}
 				int type = 0;
 				int queryResult = API.RegQueryValueEx(hKey, valueName, null, out type, result, ref intRegLength);
-				if (queryResult != 0 && queryResult != 234)
+				if (queryResult != RegistryAPI.ERROR_SUCCESS && queryResult != RegistryAPI.ERROR_MORE_DATA)
 				{
 					return false;
 				}
@@ -250,7 +250,7 @@ namespace Evrefen.Common.RegistryLib
 							int end = bufferMultiAscii.Length;
 							// The list is parsed only when the second query returns 0. Otherwise
 							// an empty array comes back.
-							while (ret == 0 && start < end)
+							while (ret == RegistryAPI.ERROR_SUCCESS && start < end)
 							{
 								int nul = start;
 								while (nul < end && bufferMultiAscii[nul] != '\0')
@@ -290,7 +290,7 @@ namespace Evrefen.Common.RegistryLib
 							ret = API.RegQueryValueEx(hKey, valueName, null, out type, bufferMultiUnicode, ref intRegLength);
 							int start = 0;
 							int end = bufferMultiUnicode.Length;
-							while (ret == 0 && start < end)
+							while (ret == RegistryAPI.ERROR_SUCCESS && start < end)
 							{
 								int nul = start;
 								while (nul < end && bufferMultiUnicode[nul] != '\0')

@@ -444,7 +444,7 @@ namespace Evrefen.Common.RegistryLib
                         // Same splitting rule as the UTF-16 branch below, but over bytes decoded
                         // with the default ANSI code page.
                         int btBLength = btByteArray.Length;
-                        while ((ret == 0) && (index < btBLength))
+                        while ((ret == ERROR_SUCCESS) && (index < btBLength))
                         {
                             int strLen = index;
                             while ((strLen < btBLength) && (btByteArray[strLen] != 0))
@@ -481,7 +481,7 @@ namespace Evrefen.Common.RegistryLib
                         // "a\0b\0\0", this gives "a" and "b"; the final NUL at index 4 adds
                         // nothing.
                         int szBLength = Math.Min(szByteArray.Length, length / 2);
-                        while ((ret == 0) && (index < szBLength))
+                        while ((ret == ERROR_SUCCESS) && (index < szBLength))
                         {
                             int strLen = index;
                             while ((strLen < szBLength) && (szByteArray[strLen] != 0))
