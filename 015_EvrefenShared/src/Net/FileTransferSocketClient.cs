@@ -23,7 +23,7 @@ namespace Evrefen.Shared.Net {
 				throw new ArgumentNullException(nameof(config));
 			}
 
-			if (config.Port < 1024 || config.Port > 65534) {
+			if (config.Port < Defaults.TCPPortMinValue || config.Port > Defaults.TCPPortMaxValue) {
 				throw new ArgumentOutOfRangeException($"The given port {config.Port} is out of range. The value must be between 1024 and 65534");
 			}
 

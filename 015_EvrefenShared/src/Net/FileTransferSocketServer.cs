@@ -71,7 +71,7 @@ namespace Evrefen.Shared.Net {
 				throw new ArgumentException($"The given {nameof(config.IPAddress)} in the {nameof(Communication)} class can not be null or empty.");
 			}
 
-			if (config.Port < 1024 || config.Port > 65534) {
+			if (config.Port < Defaults.TCPPortMinValue || config.Port > Defaults.TCPPortMaxValue) {
 				throw new ArgumentOutOfRangeException($"The given port {config.Port} is out of range. The value must be between 1024 and 65534");
 			}
 
