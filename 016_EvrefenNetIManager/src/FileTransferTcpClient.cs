@@ -28,9 +28,9 @@ namespace Evrefen.Net.IManager
 
             // Only ports 1024 to 65534 are accepted, which rules out the well-known range and
             // 65535.
-            if ( config.Port < 1024 || config.Port > 65534 )
+            if ( config.Port < Defaults.TCPPortMinValue || config.Port > Defaults.TCPPortMaxValue )
                 throw new ArgumentOutOfRangeException(
-                    $"The given port {config.Port} is out of range. The value must be between {1024} and {65534}"
+                    $"The given port {config.Port} is out of range. The value must be between {Defaults.TCPPortMinValue} and {Defaults.TCPPortMaxValue}"
                 );
 
             if (transferFile == null)
