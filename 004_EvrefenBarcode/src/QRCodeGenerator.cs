@@ -15,8 +15,7 @@ namespace Evrefen.Barcode
             // The matrix is sized to width and height here, so the bitmap renders at that size.
             BitMatrix bitMatrix = new MultiFormatWriter().encode(text, BarcodeFormat.QR_CODE, width, height);
             BarcodeWriter barcodeWriter = new BarcodeWriter();
-            Bitmap bmp = barcodeWriter.Write(bitMatrix);
-            return bmp;
+            return barcodeWriter.Write(bitMatrix);
         }
 
     }
