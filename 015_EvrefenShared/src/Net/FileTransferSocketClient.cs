@@ -47,8 +47,7 @@ namespace Evrefen.Shared.Net {
 						int bufferCount = Convert.ToInt32(Math.Ceiling(
 							(double)fs.Length / (double)BodyBufferSize));
 
-						string fileName2 = fileName;
-						byte[] headerBytes2 = CreateHeader(fileName2, fs.Length, transferFile);
+						byte[] headerBytes2 = CreateHeader(fileName, fs.Length, transferFile);
 						await socket.SendAsync(headerBytes2, headerBytes2.Length, SocketFlags.None);
 						await Task.Delay(10, cancellationToken);
 						for (int i = 0; i < bufferCount; i++) {
