@@ -47,8 +47,8 @@ namespace Evrefen.Shared.Net {
 						int bufferCount = Convert.ToInt32(Math.Ceiling(
 							(double)fs.Length / (double)BodyBufferSize));
 
-						byte[] headerBytes2 = CreateHeader(fileName, fs.Length, transferFile);
-						await socket.SendAsync(headerBytes2, headerBytes2.Length, SocketFlags.None);
+						byte[] headerBytes = CreateHeader(fileName, fs.Length, transferFile);
+						await socket.SendAsync(headerBytes, headerBytes.Length, SocketFlags.None);
 						await Task.Delay(10, cancellationToken);
 						for (int i = 0; i < bufferCount; i++) {
 							byte[] bytes = new byte[BodyBufferSize];

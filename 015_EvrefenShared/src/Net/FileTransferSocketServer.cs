@@ -176,11 +176,11 @@ namespace Evrefen.Shared.Net {
 							int readBytes = socket.Receive(bytes, SocketFlags.Partial);
 							fileLength -= readBytes;
 
-							byte[] bytes2 = new byte[readBytes];
+							byte[] receivedBytes = new byte[readBytes];
 
-							Buffer.BlockCopy(bytes, 0, bytes2, 0, readBytes);
+							Buffer.BlockCopy(bytes, 0, receivedBytes, 0, readBytes);
 							transferData.AllBytesRead = fileLength == 0;
-							((TcpResponse)transferData).ReadBytes = bytes2;
+							((TcpResponse)transferData).ReadBytes = receivedBytes;
 
 							processor(transferData);
 

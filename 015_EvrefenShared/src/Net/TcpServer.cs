@@ -100,9 +100,9 @@ namespace Evrefen.Shared.Net {
 								byte[] buffer = new byte[this.BodyBufferSize];
 								int readBytes = socket.Receive(buffer, SocketFlags.Partial);
 
-								byte[] buffer2 = new byte[readBytes];
-								Buffer.BlockCopy(buffer, 0, buffer2, 0, readBytes);
-								await stream.WriteAsync(buffer2, 0, readBytes, cancellationToken);
+								byte[] receivedBytes = new byte[readBytes];
+								Buffer.BlockCopy(buffer, 0, receivedBytes, 0, readBytes);
+								await stream.WriteAsync(receivedBytes, 0, readBytes, cancellationToken);
 							}
 
 							stream.Seek(0, SeekOrigin.Begin);
@@ -209,9 +209,9 @@ namespace Evrefen.Shared.Net {
 								byte[] buffer = new byte[this.BodyBufferSize];
 								int readBytes = socket.Receive(buffer, SocketFlags.Partial);
 
-								byte[] buffer2 = new byte[readBytes];
-								Buffer.BlockCopy(buffer, 0, buffer2, 0, readBytes);
-								await stream.WriteAsync(buffer2, 0, readBytes, cancellationToken);
+								byte[] receivedBytes = new byte[readBytes];
+								Buffer.BlockCopy(buffer, 0, receivedBytes, 0, readBytes);
+								await stream.WriteAsync(receivedBytes, 0, readBytes, cancellationToken);
 							}
 
 							stream.Seek(0, SeekOrigin.Begin);
