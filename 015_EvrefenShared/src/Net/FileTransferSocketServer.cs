@@ -180,7 +180,7 @@ namespace Evrefen.Shared.Net {
 
 							Buffer.BlockCopy(bytes, 0, receivedBytes, 0, readBytes);
 							transferData.AllBytesRead = fileLength == 0;
-							((TcpResponse)transferData).ReadBytes = receivedBytes;
+							transferData.ReadBytes = receivedBytes;
 
 							processor(transferData);
 
