@@ -519,8 +519,7 @@ namespace Evrefen.Common
 		/// <returns>A list containing AppletLibrary classes</returns>
 		public List<AppletLibrary> GetControlPanelApplets(IWin32Window window)
 		{
-			AppletEngine e = new AppletEngine();
-			return e.CreateApplets(window);
+			return new AppletEngine().CreateApplets(window);
 		}
 
 		/// <summary>
