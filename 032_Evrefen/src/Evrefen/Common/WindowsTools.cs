@@ -40,8 +40,8 @@ namespace Evrefen.Common
 		public bool ClearTempFolders(bool delToReycyleBin, IWin32Window owner)
 		{
 			// Overload for callers that do not need the scanned size. The value is discarded.
-			long abc = 0;
-			return ClearTempFolders(delToReycyleBin, owner, ref abc);
+			long discardedSize = 0;
+			return ClearTempFolders(delToReycyleBin, owner, ref discardedSize);
 		}
 		/// <summary>
 		/// Löscht die temporären Ordner
