@@ -35,7 +35,7 @@ namespace Evrefen.Web.Service.Contracts
             // Example: Revision 65537 gives 1 and 1.
             this.MajorRevision = version.MajorRevision;
             this.Minor = version.Minor;
-            this.MinorRevision = (short)version.MinorRevision;
+            this.MinorRevision = version.MinorRevision;
             this.Revision = version.Revision;
             this.Build = version.Build;
         }
@@ -50,7 +50,7 @@ namespace Evrefen.Web.Service.Contracts
             this.Major = version.Major;
             this.MajorRevision = version.MajorRevision;
             this.Minor = version.Minor;
-            this.MinorRevision = (short)version.MinorRevision;
+            this.MinorRevision = version.MinorRevision;
             this.Revision = version.Revision;
             this.Build = version.Build;
         }
