@@ -125,7 +125,7 @@ namespace Evrefen.Common
         ActionContainer<TResult> recentActionContainer = arrArguments[0] as ActionContainer<TResult>;
         // Only an AsyncResult<T1, T2, TResult> is accepted, so any other result type reaches the
         // callback as null.
-        recentActionContainer.OnFinishedAction((AsyncResult<TResult>)(arrArguments[1] as AsyncResult<T1, T2, TResult>)); 
+        recentActionContainer.OnFinishedAction(arrArguments[1] as AsyncResult<T1, T2, TResult>); 
       }
       Cancel();
     }

@@ -149,7 +149,7 @@ namespace Evrefen.Common.RegistryLib
             }
             catch (Exception ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Info, ex);
+                Trace.WriteLine(null, TraceLevel.Info, ex);
             }
 
             return deserializedKeyList;

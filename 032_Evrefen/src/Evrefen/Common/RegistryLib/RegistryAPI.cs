@@ -366,7 +366,7 @@ namespace Evrefen.Common.RegistryLib
                     {
                         // A failure on one value is only traced. The loop then retries with the
                         // same index and unreset lengths.
-                        Trace.WriteLine((IWin32Window)null, TraceLevel.Error, "\t\tRegistryAPI.GetRegistryValues:\n" + ex);
+                        Trace.WriteLine(null, TraceLevel.Error, "\t\tRegistryAPI.GetRegistryValues:\n" + ex);
                     }
                 }
                 RegistryAPI.RegCloseKey(keyValue);

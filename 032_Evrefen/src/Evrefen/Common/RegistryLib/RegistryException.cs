@@ -42,7 +42,7 @@ namespace Evrefen.Common.RegistryLib
         /// Erstellt ein neues Objekt der Klasse <see cref="RegistryException"/>.
         /// </summary>
         /// <param name="message">Die Fehlermeldung.</param>
-        public RegistryException(string message) : this(message, (RegKey)null, (Exception)null)
+        public RegistryException(string message) : this(message, null, null)
         { }
         /// <summary>
         /// Erstellt ein neues Objekt der Klasse <see cref="RegistryException"/>.
