@@ -170,7 +170,7 @@ namespace Evrefen.Serialization.Serializer
 
             while (aEnumerator.MoveNext())
             {
-                Property prop = (Property)aEnumerator.Current;
+                Property prop = aEnumerator.Current;
 
                 // The primary key becomes a filter rather than a value parameter, so an update can
                 // locate its row.
@@ -237,7 +237,7 @@ namespace Evrefen.Serialization.Serializer
 
             while (aEnumerator.MoveNext())
             {
-                Property prop = (Property)aEnumerator.Current;
+                Property prop = aEnumerator.Current;
 
                 if (prop.IsPrimaryKey)
                 {

@@ -526,7 +526,7 @@ namespace Evrefen.Serialization.Stores
             var enumerator = filters.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                var filter = enumerator.Current as Filter;
+                var filter = enumerator.Current;
                 if (filter != null)
                 {
                     SqlParameter parameter;

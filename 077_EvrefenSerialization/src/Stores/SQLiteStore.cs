@@ -560,7 +560,7 @@ namespace Evrefen.Serialization.Stores
 
             while (enumerator.MoveNext())
             {
-                var filter = enumerator.Current as Filter;
+                var filter = enumerator.Current;
                 if (filter != null)
                 {
                     // A PartOf filter wraps the value for LIKE. For example, the value abc is
