@@ -412,10 +412,10 @@ namespace Evrefen.Common.RegistryLib
                     {
                         byte[] btByteArray = new byte[length];
                         RegistryAPI.RegQueryValueEx(hKeyVal, valueName, null, out valueType, btByteArray, ref length);
-                        string tmp = System.Text.Encoding.Default.GetString(btByteArray, 0, btByteArray.Length - 1);
+                        string unexpandedValue = System.Text.Encoding.Default.GetString(btByteArray, 0, btByteArray.Length - 1);
                         // Environment references such as %SystemRoot% are expanded only in this
                         // single-byte branch.
-                        return System.Environment.ExpandEnvironmentVariables(tmp);
+                        return System.Environment.ExpandEnvironmentVariables(unexpandedValue);
                     }
                     else
                     {

@@ -3642,19 +3642,19 @@ namespace Evrefen.Common.RegistryLib
 
     private static bool IsHexDigit(char c)
     {
-      int temp = 0;
+      int charCode = 0;
       int textvon = Convert.ToInt32('A');
       int zahlvon = Convert.ToInt32('0');
       try
       {
         c = char.ToUpper(c);
-        temp = Convert.ToInt32(c);
+        charCode = Convert.ToInt32(c);
         // Accepts 'A' to 'F' after ToUpper, and '0' to '9'.
-        if ((temp >= textvon) && (temp < (textvon + 6)))
+        if ((charCode >= textvon) && (charCode < (textvon + 6)))
         {
           return true;
         }
-        else if ((temp >= zahlvon) && (temp < (zahlvon + 10)))
+        else if ((charCode >= zahlvon) && (charCode < (zahlvon + 10)))
         {
           return true;
         }
