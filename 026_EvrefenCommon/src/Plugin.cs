@@ -51,7 +51,7 @@ namespace Evrefen.Common
 			Stream stream = null;
 			Assembly callingassembly = null;
 			// Returned unchanged when loading fails, so callers never receive null.
-			Image manager = new Bitmap(16, 16);
+			Image image = new Bitmap(16, 16);
 			try
 			{
 				if (_logger == null)
@@ -87,7 +87,7 @@ namespace Evrefen.Common
 						stream = callingassembly.GetManifestResourceStream("Evrefen.Common.blank24.ico");
 					}
 				}
-				manager = Image.FromStream(stream);
+				image = Image.FromStream(stream);
 			}
 			catch (Exception ex)
 			{
@@ -95,7 +95,7 @@ namespace Evrefen.Common
 				// swallowed.
 				_logger.Info("GetPluginImage", ex);
 			}
-			return manager;
+			return image;
 		}
 
 		#endregion
