@@ -75,8 +75,6 @@ namespace Evrefen.Web.Service
                 throw new ArgumentException("Upload stream is shorter than its header.", nameof(bytesFromDownload));
             }
 
-            var headerBytes = new byte[HeaderLength];
-            Array.Copy(bytesFromDownload, headerBytes, HeaderLength);
             var outputBytes = new byte[HeaderPartLength];
             Array.Copy(bytesFromDownload, outputBytes, HeaderPartLength);
             var jobLength = BitConverter.ToInt32(outputBytes, 0);
