@@ -185,7 +185,7 @@ namespace Evrefen.OneClick.Forms
                         }
                         catch (Exception ex)
                         {
-                            Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                            Trace.WriteLine(null, TraceLevel.Error, ex);
                         }
 
                         // The task is marked finished even when it threw, so the list never stays
