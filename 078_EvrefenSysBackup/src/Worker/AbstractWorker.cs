@@ -739,22 +739,22 @@ namespace Evrefen.SysBackup.Worker
     private long AvailableFreeDiskSpace()
     {
       try {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "AvailableFreeDiskSpace ->");
+        Trace.WriteLine(null, TraceLevel.Info, "AvailableFreeDiskSpace ->");
         string find = WorkerProfile.BackupDrive;
 
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, string.Format("Search: {0}", find));
+        Trace.WriteLine(null, TraceLevel.Verbose, string.Format("Search: {0}", find));
         {
           LogicalDisk lgdisk = ((Computerinfo)Frame.Windows).AvailableLocalDrives.Find(find);
           if( lgdisk != null && lgdisk.IsReady ) {
             try {
-              Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, string.Format("LogicalDisk: {0} Total: {1} Free: {2}", lgdisk.Name, lgdisk.TotalSize, lgdisk.FreeSpace));
+              Trace.WriteLine(null, TraceLevel.Verbose, string.Format("LogicalDisk: {0} Total: {1} Free: {2}", lgdisk.Name, lgdisk.TotalSize, lgdisk.FreeSpace));
               // Negative reports are clamped to 0 so the fallbacks below are tried.
               _availableDisksize = lgdisk.FreeSpace < 0 ? 0 : Convert.ToInt64(lgdisk.FreeSpace);
-              Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Drive found");
+              Trace.WriteLine(null, TraceLevel.Verbose, "Drive found");
               if( _availableDisksize > 0 )
                 Message(ProtocolType.Info, string.Format("{0} {1} ({2})", strings.BackupTarget, lgdisk.VolumeName, lgdisk.Name));
             } catch( IOException io ) {
-              Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, io);
+              Trace.WriteLine(null, TraceLevel.Warning, io);
             }
           }
         }
@@ -763,17 +763,17 @@ namespace Evrefen.SysBackup.Worker
             try {
               if( !dInfo.IsReady )
                 continue;
-              Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, string.Format("DriveInfo: {0} Total: {1} Free: {2}", dInfo.Name, dInfo.TotalFreeSpace, dInfo.AvailableFreeSpace));
+              Trace.WriteLine(null, TraceLevel.Verbose, string.Format("DriveInfo: {0} Total: {1} Free: {2}", dInfo.Name, dInfo.TotalFreeSpace, dInfo.AvailableFreeSpace));
               // The DriveInfo name must match BackupDrive exactly, ignoring case, including any
               // trailing separator.
               if( dInfo.Name.Equals(find, StringComparison.InvariantCultureIgnoreCase) ) {
                 _availableDisksize = dInfo.AvailableFreeSpace;
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Drive found");
+                Trace.WriteLine(null, TraceLevel.Verbose, "Drive found");
                 if( _availableDisksize > 0 )
                   Message(ProtocolType.Info, string.Format("{0} {1} ({2})", strings.BackupTarget, dInfo.VolumeLabel, dInfo.Name));
               }
             } catch( IOException io ) {
-              Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, io);
+              Trace.WriteLine(null, TraceLevel.Warning, io);
             }
           }
         }
@@ -783,27 +783,27 @@ namespace Evrefen.SysBackup.Worker
             ncon = ((Computerinfo)Frame.Windows).AvailableNetworkConnections.Find(find);
             if( ncon != null && ncon.IsReady ) {
               try {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, string.Format("NetworkConnection: {0} Total: {1}", ncon.Name, ncon.TotalSize));
+                Trace.WriteLine(null, TraceLevel.Verbose, string.Format("NetworkConnection: {0} Total: {1}", ncon.Name, ncon.TotalSize));
                 // For a network connection, its TotalSize is what gets stored as the available
                 // space.
                 if( find.StartsWith(ncon.Name) ) {
                   _availableDisksize = ncon.TotalSize < 0 ? 0 : Convert.ToInt64(ncon.TotalSize);
-                  Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Drive found");
+                  Trace.WriteLine(null, TraceLevel.Verbose, "Drive found");
                   if( _availableDisksize > 0 )
                     Message(ProtocolType.Info, string.Format("{0} {1} ({2})", strings.BackupTarget, ncon.VolumeName, ncon.Name));
                 }
               } catch( IOException io ) {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, io);
+                Trace.WriteLine(null, TraceLevel.Warning, io);
               }
             }
           }
           // Raised even when the value is 0, so listeners learn that the search ended.
           OnFreeDiscSpace(new EventArgs<long>(_availableDisksize));
           _isDiskspaceSearched = true;
-          Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "AvailableFreeDiskSpace <-");
+          Trace.WriteLine(null, TraceLevel.Info, "AvailableFreeDiskSpace <-");
         }
       } catch( Exception ex ) {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+        Trace.WriteLine(null, TraceLevel.Error, ex);
       }
 
       return _availableDisksize;
@@ -908,7 +908,7 @@ namespace Evrefen.SysBackup.Worker
       try {
         files = directory.GetFiles();
       } catch( UnauthorizedAccessException ex ) {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, ex);
+        Trace.WriteLine(null, TraceLevel.Warning, ex);
         return;
       }
       BackupFile existingBakcFile;
@@ -955,20 +955,20 @@ namespace Evrefen.SysBackup.Worker
 
     private void SetupTrace()
     {
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Profile name: {0}", WorkerProfile.Name));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Backup drive: {0}", WorkerProfile.BackupDrive));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Backup path: {0}", WorkerProfile.BackupPath));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Count of files: {0}", WorkerProfile.BackupFileList.Count));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Compression: {0}", WorkerProfile.Compress));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Create date: {0}", WorkerProfile.CreateDate));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Profile name: {0}", WorkerProfile.Name));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Backup drive: {0}", WorkerProfile.BackupDrive));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Backup path: {0}", WorkerProfile.BackupPath));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Count of files: {0}", WorkerProfile.BackupFileList.Count));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Compression: {0}", WorkerProfile.Compress));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Create date: {0}", WorkerProfile.CreateDate));
       // Only whether a password is set is logged, masked as "****", never its value.
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Password decrypted: {0}", WorkerProfile.DecryptedPassword != null ? "****" : string.Empty));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Password encrypted: {0}", WorkerProfile.EncryptedPassword != null ? "****" : string.Empty));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Description: {0}", WorkerProfile.Description));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Only new or changed files: {0}", WorkerProfile.OnlyNewOrChangedFiles));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Profile file name: {0}", WorkerProfile.ProfileFileName));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Profile path: {0}", WorkerProfile.ProfilePath));
-      Trace.WriteLine((IWin32Window)null, TraceLevel.Info, string.Format("Profil type: {0}", WorkerProfile.Type));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Password decrypted: {0}", WorkerProfile.DecryptedPassword != null ? "****" : string.Empty));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Password encrypted: {0}", WorkerProfile.EncryptedPassword != null ? "****" : string.Empty));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Description: {0}", WorkerProfile.Description));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Only new or changed files: {0}", WorkerProfile.OnlyNewOrChangedFiles));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Profile file name: {0}", WorkerProfile.ProfileFileName));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Profile path: {0}", WorkerProfile.ProfilePath));
+      Trace.WriteLine(null, TraceLevel.Info, string.Format("Profil type: {0}", WorkerProfile.Type));
     }
 
     #endregion Methods
