@@ -86,7 +86,7 @@ namespace Evrefen.Common.Update
                         client.DownloadFile(onlineVersionData.DownloadUrl, fileName);
                     }
 
-                    Trace.WriteLine((IWin32Window)null, TraceLevel.Info, $"start setup {fileName}");
+                    Trace.WriteLine(null, TraceLevel.Info, $"start setup {fileName}");
                     using (Process setup = _visualStyle.SilentSetup ? Processing.ProgramStart(fileName, this.SavePath, "/silent") : Processing.ProgramStart(fileName))
                     {
                         setup?.WaitForExit();
@@ -94,7 +94,7 @@ namespace Evrefen.Common.Update
                 }
                 catch (Exception ex)
                 {
-                    Trace.WriteLine((IWin32Window)null, TraceLevel.Error, ex);
+                    Trace.WriteLine(null, TraceLevel.Error, ex);
                 }
 
                 this.EndInstall?.Invoke(this, EventArgs.Empty);
