@@ -25,7 +25,7 @@ namespace Evrefen.SystemControl.Controls
     {
       if (frame == null)
       {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "frame variable is null", GetType().Name);
+        Trace.WriteLine(null, TraceLevel.Info, "frame variable is null", GetType().Name);
       }
 
       if (Frame != null)
@@ -186,7 +186,7 @@ namespace Evrefen.SystemControl.Controls
           }
           catch (TaskNotFoundException ex)
           {
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, ex);
+            Trace.WriteLine(null, TraceLevel.Warning, ex);
             CreateNewTask(taskName);
           }
         }
