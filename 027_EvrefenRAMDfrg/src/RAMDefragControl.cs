@@ -444,7 +444,7 @@ namespace Evrefen.RAMDfrg
             {
                 // The first run comes on a 5-second tick; later runs wait TimerInterval between
                 // ticks.
-                AutoDefragTimer.Interval = (int)AutoRAMDefrag.TimerInterval;
+                AutoDefragTimer.Interval = AutoRAMDefrag.TimerInterval;
                 OptimizeMemory();
             }
         }
