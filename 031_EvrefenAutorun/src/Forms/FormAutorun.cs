@@ -1508,7 +1508,7 @@ namespace Evrefen.Autorun.Forms
 				txtIndex.Text = lvi.SubItems[5].Text;
 				// An item with no image has ImageIndex -1, so the indexer throws and the catch
 				// logs it; the text fields are already filled by then.
-				picBoxIcon.Image = (Image)_largeImageList.Images[lvi.ImageIndex];
+				picBoxIcon.Image = _largeImageList.Images[lvi.ImageIndex];
 			}
 			catch(Exception ex)
 			{
