@@ -212,7 +212,7 @@ namespace Evrefen.RAMDefrag
 
                         // Both values are divided by 20 with integer division. For example, i =
                         // 100 of 1000 reports 5 of 50.
-                        this.OnOptimizeProgress(new ProcessEventArgs((Int32)i / 20, (Int32)availPhysMem / 20, 0));
+                        this.OnOptimizeProgress(new ProcessEventArgs(i / 20, availPhysMem / 20, 0));
 
                         // Pumping window messages here lets UI handlers run mid-loop, and that is
                         // how an IsCanceled set from the UI thread gets seen at the next check.
