@@ -80,12 +80,12 @@ namespace Evrefen.SysBackup
                 }
                 // Local drives are tried first. A network connection is consulted only when no
                 // ready local drive matches.
-                LogicalDisk disk = ((Computerinfo)frame.Windows).AvailableLocalDrives.Find(backupDrive);
+                LogicalDisk disk = frame.Windows.AvailableLocalDrives.Find(backupDrive);
                 if (disk != null && disk.IsReady)
                 {
                     return disk.IsReady;
                 }
-                NetworkConnection con = ((Computerinfo)frame.Windows).AvailableNetworkConnections.Find(backupDrive);
+                NetworkConnection con = frame.Windows.AvailableNetworkConnections.Find(backupDrive);
                 if (con != null && con.Type == DriveType.Network)
                 {
                     return con.IsReady;
@@ -180,12 +180,12 @@ namespace Evrefen.SysBackup
                     // The path is reduced to its root, for example "D:\Data\x" to "D:\", so it can
                     // be matched against drive entries.
                     backupPath = Path.GetPathRoot(backupPath);
-                    LogicalDisk disk = ((Computerinfo)frame.Windows).AvailableLocalDrives.Find(backupPath);
+                    LogicalDisk disk = frame.Windows.AvailableLocalDrives.Find(backupPath);
                     if (disk != null && disk.IsReady)
                     {
                         return disk.Type;
                     }
-                    NetworkConnection con = ((Computerinfo)frame.Windows).AvailableNetworkConnections.Find(backupPath);
+                    NetworkConnection con = frame.Windows.AvailableNetworkConnections.Find(backupPath);
                     if (con != null && con.Type == DriveType.Network)
                     {
                         return con.Type;

@@ -744,7 +744,7 @@ namespace Evrefen.SysBackup.Worker
 
         Trace.WriteLine(null, TraceLevel.Verbose, string.Format("Search: {0}", find));
         {
-          LogicalDisk lgdisk = ((Computerinfo)Frame.Windows).AvailableLocalDrives.Find(find);
+          LogicalDisk lgdisk = Frame.Windows.AvailableLocalDrives.Find(find);
           if( lgdisk != null && lgdisk.IsReady ) {
             try {
               Trace.WriteLine(null, TraceLevel.Verbose, string.Format("LogicalDisk: {0} Total: {1} Free: {2}", lgdisk.Name, lgdisk.TotalSize, lgdisk.FreeSpace));
@@ -780,7 +780,7 @@ namespace Evrefen.SysBackup.Worker
         {
           NetworkConnection ncon;
           if( _availableDisksize <= 0 ) {
-            ncon = ((Computerinfo)Frame.Windows).AvailableNetworkConnections.Find(find);
+            ncon = Frame.Windows.AvailableNetworkConnections.Find(find);
             if( ncon != null && ncon.IsReady ) {
               try {
                 Trace.WriteLine(null, TraceLevel.Verbose, string.Format("NetworkConnection: {0} Total: {1}", ncon.Name, ncon.TotalSize));
