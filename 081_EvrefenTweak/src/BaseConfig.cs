@@ -237,7 +237,7 @@ namespace Evrefen.Tweak
                 // Machine-wide keys are written only for administrators; GetTweakOptions reads
                 // CustomizeSearch from there, so for other users the current setting shown does
                 // not change.
-                if (((Computerinfo)frame.Windows).UserIsAdmin)
+                if (frame.Windows.UserIsAdmin)
                 {
                     frame.RegistryFunction.SetRegistryValue(
                         Microsoft.Win32.Registry.LocalMachine,

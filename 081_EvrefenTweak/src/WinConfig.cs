@@ -315,9 +315,9 @@ namespace Evrefen.Tweak
                 {
                     // Remove(0, 2) drops the first two characters of the name to get the drive
                     // key. Drives that are neither local nor network connections are skipped.
-                    if (((Computerinfo)frame.Windows).AvailableLocalDrives.Contains(winConfig.Name.Remove(0, 2)))
+                    if (frame.Windows.AvailableLocalDrives.Contains(winConfig.Name.Remove(0, 2)))
                     {   
-                        LogicalDisk tmpDisk = ((Computerinfo)frame.Windows).AvailableLocalDrives
+                        LogicalDisk tmpDisk = frame.Windows.AvailableLocalDrives
                             [winConfig.Name.Remove(0, 2)];
                         winConfig.Tag = tmpDisk;
                         switch (tmpDisk.DriveType)
@@ -342,9 +342,9 @@ namespace Evrefen.Tweak
                                 break;
                         }
                     }
-                    else if (((Computerinfo)frame.Windows).AvailableNetworkConnections.Contains(winConfig.Name.Remove(0, 2)))
+                    else if (frame.Windows.AvailableNetworkConnections.Contains(winConfig.Name.Remove(0, 2)))
                     {
-                        winConfig.Tag = ((Computerinfo)frame.Windows).AvailableNetworkConnections
+                        winConfig.Tag = frame.Windows.AvailableNetworkConnections
                             [winConfig.Name.Remove(0, 2)];
                         winConfig.Description = Evrefen.Tweak.Resources.WinConfigTexts.NetworkDrive;
                     }
