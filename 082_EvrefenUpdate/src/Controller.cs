@@ -157,17 +157,17 @@ namespace Evrefen.Update {
 
         private Boolean SilentModus {
             get {
-                return (Boolean)Settings.UpdateSettings.GetValue(XMLSECTION, "silentmodus", (object)false);
+                return (Boolean)Settings.UpdateSettings.GetValue(XMLSECTION, "silentmodus", false);
             }
         }
         internal Boolean AutoDownload {
             get {
-                return (Boolean)Settings.UpdateSettings.GetValue(XMLSECTION, "autodownload", (object)false);
+                return (Boolean)Settings.UpdateSettings.GetValue(XMLSECTION, "autodownload", false);
             }
         }
         internal Boolean AutoInstall {
             get {
-                return (Boolean)Settings.UpdateSettings.GetValue(XMLSECTION, "autoinstall", (object)false);
+                return (Boolean)Settings.UpdateSettings.GetValue(XMLSECTION, "autoinstall", false);
             }
         }
 
@@ -184,13 +184,13 @@ namespace Evrefen.Update {
             get {
             if (_savepath == null)
             {
-                _savepath = (String)Settings.UpdateSettings.GetValue(XMLSECTION, "savepath", (object)Computerinfo.TempPath);
+                _savepath = (String)Settings.UpdateSettings.GetValue(XMLSECTION, "savepath", Computerinfo.TempPath);
             }
                 return _savepath;
             }
             set {
                 _savepath = value;
-                Settings.UpdateSettings.SetValue(XMLSECTION, "savepath", (object)value);
+                Settings.UpdateSettings.SetValue(XMLSECTION, "savepath", value);
             }
         }
 

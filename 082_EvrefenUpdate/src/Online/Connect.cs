@@ -23,7 +23,7 @@ namespace Evrefen.Update.Online
         /// <summary>Address of the update service, from the settings (Update/updateurl).</summary>
         internal static string UpdateUrl
         {
-            get { return (string)Settings.UpdateSettings.GetValue("Update", "updateurl", (object)DEFAULT_UPDATEURL); }
+            get { return (string)Settings.UpdateSettings.GetValue("Update", "updateurl", DEFAULT_UPDATEURL); }
         }
 
         internal bool StartConnection()
