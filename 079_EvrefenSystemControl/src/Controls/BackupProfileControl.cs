@@ -33,7 +33,7 @@ namespace Evrefen.SystemControl.Controls
         private void BackupProfileControl_Load(object sender, EventArgs e)
         {
             // The tree gets its frame here and not in the designer code, which sets it to null.
-            FileSystemTreeObject.Frame = (IFrameBase)Frame;
+            FileSystemTreeObject.Frame = Frame;
             FileSystemTreeObject.CheckedChanged += FileSystemTreeObject_CheckedChanged;
             SetDefaultTexts(null, null);
 

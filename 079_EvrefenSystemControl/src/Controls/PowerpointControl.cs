@@ -95,8 +95,8 @@ namespace Evrefen.SystemControl.Controls
             mnuRefreshDisabledItems.Text = Evrefen.SystemControl.Resources.strings.Refresh;
             mnuRefreshFolders.Text = Evrefen.SystemControl.Resources.strings.Refresh;
             mnuFolderRemove.Text = Evrefen.SystemControl.Resources.strings.Remove;
-            if (string.IsNullOrEmpty(lblFolderTitle.Text)) lblFolderTitle.Text = (string)null;
-            if (string.IsNullOrEmpty(lblAddinTitleName.Text)) lblAddinTitleName.Text = (string)null;
+            if (string.IsNullOrEmpty(lblFolderTitle.Text)) lblFolderTitle.Text = null;
+            if (string.IsNullOrEmpty(lblAddinTitleName.Text)) lblAddinTitleName.Text = null;
             cboLoadBehavior.DataSource = Frame.LoadBehaviorList;
             cboLoadBehavior.DisplayMember = "Name";
 
@@ -729,8 +729,8 @@ namespace Evrefen.SystemControl.Controls
             {
                 // Clearing the texts stops a previous selection from being applied to a row that
                 // is no longer selected.
-                txtFolderPath.Text = (string)null;
-                lblFolderTitle.Text = (string)null;
+                txtFolderPath.Text = null;
+                lblFolderTitle.Text = null;
             }
             txtFolderPath.Enabled = enable;
             btnFolderChange.Enabled = enable;
@@ -809,10 +809,10 @@ namespace Evrefen.SystemControl.Controls
         {
             if (!enable)
             {
-                lblAddinTitleName.Text = (string)null;
+                lblAddinTitleName.Text = null;
                 // The combo box text is cleared as well, so no behaviour from the last selection
                 // stays visible.
-                cboLoadBehavior.Text = (string)null;
+                cboLoadBehavior.Text = null;
             }
             cboLoadBehavior.Enabled = enable;
             btnAddinChange.Enabled = enable;

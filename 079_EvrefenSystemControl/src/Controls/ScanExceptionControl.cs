@@ -501,7 +501,7 @@ namespace Evrefen.SystemControl.Controls
                 _node.Tag = _rootkey;
                 // Each hive gets a DUMMYNODE, so it can be expanded without reading it up front.
                 _node.Nodes.Add(DUMMYNODE);
-                ((TreeNode)tvwKeys.Nodes[_workplaceindex]).Nodes.Add(_node);
+                tvwKeys.Nodes[_workplaceindex].Nodes.Add(_node);
                 #endregion
 
                 #region Add HKEY_CURRENT_USER
@@ -514,7 +514,7 @@ namespace Evrefen.SystemControl.Controls
                 _rootkey.MainKey = Microsoft.Win32.Registry.CurrentUser;
                 _node.Tag = _rootkey;
                 _node.Nodes.Add(DUMMYNODE);
-                ((TreeNode)tvwKeys.Nodes[_workplaceindex]).Nodes.Add(_node);
+                tvwKeys.Nodes[_workplaceindex].Nodes.Add(_node);
                 #endregion
 
                 #region Add HKEY_LOCAL_MACHINE
@@ -527,7 +527,7 @@ namespace Evrefen.SystemControl.Controls
                 _rootkey.MainKey = Microsoft.Win32.Registry.LocalMachine;
                 _node.Tag = _rootkey;
                 _node.Nodes.Add(DUMMYNODE);
-                ((TreeNode)tvwKeys.Nodes[_workplaceindex]).Nodes.Add(_node);
+                tvwKeys.Nodes[_workplaceindex].Nodes.Add(_node);
                 #endregion
 
                 #region Add HKEY_CURRENT_CONFIG
@@ -540,7 +540,7 @@ namespace Evrefen.SystemControl.Controls
                 _rootkey.MainKey = Microsoft.Win32.Registry.CurrentConfig;
                 _node.Tag = _rootkey;
                 _node.Nodes.Add(DUMMYNODE);
-                ((TreeNode)tvwKeys.Nodes[_workplaceindex]).Nodes.Add(_node);
+                tvwKeys.Nodes[_workplaceindex].Nodes.Add(_node);
                 #endregion
 
                 #region Add HKEY_USERS
@@ -553,7 +553,7 @@ namespace Evrefen.SystemControl.Controls
                 _rootkey.MainKey = Microsoft.Win32.Registry.Users;
                 _node.Tag = _rootkey;
                 _node.Nodes.Add(DUMMYNODE);
-                ((TreeNode)tvwKeys.Nodes[_workplaceindex]).Nodes.Add(_node);
+                tvwKeys.Nodes[_workplaceindex].Nodes.Add(_node);
                 #endregion
 
                 // Expanding the top node reads nothing. AfterExpand returns early for it.

@@ -118,7 +118,7 @@ namespace Evrefen.SystemControl.Forms
             // so a failure in one is logged and the other still runs.
             try
             {
-                this.Folder.Clear(null, true, (List<string>)this.DirectoriesAsXml);
+                this.Folder.Clear(null, true, this.DirectoriesAsXml);
             }
             catch (Exception exc)
             {
@@ -128,7 +128,7 @@ namespace Evrefen.SystemControl.Forms
 		    try
 		    {
                 FileFunctions fileFuncions = new FileFunctions();
-                fileFuncions.Delete(((List<string>)this.FilesAsXml).ToArray(), true);
+                fileFuncions.Delete(this.FilesAsXml.ToArray(), true);
             }
             catch (Exception exc)
             {

@@ -738,7 +738,7 @@ namespace Evrefen.SystemControl.Forms
       rbbControlPanel.IsPressed = false;
       rbbInternetExplorer.IsPressed = false;
       rbbFirefox.IsPressed = false;
-      ((IRibbonBase)button).IsPressed = true;
+      button.IsPressed = true;
       // The autostart and editor groups are shown only while their own view is active.
       rbgAutostart.Visible = rbbAutoStart.IsPressed;
       rbgEditor.Visible = rbbRegistryEditor.IsPressed;

@@ -323,13 +323,13 @@ namespace Evrefen.SystemControl.Forms
                     emailList.Add(item.Tag as EMail);
                 }
 
-                bool emailExport = EMail.Export((IOfficeComponent)this.OutlookComponent, emailList, _frame.CreateOutlookBackupFile(this.cboDestinationPathList.Text, BackupTypes.RegeditFormat), true, BackupTypes.RegeditFormat);
+                bool emailExport = EMail.Export(this.OutlookComponent, emailList, _frame.CreateOutlookBackupFile(this.cboDestinationPathList.Text, BackupTypes.RegeditFormat), true, BackupTypes.RegeditFormat);
                 Evrefen.Common.Trace.WriteLine(this, TraceLevel.Verbose, string.Format("email backup {0}", emailExport));
                 // Data files are exported only after the account export succeeds; a failed account
                 // export throws below and skips the success message and closing.
                 if (emailExport)
                 {
-                    PSTFile.Export(PSTFile.Read((IOfficeComponent)this.OutlookComponent), this.cboDestinationPathList.Text, this);
+                    PSTFile.Export(PSTFile.Read(this.OutlookComponent), this.cboDestinationPathList.Text, this);
                 }
                 Evrefen.Common.Trace.WriteLine(this, TraceLevel.Verbose, string.Format("pst backup {0}", emailExport));
 
