@@ -78,10 +78,9 @@ namespace Evrefen.RAMDefrag
             if (resp != null)
             {
 
-                foreach (EventHandler<ProcessEventArgs> del in resp.GetInvocationList())
+                foreach (EventHandler<ProcessEventArgs> method in resp.GetInvocationList())
                 {
 
-                    EventHandler<ProcessEventArgs> method = (EventHandler<ProcessEventArgs>)del;
                     // Handlers on an ISynchronizeInvoke target, such as a control, are invoked on
                     // its thread and block until done. Any handler exception is swallowed so the
                     // other handlers and the fill loop keep going.
