@@ -108,12 +108,11 @@ namespace Evrefen.SysBackup.Data
 		/// </summary>
 		public object Clone()
 		{
-			BackupFile bf = new BackupFile(this.Name, this.Type)
+			return new BackupFile(this.Name, this.Type)
 				{
 					LastWriteDate = this._lastwritetime,
 					Size = this._size,
 				};
-			return bf;
 		}
 
 		#endregion ICloneable Members
