@@ -101,8 +101,7 @@ namespace Evrefen.TaskScheduler.Controls
 			get 
 			{
 				// Only the picker's day is used. 15 Jan 2006 gives {15}.
-				int[] ret = new int[] {this.dtpDays.Value.Day};
-				return ret;
+				return new int[] {this.dtpDays.Value.Day};
 			}
 			set 
 			{
