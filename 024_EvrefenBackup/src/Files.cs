@@ -322,9 +322,9 @@ namespace Evrefen.Backup
         [System.STAThread]
         internal void DragDropSupport(System.Windows.Forms.Control oControl, System.Array FileArray)
         {
-            string s = null;
-            string s1 = null;
-            int i = -1;
+            string droppedPath = null;
+            string fileName = null;
+            int lastBackslash = -1;
 
             System.Windows.Forms.DialogResult mbr = System.Windows.Forms.DialogResult.No;
 
@@ -336,27 +336,27 @@ namespace Evrefen.Backup
 
                     for (int x = 0; x < FileArray.Length; x++)
                     {
-                        s = FileArray.GetValue(x).ToString();
+                        droppedPath = FileArray.GetValue(x).ToString();
 
-                        if ((System.IO.File.GetAttributes(s) & System.IO.FileAttributes.Directory) != System.IO.FileAttributes.Directory)
+                        if ((System.IO.File.GetAttributes(droppedPath) & System.IO.FileAttributes.Directory) != System.IO.FileAttributes.Directory)
                         {
-                            if (OpenFileEvent != null) oControl.BeginInvoke(OpenFileEvent, new object[] { s });
+                            if (OpenFileEvent != null) oControl.BeginInvoke(OpenFileEvent, new object[] { droppedPath });
 
                             // The file name is the text after the last backslash. For
-                            // "C:\a\x.reg", i = 4 and s1 = "x.reg".
-                            i = s.LastIndexOf("\\");
-                            s1 = s.Substring((i + 1), (s.Length - i - 1));
-                            if (s.CompareTo(BackupPath + s1) == 0)
+                            // "C:\a\x.reg", lastBackslash = 4 and fileName = "x.reg".
+                            lastBackslash = droppedPath.LastIndexOf("\\");
+                            fileName = droppedPath.Substring((lastBackslash + 1), (droppedPath.Length - lastBackslash - 1));
+                            if (droppedPath.CompareTo(BackupPath + fileName) == 0)
                             {
                                 System.Windows.Forms.MessageBox.Show(Evrefen.Common.Language.GetString(10010), Evrefen.Common.Language.GetString(10011), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                                 logger.Debug("Versuch eine Datei durch selbst zu ersetzen");
                             }
                             else
                             {
-                                if (System.IO.File.Exists(BackupPath + s1))
+                                if (System.IO.File.Exists(BackupPath + fileName))
                                 {
                                     //Benachrichtigung Dateien werden gelöscht
-                                    mbr = System.Windows.Forms.MessageBox.Show(Evrefen.Common.Language.GetString(10012) + s1 + Evrefen.Common.Language.GetString(10013), Evrefen.Common.Language.GetString(10011), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2);
+                                    mbr = System.Windows.Forms.MessageBox.Show(Evrefen.Common.Language.GetString(10012) + fileName + Evrefen.Common.Language.GetString(10013), Evrefen.Common.Language.GetString(10011), System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button2);
                                 }
                                 else
                                 {
@@ -369,8 +369,8 @@ namespace Evrefen.Backup
                                 {
                                     // Overwrite is allowed because the user has confirmed it or no
                                     // target existed.
-                                    System.IO.File.Copy(s, BackupPath + s1, true);
-                                    logger.Debug(s1 + " Datei kopiert");
+                                    System.IO.File.Copy(droppedPath, BackupPath + fileName, true);
+                                    logger.Debug(fileName + " Datei kopiert");
                                 }
                             }
                         }
