@@ -85,8 +85,7 @@ namespace Evrefen.FileSystem
 
             try
             {
-                object obj = XMLSerializer<DirectoriesAsXml>.Deserialize(GetFullFilePath(destinationPath));
-                retValue = (DirectoriesAsXml)obj;
+                retValue = XMLSerializer<DirectoriesAsXml>.Deserialize(GetFullFilePath(destinationPath));
             }
             catch (XmlException e)
             {

@@ -85,8 +85,7 @@ namespace Evrefen.FileSystem
 
             try
             {
-                object obj = XMLSerializer<FilesAsXml>.Deserialize(GetFullFilePath(destinationPath));
-                retValue = (FilesAsXml)obj;
+                retValue = XMLSerializer<FilesAsXml>.Deserialize(GetFullFilePath(destinationPath));
             }
             catch (XmlException e)
             {
