@@ -294,7 +294,7 @@ namespace Evrefen.SystemControl.Forms
                         ListViewItem item;
                         // Backups are recognised only by the .ocb2 extension; each item shows the
                         // file creation time and keeps the FileInfo in its tag for the import.
-                        foreach (FileInfo backupFile in sourcePath.GetFiles(string.Format("*{0}", ".ocb2")))
+                        foreach (FileInfo backupFile in sourcePath.GetFiles(string.Format("*{0}", Frame.OUTLOOK_EXPORT_EXTENSION)))
                         {
                             if (backupFile != null)
                             {
