@@ -1098,7 +1098,7 @@ namespace Evrefen.Autorun.Forms
 					_isWinXP = false;
 				}
 				SetCultureText();
-				_view = (View)Settings.Settings.GetValue("Autostart", "Listview", (int)View.Details);
+				_view = (View)Settings.Settings.GetValue(XMLSECTION, "Listview", (int)View.Details);
 				if(_view == View.Details)
 				{
 					mnuViewDetails_Activate(null, EventArgs.Empty);
