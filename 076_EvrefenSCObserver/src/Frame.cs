@@ -111,7 +111,7 @@ namespace Evrefen.SCObserver
                         {
                             // UserSettings.xml is stored per user under DataPath, unlike
                             // AppSettings.
-                            _userSettings = XMLSerializerAbstract<UserSettings>.Deserialize(Path.Combine(this.DataPath, "UserSettings.xml"));
+                            _userSettings = XMLSerializerAbstract<UserSettings>.Deserialize(Path.Combine(this.DataPath, UserSettings.FILENAME));
                         }
                         catch (Exception ex)
                         {
@@ -124,7 +124,7 @@ namespace Evrefen.SCObserver
                         {
                             Trace.WriteLine(null, TraceLevel.Info, "Delete UserSettings file, because can't deserialize it");
 
-                            string file = Path.Combine(this.DataPath, "UserSettings.xml");
+                            string file = Path.Combine(this.DataPath, UserSettings.FILENAME);
 
                             if (this.FileFunction.FileExists(file))
                             {
