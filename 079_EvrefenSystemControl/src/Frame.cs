@@ -93,7 +93,7 @@ namespace Evrefen.SystemControl
 
                         try
                         {
-                            _userSettings = UserSettings.Deserialize(DataPath + "UserSettings.xml");
+                            _userSettings = UserSettings.Deserialize(DataPath + UserSettings.FILENAME);
                         }
                         catch (Exception ex)
                         {
@@ -117,7 +117,7 @@ namespace Evrefen.SystemControl
                         else
                         {
                             Trace.WriteLine(null, TraceLevel.Info, "Delete UserSettings file, because can't deserialize it");
-                            var userSettingsXmlFile = DataPath + "UserSettings.xml";
+                            var userSettingsXmlFile = DataPath + UserSettings.FILENAME;
                             if (FileFunction.FileExists(userSettingsXmlFile))
                             {
                                 Trace.WriteLine(null, TraceLevel.Info, "UserSettings does exists");
@@ -493,7 +493,7 @@ namespace Evrefen.SystemControl
                 UserSettings.ColorScheme = ThemeManager.ColorScheme;
                 UserSettings.IsFirstStart = false;
 
-                UserSettings.Serialize(DataPath + "UserSettings.xml");
+                UserSettings.Serialize(DataPath + UserSettings.FILENAME);
             }
             catch (Exception ex)
             {

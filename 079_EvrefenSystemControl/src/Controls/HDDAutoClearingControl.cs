@@ -621,7 +621,7 @@ namespace Evrefen.SystemControl.Controls
     {
       // The task runs the application's own executable with "/dir" and opens on the schedule
       // trigger page.
-      _taskControl = TaskManager.CreateTaskEx(taskName, Frame.ExecutablePath, "/dir", PropPages.TriggerSchedule);
+      _taskControl = TaskManager.CreateTaskEx(taskName, Frame.ExecutablePath, SystemControl.Frame.SCHEDULE_AUTOFOLDERCLEAR_PARAM, PropPages.TriggerSchedule);
       _lastStatus = LastStatus.LoadedDisabled;
       lblStatus.Text = Resources.strings.TaskSchedulerFolderStatusDisabled;
     }

@@ -1320,7 +1320,7 @@ namespace Evrefen.SystemControl.Controls
       BackupTypes backupType = BackupTypes.RegeditFormat;
       // The backup type comes only from the file extension. Anything that does not end in .ocb,
       // ignoring case, is treated as EXE.
-      if (openFileDialog1.FileName.EndsWith(".ocb", StringComparison.InvariantCultureIgnoreCase))
+      if (openFileDialog1.FileName.EndsWith(SystemControl.Frame.OUTLOOK_EXPORT_EXTENSION_OLD, StringComparison.InvariantCultureIgnoreCase))
         backupType = BackupTypes.XmlFormat;
 
       EMail.Import(openFileDialog1.FileName, backupType);

@@ -589,7 +589,7 @@ namespace Evrefen.SystemControl.Forms
     {
       this.Cursor = Cursors.WaitCursor;
       // The exception list is written as XML into the data folder each time changes are saved.
-      Frame.ScanExceptionList.Serialize(Frame.DataPath + "ScanExceptions.xml", SerializedFormats.Xml);
+      Frame.ScanExceptionList.Serialize(Frame.DataPath + Frame.SCANEXCEPTION_FILENAME, SerializedFormats.Xml);
       this.Cursor = Cursors.Default;
     }
 
