@@ -1,5 +1,5 @@
 //------------------------------------------------------------------------------
-// Strongly typed access to Properties/Resources.resx (written for the build; the first commit had no designer class).
+// Strongly typed access to Properties/Resources.resx.
 //------------------------------------------------------------------------------
 namespace Evrefen.SystemControl.Properties
 {

@@ -1,5 +1,5 @@
 //------------------------------------------------------------------------------
-// Strongly typed access to Resources/strings.resx (written for the build; the first commit had no designer class).
+// Strongly typed access to Resources/strings.resx.
 //------------------------------------------------------------------------------
 namespace Evrefen.SystemControl.Resources
 {
