@@ -577,12 +577,12 @@ namespace Evrefen.SystemControl
             {
                 var shinfo = new IconHelper.Shell32.SHFILEINFO();
 
-                // These are the SHGetFileInfo flags combined for this call; they are passed as
-                // given together with attribute 0x80.
-                const uint flags = 0x600;
+                // The type name and the display name are asked for together, for a file with
+                // normal attributes.
+                const uint flags = IconHelper.Shell32.SHGFI_TYPENAME | IconHelper.Shell32.SHGFI_DISPLAYNAME;
 
                 IconHelper.Shell32.SHGetFileInfo(fileInfo.FullName,
-                                                 0x80,
+                                                 IconHelper.Shell32.FILE_ATTRIBUTE_NORMAL,
                                                  ref shinfo,
                                                  (uint)Marshal.SizeOf(shinfo),
                                                  flags);
