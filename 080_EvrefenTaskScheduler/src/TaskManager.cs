@@ -647,18 +647,18 @@ namespace Evrefen.TaskScheduler
         /// </summary>
         public Task OpenTask(string taskName)
         {
-            string tmpTaskName = null;
+            string jobName = null;
 
             if (taskName == null)
                 throw new ArgumentNullException(strings.T90002);
 
             if (!taskName.EndsWith(".job", StringComparison.InvariantCultureIgnoreCase))
-                tmpTaskName = taskName.ToLower() + ".job";
+                jobName = taskName.ToLower() + ".job";
             else
-                tmpTaskName = taskName.ToLower();
+                jobName = taskName.ToLower();
 
             ScheduledTasks tasks = new ScheduledTasks();
-            return tasks.OpenTask(tmpTaskName);
+            return tasks.OpenTask(jobName);
         }
 
         /// <summary>
@@ -666,21 +666,21 @@ namespace Evrefen.TaskScheduler
         /// </summary>
         public string GetTriggerSettings(string taskName)
         {
-            string tmpTaskName = null;
-            Task tmpTask = null;
+            string jobName = null;
+            Task task = null;
 
             if (taskName == null)
                 throw new ArgumentNullException(strings.T90002);
 
             if (!taskName.EndsWith(".job", StringComparison.InvariantCultureIgnoreCase))
-                tmpTaskName = taskName.ToLower() + ".job";
+                jobName = taskName.ToLower() + ".job";
             else
-                tmpTaskName = taskName.ToLower();
+                jobName = taskName.ToLower();
 
             ScheduledTasks tasks = new ScheduledTasks();
-            tmpTask = tasks.OpenTask(tmpTaskName);
+            task = tasks.OpenTask(jobName);
 
-            return GetTriggerSettings(tmpTask.Triggers);
+            return GetTriggerSettings(task.Triggers);
         }
 
         /// <summary>
@@ -1057,19 +1057,19 @@ namespace Evrefen.TaskScheduler
         /// </summary>
         public string GetStatus(string taskName)
         {
-            string tmpTaskName = null;
-            Task tmpTask = null;
+            string jobName = null;
+            Task task = null;
 
             if (taskName == null)
                 throw new ArgumentNullException(strings.T90002);
 
             if (!taskName.EndsWith(".job", StringComparison.InvariantCultureIgnoreCase))
-                tmpTaskName = taskName.ToLower() + ".job";
+                jobName = taskName.ToLower() + ".job";
             else
-                tmpTaskName = taskName.ToLower();
+                jobName = taskName.ToLower();
 
-            tmpTask = new ScheduledTasks().OpenTask(tmpTaskName);
-            return GetStatus(tmpTask);
+            task = new ScheduledTasks().OpenTask(jobName);
+            return GetStatus(task);
         }
 
         public string GetStatus(Task theTask)
