@@ -33,7 +33,7 @@ namespace Evrefen.SystemControl.Forms
         /// </summary>
         private static FormSplash _instance;
 
-        private static bool _nottransparent;
+        private static bool _transparent;
 
         /// <summary>
         /// Splash screen parameters
@@ -61,7 +61,7 @@ namespace Evrefen.SystemControl.Forms
             InitializeComponent();
 
             //Make form transparent - it is the background of splash screen.
-            if (_nottransparent)
+            if (_transparent)
             {
                 // The back color equals the transparency key, so the form background itself is
                 // invisible and only the image shows.
@@ -70,7 +70,7 @@ namespace Evrefen.SystemControl.Forms
 
             if (splashParam.Image != null)
             {
-                if (_nottransparent)
+                if (_transparent)
                 {
                     //Make the splash image background transparent
                     splashParam.Image.MakeTransparent(splashParam.TransparentColor);
@@ -112,7 +112,7 @@ namespace Evrefen.SystemControl.Forms
         {
             // Only this overload sets transparency on, with black as the key; the flag is static
             // and stays set for later calls.
-            _nottransparent = true;
+            _transparent = true;
             StartSplash(frame, Color.Black);
         }
 
