@@ -25,7 +25,7 @@ namespace Evrefen.Update {
         #region Eigenschaften
         private LogConfig _config;
         private Log _logger;
-        private UpdaterNotifyIcon _notfiy;
+        private UpdaterNotifyIcon _updaterNotifyIcon;
 
         private Forms.FormMain _formmain;
         private DownloadThread _downloadthread;
@@ -103,10 +103,10 @@ namespace Evrefen.Update {
 
         private UpdaterNotifyIcon oUpdaterNotifyIcon {
             get {
-                if (_notfiy == null) {
-                    _notfiy = new UpdaterNotifyIcon();
+                if (_updaterNotifyIcon == null) {
+                    _updaterNotifyIcon = new UpdaterNotifyIcon();
                 }
-                return _notfiy;
+                return _updaterNotifyIcon;
             }
         }
 
