@@ -127,8 +127,8 @@ namespace Evrefen.SystemControl.Forms
 
 		    try
 		    {
-                FileFunctions fileFuncions = new FileFunctions();
-                fileFuncions.Delete(this.FilesAsXml.ToArray(), true);
+                FileFunctions fileFunctions = new FileFunctions();
+                fileFunctions.Delete(this.FilesAsXml.ToArray(), true);
             }
             catch (Exception exc)
             {
