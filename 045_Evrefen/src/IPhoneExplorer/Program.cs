@@ -33,7 +33,7 @@ namespace Evrefen.IPhoneExplorer
       catch (Exception exception)
       {
         Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, exception);
-        Trace.WriteLine((IWin32Window)new Form(), System.Diagnostics.TraceLevel.Error, exception, Strings.ApplicationException);
+        Trace.WriteLine(new Form(), System.Diagnostics.TraceLevel.Error, exception, Strings.ApplicationException);
       }
     }
     #endregion
@@ -48,7 +48,7 @@ namespace Evrefen.IPhoneExplorer
     {
       // ExceptionObject is typed as object, so the "as" cast passes null when a non-Exception
       // object was thrown.
-      Trace.WriteLine((IWin32Window)new Form(), System.Diagnostics.TraceLevel.Error, e.ExceptionObject as Exception, Strings.ApplicationException);
+      Trace.WriteLine(new Form(), System.Diagnostics.TraceLevel.Error, e.ExceptionObject as Exception, Strings.ApplicationException);
     }
     #endregion
     #region Application_ThreadException
@@ -62,7 +62,7 @@ namespace Evrefen.IPhoneExplorer
     {
       // Because of CatchException mode, the application keeps running after this handler returns.
       Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, e.Exception);
-      Trace.WriteLine((IWin32Window)new Form(), System.Diagnostics.TraceLevel.Error, e.Exception, Strings.ApplicationException);
+      Trace.WriteLine(new Form(), System.Diagnostics.TraceLevel.Error, e.Exception, Strings.ApplicationException);
     }
     #endregion
   }

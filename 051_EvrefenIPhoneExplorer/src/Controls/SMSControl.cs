@@ -533,7 +533,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                                                                                                                                        memberInt.GroupID == phoneGroup.Key).AddressNormalized));
                                                     if (filteredGroupMappings.Count() > 0)
                                                     {
-                                                        var phoneGroupNode = new TreeNode(((object)contact.AddressNormalized).ToString())
+                                                        var phoneGroupNode = new TreeNode(contact.AddressNormalized.ToString())
                                                         {
                                                             ImageIndex = 4,
                                                             SelectedImageIndex = 4
@@ -586,7 +586,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                                                             else
                                                             {
                                                                 personNode.Nodes.Add(phoneGroupNode);
-                                                                phoneGroupNode.Text = string.Format("{0}  ({1} {2})", ((object) contact.AddressNormalized).ToString(), messageGroup.Count(), Resources.Strings.Messages);
+                                                                phoneGroupNode.Text = string.Format("{0}  ({1} {2})", contact.AddressNormalized.ToString(), messageGroup.Count(), Resources.Strings.Messages);
 
                                                                 if (ViewModeComboBox.SelectedIndex == 1)
                                                                 {
@@ -803,7 +803,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                                 if (node2.Tag is IGrouping<PhoneNumber, ISMSMessage>)
                                 {
                                     var messageGroup = node2.Tag as IGrouping<PhoneNumber, ISMSMessage>;
-                                    var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, Resources.Strings.AllMessages, personName, ((object)messageGroup.Key).ToString());
+                                    var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, Resources.Strings.AllMessages, personName, messageGroup.Key.ToString());
 
                                     foreach (var message in messageGroup)
                                     {
@@ -825,7 +825,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                         else if (node1.Tag is IGrouping<PhoneNumber, ISMSMessage>)
                         {
                             var messageGroup = node1.Tag as IGrouping<PhoneNumber, ISMSMessage>;
-                            var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, Resources.Strings.AllMessages, ((object)messageGroup.Key).ToString());
+                            var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, Resources.Strings.AllMessages, messageGroup.Key.ToString());
                             var personName = CreatePersonDisplayName(DeterminePersonRecursive(node1));
 
                             foreach (var message in messageGroup)
@@ -843,7 +843,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                             // which includes the message count.
                             if(firstMessage != null && firstMessage.GroupMember != null)
                             {
-                                destinationPath =  CreateExportPath(DownloadDialog.SelectedPath, ((object)firstMessage.GroupMember.AddressNormalized).ToString());
+                                destinationPath =  CreateExportPath(DownloadDialog.SelectedPath, firstMessage.GroupMember.AddressNormalized.ToString());
                             }
                             else
                             {
@@ -866,7 +866,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                         if(node1.Tag is IGrouping<PhoneNumber, ISMSMessage>)
                         {
                             var messageGroup = node1.Tag as IGrouping<PhoneNumber, ISMSMessage>;
-                            var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, personName, ((object)messageGroup.Key).ToString());
+                            var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, personName, messageGroup.Key.ToString());
                             
                             Export(messageGroup, personName, destinationPath, null, exportFormat);
                         }
@@ -907,7 +907,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                     string destinationPath;
                     if (firstMessage != null && firstMessage.GroupMember != null)
                     {
-                        destinationPath = CreateExportPath(DownloadDialog.SelectedPath, ((object)firstMessage.GroupMember.AddressNormalized).ToString());
+                        destinationPath = CreateExportPath(DownloadDialog.SelectedPath, firstMessage.GroupMember.AddressNormalized.ToString());
                     }
                     else
                     {

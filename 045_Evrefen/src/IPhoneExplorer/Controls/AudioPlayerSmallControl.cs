@@ -371,7 +371,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         private void Player_Error(object sender, MCIErrorEventArgs e)
         {
             // MCI errors are only traced at Verbose level and do not change the buttons.
-            Evrefen.Common.Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, String.Format("MCI-Error: {0} = {1}", e.ErrorCode, e.ErrorDescription));
+            Evrefen.Common.Trace.WriteLine(null, TraceLevel.Verbose, String.Format("MCI-Error: {0} = {1}", e.ErrorCode, e.ErrorDescription));
         }
 
         private void Player_CloseFile(object sender, EventArgs e)

@@ -263,7 +263,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                 if (favorite == null)
                     continue;
 
-                Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Create node {0}", (object) favorite));
+                Trace.WriteLine(null, TraceLevel.Verbose, String.Format("Create node {0}", favorite));
                 TreeNode node = new TreeNode
                                     {
                                         Text = favorite.Name,

@@ -120,7 +120,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 
       for (int i = 0; i < mediaList.Length; i++)
       {
-        string sourceFile = (string) mediaList[i];
+        string sourceFile = mediaList[i];
 
         // An empty or missing entry stops the whole loop, but workers already started for earlier
         // files keep running.
