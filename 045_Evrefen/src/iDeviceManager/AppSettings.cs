@@ -36,7 +36,7 @@ namespace Evrefen.IDeviceManager
                     return null;
                 }
                 if (File.Exists(string.Format("{0}\\{1}", Application.StartupPath, this.CompanyLogo)))
-                    return new Bitmap(string.Format("{0}\\{1}", (object)Application.StartupPath, (object)this.CompanyLogo));
+                    return new Bitmap(string.Format("{0}\\{1}", Application.StartupPath, this.CompanyLogo));
                 return null;
             }
         }

@@ -29,17 +29,17 @@ namespace Evrefen.IDeviceManager
       catch (Exception exception)
       {
         Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, exception);
-        Trace.WriteLine((IWin32Window)new Form(), System.Diagnostics.TraceLevel.Error, exception, Strings.ApplicationException);
+        Trace.WriteLine(new Form(), System.Diagnostics.TraceLevel.Error, exception, Strings.ApplicationException);
       }
     }
     static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
     {
-      Trace.WriteLine((IWin32Window)new Form(), System.Diagnostics.TraceLevel.Error, e.ExceptionObject as Exception, Strings.ApplicationException);
+      Trace.WriteLine(new Form(), System.Diagnostics.TraceLevel.Error, e.ExceptionObject as Exception, Strings.ApplicationException);
     }
     static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
     {
       Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, e.Exception);
-      Trace.WriteLine((IWin32Window)new Form(), System.Diagnostics.TraceLevel.Error, e.Exception, Strings.ApplicationException);
+      Trace.WriteLine(new Form(), System.Diagnostics.TraceLevel.Error, e.Exception, Strings.ApplicationException);
     }
   }
 }

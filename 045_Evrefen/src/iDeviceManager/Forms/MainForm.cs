@@ -542,7 +542,7 @@ namespace Evrefen.IDeviceManager.Forms
 						// through Invoke before it touches controls. Success and failure both end
 						// the same way: they hide the loading state and reapply control access for
 						// the connection message.
-						Frame.Device.CreateBackup((Action)delegate
+						Frame.Device.CreateBackup(delegate
 						{
 							Invoke((Action)delegate
 							{
