@@ -167,7 +167,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                                 // The source info is cloned so that renaming it to the companion's
                                 // extension leaves container.Source unchanged; that original is
                                 // still matched by name and path further down.
-                                var movContainer = (Evrefen.MobileDevice.FileInfo)container.Source.Clone();
+                                var movContainer = container.Source.Clone();
                                 var movFileContainer =
                                     await CreateFileNameAsync(fileNamePattern, tempFolder, movContainer);
                                 var movFile =
@@ -195,7 +195,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 
                             if (photoFileInfo.HasRawImage && fileNamePattern.CopyRawPhotoFiles)
                             {
-                                var movContainer = (Evrefen.MobileDevice.FileInfo)container.Source.Clone();
+                                var movContainer = container.Source.Clone();
                                 var movFileContainer =
                                     await CreateFileNameAsync(fileNamePattern, tempFolder, movContainer);
                                 var movFile =

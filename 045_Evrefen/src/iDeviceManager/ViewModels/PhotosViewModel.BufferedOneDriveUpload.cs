@@ -193,7 +193,7 @@ namespace Evrefen.iDeviceManager.ViewModels
                     {
                         // The source is cloned so that renaming it to the companion MOV leaves
                         // container.Source unchanged for SetFileTime and logging.
-                        var liveSource = (Evrefen.MobileDevice.FileInfo)container.Source.Clone();
+                        var liveSource = container.Source.Clone();
                         var fileNameContainer = await CreateFileNameAsync(fileNamePattern, tempFolder, liveSource);
                         var liveFile = fileNameContainer.File;
                         // The companion takes the name from the file name pattern but the MOV
@@ -212,7 +212,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 
                     if (photoFileInfo.HasRawImage && fileNamePattern.CopyRawPhotoFiles)
                     {
-                        var rawSource = (Evrefen.MobileDevice.FileInfo)container.Source.Clone();
+                        var rawSource = container.Source.Clone();
                         var fileNameContainer = await CreateFileNameAsync(fileNamePattern, tempFolder, rawSource);
                         var rawFile = fileNameContainer.File;
                         rawFile = await tempFolder.CreateFileAsync(

@@ -205,7 +205,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 												// extension.
 												var movFileName = targetFile.NameWithoutExtension + Constants.MovFileExtension.ToUpper();
 												var movTargetFile = await destinationFolderStorage.CreateFileAsync(movFileName);
-												var movFileInfo = (MobileDevice.FileInfo)fileInfo.Clone();
+												var movFileInfo = fileInfo.Clone();
 												movFileInfo.Name = fileInfo.NameWithoutExtension + Constants.MovFileExtension.ToUpper();
 												await _fileSystem.CopyFileToAsync(_deviceInfo, movFileInfo, movTargetFile.FilePath, _cancellationTokenSource.Token);
 												await movTargetFile.SetBasicPropertiesAsync(properties);
@@ -217,7 +217,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 												// but takes the target's base name.
 												var rawImageFileName = targetFile.NameWithoutExtension + Path.GetExtension(sourceFileInfo.RawFilePath);
 												var rawImageTargetFile = await destinationFolderStorage.CreateFileAsync(rawImageFileName);
-												var rawImageFileInfo = (MobileDevice.FileInfo)fileInfo.Clone();
+												var rawImageFileInfo = fileInfo.Clone();
 												rawImageFileInfo.Name = fileInfo.NameWithoutExtension + sourceFileInfo.Extension.ToUpper();
 												await _fileSystem.CopyFileToAsync(_deviceInfo, rawImageFileInfo, rawImageTargetFile.FilePath, _cancellationTokenSource.Token);
 												await rawImageTargetFile.SetBasicPropertiesAsync(properties);
