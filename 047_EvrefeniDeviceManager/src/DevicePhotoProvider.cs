@@ -494,8 +494,7 @@ namespace Evrefen.iDeviceManager
             var thumbFolder = await folder.CreateFolderAsync(path, true);
             // The name comes from the thumbnail base info, so every thumbnail is stored under that
             // same name inside its own per-photo folder.
-            var thumbnailFile = await thumbFolder.CreateFileAsync(thumbnailFilePath.Name);
-            return thumbnailFile;
+            return await thumbFolder.CreateFileAsync(thumbnailFilePath.Name);
         }
 
         private async Task<bool> ExistsLocalFileAsync(StorageFile file)
@@ -519,8 +518,7 @@ namespace Evrefen.iDeviceManager
 
         private string CreateCacheKey(PhotoFileInfo model)
         {
-            var cacheKey = $"DevicePhotoProvider~ThbNotFound~{model.Thumbnail}";
-            return cacheKey;
+            return $"DevicePhotoProvider~ThbNotFound~{model.Thumbnail}";
         }
 
         private async Task CropThumbnailAsync(StorageFile localThumbnailFile, CancellationToken token)
