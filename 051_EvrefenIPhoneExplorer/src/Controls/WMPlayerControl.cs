@@ -44,7 +44,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         }
 
         /// <summary>max cutting size for a ringtone</summary>
-        private static TimeSpan _maxCuttingSize = new TimeSpan(0, 0, 0, 32, 000);
+        private static TimeSpan _maxCuttingSize = new TimeSpan(0, 0, 0, MAX_RINGTONE_LENGTH, 000);
         public const byte MAX_RINGTONE_LENGTH = 32;
 
         private const byte MILLISECOND_STEP = 10;
