@@ -231,13 +231,13 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 // Recomputed on every right click so the menu and buttons match the selection;
                 // upload needs no selection, and no transfer starts while one is running.
-                bool flag = this.FilesListView.SelectedItems.Count > 0;
+                bool hasSelection = this.FilesListView.SelectedItems.Count > 0;
                 bool idle = this.Cursor != Cursors.WaitCursor;
-                this.PreviewToolStripMenuItem.Enabled = flag;
+                this.PreviewToolStripMenuItem.Enabled = hasSelection;
                 this.UploadToIPhoneButton.Enabled = idle;
                 this.UploadToolStripMenuItem.Enabled = idle;
-                this.DownloadFileFromIPhoneButton.Enabled = flag && idle;
-                this.DownloadToolStripMenuItem.Enabled = flag && idle;
+                this.DownloadFileFromIPhoneButton.Enabled = hasSelection && idle;
+                this.DownloadToolStripMenuItem.Enabled = hasSelection && idle;
             }
         }
 

@@ -672,11 +672,11 @@ namespace Evrefen.IPhoneExplorer.Controls
       {
         // The download buttons and menu entries follow whether any file is selected when the menu
         // opens; upload needs no selection.
-        bool b = FilesListView.SelectedItems.Count > 0;
+        bool hasSelection = FilesListView.SelectedItems.Count > 0;
         UploadToIPhoneButton.Enabled = true;
         UploadToolStripMenuItem.Enabled = true;
-        DownloadFileFromIPhoneButton.Enabled = b;
-        DownloadToolStripMenuItem.Enabled = b;
+        DownloadFileFromIPhoneButton.Enabled = hasSelection;
+        DownloadToolStripMenuItem.Enabled = hasSelection;
       }
     }
 
