@@ -27,7 +27,6 @@ namespace Evrefen.Net.MsGraph
 
         public async Task<string> GetAccessToken()
         {
-            string returnValue;
             // If there is no userAccount then log in interactively
             if (_userAccount is null)
             {
@@ -49,8 +48,7 @@ namespace Evrefen.Net.MsGraph
 
             // Unlike the interactive path, failures here are not caught and reach the caller.
             var accessTokenResult = await _msalClient.AcquireTokenSilent(_scopes, _userAccount).ExecuteAsync();
-            returnValue = accessTokenResult.AccessToken;
-            return returnValue;
+            return accessTokenResult.AccessToken;
         }
 
         public async Task AuthenticateRequestAsync(System.Net.Http.HttpRequestMessage requestMessage)
