@@ -25,15 +25,15 @@ namespace Evrefen.IPhoneExplorer.Controls
               {
                 return new IGenre[0];
               }
-              var g = Frame.IDevice.GetGenres();
-              if (g != null)
+              var genres = Frame.IDevice.GetGenres();
+              if (genres != null)
               {
                 // Slot 0 holds a placeholder whose ID and Name are null, used as the "no genre"
                 // entry; five device genres give six entries.
-                var n = new IGenre[g.Length + 1];
-                n[0] = new GenreDummy();
-                Array.Copy(g, 0, n, 1, g.Length);
-                _genres = n;
+                var array = new IGenre[genres.Length + 1];
+                array[0] = new GenreDummy();
+                Array.Copy(genres, 0, array, 1, genres.Length);
+                _genres = array;
               }
             }
           }
