@@ -30,7 +30,7 @@ namespace Evrefen.Contacts.Google.Converters
                 {
                     Address = contact.Value,
                     Label = contact.Type,
-                    Property = 4
+                    Property = ContactProperty.Email
                 });
             }
 
