@@ -37,7 +37,7 @@ namespace Evrefen.Contacts.Ms365.Converter
                                 Address   = source.MobilePhone,
                                 Label     = label,
                                 PersonId  = source.Id,
-                                Property = 3
+                                Property = ContactProperty.PhoneNumber
                             };
                 result.Add(c);
             }
@@ -70,7 +70,7 @@ namespace Evrefen.Contacts.Ms365.Converter
                                     Address   = phoneNumber,
                                     Label     = label,
                                     PersonId  = personId,
-                                    Property = 3
+                                    Property = ContactProperty.PhoneNumber
                                 };
 
                     contacts.Add(c);

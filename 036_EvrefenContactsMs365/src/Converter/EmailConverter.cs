@@ -35,7 +35,7 @@ namespace Evrefen.Contacts.Ms365.Converter
                                         Address   = email.Address,
                                         Label     = label,
                                         PersonId  = source.Id,
-                                        Property = 4
+                                        Property = ContactProperty.Email
                                     };
                 result.Add(contact);
             }
