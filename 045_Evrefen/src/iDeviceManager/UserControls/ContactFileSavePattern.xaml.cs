@@ -6,7 +6,7 @@ using MaterialDesignThemes.Wpf;
 using Evrefen.iDeviceManager.Models;
 
 using ComboBox = System.Windows.Controls.ComboBox;
-using RaidoButton = System.Windows.Controls.RadioButton;
+using RadioButton = System.Windows.Controls.RadioButton;
 
 namespace Evrefen.iDeviceManager.UserControls
 {
@@ -136,7 +136,7 @@ namespace Evrefen.iDeviceManager.UserControls
         private void CustomFileNameToggleButton_OnClick(object sender, RoutedEventArgs e)
         {
             // A click that leaves the button unchecked changes nothing.
-            if (((RaidoButton) sender).IsChecked == false)
+            if (((RadioButton) sender).IsChecked == false)
             {
                 return;
             }
