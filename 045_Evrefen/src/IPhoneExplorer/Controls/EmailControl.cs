@@ -21,7 +21,7 @@ using Evrefen.IPhoneExplorer.Resources;
 using Evrefen.IPhoneLib;
 using Evrefen.IPhoneLib.Data;
 
-using MIMAPI = Microsoft.Office.Interop.Outlook;
+using Outlook = Microsoft.Office.Interop.Outlook;
 using Trace = Evrefen.Common.Trace;
 using Application = System.Windows.Forms.Application;
 
@@ -1419,9 +1419,9 @@ namespace Evrefen.IPhoneExplorer.Controls
 				return;
 
 			// Outbox is the default target until the Outlook export form returns a choice.
-			var destinationFolder = new MSOutlookExportForm.OutlookFolder { Folder = MIMAPI.OlDefaultFolders.olFolderOutbox };
-			MIMAPI.Application olkApp = null;
-			MIMAPI.NameSpace olkNamespace = null;
+			var destinationFolder = new MSOutlookExportForm.OutlookFolder { Folder = Outlook.OlDefaultFolders.olFolderOutbox };
+			Outlook.Application olkApp = null;
+			Outlook.NameSpace olkNamespace = null;
 			try
 			{
 				// For Outlook, the application and the export dialog are created once per mailbox.
@@ -1429,7 +1429,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 				if (format == ExportFormat.Microsoft_Outlook)
 					try
 					{
-						olkApp = new MIMAPI.ApplicationClass();
+						olkApp = new Outlook.ApplicationClass();
 						olkNamespace = olkApp.GetNamespace("MAPI");
 						var msOutlookExportForm = new MSOutlookExportForm(Frame);
 						destinationFolder = msOutlookExportForm.ShowDialog(this);
@@ -1502,7 +1502,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 			{
 				// One Outlook instance and one folder choice serve all selected items. A failure
 				// on one item is logged and the rest still export.
-				var olkApp = new MIMAPI.ApplicationClass();
+				var olkApp = new Outlook.ApplicationClass();
 				var olkNamespace = olkApp.GetNamespace("MAPI");
 				var msOutlookExportForm = new MSOutlookExportForm(Frame);
 				var destinationFolder = msOutlookExportForm.ShowDialog(this);
@@ -1536,7 +1536,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 		/// <param name="olkApp"></param>
 		/// <param name="olkNamespace"></param>
 		/// <param name="destinationFolder"></param>
-		private void CreateMSOLK_Mail(IMailMessage message, MIMAPI.Application olkApp, MIMAPI.NameSpace olkNamespace, MSOutlookExportForm.OutlookFolder destinationFolder)
+		private void CreateMSOLK_Mail(IMailMessage message, Outlook.Application olkApp, Outlook.NameSpace olkNamespace, MSOutlookExportForm.OutlookFolder destinationFolder)
 		{
 			if (message == null)
 				return;
@@ -1546,7 +1546,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 				// A missing application or namespace is created on demand. Without a MAPI
 				// namespace, nothing is exported.
 				if (olkApp == null)
-					olkApp = new MIMAPI.ApplicationClass();
+					olkApp = new Outlook.ApplicationClass();
 
 				if (olkNamespace == null)
 					olkNamespace = olkApp.GetNamespace("MAPI");
@@ -1556,11 +1556,11 @@ namespace Evrefen.IPhoneExplorer.Controls
 
 				// Only recipient, subject and plain-text body are carried over. The item is
 				// created in the default location and then moved into the chosen default folder.
-				var mailItem = (MIMAPI.MailItem)olkApp.CreateItem(MIMAPI.OlItemType.olMailItem);
+				var mailItem = (Outlook.MailItem)olkApp.CreateItem(Outlook.OlItemType.olMailItem);
 				mailItem.To = message.ToAddress;
 				mailItem.Subject = message.Subject;
 				mailItem.Body = message.Body;
-				mailItem.BodyFormat = MIMAPI.OlBodyFormat.olFormatPlain;
+				mailItem.BodyFormat = Outlook.OlBodyFormat.olFormatPlain;
 				// The read flag comes from the folder choice, not from the message.
 				mailItem.UnRead = !destinationFolder.IsRead;
 				mailItem.Move(olkNamespace.GetDefaultFolder(destinationFolder.Folder));
