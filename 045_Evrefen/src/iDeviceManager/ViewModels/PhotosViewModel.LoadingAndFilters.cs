@@ -48,8 +48,8 @@ namespace Evrefen.iDeviceManager.ViewModels
         /// </summary>
         internal void SetVisualItems(IEnumerable<ImageModel> items)
         {
-            var localnImages = items.Where(i => !i.IsLocalAvailable).Select(i => i.Id);
-            this._devicePhotoProvider.QueueThumbnailLoading(localnImages);
+            var notLocalImageIds = items.Where(i => !i.IsLocalAvailable).Select(i => i.Id);
+            this._devicePhotoProvider.QueueThumbnailLoading(notLocalImageIds);
         }
 
         /// <summary>Loads the photos of the connected device.</summary>
