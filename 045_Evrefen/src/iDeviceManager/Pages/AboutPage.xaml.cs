@@ -239,14 +239,14 @@ namespace Evrefen.iDeviceManager.Pages
             // EnumerateFiles returns entries that already start with the folder path; when that
             // path is rooted, Path.Combine returns each entry unchanged.
             var files = Directory.EnumerateFiles(LogFilePath(), @"log*.txt", SearchOption.TopDirectoryOnly);
-            var tocontinue = false;
+            var anyFileOpened = false;
             foreach (var file in files)
             {
                 OpenUrl(Path.Combine(LogFilePath(), file));
-                tocontinue = true;
+                anyFileOpened = true;
             }
 
-            if (!tocontinue)
+            if (!anyFileOpened)
             {
                 NoFileFoundMessageBox.IsOpen = true;
             }

@@ -28,11 +28,11 @@ namespace Evrefen.iDeviceManager.UserControls
 
             UseFileNamePatternSelector.Items.Add(@"yyyyMMdd HHmmssfff");
             UseFileNamePatternSelector.Items.Add(@"yyyy-MM-dd HHmmssfff");
-            var what = CultureInfo.CurrentUICulture.DateTimeFormat;
+            var dateTimeFormat = CultureInfo.CurrentUICulture.DateTimeFormat;
             // This entry follows the current UI culture, so its text varies by machine and can
             // equal another entry; Items.Contains and SelectedValue then match the first equal
             // item.
-            UseFileNamePatternSelector.Items.Add(what.ShortDatePattern + @" HHmmssfff");
+            UseFileNamePatternSelector.Items.Add(dateTimeFormat.ShortDatePattern + @" HHmmssfff");
             UseFileNamePatternSelector.Items.Add(@"yyyy MMMM dd HHmmssfff");
 
             UseFileNamePatternSelector.SelectedIndex = 0;

@@ -72,10 +72,10 @@ namespace Evrefen.iDeviceManager.ViewModels
                 // The whole buffer is appended; the chunks must arrive in read order or the temp
                 // file comes out scrambled.
                 using (var buffer = System.IO.File.OpenRead(container.Buffer)) buffer.CopyTo(bufferStream);
-                var dif = DateTime.UtcNow.Subtract(startReading).TotalSeconds;
+                var elapsedSeconds = DateTime.UtcNow.Subtract(startReading).TotalSeconds;
                 // Remaining time is the elapsed time per copied unit times the units still to
                 // copy, e.g. 30 s for 10 of 40 units gives 30 / 10 * 30 = 90 s.
-                var finishInSeconds = dif / FileCopyValue * (FileCopyMaximum - FileCopyValue);
+                var finishInSeconds = elapsedSeconds / FileCopyValue * (FileCopyMaximum - FileCopyValue);
                 UpdateUi(() =>
                 {
                     // With FileCopyValue at zero the division yields Infinity or NaN, so no
