@@ -38,7 +38,7 @@ namespace Evrefen.iDeviceManager
         private Task _thumbnailLoaderTask;
         private DeviceInfo _deviceInfo;
         private PhotosPageSettings _photosPageSettings;
-        private ICache _painCache;
+        private ICache _memoryCache;
         private IFileSystem _fileSystem;
 
         public event EventHandler<EventArgs> Loading;
@@ -119,7 +119,7 @@ namespace Evrefen.iDeviceManager
                 _fileSystem = _container.Resolve<IFileSystem>();
                 _fileSystem.FileFound += FileSystemOnFileFound;
                 _photosPageSettings = _container.Resolve<PhotosPageSettings>();
-                _painCache = _container.Resolve<ICache>();
+                _memoryCache = _container.Resolve<ICache>();
 
                 _deviceInfo = _container.Resolve<DeviceInfo>();
                 cachedPhotoFileInfos = await LoadLocalPhotoFileInfos();
@@ -441,7 +441,7 @@ namespace Evrefen.iDeviceManager
             var cacheKey = CreateCacheKey(photo);
             // A cache entry here marks a thumbnail that was recently not found, so the download is
             // skipped until the entry expires.
-            var cachedThumbnailNotExists = await _painCache.GetAsync<PhotoFileInfo>(cacheKey);
+            var cachedThumbnailNotExists = await _memoryCache.GetAsync<PhotoFileInfo>(cacheKey);
             if (cachedThumbnailNotExists != null)
             {
                 return;
@@ -459,7 +459,7 @@ namespace Evrefen.iDeviceManager
             else
             {
                 // 1 minutes
-                await _painCache.PutAsync(cacheKey, photo, DateTimeOffset.Now.AddMinutes(1));
+                await _memoryCache.PutAsync(cacheKey, photo, DateTimeOffset.Now.AddMinutes(1));
             }
         }
 
