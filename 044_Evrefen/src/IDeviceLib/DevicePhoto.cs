@@ -74,14 +74,14 @@ namespace Evrefen.IDeviceLib
             this.GetPhotos(reload);
             // Albums with no photos are filtered out. GetPhotos runs first so photos, and the
             // facade when reloading, are loaded before the albums are read.
-            return ((IEnumerable<Evrefen.IDeviceLib.Data.IPhotoAlbum>)this.Facade.LoadAlbums(false)).Where<Evrefen.IDeviceLib.Data.IPhotoAlbum>((Func<Evrefen.IDeviceLib.Data.IPhotoAlbum, bool>)(pa => pa.Photos.Count > 0)).ToArray<Evrefen.IDeviceLib.Data.IPhotoAlbum>();
+            return this.Facade.LoadAlbums(false).Where<Evrefen.IDeviceLib.Data.IPhotoAlbum>(pa => pa.Photos.Count > 0).ToArray<Evrefen.IDeviceLib.Data.IPhotoAlbum>();
         }
 
         public Evrefen.IDeviceLib.Data.IPhotoAlbum GetPhotoAlbum(Evrefen.IDeviceLib.Data.IPhoto photo)
         {
             // Returns null for versions below 5, regardless of the facade.
             if (photo == null || this.Device.ProductVersion.Major < 5)
-                return (Evrefen.IDeviceLib.Data.IPhotoAlbum)null;
+                return null;
             return this.Facade.GetPhotoAlbum(photo);
         }
 
@@ -92,17 +92,17 @@ namespace Evrefen.IDeviceLib
                 // Reinitializing the database must come before the facade is dropped, so the next
                 // facade is built on the refreshed database.
                 this.ReInitialize();
-                this._facade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)null;
+                this._facade = null;
             }
             if (this.Facade != null)
             {
                 // Photos whose file name is null, empty or whitespace are dropped here, so neither
                 // the returned array nor the thumbnail sync ever sees them.
-                Evrefen.IDeviceLib.Data.IPhoto[] photoArray = ((IEnumerable<Evrefen.IDeviceLib.Data.IPhoto>)this.Facade.LoadPhotos(reload)).Where<Evrefen.IDeviceLib.Data.IPhoto>((Func<Evrefen.IDeviceLib.Data.IPhoto, bool>)(photo => !photo.FileName.IsNullOrTrimmedEmpty())).ToArray<Evrefen.IDeviceLib.Data.IPhoto>();
+                Evrefen.IDeviceLib.Data.IPhoto[] photoArray = this.Facade.LoadPhotos(reload).Where<Evrefen.IDeviceLib.Data.IPhoto>(photo => !photo.FileName.IsNullOrTrimmedEmpty()).ToArray<Evrefen.IDeviceLib.Data.IPhoto>();
                 // The sync task is started but never awaited, so this method returns before the
                 // cache is updated. Deleted photos are left out, which makes their cached
                 // thumbnails count as files to delete.
-                this.SynchronizeThumbnailsAsync(this._thumbnailSynchronizePath, ((IEnumerable<Evrefen.IDeviceLib.Data.IPhoto>)photoArray).Where<Evrefen.IDeviceLib.Data.IPhoto>((Func<Evrefen.IDeviceLib.Data.IPhoto, bool>)(p => !p.IsDeleted)).ToArray<Evrefen.IDeviceLib.Data.IPhoto>());
+                this.SynchronizeThumbnailsAsync(this._thumbnailSynchronizePath, photoArray.Where<Evrefen.IDeviceLib.Data.IPhoto>(p => !p.IsDeleted).ToArray<Evrefen.IDeviceLib.Data.IPhoto>());
                 return photoArray;
             }
             return new Evrefen.IDeviceLib.Data.IPhoto[0];
@@ -113,7 +113,7 @@ namespace Evrefen.IDeviceLib
             Task task = Task.Delay(0);
             try
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "SynchronizeThumbnailsAsync =>");
+                Trace.WriteLine(null, TraceLevel.Verbose, "SynchronizeThumbnailsAsync =>");
                 task = Task.Run(() =>
                 {
                     // An empty photo list removes the whole cache directory instead of checking
@@ -126,9 +126,9 @@ namespace Evrefen.IDeviceLib
                     }
                     if (!Directory.Exists(destinationPath))
                         Directory.CreateDirectory(destinationPath);
-                    Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Thumbnail cache directory: " + destinationPath);
+                    Trace.WriteLine(null, TraceLevel.Verbose, "Thumbnail cache directory: " + destinationPath);
                     string[] cachedFiles = Directory.EnumerateFiles(destinationPath, "*", SearchOption.AllDirectories).ToArray<string>();
-                    Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, string.Format("{0} cached thumbnails", (object)cachedFiles.Length));
+                    Trace.WriteLine(null, TraceLevel.Verbose, string.Format("{0} cached thumbnails", cachedFiles.Length));
                     // Every cached file starts as a deletion candidate. Each photo that maps to a
                     // cached path removes its entry, and whatever remains after the loop is stale.
                     HashSet<string> filesToDelete = new HashSet<string>(cachedFiles);
@@ -158,7 +158,7 @@ namespace Evrefen.IDeviceLib
                                 // cache, so such photos are skipped rather than written elsewhere.
                                 if (!IsInsideFolder(destinationPath, thumbnailPath))
                                 {
-                                    Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, "Thumbnail path outside cache directory skipped: " + thumbnailPath);
+                                    Trace.WriteLine(null, TraceLevel.Warning, "Thumbnail path outside cache directory skipped: " + thumbnailPath);
                                     return;
                                 }
                                 bool isCached;
@@ -172,11 +172,11 @@ namespace Evrefen.IDeviceLib
                         }
                         catch (IOException ex)
                         {
-                            Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, ex);
+                            Trace.WriteLine(null, TraceLevel.Warning, ex);
                         }
                     });
-                    Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Thumbnails cache checked");
-                    Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, string.Format("{0} files to delete from cache", (object)filesToDelete.Count));
+                    Trace.WriteLine(null, TraceLevel.Verbose, "Thumbnails cache checked");
+                    Trace.WriteLine(null, TraceLevel.Verbose, string.Format("{0} files to delete from cache", filesToDelete.Count));
                     FileFunctions fileOp = new FileFunctions();
                     Parallel.ForEach<string>(filesToDelete, fileToDelete =>
                     {
@@ -184,23 +184,23 @@ namespace Evrefen.IDeviceLib
                         // until a later sync finds them free.
                         if (!FileFunctions.IsFileInUse(fileToDelete))
                         {
-                            Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Delete from thumbnail cache " + fileToDelete);
+                            Trace.WriteLine(null, TraceLevel.Verbose, "Delete from thumbnail cache " + fileToDelete);
                             fileOp.Delete(fileToDelete);
                             return;
                         }
-                        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, fileToDelete + " is in use");
+                        Trace.WriteLine(null, TraceLevel.Verbose, fileToDelete + " is in use");
                     });
                 });
                 // This continuation runs whether the sync succeeded or faulted, so the exit trace
                 // does not mean success.
                 task = task.ContinueWith(t =>
                 {
-                    Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "SynchronizeThumbnailsAsync <=");
+                    Trace.WriteLine(null, TraceLevel.Verbose, "SynchronizeThumbnailsAsync <=");
                 });
             }
             catch (Exception ex)
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Warning, ex);
+                Trace.WriteLine(null, TraceLevel.Warning, ex);
             }
             return task;
         }
@@ -215,14 +215,14 @@ namespace Evrefen.IDeviceLib
 
         internal override void ClearCache()
         {
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "DevicePhoto ClearCache =>");
+            Trace.WriteLine(null, TraceLevel.Info, "DevicePhoto ClearCache =>");
             base.ClearCache();
             // The backing field is tested rather than Facade, because reading Facade would build a
             // new facade only to clear it.
             if (this._facade != null)
                 this.Facade.ClearCache();
-            this._facade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)null;
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "DevicePhoto ClearCache <=");
+            this._facade = null;
+            Trace.WriteLine(null, TraceLevel.Info, "DevicePhoto ClearCache <=");
         }
 
         private Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade GetFacade()
@@ -232,45 +232,45 @@ namespace Evrefen.IDeviceLib
             // reader, 8.3 and later use iOS8_3, and 10.2 uses iOS10_1. Major versions 15 and above
             // all share the iOS15 reader.
             if (this.Device.ProductVersion.Major < 4)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS3.PhotoUploadFacade(this.Device);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS3.PhotoUploadFacade(this.Device);
             else if (this.Device.ProductVersion.Major == 4)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS4.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS4.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 5)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS5.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS5.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 6)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS6.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS6.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 7)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS7.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS7.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 8 && this.Device.ProductVersion.Minor < 3)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS8.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS8.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 8)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS8_3.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS8_3.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 9 && this.Device.ProductVersion.Minor < 2)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS9.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS9.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 9 && this.Device.ProductVersion.Minor >= 2)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS9_2.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS9_2.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 10 && this.Device.ProductVersion.Minor < 1)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS10.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS10.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 10 && this.Device.ProductVersion.Minor < 3)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS10_1.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS10_1.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 10 && this.Device.ProductVersion.Minor >= 3)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS10_3.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS10_3.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 11)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS11.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS11.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 12)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS12.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS12.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 13)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS13.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS13.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major == 14)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS14.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS14.PhotoUploadFacade(this.Device, this.Database);
             else if (this.Device.ProductVersion.Major >= 15)
-                photoUploadBaseFacade = (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)new Evrefen.IDeviceLib.Data.iOS15.PhotoUploadFacade(this.Device, this.Database);
+                photoUploadBaseFacade = new Evrefen.IDeviceLib.Data.iOS15.PhotoUploadFacade(this.Device, this.Database);
             else
             {
-                Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "Photo upload on iOS {0} devices is not supported at time.".FormatPlaceHolders((object)this.Device.ProductVersion));
+                Trace.WriteLine(null, TraceLevel.Info, "Photo upload on iOS {0} devices is not supported at time.".FormatPlaceHolders(this.Device.ProductVersion));
                 // Returning null leaves _facade null, so every later Facade access calls GetFacade
                 // again. GetPhotos then returns an empty array.
-                return (Evrefen.IDeviceLib.Data.PhotoUploadBaseFacade)null;
+                return null;
             }
             return photoUploadBaseFacade;
         }

@@ -47,7 +47,7 @@ namespace Evrefen.IDeviceLib
             var ringtone = Array.Find(Ringtones, ringer => string.Equals(ringer.GUID, guid));
             if (ringtone != null)
             {
-                return (IMediaData)ringtone.ConvertToMediaData();
+                return ringtone.ConvertToMediaData();
             }
 
             return null;

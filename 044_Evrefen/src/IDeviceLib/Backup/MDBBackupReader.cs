@@ -38,7 +38,7 @@ namespace Evrefen.IDeviceLib.Backup
             }
             catch (Exception ex)
             {
-                Evrefen.Common.Trace.WriteLine((System.Windows.Forms.IWin32Window)null, TraceLevel.Error, ex);
+                Evrefen.Common.Trace.WriteLine(null, TraceLevel.Error, ex);
             }
 
             return new IBackupFileRecord[0];

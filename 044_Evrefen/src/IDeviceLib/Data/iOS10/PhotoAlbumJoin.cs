@@ -43,7 +43,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10
         {
             if (dataAccess == null) throw new ArgumentNullException("dataAccess");
             // Filters on both key columns, so it selects at most one row.
-            return dataAccess.Serializer.Deserialize<PhotoAlbumJoin>(new Filter(ZASSERTS, (object)photoId), new Filter(ZALBUM, (object)albumId));
+            return dataAccess.Serializer.Deserialize<PhotoAlbumJoin>(new Filter(ZASSERTS, photoId), new Filter(ZALBUM, albumId));
         }
 
         public void Insert()

@@ -418,7 +418,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 					FileName = newFileName,
 					Size = new Size(width, height),
 					Orientation = PhotoMediaOrientation.Exactly,
-					AlbumNr = (uint?)album?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
+					AlbumNr = album?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
 					CaptureTime = DateTime.UtcNow,
 					Type = PhotoMediaType.Jpeg
 				};
@@ -459,7 +459,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 					FileSize = (ulong)fileInfo.Length,
 					FileName = cachedPhoto.FileName,
 					Directory = cachedPhoto.Directory,
-					AlbumNr = (uint?)album?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
+					AlbumNr = album?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
 					AlbumAssetId = 1,
 					PhotoId = cachedPhoto.Id.Value
 				};
@@ -471,12 +471,12 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 				Trace.WriteLine("New additional photo id {0}".Format(additional.Id));
 				// The two rows refer to each other, so the photo is saved again once the
 				// additional row has its Id, and then the additional row is saved again too.
-				cachedPhoto.AdditionalAttributePhotoNumber = (uint)(additional.Id ?? 1);
+				cachedPhoto.AdditionalAttributePhotoNumber = additional.Id ?? 1;
 				Trace.WriteLine("AdditionalAttributePhotoNumber: {0}".Format(cachedPhoto.AdditionalAttributePhotoNumber));
 				Trace.WriteLine("New photo serializing 2nd =>");
 				cachedPhoto.Serialize();
 				Trace.WriteLine("New photo serialized 2nd =>");
-				additional.PhotoId = (uint)(cachedPhoto.Id ?? 1);
+				additional.PhotoId = cachedPhoto.Id ?? 1;
 				Trace.WriteLine("PhotoId: {0}".Format(additional.PhotoId));
 				Trace.WriteLine("New additional photo serializing 2nd =>");
 				additional.Serialize();
@@ -531,8 +531,8 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 				var photoJoin = new PhotoAlbumJoin
 					(PhotoDBAccess)
 				{
-					PhotoId = (uint)(cachedPhoto.Id ?? 1),
-					AlbumId = (uint)(album?.Id ?? 1),
+					PhotoId = cachedPhoto.Id ?? 1,
+					AlbumId = album?.Id ?? 1,
 					Photo_FOK = null
 				};
 
@@ -602,7 +602,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 					// The photo's AlbumNr is compared with the custom albums' ParentAlbumNr, as on
 					// upload AlbumNr was set from ParentAlbumNr.
 					var album = Albums.FirstOrDefault(a => ((PhotoAlbum)a).AlbumType == PhotoAlbumType.Custom
-						&& (uint?)((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
+						&& ((PhotoAlbum)a).ParentAlbumNr == photoToDelete.AlbumNr);
 					Trace.WriteLine("Custom album in photoalbums found: {0}".FormatPlaceHolders(album != null));
 					Trace.WriteLine("Custom album title: {0}".FormatPlaceHolders(album != null ? album.Title : null));
 
@@ -673,7 +673,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10
 					// The join is looked up using the photo's own album if it has one. Otherwise
 					// the used album's Id is used, falling back to 1, as upload stores it.
 					var photoAlbumJoin = PhotoAlbumJoin.Deserialize(
-						PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), albumId ?? (uint)(albumInDb?.Id ?? 1));
+						PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), albumId ?? albumInDb?.Id ?? 1);
 
 					if (photoAlbumJoin != null)
 					{

@@ -343,7 +343,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
                         Orientation = PhotoMediaOrientation.Exactly,
                         CaptureTime = DateTime.UtcNow,
                         Type = PhotoMediaType.Jpeg,
-                        AlbumNr = (uint?)usedAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
+                        AlbumNr = usedAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
                         UUID = Guid.NewGuid().ToString(),
                         SortToken = GetNextPhotoSortToken()
                     };
@@ -380,7 +380,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
                         FileSize = (ulong)newFileInfo.Length,
                         FileName = newPhoto.FileName,
                         Directory = newPhoto.Directory,
-                        AlbumNr = (uint?)usedAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
+                        AlbumNr = usedAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
                         AlbumAssetId = 1,
                         PhotoId = newPhoto.Id.Value
                     };
@@ -394,7 +394,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
 
                 // The two rows point at each other, so each gets a second Serialize after the
                 // other's id is known.
-                newPhoto.AdditionalAttributePhotoNumber = (uint?)newAdditionalPhoto.Id ?? 1;
+                newPhoto.AdditionalAttributePhotoNumber = newAdditionalPhoto.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, ExtensionMethods.Format("AdditionalAttributePhotoNumber: {0}", newPhoto.AdditionalAttributePhotoNumber));
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing 2nd =>");
@@ -402,7 +402,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serialized 2nd =>");
                 #endregion
 
-                newAdditionalPhoto.PhotoId = (uint?)newPhoto.Id ?? 1;
+                newAdditionalPhoto.PhotoId = newPhoto.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, ExtensionMethods.Format("PhotoId: {0}", newAdditionalPhoto.PhotoId));
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing 2nd =>");
@@ -457,8 +457,8 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
                 #region serialize photoalbumjoin
                 var albumJoin = new PhotoAlbumJoin(PhotoDBAccess)
                     {
-                        PhotoId = (uint?)newPhoto.Id ?? 1,
-                        AlbumId = (uint?)usedAlbum?.Id ?? 1,
+                        PhotoId = newPhoto.Id ?? 1,
+                        AlbumId = usedAlbum?.Id ?? 1,
                         Photo_FOK = null
                     };
                 Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");
@@ -584,7 +584,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_1
                     // The join is looked up by the photo's album id if known. Otherwise the used
                     // album's id is tried, then 1, as upload stores it. A missing join is
                     // skipped.
-                    var join = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), (uint?)albumId ?? (uint?)usedAlbum?.Id ?? 1);
+                    var join = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), albumId ?? usedAlbum?.Id ?? 1);
                     if (join != null)
                     {
                         Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");

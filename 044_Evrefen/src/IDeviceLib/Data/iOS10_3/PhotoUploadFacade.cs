@@ -403,7 +403,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
                     Orientation = PhotoMediaOrientation.Exactly,
                     CaptureTime = DateTime.UtcNow,
                     Type = PhotoMediaType.Jpeg,
-                    AlbumNr = (uint)(usedAlbum == null ? DEFAULT_ALBUM_NR : (usedAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR)),
+                    AlbumNr = usedAlbum == null ? DEFAULT_ALBUM_NR : (usedAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR),
                     UUID = Guid.NewGuid().ToString(),
                     SortToken = GetNextPhotoSortToken()
                 };
@@ -436,7 +436,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
                     FileSize = (ulong)info.Length,
                     FileName = photo.FileName,
                     Directory = photo.Directory,
-                    AlbumNr = (uint)(usedAlbum == null ? DEFAULT_ALBUM_NR : (usedAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR)),
+                    AlbumNr = usedAlbum == null ? DEFAULT_ALBUM_NR : (usedAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR),
                     AlbumAssetId = 1,
                     PhotoId = photo.Id.Value
                 };
@@ -448,7 +448,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
                 // photo can only point at it after the additional record has an Id, so each row is
                 // serialized twice to link them both ways. If additional.Id is null the photo
                 // falls back to 1.
-                photo.AdditionalAttributePhotoNumber = (uint)(additional.Id ?? 1);
+                photo.AdditionalAttributePhotoNumber = additional.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, "AdditionalAttributePhotoNumber: {0}".Format(photo.AdditionalAttributePhotoNumber));
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing 2nd =>");
@@ -459,7 +459,7 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
 
                 // Re-applies the photo Id after the photo's second save and writes the additional
                 // record again so both rows end up referencing each other.
-                additional.PhotoId = (uint?)photo.Id ?? 1;
+                additional.PhotoId = photo.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, "PhotoId: {0}".Format(additional.PhotoId));
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing 2nd =>");
@@ -511,8 +511,8 @@ namespace Evrefen.IDeviceLib.Data.iOS10_3
                 result = PhotoObjectCreationError.ErrorOnPhotoExtrasSerialize;
                 var photoAlbumJoin = new PhotoAlbumJoin(PhotoDBAccess)
                 {
-                    PhotoId = (uint?)photo.Id ?? 1,
-                    AlbumId = (uint?)usedAlbum?.Id ?? 1,
+                    PhotoId = photo.Id ?? 1,
+                    AlbumId = usedAlbum?.Id ?? 1,
                     Photo_FOK = null
                 };
                 Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");

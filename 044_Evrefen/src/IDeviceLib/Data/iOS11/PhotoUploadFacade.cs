@@ -230,7 +230,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                     Orientation = PhotoMediaOrientation.Exactly,
                     CaptureTime = DateTime.UtcNow,
                     Type = PhotoMediaType.Jpeg,
-                    AlbumNr = (uint) (usedAlbum?.ParentAlbumNr ?? DefaultAlbumNr),
+                    AlbumNr = usedAlbum?.ParentAlbumNr ?? DefaultAlbumNr,
                 };
 
                 newPhoto.UUID = Guid.NewGuid().ToString();
@@ -266,7 +266,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                     FileSize = (ulong)fileInfo.Length,
                     FileName = newCreatedPhoto.FileName,
                     Directory = newCreatedPhoto.Directory,
-                    AlbumNr = (uint) (usedAlbum?.ParentAlbumNr ?? DefaultAlbumNr),
+                    AlbumNr = usedAlbum?.ParentAlbumNr ?? DefaultAlbumNr,
                     AlbumAssetId = 1,
                     PhotoId = newCreatedPhoto.Id.Value,
                 };
@@ -280,7 +280,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                 // Photo and additional row point at each other, so each is serialized twice. The
                 // first write of each produces an id, and the second write stores the other row's
                 // id.
-                newCreatedPhoto.AdditionalAttributePhotoNumber = (uint)(newCreatedAdditionalPhoto.Id ?? 1);
+                newCreatedPhoto.AdditionalAttributePhotoNumber = newCreatedAdditionalPhoto.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, $"AdditionalAttributePhotoNumber: {newCreatedPhoto.AdditionalAttributePhotoNumber}");
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing 2nd =>");
@@ -288,7 +288,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serialized 2nd =>");
 
                 // Update Photo ID (for New PhotoAdditional)
-                newCreatedAdditionalPhoto.PhotoId = (uint)(newCreatedPhoto.Id ?? 1);
+                newCreatedAdditionalPhoto.PhotoId = newCreatedPhoto.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, $"PhotoId: {newCreatedAdditionalPhoto.PhotoId}");
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing 2nd =>");
                 newCreatedAdditionalPhoto.Serialize();
@@ -348,8 +348,8 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                 // usedAlbum the album id falls back to 1.
                 var photoAlbumJoin = new PhotoAlbumJoin(PhotoDBAccess)
                 {
-                    PhotoId = (uint) (newCreatedPhoto.Id ?? 1),
-                    AlbumId = (uint) (usedAlbum?.Id ?? 1),
+                    PhotoId = newCreatedPhoto.Id ?? 1,
+                    AlbumId = usedAlbum?.Id ?? 1,
                     Photo_FOK = null
                 };
 
@@ -523,7 +523,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                 // album's Id, then by 1, as creation stores it. If no row matches, nothing is
                 // destroyed.
                 var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0,
-                                                                (uint) (albumIdOfPhoto ?? usedAlbum?.Id ?? 1));
+                                                                 albumIdOfPhoto ?? usedAlbum?.Id ?? 1);
                 if (photoAlbumJoin != null)
                 {
                     Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");

@@ -450,22 +450,22 @@ namespace Evrefen.IDeviceLib.Data.iOS5
     {
       try
       {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "PostDeserialize MailMessage ->");
+        Trace.WriteLine(null, TraceLevel.Info, "PostDeserialize MailMessage ->");
         this.MessageData = (this.ID != null ? iOS4.MailMessageData.Deserialize(Manager, (long)this.ID) : null);
         var dataBaseVersionNr = DataBase.GetMessageDatabaseVersionNr(Manager);
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "dataBaseVersionNr = {0}".FormatPlaceHolders(dataBaseVersionNr));
+        Trace.WriteLine(null, TraceLevel.Verbose, "dataBaseVersionNr = {0}".FormatPlaceHolders(dataBaseVersionNr));
         // Below version 17 the body comes from the old data tables. From 17 on, the headers and
         // the body come from the "Protected Index" database.
         if (DataBase.GetMessageDatabaseVersionNr(Manager) < 17)
         {
           if (this.MessageData != null)
           {
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Body is available");
+            Trace.WriteLine(null, TraceLevel.Verbose, "Body is available");
             this.Body = this.ParseBody(this.MessageData.Body);
           }
           else
           {
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Deserialize MailMessageData ->");
+            Trace.WriteLine(null, TraceLevel.Verbose, "Deserialize MailMessageData ->");
             // Here the raw text reaches the MIME parser as it is, with its headers.
             string body = this.ID != null ? Evrefen.IDeviceLib.Data.iOS4.MailMessageData.DeserializeBodyOnly(Manager, dataBaseVersionNr, (int)this.ID) : null;
             try
@@ -485,24 +485,24 @@ namespace Evrefen.IDeviceLib.Data.iOS5
             catch (Exception exception)
             {
               this.Body = this.ParseBody(body);
-              Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, exception, "MailMessage error in MailMessage parser".Format(this.ID));
+              Trace.WriteLine(null, TraceLevel.Verbose, exception, "MailMessage error in MailMessage parser".Format(this.ID));
             }
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Deserialize MailMessageData <-");
+            Trace.WriteLine(null, TraceLevel.Verbose, "Deserialize MailMessageData <-");
           }
         }
         else
         {
-          Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Deserialize MailMessageV4 ->");
+          Trace.WriteLine(null, TraceLevel.Verbose, "Deserialize MailMessageV4 ->");
           this._mailMessageV4 = this.ID != null ? Evrefen.IDeviceLib.Data.iOS4.MailMessageV4.Deserialize(this.ManagerForMailMessageV4, (int)this.ID) : null;
-          Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Deserialize MailMessageV4 <-");
+          Trace.WriteLine(null, TraceLevel.Verbose, "Deserialize MailMessageV4 <-");
           if (this._mailMessageV4 != null)
           {
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Deserialize MailMessageV4 not null");
+            Trace.WriteLine(null, TraceLevel.Verbose, "Deserialize MailMessageV4 not null");
             this.Sender = this._mailMessageV4.Sender;
             this.To = this._mailMessageV4.To;
             this.Cc = this._mailMessageV4.Cc;
             this.Subject = this._mailMessageV4.Subject;
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Deserialize MailMessageData ->");
+            Trace.WriteLine(null, TraceLevel.Verbose, "Deserialize MailMessageData ->");
             string bodyFile = null;
             if (this.MessageData != null && this.MessageData.ID != null)
             {
@@ -523,12 +523,12 @@ namespace Evrefen.IDeviceLib.Data.iOS5
             catch (Exception exception)
             {
               this.Body = this.ParseBody(bodyFile);
-              Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, exception, "MailMessageV4 error in MailMessage parser".Format(this.ID));
+              Trace.WriteLine(null, TraceLevel.Verbose, exception, "MailMessageV4 error in MailMessage parser".Format(this.ID));
             }
           }
           else
           {
-            Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "MailMessageV4 for ID '{0}' not found".Format(this.ID));
+            Trace.WriteLine(null, TraceLevel.Verbose, "MailMessageV4 for ID '{0}' not found".Format(this.ID));
           }
         }
         // HTML entities are decoded only when the body looks like HTML, so plain text keeps
@@ -537,15 +537,15 @@ namespace Evrefen.IDeviceLib.Data.iOS5
         {
           this.Body = HttpUtility.HtmlDecode(this.Body);
         }
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Deserialize MailMessageData <-");
+        Trace.WriteLine(null, TraceLevel.Verbose, "Deserialize MailMessageData <-");
       }
       catch (Exception exception)
       {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Error, exception, "MailMessage PostDeserialize of ID '{0}'".FormatPlaceHolders(this.ID));
+        Trace.WriteLine(null, TraceLevel.Error, exception, "MailMessage PostDeserialize of ID '{0}'".FormatPlaceHolders(this.ID));
       }
       finally
       {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "PostDeserialize MailMessage <-");
+        Trace.WriteLine(null, TraceLevel.Info, "PostDeserialize MailMessage <-");
       }
     }
 

@@ -103,13 +103,13 @@ namespace Evrefen.IDeviceLib.Data.iOS6
 
         internal static Statistic[] Deserialize(IDataAccess manager)
         {
-            return (Statistic[])manager.Serializer.DeserializeArray<Statistic>();
+            return manager.Serializer.DeserializeArray<Statistic>();
         }
 
         internal static Statistic Deserialize(IDataAccess manager, Int64 mediaDataID)
         {
             // This looks the row up by the primary-key column item_pid.
-            return (Statistic)manager.Serializer.Deserialize<Statistic>(new Filter("item_pid", mediaDataID));
+            return manager.Serializer.Deserialize<Statistic>(new Filter("item_pid", mediaDataID));
         }
 
         public virtual void Serialize()

@@ -254,7 +254,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             }
             catch (Exception ex)
             {
-                Evrefen.Common.Trace.WriteLine((IWin32Window)null, TraceLevel.Info, ex);
+                Evrefen.Common.Trace.WriteLine(null, TraceLevel.Info, ex);
             }
             // If anything below throws, Items keeps its previous value, which is null on a freshly
             // read calendar.
@@ -280,7 +280,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             }
             catch (Exception ex)
             {
-                Evrefen.Common.Trace.WriteLine((IWin32Window)null, TraceLevel.Info, ex);
+                Evrefen.Common.Trace.WriteLine(null, TraceLevel.Info, ex);
             }
         }
     }
@@ -516,7 +516,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
             }
             catch (Exception ex)
             {
-                Evrefen.Common.Trace.WriteLine((IWin32Window)null, TraceLevel.Info, ex);
+                Evrefen.Common.Trace.WriteLine(null, TraceLevel.Info, ex);
             }
         }
     }

@@ -271,7 +271,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                     Orientation = PhotoMediaOrientation.Exactly,
                     CaptureTime = DateTime.UtcNow,
                     Type = PhotoMediaType.Jpeg,
-                    AlbumNr = (uint)(usedAlbum == null ? DEFAULT_ALBUM_NR : ((PhotoAlbum)usedAlbum).ParentAlbumNr ?? DEFAULT_ALBUM_NR),
+                    AlbumNr = usedAlbum == null ? DEFAULT_ALBUM_NR : ((PhotoAlbum)usedAlbum).ParentAlbumNr ?? DEFAULT_ALBUM_NR,
                     UUID = GetLastPhotoUUID(),
                     SortToken = GetNextPhotoSortToken()
                 };
@@ -303,7 +303,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                     FileSize = (ulong)fileInfo.Length,
                     FileName = photo.FileName,
                     Directory = photo.Directory,
-                    AlbumNr = (uint)(usedAlbum != null ? ((PhotoAlbum)usedAlbum).ParentAlbumNr ?? DEFAULT_ALBUM_NR : DEFAULT_ALBUM_NR),
+                    AlbumNr = usedAlbum != null ? ((PhotoAlbum)usedAlbum).ParentAlbumNr ?? DEFAULT_ALBUM_NR : DEFAULT_ALBUM_NR,
                     AlbumAssetId = 1,
                     PhotoId = photo.Id.Value
                 };
@@ -314,14 +314,14 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                 // The photo row must point back at its additional-attributes row, so the photo is
                 // saved a second time once that row has an id. The value falls back to 1 if no id
                 // came back.
-                photo.AdditionalAttributePhotoNumber = (uint)(additionalPhoto.Id ?? 1);
+                photo.AdditionalAttributePhotoNumber = additionalPhoto.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, String.Format("AdditionalAttributePhotoNumber: {0}", photo.AdditionalAttributePhotoNumber));
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing 2nd =>");
                 photo.Serialize();
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serialized 2nd =>");
                 // The additional row is saved again so its PhotoId matches the id the photo holds
                 // after its second save.
-                additionalPhoto.PhotoId = (uint)(photo.Id ?? 1);
+                additionalPhoto.PhotoId = photo.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, String.Format("PhotoId: {0}", additionalPhoto.PhotoId));
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing 2nd =>");
                 additionalPhoto.Serialize();
@@ -366,8 +366,8 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                 result = PhotoObjectCreationError.ErrorOnPhotoExtrasSerialize;
                 PhotoAlbumJoin photoGroupAssetJoin = new PhotoAlbumJoin(PhotoDBAccess)
                 {
-                    PhotoId = (uint)(photo.Id ?? 1),
-                    AlbumId = (uint)(usedAlbum?.Id ?? 1),
+                    PhotoId = photo.Id ?? 1,
+                    AlbumId = usedAlbum?.Id ?? 1,
                     Photo_FOK = null,
                 };
                 Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");
@@ -486,7 +486,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                 {
                     currentalbumId = photoToDelete.Album.Id;
                 }
-                var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0u, currentalbumId ?? (uint)(usedAlbum?.Id ?? 1));
+                var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0u, currentalbumId ?? usedAlbum?.Id ?? 1);
                 // A missing join is not an error: the photo row and file are still removed.
                 if (photoAlbumJoin != null)
                 {

@@ -422,7 +422,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                     Orientation = PhotoMediaOrientation.Exactly,
                     CaptureTime = DateTime.UtcNow,
                     Type = PhotoMediaType.Jpeg,
-                    AlbumNr = (uint)(photoAlbum == null ? DEFAULT_ALBUM_NR : photoAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR),
+                    AlbumNr = photoAlbum == null ? DEFAULT_ALBUM_NR : photoAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
                     UUID = Guid.NewGuid().ToString(),
                     SortToken = GetNextPhotoSortToken()
                 };
@@ -459,7 +459,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                     FileSize = (ulong)fileInfo.Length,
                     FileName = photo.FileName,
                     Directory = photo.Directory,
-                    AlbumNr = (uint)(photoAlbum == null ? DEFAULT_ALBUM_NR : photoAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR),
+                    AlbumNr = photoAlbum == null ? DEFAULT_ALBUM_NR : photoAlbum.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
                     AlbumAssetId = 1,
                     PhotoId = (uint)photo.Id
                 };
@@ -473,7 +473,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serialized <=");
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo id {0}".Format(additionalPhoto.Id));
 
-                photo.AdditionalAttributePhotoNumber = (uint)(additionalPhoto.Id ?? 1);
+                photo.AdditionalAttributePhotoNumber = additionalPhoto.Id ?? 1;
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "AdditionalAttributePhotoNumber: {0}".Format(photo.AdditionalAttributePhotoNumber));
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing 2nd =>");
@@ -485,7 +485,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serialized 2nd =>");
 
-                additionalPhoto.PhotoId = (uint)(photo.Id ?? 1);
+                additionalPhoto.PhotoId = photo.Id ?? 1;
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "PhotoId: {0}".Format(additionalPhoto.PhotoId));
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing 2nd =>");
@@ -561,8 +561,8 @@ namespace Evrefen.IDeviceLib.Data.iOS8
 
                 var photoAlbumJoin = new PhotoAlbumJoin(PhotoDBAccess)
                 {
-                    PhotoId = (uint)(photo.Id ?? 1),
-                    AlbumId = (uint)(photoAlbum == null ? 1 : photoAlbum.Id ?? 1),
+                    PhotoId = photo.Id ?? 1,
+                    AlbumId = photoAlbum == null ? 1 : photoAlbum.Id ?? 1,
                     Photo_FOK = null
                 };
 
@@ -719,7 +719,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
                     }
 
                     //delete mapping
-                    var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), albumNr ?? (uint)(photoAlbum?.Id ?? 1));
+                    var photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id.GetValueOrDefault(), albumNr ?? photoAlbum?.Id ?? 1);
 
                     // If no join row matches, the photo row and file are still deleted.
                     if (photoAlbumJoin != null)

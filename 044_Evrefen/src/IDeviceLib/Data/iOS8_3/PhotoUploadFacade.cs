@@ -262,7 +262,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
                     Orientation = PhotoMediaOrientation.Exactly,
                     CaptureTime = DateTime.UtcNow,
                     Type = PhotoMediaType.Jpeg,
-                    AlbumNr = (uint)(sourceAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR),
+                    AlbumNr = sourceAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
                     UUID = Guid.NewGuid().ToString(),
                     SortToken = GetNextPhotoSortToken(),
                 };
@@ -294,7 +294,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
                     FileSize = (ulong)originalFileInfo.Length,
                     FileName = photo.FileName,
                     Directory = photo.Directory,
-                    AlbumNr = (uint)(sourceAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR),
+                    AlbumNr = sourceAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR,
                     AlbumAssetId = 1,
                     PhotoId = photo.Id.Value
                 };
@@ -305,12 +305,12 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
                 // The photo and its additional row point at each other. The photo is saved again
                 // once the additional row has an Id, and that row is then saved again with the
                 // final photo Id. If the additional row has no Id, 1 is used instead.
-                photo.AdditionalAttributePhotoNumber = (uint)(extraPhotoObject.Id ?? 1);
+                photo.AdditionalAttributePhotoNumber = extraPhotoObject.Id ?? 1;
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "AdditionalAttributePhotoNumber: {0}".Format(photo.AdditionalAttributePhotoNumber));
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "New photo serializing 2nd =>");
                 photo.Serialize();
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "New photo serialized 2nd =>");
-                extraPhotoObject.PhotoId = (uint)(photo.Id ?? 1);
+                extraPhotoObject.PhotoId = photo.Id ?? 1;
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "PhotoId: {0}".Format(extraPhotoObject.PhotoId));
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "New additional photo serializing 2nd =>");
                 extraPhotoObject.Serialize();
@@ -359,8 +359,8 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
                 // they are missing.
                 var photoAlbumJoin = new PhotoAlbumJoin(PhotoDBAccess)
                 {
-                    PhotoId = (uint)(photo.Id ?? 1),
-                    AlbumId = (uint)(sourceAlbum?.Id ?? 1),
+                    PhotoId = photo.Id ?? 1,
+                    AlbumId = sourceAlbum?.Id ?? 1,
                     Photo_FOK = null
                 };
                 Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");
@@ -474,7 +474,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8_3
                 // When the photo has no album, the join is looked up by the source album's
                 // Id, or by 1 when there is no source album, as upload stores it. A missing
                 // join is skipped and does not stop the deletion.
-                var albumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0, albumId ?? (uint)(sourceAlbum?.Id ?? 1));
+                var albumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0, albumId ?? sourceAlbum?.Id ?? 1);
                 if(albumJoin != null)
                 {
                     Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");

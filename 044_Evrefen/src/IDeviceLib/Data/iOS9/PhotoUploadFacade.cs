@@ -345,7 +345,7 @@ namespace Evrefen.IDeviceLib.Data.iOS9
 
 				// The additional row's id is known only after its first Serialize. That is why the
 				// photo is serialized a second time below to store the link back to it.
-				photo.AdditionalAttributePhotoNumber = (uint)(photoAdditional.Id ?? 1);
+				photo.AdditionalAttributePhotoNumber = photoAdditional.Id ?? 1;
 				Trace.WriteLine(null, TraceLevel.Verbose, "AdditionalAttributePhotoNumber: {0}".Format(photo.AdditionalAttributePhotoNumber));
 
 				Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing 2nd =>");
@@ -354,7 +354,7 @@ namespace Evrefen.IDeviceLib.Data.iOS9
 
 				// Both rows now have ids, so each can point to the other. A missing id falls back
 				// to 1.
-				photoAdditional.PhotoId = (uint)(photo.Id ?? 1);
+				photoAdditional.PhotoId = photo.Id ?? 1;
 				Trace.WriteLine(null, TraceLevel.Verbose, "PhotoId: {0}".Format(photoAdditional.PhotoId));
 
 				Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing 2nd =>");

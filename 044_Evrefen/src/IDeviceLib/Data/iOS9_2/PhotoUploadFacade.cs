@@ -253,7 +253,7 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                     Orientation = PhotoMediaOrientation.Exactly, CaptureTime = DateTime.UtcNow, Type = PhotoMediaType.Jpeg };
 
                 // Falls back to album number 15 when no album was found.
-                newPhoto.AlbumNr = (uint)(useAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR);
+                newPhoto.AlbumNr = useAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR;
                 newPhoto.UUID = Guid.NewGuid().ToString();
                 newPhoto.SortToken = GetNextPhotoSortToken();
                 Photo photo = newPhoto;
@@ -278,11 +278,11 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                 PhotoAdditional additionalPhoto = new PhotoAdditional(PhotoDBAccess) { OriginalHeight = photo.Height, 
                     OriginalWidth = photo.Width, Orientation = photo.Orientation, FileSize = (ulong)fi.Length,
                     FileName = photo.FileName, Directory = photo.Directory };
-                additionalPhoto.AlbumNr = (uint)(useAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR);
+                additionalPhoto.AlbumNr = useAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR;
                 additionalPhoto.AlbumAssetId = 1;
                 // Provisional value. The record is saved once before the photo is saved again, and
                 // it is corrected after that.
-                additionalPhoto.PhotoId = (uint)(photo.Id ?? 1);
+                additionalPhoto.PhotoId = photo.Id ?? 1;
 
                 PhotoAdditional pa = additionalPhoto;
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing =>");
@@ -291,14 +291,14 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo id {0}".Format(pa.Id));
                 // Links the photo to its extra-attributes record. The photo must be saved again
                 // below, or the link never reaches the database.
-                photo.AdditionalAttributePhotoNumber = (uint)(pa.Id ?? 1);
+                photo.AdditionalAttributePhotoNumber = pa.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, "AdditionalAttributePhotoNumber: {0}".Format(photo.AdditionalAttributePhotoNumber));
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing 2nd =>");
                 photo.Serialize();
                 Trace.WriteLine(null, TraceLevel.Verbose, $"New photo serialized 2nd =>");
                 // Replaces the provisional PhotoId set before the extra record's first save. The
                 // second save stores it.
-                pa.PhotoId = (uint)(photo.Id ?? 1);
+                pa.PhotoId = photo.Id ?? 1;
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "PhotoId: {0}".Format(pa.PhotoId));
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing 2nd =>");
@@ -348,8 +348,8 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
 
                 error = PhotoObjectCreationError.ErrorOnPhotoExtrasSerialize;
                 PhotoAlbumJoin newPhotoAlbumJoin = new PhotoAlbumJoin(PhotoDBAccess);
-                newPhotoAlbumJoin.PhotoId = (uint)(photo.Id ?? 1);
-                newPhotoAlbumJoin.AlbumId = (uint)(useAlbum?.Id ?? 1);
+                newPhotoAlbumJoin.PhotoId = photo.Id ?? 1;
+                newPhotoAlbumJoin.AlbumId = useAlbum?.Id ?? 1;
                 newPhotoAlbumJoin.Photo_FOK = null;
                 PhotoAlbumJoin photoAlbumJoin = newPhotoAlbumJoin;
                 Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");
@@ -462,7 +462,7 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                 // The link is looked up by photo id and album id. The album id comes from the
                 // photo's own album, then the chosen album's Id, then 1. A missing Id
                 // is passed as 0.
-                PhotoAlbumJoin photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0, (uint)(albumNumber ?? (useAlbum?.Id ?? 1)));
+                PhotoAlbumJoin photoAlbumJoin = PhotoAlbumJoin.Deserialize(PhotoDBAccess, photoToDelete.Id ?? 0, albumNumber ?? (useAlbum?.Id ?? 1));
                 // No link found means there is nothing to remove. The photo record and the file
                 // are still deleted.
                 if (photoAlbumJoin != null)
