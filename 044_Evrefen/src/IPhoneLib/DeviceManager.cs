@@ -1334,7 +1334,7 @@ namespace Evrefen.IPhoneLib
                 throw new Exception("Not connected to device");
             Trace.WriteLine(null, TraceLevel.Verbose, string.Format("GetFileInfo2: {0}", path));
             var dict = GetFileInfo(path);
-            fileSize = (UInt64) (dict.ContainsKey("st_size") ? UInt64.Parse(dict["st_size"]) : 0);
+            fileSize = dict.ContainsKey("st_size") ? UInt64.Parse(dict["st_size"]) : 0;
             Trace.WriteLine(null, TraceLevel.Verbose, string.Format("Size: {0}", fileSize));
             var isLink = false;
             isDirectory = false;
@@ -3238,7 +3238,7 @@ namespace Evrefen.IPhoneLib
 
         public void SaveMediaData(IMediaData mediaData)
         {
-            ((ISerialize) mediaData).Serialize();
+            mediaData.Serialize();
         }
 
         public IMediaFile GetMediaFile(IMediaData mediaData)

@@ -202,7 +202,7 @@ namespace Evrefen.IPhoneLib
                         Trace.WriteLine(null, TraceLevel.Verbose, "Genre '{0}' selected".FormatPlaceHolders(genres[0].Name));
                     }
 
-                    ((ISerialize)mediaData).Serialize();
+                    mediaData.Serialize();
                     Trace.WriteLine(null, TraceLevel.Verbose, "MediaData serialized");
                     
                     // A null ID becomes 0. The file record is keyed by the media item's ID, so
@@ -371,7 +371,7 @@ namespace Evrefen.IPhoneLib
                     var artist = new Data.iOS4.Artist(_managerForLibraryDB) { Name = id3Object.Artist };
 
                     // Only iOS4 artists, albums and composers receive the per-media-type flags.
-                    SetHasValues(artist as Data.iOS4.Artist, mediaType);
+                    SetHasValues(artist, mediaType);
 
                     return artist;
                 }
@@ -433,7 +433,7 @@ namespace Evrefen.IPhoneLib
                         KindID = 2
                     };
                     
-                    SetHasValues(album as Data.iOS4.Album, mediaType);
+                    SetHasValues(album, mediaType);
 
                     return album;
                 }
@@ -498,7 +498,7 @@ namespace Evrefen.IPhoneLib
                         Name = composerName
                     };
                     
-                    SetHasValues(composer as Data.iOS4.Composer, mediaType);
+                    SetHasValues(composer, mediaType);
 
                     return composer;
                 }

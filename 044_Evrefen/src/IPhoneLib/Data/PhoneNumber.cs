@@ -37,8 +37,8 @@ namespace Evrefen.IPhoneLib.Data
     {
       try
       {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "Normalize ->");
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Number: {0}".FormatPlaceHolders(phoneNumber));
+        Trace.WriteLine(null, TraceLevel.Info, "Normalize ->");
+        Trace.WriteLine(null, TraceLevel.Verbose, "Number: {0}".FormatPlaceHolders(phoneNumber));
         var number = new PhoneNumber()
                        {
                          Unmodified = phoneNumber
@@ -52,14 +52,14 @@ namespace Evrefen.IPhoneLib.Data
         // and caching falls back to the raw text.
         var match = AddressRegex.Match(phoneNumber);
         var codeFromMatch = match.Groups["International"].Value.Trim().Replace(" ", string.Empty);
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "International success: {0}".FormatPlaceHolders(match.Groups["International"].Success));
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Detected code: {0}".FormatPlaceHolders(codeFromMatch));
+        Trace.WriteLine(null, TraceLevel.Verbose, "International success: {0}".FormatPlaceHolders(match.Groups["International"].Success));
+        Trace.WriteLine(null, TraceLevel.Verbose, "Detected code: {0}".FormatPlaceHolders(codeFromMatch));
         var prefixFromMatch = match.Groups["Prefix"].Value.Trim().Replace(" ", string.Empty);
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Prefix success: {0}".FormatPlaceHolders(match.Groups["Prefix"].Success));
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Detected code: {0}".FormatPlaceHolders(prefixFromMatch));
+        Trace.WriteLine(null, TraceLevel.Verbose, "Prefix success: {0}".FormatPlaceHolders(match.Groups["Prefix"].Success));
+        Trace.WriteLine(null, TraceLevel.Verbose, "Detected code: {0}".FormatPlaceHolders(prefixFromMatch));
         var numberFromMatch = match.Groups["Number"].Value.Trim().Replace(" ", string.Empty);
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Number success: {0}".FormatPlaceHolders(match.Groups["Number"].Success));
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Verbose, "Detected code: {0}".FormatPlaceHolders(numberFromMatch));
+        Trace.WriteLine(null, TraceLevel.Verbose, "Number success: {0}".FormatPlaceHolders(match.Groups["Number"].Success));
+        Trace.WriteLine(null, TraceLevel.Verbose, "Detected code: {0}".FormatPlaceHolders(numberFromMatch));
         int internationalCode;
         // The same out variable is reused for all three parts; each assignment is guarded by its
         // own TryParse, so a stale value is never written.
@@ -102,7 +102,7 @@ namespace Evrefen.IPhoneLib.Data
       }
       finally
       {
-        Trace.WriteLine((IWin32Window)null, TraceLevel.Info, "Normalize <-");
+        Trace.WriteLine(null, TraceLevel.Info, "Normalize <-");
       }
     }
 

@@ -154,7 +154,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
 		{
 			get
 			{
-				return new DateTime((Int64)(TimeSpan.TicksPerMillisecond * (Int32)(this.TotalTime_Milliseconds ?? TimeSpan.FromMilliseconds(1)).TotalMilliseconds));
+				return new DateTime(TimeSpan.TicksPerMillisecond * (Int32)(this.TotalTime_Milliseconds ?? TimeSpan.FromMilliseconds(1)).TotalMilliseconds);
 			}
 		}
 

@@ -585,20 +585,20 @@ namespace Evrefen.IPhoneLib.Data.iOS5
             {
                 // Cache first, then database; the result is refreshed on every call, overwriting
                 // any name set on the previous object.
-                _artist = (IArtist)Array.Find(ArtistsCache, item => item.ID == MediaItem.ArtistID) ?? Evrefen.IPhoneLib.Data.iOS5.Artist.Deserialize(Manager, MediaItem.ArtistID);
+                _artist = Array.Find(ArtistsCache, item => item.ID == MediaItem.ArtistID) ?? Evrefen.IPhoneLib.Data.iOS5.Artist.Deserialize(Manager, MediaItem.ArtistID);
             }
 
-            return (IArtist)_artist ?? new Artist(Manager);
+            return _artist ?? new Artist(Manager);
         }
         
         public IGenre GetGenre()
         {
             if (Manager != null)
             {
-                _genre = (IGenre)Array.Find(GenresCache, item => item.ID == MediaItem.GenreID) ?? Evrefen.IPhoneLib.Data.iOS5.Genre.Deserialize(Manager, MediaItem.GenreID);
+                _genre = Array.Find(GenresCache, item => item.ID == MediaItem.GenreID) ?? Evrefen.IPhoneLib.Data.iOS5.Genre.Deserialize(Manager, MediaItem.GenreID);
             }
 
-            return (IGenre)_genre ?? new Genre(Manager);
+            return _genre ?? new Genre(Manager);
         }
         
         public void SetGenre(IGenre genre)
@@ -622,10 +622,10 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         {
             if (Manager != null)
             {
-                _album = (IAlbum)Array.Find(AlbumsCache, item => item.ID == MediaItem.AlbumID) ?? Evrefen.IPhoneLib.Data.iOS5.Album.Deserialize(Manager, MediaItem.AlbumID);
+                _album = Array.Find(AlbumsCache, item => item.ID == MediaItem.AlbumID) ?? Evrefen.IPhoneLib.Data.iOS5.Album.Deserialize(Manager, MediaItem.AlbumID);
             }
 
-            return (IAlbum)_album ?? new Album(Manager);
+            return _album ?? new Album(Manager);
         }
 
         public void SetAlbum(IAlbum album)
@@ -669,10 +669,10 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         {
             if (Manager != null)
             {
-                _albumArtist = (IAlbumArtist)Array.Find(AlbumArtistsCache, item => item.ID == MediaItem.AlbumArtistID) ?? Evrefen.IPhoneLib.Data.iOS5.AlbumArtist.Deserialize(Manager, MediaItem.AlbumArtistID);
+                _albumArtist = Array.Find(AlbumArtistsCache, item => item.ID == MediaItem.AlbumArtistID) ?? Evrefen.IPhoneLib.Data.iOS5.AlbumArtist.Deserialize(Manager, MediaItem.AlbumArtistID);
             }
 
-            return (IAlbumArtist)_albumArtist ?? new AlbumArtist(Manager);
+            return _albumArtist ?? new AlbumArtist(Manager);
         }
 
         public void SetAlbumArtist(IAlbumArtist albumArtist)
@@ -704,10 +704,10 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         {
             if (Manager != null)
             {
-                _composer = (IComposer)Array.Find(ComposersCache, composer => composer.ID == MediaItem.ComposerID) ?? Evrefen.IPhoneLib.Data.iOS5.Composer.Deserialize(Manager, MediaItem.ComposerID);
+                _composer = Array.Find(ComposersCache, composer => composer.ID == MediaItem.ComposerID) ?? Evrefen.IPhoneLib.Data.iOS5.Composer.Deserialize(Manager, MediaItem.ComposerID);
             }
 
-            return (IComposer)_composer ?? new Composer(Manager);
+            return _composer ?? new Composer(Manager);
         }
 
         public void SetComposer(IComposer composer)
