@@ -372,8 +372,7 @@ namespace Evrefen.IPhoneLib
             source.Add("/Photos");
             source.Add("/DCIM/.MISC");
 
-            var phonePicPath = source.ToArray();
-            return phonePicPath;
+            return source.ToArray();
         }
 
         public static string[] GetRingtonesDir(DeviceManager iDeviceManager)

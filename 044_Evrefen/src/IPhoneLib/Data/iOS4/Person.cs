@@ -154,8 +154,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
         #region static members
         internal static Person Deserialize(IDataAccess manager, int id)
         {
-            Person person = manager.Serializer.Deserialize<Person>((new Filter("rowid", id)));
-            return person;
+            return manager.Serializer.Deserialize<Person>((new Filter("rowid", id)));
         }
         /// <summary>
         /// Sorting is by LastName then FirstName using culture-sensitive compare; nulls sort before
@@ -183,8 +182,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
         {
             if (contact == null) return null;
 
-            Person person = manager.Serializer.Deserialize<Person>((new Filter("rowid", contact.PersonID)));
-            return person;
+            return manager.Serializer.Deserialize<Person>((new Filter("rowid", contact.PersonID)));
         }
 
         internal static Person DeserializeBySMSMessage(IDataAccess personManager, SMSMessage message)

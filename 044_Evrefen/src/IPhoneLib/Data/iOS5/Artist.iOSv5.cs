@@ -71,20 +71,17 @@ namespace Evrefen.IPhoneLib.Data.iOS5
 		#region IDataBase
         internal static Artist[] Deserialize(IDataAccess manager)
 		{
-            Artist[] artists = manager.Serializer.DeserializeArray<Artist>();
-			return artists;
+            return manager.Serializer.DeserializeArray<Artist>();
 		}
         internal static Artist Deserialize(IDataAccess manager, long id)
 		{
-            Artist artist = manager.Serializer.Deserialize<Artist>(new Filter("item_artist_pid", id));
-			return artist;
+            return manager.Serializer.Deserialize<Artist>(new Filter("item_artist_pid", id));
 		}
         internal static Artist[] Deserialize(IDataAccess manager, String name)
 		{
             // The name filter uses FilterType.EndWith, so several artists can be returned for one
             // name.
-            Artist[] artists = manager.Serializer.DeserializeArray<Artist>(new Filter("item_artist", name, FilterType.EndWith));
-			return artists;
+            return manager.Serializer.DeserializeArray<Artist>(new Filter("item_artist", name, FilterType.EndWith));
 		}
 		public override void Serialize()
 		{

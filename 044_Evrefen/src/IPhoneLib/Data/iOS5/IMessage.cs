@@ -143,15 +143,13 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         {
             // Filters only by rowid and not by is_madrid, so a plain SMS row also comes back as an
             // IMessage.
-            IMessage message = manager.Serializer.Deserialize<IMessage>(new Filter("rowid", id));
-            return message;
+            return manager.Serializer.Deserialize<IMessage>(new Filter("rowid", id));
         }
 
         internal static IMessage[] Deserialize(IDataAccess manager)
         {
             // Returns only rows with is_madrid = 1.
-            IMessage[] result = manager.Serializer.DeserializeArray<IMessage>(new Filter("is_madrid", 1));
-            return result;
+            return manager.Serializer.DeserializeArray<IMessage>(new Filter("is_madrid", 1));
         }
 
         /// <summary>
@@ -168,8 +166,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
                     filter.FilterValue = Helpers.FixToUnixDateTime((double)filter.FilterValue);
             }
 
-            IMessage[] result = manager.Serializer.DeserializeArray<IMessage>(criteria.DeserializationFilter);
-            return result;
+            return manager.Serializer.DeserializeArray<IMessage>(criteria.DeserializationFilter);
         }
 
         public override void Serialize()
