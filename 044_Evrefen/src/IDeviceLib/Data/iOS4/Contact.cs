@@ -169,18 +169,15 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 		#region static members
 		internal static Contact Deserialize(IDataAccess manager, int id)
 		{
-            Contact contact = manager.Serializer.Deserialize<Contact>((new Filter("uid", id)));
-			return contact;
+            return manager.Serializer.Deserialize<Contact>((new Filter("uid", id)));
 		}
 		internal static Contact[] DeserializeByPersonID(IDataAccess manager, uint personID)
 		{
-            Contact[] contacts = manager.Serializer.DeserializeArray<Contact>(new Filter("record_id", personID));
-			return contacts;
+            return manager.Serializer.DeserializeArray<Contact>(new Filter("record_id", personID));
 		}
 		internal static Contact[] Deserialize(IDataAccess manager)
 		{
-            Contact[] contacts = manager.Serializer.DeserializeArray<Contact>();
-			return contacts;
+            return manager.Serializer.DeserializeArray<Contact>();
 		}
 		#endregion static members
 		public void Destroy()

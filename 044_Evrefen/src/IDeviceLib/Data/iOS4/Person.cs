@@ -181,8 +181,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         #region static members
         internal static Person Deserialize(IDataAccess manager, int id)
         {
-            Person person = manager.Serializer.Deserialize<Person>((new Filter("rowid", id)));
-            return person;
+            return manager.Serializer.Deserialize<Person>((new Filter("rowid", id)));
         }
         /// <summary>
         /// Sorting is by LastName then FirstName using culture-sensitive compare; nulls sort before
@@ -210,8 +209,7 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         {
             if (contact == null) return null;
 
-            Person person = manager.Serializer.Deserialize<Person>((new Filter("rowid", contact.PersonID)));
-            return person;
+            return manager.Serializer.Deserialize<Person>((new Filter("rowid", contact.PersonID)));
         }
 
         #endregion static members

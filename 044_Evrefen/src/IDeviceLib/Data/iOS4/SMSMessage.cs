@@ -179,18 +179,15 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 		#region IDataBase
 		internal static SMSMessage Deserialize(IDataAccess manager, int id)
 		{
-            SMSMessage message = manager.Serializer.Deserialize<SMSMessage>(new Filter("rowid", id));
-			return message;
+            return manager.Serializer.Deserialize<SMSMessage>(new Filter("rowid", id));
 		}
 		internal static SMSMessage[] Deserialize(IDataAccess manager)
 		{
-            SMSMessage[] message = manager.Serializer.DeserializeArray<SMSMessage>();
-			return message;
+            return manager.Serializer.DeserializeArray<SMSMessage>();
 		}
         internal static SMSMessage[] Deserialize(IDataAccess manager, ISearchCriterias criteria)
         {
-            SMSMessage[] message = manager.Serializer.DeserializeArray<SMSMessage>(criteria.DeserializationFilter);
-            return message;
+            return manager.Serializer.DeserializeArray<SMSMessage>(criteria.DeserializationFilter);
         }
         public void Destroy()
         {

@@ -74,8 +74,7 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 
         public static PhotoAlbum CreateNew(IDataAccess manager, PhotoAlbumType type)
         {
-            var album = new PhotoAlbum(manager) { AlbumType = type };
-            return album;
+            return new PhotoAlbum(manager) { AlbumType = type };
         }
         #endregion
 

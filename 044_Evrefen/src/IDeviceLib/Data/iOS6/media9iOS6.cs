@@ -477,8 +477,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6 {
 		Evrefen.Common.PList.PlistRoot Config {
 			get {
 				try {
-					Evrefen.Common.PList.PlistRoot messageConfig = Evrefen.Common.PList.PlistRoot.Load(new System.IO.MemoryStream(this.Properties));
-					return messageConfig;
+					return Evrefen.Common.PList.PlistRoot.Load(new System.IO.MemoryStream(this.Properties));
 				}
 				catch (Exception ex) {
 					Evrefen.Common.Trace.WriteLine(null, System.Diagnostics.TraceLevel.Error, ex);
