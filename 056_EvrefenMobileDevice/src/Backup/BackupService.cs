@@ -195,8 +195,7 @@ namespace Evrefen.MobileDevice.Backup
             }
 
             // The finish parser's result decides whether CommandExecutor stops reading output.
-            var finishResult = _backupFinishStatusParser.Parse(message);
-            return finishResult;
+            return _backupFinishStatusParser.Parse(message);
        }       
         
         private string CreateBackupArguments(DeviceInfo device, BackupOptions options)

@@ -94,8 +94,7 @@ namespace Evrefen.MobileDevice.Backup
 
             // Example: Enable with password ab"c gives on "ab\"c".
             var encryption = options.Enable ? "on " + QuoteArgument(options.Password) : "off " + QuoteArgument(options.Password);
-            var command = new Command { Service = CommandService.Backup2, Arguments = DeviceId(device) + " encryption " + encryption + " " + BackupPathCommandOption(options.CustomBackupPath) };
-            return command;
+            return new Command { Service = CommandService.Backup2, Arguments = DeviceId(device) + " encryption " + encryption + " " + BackupPathCommandOption(options.CustomBackupPath) };
         }
     }
 }

@@ -99,8 +99,7 @@ namespace Evrefen.MobileDevice.Backup
 
             // The argument order is old password, then new password, then the backup path.
             // Swapping them would change the wrong password.
-            var command = new Command { Service = CommandService.Backup2, Arguments = DeviceId(device) + " changepw " + QuoteArgument(options.OldPassword) + " " + QuoteArgument(options.NewPassword) + " " + BackupPathCommandOption(options.CustomBackupPath) };
-            return command;
+            return new Command { Service = CommandService.Backup2, Arguments = DeviceId(device) + " changepw " + QuoteArgument(options.OldPassword) + " " + QuoteArgument(options.NewPassword) + " " + BackupPathCommandOption(options.CustomBackupPath) };
         }
     }
 }

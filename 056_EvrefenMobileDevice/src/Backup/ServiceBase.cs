@@ -20,8 +20,7 @@ namespace Evrefen.MobileDevice.Backup
         {
             get
             {
-                var result = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Apple Computer\MobileSync\Backup";
-                return result;
+                return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\Apple Computer\MobileSync\Backup";
             }
         }
 
@@ -49,8 +48,7 @@ namespace Evrefen.MobileDevice.Backup
 
         protected string BackupPathCommandOption(string customBackupPath)
         {
-            string param = QuoteArgument(BackupPath(customBackupPath));
-            return param;
+            return QuoteArgument(BackupPath(customBackupPath));
         }
 
         /// <summary>
