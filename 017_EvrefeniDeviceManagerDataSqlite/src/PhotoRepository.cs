@@ -29,8 +29,7 @@ namespace Evrefen.iDeviceManager.Data.Sqlite
 			}
 			var entities = await _context.LocalPhotos.ToListAsync( token )
 				.ConfigureAwait( false );
-			var mainEntities = _mapper.Value.Map( entities );
-			return mainEntities;
+			return _mapper.Value.Map( entities );
 		}
 		async Task<PhotoFileInfo> IPhotoRepository.LoadAsync( Guid id, CancellationToken token )
 		{
@@ -40,8 +39,7 @@ namespace Evrefen.iDeviceManager.Data.Sqlite
 			}
 			var entity = await _context.LocalPhotos.SingleOrDefaultAsync( p => p.Id == id, token )
 				.ConfigureAwait( false );
-			var mainEntity = _mapper.Value.Map( entity );
-			return mainEntity;
+			return _mapper.Value.Map( entity );
 		}
 		async Task<IReadOnlyList<PhotoFileInfo>> IPhotoRepository.LoadAsync( IEnumerable<Guid> ids, CancellationToken token )
 		{
@@ -80,8 +78,7 @@ namespace Evrefen.iDeviceManager.Data.Sqlite
 				skip += MaxTake;
 			}
 			while ( entities.Count == MaxTake );
-			var mainEntities = _mapper.Value.Map( tableList );
-			return mainEntities;
+			return _mapper.Value.Map( tableList );
 		}
 		async Task<PhotoFileInfo> IPhotoRepository.LoadAsync( string fileName, CancellationToken token )
 		{
@@ -92,8 +89,7 @@ namespace Evrefen.iDeviceManager.Data.Sqlite
 			// in database isn't unique constrain to column name
 			var entity = await _context.LocalPhotos.FirstOrDefaultAsync( p => p.Name == fileName, token )
 				.ConfigureAwait( false );
-			var mainEntity = _mapper.Value.Map( entity );
-			return mainEntity;
+			return _mapper.Value.Map( entity );
 		}
 		async Task<bool> IPhotoRepository.ExistsAsync( Guid id, CancellationToken token )
 		{
