@@ -253,9 +253,9 @@ namespace Evrefen.IDeviceLib
                     if(reload || AdditionalDeviceDataAccess.Count == 0)
                     {
                         _additionalDeviceDataAccess.Clear();
-                        var tmp = new DeviceDataAccess(this.Type, Device, this.TempPath, additionalDatabase);
-                        tmp.Initialize(reload);
-                        _additionalDeviceDataAccess.Add(tmp);
+                        var additionalDataAccess = new DeviceDataAccess(this.Type, Device, this.TempPath, additionalDatabase);
+                        additionalDataAccess.Initialize(reload);
+                        _additionalDeviceDataAccess.Add(additionalDataAccess);
                     }
                 }
             }

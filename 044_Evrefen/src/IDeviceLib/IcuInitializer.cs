@@ -94,20 +94,20 @@ namespace Evrefen.IDeviceLib
             var sortKey = IcuInitializer.Collator.GetSortKey(str);
             // One byte longer than the ICU key, to make room for the two-byte prefix. The last key
             // byte is left out; for example, a 5-byte key gives 7 bytes in total.
-            byte[] numArray = new byte[sortKey.KeyData.Length + 1];
+            byte[] sortKeyBytes = new byte[sortKey.KeyData.Length + 1];
             if (char.IsNumber(str[0]))
             {
-                numArray[0] = 0xff;
-                numArray[1] = 0x42;
+                sortKeyBytes[0] = 0xff;
+                sortKeyBytes[1] = 0x42;
             }
             else
             {
-                numArray[0] = 0x01;
-                numArray[1] = 0x41;
+                sortKeyBytes[0] = 0x01;
+                sortKeyBytes[1] = 0x41;
             }
-            var num = sortKey.KeyData.Length - 1;
-            Array.Copy(sortKey.KeyData, 0, numArray, 2, num);
-            return numArray;
+            var copyLength = sortKey.KeyData.Length - 1;
+            Array.Copy(sortKey.KeyData, 0, sortKeyBytes, 2, copyLength);
+            return sortKeyBytes;
         }
     }
 
@@ -157,12 +157,12 @@ namespace Evrefen.IDeviceLib
             {
                 return 0;
             }
-            int num = str.ToUpperInvariant()[0];
-            if (num >= 0x41)
+            int section = str.ToUpperInvariant()[0];
+            if (section >= 0x41)
             {
-                num -= 0x40;
+                section -= 0x40;
             }
-            return num;
+            return section;
         }
     }
 }

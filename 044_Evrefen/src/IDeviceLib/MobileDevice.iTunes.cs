@@ -307,10 +307,10 @@ namespace Evrefen.IDeviceLib
             if (str != IntPtr.Zero)
             {
                 // The length is one byte, so at most 255 characters are read.
-                var num = Marshal.ReadByte(str, 8);
-                if (num > 0)
+                var length = Marshal.ReadByte(str, 8);
+                if (length > 0)
                 {
-                    return Marshal.PtrToStringAnsi(new IntPtr(str.ToInt64() + 9), num);
+                    return Marshal.PtrToStringAnsi(new IntPtr(str.ToInt64() + 9), length);
                 }
             }
             // An empty string stands for both a null result and a zero length, so callers cannot

@@ -72,27 +72,27 @@ namespace Evrefen.IDeviceLib.Data.iOS9
             {
                 if (this._filePathInfo == null)
                 {
-                    string str2;
-                    string str3;
+                    string fileName;
+                    string directory;
                     // With no stored path, the name is left empty, so the size lookup is done on
                     // the recordings directory followed by a bare slash.
                     if (this.FilePath == null)
                     {
-                        str3 = DeviceDirectories.GetRecordingsDir(base.Device);
-                        str2 = string.Empty;
+                        directory = DeviceDirectories.GetRecordingsDir(base.Device);
+                        fileName = string.Empty;
                     }
                     else
                     {
-                        str3 = DeviceDirectories.GetRecordingsDir(base.Device);
+                        directory = DeviceDirectories.GetRecordingsDir(base.Device);
                         // Only the last segment of the stored path is kept, and the file is always
                         // looked for in the recordings directory of the current device. If the
                         // path has no slash, LastIndexOf returns -1 and the whole path is used as
                         // the name.
                         int index = this.FilePath.LastIndexOf('/');
-                        str2 = this.FilePath.Substring(index + 1, this.FilePath.Length - index - 1);
+                        fileName = this.FilePath.Substring(index + 1, this.FilePath.Length - index - 1);
                     }
-                    string str = $"{str3}/{str2}";
-                    this._filePathInfo = new FilePathInfo(str3, str2, base.Device.FileSystem.GetFileSize(str), FileType.File);
+                    string fullPath = $"{directory}/{fileName}";
+                    this._filePathInfo = new FilePathInfo(directory, fileName, base.Device.FileSystem.GetFileSize(fullPath), FileType.File);
                 }
                 return this._filePathInfo;
             }
