@@ -381,7 +381,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                 // This mirrors LoadPhotos: for a deleted photo, only the join to album 9999
                 // (DeletedAlbumId) is considered.
                 if (photo.IsDeleted)
-                    photoJoins = photoJoins.Where(j => j.AlbumId == 9999).ToList();
+                    photoJoins = photoJoins.Where(j => j.AlbumId == DeletedAlbumId).ToList();
 
                 foreach (var photoJoin in photoJoins)
                 {
