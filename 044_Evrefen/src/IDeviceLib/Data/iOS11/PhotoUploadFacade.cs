@@ -235,7 +235,6 @@ namespace Evrefen.IDeviceLib.Data.iOS11
 
                 newPhoto.UUID = Guid.NewGuid().ToString();
                 newPhoto.SortToken = GetNextPhotoSortToken();
-                var newCreatedPhoto = newPhoto;
 
                 // On a jailbroken device the path is absolute inside the media partition.
                 // Otherwise it is relative to the media root exposed by the device file service.
@@ -247,28 +246,28 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                 // still None.
                 error = PhotoObjectCreationError.ErrorOnPhotoSerialize;
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing =>");
-                newCreatedPhoto.Serialize();
+                newPhoto.Serialize();
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serialized <=");
 
-                Trace.WriteLine(null, TraceLevel.Verbose, $"New photo id is {newCreatedPhoto.Id}");
+                Trace.WriteLine(null, TraceLevel.Verbose, $"New photo id is {newPhoto.Id}");
                 // The photo row must get its database id from this first Serialize, because the
                 // additional-attributes row and the album join both key on it.
-                if (newCreatedPhoto.Id == null)
+                if (newPhoto.Id == null)
                     return PhotoObjectCreationError.ErrorOnPhotoSerialize;
 
                 var fileInfo = new FileInfo(sourceFile);
 
                 var newCreatedAdditionalPhoto = new PhotoAdditional(PhotoDBAccess)
                 {
-                    OriginalHeight = newCreatedPhoto.Height,
-                    OriginalWidth = newCreatedPhoto.Width,
-                    Orientation = newCreatedPhoto.Orientation,
+                    OriginalHeight = newPhoto.Height,
+                    OriginalWidth = newPhoto.Width,
+                    Orientation = newPhoto.Orientation,
                     FileSize = (ulong)fileInfo.Length,
-                    FileName = newCreatedPhoto.FileName,
-                    Directory = newCreatedPhoto.Directory,
+                    FileName = newPhoto.FileName,
+                    Directory = newPhoto.Directory,
                     AlbumNr = usedAlbum?.ParentAlbumNr ?? DefaultAlbumNr,
                     AlbumAssetId = 1,
-                    PhotoId = newCreatedPhoto.Id.Value,
+                    PhotoId = newPhoto.Id.Value,
                 };
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing =>");
@@ -280,15 +279,15 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                 // Photo and additional row point at each other, so each is serialized twice. The
                 // first write of each produces an id, and the second write stores the other row's
                 // id.
-                newCreatedPhoto.AdditionalAttributePhotoNumber = newCreatedAdditionalPhoto.Id ?? 1;
-                Trace.WriteLine(null, TraceLevel.Verbose, $"AdditionalAttributePhotoNumber: {newCreatedPhoto.AdditionalAttributePhotoNumber}");
+                newPhoto.AdditionalAttributePhotoNumber = newCreatedAdditionalPhoto.Id ?? 1;
+                Trace.WriteLine(null, TraceLevel.Verbose, $"AdditionalAttributePhotoNumber: {newPhoto.AdditionalAttributePhotoNumber}");
 
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing 2nd =>");
-                newCreatedPhoto.Serialize();
+                newPhoto.Serialize();
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serialized 2nd =>");
 
                 // Update Photo ID (for New PhotoAdditional)
-                newCreatedAdditionalPhoto.PhotoId = newCreatedPhoto.Id ?? 1;
+                newCreatedAdditionalPhoto.PhotoId = newPhoto.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, $"PhotoId: {newCreatedAdditionalPhoto.PhotoId}");
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing 2nd =>");
                 newCreatedAdditionalPhoto.Serialize();
@@ -348,7 +347,7 @@ namespace Evrefen.IDeviceLib.Data.iOS11
                 // usedAlbum the album id falls back to 1.
                 var photoAlbumJoin = new PhotoAlbumJoin(PhotoDBAccess)
                 {
-                    PhotoId = newCreatedPhoto.Id ?? 1,
+                    PhotoId = newPhoto.Id ?? 1,
                     AlbumId = usedAlbum?.Id ?? 1,
                     Photo_FOK = null
                 };

@@ -581,7 +581,6 @@ namespace Evrefen.IDeviceLib.Data.iOS6
 		{
 			Trace.WriteLine(null, TraceLevel.Info, "GetOrCreateMediaFile ->");
 			string extension = Path.GetExtension(filePathOnDevice);
-			var media = mediaData;
 			// A new file record is always built and attached to mediaData.File, replacing any
 			// earlier one. Its location is a random name under iTunes_Control/Music.
 			var file = new MediaFile(_managerForLibraryDB, mediaData)
@@ -589,7 +588,7 @@ namespace Evrefen.IDeviceLib.Data.iOS6
 				Location = "iTunes_Control/Music/{0}".FormatPlaceHolders(GetRandomMediaFilePathNumber())
 			};
 
-			media.File = file;
+			mediaData.File = file;
 
 			Trace.WriteLine(null, TraceLevel.Verbose, @"File size '{0}'".FormatPlaceHolders(fileSize));
 

@@ -249,14 +249,13 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                 PhotoAlbum useAlbum = (PhotoAlbum)(customAlbum ?? cameraAlbum);
                 Trace.WriteLine(null, TraceLevel.Verbose, "Used album: {0}".FormatPlaceHolders((customAlbum != null) ? customAlbum.Title : CameraAlbumTitle));
 
-                Photo newPhoto = new Photo(PhotoDBAccess) { Directory = pathOnDevice, FileName = newFileName, Size = new Size(width, height), 
+                Photo photo = new Photo(PhotoDBAccess) { Directory = pathOnDevice, FileName = newFileName, Size = new Size(width, height), 
                     Orientation = PhotoMediaOrientation.Exactly, CaptureTime = DateTime.UtcNow, Type = PhotoMediaType.Jpeg };
 
                 // Falls back to album number 15 when no album was found.
-                newPhoto.AlbumNr = useAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR;
-                newPhoto.UUID = Guid.NewGuid().ToString();
-                newPhoto.SortToken = GetNextPhotoSortToken();
-                Photo photo = newPhoto;
+                photo.AlbumNr = useAlbum?.ParentAlbumNr ?? DEFAULT_ALBUM_NR;
+                photo.UUID = Guid.NewGuid().ToString();
+                photo.SortToken = GetNextPhotoSortToken();
                 // A jailbroken device is addressed by its full media path. Otherwise the path is
                 // relative to the media root.
                 filePathOnDevice = (Device.IsJailbreak) ? @"/var/mobile/Media/{0}/{1}".FormatPlaceHolders(pathOnDevice, newFileName) : @"/{0}/{1}".FormatPlaceHolders(pathOnDevice, newFileName);
@@ -284,25 +283,24 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                 // it is corrected after that.
                 additionalPhoto.PhotoId = photo.Id ?? 1;
 
-                PhotoAdditional pa = additionalPhoto;
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing =>");
-                pa.Serialize();
+                additionalPhoto.Serialize();
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serialized <=");
-                Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo id {0}".Format(pa.Id));
+                Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo id {0}".Format(additionalPhoto.Id));
                 // Links the photo to its extra-attributes record. The photo must be saved again
                 // below, or the link never reaches the database.
-                photo.AdditionalAttributePhotoNumber = pa.Id ?? 1;
+                photo.AdditionalAttributePhotoNumber = additionalPhoto.Id ?? 1;
                 Trace.WriteLine(null, TraceLevel.Verbose, "AdditionalAttributePhotoNumber: {0}".Format(photo.AdditionalAttributePhotoNumber));
                 Trace.WriteLine(null, TraceLevel.Verbose, "New photo serializing 2nd =>");
                 photo.Serialize();
                 Trace.WriteLine(null, TraceLevel.Verbose, $"New photo serialized 2nd =>");
                 // Replaces the provisional PhotoId set before the extra record's first save. The
                 // second save stores it.
-                pa.PhotoId = photo.Id ?? 1;
+                additionalPhoto.PhotoId = photo.Id ?? 1;
 
-                Trace.WriteLine(null, TraceLevel.Verbose, "PhotoId: {0}".Format(pa.PhotoId));
+                Trace.WriteLine(null, TraceLevel.Verbose, "PhotoId: {0}".Format(additionalPhoto.PhotoId));
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serializing 2nd =>");
-                pa.Serialize();
+                additionalPhoto.Serialize();
                 Trace.WriteLine(null, TraceLevel.Verbose, "New additional photo serialized 2nd <=");
 
                 error = PhotoObjectCreationError.ErrorOnPhotoExtrasSerialize;
@@ -347,11 +345,10 @@ namespace Evrefen.IDeviceLib.Data.iOS9_2 {
                 }
 
                 error = PhotoObjectCreationError.ErrorOnPhotoExtrasSerialize;
-                PhotoAlbumJoin newPhotoAlbumJoin = new PhotoAlbumJoin(PhotoDBAccess);
-                newPhotoAlbumJoin.PhotoId = photo.Id ?? 1;
-                newPhotoAlbumJoin.AlbumId = useAlbum?.Id ?? 1;
-                newPhotoAlbumJoin.Photo_FOK = null;
-                PhotoAlbumJoin photoAlbumJoin = newPhotoAlbumJoin;
+                PhotoAlbumJoin photoAlbumJoin = new PhotoAlbumJoin(PhotoDBAccess);
+                photoAlbumJoin.PhotoId = photo.Id ?? 1;
+                photoAlbumJoin.AlbumId = useAlbum?.Id ?? 1;
+                photoAlbumJoin.Photo_FOK = null;
                 Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serializing =>");
                 photoAlbumJoin.Insert();
                 Trace.WriteLine(null, TraceLevel.Verbose, "PhotoAlbumJoin serialized <=");
