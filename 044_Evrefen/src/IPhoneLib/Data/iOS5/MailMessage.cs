@@ -520,10 +520,9 @@ namespace Evrefen.IPhoneLib.Data.iOS5
             if (message == null) return;
             if (message.MessageID == null) return;
             // Select
-            var message1 = message;
             // This is a linear search for each v4 row. The result keeps the order of the v4 rows,
             // and it keeps duplicates if the v4 index lists an ID twice.
-            var messageV5 = Array.Find(messages, mes => mes.ID == message1.MessageID);
+            var messageV5 = Array.Find(messages, mes => mes.ID == message.MessageID);
             // Check message
             if (messageV5 != null) mailMessages.Add(messageV5);
           });
