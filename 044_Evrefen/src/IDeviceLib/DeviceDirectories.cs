@@ -238,7 +238,7 @@ namespace Evrefen.IDeviceLib
 
         /// <summary>
         /// The database of the iManager phone app inside the app's container, with its AppInfo
-        /// table. The first commit names no file; this name is the library's own.
+        /// table. This file name is the library's own.
         /// </summary>
         public static string GetIManagerDatabasePath()
         {
