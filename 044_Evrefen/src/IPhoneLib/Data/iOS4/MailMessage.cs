@@ -718,8 +718,8 @@ namespace Evrefen.IPhoneLib.Data.iOS4
 
             // Only a match's group is checked, and a later MIME-Version line also sets
             // isMimeMessage.
-            var whithperlator = MimeType.Match(body);
-            var isMimeMessage = whithperlator.Groups["MimeType"].Success;
+            var mimeTypeMatch = MimeType.Match(body);
+            var isMimeMessage = mimeTypeMatch.Groups["MimeType"].Success;
 
             var contentEncoding = ContentTransferEncoding.Match(body);
 
