@@ -28,8 +28,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
 
         internal static MailMessageV4 Deserialize(Evrefen.Serialization.IDataAccess manager, int messageId)
         {
-            var serializer = manager.Serializer;
-            return serializer.Deserialize<MailMessageV4>(new Filter("message_id", messageId));
+            return manager.Serializer.Deserialize<MailMessageV4>(new Filter("message_id", messageId));
         }
 
         /// <summary>
@@ -47,8 +46,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
             ;
             // A null DeserializationFilter makes Array.FindAll throw ArgumentNullException.
             var filters = Array.FindAll(searchCriteria.DeserializationFilter, wantedFilters);
-            var serializer = manager.Serializer;
-			return serializer.DeserializeArray<MailMessageV4>(filters);
+			return manager.Serializer.DeserializeArray<MailMessageV4>(filters);
 	    }
 
 		/// <summary>

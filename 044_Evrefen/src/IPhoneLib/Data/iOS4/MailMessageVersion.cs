@@ -24,8 +24,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
 		/// </summary>
 		internal static MailMessageVersion Deserialize(Evrefen.Serialization.IDataAccess manager)
 		{
-			var serializer = manager.Serializer;
-			return serializer.Deserialize<MailMessageVersion>(new Filter("ROWID", 1));
+			return manager.Serializer.Deserialize<MailMessageVersion>(new Filter("ROWID", 1));
 		}
 		/// <summary>
 		/// Reads only the value column of that row as a byte, without building an object.

@@ -39,8 +39,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
 		
 		internal static MediaVersion Deserialize(Evrefen.Serialization.IDataAccess manager)
 		{
-			var serializer = manager.Serializer;
-			return serializer.Deserialize<MediaVersion>(new Filter("id", 1));
+			return manager.Serializer.Deserialize<MediaVersion>(new Filter("id", 1));
 		}
 		
 		/// <summary>

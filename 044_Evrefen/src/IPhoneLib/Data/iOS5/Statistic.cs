@@ -109,8 +109,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
 
         internal static Statistic[] Deserialize(IDataAccess manager)
         {
-            var serializer = manager.Serializer;
-            return serializer.DeserializeArray<Statistic>();
+            return manager.Serializer.DeserializeArray<Statistic>();
         }
 
         /// <summary>
@@ -118,8 +117,7 @@ namespace Evrefen.IPhoneLib.Data.iOS5
         /// </summary>
         internal static Statistic Deserialize(IDataAccess manager, long mediaDataID)
         {
-            var serializer = manager.Serializer;
-            return serializer.Deserialize<Statistic>(new Filter("item_pid", mediaDataID));
+            return manager.Serializer.Deserialize<Statistic>(new Filter("item_pid", mediaDataID));
         }
 
         public override void Serialize()
