@@ -99,7 +99,7 @@ namespace Evrefen.iDeviceManager.Tests
         public void RepairWizard_SitsBesideTheManagerWhoseVersionItsContainerReads()
         {
             var program = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AppJobTests).Assembly.Location),
-                "..", "..", "..", "..", "045_Evrefen", "src", "iDeviceManager", "WPF", "bin", "Debug"));
+                "..", "..", "..", "..", "Evrefen.IDeviceManager", "WPF", "bin", "Debug"));
 
             // LauncherService.StartAmdRepair starts it from the manager's folder; 021's IoC builds its container only
             // when it finds Evrefen.iDeviceManager.exe there and parses its file version.
