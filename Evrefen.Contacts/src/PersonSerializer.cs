@@ -14,7 +14,7 @@ namespace Evrefen.Contacts
 {
     /// <summary>
     /// Reads contacts from vCard files and writes a contact as a binary file for the transfer to the
-    /// device (ported from 034 Evrefen.Contact.PersonSerializer onto this assembly's Person).
+    /// device (ported from Evrefen.Contact.PersonSerializer onto this assembly's Person).
     /// </summary>
     public class PersonSerializer : IPersonSerializer
     {

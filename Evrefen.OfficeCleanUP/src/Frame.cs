@@ -16,7 +16,7 @@ using Trace = Evrefen.Common.Trace;
 namespace Evrefen.OfficeCleanUP
 {
     /// <summary>
-    /// Frame of the program (port of 079 Evrefen.SystemControl.Frame to 061's IFrame): settings,
+    /// Frame of the program (port of Evrefen.SystemControl.Frame to Evrefen.OfficeCleanUP's IFrame): settings,
     /// licence checker, Office finder, culture, and the web calls for updates and licence registration.
     /// </summary>
     [Serializable]

@@ -1,4 +1,4 @@
-// Settings of the user (DataPath\UserSettings.xml); port of 079 SystemControl UserSettings with the members 061 reads.
+// Settings of the user (DataPath\UserSettings.xml); port of Evrefen.SystemControl UserSettings with the members Evrefen.OfficeCleanUP reads.
 namespace Evrefen.OfficeCleanUP
 {
     using System;

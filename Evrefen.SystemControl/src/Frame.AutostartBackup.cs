@@ -5,7 +5,7 @@ namespace Evrefen.SystemControl
     public sealed partial class Frame
     {
         /// <summary>
-        /// Folder for the backups of autostart entries (AutostartControl), below the backup folder; as in 072's Frame.
+        /// Folder for the backups of autostart entries (AutostartControl), below the backup folder; as in Evrefen.RegistryCleanUP's Frame.
         /// </summary>
         public string AutostartBackupPath
         {

@@ -1,4 +1,4 @@
-// Copy of 061 Evrefen.OfficeCleanUP.RecentFolder (the Outlook wizards of 079 keep their recent backup folders in UserSettings).
+// Copy of Evrefen.OfficeCleanUP.RecentFolder (the Outlook wizards of Evrefen.SystemControl keep their recent backup folders in UserSettings).
 using System;
 using System.IO;
 using System.Xml.Serialization;

@@ -1,4 +1,4 @@
-// Settings of the user (DataPath\UserSettings.xml); follows 076 SCObserver UserSettings with the members 079 reads.
+// Settings of the user (DataPath\UserSettings.xml); follows Evrefen.SCObserver UserSettings with the members Evrefen.SystemControl reads.
 namespace Evrefen.SystemControl
 {
     using System;

@@ -60,7 +60,7 @@ namespace Evrefen.iDeviceManager.Data
         /// </summary>
         Unknown = 0xFF,
 
-        // Names the callers use for the same formats (047 DevicePhotoProvider, the view models).
+        // Names the callers use for the same formats (Evrefen.iDeviceManager.Core DevicePhotoProvider, the view models).
         jpg = Jpeg,
         Jpg = Jpeg,
         mov = QuickTime,
@@ -75,7 +75,7 @@ namespace Evrefen.iDeviceManager.Data
         hevc = Hevc,
         unset = Unknown,
 
-        // The kinds the photo filter offers (045 UserControls/PhotoFilter): photo, high-quality (HEIF) photo, raw
+        // The kinds the photo filter offers (Evrefen.IDeviceManager UserControls/PhotoFilter): photo, high-quality (HEIF) photo, raw
         // photo, screenshot, and one "video" choice that stands for the four video formats.
         Photo = Jpeg,
         HQPhoto = Heic,

@@ -22,7 +22,7 @@ namespace Evrefen.iDeviceManager.Data
         /// Ringtones database name.
         /// </summary>
         Ringtones,
-        // Further device databases the database factory (047) names.
+        // Further device databases the database factory (Evrefen.iDeviceManager.Core) names.
         ImageMetadata,
         Voicemail,
         Hfv

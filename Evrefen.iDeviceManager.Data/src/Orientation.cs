@@ -52,7 +52,7 @@ namespace Evrefen.iDeviceManager.Data
         Rotate90 = 8,
 
         // The same values named after where the first row of the image lies (the view models and
-        // 047 DevicePhotoProvider use these names).
+        // Evrefen.iDeviceManager.Core DevicePhotoProvider use these names).
         Top = Normal,
         TopMirrored = FlipHorizontal,
         Bottom = Rotate180,

@@ -2,7 +2,7 @@
 // Evrefen.SystemControl and Office CleanUP ask. CheckForUpdate is answered from a file this server reads;
 // every other call (RegisterLicense, ValidateLicense) is refused with a SOAP fault. A GET for a file
 // name is answered with that file from the files folder, when one is given (the setups the updaters
-// download). The JSON web API of the WPF iDevice Manager (007 WebApiPaths) is answered too: the update
+// download). The JSON web API of the WPF iDevice Manager (Evrefen.Net WebApiPaths) is answered too: the update
 // check from the same answer file, authorization and licence validation refused, a rating accepted.
 //
 // Usage: mono EvrefenUpdateServer.exe [prefix] [answer file] [files folder]

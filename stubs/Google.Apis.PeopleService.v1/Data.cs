@@ -1,4 +1,4 @@
-// Stand-in for the Google.Apis.PeopleService.v1.Data classes 035 reads.
+// Stand-in for the Google.Apis.PeopleService.v1.Data classes Evrefen.Contacts.Google reads.
 using System.Collections.Generic;
 
 namespace Google.Apis.PeopleService.v1.Data

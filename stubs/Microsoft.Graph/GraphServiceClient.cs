@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.Graph.GraphServiceClient and the request builders of /me/contacts that 036 calls.
+// Stand-in for Microsoft.Graph.GraphServiceClient and the request builders of /me/contacts that Evrefen.Contacts.Ms365 calls.
 // The Graph host is not here: executing a request throws ServiceException (503).
 using System;
 using System.Collections.Generic;

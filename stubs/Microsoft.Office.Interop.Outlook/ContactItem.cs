@@ -1,4 +1,4 @@
-// Stand-in for the Outlook interop ContactItem (_ContactItem), its attachments with their indexer, and Items, with the members 037 reads.
+// Stand-in for the Outlook interop ContactItem (_ContactItem), its attachments with their indexer, and Items, with the members Evrefen.Contacts.Olk reads.
 using System;
 using System.Collections;
 

@@ -1,5 +1,5 @@
 // Stand-in for the Outlook interop types that the local partial copy (OutlookClasses.cs) lacks
-// (Application/ApplicationClass, NameSpace, MAPIFolder, Attachment, OlDefaultFolders) and the members 037 calls.
+// (Application/ApplicationClass, NameSpace, MAPIFolder, Attachment, OlDefaultFolders) and the members Evrefen.Contacts.Olk calls.
 using System.Runtime.InteropServices;
 
 namespace Microsoft.Office.Interop.Outlook

@@ -1,4 +1,4 @@
-// Stand-in for Microsoft.OneDrive.Sdk.OneDriveClient and the request builders 058 calls. The OneDrive host is not
+// Stand-in for Microsoft.OneDrive.Sdk.OneDriveClient and the request builders Evrefen.Net.OneDrive calls. The OneDrive host is not
 // here: executing any request returns a task faulted with Microsoft.Graph.ServiceException (503).
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,5 +1,5 @@
 // Stand-in for XPCommonControls.XPListView: the XP list view of this library, the same control
-// as the SteepValley stand-in's (callers in 085 import the namespace only).
+// as the SteepValley stand-in's (callers in Evrefen.Visio import the namespace only).
 namespace XPCommonControls
 {
     public class XPListView : SteepValley.Windows.Forms.XPListView

@@ -565,7 +565,7 @@ namespace Evrefen.OfficeCleanUP.Tests
         }
 
         /// <summary>
-        /// The options dialog of 062 as the older Controller opened it (section "Main" of the settings file); the
+        /// The options dialog of Evrefen.OfficeCleanUP.Common as the older Controller opened it (section "Main" of the settings file); the
         /// FormMain in the tree keeps these settings in its own Options menu and does not open it.
         /// </summary>
         [Fact]

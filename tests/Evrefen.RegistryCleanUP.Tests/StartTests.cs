@@ -33,7 +33,7 @@ namespace Evrefen.RegistryCleanUP.Tests
                     Assert.False(form.IsDisposed);
                     Ui.OnNextDialog(f => f is FormOptions, f =>
                     {
-                        // Its title and every text (tab pages too) come from 073's strings resource.
+                        // Its title and every text (tab pages too) come from Evrefen.RegistryCleanUP.Common's strings resource.
                         static string Texts(Control c) => c.Text + "\n" + string.Concat(c.Controls.Cast<Control>().Select(Texts));
                         texts = Texts(f);
                         Ui.Find<CheckBox>(f, "ckbRegScanAutoStart").Checked = true;

@@ -101,7 +101,7 @@ namespace Evrefen.iDeviceManager.Tests
             var program = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(AppJobTests).Assembly.Location),
                 "..", "..", "..", "..", "Evrefen.IDeviceManager", "WPF", "bin", "Debug"));
 
-            // LauncherService.StartAmdRepair starts it from the manager's folder; 021's IoC builds its container only
+            // LauncherService.StartAmdRepair starts it from the manager's folder; Evrefen.MobileDevice.Repair's IoC builds its container only
             // when it finds Evrefen.iDeviceManager.exe there and parses its file version.
             Assert.True(File.Exists(Path.Combine(program, "Evrefen.MobileDevice.Repair.exe")));
             Assert.Equal(new Version(1, 0, 0, 0), Version.Parse(FileVersionInfo.GetVersionInfo(Path.Combine(program, "Evrefen.iDeviceManager.exe")).FileVersion));

@@ -41,7 +41,7 @@ namespace Evrefen.iDeviceManager.Tests
             // The selected device, as MainViewModel registers it (the photo database lives in a folder per device).
             container.RegisterInstance(new DeviceInfo { UUID = "container-tests", Name = "iPhone" });
 
-            // Constructor arguments and Resolve calls of the view models, pages and 021's wizard. Left out: the Main,
+            // Constructor arguments and Resolve calls of the view models, pages and Evrefen.MobileDevice.Repair's wizard. Left out: the Main,
             // FileExplorer, Recordings, Tones and Backup page settings (WPF window and column sizes) and IconExtractor
             // (WPF images) load only where WPF does.
             var types = new[]

@@ -19,7 +19,7 @@ namespace Evrefen.iDeviceManager.Tests
 {
     /// <summary>
     /// Further jobs of the WPF manager through the library calls its view models make (ConnectivityViewModel,
-    /// BackupViewModel/RestoreViewModel, 021's repair wizard), on the stand-in phone.
+    /// BackupViewModel/RestoreViewModel, Evrefen.MobileDevice.Repair's repair wizard), on the stand-in phone.
     /// </summary>
     [Collection(PhoneCollection.Name)]
     public class MoreJobsTests : IDisposable
@@ -154,7 +154,7 @@ namespace Evrefen.iDeviceManager.Tests
         [Fact]
         public void LockdownRepair_StopsAtTheWindowsServiceList()
         {
-            // 021's MainViewModel: IsInstalled decides between repair and download/msiexec; the repair stops the
+            // Evrefen.MobileDevice.Repair's MainViewModel: IsInstalled decides between repair and download/msiexec; the repair stops the
             // Apple Mobile Device Service. Windows services are a host: Mono's ServiceController lists none.
             var container = ContainerTests.Register();
             Assert.Throws<NotImplementedException>(() => container.Resolve<IAmdService>().IsInstalled());

@@ -1,4 +1,4 @@
-// Ported from 079 Evrefen.SystemControl.Controls.DefragControl (same control, 072's IFrame and settings).
+// Ported from Evrefen.SystemControl.Controls.DefragControl (same control, Evrefen.RegistryCleanUP's IFrame and settings).
 namespace Evrefen.RegistryCleanUP.Controls {
     using Evrefen.Controls;
     using Evrefen.Controls.ChartControls.Bar;

@@ -1,4 +1,4 @@
-// Ported from 079 Evrefen.SystemControl.Forms.FormRestorePoint (072 WizardControl and DefragControl show it).
+// Ported from Evrefen.SystemControl.Forms.FormRestorePoint (Evrefen.RegistryCleanUP WizardControl and DefragControl show it).
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -14,7 +14,7 @@ namespace Evrefen.Shared.Data
         [EnumMember]
         Delete = 2,
 
-        // A file the PC sends to the phone app (047 Net/FileTransfer).
+        // A file the PC sends to the phone app (Evrefen.iDeviceManager.Core Net/FileTransfer).
         [EnumMember]
         UploadToDevice = 3
     }

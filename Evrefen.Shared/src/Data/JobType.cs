@@ -23,7 +23,7 @@ namespace Evrefen.Shared.Data
         [EnumMember]
         Note = 5,
 
-        // Kinds of files sent to the phone app (047 Net/FileTransfer).
+        // Kinds of files sent to the phone app (Evrefen.iDeviceManager.Core Net/FileTransfer).
         [EnumMember]
         Image = 6,
 

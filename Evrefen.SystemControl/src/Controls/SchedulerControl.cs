@@ -1,4 +1,4 @@
-// Ported from 072 Evrefen.RegistryCleanUP.Controls.SchedulerControl to 079 (IFrame, BaseControl, the /reg switch); 072 keeps its own copy.
+// Ported from Evrefen.RegistryCleanUP.Controls.SchedulerControl to Evrefen.SystemControl (IFrame, BaseControl, the /reg switch); Evrefen.RegistryCleanUP keeps its own copy.
 using System.Windows.Forms;
 
 namespace Evrefen.SystemControl.Controls

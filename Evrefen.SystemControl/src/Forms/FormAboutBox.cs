@@ -1,4 +1,4 @@
-// Ported from 072 Evrefen.RegistryCleanUP.Forms.FormAboutBox to 079 (SystemControl IFrame, FormSlider, 079 resources); 072 keeps its own copy.
+// Ported from Evrefen.RegistryCleanUP.Forms.FormAboutBox to Evrefen.SystemControl (SystemControl IFrame, FormSlider, Evrefen.SystemControl resources); Evrefen.RegistryCleanUP keeps its own copy.
 using System;
 using System.Windows.Forms;
 using System.Diagnostics;
