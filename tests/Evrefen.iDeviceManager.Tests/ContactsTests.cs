@@ -115,6 +115,19 @@ namespace Evrefen.iDeviceManager.Tests
         }
 
         [Fact]
+        public async Task VCardCountryNameGivesTheCountryCode()
+        {
+            var file = Path.Combine(_dir, "card.vcf");
+            File.WriteAllText(file, "BEGIN:VCARD\r\nVERSION:3.0\r\nN:Doe;John;;;\r\nADR;TYPE=HOME:;;1 Main St;Berlin;;10115;Germany\r\nEND:VCARD\r\n");
+            IPersonSerializer serializer = new PersonSerializer(new SystemConfiguration(), new NullLogging(), new FileEncodingConverter());
+
+            var address = (await serializer.DeserializeToPersonAsync(file)).Single().Addresses.Single();
+
+            Assert.Equal("Germany", address.Country);
+            Assert.Equal("DE", address.CountryCode);
+        }
+
+        [Fact]
         public async Task SerializerRefusesAFileThatIsNoVCard()
         {
             var file = Path.Combine(_dir, "card.txt");

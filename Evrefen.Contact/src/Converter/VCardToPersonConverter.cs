@@ -3,7 +3,6 @@ using Evrefen.App;
 using Evrefen.Shared.Data;
 using System;
 using System.Collections.Generic;
-using System.Threading;
 
 namespace Evrefen.Contact.Converter
 {
@@ -92,9 +91,9 @@ namespace Evrefen.Contact.Converter
 
                 address.Street = cardAddress.Street?.Trim();
                 address.Postalcode = cardAddress.PostalCode?.Trim();
-                // The country name is looked up untrimmed, and the result is a localized name in
-                // the current UI culture, not a code.
-                address.CountryCode = CountryInfo.GetByCountryName(cardAddress.Country).GetName(Thread.CurrentThread.CurrentUICulture);
+                // The country name is looked up untrimmed; CountryCode takes its two-letter ISO
+                // code, and stays null when no country matches.
+                address.CountryCode = CountryInfo.GetByCountryName(cardAddress.Country)?.ISOa2;
                 address.Country = cardAddress.Country?.Trim();
                 address.City = cardAddress.Locality?.Trim();
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Globalization;
-using System.Threading;
 using LumiSoft.Net.Mime.vCard;
 using Evrefen.App;
 
@@ -102,10 +101,10 @@ namespace Evrefen.Contacts.Converter
                 address.Postalcode = vCardAddress.PostalCode?.Trim();
                 address.Country = vCardAddress.Country?.Trim();
                 address.City = vCardAddress.Locality?.Trim();
-                // The country name from the card is used for the lookup; when no country matches,
-                // CountryCode stays null.
+                // The country name from the card is used for the lookup; CountryCode takes its
+                // two-letter ISO code, and stays null when no country matches.
                 var countryInfo = CountryInfo.GetByCountryName(address.Country);
-                address.CountryCode = countryInfo?.GetName(Thread.CurrentThread.CurrentUICulture);
+                address.CountryCode = countryInfo?.ISOa2;
 
                 if (!string.IsNullOrWhiteSpace(vCardAddress.ExtendedAddress))
                 {
