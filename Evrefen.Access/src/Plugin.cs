@@ -88,10 +88,10 @@ namespace Evrefen.Access
           if (_formaccess==null)
           {
             _formaccess=new Evrefen.Access.Forms.FormAccess(this);
-            // This wraps the handlers attached at this moment; handlers added to OnSetStatusText
-            // later do not reach this form.
-            if (OnSetStatusText!=null)
-              _formaccess.OnSetStatusText+=new StringReturnEventHandler(OnSetStatusText);
+            _formaccess.OnSetStatusText+=delegate(object sender, StringReturnEventArgs e)
+            {
+              if (OnSetStatusText!=null) OnSetStatusText(sender, e);
+            };
             _formaccess.OnChangeMenuItem+=new Evrefen.OffCommon.ShowControlHandler(this.ChangeMenuItem);
             // The field is set before the menu hookup below, so the nested oFormAccess read
             // returns this instance instead of recursing. The lock on this is re-entrant, as is

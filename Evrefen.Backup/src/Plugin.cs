@@ -114,10 +114,10 @@ namespace Evrefen.Backup
                     if (_formbackup == null)
                     {
                        _formbackup = new Forms.FormBackup(this);
-                        // This wraps the OnSetStatusText handlers subscribed at the moment the
-                        // form is created. Handlers added to the plugin later do not reach this
-                        // form.
-                        if (OnSetStatusText != null) _formbackup.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
+                        _formbackup.OnSetStatusText += delegate(object sender, StringReturnEventArgs e)
+                        {
+                            if (OnSetStatusText != null) OnSetStatusText(sender, e);
+                        };
                         _formbackup.Closed += new EventHandler(ClosingForm);
                     }
                 }

@@ -47,10 +47,10 @@ namespace Evrefen.Excel
 					if(_formexcel==null)
 					{
 						_formexcel = new FormExcel(this);
-						// The new delegate copies the handler list as it is now; with no handler yet
-						// the form gets none.
-						if(this.OnSetStatusText!=null)
-							_formexcel.OnSetStatusText+=new StringReturnEventHandler(this.OnSetStatusText);
+						_formexcel.OnSetStatusText+=delegate(object sender, StringReturnEventArgs e)
+						{
+							if(this.OnSetStatusText!=null) this.OnSetStatusText(sender, e);
+						};
 						_formexcel.OnChangeMenuItem+=new ShowControlHandler(this.ChangeMenuItem);
 						_formexcel.Closed+=new EventHandler(this.ClosingForm);
 						// _formexcel is already assigned at this point, so this read returns it

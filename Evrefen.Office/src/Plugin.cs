@@ -111,10 +111,10 @@ namespace Evrefen.Office
 					if (_form == null)
 					{
 						_form = new FormOffice(this);
-						// Wraps the status-text handlers subscribed at this moment. Handlers added
-						// to OnSetStatusText later never reach the form.
-						if (_setstatustext != null)
-							_form.OnSetStatusText += new StringReturnEventHandler(_setstatustext);
+						_form.OnSetStatusText += delegate(object sender, StringReturnEventArgs e)
+						{
+							if (_setstatustext != null) _setstatustext(sender, e);
+						};
 						_form.OnChangeMenuItem += new Evrefen.OffCommon.ShowControlHandler(ChangeMenuItem);
 						// Closing drops the reference, so the next access builds a fresh form.
 						_form.Closed += new EventHandler(ClosingForm);
@@ -173,8 +173,7 @@ namespace Evrefen.Office
 					throw new System.NullReferenceException("Bevor das Property Toolbar geholt werden kann, muss der Backup-Pfad hinterlegt sein.");
 				}
 
-				// This creates the form on first use, so OnSetStatusText subscribers have to be
-				// attached before this call.
+				// This creates the form on first use.
 				return oFormOffice.toolBar1;
 			}
 		}

@@ -81,10 +81,10 @@ namespace Evrefen.Outlook
 					if (_formoutlook == null)
 					{
 						_formoutlook = new FormOutlook(this);
-						// This captures the subscribers of OnSetStatusText at this moment, so
-						// handlers added after the form is first built do not reach it.
-						if (OnSetStatusText != null)
-							_formoutlook.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
+						_formoutlook.OnSetStatusText += delegate(object sender, StringReturnEventArgs e)
+						{
+							if (OnSetStatusText != null) OnSetStatusText(sender, e);
+						};
 						_formoutlook.OnChangeMenuItem += new Evrefen.OffCommon.ShowControlHandler(ChangeMenuItem);
 						_formoutlook.Closed += new EventHandler(ClosingForm);
 						oMenu.OnShowControl += new ShowControlHandler(_formoutlook.ShowControl);

@@ -56,10 +56,10 @@ namespace Evrefen.Project
 					if (_form == null)
 					{
 						_form = new FormProject(this);
-						// This binds the subscribers of OnSetStatusText at form creation; handlers
-						// added to the plugin later do not reach this form.
-						if (OnSetStatusText != null)
-							_form.OnSetStatusText += new StringReturnEventHandler(OnSetStatusText);
+						_form.OnSetStatusText += delegate(object sender, StringReturnEventArgs e)
+						{
+							if (OnSetStatusText != null) OnSetStatusText(sender, e);
+						};
 						_form.OnChangeMenuItem += new ShowControlHandler(ChangeMenuItem);
 						_form.Closed += new EventHandler(ClosingForm);
 						// The lock is re-entrant and _form is already assigned, so this nested

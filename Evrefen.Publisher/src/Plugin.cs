@@ -79,10 +79,10 @@ namespace Evrefen.Publisher
                     if (_form == null)
                     {
                         _form = new FormPublisher(this);
-                        // Wraps the handlers attached to OnSetStatusText at this moment. Handlers
-                        // added after the form is created are not reached through the form.
-                        if (this.OnSetStatusText != null)
-                            _form.OnSetStatusText += new StringReturnEventHandler(this.OnSetStatusText);
+                        _form.OnSetStatusText += delegate(object sender, StringReturnEventArgs e)
+                        {
+                            if (this.OnSetStatusText != null) this.OnSetStatusText(sender, e);
+                        };
                         _form.OnChangeMenuItem += new ShowControlHandler(ChangeMenuItem);
                         _form.Closed += new EventHandler(this.ClosingForm);
                         // The form is already stored in _form, so re-entering oForm here returns

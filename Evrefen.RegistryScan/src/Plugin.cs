@@ -95,10 +95,10 @@ namespace Evrefen.RegistryScan
 					if(this._formscan==null)
 					{
 						this._formscan = new FormRegScan(this);
-						// The delegate copies the subscribers OnSetStatusText has at this moment.
-						// Handlers added to the plugin afterwards are not forwarded to this form.
-						if (OnSetStatusText != null)
-							this._formscan.OnStatusText +=new StringReturnEventHandler(OnSetStatusText);
+						this._formscan.OnStatusText += delegate(object sender, StringReturnEventArgs e)
+						{
+							if (OnSetStatusText != null) OnSetStatusText(sender, e);
+						};
 						// Reading oMenuScan here creates the navigation menu if it does not exist
 						// yet. Menu and form are linked through these handlers.
 						this._formscan.OnClickNavigateButton += new NavigateEventHandler(this.oMenuScan.NavigateMenuRegScanForm);

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Evrefen.Common;
 using Evrefen.Office;
 using Microsoft.Win32;
 using Xunit;
@@ -125,6 +126,31 @@ namespace Evrefen.Office.Tests
         {
             IOfficeComponent outlook = _fixture.Load(OfficeProducts.Outlook);
             Assert.True(((IRepairSupport)outlook).Repair(new RepairOptions { Toolbars = true }));
+        }
+
+        /// <summary>
+        /// Reading Name builds the plug-in's form; a status handler attached afterwards still gets
+        /// the form's status texts.
+        /// </summary>
+        [Fact]
+        public void ExcelPluginForwardsStatusTextToAHandlerAttachedAfterTheForm()
+        {
+            var plugin = new Evrefen.Excel.Plugin();
+            try
+            {
+                Assert.Equal("Excel", plugin.Name);
+                StringReturnEventArgs received = null;
+                plugin.OnSetStatusText += (sender, e) => received = e;
+                object form = typeof(Evrefen.Excel.Plugin).GetField("_formexcel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(plugin);
+                var formEvent = (StringReturnEventHandler)form.GetType().GetField("OnSetStatusText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var args = new StringReturnEventArgs("Ready");
+                formEvent?.Invoke(form, args);
+                Assert.Same(args, received);
+            }
+            finally
+            {
+                plugin.Dispose();
+            }
         }
 
         /// <summary>
