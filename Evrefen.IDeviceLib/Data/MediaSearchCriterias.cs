@@ -162,8 +162,8 @@ namespace Evrefen.IDeviceLib.Data
                                 filters.Add(new Filter("is_audible_audio_book", 1) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 break;
 
-                            // Movie and MusicVideo both map to media_kind 2. The existence check
-                            // keeps selecting both from adding the same Or filter twice.
+                            // Movie is media_kind 2 and MusicVideo media_kind 32. The existence check
+                            // keeps a type from adding the same Or filter twice.
                             case MediaType.Movie:                                
                                 if (!IsFilterExists(filters, "media_kind", 2))
                                 {
@@ -173,9 +173,9 @@ namespace Evrefen.IDeviceLib.Data
                                 break;
 
                             case MediaType.MusicVideo:                                
-                                if (!IsFilterExists(filters, "media_kind", 2))
+                                if (!IsFilterExists(filters, "media_kind", 32))
                                 {
-                                    filters.Add(new Filter("media_kind", 2) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
+                                    filters.Add(new Filter("media_kind", 32) { Operator = OperatorType.OR, OperatorGroupName = "MediaType" });
                                 }
                                 break;
 

@@ -194,11 +194,16 @@ namespace Evrefen.IPhoneLib.Data
                                 });
                                 break;
 
-                            // Movie and MusicVideo map to the same value. Choosing both adds two
-                            // identical OR filters.
                             case MediaType.Movie:
-                            case MediaType.MusicVideo:
                                 filters.Add(new Filter("media_kind", 2)
+                                {
+                                    Operator = OperatorType.OR,
+                                    OperatorGroupName = "MediaType"
+                                });
+                                break;
+
+                            case MediaType.MusicVideo:
+                                filters.Add(new Filter("media_kind", 32)
                                 {
                                     Operator = OperatorType.OR,
                                     OperatorGroupName = "MediaType"

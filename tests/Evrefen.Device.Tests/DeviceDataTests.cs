@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Evrefen.IDeviceLib.Data;
+using Evrefen.Serialization;
 using LabelType = Evrefen.IDeviceLib.Data.iOS4.LabelType;
 using Xunit;
 
@@ -52,6 +54,15 @@ namespace Evrefen.Device.Tests
             Assert.Equal(MediaType.Song, song.MediaType);
             // A five-minute song: 300000 ms, past what an int count of ticks holds.
             Assert.Equal(TimeSpan.FromMinutes(5).Ticks, song.TotalTime.Ticks);
+        }
+
+        [Fact]
+        public void A_music_video_search_asks_for_the_music_video_kind()
+        {
+            var filter = new MediaSearchCriterias { MediaTypes = new[] { MediaType.MusicVideo } }.DeserializationFilter.Single();
+            Assert.Equal(32, filter.FilterValue);
+            var iPhoneLibFilter = new Evrefen.IPhoneLib.Data.MediaSearchCriterias { MediaTypes = new[] { Evrefen.IPhoneLib.Data.MediaType.MusicVideo } }.DeserializationFilter.Single();
+            Assert.Equal(32, iPhoneLibFilter.FilterValue);
         }
 
         [Fact]
