@@ -66,6 +66,32 @@ namespace Evrefen.Device.Tests
         }
 
         [Fact]
+        public void Marks_the_last_of_equal_Exchange_mailboxes_as_the_major_account()
+        {
+            using (var db = new PhoneDatabase(_phone.TempPath, "/mail4.sqlite", "iOS4.Mailbox"))
+            {
+                db.Insert("mailboxes", "rowid", 1, "url", "as://anna@example.com/a/1");
+                db.Insert("mailboxes", "rowid", 2, "url", "as://anna@example.com/b/1");
+            }
+
+            var boxes = (IMailbox[])Lookup("iOS4.Mailbox", "/mail4.sqlite");
+            Assert.Equal(new bool?[] { null, true }, boxes.Select(b => b.IsExchangeMajorAccount));
+        }
+
+        /// <summary>
+        /// Runs a row type's own lookup (its internal static Deserialize) on a database in the temp
+        /// folder: rows of other iOS layouts than this phone's, or that no public call reads.
+        /// </summary>
+        private object Lookup(string rowType, string file, params object[] args)
+        {
+            var type = typeof(Evrefen.IDeviceLib.Device).Assembly.GetType("Evrefen.IDeviceLib.Data." + rowType, true);
+            var method = type.GetMethod("Deserialize", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null,
+                new[] { typeof(IDataAccess) }.Concat(args.Select(a => a.GetType())).ToArray(), null);
+            var access = Manager.ConfigureForSQLite(Path.Combine(_phone.TempPath, file.TrimStart('/')));
+            return method.Invoke(null, new object[] { access }.Concat(args).ToArray());
+        }
+
+        [Fact]
         public void Reads_the_messages_of_a_chat()
         {
             using (var db = new PhoneDatabase(_phone.Root, "/var/mobile/Library/SMS/sms.db",

@@ -348,9 +348,9 @@ namespace Evrefen.IDeviceLib.Data.iOS4
                 if (tmpMailBox == null || tmpMailBox.AccountType != MailboxAccountType.Exchange)
                     continue;
                 // A later Exchange mailbox replaces the current pick unless the current folder
-                // number is strictly greater; since a comparison with null is false, a null folder
+                // number is strictly lower; since a comparison with null is false, a null folder
                 // number on either side also replaces the pick.
-                if (majorExchangeAccountMailbox != null && !(majorExchangeAccountMailbox.ExchangeFolderNr > tmpMailBox.ExchangeFolderNr))
+                if (majorExchangeAccountMailbox != null && majorExchangeAccountMailbox.ExchangeFolderNr < tmpMailBox.ExchangeFolderNr)
                     continue;
 
                 majorExchangeAccountMailbox = tmpMailBox;

@@ -234,7 +234,7 @@ namespace Evrefen.IDeviceLib.Data.iOS7
         #region LoadData
 
         /// <summary>
-        /// Sorting comes before choosing the major account, so among equal folder numbers the first
+        /// Sorting comes before choosing the major account, so among equal folder numbers the last
         /// url in sort order wins.
         /// </summary>
         internal static Mailbox[] Deserialize(IDataAccess manager)
@@ -364,10 +364,10 @@ namespace Evrefen.IDeviceLib.Data.iOS7
                     continue;
                 }
 
-                // A later mailbox replaces the current pick only when its folder number is
-                // strictly lower; null folder numbers never replace and never get replaced.
+                // A later mailbox replaces the current pick unless the current folder number is
+                // strictly lower; ties and null folder numbers on either side also replace it.
                 if (majorExchangeAccount != null &&
-                    !(majorExchangeAccount.ExchangeFolderNr > mailbox.ExchangeFolderNr))
+                    majorExchangeAccount.ExchangeFolderNr < mailbox.ExchangeFolderNr)
                 {
                     continue;
                 }

@@ -468,7 +468,7 @@ namespace Evrefen.IPhoneLib.Data.iOS4
                 // A null folder number makes the comparison false, so a later entry replaces the
                 // current pick; among equal numbers the later entry also wins, leaving the lowest
                 // number marked.
-                if ((temp != null) && !(temp.ExchangeFolderNr > mailBox.ExchangeFolderNr))
+                if ((temp != null) && temp.ExchangeFolderNr < mailBox.ExchangeFolderNr)
                     continue;
 
                 temp = mailBox;
