@@ -66,6 +66,18 @@ namespace Evrefen.Device.Tests
         }
 
         [Fact]
+        public void Finds_an_iOS5_album_by_its_name()
+        {
+            using (var db = new PhoneDatabase(_phone.TempPath, "/albums5.sqlite", "iOS5.Album"))
+            {
+                db.Insert("album", "album_pid", 1, "album", "Blue");
+                db.Insert("album", "album_pid", 2, "album", "Red");
+            }
+
+            Assert.Equal("Blue", ((IAlbum[])Lookup("iOS5.Album", "/albums5.sqlite", "Blue")).Single().Name);
+        }
+
+        [Fact]
         public void Marks_the_last_of_equal_Exchange_mailboxes_as_the_major_account()
         {
             using (var db = new PhoneDatabase(_phone.TempPath, "/mail4.sqlite", "iOS4.Mailbox"))

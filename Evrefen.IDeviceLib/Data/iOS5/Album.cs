@@ -80,11 +80,11 @@ namespace Evrefen.IDeviceLib.Data.iOS5
     }
 
     /// <summary>
-    /// The filter matches albums whose name is NOT equal to albumName.
+    /// The filter matches albums whose name is equal to albumName.
     /// </summary>
     internal new static Album[] Deserialize(IDataAccess manager, string albumName)
     {
-      return manager.Serializer.DeserializeArray<Album>(new Filter[] { new Filter("album", albumName, FilterType.Not) });
+      return manager.Serializer.DeserializeArray<Album>(new Filter[] { new Filter("album", albumName, FilterType.Equal) });
     }
 
     public virtual void Serialize()
