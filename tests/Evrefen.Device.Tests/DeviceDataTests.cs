@@ -78,6 +78,16 @@ namespace Evrefen.Device.Tests
         }
 
         [Fact]
+        public void Reads_the_series_name_of_an_artist()
+        {
+            using (var db = new PhoneDatabase(_phone.TempPath, "/artists8.sqlite", "iOS8.Artist"))
+                db.Insert("item_artist", "item_artist_pid", 1, "item_artist", "Anna", "series_name", "Friends");
+
+            var artist = Lookup("iOS8.Artist", "/artists8.sqlite", 1L);
+            Assert.Equal("Friends", artist.GetType().GetProperty("SeriesName").GetValue(artist));
+        }
+
+        [Fact]
         public void Marks_the_last_of_equal_Exchange_mailboxes_as_the_major_account()
         {
             using (var db = new PhoneDatabase(_phone.TempPath, "/mail4.sqlite", "iOS4.Mailbox"))

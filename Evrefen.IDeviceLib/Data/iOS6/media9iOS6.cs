@@ -247,9 +247,9 @@ namespace Evrefen.IDeviceLib.Data.iOS6 {
 		[MappingField(FieldName = "sort_item_artist")]
 		public string SortName { get; set; }
 		[MappingField(FieldName = "series_name")]
-		public long SeriesName { get; set; }
+		public string SeriesName { get; set; }
 		[MappingField(FieldName = "sort_series_name")]
-		public long SortSeriesName { get; set; }
+		public string SortSeriesName { get; set; }
 		[MappingField(FieldName = "representative_item_pid")]
 		public long RepresentativeItemId { get; set; }
 		[MappingField(FieldName = "grouping_key")]

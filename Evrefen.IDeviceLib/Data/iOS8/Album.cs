@@ -320,13 +320,13 @@ namespace Evrefen.IDeviceLib.Data.iOS8
         public long RepresentativeItemId { get; set; }
 
         [MappingField(FieldName="series_name")]
-        public long SeriesName { get; set; }
+        public string SeriesName { get; set; }
 
         [MappingField(FieldName="sort_item_artist")]
         public string SortName { get; set; }
 
         [MappingField(FieldName="sort_series_name")]
-        public long SortSeriesName { get; set; }
+        public string SortSeriesName { get; set; }
     }
 
     /// <summary>

@@ -40,10 +40,10 @@ namespace Evrefen.IPhoneLib.Data.iOS5
 		public String SortName {get; set;}
 
         [MappingField(FieldName = "series_name")]
-		public long SeriesName { get; set; }
+		public string SeriesName { get; set; }
                 
         [MappingField(FieldName = "sort_series_name")]
-		public long SortSeriesName { get; set; }
+		public string SortSeriesName { get; set; }
         
         [MappingField(FieldName = "representative_item_pid")]
 		public long RepresentativeItemId {get; set;}
