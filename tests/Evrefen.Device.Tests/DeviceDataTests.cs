@@ -88,6 +88,16 @@ namespace Evrefen.Device.Tests
         }
 
         [Fact]
+        public void Reads_the_codec_subtype_of_a_playback()
+        {
+            using (var db = new PhoneDatabase(_phone.TempPath, "/playback8.sqlite", "iOS8.MediaPlayback"))
+                db.Insert("item_playback", "item_pid", 7, "codec_type", 5, "codec_subtype", 9);
+
+            var playback = ((IMediaPlayback[])Lookup("iOS8.MediaPlayback", "/playback8.sqlite")).Single();
+            Assert.Equal(new uint[] { 5, 9 }, new[] { playback.Codec, playback.Codec_Subtype });
+        }
+
+        [Fact]
         public void Marks_the_last_of_equal_Exchange_mailboxes_as_the_major_account()
         {
             using (var db = new PhoneDatabase(_phone.TempPath, "/mail4.sqlite", "iOS4.Mailbox"))

@@ -45,10 +45,7 @@ namespace Evrefen.IDeviceLib.Data.iOS8
         [MappingField(FieldName = "codec_type")]
         public uint Codec { get; set; }
 
-        /// <summary>
-        /// Maps to the same codec_type column as Codec, so both properties read the one value.
-        /// </summary>
-        [MappingField(FieldName = "codec_type")]
+        [MappingField(FieldName = "codec_subtype")]
         public uint Codec_Subtype { get; set; }
 
         internal MediaPlayback(IDataAccess dataAccess)
