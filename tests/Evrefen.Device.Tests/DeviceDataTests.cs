@@ -110,6 +110,15 @@ namespace Evrefen.Device.Tests
             Assert.Equal(new bool?[] { null, true }, boxes.Select(b => b.IsExchangeMajorAccount));
         }
 
+        [Fact]
+        public void Reads_an_iOS9_note_date_on_the_2001_epoch()
+        {
+            var type = typeof(Evrefen.IDeviceLib.Device).Assembly.GetType("Evrefen.IDeviceLib.Data.iOS9.Note", true);
+            var note = (INote)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { null }, null);
+            type.GetProperty("CreationDateInternal", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(note, 86400.0);
+            Assert.Equal(new DateTime(2001, 1, 2), note.CreationDate);
+        }
+
         /// <summary>
         /// Runs a row type's own lookup (its internal static Deserialize) on a database in the temp
         /// folder: rows of other iOS layouts than this phone's, or that no public call reads.

@@ -54,11 +54,11 @@ namespace Evrefen.IDeviceLib.Data.iOS6
 
         public DateTime? CreationDate
         {
-            // The stored seconds are moved forward 31 years and one day after the Unix conversion,
+            // The stored seconds are moved forward 31 years after the Unix conversion,
             // and the setter undoes the same shift, so a value that is read and written back stays
             // the same.
-            get { var v = CreationDateInternal == null ? null : (DateTime?)CreationDateInternal.Value.FromUnixDateTime(); return v == null ? null : (DateTime?)(v.Value.AddYears(31).AddDays(1)); }
-            private set { CreationDateInternal = value == null ? (double?)null : value.Value.AddYears(-31).AddDays(-1).ToUnixDateTime(); }
+            get { var v = CreationDateInternal == null ? null : (DateTime?)CreationDateInternal.Value.FromUnixDateTime(); return v == null ? null : (DateTime?)(v.Value.AddYears(31)); }
+            private set { CreationDateInternal = value == null ? (double?)null : value.Value.AddYears(-31).ToUnixDateTime(); }
         }
 
         [MappingField(FieldName = "ZMODIFICATIONDATE", CastToSQLType = "real")]
@@ -66,8 +66,8 @@ namespace Evrefen.IDeviceLib.Data.iOS6
 
         public DateTime? ModificationDate
         {
-            get { var v = ModificationDateInternal == null ? null : (DateTime?)ModificationDateInternal.Value.FromUnixDateTime(); return v == null ? null : (DateTime?)(v.Value.AddYears(31).AddDays(1)); }
-            set { ModificationDateInternal = value == null ? (double?)null : value.Value.AddYears(-31).AddDays(-1).ToUnixDateTime(); }
+            get { var v = ModificationDateInternal == null ? null : (DateTime?)ModificationDateInternal.Value.FromUnixDateTime(); return v == null ? null : (DateTime?)(v.Value.AddYears(31)); }
+            set { ModificationDateInternal = value == null ? (double?)null : value.Value.AddYears(-31).ToUnixDateTime(); }
         }
 
         private INoteAttachment[] _attachments;

@@ -124,17 +124,12 @@ namespace Evrefen.IDeviceLib.Data.iOS9
             {
                 if (CreationDateInternal == null) return null;
 
-                // The stored value is read as Unix seconds and then moved forward by 31 years and
-                // one day, which places it on the 2001-01-01 epoch used by the device. For
-                // example, 0 reads as 1970-01-01, which becomes 2001-01-02.
+                // The stored value is read as Unix seconds and then moved forward by 31 years,
+                // which places it on the 2001-01-01 epoch used by the device. For example, 0 reads
+                // as 1970-01-01, which becomes 2001-01-01.
                 DateTime creationDate = ((Double)CreationDateInternal).FromUnixDateTime();
 
-                // Years are added before the day, so the setter must subtract them in reverse
-                // order, day first and then years, for a round trip to give back the original
-                // value.
                 creationDate = creationDate.AddYears(31);
-
-                creationDate = creationDate.AddDays(1);
 
                 return creationDate;
             }
@@ -151,8 +146,6 @@ namespace Evrefen.IDeviceLib.Data.iOS9
                 // This undoes the getter's shift. Changing the offset here without changing it in
                 // the getter would move every stored date.
                 dt = dt.AddYears(-31);
-
-                dt = dt.AddDays(-1);
 
                 CreationDateInternal = dt.ToUnixDateTime();
             }
@@ -179,13 +172,11 @@ namespace Evrefen.IDeviceLib.Data.iOS9
             {
                 if (ModificationDateInternal == null) return null;
 
-                // This uses the same 31 year and one day shift as CreationDate, so both columns
-                // are read on the same epoch.
+                // This uses the same 31 year shift as CreationDate, so both columns are read on
+                // the same epoch.
                 DateTime creationDate = ((Double)ModificationDateInternal).FromUnixDateTime();
 
                 creationDate = creationDate.AddYears(31);
-
-                creationDate = creationDate.AddDays(1);
 
                 return creationDate;
             }
@@ -202,8 +193,6 @@ namespace Evrefen.IDeviceLib.Data.iOS9
                 // This is the inverse of the getter's shift and keeps the modification column in
                 // step with how creation dates are written.
                 dt = dt.AddYears(-31);
-
-                dt = dt.AddDays(-1);
 
                 ModificationDateInternal = dt.ToUnixDateTime();
             }
