@@ -18,7 +18,7 @@ namespace Evrefen.IDeviceLib
     public class DeviceIMessage : DeviceDataAccess
     {
         internal DeviceIMessage(Device device, string tempPath) :
-            base(DatabaseType.Photo, device, tempPath, DeviceDirectories.GetSMSDatabasePath(device), new[] { DeviceDirectories.GetSMS_WALDatabasePath(device), DeviceDirectories.GetSMS_SHMDatabasePath(device) }) {}
+            base(DatabaseType.ShortMessage, device, tempPath, DeviceDirectories.GetSMSDatabasePath(device), new[] { DeviceDirectories.GetSMS_WALDatabasePath(device), DeviceDirectories.GetSMS_SHMDatabasePath(device) }) {}
 
         #region Public
         /// <summary>

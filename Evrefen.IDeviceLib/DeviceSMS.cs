@@ -19,7 +19,7 @@ namespace Evrefen.IDeviceLib
     {
         #region Constructor
         internal DeviceSMS(Device device, string tempPath) :
-            base(DatabaseType.Photo, device, tempPath, DeviceDirectories.GetSMSDatabasePath(device), new[] { DeviceDirectories.GetSMS_WALDatabasePath(device), DeviceDirectories.GetSMS_SHMDatabasePath(device) }) {}
+            base(DatabaseType.ShortMessage, device, tempPath, DeviceDirectories.GetSMSDatabasePath(device), new[] { DeviceDirectories.GetSMS_WALDatabasePath(device), DeviceDirectories.GetSMS_SHMDatabasePath(device) }) {}
         #endregion
 
         #region Public		
