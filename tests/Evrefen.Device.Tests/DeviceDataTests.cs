@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Evrefen.IDeviceLib.Data;
+using Evrefen.Serialization;
 using LabelType = Evrefen.IDeviceLib.Data.iOS4.LabelType;
 using Xunit;
 
@@ -52,6 +54,82 @@ namespace Evrefen.Device.Tests
             Assert.Equal(MediaType.Song, song.MediaType);
             // A five-minute song: 300000 ms, past what an int count of ticks holds.
             Assert.Equal(TimeSpan.FromMinutes(5).Ticks, song.TotalTime.Ticks);
+        }
+
+        [Fact]
+        public void A_music_video_search_asks_for_the_music_video_kind()
+        {
+            var filter = new MediaSearchCriterias { MediaTypes = new[] { MediaType.MusicVideo } }.DeserializationFilter.Single();
+            Assert.Equal(32, filter.FilterValue);
+            var iPhoneLibFilter = new Evrefen.IPhoneLib.Data.MediaSearchCriterias { MediaTypes = new[] { Evrefen.IPhoneLib.Data.MediaType.MusicVideo } }.DeserializationFilter.Single();
+            Assert.Equal(32, iPhoneLibFilter.FilterValue);
+        }
+
+        [Fact]
+        public void Finds_an_iOS5_album_by_its_name()
+        {
+            using (var db = new PhoneDatabase(_phone.TempPath, "/albums5.sqlite", "iOS5.Album"))
+            {
+                db.Insert("album", "album_pid", 1, "album", "Blue");
+                db.Insert("album", "album_pid", 2, "album", "Red");
+            }
+
+            Assert.Equal("Blue", ((IAlbum[])Lookup("iOS5.Album", "/albums5.sqlite", "Blue")).Single().Name);
+        }
+
+        [Fact]
+        public void Reads_the_series_name_of_an_artist()
+        {
+            using (var db = new PhoneDatabase(_phone.TempPath, "/artists8.sqlite", "iOS8.Artist"))
+                db.Insert("item_artist", "item_artist_pid", 1, "item_artist", "Anna", "series_name", "Friends");
+
+            var artist = Lookup("iOS8.Artist", "/artists8.sqlite", 1L);
+            Assert.Equal("Friends", artist.GetType().GetProperty("SeriesName").GetValue(artist));
+        }
+
+        [Fact]
+        public void Reads_the_codec_subtype_of_a_playback()
+        {
+            using (var db = new PhoneDatabase(_phone.TempPath, "/playback8.sqlite", "iOS8.MediaPlayback"))
+                db.Insert("item_playback", "item_pid", 7, "codec_type", 5, "codec_subtype", 9);
+
+            var playback = ((IMediaPlayback[])Lookup("iOS8.MediaPlayback", "/playback8.sqlite")).Single();
+            Assert.Equal(new uint[] { 5, 9 }, new[] { playback.Codec, playback.Codec_Subtype });
+        }
+
+        [Fact]
+        public void Marks_the_last_of_equal_Exchange_mailboxes_as_the_major_account()
+        {
+            using (var db = new PhoneDatabase(_phone.TempPath, "/mail4.sqlite", "iOS4.Mailbox"))
+            {
+                db.Insert("mailboxes", "rowid", 1, "url", "as://anna@example.com/a/1");
+                db.Insert("mailboxes", "rowid", 2, "url", "as://anna@example.com/b/1");
+            }
+
+            var boxes = (IMailbox[])Lookup("iOS4.Mailbox", "/mail4.sqlite");
+            Assert.Equal(new bool?[] { null, true }, boxes.Select(b => b.IsExchangeMajorAccount));
+        }
+
+        [Fact]
+        public void Reads_an_iOS9_note_date_on_the_2001_epoch()
+        {
+            var type = typeof(Evrefen.IDeviceLib.Device).Assembly.GetType("Evrefen.IDeviceLib.Data.iOS9.Note", true);
+            var note = (INote)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { null }, null);
+            type.GetProperty("CreationDateInternal", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(note, 86400.0);
+            Assert.Equal(new DateTime(2001, 1, 2), note.CreationDate);
+        }
+
+        /// <summary>
+        /// Runs a row type's own lookup (its internal static Deserialize) on a database in the temp
+        /// folder: rows of other iOS layouts than this phone's, or that no public call reads.
+        /// </summary>
+        private object Lookup(string rowType, string file, params object[] args)
+        {
+            var type = typeof(Evrefen.IDeviceLib.Device).Assembly.GetType("Evrefen.IDeviceLib.Data." + rowType, true);
+            var method = type.GetMethod("Deserialize", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null,
+                new[] { typeof(IDataAccess) }.Concat(args.Select(a => a.GetType())).ToArray(), null);
+            var access = Manager.ConfigureForSQLite(Path.Combine(_phone.TempPath, file.TrimStart('/')));
+            return method.Invoke(null, new object[] { access }.Concat(args).ToArray());
         }
 
         [Fact]
