@@ -99,6 +99,15 @@ namespace Evrefen.IDeviceLib
             });
         }
 
+        /// <summary>
+        /// Erasing the device is asked of its backup service (com.apple.mobilebackup2), which the
+        /// device connection here does not serve.
+        /// </summary>
+        public void Erase()
+        {
+            throw new NotSupportedException("The device backup service is not available.");
+        }
+
         internal void OnItemSent(EventArgs<Exception> e)
         {
             var handler = ItemSent;

@@ -625,7 +625,7 @@ namespace Evrefen.IDeviceManager.Controls
             // The erase runs only on an explicit Yes.
             if (MessageBox.Show(this, String.Format(Strings.DeviceEraseDescription, Frame.Device.DeviceName), String.Format(Strings.DeviceErase, Frame.Device.ProductType), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
-                Frame.Device.Backup.Delete();
+                Frame.Device.Erase();
             }
         }
 

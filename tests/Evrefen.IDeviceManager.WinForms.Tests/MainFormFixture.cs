@@ -103,8 +103,8 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
         }
 
-        /// <summary>Runs the action on the UI thread and returns the text of the message box it opens (answered No/closed).</summary>
-        public string Dialog(Action action)
+        /// <summary>Runs the action on the UI thread and returns the text of the message box it opens (answered No, or the given answer).</summary>
+        public string Dialog(Action action, DialogResult answer = DialogResult.No)
         {
             string text = null;
             var closed = new ManualResetEvent(false);
@@ -118,7 +118,7 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
                         return;
                     timer.Stop();
                     text = (string)dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(dialog) ?? dialog.Text;
-                    dialog.DialogResult = DialogResult.No;
+                    dialog.DialogResult = answer;
                     closed.Set();
                 };
                 timer.Start();

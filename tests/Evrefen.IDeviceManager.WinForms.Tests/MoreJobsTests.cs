@@ -41,6 +41,23 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
         }
 
         [Fact]
+        public void Erase_confirmed_with_Yes_keeps_the_backup()
+        {
+            var root = Path.Combine(_app.Root, "MobileSync/EraseBackup");
+            var backup = Directory.CreateDirectory(Path.Combine(root, _app.Frame.Device.UniqueDeviceId)).FullName;
+            File.WriteAllBytes(Path.Combine(backup, "Manifest.db"), new byte[0]);
+            DeviceBackup.BackupRootPath = root;
+            _app.Frame.Device.GetBackups(true);
+            var control = _app.Open<BackupControl>("BackupRibbonButton_Click", "_backupControl");
+            // The Yes goes to the phone, whose connection here serves no erase; the backup stays.
+            var error = Record.Exception(() => _app.Dialog(() => Call(control, "EraseDeviceButton_Click", control, EventArgs.Empty), DialogResult.Yes));
+            Assert.True(Directory.Exists(backup));
+            Assert.IsType<NotSupportedException>(error?.GetBaseException());
+            Directory.Delete(root, true);
+            _app.Frame.Device.GetBackups(true);
+        }
+
+        [Fact]
         public void Restore_puts_the_backed_up_file_back_on_the_phone()
         {
             const string key = "3d0d7e5fb2ce288813306e4d4636395e047a3d28";
