@@ -111,14 +111,18 @@ namespace Evrefen.IDeviceLib.Data
                     filters.Add(new Filter("date", ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.Lesser));
                 }
 
-                // A group member takes precedence, and GroupID is used only when no member is set.
+                // A group member takes precedence, then GroupID, then MessageGroupID.
                 if (GroupMember != null)
                 {
-                    filters.Add(new Filter("group_id", GroupMember.ID));
+                    filters.Add(new Filter("group_id", GroupMember.GroupID));
                 }
                 else if (GroupID != null)
                 {
                     filters.Add(new Filter("group_id", GroupID.Value));
+                }
+                else if (MessageGroupID != null)
+                {
+                    filters.Add(new Filter("group_id", MessageGroupID.Value));
                 }
 
                 // Version 5 stores iMessage as is_madrid 1 or 0. Version 6 and above compare the

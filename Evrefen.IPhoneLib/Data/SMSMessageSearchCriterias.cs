@@ -91,12 +91,14 @@ namespace Evrefen.IPhoneLib.Data
                     filters.Add(new Filter("date", this.ReceivedDate.Value.AddDays(1).ToUnixDateTime(), FilterType.Lesser));
                 }
 
-                // GroupMember takes precedence over GroupID; when both are set, GroupID is
-                // ignored.
+                // GroupMember takes precedence over GroupID, and GroupID over MessageGroupID; only
+                // the first one set filters the group.
                 if (GroupMember != null)
-                    filters.Add(new Filter("group_id", this.GroupMember.ID));
+                    filters.Add(new Filter("group_id", this.GroupMember.GroupID));
                 else if(this.GroupID.HasValue)
                     filters.Add(new Filter("group_id", this.GroupID.Value));
+                else if (this.MessageGroupID.HasValue)
+                    filters.Add(new Filter("group_id", this.MessageGroupID.Value));
 
                 // The is_madrid filter is only added on major version 5 or later; on earlier
                 // versions MessageType has no effect. iMessage maps to 1, every other type to 0.

@@ -57,6 +57,28 @@ namespace Evrefen.IPhoneExplorer.Tests
             Assert.Equal("See you at eight", text);
         }
 
+        /// <summary>A member (row 5) of message group 1.</summary>
+        private class Member : ISMSGroupMember
+        {
+            public int? ID => 5;
+            public int GroupID => 1;
+            public string Address => "+491701234567";
+            public string Country => "de";
+            public System.Globalization.CultureInfo CountryCulture => null;
+            public PhoneNumber AddressNormalized => null;
+            public void Serialize() { }
+        }
+
+        [Fact]
+        public void Searches_the_messages_of_one_group()
+        {
+            CreateSMSDatabase();
+            var device = _app.Form.Frame.IDevice;
+            Assert.Empty(_app.OnUi(() => device.GetSMSMessages(new SMSMessageSearchCriterias { MessageGroupID = 2 })));
+            // A member stands for its group, whatever its own row number.
+            Assert.Single(_app.OnUi(() => device.GetSMSMessages(new SMSMessageSearchCriterias { GroupMember = new Member() })));
+        }
+
         [Fact]
         public void Saves_a_message_as_a_text_file()
         {
