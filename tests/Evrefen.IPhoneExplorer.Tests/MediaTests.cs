@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Evrefen.IPhoneExplorer.Controls;
+using Evrefen.IPhoneLib.Data;
 using Xunit;
 using static Evrefen.IPhoneExplorer.Tests.MainFormFixture;
 
@@ -92,6 +94,16 @@ namespace Evrefen.IPhoneExplorer.Tests
                 Call(videos, "DownloadFilesAsync", list.SelectedItems, _app.LocalPath, true, null);
             });
             Assert.True(_app.WaitFor(() => Directory.GetFiles(_app.LocalPath, "*.m4v").Any()));
+        }
+
+        [Fact]
+        public void A_new_song_record_takes_the_artist_and_album_it_is_made_with()
+        {
+            CreateMediaLibrary();
+            var song = _app.OnUi(() => _app.Form.Frame.IDevice.GetAllMediaData().Single(media => media.Title == "Blue Sky"));
+            var manager = song.GetType().GetProperty("Manager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(song);
+            var created = _app.OnUi(() => (IMediaData)Activator.CreateInstance(song.GetType(), manager, song.GetArtist(), song.GetAlbum()));
+            Assert.Equal("First Light", _app.OnUi(() => created.Album));
         }
 
         [Fact]

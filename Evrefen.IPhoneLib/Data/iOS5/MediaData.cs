@@ -342,7 +342,8 @@ namespace Evrefen.IPhoneLib.Data.iOS5
 
         #region Constructor
 
-        public MediaData(IDataAccess manager) : base(manager) { }
+        // A new record starts with a new, unsaved media item; deserialization replaces it.
+        public MediaData(IDataAccess manager) : base(manager) { _mediaItem = new MediaItem(manager); }
 
         /// <summary>
         /// The artist and album must not be null; each setter throws ArgumentNullException.
@@ -635,10 +636,10 @@ namespace Evrefen.IPhoneLib.Data.iOS5
                 throw new ArgumentNullException("album", "The parameter 'album' cannot be null.");
             }
 
-            // Renames the album currently linked, then relinks to the given album; a given album
-            // without an ID stores 0.
+            // Renames the album currently linked, then relinks to the given album when it has an
+            // ID.
             Album = album.Name;
-            if (_album.ID != null)
+            if (album.ID != null)
             {
                 MediaItem.AlbumID = album.ID ?? 0;
             }
