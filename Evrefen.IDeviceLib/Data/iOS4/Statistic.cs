@@ -45,9 +45,8 @@ namespace Evrefen.IDeviceLib.Data.iOS4
         {
             get
             {
-                // DatePlayed is read as milliseconds counted from DateTime.MinValue, not from the
-                // Unix epoch. For example, 1000 gives 0001-01-01 00:00:01.
-                return new DateTime(TimeSpan.TicksPerMillisecond * this.DatePlayed);
+                // DatePlayed is stored as seconds since the device's reference date.
+                return Helpers.FixFromUnixDateTime(this.DatePlayed).FromUnixDateTime();
             }
         }
 

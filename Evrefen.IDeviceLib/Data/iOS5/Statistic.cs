@@ -47,9 +47,8 @@ namespace Evrefen.IDeviceLib.Data.iOS5
 		{
 			get
 			{
-				// Date_Played is read as milliseconds counted from DateTime's year-1 start, e.g.
-				// 1000 gives one second past that start.
-				return new DateTime(DatePlayed * TimeSpan.TicksPerMillisecond);
+				// Date_Played is stored as seconds since the device's reference date.
+				return Helpers.FixFromUnixDateTime(DatePlayed).FromUnixDateTime();
 			}
 		}
 

@@ -18,11 +18,9 @@ namespace Evrefen.IDeviceLib.Data.iOS6
         [MappingField(FieldName = "Date_Played")]
         long DatePlayed{ get; set; }
         /// <summary>
-        /// DatePlayed is in milliseconds from 0001-01-01, and a tick is 100 ns, so ×10000 converts
-        /// it. For example, 1000 gives 10,000,000 ticks, which is one second. A value of 0 gives
-        /// DateTime.MinValue.
+        /// DatePlayed is stored as seconds since the device's reference date.
         /// </summary>
-        public DateTime LastPlayed { get { return new DateTime(10000 * DatePlayed); } }
+        public DateTime LastPlayed { get { return Helpers.FixFromUnixDateTime(DatePlayed).FromUnixDateTime(); } }
 
         [MappingField(FieldName = "User_Rating")]
         public byte UserRating { get; set; }

@@ -47,11 +47,9 @@ namespace Evrefen.IDeviceLib.Data.iOS7
         long DatePlayed { get; set; }
 
         /// <summary>
-        /// Treats DatePlayed as milliseconds counted from 1 January of year 1; for example, 1000
-        /// gives 10,000,000 ticks, one second after that point. A large stored value makes the
-        /// DateTime constructor throw.
+        /// DatePlayed is stored as seconds since the device's reference date.
         /// </summary>
-        public DateTime LastPlayed => new DateTime(10000 * DatePlayed);
+        public DateTime LastPlayed => Helpers.FixFromUnixDateTime(DatePlayed).FromUnixDateTime();
 
         [MappingField(FieldName = "User_Rating")]
         public byte UserRating { get; set; }

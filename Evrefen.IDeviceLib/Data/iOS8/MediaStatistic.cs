@@ -29,9 +29,8 @@ namespace Evrefen.IDeviceLib.Data.iOS8
         {
             get
             {
-                // Treats the stored count as milliseconds since 0001-01-01, e.g. 1000 gives
-                // 0001-01-01 00:00:01.
-                return new DateTime(DatePlayed * TimeSpan.TicksPerMillisecond);
+                // The stored count is seconds since the device's reference date.
+                return Helpers.FixFromUnixDateTime(DatePlayed).FromUnixDateTime();
             }
         }
 

@@ -38,14 +38,13 @@ namespace Evrefen.IPhoneLib.Data.iOS5
 		[MappingField(FieldName = "Date_Played")]
 		private long DatePlayed { get; set; }
 		/// <summary>
-		/// DatePlayed is read as milliseconds: 10000 ticks per millisecond, counted from
-		/// DateTime.MinValue, so 1000 gives one second past it; a negative product throws.
+		/// DatePlayed is stored as seconds since the device's reference date, 2001-01-01.
 		/// </summary>
 		public DateTime LastPlayed 
 		{
 			get
 			{
-				return new DateTime(10000 * DatePlayed);
+				return Helpers.FixFromUnixDateTime(DatePlayed).FromUnixDateTime();
 			}
 		}
 
