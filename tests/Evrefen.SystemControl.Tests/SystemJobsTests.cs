@@ -209,6 +209,15 @@ namespace Evrefen.SystemControl.Tests
             Assert.Contains("was not found", message);
         }
 
+        [Fact]
+        public void DiskDefragOnAnUnmatchedWindowsVersionLooksForTheCurrentDefragmenter()
+        {
+            // Mono's platform matches no Windows version: it is unknown, not Windows Server 2003 x64.
+            _fixture.Click("rbbWindowsTools_Click");
+            var tools = Assert.IsType<WindowsToolsControl>(_fixture.ClientControl);
+            Assert.Contains("dfrgui.exe", FormMainFixture.CloseDialog(() => FormMainFixture.Call(tools, "DiskDefrag_Click")));
+        }
+
         private void CheckAndApply(Control control, string listName, string tweak, string applyHandler, bool check)
         {
             var list = Field<ListView>(control, listName);

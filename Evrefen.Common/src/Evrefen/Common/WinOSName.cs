@@ -21,7 +21,7 @@ namespace Evrefen.Common
         Windows2003_64,
         WindowsVista,
         WindowsVista_64,
-        UnknownWindows = 9,
+        UnknownWindows,
         Windows2008,
         Windows2008_64,
         Windows7,

@@ -253,7 +253,7 @@ namespace Evrefen.Common
 				}
 				// Reached when no branch above matched, including any NT version from 6.3 on and
 				// the Win32Windows versions left unmatched.
-				return WinOSName.Windows2003_64;
+				return WinOSName.UnknownWindows;
 			}
 		}
 
