@@ -84,12 +84,10 @@ namespace Evrefen.FileSystem
                                 }
                                 else
                                 {
-                                    // A Deny rule missing any required right resets denied, even
-                                    // if an earlier rule had set it.
-                                    denied = false;
+                                    // A right this Deny rule misses leaves denied as it is, so a
+                                    // right denied by this or an earlier rule stays denied.
                                     Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose,
                                         string.Format("Dir access: User:{0} -> Dir:{1} -> Rights:{2}", user.User, directory.FullName, rule.FileSystemRights));
-                                    break;
                                 }
                             }
                         }
@@ -187,10 +185,8 @@ namespace Evrefen.FileSystem
                                 }
                                 else
                                 {
-                                    denied = false;
                                     Trace.WriteLine(null, System.Diagnostics.TraceLevel.Verbose,
                                         string.Format("File access: User:{0} -> File:{1} -> Rights:{2}", user.User, file.FullName, rule.FileSystemRights));
-                                    break;
                                 }
                             }
                         }
