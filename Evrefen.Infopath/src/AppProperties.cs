@@ -303,7 +303,7 @@ namespace Evrefen.Infopath {
 					args[0] = "/fedcum";
 				else
 					args[0] = "/fedcums";
-				args[1] = this.oOffReader.FindInstallGUID(OfficeReader.OfficeProducts.oProjekt, this._offreader.DisplayVersion);
+				args[1] = this.oOffReader.FindInstallGUID(OfficeReader.OfficeProducts.Infopath, this._offreader.DisplayVersion);
 				this._logger.Debug("Parameter[1]=" + args[1]);
 				// Without a GUID an exception is thrown and then only logged. The method returns
 				// normally either way.
