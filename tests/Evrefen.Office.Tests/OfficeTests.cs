@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Threading;
 using Evrefen.Common;
 using Evrefen.Office;
+using Evrefen.Office.Data;
 using Microsoft.Win32;
 using Xunit;
 
@@ -151,6 +152,14 @@ namespace Evrefen.Office.Tests
             {
                 plugin.Dispose();
             }
+        }
+
+        [Fact]
+        public void ExtendedSecuritySaveEntryKeepsToItsOwnBit()
+        {
+            ExtendedSecuritySaveEntries entries = ExtendedSecuritySaveEntries.CreateVBAProjects | ExtendedSecuritySaveEntries.EventsEnabled;
+            Assert.False(entries.HasFlag(ExtendedSecuritySaveEntries.NoVBA));
+            Assert.False(entries.HasFlag(ExtendedSecuritySaveEntries.EnableCOMAddIns));
         }
 
         /// <summary>

@@ -14,15 +14,14 @@ namespace Evrefen.Office.Data
 	{
 		NoVBA = 1,
 		/// <summary>
-		/// These values overlap: for example CreateVBAProjects is 3, which also includes the NoVBA
-		/// bit 1. A flag test with HasFlag can therefore match more than one entry, and All is 63,
-		/// the union of all the bits.
+		/// Each entry has a bit of its own, so a flag test with HasFlag matches only that entry,
+		/// and All is 63, the union of all the bits.
 		/// </summary>
-		CreateVBAProjects = 3,
-		LoadVBAProjectsFromText = 6,
-		EnableCOMAddIns = 12,
-		EventsEnabled = 24,
-		Developer = 48,
+		CreateVBAProjects = 2,
+		LoadVBAProjectsFromText = 4,
+		EnableCOMAddIns = 8,
+		EventsEnabled = 16,
+		Developer = 32,
 		All = 63
 	}
 }
