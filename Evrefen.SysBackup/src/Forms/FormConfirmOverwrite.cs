@@ -145,8 +145,8 @@ namespace Evrefen.SysBackup.Forms
         private void SetCultureText(object sender, EventArgs e)
         {
             this.Text = strings.ConfirmReplace;
-            this.TargetTextLabel.Text = strings.ReplaceFileSource;
-            this.SourceTextLabel.Text = strings.ReplaceFileTarget;
+            this.TargetTextLabel.Text = strings.ReplaceFileTarget;
+            this.SourceTextLabel.Text = strings.ReplaceFileSource;
 
             this.YesButton.Text = strings.Yes;
             this.YesAllButton.Text = strings.YesAll;
