@@ -220,6 +220,21 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void BackupProfilePageShowsTheFirstProfileWhenThePreviousOneIsGone()
+        {
+            _fixture.Click("rbbBackup_Click");
+            var main = Assert.IsType<BackupMainControl>(_fixture.ClientControl);
+            FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "ConfigureProfilesButton_Click");
+            var page = Assert.IsType<BackupProfileControl>(((Control)FormMainFixture.Get(main, "ContentPanel")).Controls[0]);
+            FormMainFixture.Pump(() => !((Timer)FormMainFixture.Get(page, "StartupTimer")).Enabled, 10);
+            // The profile chosen before was deleted meanwhile.
+            BackupBaseControl.CurrentProfile = new Evrefen.SysBackup.Data.Profile { Name = "EvrefenGone" + Guid.NewGuid().ToString("N") };
+            FormMainFixture.Call(page, "StartupTimer_Tick");
+            var profiles = (ComboBox)FormMainFixture.Get(page, "ProfileComboBox");
+            Assert.Same(profiles.Items[0], BackupBaseControl.CurrentProfile);
+        }
+
+        [Fact]
         public void OutlookPstImportOpensItsFileDialogForDataFiles()
         {
             _fixture.Click("rbbOutlook_Click");

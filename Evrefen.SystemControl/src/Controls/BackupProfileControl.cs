@@ -79,10 +79,11 @@ namespace Evrefen.SystemControl.Controls
             
             // The tree is built by InitSystemTree before the previous profile is selected again,
             // because selecting it checks files and folders in that tree. FindIndex gives -1 when
-            // the name is gone, which leaves the combo box with no selection. The list was bound
-            // with the events stopped, so the selected profile is then loaded as the current one.
+            // the name is gone; the first profile, selected by the binding, then stays selected. The
+            // list was bound with the events stopped, so the selected profile is then loaded as the
+            // current one.
             if (previousProfile != null)
-                ProfileComboBox.SelectedIndex = AllProfiles.FindIndex(profileInt => previousProfile.Name.Equals(profileInt.Name));
+                ProfileComboBox.SelectedIndex = Math.Max(0, AllProfiles.FindIndex(profileInt => previousProfile.Name.Equals(profileInt.Name)));
             ProfileComboBox_SelectedIndexChanged(ProfileComboBox, EventArgs.Empty);
             Cursor = Cursors.Default;
         }
