@@ -59,5 +59,28 @@ namespace Evrefen.SystemControl.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void ManualClearingDeletesAListedFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "EvrefenClear" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "content");
+            try
+            {
+                _fixture.Click("rbbAutomaticFolderClearing_Click");
+                var control = Assert.IsType<HDDAutoClearingControl>(_fixture.ClientControl);
+                FormMainFixture.Pump(() => !((Timer)FormMainFixture.Get(control, "tmrLoad")).Enabled, 10);
+                // Only the file is listed (the preset temp folders are taken off), as AddFile_Click adds it.
+                FormMainFixture.Call(control, "RemoveAll_Click");
+                ((Evrefen.FileSystem.FilesAsXml)FormMainFixture.Get(control, "FilesToDelete")).Add(file);
+                ((ListView)FormMainFixture.Get(control, "FolderFilesListView")).Items.Add(file);
+                FormMainFixture.Call(control, "StartManualClearing_Click");
+                Assert.False(File.Exists(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

@@ -473,9 +473,10 @@ namespace Evrefen.SystemControl.Controls
       {
         Cursor = Cursors.WaitCursor;
 
-        // Only SelectedDirectoryList is passed here; the guard above counts files and folders
-        // together.
+        // The folders are cleared first, then the listed files are deleted, as the scheduled run
+        // does; the guard above counts files and folders together.
         Folder.Clear(this, true, SelectedDirectoryList);
+        new Common.FileFunctions().Delete(FilesToDelete.ToArray(), true, this);
       }
       catch (Exception ex)
       {
