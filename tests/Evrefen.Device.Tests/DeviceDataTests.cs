@@ -78,6 +78,26 @@ namespace Evrefen.Device.Tests
         }
 
         [Fact]
+        public void Deleting_an_older_iOS4_photo_keeps_the_number_for_the_next_upload()
+        {
+            using (var db = new PhoneDatabase(_phone.TempPath, "/photos4.sqlite", "iOS4.Photo", "iOS4.PhotoAlbum", "iOS4.PhotoExtras", "iOS4.PhotoAlbumToPhotoJoin"))
+            {
+                // An AUTOINCREMENT table makes the sqlite_sequence table.
+                db.Execute("CREATE TABLE Counter (Id INTEGER PRIMARY KEY AUTOINCREMENT)");
+                db.Insert("Photo", "PrimaryKey", 1, "Directory", "100TEST", "FileName", "IMG_0001.JPG");
+                db.Insert("Photo", "PrimaryKey", 2, "Directory", "100TEST", "FileName", "IMG_0002.JPG");
+                db.Insert("sqlite_sequence", "name", "Photo", "seq", 2);
+            }
+
+            var type = typeof(Evrefen.IDeviceLib.Device).Assembly.GetType("Evrefen.IDeviceLib.Data.iOS4.PhotoUploadFacade", true);
+            var facade = Activator.CreateInstance(type, _phone.IDevice, Manager.ConfigureForSQLite(Path.Combine(_phone.TempPath, "photos4.sqlite")));
+            var photos = (IPhoto[])type.GetMethod("LoadPhotos", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(facade, new object[] { false });
+            Assert.True((bool)type.GetMethod("Delete", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(facade, new object[] { photos.Single(p => p.Id == 1) }));
+            // The next upload takes the counter plus one as its number: IMG_0003, not IMG_0002 again.
+            Assert.Equal(2, ((IPhotoSequence[])Lookup("iOS4.PhotoSequence", "/photos4.sqlite")).Single(s => s.Name == "Photo").Count);
+        }
+
+        [Fact]
         public void Reads_the_series_name_of_an_artist()
         {
             using (var db = new PhoneDatabase(_phone.TempPath, "/artists8.sqlite", "iOS8.Artist"))

@@ -354,10 +354,13 @@ namespace Evrefen.IDeviceLib.Data.iOS4
 
                 var photoSequence = Array.Find(PhotoSequences, seq => seq != null && string.Equals(seq.Name, @"Photo", StringComparison.InvariantCultureIgnoreCase));
                 // The photo counter is decremented to mirror the increment made when the photo was
-                // created.
-                photoSequence.Count--;
-                if (photoSequence is ISerialize)
-                    ((ISerialize)photoSequence).Serialize();
+                // created, but only when this photo holds the last number handed out; otherwise the
+                // next upload would take the file name of a photo still on the device.
+                if (photoSequence != null && photoSequence.Count == photo.Id) {
+                    photoSequence.Count--;
+                    if (photoSequence is ISerialize)
+                        ((ISerialize)photoSequence).Serialize();
+                }
                 
                 var photoJoinSequence = Array.Find(PhotoSequences, seq => seq != null && string.Equals(seq.Name, @"PhotoAlbumToPhotoJoin", StringComparison.InvariantCultureIgnoreCase));
                 if (photoJoinSequence != null) {
