@@ -389,8 +389,8 @@ namespace Evrefen.IPhoneLib
         }
 
         /// <summary>
-        /// Albums are looked up by album name together with artist name. This means two artists'
-        /// albums with the same title stay separate.
+        /// Albums are looked up by album name, on iOS4 together with artist name. This means there
+        /// two artists' albums with the same title stay separate.
         /// </summary>
         private IAlbum GetOrCreateAlbum(IID3 id3Object, IArtist artist, MediaType mediaType)
         {

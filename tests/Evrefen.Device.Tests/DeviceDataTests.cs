@@ -75,6 +75,11 @@ namespace Evrefen.Device.Tests
             }
 
             Assert.Equal("Blue", ((IAlbum[])Lookup("iOS5.Album", "/albums5.sqlite", "Blue")).Single().Name);
+            // Evrefen.IPhoneLib's lookup for the same table, as a song upload asks it (album and artist).
+            var iPhoneLibLookup = typeof(Evrefen.IPhoneLib.DeviceManager).Assembly.GetType("Evrefen.IPhoneLib.Data.iOS5.Album", true).GetMethod("Deserialize",
+                BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IDataAccess), typeof(string), typeof(string) }, null);
+            var albums = (Evrefen.IPhoneLib.Data.IAlbum[])iPhoneLibLookup.Invoke(null, new object[] { Manager.ConfigureForSQLite(Path.Combine(_phone.TempPath, "albums5.sqlite")), "Blue", "Anna" });
+            Assert.Equal("Blue", albums.Single().Name);
         }
 
         [Fact]

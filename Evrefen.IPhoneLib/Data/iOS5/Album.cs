@@ -105,9 +105,9 @@ namespace Evrefen.IPhoneLib.Data.iOS5
 
         internal static Album[] Deserialize(IDataAccess manager, string name, string artist)
         {
-            // These filters use "Name" and "Artist" with Contains, unlike the column names used by
-            // the other lookups.
-            return manager.Serializer.DeserializeArray<Album>(new Filter("Name", name, FilterType.PartOf), new Filter("Artist", artist, FilterType.PartOf));
+            // The name is matched with Contains on the album column. This table holds no artist
+            // name (only album_artist_pid), so the artist does not narrow the lookup.
+            return manager.Serializer.DeserializeArray<Album>(new Filter("album", name, FilterType.PartOf));
         }
 
         #endregion
