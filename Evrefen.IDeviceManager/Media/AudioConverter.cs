@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Evrefen.Common;
 using Evrefen.IDeviceManager.Resources;
 using ID3Lib;
+using NAudio.Wave;
 using Trace = Evrefen.Common.Trace;
 
 namespace Evrefen.IDeviceManager.Media
@@ -112,9 +113,11 @@ namespace Evrefen.IDeviceManager.Media
 
 			Trace.WriteLine(null, TraceLevel.Verbose, "Convert with id3 tags: {0}".FormatPlaceHolders(id3Tag != null));
 
-			// Decode mpg to wav
+			// Decode mpg to wav; the other supported formats go through NAudio's reader for their
+			// extension (wave, AIFF, else Media Foundation, as for aac and wma)
 
-			var encoder = ExtractFileFromAssembly(MP3_TO_WAV_DECODER);
+			var isMpeg = sourceExtension.Equals(".mp3", StringComparison.InvariantCultureIgnoreCase);
+			var encoder = isMpeg ? ExtractFileFromAssembly(MP3_TO_WAV_DECODER) : null;
 
 			var startInfo = new ProcessStartInfo
 				{
@@ -123,7 +126,8 @@ namespace Evrefen.IDeviceManager.Media
 				};
 
 			Trace.WriteLine(null, TraceLevel.Verbose, "Run MP3 to WAV decoding =>");
-			RunEncoder(encoder, startInfo);
+			if (isMpeg) RunEncoder(encoder, startInfo);
+			else using (var reader = new AudioFileReader(sourceFile)) WaveFileWriter.CreateWaveFile16(temporaryWave, reader);
 			Trace.WriteLine(null, TraceLevel.Verbose, "Run MP3 to WAV decoding <=");
 
 			// Encode wav to m4a (aac audio coding)

@@ -6,8 +6,10 @@ using Evrefen.Common.PList;
 using Evrefen.Common.PList.Container;
 using Evrefen.Common.PList.Primitives;
 using Evrefen.IDeviceManager.Controls;
+using Evrefen.IDeviceManager.Media;
 using Evrefen.IDeviceManager.Resources;
 using ImageMagick;
+using NAudio.Wave;
 using Xunit;
 using static Evrefen.IDeviceManager.WinForms.Tests.MainFormFixture;
 
@@ -41,6 +43,17 @@ namespace Evrefen.IDeviceManager.WinForms.Tests
             Assert.Equal(Strings.RingtoneCreatingFinish, _app.Dialog(() => Call(maker, "CreateButton_Click", maker, EventArgs.Empty)));
             Assert.True(File.Exists(Path.Combine(_app.Root, "var/mobile/Media/iTunes_Control/Ringtones/Jingle.m4r")));
             Assert.True(File.Exists(Path.Combine(_app.Root, "var/mobile/Media/iTunes_Control/iTunes/Ringtones.plist")));
+        }
+
+        [Fact]
+        public void Ringtone_converter_decodes_a_wave_source_for_the_aac_encoder()
+        {
+            string song = Local("Jingle.wav");
+            using (var writer = new WaveFileWriter(song, new WaveFormat(8000, 16, 1))) writer.Write(new byte[1600], 0, 1600);
+            string ringtone = Path.ChangeExtension(song, ".m4r");
+            // faac.exe, unpacked from resources that are not in the tree, ends the run; the wave it encodes is made first.
+            Assert.ThrowsAny<Exception>(() => new AudioConverter().Start(song, ringtone, OutputFormat.M4R, Path.GetDirectoryName(song), null));
+            using (var wave = new WaveFileReader(ringtone + ".wav")) Assert.Equal(TimeSpan.FromMilliseconds(100), wave.TotalTime);
         }
 
         [Fact]
