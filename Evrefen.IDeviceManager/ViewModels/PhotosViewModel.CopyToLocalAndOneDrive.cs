@@ -475,9 +475,10 @@ namespace Evrefen.iDeviceManager.ViewModels
 										if (sourceFileInfo.IsLivePhoto && fileNamePattern.CopyLivePhotoFiles)
 										{
 											// The live-photo movie is looked up on the device by
-											// the photo's path. It is uploaded only if an entry is
-											// found and it is not a directory.
-											var movFileInfo = await _fileSystem.FindItemOfTypeAsync(_deviceInfo, fileInfo.Path, typeof(PhotoFileInfo));
+											// the photo's path with the MOV extension. It is
+											// uploaded only if an entry is found and it is not a
+											// directory.
+											var movFileInfo = await _fileSystem.FindItemOfTypeAsync(_deviceInfo, Path.ChangeExtension(fileInfo.GetAbsoluteFilePath(), Constants.MovFileExtension.ToUpper()), typeof(PhotoFileInfo));
 											if ((movFileInfo != null) && !movFileInfo.IsDirectory)
 											{
 												var movTargetFile = targetFile;
