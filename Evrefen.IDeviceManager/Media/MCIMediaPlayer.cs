@@ -689,7 +689,9 @@ namespace Evrefen.IDeviceManager.Media {
 		}
 
 		public void Play(string fileName) {
-			FileName = fileName;
+			if (fileName != _fileName) {
+				FileName = fileName;
+			}
 			Play();
 		}
 
