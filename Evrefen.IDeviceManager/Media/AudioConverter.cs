@@ -126,8 +126,11 @@ namespace Evrefen.IDeviceManager.Media
 				};
 
 			Trace.WriteLine(null, TraceLevel.Verbose, "Run MP3 to WAV decoding =>");
-			if (isMpeg) RunEncoder(encoder, startInfo);
-			else using (var reader = new AudioFileReader(sourceFile)) WaveFileWriter.CreateWaveFile16(temporaryWave, reader);
+			if (isMpeg)
+				RunEncoder(encoder, startInfo);
+			else
+				using (var reader = new AudioFileReader(sourceFile))
+					WaveFileWriter.CreateWaveFile16(temporaryWave, reader);
 			Trace.WriteLine(null, TraceLevel.Verbose, "Run MP3 to WAV decoding <=");
 
 			// Encode wav to m4a (aac audio coding)
