@@ -21,6 +21,9 @@ namespace Evrefen.IPhoneExplorer.Tests
             _app = app;
         }
 
+        /// <summary>An empty address book (the SMS tests make it too).</summary>
+        internal static readonly (string, object[]) AddressBook = Sql("CREATE TABLE IF NOT EXISTS abperson (ROWID INTEGER PRIMARY KEY, first, last, middle, FirstPhonetic, MiddlePhonetic, LastPhonetic, Organization, Department, Kind, Birthday, JobTitle, Nickname, Prefix, Suffix, FirstSort, LastSort, CreationDate, ModificationDate, CompositeNameFallback, ExternalIdentifier, StoreID, DisplayName, ExternalRepresentation, FirstSortSection, LastSortSection, FirstSortLanguageIndex, LastSortLanguageIndex)");
+
         [Fact]
         public void Reads_saves_and_deletes_a_mail()
         {
@@ -41,8 +44,7 @@ namespace Evrefen.IPhoneExplorer.Tests
                 Sql("INSERT INTO messages (message_id, sender, subject, _to) VALUES (1, @p0, @p1, @p2)", "\"Bob\" <bob@example.com>", "Dinner", "ann@example.com"),
                 Sql("INSERT INTO message_data (message_data_id, data) VALUES (1, @p0)", System.Text.Encoding.UTF8.GetBytes("Table for two at eight")));
             // The control first fills its contact box from the (here empty) address book.
-            _app.CreateDatabase("/var/mobile/Library/AddressBook/AddressBook.sqlitedb",
-                Sql("CREATE TABLE abperson (ROWID INTEGER PRIMARY KEY, first, last, middle, FirstPhonetic, MiddlePhonetic, LastPhonetic, Organization, Department, Kind, Birthday, JobTitle, Nickname, Prefix, Suffix, FirstSort, LastSort, CreationDate, ModificationDate, CompositeNameFallback, ExternalIdentifier, StoreID, DisplayName, ExternalRepresentation, FirstSortSection, LastSortSection, FirstSortLanguageIndex, LastSortLanguageIndex)"));
+            _app.CreateDatabase("/var/mobile/Library/AddressBook/AddressBook.sqlitedb", AddressBook);
             _app.OnUi(() => _app.Form.Frame.IDevice.ReloadDatabases());
 
             var email = _app.OnUi(() => (EmailControl)_app.Form.ShowArea(ContentType.Email));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -77,6 +78,34 @@ namespace Evrefen.IPhoneExplorer.Tests
             Assert.Empty(_app.OnUi(() => device.GetSMSMessages(new SMSMessageSearchCriterias { MessageGroupID = 2 })));
             // A member stands for its group, whatever its own row number.
             Assert.Single(_app.OnUi(() => device.GetSMSMessages(new SMSMessageSearchCriterias { GroupMember = new Member() })));
+        }
+
+        [Fact]
+        public void Deletes_the_messages_of_a_conversation()
+        {
+            CreateSMSDatabase();
+            var device = _app.Form.Frame.IDevice;
+            // A second conversation (group 3), which the user deletes from the iPhone-like view.
+            _app.CreateDatabase("/var/mobile/Library/SMS/sms.db",
+                Sql("INSERT INTO message (address, date, text, flags, group_id, read) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)", "+491709876543", 1300000100, "Call me", 2, 3, 1),
+                Sql("INSERT INTO group_member (group_id, address, country) VALUES (@p0, @p1, @p2)", 3, "+491709876543", "de"));
+            // The grouped views sort the conversations under the (here empty) address book.
+            _app.CreateDatabase("/var/mobile/Library/AddressBook/AddressBook.sqlitedb", EmailTests.AddressBook);
+            _app.OnUi(() => device.ReloadDatabases());
+            var sms = _app.OnUi(() => (SMSControl)_app.Form.ShowArea(ContentType.SMS));
+            // From the plain list back to the iPhone-like view, which reloads the tree.
+            var tree = ShowMessages(sms, 2);
+            _app.OnUi(() => Field<ComboBox>(sms, "ViewModeComboBox").SelectedIndex = 0);
+            Func<TreeNode> conversation = () => tree.Nodes[0].Nodes.Cast<TreeNode>().FirstOrDefault(node => node.Tag is IEnumerable<ISMSMessage> messages && messages.Any(message => message.GroupID == 3));
+            Assert.True(_app.WaitFor(() => tree.Nodes.Count > 0 && conversation() != null));
+            _app.AnswerNextDialog(done => done.Close());
+            _app.OnUi(() =>
+            {
+                var bounds = conversation().Bounds;
+                Call(sms, "SMSTreeView_MouseClick", tree, new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 2, bounds.Y + bounds.Height / 2, 0));
+                Call(sms, "DeleteToolStripMenuItem_Click", null, EventArgs.Empty);
+            });
+            Assert.Empty(_app.OnUi(() => device.GetSMSMessages(new SMSMessageSearchCriterias { MessageGroupID = 3 })));
         }
 
         [Fact]

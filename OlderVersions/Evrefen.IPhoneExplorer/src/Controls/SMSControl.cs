@@ -1060,9 +1060,9 @@ namespace Evrefen.IPhoneExplorer.Controls
             {
                 InAction(true);
                 int count = 1;
-                if (node.Tag is IGrouping<PhoneNumber, ISMSMessage>)
+                if (node.Tag is IEnumerable<ISMSMessage>)
                 {
-                    var messageGroup = node.Tag as IGrouping<PhoneNumber, ISMSMessage>;
+                    var messageGroup = node.Tag as IEnumerable<ISMSMessage>;
                     count = messageGroup.Count();
                     foreach (var message in messageGroup)
                     {
