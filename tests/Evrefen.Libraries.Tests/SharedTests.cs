@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Evrefen.Shared.Data;
@@ -67,6 +68,40 @@ namespace Evrefen.Libraries.Tests
                     server.Dispose();
                     cancel.Cancel();
                     File.Delete(filePath);
+                }
+            }
+        }
+
+        [Fact]
+        public async Task TcpServer_EndsEachConnectionAfterItsAnswer()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            ITcpServer server = new TcpServer();
+            using (var cancel = new CancellationTokenSource())
+            {
+                try
+                {
+                    await server.StartAsync(new Communication { IPAddress = IPAddress.Loopback.ToString(), Port = port }, request => new TcpRequest { Body = "pong" }, cancel.Token);
+                    await Task.Delay(200);
+                    using (var client = new TcpClient())
+                    {
+                        await client.ConnectAsync(IPAddress.Loopback, port);
+                        client.ReceiveTimeout = 5000;
+                        var ping = Encoding.UTF8.GetBytes("ping");
+                        client.GetStream().Write(ping, 0, ping.Length);
+                        // The answer ends where the server closes the connection.
+                        Assert.Equal("pong", new StreamReader(client.GetStream()).ReadToEnd());
+                    }
+                }
+                finally
+                {
+                    server.Close();
+                    server.Dispose();
+                    cancel.Cancel();
                 }
             }
         }

@@ -190,6 +190,7 @@ namespace Evrefen.Shared.Net {
 						}
 
 						socket.Send(this.TransferEncoding.GetBytes("HTTP/1.1 200 OK"));
+						socket.Close();
 					}
 				}
 				catch (SocketException e) {

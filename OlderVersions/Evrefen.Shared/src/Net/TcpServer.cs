@@ -136,6 +136,7 @@ namespace Evrefen.Shared.Net {
 
 						// Shutdown and end connection
 						socket.Shutdown(SocketShutdown.Receive);
+						socket.Close();
 					}
 				}
 				catch (SocketException e) {
@@ -235,6 +236,7 @@ namespace Evrefen.Shared.Net {
 							byte[] responseData = this.TransferEncoding.GetBytes(headerString);
 							socket.Send(responseData, responseData.Length, SocketFlags.None);
 						}
+						socket.Close();
 					}
 				}
 				catch (SocketException e) {
