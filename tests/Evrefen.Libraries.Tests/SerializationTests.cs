@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Evrefen.Serialization;
+using Evrefen.Serialization.Analyzer;
 using Evrefen.Serialization.Attributes;
 using Evrefen.Serialization.Helper;
 using Xunit;
@@ -83,6 +84,16 @@ namespace Evrefen.Libraries.Tests
                     File.Delete(file);
                 }
             }
+        }
+
+        [Fact]
+        public void SQLAnalyzer_ContainsFilterSearchesTheColumnForTheBoundPhrase()
+        {
+            var filter = new Filter("Title", "first song", FilterType.Contains);
+            var sql = new SQLAnalyzer().CreateSelect(typeof(Song), null, new[] { filter });
+
+            Assert.EndsWith("FROM Song WHERE Title IS NOT NULL AND CONTAINS(Title, @Title)", sql);
+            Assert.Equal("\"first song\"", filter.FilterValue);
         }
 
         [Fact]

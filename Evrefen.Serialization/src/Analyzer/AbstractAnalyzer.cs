@@ -296,9 +296,11 @@ namespace Evrefen.Serialization.Analyzer
             switch (filter.FilterType)
             {
                 case FilterType.Contains:
-                    // This emits a literal quote-and-plus text around the parameter name inside
-                    // the SQL string rather than a bare parameter.
-                    return " CONTAINS({0}, '\" + @{0}+ \"')".FormatPlaceHolders(filter.FilterWhereName);
+                    // The callers write the column name ahead of the condition, so the full-text
+                    // predicate on that column follows an IS NOT NULL test of it. The value is
+                    // bound as one phrase in double quotes.
+                    filter.FilterValue = "\"{0}\"".FormatPlaceHolders(filter.FilterValue);
+                    return " IS NOT NULL AND CONTAINS({0}, @{1})".FormatPlaceHolders(filter.FilterName, filter.FilterWhereName);
                 case FilterType.Greater:
                     return " > @{0}".FormatPlaceHolders(filter.FilterWhereName);
                 case FilterType.GreaterEqual:
