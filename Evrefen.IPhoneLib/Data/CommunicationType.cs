@@ -1,10 +1,8 @@
 namespace Evrefen.IPhoneLib.Data
 {
     /// <summary>
-    /// The enum is byte-backed. Other (0) is the default, and 1 has no name. Several names share a
-    /// number: 3 is both Private_Telephone_1 and Private_Email, and 4, 5 and 6 are each used twice.
-    /// A stored value therefore cannot tell such names apart, and turning it into text gives only
-    /// one of them.
+    /// The enum is byte-backed. Other (0) is the default, and 1 has no name. Each kind has a number
+    /// of its own; only Email is a second name, of Private_Email.
     /// </summary>
     public enum CommunicationType : byte
     {
@@ -41,22 +39,22 @@ namespace Evrefen.IPhoneLib.Data
         /// <summary>
         /// Private e-mail address.
         /// </summary>
-        Private_Email = 3,
+        Private_Email = 22,
 
         /// <summary>
         /// Company telephone.
         /// </summary>
-        Company_Telephone_1 = 4,
+        Company_Telephone_1 = 23,
 
         /// <summary>
         /// Company fax-number.
         /// </summary>
-        Company_Telefax_1 = 5,
+        Company_Telefax_1 = 24,
 
         /// <summary>
         /// Company telephone.
         /// </summary>
-        Company_Telephone_2 = 6,
+        Company_Telephone_2 = 25,
 
         /// <summary>
         /// Company fax-number.

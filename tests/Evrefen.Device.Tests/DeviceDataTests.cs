@@ -243,5 +243,15 @@ namespace Evrefen.Device.Tests
             Assert.Equal("Home", shared.Contacts.Single().LabelType);
             Assert.Equal("Berlin", shared.Addresses.Single().City);
         }
+
+        [Fact]
+        public void Each_contact_kind_has_a_number_of_its_own()
+        {
+            // An e-mail kind is no telephone or fax kind; Email is the one second name (of Private_Email).
+            foreach (var type in new[] { typeof(CommunicationType), typeof(Evrefen.IPhoneLib.Data.CommunicationType) })
+            {
+                Assert.Equal(Enum.GetNames(type).Length - 1, Enum.GetValues(type).Cast<object>().Distinct().Count());
+            }
+        }
     }
 }

@@ -1,8 +1,7 @@
 namespace Evrefen.IPhoneLib.Data
 {
     /// <summary>
-    /// Stored as a byte; values 3 to 6 each carry two names, so converting a value to text yields
-    /// only one.
+    /// Stored as a byte; each kind has a value of its own.
     /// </summary>
     public enum CommunicationType : byte
     {
@@ -12,10 +11,10 @@ namespace Evrefen.IPhoneLib.Data
         Private_Telefax_1 = 4,
         Private_Telephone_2 = 5,
         Private_Telefax_2 = 6,
-        Private_Email = 3,
-        Company_Telephone_1 = 4,
-        Company_Telefax_1 = 5,
-        Company_Telephone_2 = 6,
+        Private_Email = 22,
+        Company_Telephone_1 = 23,
+        Company_Telefax_1 = 24,
+        Company_Telephone_2 = 25,
         Company_Telefax_2 = 7,
         Company_Mobile = 8,
         Company_Email = 9,
