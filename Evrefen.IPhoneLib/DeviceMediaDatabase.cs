@@ -389,7 +389,7 @@ namespace Evrefen.IPhoneLib
         }
 
         /// <summary>
-        /// Albums are looked up by album name, on iOS4 together with artist name, so that there
+        /// Albums are looked up by album name, on iOS4 together with artist name, so that on iOS4
         /// two artists' albums with the same title stay separate.
         /// </summary>
         private IAlbum GetOrCreateAlbum(IID3 id3Object, IArtist artist, MediaType mediaType)
