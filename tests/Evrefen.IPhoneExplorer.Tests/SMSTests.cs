@@ -32,6 +32,8 @@ namespace Evrefen.IPhoneExplorer.Tests
                 Sql("CREATE TABLE group_member (ROWID INTEGER PRIMARY KEY, group_id INTEGER, address TEXT, country TEXT)"),
                 Sql("INSERT INTO message (address, date, text, flags, group_id, read) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)", "+491701234567", 1300000000, "See you at eight", 2, 1, 1),
                 Sql("INSERT INTO group_member (group_id, address, country) VALUES (@p0, @p1, @p2)", 1, "+491701234567", "de"));
+            // The grouped views list the conversations under the (here empty) address book.
+            _app.CreateDatabase("/var/mobile/Library/AddressBook/AddressBook.sqlitedb", EmailTests.AddressBook);
             _app.OnUi(() => _app.Form.Frame.IDevice.ReloadDatabases());
         }
 
@@ -106,6 +108,32 @@ namespace Evrefen.IPhoneExplorer.Tests
                 Call(sms, "DeleteToolStripMenuItem_Click", null, EventArgs.Empty);
             });
             Assert.Empty(_app.OnUi(() => device.GetSMSMessages(new SMSMessageSearchCriterias { MessageGroupID = 3 })));
+            // The tree is listed again, without the deleted conversation.
+            Assert.True(_app.OnUi(() => tree.Nodes.Count > 0 && tree.Nodes[0].Nodes.Count > 0 && conversation() == null));
+        }
+
+        [Fact]
+        public void Exports_a_conversation_of_the_categorized_view()
+        {
+            CreateSMSDatabase();
+            var sms = _app.OnUi(() => (SMSControl)_app.Form.ShowArea(ContentType.SMS));
+            // The categorized view tags each conversation with its group of messages.
+            var tree = ShowMessages(sms, 1);
+            var folder = Directory.CreateDirectory(Path.Combine(_app.LocalPath, "export")).FullName;
+            var folderDialog = Field<FolderBrowserDialog>(sms, "DownloadDialog");
+            _app.AnswerNextDialog(dialog =>
+            {
+                folderDialog.SelectedPath = folder;
+                FindAll<Button>(dialog).First(button => button.Text.Replace("&", "") == "OK").PerformClick();
+                _app.AnswerNextDialog(done => done.Close());
+            });
+            _app.OnUi(() =>
+            {
+                var bounds = tree.Nodes[0].Nodes.Cast<TreeNode>().First(node => node.Tag is IEnumerable<ISMSMessage> messages && messages.Any(message => message.GroupID == 1)).Bounds;
+                Call(sms, "SMSTreeView_MouseClick", tree, new MouseEventArgs(MouseButtons.Right, 1, bounds.X + 2, bounds.Y + bounds.Height / 2, 0));
+                Call(sms, "TextExportMenuItem_Click", null, EventArgs.Empty);
+            });
+            Assert.Contains(Directory.GetFiles(folder, "*", SearchOption.AllDirectories), file => File.ReadAllText(file).Contains("See you at eight"));
         }
 
         [Fact]

@@ -800,9 +800,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                             var personName = CreatePersonDisplayName(node1.Tag as IPerson);
                             foreach (TreeNode node2 in node1.Nodes)
                             {
-                                if (node2.Tag is IGrouping<PhoneNumber, ISMSMessage>)
+                                if (node2.Tag is IGrouping<int, ISMSMessage>)
                                 {
-                                    var messageGroup = node2.Tag as IGrouping<PhoneNumber, ISMSMessage>;
+                                    var messageGroup = node2.Tag as IGrouping<int, ISMSMessage>;
                                     var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, Resources.Strings.AllMessages, personName, messageGroup.Key.ToString());
 
                                     foreach (var message in messageGroup)
@@ -822,9 +822,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                                 }
                             }
                         }
-                        else if (node1.Tag is IGrouping<PhoneNumber, ISMSMessage>)
+                        else if (node1.Tag is IGrouping<int, ISMSMessage>)
                         {
-                            var messageGroup = node1.Tag as IGrouping<PhoneNumber, ISMSMessage>;
+                            var messageGroup = node1.Tag as IGrouping<int, ISMSMessage>;
                             var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, Resources.Strings.AllMessages, messageGroup.Key.ToString());
                             var personName = CreatePersonDisplayName(DeterminePersonRecursive(node1));
 
@@ -863,9 +863,9 @@ namespace Evrefen.IPhoneExplorer.Controls
                     var personName = CreatePersonDisplayName(node.Tag as IPerson);
                     foreach (TreeNode node1 in node.Nodes)
                     {
-                        if(node1.Tag is IGrouping<PhoneNumber, ISMSMessage>)
+                        if(node1.Tag is IGrouping<int, ISMSMessage>)
                         {
-                            var messageGroup = node1.Tag as IGrouping<PhoneNumber, ISMSMessage>;
+                            var messageGroup = node1.Tag as IGrouping<int, ISMSMessage>;
                             var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, personName, messageGroup.Key.ToString());
                             
                             Export(messageGroup, personName, destinationPath, null, exportFormat);
@@ -878,7 +878,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                         }
                     }
                 }
-                else if(node.Tag is IGrouping<PhoneNumber, ISMSMessage>)
+                else if(node.Tag is IGrouping<int, ISMSMessage>)
                 {
                     if (DownloadDialog.ShowDialog(this) == DialogResult.Cancel)
                     {
@@ -894,7 +894,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                     }
                     var destinationPath = CreateExportPath(DownloadDialog.SelectedPath, personName);
                     
-                    Export((node.Tag as IGrouping<PhoneNumber, ISMSMessage>), personName, destinationPath, null, exportFormat);
+                    Export((node.Tag as IGrouping<int, ISMSMessage>), personName, destinationPath, null, exportFormat);
                 }
                 else if(node.Tag is IOrderedEnumerable<ISMSMessage>)
                 {
@@ -1047,7 +1047,7 @@ namespace Evrefen.IPhoneExplorer.Controls
         /// <summary>
         /// Destroys the messages behind a phone-group node, or a single message. count starts at 1
         /// for the single-message case. Other tags still show the confirmation without deleting
-        /// anything.
+        /// anything. The tree, which InAction(true) cleared, is then loaded again.
         /// </summary>
         private void Delete(TreeNode node)
         {
@@ -1083,6 +1083,7 @@ namespace Evrefen.IPhoneExplorer.Controls
             finally
             {
                 InAction(false);
+                LoadTimer_Tick(this, EventArgs.Empty);
             }
         }
 
