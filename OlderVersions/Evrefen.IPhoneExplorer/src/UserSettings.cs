@@ -135,9 +135,9 @@ namespace Evrefen.IPhoneExplorer
             {
                 this._location = value;
 
-                // The form is only moved while its current position has no negative coordinate;
-                // otherwise only the stored value changes.
-                if (this._form != null && this._form.Location.X > -1 && this._form.Location.Y > -1)
+                // The form is only moved to a position with no negative coordinate; otherwise only
+                // the stored value changes.
+                if (this._form != null && value.X > -1 && value.Y > -1)
                     this._form.Location = value;
             }
         }
