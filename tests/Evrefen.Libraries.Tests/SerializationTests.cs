@@ -52,6 +52,24 @@ namespace Evrefen.Libraries.Tests
             public DateTime? Ended { get; set; }
         }
 
+        [Table(TableName = "SongTag")]
+        public class SongTag
+        {
+            public SongTag()
+            {
+            }
+
+            public SongTag(IDataAccess dataAccess)
+            {
+            }
+
+            [MappingField(FieldName = "SongId", IsPrimaryKey = true)]
+            public long SongId { get; set; }
+
+            [MappingField(FieldName = "TagId", IsPrimaryKey = true)]
+            public long TagId { get; set; }
+        }
+
         [Fact]
         public void SQLiteManager_InsertsUpdatesAndReadsObjects()
         {
@@ -94,6 +112,50 @@ namespace Evrefen.Libraries.Tests
 
             Assert.EndsWith("FROM Song WHERE Title IS NOT NULL AND CONTAINS(Title, @Title)", sql);
             Assert.Equal("\"first song\"", filter.FilterValue);
+        }
+
+        [Fact]
+        public void SQLAnalyzer_NotFilterWithNullValueTestsIsNotNull()
+        {
+            var sql = new SQLAnalyzer().CreateSelect(typeof(Song), null, new[] { new Filter("Title", typeof(string), null, FilterType.Not) });
+
+            Assert.EndsWith("FROM Song WHERE Title IS NOT NULL", sql);
+        }
+
+        [Fact]
+        public void SQLAnalyzer_InsertKeepsAKeySuppliedByTheApplication()
+        {
+            var properties = new[] { new Property { DBFieldName = "SongId", IsPrimaryKey = true }, new Property { DBFieldName = "TagId", IsPrimaryKey = true } };
+
+            Assert.Equal("INSERT INTO SongTag ( SongId, TagId ) VALUES ( @SongId, @TagId)", new SQLAnalyzer().CreateInsert(typeof(SongTag), properties));
+        }
+
+        [Fact]
+        public void SQLiteManager_DestroyRemovesOnlyTheRowWithTheWholeCompositeKey()
+        {
+            var dbPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+            try
+            {
+                using (var manager = Manager.ConfigureForSQLite(dbPath))
+                {
+                    manager.ExecuteSQL("CREATE TABLE SongTag (SongId INTEGER, TagId INTEGER, PRIMARY KEY (SongId, TagId))");
+                    manager.Serializer.Serialize(new SongTag { SongId = 1, TagId = 1 }, Evrefen.Serialization.Serializer.SerializationMode.Insert);
+                    manager.Serializer.Serialize(new SongTag { SongId = 1, TagId = 2 }, Evrefen.Serialization.Serializer.SerializationMode.Insert);
+
+                    manager.Serializer.Destroy(new SongTag { SongId = 1, TagId = 1 });
+
+                    var left = Assert.Single(manager.Serializer.DeserializeList<SongTag>());
+                    Assert.Equal(2, left.TagId);
+                }
+            }
+            finally
+            {
+                System.Data.SQLite.SQLiteConnection.ClearAllPools();
+                foreach (var file in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(dbPath) + "*"))
+                {
+                    File.Delete(file);
+                }
+            }
         }
 
         [Fact]

@@ -326,7 +326,7 @@ namespace Evrefen.Serialization.Analyzer
                     // filter is needed.
                     if (filter.FilterValue == null)
                     {
-                        return " NOT NULL";
+                        return " IS NOT NULL";
                     }
                     return " <> @{0}".FormatPlaceHolders(filter.FilterWhereName);
                 case FilterType.Equal:

@@ -45,9 +45,9 @@ namespace Evrefen.Serialization.Analyzer
             bool firstMode = false;
 			foreach (var property in properties as Property[] ?? properties.ToArray())
             {
-                // Primary keys are left out of the insert column list, while identity columns are
-                // not checked here. The SQLite builder does the opposite.
-                if (!property.IsPrimaryKey && !property.OnlyDeserialize && !IsExcludeField(property))
+                // Identity columns are left out of the insert column list so the database assigns
+                // them, while keys supplied by the application are kept, as in the SQLite builder.
+                if (!property.IsIdentity && !property.OnlyDeserialize && !IsExcludeField(property))
                 {
                     // Spaces are removed from the column and parameter names, for example "First
                     // Name" becomes FirstName. Callers must name their parameters the same way.

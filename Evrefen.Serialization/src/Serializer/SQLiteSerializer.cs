@@ -225,8 +225,8 @@ namespace Evrefen.Serialization.Serializer
         }
 
         /// <summary>
-        /// Deletes by the first primary key only. With composite keys, the remaining key columns
-        /// are not part of the filter.
+        /// Deletes by every primary key column, so with a composite key only the row holding all
+        /// of the entity's key values is removed.
         /// </summary>
         public override void Destroy<T>(T classObject)
         {
@@ -247,7 +247,6 @@ namespace Evrefen.Serialization.Serializer
                 }
 
                 filters.Add(new Filter(property.DBFieldName, property.PropertyInfo.GetValue(classObject, null)));
-                break;
             }
 
             string sqlStatement = DataAccess.Analyzer.CreateDelete(type, filters);
