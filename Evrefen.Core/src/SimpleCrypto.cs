@@ -232,7 +232,10 @@ namespace Evrefen.Core
                 throw new ArgumentNullException(nameof(salt));
             }
 
+            // The derivation needs a salt of at least eight bytes: a shorter password is padded
+            // with zero bytes, while one of eight or more characters is used as it is.
             var saltBytes = Encoding.ASCII.GetBytes(salt);
+            if (saltBytes.Length < 8) Array.Resize(ref saltBytes, 8);
             var key = new Rfc2898DeriveBytes(Inputkey, saltBytes);
             var aes = new RijndaelManaged();
             aes.Key = key.GetBytes(aes.KeySize / 8);

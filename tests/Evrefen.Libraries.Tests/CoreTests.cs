@@ -51,5 +51,13 @@ namespace Evrefen.Libraries.Tests
             Assert.Equal("a", created.Name);
             Assert.Equal(2, existing.Count);
         }
+
+        [Fact]
+        public void SimpleCrypto_RoundTripsWithAPasswordShorterThanEightCharacters()
+        {
+            var encrypted = SimpleCrypto.EncryptRijndael("photo list", "pin1");
+
+            Assert.Equal("photo list", SimpleCrypto.DecryptRijndael(encrypted, "pin1"));
+        }
     }
 }

@@ -242,7 +242,10 @@ namespace Evrefen.Common
                 throw new ArgumentNullException(nameof(salt));
             }
 
+            // The derivation needs a salt of at least eight bytes: a shorter password is padded
+            // with zero bytes, while one of eight or more characters is used as it is.
             byte[] saltBytes = Encoding.ASCII.GetBytes(salt);
+            if (saltBytes.Length < 8) Array.Resize(ref saltBytes, 8);
             var key = new Rfc2898DeriveBytes(Inputkey, saltBytes);
 
             var aesManaged = new RijndaelManaged();
