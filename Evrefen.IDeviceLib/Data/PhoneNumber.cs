@@ -200,7 +200,7 @@ namespace Evrefen.IDeviceLib.Data
         }
 
         /// <summary>
-        /// Returns false when this number has no local part. Every "0" is removed from both
+        /// Returns false when this number has no local part. Leading zeros are removed from both
         /// prefixes before they are compared, so "030" and "30" match. With
         /// ignoreInternationalCodeCheck set, a missing international code on either side counts as
         /// a match.
@@ -217,12 +217,12 @@ namespace Evrefen.IDeviceLib.Data
 
             if (oldPrefixCode != null && oldPrefixCode.Contains("0"))
             {
-                oldPrefixCode = oldPrefixCode.Replace("0", string.Empty);
+                oldPrefixCode = oldPrefixCode.TrimStart('0');
             }
 
             if (newPrefixCode != null && newPrefixCode.Contains("0"))
             {
-                newPrefixCode = newPrefixCode.Replace("0", string.Empty);
+                newPrefixCode = newPrefixCode.TrimStart('0');
             }
 
             if (ignoreInternationalCodeCheck)
@@ -265,10 +265,10 @@ namespace Evrefen.IDeviceLib.Data
                 return false;
             }
 
-            // All whitespace and every zero are removed, not only leading ones. For example, "+49
-            // 030 1020" and "+4931 12" both become "+493112".
-            string trimmedFirst = Regex.Replace(Unmodified ?? string.Empty, @"[\s0]*", string.Empty, RegexOptions.Multiline).TrimEnd().ToLower();
-            string trimmedSecond = Regex.Replace(numberOrEmail.Unmodified ?? string.Empty, @"[\s0]*", string.Empty, RegexOptions.Multiline).TrimEnd().ToLower();
+            // Leading whitespace and zeros and trailing whitespace are removed. For example, "030
+            // 1020" and "30 1020" match, but "+49 30 1020" and "+49 3 1020" do not.
+            string trimmedFirst = Regex.Replace(Unmodified ?? string.Empty, @"^[\s0]*", string.Empty, RegexOptions.Multiline).TrimEnd().ToLower();
+            string trimmedSecond = Regex.Replace(numberOrEmail.Unmodified ?? string.Empty, @"^[\s0]*", string.Empty, RegexOptions.Multiline).TrimEnd().ToLower();
             return string.Equals(trimmedFirst, trimmedSecond, comparison);
         }
 

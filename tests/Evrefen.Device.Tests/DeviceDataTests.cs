@@ -103,6 +103,16 @@ namespace Evrefen.Device.Tests
         }
 
         [Fact]
+        public void Numbers_that_differ_only_in_their_zeros_are_not_equal()
+        {
+            // A leading zero still falls away: 030 is Berlin's 30.
+            Assert.True(PhoneNumber.Normalize("030 1020").EqualsNotNull(PhoneNumber.Normalize("30 1020")));
+            Assert.False(PhoneNumber.Normalize("+49 201 5555").EqualsNotNull(PhoneNumber.Normalize("+49 21 5555")));
+            Assert.True(PhoneNumber.Normalize("0301 020").EqualsUnmodifiedTrimmed(PhoneNumber.Normalize("301 020")));
+            Assert.False(PhoneNumber.Normalize("+49 30 1020").EqualsUnmodifiedTrimmed(PhoneNumber.Normalize("+49 3 1020")));
+        }
+
+        [Fact]
         public void Reads_the_series_name_of_an_artist()
         {
             using (var db = new PhoneDatabase(_phone.TempPath, "/artists8.sqlite", "iOS8.Artist"))
