@@ -23,9 +23,10 @@ namespace Evrefen.IPhoneLib.Data
     {
       _phoneNumberCacheLockObject = new object();
       _phoneNumberCache = new List<PhoneNumber>();
-      // The alternatives are tried left to right: spaced forms with a country code come first,
-      // then "+" or "00" followed by digits, then prefix-number pairs, then a bracketed prefix.
-      AddressRegex = new Regex(@"((?<International>[0]{2}\s{1}[0-9]{2,3})\s+(?<Prefix>[0-9]{3,5})\s+(?<Number>[0-9]+)|(?<International>[0-9]{2,3})\s+(?<Prefix>[0-9]{3,5})\s+(?<Number>[0-9]+))|(([\+]{1,2}|[0]{2})(?<International>[0-9]{2})(?<Prefix>[0-9]{3})(?<Number>[0-9]+)|(?<Prefix>[0-9]{3,5})\s+(?<Number>[0-9]+)|([\+]{1,2}|[0]{2})(?<International>[0-9]{2,3})\s+([(]{1})(?<Prefix>[0-9]{3,5})([)]{1})\s+(?<Number>[0-9]+))", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Compiled);
+      // The alternatives are tried left to right: spaced forms with a country code (after "00 ",
+      // "+" or "00") come first, then "+" or "00" followed by digits, then prefix-number pairs
+      // (the number may hold spaces), then a bracketed prefix.
+      AddressRegex = new Regex(@"((?<International>[0]{2}\s{1}[0-9]{2,3})\s+(?<Prefix>[0-9]{3,5})\s+(?<Number>[0-9]+)|([\+]{1,2}|[0]{2})(?<International>[0-9]{2,3})\s+(?<Prefix>[0-9]{3,5})\s+(?<Number>[0-9]+))|(([\+]{1,2}|[0]{2})(?<International>[0-9]{2})(?<Prefix>[0-9]{3})(?<Number>[0-9]+)|(?<Prefix>[0-9]{3,5})\s+(?<Number>[0-9\s]+)|([\+]{1,2}|[0]{2})(?<International>[0-9]{2,3})\s+([(]{1})(?<Prefix>[0-9]{3,5})([)]{1})\s+(?<Number>[0-9]+))", RegexOptions.IgnoreCase | RegexOptions.Singleline | RegexOptions.Compiled);
     }
 
     /// <summary>

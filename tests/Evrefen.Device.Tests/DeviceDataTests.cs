@@ -113,6 +113,15 @@ namespace Evrefen.Device.Tests
         }
 
         [Fact]
+        public void A_local_number_with_a_leading_zero_has_no_country_code()
+        {
+            var local = Evrefen.IPhoneLib.Data.PhoneNumber.Normalize("030 1234 5678");
+            Assert.Equal(new int?[] { null, 30, 12345678 }, new[] { local.InternationalCode, local.PrefixCode, local.CallingCode });
+            var international = Evrefen.IPhoneLib.Data.PhoneNumber.Normalize("+49 170 1234567");
+            Assert.Equal(new int?[] { 49, 170, 1234567 }, new[] { international.InternationalCode, international.PrefixCode, international.CallingCode });
+        }
+
+        [Fact]
         public void Reads_the_series_name_of_an_artist()
         {
             using (var db = new PhoneDatabase(_phone.TempPath, "/artists8.sqlite", "iOS8.Artist"))
