@@ -111,7 +111,7 @@ namespace Evrefen.IDeviceLib.Data
 
 		/// <summary>
 		/// Order matters: load photos, pick a name, create the record inside a transaction, upload
-		/// the file, commit, remove the device's journal files, then upload the database. Returns
+		/// the file, commit, upload the database, then remove the device's journal files. Returns
 		/// true only when every step reports None.
 		/// </summary>
 		protected internal virtual bool UploadPhoto(string sourceFile)
@@ -207,27 +207,28 @@ namespace Evrefen.IDeviceLib.Data
 
 					if (assetCreationError == PhotoObjectCreationError.None)
 					{
-						// The device's old WAL and SHM journal files go before the database
-						// upload, so they are not left beside the replaced database file.
-						if (this.Device.FileSystem.Exists(DeviceDirectories.GetPhotoData_WALDatabasePath(this.Device)))
+						Trace.WriteLine(TraceLevel.Verbose, "Upload photo database =>");
+						assetCreationError = this.UploadPhotoDatabase();
+						Trace.WriteLine(TraceLevel.Verbose, "Upload photo database <=");
+						Trace.WriteLine(TraceLevel.Verbose, "Upload photo database result: {0}".FormatPlaceHolders(assetCreationError));
+
+						// The device's old WAL and SHM journal files go only once the database
+						// upload has succeeded, so they are not left beside the replaced database
+						// file, and a failed upload keeps them beside the old one.
+						if (assetCreationError == PhotoObjectCreationError.None && this.Device.FileSystem.Exists(DeviceDirectories.GetPhotoData_WALDatabasePath(this.Device)))
 						{
 							Trace.WriteLine(TraceLevel.Verbose, "Photo WAL exists");
 							//delete WAL and SHM - no backup
 							this.Device.FileSystem.DeleteFile(DeviceDirectories.GetPhotoData_WALDatabasePath(this.Device));
 							Trace.WriteLine(TraceLevel.Verbose, "Photo WAL deleted");
 						}
-						if (this.Device.FileSystem.Exists(DeviceDirectories.GetPhotoData_SHMDatabasePath(this.Device)))
+						if (assetCreationError == PhotoObjectCreationError.None && this.Device.FileSystem.Exists(DeviceDirectories.GetPhotoData_SHMDatabasePath(this.Device)))
 						{
 							Trace.WriteLine(TraceLevel.Verbose, "Photo SHM exists");
 							//delete WAL and SHM - no backup
 							this.Device.FileSystem.DeleteFile(DeviceDirectories.GetPhotoData_SHMDatabasePath(this.Device));
 							Trace.WriteLine(TraceLevel.Verbose, "Photo SHM deleted");
 						}
-
-						Trace.WriteLine(TraceLevel.Verbose, "Upload photo database =>");
-						assetCreationError = this.UploadPhotoDatabase();
-						Trace.WriteLine(TraceLevel.Verbose, "Upload photo database <=");
-						Trace.WriteLine(TraceLevel.Verbose, "Upload photo database result: {0}".FormatPlaceHolders(assetCreationError));
 					}
 
 					// Only reached when record creation succeeded. In the else branch and in the
@@ -374,8 +375,7 @@ namespace Evrefen.IDeviceLib.Data
 			}
 			else
 			{
-				// The journals may already have been deleted by UploadPhoto, so a failed delete
-				// here is only logged.
+				// The journals may already be gone, so a failed delete here is only logged.
 				try
 				{
 					//delete WAL and SHM - no backup
