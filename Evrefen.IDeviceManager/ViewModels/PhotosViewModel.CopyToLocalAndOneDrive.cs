@@ -214,11 +214,12 @@ namespace Evrefen.iDeviceManager.ViewModels
 											if (sourceFileInfo.HasRawImage && fileNamePattern.CopyRawPhotoFiles)
 											{
 												// The raw companion keeps the raw file's extension
-												// but takes the target's base name.
+												// but takes the target's base name. The source name
+												// is built from the device name with that extension.
 												var rawImageFileName = targetFile.NameWithoutExtension + Path.GetExtension(sourceFileInfo.RawFilePath);
 												var rawImageTargetFile = await destinationFolderStorage.CreateFileAsync(rawImageFileName);
 												var rawImageFileInfo = fileInfo.Clone();
-												rawImageFileInfo.Name = fileInfo.NameWithoutExtension + sourceFileInfo.Extension.ToUpper();
+												rawImageFileInfo.Name = fileInfo.NameWithoutExtension + Path.GetExtension(sourceFileInfo.RawFilePath).ToUpper();
 												await _fileSystem.CopyFileToAsync(_deviceInfo, rawImageFileInfo, rawImageTargetFile.FilePath, _cancellationTokenSource.Token);
 												await rawImageTargetFile.SetBasicPropertiesAsync(properties);
 												await SetFileTime(sourceFileInfo, rawImageTargetFile);
