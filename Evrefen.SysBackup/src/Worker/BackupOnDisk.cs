@@ -358,17 +358,20 @@ namespace Evrefen.SysBackup.Worker
                     return;
                 }
 
-                // On resume, entries are skipped while index is below CopiedIndex. For example,
-                // CopiedIndex 3 skips the first three entries and sets the progress count to 3.
-                if (CopiedIndex > 0 && CopiedIndex > index)
+                // On resume, entries are skipped while the progress count is below CopiedIndex. For
+                // example, CopiedIndex 3 skips the first three entries and sets the progress count to 3.
+                if (CopiedIndex > 0 && CopiedIndex > copyedFiles)
                 {
                     index++;
-                    copyedFiles = CopiedIndex;
+                    copyedFiles++;
                     continue;
                 }
 
                 // Progress counts every entry, including folders and files that no longer exist.
                 OnProgress(new ProcessEventArgs(++copyedFiles, WorkerProfile.BackupFileList.Count, 0));
+                // The resume point is the list position: every entry walked moves it, so a resume
+                // skips exactly the entries handled before the pause.
+                CopiedIndex = copyedFiles;
 
                if (backupFile.Type == BackupElementType.Folder)
                 {
@@ -448,9 +451,8 @@ namespace Evrefen.SysBackup.Worker
                             File.Copy(backupFile.Name, newFileName);
                         }
 
-                        // Advances only after a successful copy, so failed and unchanged files do
-                        // not move the resume point.
-                        CopiedIndex = index = index + 1;
+                        // Counts only successful copies; the resume point moved with the entry above.
+                        index = index + 1;
 
                         tmpBackupFile.Name = newFileName;
                         RestoreProfile.BackupFileList.Add(tmpBackupFile);
