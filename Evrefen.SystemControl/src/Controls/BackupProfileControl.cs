@@ -201,7 +201,7 @@ namespace Evrefen.SystemControl.Controls
             BindProfileList();
 
             // RESET TO THE RENAMED OR THE CURRENT PROFILE
-            ProfileComboBox.SelectedItem = AllProfiles.Find(profileInt => profileInt.Name.Equals(profileToReset));
+            ProfileComboBox.SelectedItem = AllProfiles.Find(profileInt => profileInt.Name.Equals(profileToReset, StringComparison.InvariantCultureIgnoreCase));
         }
         
         //#####################################
