@@ -63,6 +63,16 @@ namespace Evrefen.TaskScheduler.Controls
 			set {}
 		}
 
+		/// <summary>
+		/// Minutes the computer must be idle, which the task keeps (the idle trigger has none). The
+		/// value given is shown when the panel loads; from then on the picker's minute is read.
+		/// </summary>
+		internal short IdleWaitMinutes
+		{
+			get { return this._loaded ? (short)this.dateTimePicker1.Value.Minute : this._idleWaitMinutes; }
+			set { this._idleWaitMinutes = value; }
+		}
+
 		public void SetCultureText(object sender, EventArgs e)
 		{
 			this.groupBox1.Text = strings.T70000;
@@ -152,13 +162,17 @@ namespace Evrefen.TaskScheduler.Controls
 		#endregion
 
 		private OnIdleTrigger _trigger;
+		private short _idleWaitMinutes = 10;
+		private bool _loaded;
 
 		private void Emptyrun_Load(object sender, System.EventArgs e)
 		{
-			// Detached while the default is set, so loading raises no PropertiesChanged.
+			// Detached while the value is set, so loading raises no PropertiesChanged.
 			this.dateTimePicker1.ValueChanged -= PropertiesChanged;
-			// Parsing gives today at 01:10. With format "mm" the picker shows 10.
-			dateTimePicker1.Value = System.DateTime.Parse("01:10:00");
+			// The minutes are shown as the minute of a time with format "mm": 10 gives today at
+			// 00:10, shown as 10.
+			dateTimePicker1.Value = System.DateTime.Today.AddMinutes(this._idleWaitMinutes);
+			this._loaded = true;
 			this.dateTimePicker1.ValueChanged += PropertiesChanged;
 		}
 	}

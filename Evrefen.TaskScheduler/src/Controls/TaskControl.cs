@@ -346,7 +346,8 @@ namespace Evrefen.TaskScheduler.Controls
 				lTaskType.ITask.StartTime = lTaskStartTime;
 				this.MyTask.Triggers.Add(lTaskType.ITask.TaskTrigger);
 
-				this.MyTask.IdleWaitMinutes = 10;
+				// The idle start type takes the minutes chosen in its panel; the others keep 10.
+				this.MyTask.IdleWaitMinutes = lTaskType.ITask is Idle ? ((Idle)lTaskType.ITask).IdleWaitMinutes : (short)10;
 				this.MyTask.MaxRunTime = new TimeSpan(24, 0, 0); // 24h
 				this.MyTask.Priority = ProcessPriorityClass.Normal;
 				this.OnSaveTask(new TaskEventArgs(this.MyTask));
@@ -576,6 +577,8 @@ namespace Evrefen.TaskScheduler.Controls
 				else if (myTrigger.GetType() == typeof(OnIdleTrigger))
 				{
 					iIndex = 6;
+					// The idle wait is kept by the task; its panel shows it.
+					((Idle)((Starttyp)(cboStarttype.Items[iIndex])).ITask).IdleWaitMinutes = this.MyTask.IdleWaitMinutes;
 				}
 				if (iValue == 0)
 				{
