@@ -235,6 +235,38 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void BackupProfileSavedUnderItsNameInOtherLetterCaseStaysSelected()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "EvrefenCase" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var profile = new Evrefen.SysBackup.Data.Profile { Name = "EvrefenCase" + Guid.NewGuid().ToString("N"), BackupPath = folder, Type = Evrefen.SysBackup.Data.ProfileType.User };
+            Evrefen.SysBackup.Data.Profile.Save(profile, _fixture.Frame.DataPath);
+            try
+            {
+                _fixture.Click("rbbBackup_Click");
+                var main = Assert.IsType<BackupMainControl>(_fixture.ClientControl);
+                FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "ConfigureProfilesButton_Click");
+                var page = Assert.IsType<BackupProfileControl>(((Control)FormMainFixture.Get(main, "ContentPanel")).Controls[0]);
+                FormMainFixture.Pump(() => !((Timer)FormMainFixture.Get(page, "StartupTimer")).Enabled, 10);
+                // The page may have been open before the profile was written.
+                FormMainFixture.Call(page, "RefreshMenu_Click");
+                var profiles = (ComboBox)FormMainFixture.Get(page, "ProfileComboBox");
+                profiles.SelectedItem = profiles.Items.Cast<Evrefen.SysBackup.Data.Profile>().Single(p => p.Name == profile.Name);
+                // The user types the name again in capitals into the box (Mono's edit box of the combo) and saves;
+                // the dialog's "edit profile" stays on the page.
+                ((TextBox)typeof(ComboBox).GetField("textbox_ctrl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(profiles)).Text = profile.Name.ToUpperInvariant();
+                FormMainFixture.CloseDialog(() => FormMainFixture.Call(page, "ApplyProfileSettingsButton_Click"),
+                    inDialog: f => ((Button)FormMainFixture.Get(f, "EditProfile")).PerformClick());
+                Assert.Equal(profile.Name, BackupBaseControl.CurrentProfile.Name);
+            }
+            finally
+            {
+                File.Delete(_fixture.Frame.DataPath + profile.ProfileFileName);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void OutlookPstImportOpensItsFileDialogForDataFiles()
         {
             _fixture.Click("rbbOutlook_Click");

@@ -151,6 +151,31 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void SchedulerPageSavesTheIdleMinutesChosenInThePickerAndShowsThemAtTheNextStart()
+        {
+            _fixture.Click("rbbScheduler_Click");
+            var page = Assert.IsType<SchedulerControl>(_fixture.ClientControl);
+            var taskControl = Field<Control>(page, "TaskControl");
+            Field<TabControl>(taskControl, "tabControl1").SelectedTab = Field<TabPage>(taskControl, "tabProperties");
+            Field<ComboBox>(taskControl, "cboStarttype").SelectedIndex = 6;
+            Application.DoEvents();
+            Field<DateTimePicker>(Field<Panel>(taskControl, "pnlStarttype").Controls[0], "dateTimePicker1").Value = DateTime.Today.AddMinutes(25);
+            FormMainFixture.Call(page, "btnActivateTask_Click");
+            var task = page.TaskManager.OpenTask(string.Format(Resources.strings.TaskSchedulerNameDE, _fixture.Frame.AppSettings.AppDisplayName));
+            Assert.Equal(25, task.IdleWaitMinutes);
+            using (var form = new Form())
+            {
+                var next = new SchedulerControl(_fixture.Frame);
+                form.Controls.Add(next);
+                form.Show();
+                var nextTaskControl = Field<Control>(next, "TaskControl");
+                Field<TabControl>(nextTaskControl, "tabControl1").SelectedTab = Field<TabPage>(nextTaskControl, "tabProperties");
+                Application.DoEvents();
+                Assert.Equal(25, Field<DateTimePicker>(Field<Panel>(nextTaskControl, "pnlStarttype").Controls[0], "dateTimePicker1").Value.Minute);
+            }
+        }
+
+        [Fact]
         public void SchedulerTaskSavedWithoutTheLoggedOnFlagKeepsItOffWhenSavedAgain()
         {
             _fixture.Click("rbbScheduler_Click");
@@ -331,6 +356,39 @@ namespace Evrefen.SystemControl.Tests
             finally
             {
                 File.Delete(_fixture.Frame.DataPath + profile.ProfileFileName);
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void BackupPausedAfterTheFirstFileGoesOnWithTheNextFileWhenResumed()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "EvrefenBackup" + Guid.NewGuid().ToString("N"));
+            string source = Path.Combine(root, "source");
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "a.txt"), "a");
+            File.WriteAllText(Path.Combine(source, "b.txt"), "b");
+            var profile = new Profile { Name = "EvrefenTest" + Guid.NewGuid().ToString("N"), BackupPath = Path.Combine(root, "backup") };
+            profile.AddCheckedElement(source, BackupElementType.Folder);
+            Directory.CreateDirectory(profile.BackupPath);
+            try
+            {
+                var worker = new Evrefen.SysBackup.Worker.BackupOnDisk(_fixture.Frame, profile);
+                var copied = new System.Collections.Generic.List<string>();
+                // The list holds the folder and then its files; the pause comes while the first file is copied.
+                worker.CurrentCopiedFile += (s, e) =>
+                {
+                    if (copied.Count == 0)
+                        worker.Break();
+                    copied.Add(e.Value.Name);
+                };
+                // What the background workers of the start and of the resume run.
+                FormMainFixture.Call(worker, "Start", null, new DoWorkEventArgs(null));
+                FormMainFixture.Call(worker, "Restart", null, new DoWorkEventArgs(null));
+                Assert.Equal(new[] { "a.txt", "b.txt" }, copied.OrderBy(n => n));
+            }
+            finally
+            {
                 Directory.Delete(root, true);
             }
         }
