@@ -69,12 +69,12 @@ namespace Evrefen.Registry.Tests
             };
         }
 
-        private RegKeyExList ScanAndWait(RegScan scan, ScanExceptionList exceptions, List<CategoryErrorEventArgs> categoryErrors)
+        private RegKeyExList ScanAndWait(RegScan scan, ScanExceptionList exceptions, List<CategoryErrorEventArgs> categoryErrors, params ScanPath[] scanPaths)
         {
             var done = new ManualResetEvent(false);
             scan.ScanIsDone += (s, e) => done.Set();
             scan.FoundCategoryErrors += (s, e) => categoryErrors.Add(e);
-            scan.Start(Categories(), Thread.CurrentThread.CurrentCulture, exceptions);
+            scan.Start(scanPaths.Length == 0 ? Categories() : new List<Category> { new Category("Test", 99, scanPaths) }, Thread.CurrentThread.CurrentCulture, exceptions);
             Assert.True(done.WaitOne(TimeSpan.FromSeconds(60)), "scan did not finish");
             return scan.RegKeyExList;
         }
@@ -111,6 +111,28 @@ namespace Evrefen.Registry.Tests
                 Assert.True(key == null || key.GetValue(string.Empty) == null);
             Assert.True(Exists(Uninstall + @"\ExceptedApp"));
             Assert.True(Exists(Uninstall + @"\GoodApp"));
+        }
+
+        /// <summary>
+        /// A Run command whose program path is followed by a quoted argument is checked by its
+        /// program, not by the argument.
+        /// </summary>
+        [Fact]
+        public void AutorunCommandWithQuotedArgumentIsCheckedByItsProgram()
+        {
+            string folder = Directory.CreateDirectory(_backupDir).FullName.Replace('/', '\\');
+            File.WriteAllText(Path.Combine(_backupDir, "app.exe"), string.Empty);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_root + @"\Run"))
+            {
+                key.SetValue("Present", folder + @"\app.exe ""--tray""");
+                key.SetValue("Missing", folder + @"\missing.exe ""--tray""");
+            }
+
+            RegKeyExList errors = ScanAndWait(new RegScan(), new ScanExceptionList(), new List<CategoryErrorEventArgs>(),
+                new ScanPath("CheckAutorun", Registry.CurrentUser, _root + @"\Run", false, "Run"));
+
+            Assert.Contains(errors, e => e.KeyName == "Missing");
+            Assert.DoesNotContain(errors, e => e.KeyName == "Present");
         }
 
         [Fact]

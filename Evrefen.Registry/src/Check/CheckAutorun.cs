@@ -132,10 +132,11 @@ namespace Evrefen.Registry.Check
                 {
                     string pathTest = splitValue;
 
-                    if (pathTest.IndexOf("\"") != -1)
+                    if (pathTest.IndexOf("\"") == 0)
                     {
-                        // Keeps the text that follows the first quote.
-                        pathTest = pathTest.Substring(pathTest.IndexOf("\"") + 1, pathTest.LastIndexOf("\"") - pathTest.IndexOf("\"") - 1);
+                        // Keeps the text between the opening quote and the one that closes it. A
+                        // quoted argument after an unquoted path is left to the cuts below.
+                        pathTest = pathTest.Substring(pathTest.IndexOf("\"") + 1, pathTest.IndexOf("\"", pathTest.IndexOf("\"") + 1) - pathTest.IndexOf("\"") - 1);
                     }
 
                     pathTest = pathTest.Replace("\"", string.Empty);

@@ -549,9 +549,9 @@ namespace Evrefen.RegistryScan.Check
                 {
                     return false;
                 }
-                if (FilePath.IndexOf("\"") != -1)
+                if (FilePath.IndexOf("\"") == 0)
                 {
-                    FilePath = FilePath.Substring(FilePath.IndexOf("\"") + 1, FilePath.LastIndexOf("\"") - FilePath.IndexOf("\"") - 1);
+                    FilePath = FilePath.Substring(FilePath.IndexOf("\"") + 1, FilePath.IndexOf("\"", FilePath.IndexOf("\"") + 1) - FilePath.IndexOf("\"") - 1);
                 }
                 // Only doubled separators found after the first three characters trigger this, but
                 // the Replace then collapses every doubled separator in the path.

@@ -394,11 +394,12 @@ namespace Evrefen.RegistryScan.Check
 				_logger.Debug("File: " + FilePath);
 				//Anführungszeichen löschen
 				
-				if ( FilePath.IndexOf("\"") !=-1) 
+				if ( FilePath.IndexOf("\"") ==0) 
 				{
-					// The length is the span between the first and last quote. For "\"C:\a.exe\" /x",
-					// quotes at 0 and 9 give Substring(1, 8) = "C:\a.exe".
-					FilePath = FilePath.Substring(FilePath.IndexOf("\"")+1, FilePath.LastIndexOf("\"")-FilePath.IndexOf("\"")-1);
+					// The length is the span between the opening quote and the one that closes it. For
+					// "\"C:\a.exe\" /x", quotes at 0 and 9 give Substring(1, 8) = "C:\a.exe". A quoted
+					// argument after an unquoted path is left to the cuts below.
+					FilePath = FilePath.Substring(FilePath.IndexOf("\"")+1, FilePath.IndexOf("\"", FilePath.IndexOf("\"")+1)-FilePath.IndexOf("\"")-1);
 				}
 				//Anführungszeichen löschen :
 				FilePath = FilePath.Replace("\"","" );
