@@ -145,8 +145,8 @@ namespace Evrefen.FileSystem
         }
 
         /// <summary>
-        /// Same as the directory check, except the loop never breaks early: a later Allow rule that
-        /// lacks a right can reset allow to false.
+        /// Same as the directory check, except the loop never breaks early: an Allow rule that lacks
+        /// a right leaves allow as the earlier rules set it, and a Deny rule still wins.
         /// </summary>
         public static bool CheckFileAccess(WindowsIdentity user, WindowsPrincipal principal, FileInfo file, params FileSystemRights[] requiredRights)
         {
@@ -193,6 +193,7 @@ namespace Evrefen.FileSystem
                         else if (rule.AccessControlType == AccessControlType.Allow)
                         {
                             // user is allowed
+                            bool allowedBefore = allow;
                             foreach (FileSystemRights right in requiredRights)
                             {
                                 if ((rule.FileSystemRights & right) == right)
@@ -201,7 +202,7 @@ namespace Evrefen.FileSystem
                                 }
                                 else
                                 {
-                                    allow = false;
+                                    allow = allowedBefore;
                                     break;
                                 }
                             }
