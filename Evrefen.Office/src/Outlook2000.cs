@@ -424,12 +424,12 @@ namespace Evrefen.Office
 		
 		public virtual void StartPSTRepairTool()
         {
-			// The folder under Common Program Files depends on whether the system is NT-based or a
-			// 9x system.
+			// The folder under Common Program Files is named after the installed UI language's LCID,
+			// and its subfolder depends on whether the system is NT-based or a 9x system.
 			if (WinVer.IsNT)
-				StartPSTOSTRepairTool(PSTREPAIRTOOL, Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\1031\NT");
+				StartPSTOSTRepairTool(PSTREPAIRTOOL, Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\" + System.Globalization.CultureInfo.InstalledUICulture.LCID + @"\NT");
 			else
-				StartPSTOSTRepairTool(PSTREPAIRTOOL, Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\1031\95");
+				StartPSTOSTRepairTool(PSTREPAIRTOOL, Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\" + System.Globalization.CultureInfo.InstalledUICulture.LCID + @"\95");
 		}
 
 		/// <summary>
@@ -439,9 +439,9 @@ namespace Evrefen.Office
 		public virtual void StartOSTRepairTool()
         {
 			if (WinVer.IsNT)
-				StartPSTOSTRepairTool(OSTREPAIRTOOL, Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\1031\NT");
+				StartPSTOSTRepairTool(OSTREPAIRTOOL, Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\" + System.Globalization.CultureInfo.InstalledUICulture.LCID + @"\NT");
 			else
-				StartPSTOSTRepairTool(OSTREPAIRTOOL, Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\1031\95");
+				StartPSTOSTRepairTool(OSTREPAIRTOOL, Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\" + System.Globalization.CultureInfo.InstalledUICulture.LCID + @"\95");
 		}
 
 		/// <summary>

@@ -370,17 +370,17 @@ namespace Evrefen.Office
         /// </summary>
         public override void StartPSTRepairTool()
         {
-            // The tool's folder is always the 1031 subfolder under MAPI in Common Program Files,
-            // whatever language is installed.
-            base.StartPSTOSTRepairTool(PSTREPAIRTOOL, System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\1031");
+            // The tool's folder is the subfolder under MAPI in Common Program Files named after
+            // the LCID of the installed UI language, e.g. 1033 for English.
+            base.StartPSTOSTRepairTool(PSTREPAIRTOOL, System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\" + System.Globalization.CultureInfo.InstalledUICulture.LCID);
         }
         /// <summary>
         /// Startups the .ost repair tool.
         /// </summary>
         public override void StartOSTRepairTool()
         {
-            // Uses the same fixed 1031 folder as the PST tool.
-            base.StartPSTOSTRepairTool(OSTREPAIRTOOL, System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\1031");
+            // Uses the same language folder as the PST tool.
+            base.StartPSTOSTRepairTool(OSTREPAIRTOOL, System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles) + @"\System\MAPI\" + System.Globalization.CultureInfo.InstalledUICulture.LCID);
         }
         #endregion
         #region Internal and Protected Functions

@@ -2542,19 +2542,19 @@ namespace Evrefen.Outlook
 				{
 					if(oOffReader.Versionshort == "9.0" && WinVer.IsNT)
 					{
-						path = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\System\\MAPI\\1031\\NT\\";
+						path = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\System\\MAPI\\"+System.Globalization.CultureInfo.InstalledUICulture.LCID+"\\NT\\";
 					}
 					else if(oOffReader.Versionshort == "9.0" && !WinVer.IsNT)
 					{
-						path = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\System\\MAPI\\1031\\95\\";
+						path = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\System\\MAPI\\"+System.Globalization.CultureInfo.InstalledUICulture.LCID+"\\95\\";
 					}
 					else if(oOffReader.Versionshort == "10.0")
 					{
-						path = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\System\\MAPI\\1031\\";
+						path = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\System\\MAPI\\"+System.Globalization.CultureInfo.InstalledUICulture.LCID+"\\";
 					}
 					else if(oOffReader.Versionshort == "11.0")
 					{
-						path = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\System\\MSMAPI\\1031\\";
+						path = Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles)+"\\System\\MSMAPI\\"+System.Globalization.CultureInfo.InstalledUICulture.LCID+"\\";
 					}
 					else
 						path = oOffReader.Installpath;
