@@ -136,7 +136,7 @@ namespace Evrefen.Registry.Check
                     {
                         // Keeps the text between the opening quote and the one that closes it. A
                         // quoted argument after an unquoted path is left to the cuts below.
-                        pathTest = pathTest.Substring(pathTest.IndexOf("\"") + 1, pathTest.IndexOf("\"", pathTest.IndexOf("\"") + 1) - pathTest.IndexOf("\"") - 1);
+                        pathTest = pathTest.Substring(1, pathTest.IndexOf("\"", 1) - 1);
                     }
 
                     pathTest = pathTest.Replace("\"", string.Empty);

@@ -551,7 +551,7 @@ namespace Evrefen.RegistryScan.Check
                 }
                 if (FilePath.IndexOf("\"") == 0)
                 {
-                    FilePath = FilePath.Substring(FilePath.IndexOf("\"") + 1, FilePath.IndexOf("\"", FilePath.IndexOf("\"") + 1) - FilePath.IndexOf("\"") - 1);
+                    FilePath = FilePath.Substring(1, FilePath.IndexOf("\"", 1) - 1);
                 }
                 // Only doubled separators found after the first three characters trigger this, but
                 // the Replace then collapses every doubled separator in the path.

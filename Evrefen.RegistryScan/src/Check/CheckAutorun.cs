@@ -399,7 +399,7 @@ namespace Evrefen.RegistryScan.Check
 					// The length is the span between the opening quote and the one that closes it. For
 					// "\"C:\a.exe\" /x", quotes at 0 and 9 give Substring(1, 8) = "C:\a.exe". A quoted
 					// argument after an unquoted path is left to the cuts below.
-					FilePath = FilePath.Substring(FilePath.IndexOf("\"")+1, FilePath.IndexOf("\"", FilePath.IndexOf("\"")+1)-FilePath.IndexOf("\"")-1);
+					FilePath = FilePath.Substring(1, FilePath.IndexOf("\"", 1) - 1);
 				}
 				//Anführungszeichen löschen :
 				FilePath = FilePath.Replace("\"","" );

@@ -839,8 +839,7 @@ namespace Evrefen.RegistryScan.Check
 					// The quote at index 0 and the one that closes it: "C:\a.exe" "%1" has them at
 					// 0 and 9, so Substring(1, 8) yields C:\a.exe. A quoted argument after an
 					// unquoted path, as in C:\a.exe "%1", is left to the cuts below.
-					filePath = filePath.Substring(filePath.IndexOf("\"") + 1,
-						filePath.IndexOf("\"", filePath.IndexOf("\"") + 1) - filePath.IndexOf("\"") - 1);
+					filePath = filePath.Substring(1, filePath.IndexOf("\"", 1) - 1);
 				}
 				//netbench5 u2004x2.exe
 				if(filePath.IndexOf("\\\\",3) != -1)
