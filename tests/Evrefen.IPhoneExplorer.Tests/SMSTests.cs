@@ -91,8 +91,6 @@ namespace Evrefen.IPhoneExplorer.Tests
             _app.CreateDatabase("/var/mobile/Library/SMS/sms.db",
                 Sql("INSERT INTO message (address, date, text, flags, group_id, read) VALUES (@p0, @p1, @p2, @p3, @p4, @p5)", "+491709876543", 1300000100, "Call me", 2, 3, 1),
                 Sql("INSERT INTO group_member (group_id, address, country) VALUES (@p0, @p1, @p2)", 3, "+491709876543", "de"));
-            // The grouped views sort the conversations under the (here empty) address book.
-            _app.CreateDatabase("/var/mobile/Library/AddressBook/AddressBook.sqlitedb", EmailTests.AddressBook);
             _app.OnUi(() => device.ReloadDatabases());
             var sms = _app.OnUi(() => (SMSControl)_app.Form.ShowArea(ContentType.SMS));
             // From the plain list back to the iPhone-like view, which reloads the tree.

@@ -201,15 +201,21 @@ namespace Evrefen.SystemControl.Tests
             }
         }
 
+        /// <summary>The backup page's profile settings, opened with its button.</summary>
+        private BackupProfileControl OpenBackupProfilePage()
+        {
+            _fixture.Click("rbbBackup_Click");
+            var main = Assert.IsType<BackupMainControl>(_fixture.ClientControl);
+            FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "ConfigureProfilesButton_Click");
+            return Assert.IsType<BackupProfileControl>(((Control)FormMainFixture.Get(main, "ContentPanel")).Controls[0]);
+        }
+
         [Fact]
         public void BackupProfilePageTakesTheShownProfileWhenAFolderIsCheckedRightAway()
         {
             // As at the program's start, no page has chosen a profile yet.
             BackupBaseControl.CurrentProfile = null;
-            _fixture.Click("rbbBackup_Click");
-            var main = Assert.IsType<BackupMainControl>(_fixture.ClientControl);
-            FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "ConfigureProfilesButton_Click");
-            var page = Assert.IsType<BackupProfileControl>(((Control)FormMainFixture.Get(main, "ContentPanel")).Controls[0]);
+            var page = OpenBackupProfilePage();
             var profiles = (ComboBox)FormMainFixture.Get(page, "ProfileComboBox");
             FormMainFixture.Pump(() => profiles.Items.Count > 0, 10);
             var tree = (TreeView)FormMainFixture.Get(FormMainFixture.Get(page, "FileSystemTreeObject"), "_tree");
@@ -222,10 +228,7 @@ namespace Evrefen.SystemControl.Tests
         [Fact]
         public void BackupProfilePageShowsTheFirstProfileWhenThePreviousOneIsGone()
         {
-            _fixture.Click("rbbBackup_Click");
-            var main = Assert.IsType<BackupMainControl>(_fixture.ClientControl);
-            FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "ConfigureProfilesButton_Click");
-            var page = Assert.IsType<BackupProfileControl>(((Control)FormMainFixture.Get(main, "ContentPanel")).Controls[0]);
+            var page = OpenBackupProfilePage();
             FormMainFixture.Pump(() => !((Timer)FormMainFixture.Get(page, "StartupTimer")).Enabled, 10);
             // The profile chosen before was deleted meanwhile.
             BackupBaseControl.CurrentProfile = new Evrefen.SysBackup.Data.Profile { Name = "EvrefenGone" + Guid.NewGuid().ToString("N") };
@@ -243,10 +246,7 @@ namespace Evrefen.SystemControl.Tests
             Evrefen.SysBackup.Data.Profile.Save(profile, _fixture.Frame.DataPath);
             try
             {
-                _fixture.Click("rbbBackup_Click");
-                var main = Assert.IsType<BackupMainControl>(_fixture.ClientControl);
-                FormMainFixture.Call(FormMainFixture.Get(main, "BackupRestoreStartupControl"), "ConfigureProfilesButton_Click");
-                var page = Assert.IsType<BackupProfileControl>(((Control)FormMainFixture.Get(main, "ContentPanel")).Controls[0]);
+                var page = OpenBackupProfilePage();
                 FormMainFixture.Pump(() => !((Timer)FormMainFixture.Get(page, "StartupTimer")).Enabled, 10);
                 // The page may have been open before the profile was written.
                 FormMainFixture.Call(page, "RefreshMenu_Click");
