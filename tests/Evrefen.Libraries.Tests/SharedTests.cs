@@ -73,6 +73,77 @@ namespace Evrefen.Libraries.Tests
         }
 
         [Fact]
+        public async Task FileTransfer_ServesTheNextClientAfterOneLeavesMidFile()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            var content = new byte[10000];
+            new Random(2).NextBytes(content);
+            var filePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");
+            File.WriteAllBytes(filePath, content);
+
+            var received = new MemoryStream();
+            var done = new TaskCompletionSource<bool>();
+            var communication = new Communication { IPAddress = IPAddress.Loopback.ToString(), Port = port };
+            using (var cancel = new CancellationTokenSource())
+            {
+                IFileTransferServer server = new FileTransferSocketServer(cancel.Token);
+                try
+                {
+                    await server.StartAsync(communication, partial =>
+                    {
+                        if (partial.FileName != Path.GetFileName(filePath))
+                        {
+                            return;
+                        }
+                        received.Write(partial.ReadBytes, 0, partial.ReadBytes.Length);
+                        if (partial.AllBytesRead)
+                        {
+                            done.TrySetResult(true);
+                        }
+                    });
+                    await Task.Delay(200);
+
+                    // The first client announces 10000 bytes, sends 100 and leaves.
+                    using (var client = new TcpClient())
+                    {
+                        await client.ConnectAsync(IPAddress.Loopback, port);
+                        var header = new byte[1024];
+                        var headerText = Encoding.UTF8.GetBytes("CONTENT-LENGTH:10000\r\nFILE-NAME:cut.jpg\r\nIDM-VERSION:1.2\r\nDEVICE-ISO-CULTURE:de-DE\r\n"
+                            + "OPERATION:\r\nTYPE:Photo\r\nUNIQUE-IMANAGER-ID:\r\nFILE-NUMBER:1\r\nTOTAL-FILE-COUNT:1\r\n\r\n");
+                        Buffer.BlockCopy(headerText, 0, header, 0, headerText.Length);
+                        client.GetStream().Write(header, 0, header.Length);
+                        client.GetStream().Write(content, 0, 100);
+                    }
+
+                    var sent = await ((IFileTransferClient)new FileTransferSocketClient()).SendAsync(communication, new TransferFile
+                    {
+                        FilePath = filePath,
+                        FileNumber = 1,
+                        TotalFileCount = 1,
+                        Type = JobType.Photo,
+                        DeviceISOCulture = "de-DE",
+                        IDMVersion = new Version(1, 2)
+                    }, CancellationToken.None);
+
+                    Assert.True(sent);
+                    Assert.True(await Task.WhenAny(done.Task, Task.Delay(10000)) == done.Task);
+                    Assert.Equal(content, received.ToArray());
+                }
+                finally
+                {
+                    server.Close();
+                    server.Dispose();
+                    cancel.Cancel();
+                    File.Delete(filePath);
+                }
+            }
+        }
+
+        [Fact]
         public async Task TcpServer_EndsEachConnectionAfterItsAnswer()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

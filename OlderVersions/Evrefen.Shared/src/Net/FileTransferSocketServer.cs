@@ -174,6 +174,9 @@ namespace Evrefen.Shared.Net {
 
 							byte[] bytes = new byte[this.BodyBufferSize];
 							int readBytes = socket.Receive(bytes, SocketFlags.Partial);
+							if (readBytes == 0) {
+								break;
+							}
 							fileLength -= readBytes;
 
 							byte[] receivedBytes = new byte[readBytes];
