@@ -176,5 +176,66 @@ namespace Evrefen.Libraries.Tests
                 }
             }
         }
+
+        /// <summary>
+        /// A client that sends its request a moment after connecting, to both servers: the one that answers with the
+        /// processor's reply and the one that only hands the data to its processor.
+        /// </summary>
+        [Fact]
+        public async Task TcpServer_ReadsARequestSentAMomentAfterConnecting()
+        {
+            ITcpServer answering = new TcpServer(), listening = new TcpServer();
+            var heard = new TaskCompletionSource<string>();
+            using (var cancel = new CancellationTokenSource())
+            {
+                try
+                {
+                    var answeringPort = FreePort();
+                    await answering.StartAsync(new Communication { IPAddress = IPAddress.Loopback.ToString(), Port = answeringPort },
+                        request => new TcpRequest { Body = Encoding.UTF8.GetString(request.ReadBytes) }, cancel.Token);
+                    var listeningPort = FreePort();
+                    await listening.StartAsync(new Communication { IPAddress = IPAddress.Loopback.ToString(), Port = listeningPort },
+                        request => { heard.TrySetResult(Encoding.UTF8.GetString(request.ReadBytes)); }, cancel.Token);
+                    await Task.Delay(200);
+
+                    Assert.Equal("ping", await SendLateAsync(answeringPort));
+                    await SendLateAsync(listeningPort);
+                    Assert.Equal("ping", await heard.Task);
+                }
+                finally
+                {
+                    answering.Close();
+                    answering.Dispose();
+                    listening.Close();
+                    listening.Dispose();
+                    cancel.Cancel();
+                }
+            }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        /// <summary>
+        /// Connects, waits 300 ms, sends "ping" and returns what the server answers until it closes the connection.
+        /// </summary>
+        private static async Task<string> SendLateAsync(int port)
+        {
+            using (var client = new TcpClient())
+            {
+                await client.ConnectAsync(IPAddress.Loopback, port);
+                client.ReceiveTimeout = 5000;
+                await Task.Delay(300);
+                var ping = Encoding.UTF8.GetBytes("ping");
+                client.GetStream().Write(ping, 0, ping.Length);
+                return new StreamReader(client.GetStream()).ReadToEnd();
+            }
+        }
     }
 }

@@ -94,6 +94,7 @@ namespace Evrefen.Shared.Net {
 						socket.ReceiveTimeout = (int)this.Timeout.TotalMilliseconds;
 
 						await Task.Delay(50, cancellationToken);
+						socket.Poll((int)this.Timeout.TotalMilliseconds * 1000, SelectMode.SelectRead);
 						using (MemoryStream stream = new MemoryStream()) {
 							// Read the response stream.
 							while (socket.Available > 0) {
@@ -204,6 +205,7 @@ namespace Evrefen.Shared.Net {
 						socket.SendTimeout = (int)this.Timeout.TotalMilliseconds;
 						socket.ReceiveTimeout = (int)this.Timeout.TotalMilliseconds;
 
+						socket.Poll((int)this.Timeout.TotalMilliseconds * 1000, SelectMode.SelectRead);
 						using (MemoryStream stream = new MemoryStream()) {
 							// Read the response stream.
 							while (socket.Available > 0) {
