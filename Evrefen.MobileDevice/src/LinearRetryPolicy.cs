@@ -43,7 +43,8 @@ internal sealed class LinearRetryPolicy : IRetryPolicy
 	internal LinearRetryPolicy(int maxRetries, TimeSpan waitTime)
 	{
 		// Zero or negative retries are rejected. With the default constructor the action runs at
-		// most 4 times, once plus 3 retries, with a 100 ms wait after each failure.
+		// most 4 times, once plus 3 retries, with a 100 ms wait after each failure but a last
+		// one that throws.
 		if (maxRetries <= 0)
 		{
 			throw new ArgumentOutOfRangeException(paramName: nameof(maxRetries));
@@ -84,12 +85,12 @@ internal sealed class LinearRetryPolicy : IRetryPolicy
 		var result = this.Exec(action: action);
 
 		// A default result (null, 0 or false) counts as a failure, and so does an exception
-		// swallowed in Exec. A call that legitimately returns the default is therefore always
-		// retried.
+		// swallowed in Exec before the last attempt; the last attempt's exception reaches the
+		// caller. A call that legitimately returns the default is therefore always retried.
 		if (EqualityComparer<TOut>.Default.Equals(x: result, y: default(TOut)))
 		{
-			// The wait also happens after the last failed attempt, before giving up. No error is
-			// raised when the retries run out.
+			// The wait also happens after the last attempt that returned the default, before giving
+			// up. A default result raises no error when the retries run out.
 			Thread.Sleep(timeout: _waitTime);
 
 			if (_reTriesCounter < _maxReTries)
@@ -164,7 +165,7 @@ internal sealed class LinearRetryPolicy : IRetryPolicy
 		{
 			throw;
 		}
-		catch
+		catch when (_reTriesCounter < _maxReTries)
 		{
 			result = default;
 		}
