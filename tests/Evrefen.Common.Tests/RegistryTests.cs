@@ -67,6 +67,49 @@ namespace Evrefen.Common.Tests
         }
 
         [Fact]
+        public void RegistryFile_WritesAPlainStringQuotedAndAnExpandableStringAsHexWithItsTerminator()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_subKey))
+            {
+                // PATH is the name of an environment variable
+                key.SetValue("Folder", @"C:\mypath");
+                key.SetValue("Expand", "a%b", RegistryValueKind.ExpandString);
+            }
+
+            using (RegistryFunctions functions = new RegistryFunctions())
+            {
+                Assert.True(functions.Export(_dir + "\\", "export.reg", Registry.CurrentUser, _subKey));
+            }
+
+            string[] lines = File.ReadAllLines(Directory.GetFiles(_dir, "*.reg")[0]);
+            Assert.Contains("\"Folder\"=\"C:\\\\mypath\"", lines);
+            Assert.Contains("\"Expand\"=hex(2):61,00,25,00,62,00,00,00", lines);
+        }
+
+        [Fact]
+        public void Search_ReportsFoundValuesOfTheStartKeyAndBelowWithTheirMainKeyAndFullPath()
+        {
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_subKey))
+            {
+                key.SetValue("Top", "needle");
+            }
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_subKey + @"\child"))
+            {
+                key.SetValue("Name", "needle");
+            }
+            var found = new System.Collections.Generic.List<RegKey>();
+            Search search = new Search(false);
+            search.RegistryKeyFound += (sender, e) => found.Add(e.Value);
+
+            search.Start(new SearchParams { MainKeys = new[] { Registry.CurrentUser }, StartSubKey = _subKey, SearchWord = "needle" });
+
+            Assert.Equal(2, found.Count);
+            Assert.All(found, hit => Assert.Equal("HKEY_CURRENT_USER", hit.MainKey.Name));
+            Assert.Contains(found, hit => hit.SubKey == _subKey && hit.KeyName == "Top");
+            Assert.Contains(found, hit => hit.SubKey == _subKey + @"\child" && hit.KeyName == "Name");
+        }
+
+        [Fact]
         public void RegKeyList_UpdateAddsAKeyNotYetListed()
         {
             using (RegKeyList list = new RegKeyList())

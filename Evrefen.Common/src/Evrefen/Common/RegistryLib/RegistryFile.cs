@@ -572,13 +572,14 @@ namespace Evrefen.Common.RegistryLib
 							{   // char* muss von " in \" umgewandelt werden
 								if (regKey.KeyValue != null)
 								{   // Umgebungsvariablen müssen in den Hexcode umgewandelt werden
-									// A string that contains the name of an environment variable
-									// is written as hex(2) and not as a quoted string.
-									if (this.IsEnvironmentVarInString(regKey.KeyValue.ToString()))
+									// An expandable string (ValueType ExpandString) is written as
+									// hex(2) with its closing null character, any other string as a
+									// quoted string.
+									if (regKey.ValueType == RegistryValueKind.ExpandString)
 									{   // Zeichenketten mit Umgebungsvariablen werden als hex(2) geschrieben
 										int i = 0;
 										sw.Write("hex(2):");
-										bytes = Encoding.Unicode.GetBytes(regKey.KeyValue.ToString());
+										bytes = Encoding.Unicode.GetBytes(regKey.KeyValue.ToString() + '\0');
 										foreach(byte b in bytes)
 										{   // in einem für MS lesbaren Format mit Hochkomma schreiben
 											i++;
@@ -943,7 +944,7 @@ namespace Evrefen.Common.RegistryLib
         #region Hilfsfunktionen
         /// <summary>
 		/// Prüft, ob im String der Name einer Umgebungsvariable vorkommt.
-		/// Wenn ja, wird die Zeichenkette des Wertes im reg-File als Bytes (hex(2)) dargestellt.
+		/// Export writes hex(2) by the value's ValueType, not by this test.
         /// </summary>
         /// <param name="text">Der Text in welchem nach Umgebungsvariablen gesucht werden soll.</param>
         /// <returns><c>true</c> wenn eine Umgebungsvariable im angegebenen <c>text</c> gefunden wurde, 

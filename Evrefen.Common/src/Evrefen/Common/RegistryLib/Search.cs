@@ -72,6 +72,11 @@ namespace Evrefen.Common.RegistryLib
 
                 if (mainKey != null)
                 {
+                    if (!searchParams.OnlyKeys)
+                    {
+                        EnumRegValues(mainKey, searchParams.StartSubKey);
+                    }
+
                     EnumRegKeys(mainKey, searchParams.StartSubKey);
                 }
             }
@@ -176,7 +181,7 @@ namespace Evrefen.Common.RegistryLib
 
                     if (!SearchParams.OnlyKeys)
                     {
-                        EnumRegValues(rk, curSubKey);
+                        EnumRegValues(keyRoot, newSubKey);
                     }
 
                     EnumRegKeys(keyRoot, newSubKey);
@@ -203,6 +208,7 @@ namespace Evrefen.Common.RegistryLib
         private void EnumRegValues(RegistryKey mainKey, string subKey)
         {
             object curValue = null;
+            RegistryKey rk = null;
 
             if (mainKey == null)
             {
@@ -218,7 +224,7 @@ namespace Evrefen.Common.RegistryLib
 
                 try
                 {
-                    mainKey = mainKey.OpenSubKey(subKey);
+                    rk = mainKey.OpenSubKey(subKey);
                 }
                 catch (SecurityException ex)
                 {
@@ -226,12 +232,12 @@ namespace Evrefen.Common.RegistryLib
                     return;
                 }
 
-                if (mainKey == null)
+                if (rk == null)
                 {
                     return;
                 }
 
-                foreach (string curValueKey in mainKey.GetValueNames())
+                foreach (string curValueKey in rk.GetValueNames())
                 {
                     Application.DoEvents();
 
@@ -245,7 +251,7 @@ namespace Evrefen.Common.RegistryLib
                      */
                     try
                     {
-                        curValue = mainKey.GetValue(curValueKey);
+                        curValue = rk.GetValue(curValueKey);
                     }
                     catch
                     {
