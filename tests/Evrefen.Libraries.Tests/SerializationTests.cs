@@ -27,7 +27,7 @@ namespace Evrefen.Libraries.Tests
             [MappingField(FieldName = "Title")]
             public string Title { get; set; }
 
-            [MappingField(FieldName = "Rating")]
+            [MappingField(FieldName = "Rating", ExcludeTag = "NoRating")]
             public int Rating { get; set; }
         }
 
@@ -120,6 +120,17 @@ namespace Evrefen.Libraries.Tests
             var sql = new SQLAnalyzer().CreateSelect(typeof(Song), null, new[] { new Filter("Title", typeof(string), null, FilterType.Not) });
 
             Assert.EndsWith("FROM Song WHERE Title IS NOT NULL", sql);
+        }
+
+        [Fact]
+        public void SQLiteAnalyser_LeavesOutAnOrGroupWhoseFiltersAreAllExcluded()
+        {
+            var rating = new Filter("Rating", 3, FilterType.Equal, OperatorType.OR) { OperatorGroupName = "Rating" };
+            var title = new Filter("Title", "First", FilterType.Equal, OperatorType.OR) { OperatorGroupName = "Title" };
+
+            var sql = new SQLiteAnalyser().CreateSelect(typeof(Song), "NoRating", null, new[] { rating, title });
+
+            Assert.EndsWith("FROM Song WHERE (Title = @Title)", sql);
         }
 
         [Fact]

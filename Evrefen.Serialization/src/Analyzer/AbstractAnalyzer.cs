@@ -379,6 +379,10 @@ namespace Evrefen.Serialization.Analyzer
             bool firstGroupMode = true;
             foreach (var grp in filterGrouped)
             {
+                // A group whose filters are all excluded writes nothing, not even its AND or
+                // parentheses.
+                if (grp.All(filter => IsExcludeField(classType, filter)))
+                    continue;
                 if (false == firstGroupMode)
                 {
                     queryString.Append(" AND");
@@ -406,8 +410,6 @@ namespace Evrefen.Serialization.Analyzer
                         }
                     }
                 }
-                // The closing parenthesis is written even when every filter of the group was
-                // excluded. That case can leave an unmatched ")" or a dangling " AND".
                 queryString.Append(")");
                 firstGroupMode = false;
             }
