@@ -1384,6 +1384,27 @@ namespace Evrefen.IPhoneExplorer.Controls
 				destination = DownloadDialog.SelectedPath;
 			else
 				return;
+
+			// For Outlook, one application and one folder choice serve every mailbox, as for the
+			// checked mails. Cancelling the folder choice or a COM failure aborts without a message.
+			var destinationFolder = new MSOutlookExportForm.OutlookFolder { Folder = Outlook.OlDefaultFolders.olFolderOutbox };
+			Outlook.Application olkApp = null;
+			Outlook.NameSpace olkNamespace = null;
+			if (format == ExportFormat.Microsoft_Outlook)
+				try
+				{
+					olkApp = new Outlook.ApplicationClass();
+					olkNamespace = olkApp.GetNamespace("MAPI");
+					var msOutlookExportForm = new MSOutlookExportForm(Frame);
+					destinationFolder = msOutlookExportForm.ShowDialog(this);
+					if (msOutlookExportForm.DialogResult != DialogResult.OK)
+						return;
+				}
+				catch (Exception ex)
+				{
+					Trace.WriteLine(this, TraceLevel.Error, ex);
+					return;
+				}
 	     
 			try 
 			{
@@ -1397,7 +1418,7 @@ namespace Evrefen.IPhoneExplorer.Controls
 					var destinationDir = selectedMailbox == null ? Path.Combine(Path.Combine(destination, mailbox.EmailAddress), mailbox.Folder ?? string.Empty) :
 																Path.Combine(destination, mailbox.Folder ?? string.Empty);
 
-					ExportEmails(mailbox, format, destinationDir, overwrite);
+					ExportEmails(mailbox, format, destinationDir, overwrite, olkApp, olkNamespace, destinationFolder);
 				}
 
 				// The success message appears even if single messages failed. Those failures are
@@ -1413,33 +1434,15 @@ namespace Evrefen.IPhoneExplorer.Controls
 		/// <summary>
 		/// Save the email to the target directory.
 		/// </summary>
-		private void ExportEmails(IMailbox mailbox, ExportFormat format, string destinationDir, bool? overwrite)
+		private void ExportEmails(IMailbox mailbox, ExportFormat format, string destinationDir, bool? overwrite, Outlook.Application olkApp, Outlook.NameSpace olkNamespace, MSOutlookExportForm.OutlookFolder destinationFolder)
 		{
 			if (mailbox == null)
 				return;
 
-			// Outbox is the default target until the Outlook export form returns a choice.
-			var destinationFolder = new MSOutlookExportForm.OutlookFolder { Folder = Outlook.OlDefaultFolders.olFolderOutbox };
-			Outlook.Application olkApp = null;
-			Outlook.NameSpace olkNamespace = null;
 			try
 			{
-				// For Outlook, the application and the export dialog are created once per mailbox.
-				// A COM failure here abandons only this mailbox.
-				if (format == ExportFormat.Microsoft_Outlook)
-					try
-					{
-						olkApp = new Outlook.ApplicationClass();
-						olkNamespace = olkApp.GetNamespace("MAPI");
-						var msOutlookExportForm = new MSOutlookExportForm(Frame);
-						destinationFolder = msOutlookExportForm.ShowDialog(this);
-					}
-					catch (InvalidComObjectException ex)
-					{
-						Trace.WriteLine(this, TraceLevel.Error, ex);
-						return;
-					}
-				else if (destinationDir.IsNullOrTrimmedEmpty())
+				// Outlook exports use the caller's application and folder choice; the others need a directory.
+				if (format != ExportFormat.Microsoft_Outlook && destinationDir.IsNullOrTrimmedEmpty())
 					throw new ArgumentNullException("destinationDir", Strings.SelectDestinationFolder);
 
 				var messages = Frame.IDevice.GetMailMessages(mailbox, false);
@@ -1500,12 +1503,14 @@ namespace Evrefen.IPhoneExplorer.Controls
 		{
 			try
 			{
-				// One Outlook instance and one folder choice serve all selected items. A failure
-				// on one item is logged and the rest still export.
+				// One Outlook instance and one folder choice serve all selected items. Cancelling the
+				// choice exports nothing. A failure on one item is logged and the rest still export.
 				var olkApp = new Outlook.ApplicationClass();
 				var olkNamespace = olkApp.GetNamespace("MAPI");
 				var msOutlookExportForm = new MSOutlookExportForm(Frame);
 				var destinationFolder = msOutlookExportForm.ShowDialog(this);
+				if (msOutlookExportForm.DialogResult != DialogResult.OK)
+					return;
 
 				foreach (var emailItem in emailItems)
 				{

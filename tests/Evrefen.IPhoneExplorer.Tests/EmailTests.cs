@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Evrefen.Controls;
 using Evrefen.IPhoneExplorer.Controls;
+using Evrefen.IPhoneExplorer.Forms;
 using Evrefen.IPhoneLib.Data;
 using Xunit;
 using static Evrefen.IPhoneExplorer.Tests.MainFormFixture;
@@ -88,6 +89,24 @@ namespace Evrefen.IPhoneExplorer.Tests
             {
                 connection.Open();
                 Assert.Equal(0L, new SQLiteCommand("SELECT COUNT(*) FROM messages", connection).ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void The_Outlook_folder_choice_tells_OK_from_Cancel()
+        {
+            // The folder choice of the Outlook export, as the mail control opens it: the export
+            // goes on only when the form comes back with OK.
+            foreach (var (button, expected) in new[] { ("OKButton", DialogResult.OK), ("CancelButton", DialogResult.Cancel) })
+            {
+                var result = _app.OnUi(() =>
+                {
+                    var form = new MSOutlookExportForm(_app.Form.Frame);
+                    _app.AnswerNextDialog(dialog => Field<Button>(dialog, button).PerformClick());
+                    form.ShowDialog(_app.Form);
+                    return form.DialogResult;
+                });
+                Assert.Equal(expected, result);
             }
         }
     }

@@ -1366,6 +1366,34 @@ namespace Evrefen.IPhoneExplorer.Controls
                 }
             }
 
+            // For Outlook, one application and one folder choice serve every mailbox.
+            Application app = null;
+            NameSpace ns = null;
+            var destinationFolder = new Forms.MSOutlookExportForm.OutlookFolder
+                                        {
+                                            Folder = OlDefaultFolders.olFolderOutbox
+                                        };
+            if (format == ExportFormat.Microsoft_Outlook)
+            {
+                try
+                {
+                    app = new Application();
+                    ns = app.GetNamespace("MAPI");
+
+                    var frm = new Forms.MSOutlookExportForm(Frame);
+                    destinationFolder = frm.ShowDialog(this);
+                    if (frm.DialogResult != DialogResult.OK)
+                    {
+                        return;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine(this, TraceLevel.Error, ex);
+                    return;
+                }
+            }
+
             try
             {
                 foreach (Mailbox box in mailboxes)
@@ -1380,7 +1408,7 @@ namespace Evrefen.IPhoneExplorer.Controls
                                                                box.Folder ?? string.Empty)
                                                 : Path.Combine(path, box.Folder ?? string.Empty);
 
-                    ExportEmails(box, format, destinationDir, overwrite);
+                    ExportEmails(box, format, destinationDir, overwrite, app, ns, destinationFolder);
                 }
 
                 MessageBox.Show(this, Strings.DownloadSuccessed, Strings.Info, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1398,39 +1426,16 @@ namespace Evrefen.IPhoneExplorer.Controls
         /// <param name="format">Destination format</param>
         /// <param name="destinationDir">The destination directory</param>
         /// <param name="overwrite">gets or sets if existing destinationfiles should be overwritten</param>
-        private void ExportEmails(Mailbox mailbox, ExportFormat format, string destinationDir, bool? overwrite)
+        private void ExportEmails(Mailbox mailbox, ExportFormat format, string destinationDir, bool? overwrite, Application app, NameSpace ns, Forms.MSOutlookExportForm.OutlookFolder destinationFolder)
         {
             if (mailbox == null)
             {
                 return;
             }
 
-            Application app = null;
-            NameSpace ns = null;
-            var destinationFolder = new Forms.MSOutlookExportForm.OutlookFolder
-                                        {
-                                            Folder = OlDefaultFolders.olFolderOutbox
-                                        };
-
             try
             {
-                if (format == ExportFormat.Microsoft_Outlook)
-                {
-                    try
-                    {
-                        app = new Application();
-                        ns = app.GetNamespace("MAPI");
-
-                        var frm = new Forms.MSOutlookExportForm(Frame);
-                        destinationFolder = frm.ShowDialog(this);
-                    }
-                    catch (System.Runtime.InteropServices.InvalidComObjectException ex)
-                    {
-                        Trace.WriteLine(this, TraceLevel.Error, ex);
-                        return;
-                    }
-                }
-                else if (destinationDir.IsNullOrTrimmedEmpty())
+                if (format != ExportFormat.Microsoft_Outlook && destinationDir.IsNullOrTrimmedEmpty())
                 {
                     throw new ArgumentNullException("destinationDir", Strings.SelectDestinationFolder);
                 }
@@ -1512,6 +1517,10 @@ namespace Evrefen.IPhoneExplorer.Controls
                 var frm = new Forms.MSOutlookExportForm(Frame);
 
                 Forms.MSOutlookExportForm.OutlookFolder destinationFolder = frm.ShowDialog(this);
+                if (frm.DialogResult != DialogResult.OK)
+                {
+                    return;
+                }
 
                 foreach (CollapsibleListItem item in emailItems)
                 {

@@ -46,8 +46,8 @@ namespace Evrefen.IPhoneExplorer.Forms {
         #region methods
 
         /// <summary>
-        /// Slides the form in, blocks until it closes, then returns the combo selection whichever
-        /// button closed it.
+        /// Slides the form in, blocks until it closes, then returns the combo selection. The form's
+        /// DialogResult is OK only when the OK button closed it, so the caller can tell a cancel.
         /// </summary>
         public OutlookFolder ShowDialog(IWin32Window owner) {
             _frame.FormSlider.StartFormSlider(this, true);
@@ -150,6 +150,7 @@ namespace Evrefen.IPhoneExplorer.Forms {
             OKButton.Name = "OKButton";
             OKButton.Size = new Size(75, 23);
             OKButton.TabIndex = 4;
+            OKButton.DialogResult = DialogResult.OK;
             OKButton.Text = "OK";
             OKButton.Click += OKButton_Click;
             // 
