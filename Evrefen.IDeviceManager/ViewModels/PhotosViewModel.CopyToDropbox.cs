@@ -215,19 +215,27 @@ namespace Evrefen.iDeviceManager.ViewModels
                                     await _videoConverter.ConvertAsync(container.Buffer, tempTransferFile.FilePath, CreateVideoOptions());
                                     destinationNetFileInfo.Content = await tempTransferFile.OpenReadAsync();
                                     destinationNetFileInfo.ModifiedDate = container.File.ModifiedDate;
-                                    // The upload result is not checked here, so a video is marked
-                                    // Retained whenever no exception is thrown.
-                                    await dropboxClient.UploadFilesAsync(destinationFolder, new[] { destinationNetFileInfo }, info =>
+                                    // As for images, only a successful upload updates the record
+                                    // and the transfer counters; a failed video is queued for the
+                                    // retry. The limit counter is raised either way.
+                                    var videoResult = await dropboxClient.UploadFilesAsync(destinationFolder, new[] { destinationNetFileInfo }, info =>
                                             Logging.Debug(string.Format("Bytes sent: {0}; Total bytes: {1}; Progress: {2}; Token cancelled: {3}", info.Value, info.Max,
                                             info.Name, _cancellationTokenSource.IsCancellationRequested)), _cancellationTokenSource.Token);
-                                    item.Item2.CopiedDate = DateTime.UtcNow;
-                                    // The stored size is the size of the converted file, while the
-                                    // transfer and limit counters use the original device size.
-                                    item.Item2.Length = (await tempTransferFile.GetBasicPropertiesAsync()).Size;
-                                    item.Item2.CreateDate = container.File.CreateDate;
-                                    item.Item2.ModifiedDate = container.File.ModifiedDate;
-                                    transferredItems++;
-                                    transferredSize += container.File.Size;
+                                    if (videoResult.Count > 0)
+                                    {
+                                        item.Item2.CopiedDate = DateTime.UtcNow;
+                                        // The stored size is the size of the converted file, while the
+                                        // transfer and limit counters use the original device size.
+                                        item.Item2.Length = (await tempTransferFile.GetBasicPropertiesAsync()).Size;
+                                        item.Item2.CreateDate = container.File.CreateDate;
+                                        item.Item2.ModifiedDate = container.File.ModifiedDate;
+                                        transferredItems++;
+                                        transferredSize += container.File.Size;
+                                    }
+                                    else
+                                    {
+                                        reTryUpload.Add(destinationNetFileInfo);
+                                    }
                                     videoLimit.Transferred += container.File.Size;
                                     break;
                                 default:
@@ -251,8 +259,8 @@ namespace Evrefen.iDeviceManager.ViewModels
                     }
                 });
 
-                // One retry for every image upload that failed. Its outcome is not checked
-                // further.
+                // One retry for every image or video upload that failed. Its outcome is not
+                // checked further.
                 await dropboxClient.UploadFilesAsync(destinationFolder, reTryUpload, info => { }, _cancellationTokenSource.Token);
 
                 // Limits are saved only in the free edition, the only edition that changes them in

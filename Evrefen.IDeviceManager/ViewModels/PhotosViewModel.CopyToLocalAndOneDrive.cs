@@ -79,6 +79,9 @@ namespace Evrefen.iDeviceManager.ViewModels
 				var photoLimitReached = false;
 				var videoLimitReached = false;
 				uint transferredItems = 0;
+				// The parallel copies below count and show progress through this lock, so no
+				// increment of another copy is lost.
+				var countersLock = new object();
 				FileCopyMaximum = databaseSourceToCopy.Count;
 				try
 				{
@@ -122,7 +125,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 									}
 									var targetFileInfo = await CreateFileNameAsync(fileNamePattern, destinationFolderStorage, fileInfo);
 									var targetFile = targetFileInfo.File;
-									FileCopyValue++;
+									lock (countersLock) FileCopyValue++;
 									FileCopyName = string.Format(_photosResources.GetString("CopyFileWithSizeTo"), GetFileTypeName(targetFile.FilePath), targetFile.DisplayName, destinationFolder, transferredSize.ToFileSizeFormat(2), FileCopyValue, FileCopyMaximum);
 									// An existing target counts as transferred unless overwriting
 									// is on and IgnoreIfFileExists is off. Skipped files therefore
@@ -131,7 +134,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 									{
 										if (!fileNamePattern.OverwriteSameFile || fileNamePattern.IgnoreIfFileExists)
 										{
-											transferredItems++;
+											lock (countersLock) transferredItems++;
 											Logging.Debug($"Same file '{targetFileInfo.File.FilePath}' already exists");
 											continue;
 										}
@@ -173,7 +176,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 										// below, and the item is not marked as copied.
 										if (!photoLimitReached && !videoLimitReached)
 										{
-											transferredItems++;
+											lock (countersLock) transferredItems++;
 											if (fileNamePattern.AutoHeifToJpg && SupportedFiles.HighEfficiencyImageFormats.Any(e => string.Equals(e, sourceFileInfo.Extension, StringComparison.OrdinalIgnoreCase)))
 											{
 												_highEfficiencyImageFileConverter.ToJpg(tempTransferFile.FilePath, targetFile.FilePath);
@@ -229,7 +232,7 @@ namespace Evrefen.iDeviceManager.ViewModels
 											// leaves the image unmarked.
 											await SetImageAsCopiedAsync(sourceToCopy.FirstOrDefault(i => i.Id == sourceFileInfo.Id), sourceFileInfo, _cancellationTokenSource.Token);
 										}
-										transferredSize += props.Size;
+										lock (countersLock) transferredSize += props.Size;
 									}
 									else
 									{
