@@ -394,6 +394,65 @@ namespace Evrefen.SystemControl.Tests
         }
 
         [Fact]
+        public void BackupPausedAndThenStoppedRemovesThePartialBackup()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "EvrefenBackup" + Guid.NewGuid().ToString("N"));
+            string source = Path.Combine(root, "source");
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "a.txt"), "a");
+            File.WriteAllText(Path.Combine(source, "b.txt"), "b");
+            var profile = new Profile { Name = "EvrefenTest" + Guid.NewGuid().ToString("N"), BackupPath = Path.Combine(root, "backup") };
+            profile.AddCheckedElement(source, BackupElementType.Folder);
+            Directory.CreateDirectory(profile.BackupPath);
+            try
+            {
+                var worker = new Evrefen.SysBackup.Worker.BackupOnDisk(_fixture.Frame, profile);
+                worker.CurrentCopiedFile += (s, e) => worker.Break();
+                FormMainFixture.Call(worker, "Start", null, new DoWorkEventArgs(null));
+                Assert.NotEmpty(Directory.GetFileSystemEntries(profile.BackupPath));
+                worker.Stop();
+                Assert.Empty(Directory.GetFileSystemEntries(profile.BackupPath));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
+        public void SecondBackupOnTheSameWorkerWithAnotherProfileGoesIntoThatProfilesFolder()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "EvrefenBackup" + Guid.NewGuid().ToString("N"));
+            Func<string, Profile> profileOf = file =>
+            {
+                string source = Path.Combine(root, file);
+                Directory.CreateDirectory(source);
+                File.WriteAllText(Path.Combine(source, file + ".txt"), file);
+                var profile = new Profile { Name = "EvrefenTest" + Guid.NewGuid().ToString("N"), BackupPath = Path.Combine(root, "backup" + file) };
+                profile.AddCheckedElement(source, BackupElementType.Folder);
+                Directory.CreateDirectory(profile.BackupPath);
+                return profile;
+            };
+            var first = profileOf("a");
+            var second = profileOf("b");
+            try
+            {
+                var worker = new Evrefen.SysBackup.Worker.BackupOnDisk(_fixture.Frame, first);
+                FormMainFixture.Call(worker, "Start", null, new DoWorkEventArgs(null));
+                // What Start(profile) runs on its background worker.
+                worker.WorkerProfile = second;
+                FormMainFixture.Call(worker, "Start", null, new DoWorkEventArgs(null));
+                string folder = Assert.Single(Directory.GetDirectories(second.BackupPath));
+                Assert.StartsWith(second.Name, Path.GetFileName(folder));
+                Assert.StartsWith("b.txt", Path.GetFileName(Assert.Single(Directory.GetFiles(folder, "*", SearchOption.AllDirectories))));
+            }
+            finally
+            {
+                Directory.Delete(root, true);
+            }
+        }
+
+        [Fact]
         public void PasswordSetInTheAppIsAskedAtTheNextStart()
         {
             string password = Guid.NewGuid().ToString("N");

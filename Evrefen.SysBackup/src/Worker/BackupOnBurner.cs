@@ -51,11 +51,12 @@ namespace Evrefen.SysBackup.Worker
                         {
                             try
                             {
-                                // Compares the first two characters, such as "E:", ignoring case.
-                                // An exception here is swallowed so the loop moves on.
+                                // Selects each recorder in turn and compares the first two characters
+                                // of its drive letter, such as "E:", ignoring case; the matching one
+                                // stays selected. An exception here is swallowed so the loop moves on.
+                                _burner.BurnerDrive = _burner.RecorderDrives[i].ToString();
                                 if (_burner.DriveLetter.Substring(0, 2).Equals(WorkerProfile.BackupDrive, StringComparison.InvariantCultureIgnoreCase))
                                 {
-                                    _burner.BurnerDrive = _burner.RecorderDrives[i].ToString();
                                     break;
                                 }
                             }
@@ -185,8 +186,8 @@ namespace Evrefen.SysBackup.Worker
         }
 
         /// <summary>
-        /// Unlike RestoreFile, the name is fixed on the first read and kept until the object is
-        /// discarded; it ends with a backslash.
+        /// Unlike RestoreFile, the name is fixed on the first read and kept until Reset; it ends
+        /// with a backslash.
         /// </summary>
         public override string RestorePath
         {
@@ -465,6 +466,7 @@ namespace Evrefen.SysBackup.Worker
                 _restoreProfile.BackupFileList.Clear();
             }
             _restoreProfile = null;
+            _restorePath = null;
             // Set before ClearCacheFiles so its wait loop passes at once when no caching is
             // running.
             _cachingFinish = true;

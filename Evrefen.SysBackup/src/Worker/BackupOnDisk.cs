@@ -81,8 +81,8 @@ namespace Evrefen.SysBackup.Worker
         {
             get 
             {
-                // Cached on first read, so copying, resuming and cleanup all use the same folder:
-                // "<BackupPath><Name><DateTimeExtension>\".
+                // Cached on first read until Reset, so copying, resuming and cleanup of one run all
+                // use the same folder: "<BackupPath><Name><DateTimeExtension>\".
                 if (_restorePath == null)
                 {
                     _restorePath = String.Format("{0}{1}{2}\\", Helper.CorrectPath(WorkerProfile.BackupPath), WorkerProfile.Name, DateTimeExtension);
@@ -272,8 +272,11 @@ namespace Evrefen.SysBackup.Worker
         public override void Stop()
         {
             // Running and pause flags are cleared even when already finished. The stop flag is
-            // picked up by the copy loop, which then deletes what was copied.
+            // picked up by the copy loop, which then deletes what was copied; a paused run has no
+            // copy loop left, so its copies are deleted here.
             IsRunning = false;
+            if (IsBreak)
+                DeleteCopiedFiles();
             IsBreak = false;
 
             if (IsFinished)
@@ -291,6 +294,7 @@ namespace Evrefen.SysBackup.Worker
             }
 
             _restoreProfile = null;
+            _restorePath = null;
 
             base.Reset();
             GC.Collect();
