@@ -601,8 +601,9 @@ namespace Evrefen.TaskScheduler
         /// <summary>
         /// Any failure of the first save is taken as missing credentials. The user is asked for a
         /// password, the account is set to the current Windows user name, and the task is saved
-        /// again. If that second save fails, the task is deleted so no unsaveable job stays
-        /// registered, and a TaskException with the task name and cause is thrown.
+        /// again. If that second save fails, a task that did not exist before is deleted so no
+        /// unsaveable job stays registered, while an edited task is kept, and a TaskException with
+        /// the task name and cause is thrown.
         /// </summary>
         internal void SaveTask(Task savedTask)
         {
@@ -610,6 +611,8 @@ namespace Evrefen.TaskScheduler
 
             if (savedTask == null)
                 throw new TaskException(strings.T90003);
+
+            bool isNewTask = OpenTask(savedTask.Name) == null;
 
             try
             {
@@ -633,7 +636,8 @@ namespace Evrefen.TaskScheduler
                 catch (Exception ex)
                 {
                     //zruseni not validniho jobu
-                    DeleteTask(savedTask);
+                    if (isNewTask)
+                        DeleteTask(savedTask);
 
                     throw new TaskException(string.Format(strings.T90009, savedTask.Name, ex.Message));
                 }
