@@ -556,7 +556,8 @@ namespace Evrefen.Office.Abstract
 		~ComponentBase()
 		{
 			// The finalizer calls the public Dispose, which also disposes the version reader, so a
-			// reader shared with another component is disposed along with this one.
+			// reader that the caller supplied is disposed along with this one. A clone is not
+			// finalized (see Clone).
 			this.Dispose();
 		}
 		#endregion
@@ -828,9 +829,12 @@ namespace Evrefen.Office.Abstract
 		/// </summary>
 		public object Clone()
 		{
-			// The copy is shallow, so the clone shares the helper objects and the version reader
-			// with this instance; disposing either one disposes them for both.
-			return this.MemberwiseClone();
+			// The copy is shallow, so the clone shares the helper objects, the cached lists and the
+			// version reader with this instance; disposing either one disposes them for both. The
+			// clone is not finalized, so collecting it leaves them to this instance.
+			object clone = this.MemberwiseClone();
+			GC.SuppressFinalize(clone);
+			return clone;
 		}
 
 		#endregion
