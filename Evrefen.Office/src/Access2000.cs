@@ -220,9 +220,10 @@ namespace Evrefen.Office
 
 		private void _security_Changed(object sender, EventArgs e)
 		{
-			// Dropping the cache is enough; GetSecurity builds a new object when it is next
-			// needed.
+			// The settings are read again, and the later versions set their security options on
+			// them.
 			_security = null;
+			SetSupportedProperties();
 		}
 		#endregion
 		#endregion

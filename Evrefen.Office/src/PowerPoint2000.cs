@@ -346,6 +346,8 @@ namespace Evrefen.Office
 		protected internal void Security_Changed(object sender, EventArgs e)
         {
 			_security = null;
+			// The settings are read again, and the later versions set their security options on them.
+			SetSupportedProperties();
 		}
 		#endregion
 

@@ -420,11 +420,12 @@ namespace Evrefen.Office
 			this._folders = null;
 		}
         /// <summary>
-        /// Saved settings are reread on the next access to Security.
+        /// Saved settings are read again, and SetSupportedProperties sets the supported levels on them.
         /// </summary>
         void _security_Saved(object sender, EventArgs e)
         {
             _security = null;
+            SetSupportedProperties();
         }
 
         #endregion

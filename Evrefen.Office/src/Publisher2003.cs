@@ -375,6 +375,8 @@ namespace Evrefen.Office
         protected internal void Security_Changed(object sender, EventArgs e)
         {
             this._security = null;
+            // The settings are read again, and the later versions set their security options on them.
+            this.SetSupportedProperties();
         }
         #endregion
     }

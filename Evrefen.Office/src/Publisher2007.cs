@@ -18,13 +18,6 @@ namespace Evrefen.Office
                 throw new NotSupportedException(string.Format(strings.T90018, this.GetType().Name,
                     Enum.GetName(typeof(OfficeProducts), OfficeProducts.Publisher), 12));
             }
-            // This runs after the base constructor has set these flags to true. A Reload runs the
-            // base SetSupportedProperties again but leaves these two as they are.
-            if (this.Security != null)
-            {
-                this.Security.AccessVBOMSupport = false;
-                this.Security.DontTrustInstalledFilesSupport = false;
-            }
         }
 
         public Publisher2007(OfficeVersionReader versionReader) : base(versionReader)
@@ -34,11 +27,6 @@ namespace Evrefen.Office
                 throw new NotSupportedException(string.Format(strings.T90018, this.GetType().Name,
                     Enum.GetName(typeof(OfficeProducts), OfficeProducts.Publisher), 12));
             }
-            if (this.Security != null)
-            {
-                this.Security.AccessVBOMSupport = false;
-                this.Security.DontTrustInstalledFilesSupport = false;
-            }
         }
 
         ~Publisher2007()
@@ -46,5 +34,19 @@ namespace Evrefen.Office
             this.Dispose();
         }
         #endregion
+
+        /// <summary>
+        /// Runs from the base constructor, from Reload and after a save, each time on the settings
+        /// read again, where the 2003 base has set these flags to true.
+        /// </summary>
+        protected internal override void SetSupportedProperties()
+        {
+            base.SetSupportedProperties();
+            if (this.Security != null)
+            {
+                this.Security.AccessVBOMSupport = false;
+                this.Security.DontTrustInstalledFilesSupport = false;
+            }
+        }
     }
 }

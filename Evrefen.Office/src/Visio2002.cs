@@ -631,8 +631,10 @@ namespace Evrefen.Office
         }
         private void _security_Changed(object sender, EventArgs e)
         {
-            // Dropping the cache makes the next read of Security call GetSecurity again.
+            // The settings are read again, and the later versions set their security options on
+            // them.
             _security = null;
+            this.SetSupportedProperties();
         }
 
         private void Extendedsecurity_Changed(object sender, EventArgs e)
