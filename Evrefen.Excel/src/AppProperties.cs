@@ -843,10 +843,12 @@ namespace Evrefen.Excel
 						fileName = @"Excel" + oOffReader.Versionshort.Substring(0, oOffReader.Versionshort.IndexOf('.')) + ".xlb";
 					}
 
+					// Each copy's name begins with the time of the repair, so the copy that an earlier
+					// repair left stays and the copy does not fail on it.
 					if (File.Exists(path + fileName))
 					{
 						if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))
-						{ File.Copy(path + @"\" + fileName, _backuppath + fileName, false); }
+						{ File.Copy(path + @"\" + fileName, _backuppath + DateTime.Now.ToString("yyyyMMddHHmmssffff") + "_" + fileName, false); }
 						oFileFunc.Delete(path, fileName, (bool)Settings.GetValue(_plugin.XmlMainSection, "DelToRecycleBin", true));
 					}
 
@@ -856,7 +858,7 @@ namespace Evrefen.Excel
 						if (File.Exists(path + fileName))
 						{
 							if ((bool)Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true))
-							{ File.Copy(path + @"\" + fileName, _backuppath + fileName, false); }
+							{ File.Copy(path + @"\" + fileName, _backuppath + DateTime.Now.ToString("yyyyMMddHHmmssffff") + "_" + fileName, false); }
 							oFileFunc.Delete(path, fileName, (bool)Settings.GetValue(_plugin.XmlMainSection, "DelToRecycleBin", true));
 						}
 					}

@@ -996,10 +996,9 @@ namespace Evrefen.Word
                     if ((bool)Evrefen.Common.Settings.Settings.GetValue(_plugin.XmlMainSection, "BackupBeforeDel", true) == true
                         && System.IO.File.Exists(oFolder + "\\" + fileName) == true)
                     {
-                        // File.Copy without overwrite throws if a backup of the same name already
-                        // exists. The exception skips the delete and the registry cleanup, and
-                        // Repair returns false.
-                        System.IO.File.Copy(oFolder + "\\" + fileName, _backuppath + fileName, false);
+                        // The copy's name begins with the time of the repair, so the copy that an
+                        // earlier repair left stays and the copy does not fail on it.
+                        System.IO.File.Copy(oFolder + "\\" + fileName, _backuppath + DateTime.Now.ToString("yyyyMMddHHmmssffff") + "_" + fileName, false);
                     }
                     oFileFunc.Delete(oFolder, "\\" + fileName, (bool)Evrefen.Common.Settings.Settings.GetValue(this._plugin.XmlMainSection, "DelToRecycleBin", true));
                 }
