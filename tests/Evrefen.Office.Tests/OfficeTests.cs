@@ -154,6 +154,118 @@ namespace Evrefen.Office.Tests
             }
         }
 
+        /// <summary>
+        /// Installs one more program of the fixture's Office for the action, and removes it again.
+        /// </summary>
+        void WithProgram(string app, string file, Action action)
+        {
+            string program = Path.Combine(_fixture.InstallPath, file);
+            File.Copy(typeof(OfficeFixture).Assembly.Location, program);
+            try
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\Office\" + OfficeFixture.Version + @"\" + app + @"\InstallRoot"))
+                {
+                    key.SetValue("Path", _fixture.InstallPath + Path.DirectorySeparatorChar);
+                }
+                action();
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(@"Software\Microsoft\Office\" + OfficeFixture.Version + @"\" + app, false);
+                File.Delete(program);
+            }
+        }
+
+        /// <summary>
+        /// Saving a security value makes the component read its settings again; the new settings
+        /// keep the options that the 2002 and later versions add (PowerPoint, and Word alike).
+        /// </summary>
+        [Fact]
+        public void SecurityReadAfterASaveKeepsTheVersionsOptions()
+        {
+            WithProgram("PowerPoint", "POWERPNT.EXE", () =>
+            {
+                foreach (OfficeProducts product in new[] { OfficeProducts.Powerpoint, OfficeProducts.Word })
+                {
+                    ISecuritySupport component = (ISecuritySupport)_fixture.Load(product);
+                    Assert.True(component.Security.AccessVBOMSupport);
+                    component.Security.Level = SecurityLevel.Low;
+                    Assert.True(component.Security.AccessVBOMSupport, product + " after the save");
+                }
+            });
+        }
+
+        /// <summary>
+        /// A clone shares the component's cached lists; collecting the clone leaves them to the
+        /// component.
+        /// </summary>
+        [Fact]
+        public void ACollectedCloneLeavesTheComponentItsFolders()
+        {
+            IOfficeComponent word = _fixture.Load(OfficeProducts.Word);
+            Assert.NotEmpty(((IFolderSupport)word).Folders);
+            Thread cloning = new Thread(() => word.Clone());
+            cloning.Start();
+            cloning.Join();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.All(((IFolderSupport)word).Folders, folder => Assert.NotNull(folder));
+        }
+
+        /// <summary>
+        /// Each repair with backups on copies the file it resets to the backup folder, also when an
+        /// earlier repair left a copy of that file there: Word's normal template, Excel's toolbars.
+        /// The plug-ins' Office reader is given the fixture's version (its lookup table is not in
+        /// this build).
+        /// </summary>
+        [Fact]
+        public void ASecondRepairWithBackupsResetsTheFileAgain()
+        {
+            string backups = Path.Combine(_fixture.InstallPath, "backups") + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(backups);
+            Evrefen.Common.Settings.Settings.Config(_fixture.InstallPath, "settings.xml");
+            Evrefen.Common.Logging.LogManager.Config(new Evrefen.Common.Logging.LogConfig { LogPath = _fixture.InstallPath });
+            string oldAppData = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_fixture.InstallPath, "appdata"));
+            try
+            {
+                string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                string template = Path.Combine(appData, "Microsoft", "Vorlagen", "normal.dot");
+                string toolbars = Path.Combine(appData, "Microsoft", "Excel", "Excel14.xlb");
+                Directory.CreateDirectory(Path.GetDirectoryName(template));
+                Directory.CreateDirectory(Path.GetDirectoryName(toolbars));
+                object word = AppProperties(new Evrefen.Word.Plugin { XmlMainSection = "Word" }, backups);
+                object excel = AppProperties(new Evrefen.Excel.Plugin { XmlMainSection = "Excel" }, backups);
+                for (int run = 1; run <= 2; run++)
+                {
+                    File.WriteAllText(template, "template " + run);
+                    File.WriteAllText(toolbars, "toolbars " + run);
+                    Assert.True((bool)Repair(word, false, false, true, false), "Word repair " + run);
+                    Repair(excel, false, true, false);
+                    Assert.False(File.Exists(template), "template after repair " + run);
+                    Assert.False(File.Exists(toolbars), "toolbars after repair " + run);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldAppData);
+            }
+        }
+
+        static object AppProperties(object plugin, string backupPath)
+        {
+            OfficeReader.OfficeReader reader = new OfficeReader.OfficeReader();
+            typeof(OfficeReader.OfficeReader).GetField("_versionshort", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(reader, OfficeFixture.Version);
+            Type type = plugin.GetType().Assembly.GetType(plugin.GetType().Namespace + ".AppProperties");
+            return Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.NonPublic, null,
+                new object[] { @"Software\Microsoft\Office\" + OfficeFixture.Version + @"\" + plugin.GetType().Namespace.Substring("Evrefen.".Length), backupPath, plugin, reader }, null);
+        }
+
+        static object Repair(object appProperties, params object[] arguments)
+        {
+            return appProperties.GetType().GetMethod("Repair", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(appProperties, arguments);
+        }
+
         [Fact]
         public void ExtendedSecuritySaveEntryKeepsToItsOwnBit()
         {
