@@ -213,11 +213,13 @@ namespace Evrefen.SystemControl.Tests
         [Fact]
         public void BackupProfilePageTakesTheShownProfileWhenAFolderIsCheckedRightAway()
         {
-            // As at the program's start, no page has chosen a profile yet.
-            BackupBaseControl.CurrentProfile = null;
             var page = OpenBackupProfilePage();
+            FormMainFixture.Pump(() => !((Timer)FormMainFixture.Get(page, "StartupTimer")).Enabled, 10);
+            // As at the program's start, no page has chosen a profile yet; the page may have been open
+            // before, so its start runs again.
+            BackupBaseControl.CurrentProfile = null;
+            FormMainFixture.Call(page, "StartupTimer_Tick");
             var profiles = (ComboBox)FormMainFixture.Get(page, "ProfileComboBox");
-            FormMainFixture.Pump(() => profiles.Items.Count > 0, 10);
             var tree = (TreeView)FormMainFixture.Get(FormMainFixture.Get(page, "FileSystemTreeObject"), "_tree");
             tree.Nodes[0].Checked = true;
             tree.Nodes[0].Checked = false;
@@ -235,6 +237,32 @@ namespace Evrefen.SystemControl.Tests
             FormMainFixture.Call(page, "StartupTimer_Tick");
             var profiles = (ComboBox)FormMainFixture.Get(page, "ProfileComboBox");
             Assert.Same(profiles.Items[0], BackupBaseControl.CurrentProfile);
+        }
+
+        [Fact]
+        public void BackupProfileEditedStaysShownOnRefreshAndResetTakesBackItsValues()
+        {
+            var page = OpenBackupProfilePage();
+            FormMainFixture.Pump(() => !((Timer)FormMainFixture.Get(page, "StartupTimer")).Enabled, 10);
+            var profiles = (ComboBox)FormMainFixture.Get(page, "ProfileComboBox");
+            var compression = (CheckBox)FormMainFixture.Get(page, "CompressionCheckBox");
+            // The user picks the last built-in profile and switches compression off.
+            profiles.SelectedIndex = profiles.Items.Count - 1;
+            var edited = BackupBaseControl.CurrentProfile;
+            Assert.True(edited.Compress);
+            compression.Checked = false;
+            FormMainFixture.Call(page, "CompressionCheckBox_Click");
+
+            FormMainFixture.Call(page, "RefreshMenu_Click");
+            Assert.Equal(edited.Name, ((Evrefen.SysBackup.Data.Profile)profiles.SelectedItem).Name);
+            Assert.Same(edited, BackupBaseControl.CurrentProfile);
+            Assert.False(compression.Checked);
+
+            FormMainFixture.Call(page, "ResetChangesButton_Click");
+            Assert.Equal(edited.Name, BackupBaseControl.CurrentProfile.Name);
+            Assert.True(BackupBaseControl.CurrentProfile.Compress);
+            Assert.True(compression.Checked);
+            Assert.False(BackupBaseControl.CurrentProfile.IsChanged);
         }
 
         [Fact]

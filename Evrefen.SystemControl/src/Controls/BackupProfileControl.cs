@@ -209,8 +209,10 @@ namespace Evrefen.SystemControl.Controls
         //#####################################
         private void ResetChangesButton_Click(object sender, EventArgs e)
         {
-            // This only clears the changed flag; the edited values stay in the profile and on
-            // screen.
+            // The profiles are read again and the current one is loaded afresh, so the edited
+            // values in the profile and on screen go back to the saved ones.
+            BindProfileList();
+            ProfileComboBox_SelectedIndexChanged(ProfileComboBox, EventArgs.Empty);
             CurrentProfile.IsChanged = false;
             EnableControls();
         }
@@ -350,10 +352,18 @@ namespace Evrefen.SystemControl.Controls
             ProfileComboBox.DisplayMember = "Name";
             ProfileComboBox.ValueMember = "Name";
 
-            // Reads the first profile without a count check, so an empty profile list throws here.
-            ProfileNameAndCreateDateLabel.Text = (AllProfiles[0]).Description;
+            // The loaded profile stays shown under its name, with its unsaved edits. When no profile
+            // is loaded yet, or its name is gone, the first profile is shown, and a loaded profile
+            // is then replaced by it below.
+            int shownIndex = CurrentProfile == null ? -1 : AllProfiles.FindIndex(profileInt => CurrentProfile.Name.Equals(profileInt.Name));
+            ProfileComboBox.SelectedIndex = Math.Max(0, shownIndex);
+
+            // Reads the shown profile without a count check, so an empty profile list throws here.
+            ProfileNameAndCreateDateLabel.Text = (AllProfiles[Math.Max(0, shownIndex)]).Description;
 
 			_stopSelectedIndexChangedEvent = false;
+            if (CurrentProfile != null && shownIndex < 0)
+                ProfileComboBox_SelectedIndexChanged(ProfileComboBox, EventArgs.Empty);
         }
     }
 }
