@@ -75,10 +75,7 @@ namespace Evrefen.Libraries.Tests
         [Fact]
         public async Task FileTransfer_ServesTheNextClientAfterOneLeavesMidFile()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = FreePort();
 
             var content = new byte[10000];
             new Random(2).NextBytes(content);
