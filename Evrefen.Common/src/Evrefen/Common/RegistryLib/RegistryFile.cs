@@ -942,34 +942,6 @@ namespace Evrefen.Common.RegistryLib
         }
         #endregion
         #region Hilfsfunktionen
-        /// <summary>
-		/// Prüft, ob im String der Name einer Umgebungsvariable vorkommt.
-		/// Export writes hex(2) by the value's ValueType, not by this test.
-        /// </summary>
-        /// <param name="text">Der Text in welchem nach Umgebungsvariablen gesucht werden soll.</param>
-        /// <returns><c>true</c> wenn eine Umgebungsvariable im angegebenen <c>text</c> gefunden wurde, 
-        /// ansonsten <c> false</c>.</returns>
-		private bool IsEnvironmentVarInString(string text)
-		{
-            // Matches any variable name anywhere in the text, ignoring case; e.g. the name PATH is
-            // found in "C:\mypath". Any exception, such as null text, gives false.
-            IDictionary envvar = null;
-            bool isEnvironmentVarInString = false;
-			try 
-			{
-                envvar = Environment.GetEnvironmentVariables();
-				foreach (DictionaryEntry item in envvar) 
-				{   // gibt es in der Zeichenkette eine Umgebungsvariable dann einfach zurückgeben
-					if (text.IndexOf(item.Key.ToString(), StringComparison.InvariantCultureIgnoreCase) != -1)
-					{
-						isEnvironmentVarInString = true;
-						break;
-					}
-				}
-            }
-			catch{}
-            return isEnvironmentVarInString;
-		}
 		/// <summary>
 		/// Wandelt einen String in ein 8-Stelliges RegFile Dword-Format um.
 		/// </summary>
