@@ -68,7 +68,6 @@ namespace Evrefen.SystemControl.Controls
             // The timer is only used to defer the slow first load until after the control has
             // appeared; stopping it first keeps the load from running again every 200 ms.
             StartupTimer.Stop();
-            var previousProfile = CurrentProfile;
 
             Cursor = Cursors.WaitCursor;
             // GET ALL BACKUP PROFILES
@@ -77,13 +76,10 @@ namespace Evrefen.SystemControl.Controls
             // CHECKED THE PREVIOUS PROILE AFRE INIT
             FileSystemTreeObject.InitSystemTree();
             
-            // The tree is built by InitSystemTree before the previous profile is selected again,
-            // because selecting it checks files and folders in that tree. FindIndex gives -1 when
-            // the name is gone; the first profile, selected by the binding, then stays selected. The
-            // list was bound with the events stopped, so the selected profile is then loaded as the
-            // current one.
-            if (previousProfile != null)
-                ProfileComboBox.SelectedIndex = Math.Max(0, AllProfiles.FindIndex(profileInt => previousProfile.Name.Equals(profileInt.Name)));
+            // The tree is built by InitSystemTree before the profile is loaded, because loading it
+            // checks files and folders in that tree. The binding, with the events stopped, has
+            // selected the previous profile again, or the first one when its name is gone, so the
+            // selected profile is then loaded as the current one.
             ProfileComboBox_SelectedIndexChanged(ProfileComboBox, EventArgs.Empty);
             Cursor = Cursors.Default;
         }
